@@ -1,0 +1,6 @@
+using ALLATIA.Core.Query;
+using ALLATIA.Geo.LatLng;
+
+namespace AMeshModel
+{
+}
