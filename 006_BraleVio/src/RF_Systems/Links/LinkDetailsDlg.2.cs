@@ -2,8 +2,6 @@
 
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ALLATIACoreM.Classes.RadioMobile_Classes.Model;
-using ALLATIACoreM.Classes.RadioMobile_Classes.Application;
 using WelleTor.Database.Grid_Stuff;
 
 

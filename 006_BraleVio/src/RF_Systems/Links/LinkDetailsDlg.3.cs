@@ -6,21 +6,13 @@ using ALLATIA.Core.Tx;
 using ALLATIA.Geo;
 using ALLATIA.Geo.LatLng;
 using WelleTor.Database.Grid_Stuff;
-using BraleVio.RF_Systems.Towers;
-using WelleTor.File_Maintenance;
-using WelleTor.Maps;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using MapManager;
-using WelleTor.Database.Links;
-using WelleTor.Database.GUI_Interface;
 using ALLATIA.Core.Studies;
-using ALLATIA.GDAL.DataSource;
-using ALLATIA.RFEngineering;
 
 namespace BraleVio.RF_Systems.Links
     {
@@ -58,7 +50,7 @@ namespace BraleVio.RF_Systems.Links
 			bool bIsDipolesUsed;
 			string sAntennaGain;
 			double minElevation, maxElevation;
-			bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+			bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
 			string ts1 = isMetric ? "m" : "ft";
 
 			{ // site 1
@@ -90,8 +82,8 @@ namespace BraleVio.RF_Systems.Links
 				_dgvLinkDetails.Rows[_dgvLinkDetails.Rows.Count - 1].HeaderCell.Value = "Site elevation (" + ts1 + ")";
 				// 3.280839895013123 is the number of feet per metre, so the limits are shown in
 				// the user's units. For example, 100 m becomes 328.08 ft.
-				decimal dMin = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric ? (decimal)MIN_ELEVATION : (decimal)(MIN_ELEVATION * 3.280839895013123);
-				decimal dMax = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric ? (decimal)MAX_ELEVATION : (decimal)(MAX_ELEVATION * 3.280839895013123);
+				decimal dMin = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC ? (decimal)MIN_ELEVATION : (decimal)(MIN_ELEVATION * 3.280839895013123);
+				decimal dMax = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC ? (decimal)MAX_ELEVATION : (decimal)(MAX_ELEVATION * 3.280839895013123);
 				CreateCellNumeric(dMin, dMax, 2, new List<decimal> { (decimal)elev0, (decimal)elev1 });
 
 				cdgv = _dgvLinkDetails;
@@ -244,7 +236,7 @@ namespace BraleVio.RF_Systems.Links
 				// They are reused for the RX antenna height row further down.
 				minElevation = -1000.0;
 				maxElevation = 100000.0;
-				if (MapPrefInfo.MeasurementSystem == MeasurementSystem.US_System) {
+				if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH) {
 					minElevation *= 3.280839895013123;
 					maxElevation *= 3.280839895013123;
 				}
@@ -335,8 +327,8 @@ namespace BraleVio.RF_Systems.Links
 				d1 = curLinkInfo.Second.TXLinkAntennaInfo.TransLineLength * MapPrefInfo.CALC_M_FT;
 				_dgvLinkDetails.Rows.Add(new object[] { d0, d1 });
 				_dgvLinkDetails.Rows[_dgvLinkDetails.Rows.Count - 1].HeaderCell.Value = "TX Transmission Line Length (" + ts1 + ")";
-				dMin = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric ? (decimal)(0.1) : (decimal)(0.1 * 3.280839895013123);
-				dMax = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric ? (decimal)(999.999) : (decimal)(999.999 * 3.280839895013123);
+				dMin = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC ? (decimal)(0.1) : (decimal)(0.1 * 3.280839895013123);
+				dMax = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC ? (decimal)(999.999) : (decimal)(999.999 * 3.280839895013123);
 				CreateCellNumeric(dMin, dMax, 2, new List<decimal> { (decimal)d0, (decimal)d1 });
 
 				d0 = curLinkInfo.First.TXLinkAntennaInfo.TransLineLoss;
@@ -365,7 +357,7 @@ namespace BraleVio.RF_Systems.Links
 
 				// Gains are stored in dBi. In dipole mode, 2.15 dB is subtracted to show dBd. For
 				// example, 17.15 dBi displays as 15.00 dBd.
-				bIsDipolesUsed = (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.AntennaGainByDipole);
+				bIsDipolesUsed = (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd);
 				// The label stays "dBi" unless dipole mode is on. The flag and label are reused by
 				// the RX gain row.
 				sAntennaGain = "dBi";
@@ -395,7 +387,7 @@ namespace BraleVio.RF_Systems.Links
 				// matches the value shown.
 				d0 = curLinkInfo.First.TXLinkAntennaInfo.CalcMaxERP();
 				d1 = curLinkInfo.Second.TXLinkAntennaInfo.CalcMaxERP();
-				if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.AntennaGainByDipole) {
+				if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd) {
 					d0 -= 2.15;
 					d1 -= 2.15;
 				}
@@ -488,8 +480,8 @@ namespace BraleVio.RF_Systems.Links
 				d1 = curLinkInfo.Second.RXLinkAntennaInfo.TransLineLength;
 				_dgvLinkDetails.Rows.Add(new object[] { d0, d1 });
 				_dgvLinkDetails.Rows[_dgvLinkDetails.Rows.Count - 1].HeaderCell.Value = "RX Transmission Line Length (" + ts1 + ")";
-				dMin = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric ? (decimal)(0.1) : (decimal)(0.1 * 3.280839895013123);
-				dMax = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric ? (decimal)(999.999) : (decimal)(999.999 * 3.280839895013123);
+				dMin = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC ? (decimal)(0.1) : (decimal)(0.1 * 3.280839895013123);
+				dMax = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC ? (decimal)(999.999) : (decimal)(999.999 * 3.280839895013123);
 				CreateCellNumeric(dMin, dMax, 2, new List<decimal> { (decimal)d0, (decimal)d1 });
 
 				d0 = curLinkInfo.First.RXLinkAntennaInfo.TransLineLoss;
@@ -558,8 +550,8 @@ namespace BraleVio.RF_Systems.Links
 
 				// The noise level depends on the common temperature setting, which is either the
 				// 273 K option or the other one.
-				noiseLevel0 = curLinkInfo.First.LinkReceiverInfo.GetNoiseLevel(_CommonBlocksInfo.UplinkIX.Temperature == UplinkIX.TemperatureType.TEMP_273K_32F);
-				noiseLevel1 = curLinkInfo.Second.LinkReceiverInfo.GetNoiseLevel(_CommonBlocksInfo.UplinkIX.Temperature == UplinkIX.TemperatureType.TEMP_273K_32F);
+				noiseLevel0 = curLinkInfo.First.LinkReceiverInfo.GetNoiseLevel(_CommonBlocksInfo.UplinkIX.Temperature == UplinkIX.TemperatureType.STANDARD);
+				noiseLevel1 = curLinkInfo.Second.LinkReceiverInfo.GetNoiseLevel(_CommonBlocksInfo.UplinkIX.Temperature == UplinkIX.TemperatureType.STANDARD);
 
 				// The threshold shown is the required C/(I+N) plus the noise level. For example,
 				// 20 dB plus -100 dBmW gives -80 dBmW.

@@ -178,7 +178,7 @@ namespace BraleVio.RF_Systems.Links
                 // The colour order matters, because readers of Colors get them back by position:
                 // site details, study options, TX antenna, TX parameters, RX antenna, RX
                 // parameters.
-                List<Color> colors = _LinkDetailsOptions.Colors;
+                List<System.Drawing.Color> colors = _LinkDetailsOptions.Colors;
                 colors.Clear();
                 colors.Add(_btnSiteDetailsColor.BackColor);
                 colors.Add(_btnStudyOptionsColor.BackColor);
@@ -320,7 +320,7 @@ namespace BraleVio.RF_Systems.Links
 
             // In isotropic gain mode 2.15 is subtracted from the maximum ERP. For example, 50.00
             // becomes 47.85 before it is converted to display units.
-            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.ISOTROPIC)
+            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBi)
             {
                 maxTx1ERP -= 2.15;
                 maxTx2ERP -= 2.15;
@@ -641,7 +641,7 @@ namespace BraleVio.RF_Systems.Links
 				// Library gains are reduced by 2.15 in isotropic mode, the same adjustment applied
 				// to ERP.
 				double newAG = data.AntennaGain;
-				if(MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.ISOTROPIC)
+				if(MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBi)
 					newAG -= 2.15;
 
                 _dgvLinkDetails.Rows[gainIndex].Cells[col].Value = newAG;

@@ -15,24 +15,17 @@ using ALLATIA.Core.PropModel;
 using ALLATIA.Core.Tx;
 
 using ALLATIA.Geo;
-using ALLATIA.Geo.Reg;
 
 using ALLATIA.Util;
 using ALLATIA.Util.Help;
 
 using WelleTor.Database;
 using WelleTor.Database.Grid_Stuff;
-using WelleTor.Database.LTE_AMOD;
 
 using BraleVio;
-using BraleVio.User;
-using BraleVio.UTM;
-using BraleVio.MGRS_UTM;
-using BraleVio.Services;
 using BraleVio.RF_Systems;
 using BraleVio.Studies;
 using BraleVio.Studies.PropagationModels;
-using BraleVio.Studies.Use;
 using BraleVio.Studies.Link;
 
 namespace BraleVio.RF_Systems.Links
@@ -159,7 +152,7 @@ namespace BraleVio.RF_Systems.Links
                 zeroEFFFound = true;
             }
 
-            double noiseLevel = linkReceiverInfo.GetNoiseLevel(_CommonBlocksInfo.UplinkIX.Temperature == UplinkIX.TemperatureType.Temperature);
+            double noiseLevel = linkReceiverInfo.GetNoiseLevel(_CommonBlocksInfo.UplinkIX.Temperature == UplinkIX.TemperatureType.STANDARD);
 
             // This restore must run before thresholdValue is computed and before the method
             // returns. Otherwise the clamped minimum would stay in the receiver info.
@@ -199,7 +192,7 @@ namespace BraleVio.RF_Systems.Links
                 // TryParse always assigns its out argument.
                 Double.TryParse(strNoiseValue, out noiseValue);
 
-                linkReceiverInfo.SetNoiseLevel(noiseValue, _CommonBlocksInfo.UplinkIX.Temperature == UplinkIX.TemperatureType.Temperature);
+                linkReceiverInfo.SetNoiseLevel(noiseValue, _CommonBlocksInfo.UplinkIX.Temperature == UplinkIX.TemperatureType.STANDARD);
 
                 _dgvLinkDetails.Rows[74].Cells[i].Value = linkReceiverInfo.RequiredServiceCIN_Ratio + noiseValue;
 
@@ -411,7 +404,7 @@ namespace BraleVio.RF_Systems.Links
                     // limits. Outside that range the raw number is passed on unchanged.
                     erpvalue = MapPrefInfo.ConvertFromPowerDisplayUnits(MapPrefInfo.PowerDisplayUnits, erpvalue);
 
-                    if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.RF_Elements)
+                    if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd)
                     {
                         // 2.15 is added when gains are expressed in the alternate gain type.
                         erpvalue += 2.15;
@@ -573,7 +566,7 @@ namespace BraleVio.RF_Systems.Links
                     // instead, and the user has to change it.
                     if (theCell.ReadOnly)
                     {
-                        string unitsDesc = (MapPrefInfo.MeasurementSystem == MeasurementSystem.SI) ? " km" : " mi";
+                        string unitsDesc = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) ? " km" : " mi";
                         // Any spacing below pathLength / 10000 gives more than 10,000 terrain
                         // points. The extra 0.001 keeps the reset value strictly above that limit.
                         // Example: a 250 km path gives 250 / 10000 = 0.025, so the cell is set to
@@ -805,9 +798,9 @@ namespace BraleVio.RF_Systems.Links
             double pathAzimuth = (double)_nudAzimuth.Value;
 
             // Convert to Kilometers (kernal uses Kilometers
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.EnglishFeet)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
-                pathLength = pathLength * LengthConversionUnit.MILES2KM;
+                pathLength = pathLength * MapPrefInfo.MI_TO_KM;
             }
 
             double hisLatitude = 0.0;

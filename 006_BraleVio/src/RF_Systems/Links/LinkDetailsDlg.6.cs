@@ -1,25 +1,12 @@
 using System.Security.Permissions;
 using System.Windows.Forms;
 
-using DevExpress.XtraBars;
-using DevExpress.XtraEditors;
 
-using ALLATIAUtilM;
-using allatiaCsSignal;
-using allatiaCsUtils;
-using ALLATIACoreM2;
 
-using AntennaTypes;
-using AntennaTypesC;
 
-using ALLATIAWinUtilM;
-using DevExpress.XtraVerticalGrid.Rows;
-using mxxAssistant;
-using GeoMapUtilM;
 
 using SyleRa;
 
-using SiteLocationC;
 
 namespace BraleVio.RF_Systems.Links
 {

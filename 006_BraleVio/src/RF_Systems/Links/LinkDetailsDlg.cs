@@ -7,14 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using ALLATIA.Core;
 using ALLATIA.Core.Link.Group;
-using ALLATIA.Core.Link.Points;
 using ALLATIA.Core.Tx;
-using ALLATIAUtilM;
-using ALLATIA.DBAccess.EDXDBUtils;
-using ALLATIA.Core.GeoUtils;
-using ALLATIA.Core.StudyLimit;
-using ALLATIACoreM;
-using ALLATIA.CsUtil;
 using ALLATIA.WinUtil;
 
 
@@ -334,10 +327,10 @@ namespace BraleVio.RF_Systems.Links
             // limits are stored as entered. The limit test uses the entered value, not the
             // adjusted one.
             if (Lat >= ANTENNA_GAIN_LOWER_LIMIT && Lat <= ANTENNA_GAIN_UPPER_LIMIT &&
-                MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.Circular)
+                MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd)
                 Lat += 2.15;
             if (Lon >= ANTENNA_GAIN_LOWER_LIMIT && Lon <= ANTENNA_GAIN_UPPER_LIMIT &&
-                MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.Circular)
+                MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd)
                 Lon += 2.15;
             _CurLinkInfo.First.TXLinkAntennaInfo.AntennaGain = Lat;
             _CurLinkInfo.Second.TXLinkAntennaInfo.AntennaGain = Lon;
@@ -472,10 +465,10 @@ namespace BraleVio.RF_Systems.Links
             // This receive gain offset must stay in step with the transmit gain rule: the same
             // inclusive limits, the same gain-type test and the same 2.15 offset.
             if (Lat >= ANTENNA_GAIN_LOWER_LIMIT && Lat <= ANTENNA_GAIN_UPPER_LIMIT &&
-                MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.Circular)
+                MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd)
                 Lat += 2.15;
             if (Lon >= ANTENNA_GAIN_LOWER_LIMIT && Lon <= ANTENNA_GAIN_UPPER_LIMIT &&
-                MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.Circular)
+                MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd)
                 Lon += 2.15;
             _CurLinkInfo.First.RXLinkAntennaInfo.AntennaGain = Lat;
             _CurLinkInfo.Second.RXLinkAntennaInfo.AntennaGain = Lon;

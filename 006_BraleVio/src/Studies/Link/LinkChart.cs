@@ -70,7 +70,7 @@ namespace BraleVio.Studies.Link
         private PropModel propModel;
         private Brush buildingBrush;
         private bool showBuilding;
-        private Color noLandUseColor;
+        private System.Drawing.Color noLandUseColor;
         private bool showClutter;
         private ALLATIAColorMap groundCoverColorMap;
         private Brush groundCoverBrush;
@@ -114,8 +114,8 @@ namespace BraleVio.Studies.Link
         /// </summary>
         private bool isLinkForward = true;
         private List<ClutterPathInfo> obstructionDistHeights = new List<ClutterPathInfo>();
-        private ALLATIA.Core.Tx.BaseStationInfo.ElevType txElevType = ALLATIA.Core.Tx.BaseStationInfo.ElevType.BUILDING_HEIGHT;
-        private ALLATIA.Core.Tx.BaseStationInfo.ElevType rxElevType = ALLATIA.Core.Tx.BaseStationInfo.ElevType.BUILDING_HEIGHT;
+        private ALLATIA.Core.Tx.BaseStationInfo.ElevType txElevType = ALLATIA.Core.Tx.BaseStationInfo.ElevType.TRN_AND_BLDG;
+        private ALLATIA.Core.Tx.BaseStationInfo.ElevType rxElevType = ALLATIA.Core.Tx.BaseStationInfo.ElevType.TRN_AND_BLDG;
         /// <summary>
         /// Index of the path point being dragged, or −1 when no drag is in progress.
         /// </summary>
@@ -262,7 +262,7 @@ namespace BraleVio.Studies.Link
         {
             set { groundCoverBrush = value; }
         }
-        public Color NoLandUseColor
+        public System.Drawing.Color NoLandUseColor
         {
             set { noLandUseColor = value; }
         }
@@ -438,7 +438,7 @@ namespace BraleVio.Studies.Link
             setupComplete = false;
             // The unit choice is latched here, and every X/Y conversion uses it until the next
             // Init.
-            isMetric = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric);
+            isMetric = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
             this.txLat = terrainPathFile.TxLat;
             this.txLng = terrainPathFile.TxLng;
             this.rxLat = terrainPathFile.RxLat;
@@ -809,7 +809,7 @@ namespace BraleVio.Studies.Link
             {
                 // Each curved gridline gets 200 points, and every other segment is transparent.
                 int numPtsForSeries = 200;
-                Color gridColor = gridPen.Color;
+                System.Drawing.Color gridColor = gridPen.Color;
                 int gridLineWidth = (int)gridPen.Width;
                 if (gridLineWidth < 1)
                 {
@@ -959,8 +959,8 @@ namespace BraleVio.Studies.Link
                     // Add the endpoint caps...
                     series.Points[0].MarkerStyle = MarkerStyle.Diamond;
                     series.Points[series.Points.Count - 1].MarkerStyle = MarkerStyle.Diamond;
-                    series.Points[0].MarkerColor = Color.OrangeRed;
-                    series.Points[series.Points.Count - 1].MarkerColor = Color.OrangeRed;
+                    series.Points[0].MarkerColor = System.Drawing.Color.OrangeRed;
+                    series.Points[series.Points.Count - 1].MarkerColor = System.Drawing.Color.OrangeRed;
                     series.Points[0].MarkerSize = 8;
                     series.Points[series.Points.Count - 1].MarkerSize = 8;
                 }
@@ -1025,8 +1025,8 @@ namespace BraleVio.Studies.Link
                     // Add the endpoint caps...
                     series.Points[0].MarkerStyle = MarkerStyle.Diamond;
                     series.Points[series.Points.Count - 1].MarkerStyle = MarkerStyle.Diamond;
-                    series.Points[0].MarkerColor = Color.OrangeRed;
-                    series.Points[series.Points.Count - 1].MarkerColor = Color.OrangeRed;
+                    series.Points[0].MarkerColor = System.Drawing.Color.OrangeRed;
+                    series.Points[series.Points.Count - 1].MarkerColor = System.Drawing.Color.OrangeRed;
                     series.Points[0].MarkerSize = 8;
                     series.Points[series.Points.Count - 1].MarkerSize = 8;
                 }
@@ -1074,7 +1074,7 @@ namespace BraleVio.Studies.Link
                                     {
                                         fresnelZoneWidth = 1;
                                     }
-                                    Color fresnelZoneColor = fresnelZoneRadiusPenArr[rNum].Color;
+                                    System.Drawing.Color fresnelZoneColor = fresnelZoneRadiusPenArr[rNum].Color;
                                     ChartDashStyle fresnelChartDashStyle = PenDashStyleToChart(fresnelPen.DashStyle);
                                     double fresnelZoneRadius = fresnelZoneRadiusArr[rNum];
                                     UpdateFresnelForObstructions(fresnelSeries, kFacVal,
@@ -1093,7 +1093,7 @@ namespace BraleVio.Studies.Link
         /// the right endcap. The entries add up to the series' point count.
         /// </summary>
         private List<int> UpdateFresnelForObstructions(Series aFresnelSeries, double kFactor,
-                     double fresnelZoneRadius, Color fresnelZoneColor, int lineWidth, ChartDashStyle chartDashStyle)
+                     double fresnelZoneRadius, System.Drawing.Color fresnelZoneColor, int lineWidth, ChartDashStyle chartDashStyle)
         {
             List<int> numPointsPerObst = new List<int>();
             int numPathPoints = terrainPathFile.Count - 1;
@@ -1249,7 +1249,7 @@ namespace BraleVio.Studies.Link
             terrainSeries.Points.Clear();
             if (this.showTerrainPath)
             {
-                Color terrainColor = terrainPathPen.Color;
+                System.Drawing.Color terrainColor = terrainPathPen.Color;
                 int terrainLineWidth = (int)terrainPathPen.Width;
                 if (terrainLineWidth < 1)
                 {
@@ -1370,7 +1370,7 @@ namespace BraleVio.Studies.Link
                                 float stubWidth = 8;
                                 // Buildings get an 8-pixel square; every other type gets two
                                 // stacked chevrons.
-                                if (obstructionType == LinkObstacle.LinkObstaclesType.BUILDING)
+                                if (obstructionType == LinkObstacle.LinkObstaclesType.BUILDING_EDIT)
                                 {
                                     theGraphics.DrawRectangle(drawPen, basePoint.X - stubWidth / 2, topPoint.Y, stubWidth, stubWidth);
                                 }
@@ -1476,7 +1476,7 @@ namespace BraleVio.Studies.Link
                         }
                     }
 
-                    Color pointColor = noLandUseColor;
+                    System.Drawing.Color pointColor = noLandUseColor;
                     // The colour is looked up by clutter name. A name missing from a non-null map
                     // keeps noLandUseColor.
                     if (this.groundCoverColorMap != null && this.groundCoverColorMap.getDescriptions().Contains(clutterType))
@@ -1495,7 +1495,7 @@ namespace BraleVio.Studies.Link
                         // With no colour map the colour comes from the code itself. Code 2 gives
                         // 1,000,000 = 0x0F4240, i.e. R 15, G 66, B 64. The alpha is replaced by
                         // 210 when the point is coloured.
-                        pointColor = Color.FromArgb(clutterCode * 500000);
+                        pointColor = System.Drawing.Color.FromArgb(clutterCode * 500000);
                     }
                     // The color is now set...so set the point. Mimic the color of the path points, but use a lower alpha channel
                     double effEarthChange = 0;
@@ -1509,7 +1509,7 @@ namespace BraleVio.Studies.Link
                     {
                         // Add the first one...
                         clutterSeries.Points.AddXY(TerrainPathPoint.DistanceInUnits, (TerrainPathPoint.TerrainElevationInUnits + TerrainPathPoint.ClutterHtInUnits + effEarthChange));
-                        clutterSeries.Points[clutterSeries.Points.Count - 1].Color = Color.FromArgb(210, pointColor.R, pointColor.G, pointColor.B);
+                        clutterSeries.Points[clutterSeries.Points.Count - 1].Color = System.Drawing.Color.FromArgb(210, pointColor.R, pointColor.G, pointColor.B);
                         double valuesForArea = clutterSeries.Points[clutterSeries.Points.Count - 1].YValues[0];
                         clutterSeries.Points[clutterSeries.Points.Count - 1].YValues = new double[] { valuesForArea, clutterMinY };
                         clutterPathList.Add(TerrainPathPoint);
@@ -1548,7 +1548,7 @@ namespace BraleVio.Studies.Link
                         }
                         // ...and now add the last point...either way
                         clutterSeries.Points.AddXY(TerrainPathPoint.DistanceInUnits, (TerrainPathPoint.TerrainElevationInUnits + TerrainPathPoint.ClutterHtInUnits + effEarthChange));
-                        clutterSeries.Points[clutterSeries.Points.Count - 1].Color = Color.FromArgb(210, pointColor.R, pointColor.G, pointColor.B);
+                        clutterSeries.Points[clutterSeries.Points.Count - 1].Color = System.Drawing.Color.FromArgb(210, pointColor.R, pointColor.G, pointColor.B);
                         double valuesForArea1 = clutterSeries.Points[clutterSeries.Points.Count - 1].YValues[0];
                         clutterSeries.Points[clutterSeries.Points.Count - 1].YValues = new double[] { valuesForArea1, clutterMinY };
                         clutterPathList.Add(TerrainPathPoint);
@@ -1564,7 +1564,7 @@ namespace BraleVio.Studies.Link
         /// curvedYAxisSeries the Y endpoints are ignored. Instead one horizontal line is drawn per
         /// Y-axis interval, and each is bent upward (aSign +1).
         /// </summary>
-        private void ModifySeriesWithEffEarth(Series seriesToModify, int numPtsToCreate, Color colorOfLine,
+        private void ModifySeriesWithEffEarth(Series seriesToModify, int numPtsToCreate, System.Drawing.Color colorOfLine,
                 int widthOfLine, ChartDashStyle chartDashStyle, double startXInUnits, double endXInUnits,
                 double startYInUnits, double endYInUnits, double kFactor)
         {
@@ -1646,7 +1646,7 @@ namespace BraleVio.Studies.Link
                         // style is passed.
                         if (i == 0 || i % 2 == 0)
                         {
-                            seriesToModify.Points[seriesToModify.Points.Count - 1].Color = Color.Transparent;
+                            seriesToModify.Points[seriesToModify.Points.Count - 1].Color = System.Drawing.Color.Transparent;
                             continue;
                         }
                     }
@@ -1669,8 +1669,8 @@ namespace BraleVio.Studies.Link
             buildingSeries.Points.Clear();
             if (this.showBuilding)
             {
-                buildingSeries.BorderColor = Color.Black;
-                buildingSeries.Color = Color.FromArgb(50, Color.Black);
+                buildingSeries.BorderColor = System.Drawing.Color.Black;
+                buildingSeries.Color = System.Drawing.Color.FromArgb(50, System.Drawing.Color.Black);
                 // Handle the boolean style of ChartHatchStyle (within DataVisualization)
                 buildingSeries.BackHatchStyle = ChartHatchStyle.None;
                 if (buildingBrush is System.Drawing.Drawing2D.HatchBrush)
@@ -1722,8 +1722,8 @@ namespace BraleVio.Studies.Link
                             {
                                 buildingSeries.Points.AddXY(xVal, topY);
                                 buildingSeries.Points[buildingSeries.Points.Count - 1].YValues = new double[] { topY, topY };
-                                buildingSeries.Points[buildingSeries.Points.Count - 1].Color = Color.Transparent;
-                                buildingSeries.Points[buildingSeries.Points.Count - 1].BorderColor = Color.Transparent;
+                                buildingSeries.Points[buildingSeries.Points.Count - 1].Color = System.Drawing.Color.Transparent;
+                                buildingSeries.Points[buildingSeries.Points.Count - 1].BorderColor = System.Drawing.Color.Transparent;
                             }
                             buildingSeries.Points.AddXY(xVal, topY);
                             buildingSeries.Points[buildingSeries.Points.Count - 1].YValues = new double[] { topY, topY };
@@ -1964,9 +1964,9 @@ namespace BraleVio.Studies.Link
                         // Highlight the two endpoints
                         if (pathSeries1.Points[0].MarkerBorderWidth != 2)
                         {
-                            pathSeries1.Points[0].MarkerBorderColor = Color.BlueViolet;
+                            pathSeries1.Points[0].MarkerBorderColor = System.Drawing.Color.BlueViolet;
                             pathSeries1.Points[0].MarkerBorderWidth = 2;
-                            pathSeries1.Points[pathSeries1.Points.Count - 1].MarkerBorderColor = Color.BlueViolet;
+                            pathSeries1.Points[pathSeries1.Points.Count - 1].MarkerBorderColor = System.Drawing.Color.BlueViolet;
                             pathSeries1.Points[pathSeries1.Points.Count - 1].MarkerBorderWidth = 2;
                             foreach (DataPoint dPnt in pathSeries1.Points)
                             {
@@ -2032,7 +2032,7 @@ namespace BraleVio.Studies.Link
                                             "\r\n terrain height: " + (fHeight).ToString("F3") + heightUnit +
                                             "\r\n total height:  " + (obsHt + fHeight).ToString("F3") + heightUnit +
                                             "\r\n distance: " + (obsDist).ToString("F3") + obsDistUnit +
-                                            "\r\n type:     " + (lo.ObstacleType == LinkObstacle.LinkObstaclesType.TREE ? "Tree" : "Building");
+                                            "\r\n type:     " + (lo.ObstacleType == LinkObstacle.LinkObstaclesType.TREE_EDIT ? "Tree" : "Building");
                                         obstacleMenuStrip.Items.Add(new ToolStripLabel(obstacleDetails));
                                         obstacleMenuStrip.Items[0].Enabled = false;
                                         obstacleMenuStrip.Items.Add(new ToolStripSeparator());
@@ -2268,7 +2268,7 @@ namespace BraleVio.Studies.Link
                         double terrainElev2 = YUnitsToMeters(terrainElev);
                         if (obstrHt > 0)
                         {
-                            LinkObstacle.LinkObstaclesType ot = LinkObstacle.LinkObstaclesType.TREE;
+                            LinkObstacle.LinkObstaclesType ot = LinkObstacle.LinkObstaclesType.TREE_EDIT;
                             PlaceObstacleDlg addObstacle = new PlaceObstacleDlg(obstrHt, ot, terrainElev2, isMetric);
                             if (addObstacle.ShowDialog(this) == DialogResult.OK)
                             {
@@ -2328,7 +2328,7 @@ namespace BraleVio.Studies.Link
                 {
                     double terrainEleTx = terrainPathFile[0].TerrainElevationInUnits;
                     double aglHt = Math.Ceiling(terrainEleTx) + Math.Ceiling(terrainPathFile[0].BuildingHtInUnits);
-                    if (this.txElevType == ALLATIA.Core.Tx.BaseStationInfo.ElevType.BUILDING_HEIGHT)
+                    if (this.txElevType == ALLATIA.Core.Tx.BaseStationInfo.ElevType.TRN_AND_BLDG)
                     {
                         if (pathYTrueValues[0] < aglHt)
                         {
@@ -2352,7 +2352,7 @@ namespace BraleVio.Studies.Link
                         double terrainEleRx = terrainPathFile[numPoints - 1].TerrainElevationInUnits;
                         double newValue = Math.Ceiling(terrainEleRx) + Math.Ceiling(terrainPathFile[numPoints].BuildingHtInUnits);
 
-                        if (this.rxElevType == ALLATIA.Core.Tx.BaseStationInfo.ElevType.BUILDING_HEIGHT)
+                        if (this.rxElevType == ALLATIA.Core.Tx.BaseStationInfo.ElevType.TRN_AND_BLDG)
                         {
                             if (pathYTrueValues[1] < newValue)
                             {

@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 
 using ALLATIA.Util;
 using ALLATIA.Util.Comm.SPCommService;
-using ALLATIA.Core.LandCover;
 using ALLATIA.Core.GeoMap;
 using ALLATIA.Geo;
 using ALLATIA.Core.Link;
@@ -18,16 +17,13 @@ using ALLATIA.Core.PropModel;
 using ALLATIA.Core.Tx;
 using ALLATIA.Core.SystemInfo;
 using ALLATIA.Core.Studies.Fortran.RayTracing;
-using ALLATIA.Core.TerSeg;
-using ALLATIA.Core.Studies.Fortran.Common;
-using ALLATIA.Core.Studies.Fortran.Global;
+using static ALLATIA.Core.Studies.Fortran.Global;
 using ALLATIA.Core.ALLATIAColor;
 using ALLATIA.Core;
 
 using System.Windows.Forms;
 using System.IO;
 using System.Drawing;
-using ALLATIA.MapUtil;
 
 namespace BraleVio.Studies.Link
 {
@@ -169,7 +165,7 @@ namespace BraleVio.Studies.Link
             // rxPower starts as the path loss result and is replaced below only for a USER_DEFINED
             // model that has a data directory.
             float rxPower = (float)_PathLossInfo.RxSignalLevel;
-            if (propModel.ModelType == PropModel.PropModelType.USER_DEFINED)
+            if (propModel.ModelType == PropModel.PropModelType.PMT_REMCOM_X3D_RAY_TRACING)
             {
                 double txRxDynamicRange, rxNoise, rxChannelGain, rxCINRatio, rxRsNet;
                 // These values stay in place when remcomDataDir is null. rxPower then keeps the
@@ -371,7 +367,7 @@ namespace BraleVio.Studies.Link
                 {
                     siteInfo.Latitude = lat;
                     siteInfo.Longitude = lng;
-                    if (siteInfo.ElevationType == BaseStationInfo.ElevType.AntennaLocation)//Antenna height
+                    if (siteInfo.ElevationType == BaseStationInfo.ElevType.MANUAL_AMSL)//Antenna height
                     {
                         // For antenna-location sites the ground elevation is zero, and the value
                         // passed in is used as the antenna height further down.
@@ -407,7 +403,7 @@ namespace BraleVio.Studies.Link
                     }
                     else
                     {
-                        if (siteInfo.ElevationType == BaseStationInfo.ElevType.AntennaLocation)//Antenna height
+                        if (siteInfo.ElevationType == BaseStationInfo.ElevType.MANUAL_AMSL)//Antenna height
                         {
                             linkChart1.RxTerrainHt = 0.0;
                         }
@@ -427,7 +423,7 @@ namespace BraleVio.Studies.Link
                     double rxAntHeight = linkChart1.RxAntHeight;
                     if (!isMetric)
                         rxAntHeight = rxAntHeight * 0.3048;
-                    if (siteInfo.ElevationType == BaseStationInfo.ElevType.AntennaLocation)//Antenna height
+                    if (siteInfo.ElevationType == BaseStationInfo.ElevType.MANUAL_AMSL)//Antenna height
                     {
                         // For an antenna-location site, the elevation value passed in becomes the
                         // Rx antenna height, converted when not metric.
@@ -450,7 +446,7 @@ namespace BraleVio.Studies.Link
 
                     string selectedLinkName = _tsLinkNames.SelectedItem.ToString();
                     allatia.pathProfile.PathProfile profile;
-                    string msg = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.First, linkInfo, _LinkGroups,
+                    string msg = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.AUTO_REBUILD, linkInfo, _LinkGroups,
                           _LinkReliabilityInfos, this._CommonBlocksInfo, out profile);
                     // A non-empty message means the rebuild failed, and the method returns without
                     // showing it.
@@ -633,7 +629,7 @@ namespace BraleVio.Studies.Link
             LinkInfo linkInfo = _LinkInfoList.GetFocusLink();
             allatia.pathProfile.PathProfile profile;
 
-            string errorMsg = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.First, linkInfo, _LinkGroups, 
+            string errorMsg = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.AUTO_REBUILD, linkInfo, _LinkGroups, 
                     _LinkReliabilityInfos, _CommonBlocksInfo, out profile);
             if (errorMsg.Length > 0)
                 MessageBox.Show(errorMsg + "\nSelected link change not completed!");
@@ -824,12 +820,12 @@ namespace BraleVio.Studies.Link
             LinkAntennaInfo txInfo = LinkInfoList.GetTx(linkInfo);
             LinkAntennaInfo rxInfo = LinkInfoList.GetRx(linkInfo);
             double height = linkChart1.TxAntHeight;
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC)
                 height = height * 0.3048;
             txInfo.AntennaHeight = height;
 
             height = linkChart1.RxAntHeight;
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC)
                 height = height * 0.3048;
             rxInfo.AntennaHeight = height;
         }

@@ -7,38 +7,14 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Security.Cryptography;
 using System.Windows.Forms.DataVisualization.Charting;
-using ALLATIA.MxAssistant;
 using ALLATIA.Core;
-using ALLATIA.Core.CustomLicense;
 using ALLATIA.Core.ALLATIAColor;
 using ALLATIA.Core.Link;
 
-using ALLATIA.DatabaseInterface;
-using WelleTor.Database.LibMan;
-using BraleVio.FillProps;
-using WelleTor.Database.LibMan.PathLossModels;
-using BraleVio.Map;
 
-using ALLATIA.Core.Applications;
-using BraleVio.LinkAnalyzer;
-using BraleVio.PenColor;
-using BraleVio.PreferenceLibManager;
-using BraleVio.WindTurbines;
-using BraleVio.Misc;
-using BraleVio.Studies.Summary;
 
-using BraleVio.RangeDataSummary;
-using BraleVio.RangeProp;
-using WelleTor.Database.LibMan.TheoreticalModels;
-using WelleTor.Database.LibMan.Antennas;
-using WelleTor.Database.LibMan.Radios;
 using ALLATIA.Core;
-using ALLATIA.Core.PropPath;
-using ALLATIA.Core.PropBldgInfo;
-using ALLATIA.Core.PropDataExtractor;
-using ALLATIA.Engineering.PropModels.TreeVegetation;
 
-using ALLATIA.DatabaseUpdater;
 
 namespace BraleVio.Studies.Link
 {
@@ -133,7 +109,7 @@ namespace BraleVio.Studies.Link
                 // is the foreground and white is the background.
                 switch (style)
                 {
-                    case FillDesc.StyleType.Solid:
+                    case FillDesc.StyleType.SOLID:
                         if (item == 0)
                         {
                             b = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
@@ -143,25 +119,25 @@ namespace BraleVio.Studies.Link
                             b = new System.Drawing.SolidBrush(solidBrushColor);
                         }
                         break;
-                    case FillDesc.StyleType.Horizontal:
+                    case FillDesc.StyleType.HORIZONTAL:
                         b = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Horizontal, solidBrushColor, System.Drawing.Color.White);
                         break;
-                    case FillDesc.StyleType.Vertical:
+                    case FillDesc.StyleType.VERTICAL:
                         b = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Vertical, solidBrushColor, System.Drawing.Color.White);
                         break;
                     // The names cross over: BackDiagonal maps to ForwardDiagonal and ForeDiagonal
                     // to BackwardDiagonal. UpdateDataFromStyleDialog maps them back the same way,
                     // so a saved style comes back unchanged; change both places together.
-                    case FillDesc.StyleType.BackDiagonal:
+                    case FillDesc.StyleType.BACK_SLASH_DIAGONAL:
                         b = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.ForwardDiagonal, solidBrushColor, System.Drawing.Color.White);
                         break;
-                    case FillDesc.StyleType.ForeDiagonal:
+                    case FillDesc.StyleType.FORWARD_SLASH_DIAGONAL:
                         b = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.BackwardDiagonal, solidBrushColor, System.Drawing.Color.White);
                         break;
-                    case FillDesc.StyleType.Cross:
+                    case FillDesc.StyleType.CROSS:
                         b = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.Cross, solidBrushColor, System.Drawing.Color.White);
                         break;
-                    case FillDesc.StyleType.DiagonalCross:
+                    case FillDesc.StyleType.DIAGONAL_CROSS:
                         b = new System.Drawing.Drawing2D.HatchBrush(System.Drawing.Drawing2D.HatchStyle.DiagonalCross, solidBrushColor, System.Drawing.Color.White);
                         break;
                 }
@@ -226,19 +202,19 @@ namespace BraleVio.Studies.Link
                 PenDesc.DashStyleType pds = pd.Style;
                 switch (pds)
                 {
-                    case PenDesc.DashStyleType.Solid:
+                    case PenDesc.DashStyleType.SOLID:
                         p.DashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                         break;
-                    case PenDesc.DashStyleType.Dash:
+                    case PenDesc.DashStyleType.DASH:
                         p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                         break;
-                    case PenDesc.DashStyleType.Dot:
+                    case PenDesc.DashStyleType.DOT:
                         p.DashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                         break;
-                    case PenDesc.DashStyleType.DashDot:
+                    case PenDesc.DashStyleType.DASH_DOT:
                         p.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
                         break;
-                    case PenDesc.DashStyleType.DashDotDot:
+                    case PenDesc.DashStyleType.DASH_DOT_DOT:
                         p.DashStyle = System.Drawing.Drawing2D.DashStyle.DashDotDot;
                         break;
                 }
@@ -423,11 +399,11 @@ namespace BraleVio.Studies.Link
                     solidBrushColor = ((SolidBrush)b).Color;
                     if (item == 0)
                     {
-                        _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.Solid;
+                        _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.SOLID;
                     }
                     else
                     {
-                        _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.Solid;
+                        _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.SOLID;
                     }
                 }
                 else
@@ -440,62 +416,62 @@ namespace BraleVio.Studies.Link
                         case HatchStyle.Horizontal:
                             if (item == 0)
                             {
-                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.Horizontal;
+                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.HORIZONTAL;
                             }
                             else
                             {
-                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.Horizontal;
+                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.HORIZONTAL;
                             }
                             break;
                         case HatchStyle.Vertical:
                             if (item == 0)
                             {
-                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.Vertical;
+                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.VERTICAL;
                             }
                             else
                             {
-                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.Vertical;
+                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.VERTICAL;
                             }
                             break;
                         // This reverses the crossed diagonal mapping in SetupStyleDialog.
                         case HatchStyle.ForwardDiagonal:
                             if (item == 0)
                             {
-                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.BackDiagonal;
+                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.BACK_SLASH_DIAGONAL;
                             }
                             else
                             {
-                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.BackDiagonal;
+                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.BACK_SLASH_DIAGONAL;
                             }
                             break;
                         case HatchStyle.BackwardDiagonal:
                             if (item == 0)
                             {
-                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.ForeDiagonal;
+                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.FORWARD_SLASH_DIAGONAL;
                             }
                             else
                             {
-                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.ForeDiagonal;
+                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.FORWARD_SLASH_DIAGONAL;
                             }
                             break;
                         case HatchStyle.Cross:
                             if (item == 0)
                             {
-                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.Cross;
+                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.CROSS;
                             }
                             else
                             {
-                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.Cross;
+                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.CROSS;
                             }
                             break;
                         case HatchStyle.DiagonalCross:
                             if (item == 0)
                             {
-                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.DiagonalCross;
+                                _LinkStudyPrefs.LandUseClutterFillStyle = FillDesc.StyleType.DIAGONAL_CROSS;
                             }
                             else
                             {
-                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.DiagonalCross;
+                                _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.DIAGONAL_CROSS;
                             }
                             break;
                     }
@@ -512,23 +488,23 @@ namespace BraleVio.Studies.Link
                     Pen resultPen = _StyleDialog.GetLineStylePen(lineItem);
                     pd.Width = resultPen.Width;
                     // Any dash style not listed, such as Custom, is saved as Solid.
-                    PenDesc.DashStyleType dst = PenDesc.DashStyleType.Solid;
+                    PenDesc.DashStyleType dst = PenDesc.DashStyleType.SOLID;
                     switch (resultPen.DashStyle)
                     {
                         case System.Drawing.Drawing2D.DashStyle.Solid:
-                            dst = PenDesc.DashStyleType.Solid;
+                            dst = PenDesc.DashStyleType.SOLID;
                             break;
                         case System.Drawing.Drawing2D.DashStyle.Dash:
-                            dst = PenDesc.DashStyleType.Dash;
+                            dst = PenDesc.DashStyleType.DASH;
                             break;
                         case System.Drawing.Drawing2D.DashStyle.Dot:
-                            dst = PenDesc.DashStyleType.Dot;
+                            dst = PenDesc.DashStyleType.DOT;
                             break;
                         case System.Drawing.Drawing2D.DashStyle.DashDot:
-                            dst = PenDesc.DashStyleType.DashDot;
+                            dst = PenDesc.DashStyleType.DASH_DOT;
                             break;
                         case System.Drawing.Drawing2D.DashStyle.DashDotDot:
-                            dst = PenDesc.DashStyleType.DashDotDot;
+                            dst = PenDesc.DashStyleType.DASH_DOT_DOT;
                             break;
                     }
                     pd.Style = dst;

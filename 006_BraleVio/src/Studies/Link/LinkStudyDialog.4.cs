@@ -7,40 +7,21 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO.Ports;
 using System.Xml;
-using ALLATIA.TerrainEngine.Fortran;
-using ALLATIA.DetOptimizer;
 using ALLATIA.Core;
-using ALLATIA.Core.Feeder;
 using ALLATIA.Core.Tx;
 using ALLATIA.Core.Link;
 using ALLATIA.Core.Studies.Fortran;
 using ALLATIA.Core.Studies.Fortran.Links;
-using ALLATIA.Core.Studies.Fortran.Study;
-using ALLATIA.Core.FortranInterface;
 using BraleVio.Studies.PropagationModels;
 using BraleVio.RF_Systems.Links;
-using ALLATIA.Util.Misc;
 using ALLATIA.Geo;
-using ALLATIAUtilM;
 using ALLATIA.Util.Help;
 using ALLATIA.Util.Comm;
-using ALLATIACoreM;
-using ALLATIA.WinUtil.Controls;
-using GeoMapUtilM;
-using mxxAssistant;
-using ALLATIAWinUtilM;
-using DetOptimizerIF;
 using System.Text.RegularExpressions;
-using ALLATIA.Gearthy;
-using BraleVio.RF_Systems.Common;
 using ALLATIA.Core.Tx.Group;
 using allatia.pathProfile;
 using System.Linq;
-using ALLATIA.DBAccess.MetaDataDS;
 
-using ALLATIA.PathLossEngine.Fortran;
-using ALLATIA.PathLossEngine.FortranInterface;
-using ALLATIA.PathLossEngine.Models;
 
 namespace BraleVio.Studies.Link
 {
@@ -98,24 +79,24 @@ namespace BraleVio.Studies.Link
             ALLATIA.Core.PenDesc penDesc = new ALLATIA.Core.PenDesc();
             penDesc.Color = new ALLATIA.Core.Color(aPen.Color);
             // Dash styles with no counterpart, such as Custom, fall back to solid.
-            ALLATIA.Core.PenDesc.DashStyleType dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DashSolid;
+            ALLATIA.Core.PenDesc.DashStyleType dashStyle = ALLATIA.Core.PenDesc.DashStyleType.SOLID;
 
             switch (aPen.DashStyle)
             {
                 case System.Drawing.Drawing2D.DashStyle.Solid:
-                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DashSolid;
+                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.SOLID;
                     break;
                 case System.Drawing.Drawing2D.DashStyle.Dash:
-                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DashDash;
+                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DASH;
                     break;
                 case System.Drawing.Drawing2D.DashStyle.Dot:
-                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DashDot;
+                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DOT;
                     break;
                 case System.Drawing.Drawing2D.DashStyle.DashDot:
-                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DashDashDot;
+                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DASH_DOT;
                     break;
                 case System.Drawing.Drawing2D.DashStyle.DashDotDot:
-                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DashDashDotDot;
+                    dashStyle = ALLATIA.Core.PenDesc.DashStyleType.DASH_DOT_DOT;
                     break;
                 default:
                     break;
@@ -135,19 +116,19 @@ namespace BraleVio.Studies.Link
             System.Drawing.Drawing2D.DashStyle netDashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
             switch (allatiaDashStyle)
             {
-                case ALLATIA.Core.PenDesc.DashStyleType.DashSolid:
+                case ALLATIA.Core.PenDesc.DashStyleType.SOLID:
                     netDashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
                     break;
-                case ALLATIA.Core.PenDesc.DashStyleType.DashDash:
+                case ALLATIA.Core.PenDesc.DashStyleType.DASH:
                     netDashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
                     break;
-                case ALLATIA.Core.PenDesc.DashStyleType.DashDot:
+                case ALLATIA.Core.PenDesc.DashStyleType.DOT:
                     netDashStyle = System.Drawing.Drawing2D.DashStyle.Dot;
                     break;
-                case ALLATIA.Core.PenDesc.DashStyleType.DashDashDot:
+                case ALLATIA.Core.PenDesc.DashStyleType.DASH_DOT:
                     netDashStyle = System.Drawing.Drawing2D.DashStyle.DashDot;
                     break;
-                case ALLATIA.Core.PenDesc.DashStyleType.DashDashDotDot:
+                case ALLATIA.Core.PenDesc.DashStyleType.DASH_DOT_DOT:
                     netDashStyle = System.Drawing.Drawing2D.DashStyle.DashDotDot;
                     break;
                 default:
@@ -513,14 +494,14 @@ namespace BraleVio.Studies.Link
 
             // The chart works in display units; heights are held in metres and converted to feet
             // here (1 m = 3.2808 ft, so 30 m shows as 98.4 ft).
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.MEASUREUNIT_FEETINCHES)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 TxAntennaHeight *= 3.280839895013123;
             }
             linkChart1.TxAntHeight = TxAntennaHeight;
             LinkAntennaInfo Rx = LinkInfoList.GetRx(linkInfo);
             TxAntennaHeight = ((ALLATIA.Core.Tx.AntennaInfo)Rx).AntennaHeight;
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.MEASUREUNIT_FEETINCHES)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 TxAntennaHeight *= 3.280839895013123;
             }
@@ -534,7 +515,7 @@ namespace BraleVio.Studies.Link
                 linkChart1.TxTerrainHt = linkInfo.Second.Elevation;
                 linkChart1.RxTerrainHt = linkInfo.First.Elevation; 
             }
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.MEASUREUNIT_FEETINCHES)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 linkChart1.TxTerrainHt *= 3.280839895013123;
                 linkChart1.RxTerrainHt *= 3.280839895013123;
@@ -562,7 +543,7 @@ namespace BraleVio.Studies.Link
             }
 
             PathProfile tempPath;
-            String errorStr = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.SELECTED_PATH,
+            String errorStr = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.AUTO_REBUILD,
                                 linkInfo,
                                 _LinkGroups,
                                 _LinkReliabilityInfos,
@@ -695,7 +676,7 @@ namespace BraleVio.Studies.Link
 
             // Have link details dialog save off the path.
             PathProfile tempPath;
-            String errorStr = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.SELECTED_PATH,
+            String errorStr = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.AUTO_REBUILD,
                 linkInfo,
                 _LinkGroups,
                 _LinkReliabilityInfos,

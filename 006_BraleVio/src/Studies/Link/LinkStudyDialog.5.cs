@@ -8,7 +8,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using allatia.geoMap;
-using allatia.graphDataUtils;
 using allatia.propBasics;
 using allatia.sphericalGeometry;
 
@@ -17,10 +16,9 @@ using ALLATIA.Core.GeoMap;
 using ALLATIA.Core.Link;
 using ALLATIA.Core.PropModel;
 using ALLATIA.Core.Studies;
-using ALLATIA.Core.Studies.Fortran.Global;
-using ALLATIA.Core.Studies.UplinkIX;
+using static ALLATIA.Core.Studies.Fortran.Global;
+using static ALLATIA.Core.Studies.UplinkIX;
 using ALLATIA.Core.Tx;
-using ALLATIA.DBS;
 
 using Float64 = System.Double;
 using MeasurementSystem = ALLATIA.Geo.MeasurementSystem;
@@ -105,7 +103,7 @@ namespace BraleVio.Studies.Link {
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Polarization:",
                           firstSite.TXLinkAntennaInfo.Polarization.ToString(), ref printStringList);
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) {
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) {
                 Float64 val2 = firstSite.TXLinkAntennaInfo.AntennaHeight;
                 oldTxt = val2.ToString("F2") + " m";
             } else {
@@ -123,7 +121,7 @@ namespace BraleVio.Studies.Link {
             Float64 firstSiteAntennaHeightM = firstSite.TXLinkAntennaInfo.AntennaHeight + firstSite.Elevation;
             Float64 secondSiteAntennaHeightM = secondSite.TXLinkAntennaInfo.AntennaHeight + secondSite.Elevation;
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) {
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) {
                 oldTxt = firstSiteAntennaHeightM.ToString("F2") + " m";
             } else {
                 oldTxt = (firstSiteAntennaHeightM * 3.280839895013123).ToString("F2") + " ft";
@@ -160,7 +158,7 @@ namespace BraleVio.Studies.Link {
             String str = " dBi";
             // With dipole-referenced display the stored dBi gain is lowered by DBI_TO_DBD and
             // labelled dBd.
-            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.Dipole) {
+            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd) {
                 gain -= MapPrefInfo.DBI_TO_DBD;
                 str = " dBd";
             }
@@ -186,7 +184,7 @@ namespace BraleVio.Studies.Link {
             oldTxt = eirp2.ToString("F2") + " " + strPower;
 
             String str2 = "ERPi";
-            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.Dipole) {
+            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd) {
                 str2 = "ERPd";
             }
 
@@ -227,7 +225,7 @@ namespace BraleVio.Studies.Link {
 
             Float64 pathLength = LinkStudyUtils.PathLengthInKM(focusLink);
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) {
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) {
                 newTxt = pathLength.ToString("F4") + " km";
             } else {
                 // Kilometres to miles, e.g. 10 km × 0.62137 = 6.2137 mi.
@@ -450,11 +448,11 @@ namespace BraleVio.Studies.Link {
 
             // The receiver noise level depends on whether the uplink temperature setting is the
             // planning one.
-            Float64 rxNoiseLevel = secondSite.LinkReceiverInfo.GetNoiseLevel(commonBlocksInfo.UplinkIX.Temperature == TemperatureType.Planning);
+            Float64 rxNoiseLevel = secondSite.LinkReceiverInfo.GetNoiseLevel(commonBlocksInfo.UplinkIX.Temperature == TemperatureType.STANDARD);
             String strNoiseLevel = rxNoiseLevel.ToString("F2") + " dBmW";
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Receiver noise level:", strNoiseLevel, ref printStringList);
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) {
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) {
                 Float64 val1 = secondSite.RXLinkAntennaInfo.AntennaHeight;
                 newTxt = val1.ToString("F2") + " m";
             } else {
@@ -470,7 +468,7 @@ namespace BraleVio.Studies.Link {
             // antenna.
             Float64 secondSiteAntennaHeightM = secondSite.RXLinkAntennaInfo.AntennaHeight + secondSite.Elevation;
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) {
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) {
                 newTxt = secondSiteAntennaHeightM.ToString("F2") + " m";
             } else {
                 newTxt = (secondSiteAntennaHeightM * 3.280839895013123).ToString("F2") + " ft";
@@ -506,7 +504,7 @@ namespace BraleVio.Studies.Link {
 
             Float64 gain = secondSite.TXLinkAntennaInfo.AntennaGain;
             strAntenna = " dBi";
-            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.Dipole) {
+            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd) {
                 gain -= MapPrefInfo.DBI_TO_DBD;
                 strAntenna = " dBd";
             }
@@ -696,7 +694,7 @@ namespace BraleVio.Studies.Link {
                 Int32 charOffset = (Int32)((pageRect.Width - pageRect.X) / 2.0f); //turn it to an int, so it rounds down
                 Int32 startPosition = charOffset - ((Int32)courier16cbCharWidth * (numChars / 2));
 
-                e.Graphics.DrawString(linkText, courier16Bold, new SolidBrush(Color.Black),
+                e.Graphics.DrawString(linkText, courier16Bold, new SolidBrush(System.Drawing.Color.Black),
                                       new PointF(startPosition, pageRect.Y + curPrintHeightYInPts));
 
                 curPrintHeightYInPts += linesPerPage16cbHeight;
@@ -763,7 +761,7 @@ namespace BraleVio.Studies.Link {
                         return;
                     }
 
-                    e.Graphics.DrawString(txt, courierNew8, new SolidBrush(Color.Black), new PointF(pageRect.X + indent + offset, curXY.Y));
+                    e.Graphics.DrawString(txt, courierNew8, new SolidBrush(System.Drawing.Color.Black), new PointF(pageRect.X + indent + offset, curXY.Y));
                     curPrintHeightYInPts += pointF.Y;
 
                     //advance to the next group to print
@@ -829,7 +827,7 @@ namespace BraleVio.Studies.Link {
                 for (Int32 n = _CurPrintLine; n < titles.Length; n++) {
                     String str1 = titles[n].PadRight(11) + data[n];
 
-                    e.Graphics.DrawString(str1, courierNew8, new SolidBrush(Color.Black),
+                    e.Graphics.DrawString(str1, courierNew8, new SolidBrush(System.Drawing.Color.Black),
                                           new PointF(pageRect.X + indent + offsetX,
                                               pageRect.Y + curPrintHeightYInPts));
 

@@ -10,19 +10,15 @@ using System.Windows.Forms;
 using ALLATIA.Core;
 using ALLATIA.Core.Link;
 using ALLATIA.Core.Link.Group;
-using ALLATIA.Core.Propagation;
 using ALLATIA.Core.PropModel;
-using ALLATIA.Core.Terrain;
-using ALLATIA.Core.Studies.Fortran.Global;
+using static ALLATIA.Core.Studies.Fortran.Global;
 using ALLATIA.Core.SystemInfo;
 using ALLATIA.Util;
-using MigraDoc.DocumentObjectModel;
-using MigraDoc.DocumentObjectModel.Shapes;
-using MigraDoc.DocumentObjectModel.Tables;
-using MigraDoc.Rendering;
-using PdfSharp.Pdf;
-using ALLATIA.UI.Widgets;
-using ALLATIA.Database.PathLossTablesLTE;
+using MigraDocCore.DocumentObjectModel;
+using MigraDocCore.DocumentObjectModel.Shapes;
+using MigraDocCore.DocumentObjectModel.Tables;
+using MigraDocCore.Rendering;
+using PdfSharpCore.Pdf;
 
 namespace BraleVio.Studies.Link
 {
@@ -44,9 +40,9 @@ namespace BraleVio.Studies.Link
             // the user picks an existing path in the setup dialog.
             string pdfPath = DataPath.GetProjectDir() + "LinkStudy_" + System.Guid.NewGuid() + ".pdf";
             //defualt values for section control
-            MigraDoc.DocumentObjectModel.Unit pageHeight;
-            MigraDoc.DocumentObjectModel.Unit pageWidth;
-            MigraDoc.DocumentObjectModel.Section section;
+            MigraDocCore.DocumentObjectModel.Unit pageHeight;
+            MigraDocCore.DocumentObjectModel.Unit pageWidth;
+            MigraDocCore.DocumentObjectModel.Section section;
             List<bool> listSectionEnabled = new List<bool>();
             // One enabled flag per report section is handed to the setup dialog, which may replace
             // this list with its own.
@@ -113,13 +109,13 @@ namespace BraleVio.Studies.Link
             pageWidth = doc.DefaultPageSetup.PageWidth;
             if (displayLandscape)
             {
-                doc.DefaultPageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Landscape;
+                doc.DefaultPageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Landscape;
                 pageHeight = doc.DefaultPageSetup.PageWidth;
                 pageWidth = doc.DefaultPageSetup.PageHeight;
             }
             else
             {
-                doc.DefaultPageSetup.Orientation = MigraDoc.DocumentObjectModel.Orientation.Portrait;
+                doc.DefaultPageSetup.Orientation = MigraDocCore.DocumentObjectModel.Orientation.Portrait;
             }
 
             //setting up basic paging info
@@ -161,7 +157,7 @@ namespace BraleVio.Studies.Link
 			// exist when RenderDocument runs.
 			string tempBitMapName = "_Temp_ForPDFGen_GraphBitmap.bmp"; 	
 			chartBitmap.Save(tempBitMapName, System.Drawing.Imaging.ImageFormat.Bmp);
-            MigraDoc.DocumentObjectModel.Shapes.Image chartImage = section.AddImage(tempBitMapName);	
+            MigraDocCore.DocumentObjectModel.Shapes.Image chartImage = section.AddImage(tempBitMapName);	
             // The image is drawn at 80% of its allotted height and 95% of the page width, then
             // shifted 50 points left.
             chartImage.Height = (double)((double)pageHeight * graphHeightRatio * 0.8);
@@ -319,7 +315,7 @@ namespace BraleVio.Studies.Link
                 }
             }
             // This draws a 1.5 pt black box around both columns and every row.
-            table.SetEdge(0, 0, 2, table.Rows.Count, MigraDoc.DocumentObjectModel.Tables.Edge.Box, MigraDoc.DocumentObjectModel.BorderStyle.Single, 1.5, Colors.Black);
+            table.SetEdge(0, 0, 2, table.Rows.Count, MigraDocCore.DocumentObjectModel.Tables.Edge.Box, MigraDocCore.DocumentObjectModel.BorderStyle.Single, 1.5, Colors.Black);
             return table;            
         }
 
@@ -370,9 +366,9 @@ namespace BraleVio.Studies.Link
             int oneBasedPropGroup = (int)focusSite.PropagationGroup;
             var propModel = _CommonBlocksInfo.PropModels.GetOneBasedPropModel(oneBasedPropGroup);
             // Ray-tracing models are rejected before any K-factor analysis runs.
-            if (propModel.ModelType == PropModel.PropModelType.URBAN_RT_LOS ||
-                propModel.ModelType == PropModel.PropModelType.URBAN_RT_NLOS ||
-                propModel.ModelType == PropModel.PropModelType.RT_STAND_ALONE)
+            if (propModel.ModelType == PropModel.PropModelType.PMT_2D_RAYTRACING ||
+                propModel.ModelType == PropModel.PropModelType.PMT_3D_RAYTRACING ||
+                propModel.ModelType == PropModel.PropModelType.PMT_REMCOM_X3D_RAY_TRACING)
             {
                 MessageBox.Show("K Factor analysis unavailable for Ray-Tracing models.");
                 return;

@@ -9,7 +9,6 @@ namespace BraleVio.Studies.Link
     {
         #region Nested Class / Enum
 
-        private enum PrintEnum { Image, Boxes, Notes };
         public delegate void PropModelsUpdateDelegate();
 
         #endregion

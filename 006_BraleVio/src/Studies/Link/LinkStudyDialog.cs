@@ -22,7 +22,7 @@ using ALLATIA.Geo;
 using ALLATIA.Util;
 using System.Drawing.Printing;
 
-using ALLATIA.Core.Studies.Fortran.Global;
+using static ALLATIA.Core.Studies.Fortran.Global;
 using ALLATIA.Core.Studies.Fortran.RayTracing;
 using allatia.geoMap;
 using BraleVio.Studies.PropagationModels;
@@ -33,9 +33,6 @@ namespace BraleVio.Studies.Link {
         MoveTxRxEnum _moveTxRxStatus = MoveTxRxEnum.ChangeTxHt;
         Panel panelBottom5 = new Panel();
         bool _DialogIsVisible = true;
-
-        public delegate void GenericDelegate(string passedInfo);
-        public delegate void PropModelsUpdateDelegate(string passedInfo);
 
         /// <summary>
         /// Single shared instance. GetDlg creates it on first use and IsAvailable reports whether
@@ -54,7 +51,7 @@ namespace BraleVio.Studies.Link {
         CurvedFlatDisplay curvedFlatDisplay;
         int _CurPrintLine = 0;
         int _CurPrintColNum = 0;
-        PrintEnum _CurPrintGroup = PrintEnum.GENERAL;
+        PrintEnum _CurPrintGroup = PrintEnum.Title;
         string _StartedFromDialogName = "";
         bool inNotes = false;
         List<string> _OptionalDisplayStrings = new List<string>();
@@ -461,7 +458,7 @@ namespace BraleVio.Studies.Link {
             // the focus link on its own.
             RunARaytraceLink(remcomDataDir, _LinkInfoList, _CommonBlocksInfo, cpeLookup);
 
-            isMetric = (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric);
+            isMetric = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC);
 
             if (!ProgTypeAndOptions.IsSignalPro())
                 toolStripButtonShowGEarthy.Enabled = false;
@@ -537,7 +534,7 @@ namespace BraleVio.Studies.Link {
 
             // A non-empty message means the rebuild failed. The study then stops before the chart
             // is touched.
-            string msg = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.READWRITE, linkInfo0, _LinkGroups, _LinkReliabilityInfos,
+            string msg = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.AUTO_REBUILD, linkInfo0, _LinkGroups, _LinkReliabilityInfos,
                     _CommonBlocksInfo, out allatia.pathProfile.PathProfile termPath);
 
             if (msg.Length > 0)
@@ -561,7 +558,7 @@ namespace BraleVio.Studies.Link {
                 linkChart1.TxTerrainHt = linkInfo0.Second.Elevation;
                 linkChart1.RxTerrainHt = linkInfo0.First.Elevation;
             }
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.English) { // Convert to English units
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH) { // Convert to English units
                 // Metres to feet. Example: 100 m becomes about 328.08 ft.
                 linkChart1.TxTerrainHt = linkChart1.TxTerrainHt * 3.280839895013123;
                 linkChart1.RxTerrainHt = linkChart1.RxTerrainHt * 3.280839895013123;
@@ -595,7 +592,7 @@ namespace BraleVio.Studies.Link {
             LinkInfo linkInfo = _LinkInfoList.GetFocusLink();
             ALLATIA.Core.PropModel.PropModel propModel =
                 _CommonBlocksInfo.PropModels.GetOneBasedPropModel((int)linkInfo.First.PropagationGroup);
-            if (propModel.ModelType != ALLATIA.Core.PropModel.PropModel.PropModelType.REMCOM) return;
+            if (propModel.ModelType != ALLATIA.Core.PropModel.PropModel.PropModelType.PMT_REMCOM_X3D_RAY_TRACING) return;
 
             // For CPE lookups, cached grid data is used when it exists, and the full file
             // generation is skipped.

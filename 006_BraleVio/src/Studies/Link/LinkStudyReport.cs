@@ -5,18 +5,13 @@ using System.IO;
 
 using ALLATIA.Core;
 using ALLATIA.Core.GeoMap;
-using ALLATIA.Core.GeoOverlays;
 using ALLATIA.Core.Link;
-using ALLATIA.Core.Link.FixedCell;
 using ALLATIA.Core.PropModel;
 using ALLATIA.Core.Studies;
-using ALLATIA.Core.Studies.UplinkIX;
+using static ALLATIA.Core.Studies.UplinkIX;
 using ALLATIA.Core.Tx;
 using ALLATIA.Util;
-using ALLATIA.Core.Site;
-using ALLATIA.Core.Rx;
-using ALLATIA.Core.Studies.Fortran.Common;
-using ALLATIA.Core.Studies.Fortran.Global;
+using static ALLATIA.Core.Studies.Fortran.Global;
 using ALLATIA.Core.Studies.Fortran;
 using ALLATIA.Core.Studies.Fortran.Links;
 
@@ -102,10 +97,10 @@ namespace BraleVio.Studies.Link
                 largeListBox.Add("Propagation Model Group: ".PadRight(PRINT_PADDING) + propModel.MethodName);
                 largeListBox.Add("Propagation Model: ".PadRight(PRINT_PADDING) + PropModel.EnumTypeToString(propModel.ModelType, "PropModelType"));
 
-                if (propModel.ModelType == PropModel.PropModelType.HATA_FINELAND ||
-                    propModel.ModelType == PropModel.PropModelType.HATA_URBAN ||
-                    propModel.ModelType == PropModel.PropModelType.ERICSSON_FINELAND ||
-                    propModel.ModelType == PropModel.PropModelType.ERICSSON_URBAN)
+                if (propModel.ModelType == PropModel.PropModelType.PMT_OKUMURA_HATA ||
+                    propModel.ModelType == PropModel.PropModelType.PMT_COST_231_HATA ||
+                    propModel.ModelType == PropModel.PropModelType.PMT_HATA_EXTENDED_EP_DIFFRACTION ||
+                    propModel.ModelType == PropModel.PropModelType.PMT_MODIFIED_SHORTRANGE_HATA)
                 {
                     // The enum values appear to be one-based, so 1 is subtracted to index the
                     // string table. A value of 0 would index at -1 and throw. The same rule holds
@@ -145,11 +140,11 @@ namespace BraleVio.Studies.Link
                 int ret;
                 double latitude, longitude, distanceInKM, bearingInDegs;
                 string msg;
-                if (LinkReliabilityInfo.FadeOutageAnalysisMethodType.VIGANTS_BARNETT == reliabilityRec.FadeOutageAnalysisMethod)
+                if (LinkReliabilityInfo.FadeOutageAnalysisMethodType.VigantsBarnett == reliabilityRec.FadeOutageAnalysisMethod)
                 {
                     largeListBox.Add("   Vigants-Barnett C factor: ".PadRight(PRINT_PADDING) + reliabilityRec.CFactor.ToString("F1"));
                 }
-                else if (LinkReliabilityInfo.FadeOutageAnalysisMethodType.CCIR == reliabilityRec.FadeOutageAnalysisMethod)
+                else if (LinkReliabilityInfo.FadeOutageAnalysisMethodType.ITUR_530_7 == reliabilityRec.FadeOutageAnalysisMethod)
                 {
                     largeListBox.Add("   Path region: ".PadRight(PRINT_PADDING) + 
                         LinkReliabilityInfo.PathRegionsTypeStrings[(int)reliabilityRec.PathRegionType - 1]);
@@ -157,7 +152,7 @@ namespace BraleVio.Studies.Link
                     largeListBox.Add("   Antenna height coefficient Co: ".PadRight(PRINT_PADDING) + reliabilityRec.AntennaHeightCoeffecient.ToString("F2") + " dB");
                     largeListBox.Add("   Fraction of path over/near water: ".PadRight(PRINT_PADDING) + reliabilityRec.FractionOverWater.ToString("F4"));
                 }
-                else if (LinkReliabilityInfo.FadeOutageAnalysisMethodType.RECOMM_ITU_530_11 == reliabilityRec.FadeOutageAnalysisMethod)
+                else if (LinkReliabilityInfo.FadeOutageAnalysisMethodType.ITUR_530_10 == reliabilityRec.FadeOutageAnalysisMethod)
                 {
                     ret = 0;
 
@@ -224,20 +219,20 @@ namespace BraleVio.Studies.Link
                 }
                 // The region is shown only when a region-based table is in use, which means a
                 // table value below FIXED_RATE, and only for a non-fixed outage method.
-                if ((int)reliabilityRec.RainRateData < (int)LinkReliabilityInfo.RainRateDataType.FIXED_RATE && 
-                    (int)reliabilityRec.RainOutageAnalysisMethod < (int)LinkReliabilityInfo.RainOutageAnalysisMethodType.FIXED)
+                if ((int)reliabilityRec.RainRateData < ((int)LinkReliabilityInfo.RainRateDataType.ITUR_LEGACY + 1) && 
+                    (int)reliabilityRec.RainOutageAnalysisMethod < (int)LinkReliabilityInfo.RainOutageAnalysisMethodType.ITUR_R_rain_rate)
                 {
                     largeListBox.Add("Rain region: ".PadRight(PRINT_PADDING) + reliabilityRec.RainRegion);
                 }
 
 
-                if ((int)reliabilityRec.RainOutageAnalysisMethod < (int)LinkReliabilityInfo.RainOutageAnalysisMethodType.FIXED)
+                if ((int)reliabilityRec.RainOutageAnalysisMethod < (int)LinkReliabilityInfo.RainOutageAnalysisMethodType.ITUR_R_rain_rate)
                 {
                     double dRainRate;
                     // Set rain table as specified for now
                     dRainRate = reliabilityRec.IturSpecifiedRainRate;
                     // Now check if a custom table is selected and adjust
-                    if (reliabilityRec.RainRateData == LinkReliabilityInfo.RainRateDataType.RECOMM_ITU_837_4_REGION_A)
+                    if (reliabilityRec.RainRateData == LinkReliabilityInfo.RainRateDataType.ITUR_LEGACY)
                     {
                         // ITU-R P.837-4 region letters map to rain rates in mm/hr exceeded for
                         // 0.01% of the time.
@@ -258,7 +253,7 @@ namespace BraleVio.Studies.Link
                         }
                     }
                     // Now check if a custom table is selected and adjust
-                    if (reliabilityRec.RainRateData == LinkReliabilityInfo.RainRateDataType.RECOMM_ITU_837_6_REGION_A)
+                    if (reliabilityRec.RainRateData == LinkReliabilityInfo.RainRateDataType.ITUR_P837_5)
                     {
                         // The ITU-R P.837-6 table adds the B1 and B2 regions and has no LZ entry,
                         // so LZ here falls back to the specified rate.
@@ -279,7 +274,7 @@ namespace BraleVio.Studies.Link
                             default: break;
                         }
                     }
-                    if (reliabilityRec.RainRateData == LinkReliabilityInfo.RainRateDataType.RECOMM_ITU_837_7_REGION_A)
+                    if (reliabilityRec.RainRateData == LinkReliabilityInfo.RainRateDataType.ITUR)
                     {
                         // The ITU-R P.837-7 table uses a different set of region letters, A to Q
                         // with no D1 to D3, so older region names fall back to the specified rate.
@@ -352,8 +347,8 @@ namespace BraleVio.Studies.Link
             largeListBox.Add("Received signal level: ".PadRight(PRINT_PADDING) + sTemp + " dBmW");
 
             double dFocusRxNoise, dNonRxNoise, dNoise;
-            dFocusRxNoise = focusLink.First.LinkReceiverInfo.GetNoiseLevel(commonBlocksInfo.UplinkIX.Temperature == TemperatureType.OVERRIDDEN);
-            dNonRxNoise = focusLink.Second.LinkReceiverInfo.GetNoiseLevel(commonBlocksInfo.UplinkIX.Temperature == TemperatureType.OVERRIDDEN);
+            dFocusRxNoise = focusLink.First.LinkReceiverInfo.GetNoiseLevel(commonBlocksInfo.UplinkIX.Temperature == TemperatureType.STANDARD);
+            dNonRxNoise = focusLink.Second.LinkReceiverInfo.GetNoiseLevel(commonBlocksInfo.UplinkIX.Temperature == TemperatureType.STANDARD);
 
             // On the forward path the far end receives, so its noise is used. In reverse, the
             // first site is the receiver. Both noise levels are always calculated, whichever
@@ -406,7 +401,7 @@ namespace BraleVio.Studies.Link
 
             txERP = cLink.TXLinkAntennaInfo.CalcMaxERP();
             txERPSpec = "i";
-            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.DIPOLE)
+            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd)
             {
                 txERPSpec = "d";
                 // A dipole reference is 2.15 dB above isotropic, so subtracting it turns the
@@ -492,7 +487,7 @@ namespace BraleVio.Studies.Link
                 largeListBox.Add("Transmitter frequency: ".PadRight(PRINT_PADDING) + tempStr);
             }
 
-            if (antennaInfo.GetAntennaType() == AntennaInfo.DirectionalType.NONDIRECTIONAL)
+            if (antennaInfo.GetAntennaType() == AntennaInfo.DirectionalType.ISOTROPIC)
             {
                 nonDirLabel = "non-directional";
                 largeListBox.Add("Antenna type: ".PadRight(PRINT_PADDING) + nonDirLabel);

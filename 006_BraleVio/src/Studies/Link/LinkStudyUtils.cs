@@ -9,28 +9,20 @@ using System.Xml;
 using System.Threading;
 using System.Runtime.InteropServices;
 
-using ALLATIA.DBAccess;
 
 using ALLATIA.Core;
 using ALLATIA.Core.SystemInfo;
 using ALLATIA.Core.Tx;
-using ALLATIA.Core.Rx;
 using ALLATIA.Core.Link;
 using ALLATIA.Core.Link.Group;
 using ALLATIA.Core.PropModel;
-using ALLATIA.Core.Define;
 using ALLATIA.Core.FileIO.Rays;
 using ALLATIA.Core.GeoMap;
 using ALLATIA.Core.Studies.Fortran.Links;
 
-using WelleTor_DB;
-using WelleTor_DB.Database;
 
 using ALLATIA.Util;
-using ALLATIA.Interface;
 using ALLATIA.WinUtil;
-using ALLATIA.WinUtil.TowerDynamics;
-using ALLATIA.WinUtil.Reports;
 using allatia.geoMap;
 using allatia.geoMap.blockProjections;
 
@@ -286,9 +278,9 @@ namespace BraleVio.Studies.Link
             int propGroup = (int)focusedTxSite.PropagationGroup;
             // The propagation group number is one-based.
             PropModel propModel = propModels.GetOneBasedPropModel(propGroup);
-            if ((propModel.ModelType == PropModel.PropModelType._3D_RT_FSPL) ||
-                 (propModel.ModelType == PropModel.PropModelType._3D_RT_ITM) ||
-                 (propModel.ModelType == PropModel.PropModelType._3D_RT_BR68))
+            if ((propModel.ModelType == PropModel.PropModelType.PMT_2D_RAYTRACING) ||
+                 (propModel.ModelType == PropModel.PropModelType.PMT_3D_RAYTRACING) ||
+                 (propModel.ModelType == PropModel.PropModelType.PMT_REMCOM_X3D_RAY_TRACING))
             {
                 isRT = true;
             }
@@ -316,7 +308,7 @@ namespace BraleVio.Studies.Link
                 strList.Add(distance.ToString("F3") + " mi");
             }
 
-            if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.WGS84_LatLng)
+            if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC)
             {
                 int degreesInt = 0;
                 int minInt = 0;
@@ -343,7 +335,7 @@ namespace BraleVio.Studies.Link
                 strList.Add(hemisphereLon + Math.Abs(degreesInt2).ToString() + degreeChar + Math.Abs(minInt2).ToString("D2") + "'" + Math.Abs(minDouble2).ToString("00.00") + "\"");
             }
 
-            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.WGS84_DecDegreeMin)
+            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS)
             {
                 double lat = 0;
                 double lon = 0;
@@ -371,7 +363,7 @@ namespace BraleVio.Studies.Link
                 strList.Add(hemisphereLon + Math.Abs(lonDegreesInt).ToString() + degreeChar + Math.Abs(lonMinInt).ToString() + Math.Abs(lonMinDecimal).ToString(".000"));
             }
 
-            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM)
+            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
             {
                 double projectionLat = projectedCoordSystem.MapCenterLatitude;
                 double projectionLon = projectedCoordSystem.MapCenterLongitude;
@@ -412,7 +404,7 @@ namespace BraleVio.Studies.Link
                 }
             }
 
-            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.MGA)
+            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS)
             {
                 double bestLat = 0;
                 double bestLon = 0;
@@ -433,7 +425,7 @@ namespace BraleVio.Studies.Link
                 strList.Add(aY.ToString("F1") + northSouth);
                 strList.Add(mapZone.ToString());
             }
-            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.GDA94_MGA)
+            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID)
             {
                 double aX = 0;
                 double aY = 0;
@@ -454,7 +446,7 @@ namespace BraleVio.Studies.Link
                 strList.Add(aY.ToString("F1") + northSouth);
                 strList.Add(mapZone.ToString());
             }
-            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.OSGB36)
+            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
             {
                 double lat = 0;
                 double lon = 0;
@@ -504,22 +496,22 @@ namespace BraleVio.Studies.Link
             labelLocation3Visible = true;
             List<string> strList = new List<string>();
 
-            if ((projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.WGS84_LatLng) ||
-                    (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.WGS84_DecDegreeMin))
+            if ((projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC) ||
+                    (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS))
             {
                 strList.Add("Latitude:");
                 strList.Add("Longitude:");
             }
-            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM)
+            else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
             {
                 strList.Add("X:");
                 strList.Add("Y:");
                 labelLocation3Visible = false;
                 labelLocation3Visible = false;
             }
-            else if ((projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.MGA) ||
-                        (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.GDA94_MGA) ||
-                        (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.OSGB36))
+            else if ((projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS) ||
+                        (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID) ||
+                        (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS))
             {
                 strList.Add("X:");
                 strList.Add("Y:");
@@ -835,7 +827,7 @@ namespace BraleVio.Studies.Link
         /// Fresnel zones. With exportAllLinks, the first failing link stops the loop and its error
         /// is returned without exporting anything.
         /// </summary>
-        public static string LinksExportFresnelToKML(bool promptUser, string fileName, bool exportAllLinks, LinkInfoList linkInfoList, List<bool> showFresnelList, List<Color> fresnelColorList, List<double> fresnelRadiusList, RFGroupsContainer rfGroups, CommonBlocksInfo commonBlocksInfo, Dictionary<string, string> linkColorDictionary, OFDMInfoVectorLTE lteAmodList)
+        public static string LinksExportFresnelToKML(bool promptUser, string fileName, bool exportAllLinks, LinkInfoList linkInfoList, List<bool> showFresnelList, List<System.Drawing.Color> fresnelColorList, List<double> fresnelRadiusList, RFGroupsContainer rfGroups, CommonBlocksInfo commonBlocksInfo, Dictionary<string, string> linkColorDictionary, OFDMInfoVectorLTE lteAmodList)
         {
             ALLATIA.Core.Studies.Fortran.PropModel.F_InitPropModels(commonBlocksInfo.PropModels, commonBlocksInfo.BuildingDbInfo, commonBlocksInfo.GcvrDbInfo);
 
@@ -904,7 +896,7 @@ namespace BraleVio.Studies.Link
                 }
             }
 
-            GenerateFresnelAndKML(promptUser, fileName, focusLinkList, obstructionDistHtList, Color.Red, showFresnelList, fresnelColorList, fresnelRadiusList, kFactorList, linkColorDictionary);
+            GenerateFresnelAndKML(promptUser, fileName, focusLinkList, obstructionDistHtList, System.Drawing.Color.Red, showFresnelList, fresnelColorList, fresnelRadiusList, kFactorList, linkColorDictionary);
             return "";
         }
 
@@ -913,7 +905,7 @@ namespace BraleVio.Studies.Link
         /// export. showFresnelList and fresnelColorList must each have at least three entries,
         /// because indices 0 to 2 are read unconditionally.
         /// </summary>
-        public static void GenerateFresnelAndKML(bool promptUser, string fileName, List<LinkInfo> focusLinkList, List<List<PathLossInfo.ClutterPathInfo>> obstructionDistHtList, Color signalPathColor, List<bool> showFresnelList, List<Color> fresnelColorList, List<double> fresnelRadiusList, List<double> kFactorList, Dictionary<string, string> linkColorDictionary)
+        public static void GenerateFresnelAndKML(bool promptUser, string fileName, List<LinkInfo> focusLinkList, List<List<PathLossInfo.ClutterPathInfo>> obstructionDistHtList, System.Drawing.Color signalPathColor, List<bool> showFresnelList, List<System.Drawing.Color> fresnelColorList, List<double> fresnelRadiusList, List<double> kFactorList, Dictionary<string, string> linkColorDictionary)
         {
             List<List<LatLngHt>> signalPathList = new List<List<LatLngHt>>();
             List<List<List<LatLngHt>>> fresnel1PerSectionCoordList = new List<List<List<LatLngHt>>>();
@@ -930,7 +922,7 @@ namespace BraleVio.Studies.Link
                 LinkObstacleList userObstacleList = new LinkObstacleList();
 
                 TerrainPathFile terrainPathFile = new TerrainPathFile(fullTerrainPathFileName, userObstacleList, focusLink.IsForwardFocused());
-                List<Color> fresnelColorList1 = new List<Color>();
+                List<System.Drawing.Color> fresnelColorList1 = new List<System.Drawing.Color>();
 
                 List<PathLossInfo.ClutterPathInfo> clutterPathInfoList = new List<PathLossInfo.ClutterPathInfo>(obstructionDistHtList[linkIndx]);
                 List<PathLossInfo.ClutterPathInfo> obstructionDistHeights = CreatePathPointsWithObststructions(focusLink, terrainPathFile, clutterPathInfoList);
@@ -954,7 +946,7 @@ namespace BraleVio.Studies.Link
 
                         if (showFresnelList[x] == true)         // i.e. Show_Fresnel is true
                         {
-                            Color fresnelZoneRadiusColorList = fresnelColorList[x];                     // LinksFresnel.fresnelPathColorAndShowList
+                            System.Drawing.Color fresnelZoneRadiusColorList = fresnelColorList[x];                     // LinksFresnel.fresnelPathColorAndShowList
                             double fresnelZoneRadius = fresnelRadiusList[x];                   //  dialog control -  script
 
                             List<List<PathLossInfo.ClutterPathInfo>> fresnelDistHeight = FresnelFromObstructions(focusLink, terrainPathFile, obstructionDistHtList[linkIndx], kFactorList[linkIndx], fresnelZoneRadius);
@@ -1331,14 +1323,14 @@ namespace BraleVio.Studies.Link
             bool promptUser,
             string fileName,
             List<LinkInfo> focusLinkList,
-            Color signalPathColor,
+            System.Drawing.Color signalPathColor,
             List<List<LatLngHt>> signalPathList,
             bool showFresnelZoneRadiusNo1,
             bool showFresnelZoneRadiusNo2,
             bool showFresnelZoneRadiusNo3,
-            Color fresnelZoneRadiusColorNo1,
-            Color fresnelZoneRadiusColorNo2,
-            Color fresnelZoneRadiusColorNo3,
+            System.Drawing.Color fresnelZoneRadiusColorNo1,
+            System.Drawing.Color fresnelZoneRadiusColorNo2,
+            System.Drawing.Color fresnelZoneRadiusColorNo3,
             List<List<List<LatLngHt>>> fresnel1PerSectionCoordList,
             List<List<List<LatLngHt>>> fresnel2PerSectionCoordList,
             List<List<List<LatLngHt>>> fresnel3PerSectionCoordList,
@@ -1382,10 +1374,10 @@ namespace BraleVio.Studies.Link
                 {
                     AddXMLAttribute(linkInfoListNode, "count", focusLinkList.Count.ToString());
 
-                    Color defaultSignalPathColor = System.Drawing.Color.Green;
+                    System.Drawing.Color defaultSignalPathColor = System.Drawing.Color.Green;
                     // Colours are written in A, B, G, R order, the order the map format expects,
                     // not as ARGB.
-                    string argbHex = defaultSignalPathColor.A.ToString("X2") + Color.Green.B.ToString("X2") + Color.Green.G.ToString("X2") + Color.Green.R.ToString("X2");
+                    string argbHex = defaultSignalPathColor.A.ToString("X2") + System.Drawing.Color.Green.B.ToString("X2") + System.Drawing.Color.Green.G.ToString("X2") + System.Drawing.Color.Green.R.ToString("X2");
                     AddXMLAttribute(linkInfoListNode, "defaultColorAsArgbHex", argbHex);
 
                     for (int s = 0; s < focusLinkList.Count; s++)
@@ -1467,7 +1459,7 @@ namespace BraleVio.Studies.Link
             AddXMLAttribute(linkInfoNode, "linkName", linkName);
         }
 
-        public static void SignalPathPointsToXml(List<LatLngHt> signalPathPoints, Color signalPathColor, XmlNode node)
+        public static void SignalPathPointsToXml(List<LatLngHt> signalPathPoints, System.Drawing.Color signalPathColor, XmlNode node)
         {
             XmlDocument doc = node.OwnerDocument;
             XmlNode signalPathNode = doc.CreateNode(XmlNodeType.Element, "SignalPathPoints", null);
@@ -1492,7 +1484,7 @@ namespace BraleVio.Studies.Link
             }
         }
 
-        public static void FresnelPathPointsToXml(List<LatLngHt> fresnelPoints, Color fresnelPathColor, string title, bool show, int radiusNumber, int sectionNumber, XmlNode node)
+        public static void FresnelPathPointsToXml(List<LatLngHt> fresnelPoints, System.Drawing.Color fresnelPathColor, string title, bool show, int radiusNumber, int sectionNumber, XmlNode node)
         {
             XmlDocument doc = node.OwnerDocument;
             XmlNode fresnelPathNode = doc.CreateNode(XmlNodeType.Element, "FresnelPathPoints", null);
@@ -1556,7 +1548,7 @@ namespace BraleVio.Studies.Link
             AdaptiveModulationTables.InitToEngineStatic(lteAmodList);
 
             PathProfile unusedRetPathProfile;
-            errorStr = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.PathToUnknown, focusLink, linkGroups, linkReliabilityInfos, commonBlocksInfo, out unusedRetPathProfile);
+            errorStr = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.AUTO_REBUILD, focusLink, linkGroups, linkReliabilityInfos, commonBlocksInfo, out unusedRetPathProfile);
 
             if (errorStr.Length == 0)
             {
@@ -1639,7 +1631,7 @@ namespace BraleVio.Studies.Link
                     LinkReliabilityInfos linkReliabilityInfos = commonBlocksInfo.LinkRelInfos;
 
                     PathProfile unusedRetPathProfile;
-                    errorStr = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.PathToUnknown, focusLink, linkGroups, linkReliabilityInfos, commonBlocksInfo, out unusedRetPathProfile);
+                    errorStr = ALLATIA.Core.Studies.Fortran.Links.Link.TerrainPathRebuild(ALLATIA.Core.Studies.Fortran.Links.Link.RebuildStatus.AUTO_REBUILD, focusLink, linkGroups, linkReliabilityInfos, commonBlocksInfo, out unusedRetPathProfile);
                     if (errorStr.Length > 0)
                     {
                         return errorStr;
@@ -1773,7 +1765,7 @@ namespace BraleVio.Studies.Link
                 AntennaInfo.PolarizationType antPolType = txSite.TXLinkAntennaInfo.GetPolarizationType();
 
                 allatia.enums.PolarizationAxisType cpPolAxisType = allatia.enums.PolarizationAxisType.OverGround;
-                if (antPolType == AntennaInfo.PolarizationType.Vertical) 
+                if (antPolType == AntennaInfo.PolarizationType.VERTICAL) 
                     cpPolAxisType = allatia.enums.PolarizationAxisType.OverNormal;
 
                 allatia.propModel.TxSpec txSpec = new allatia.propModel.TxSpec(txSite.Latitude, txSite.Longitude, txSite.Elevation, txSite.TXLinkAntennaInfo.AntennaHeight, 
@@ -1788,12 +1780,10 @@ namespace BraleVio.Studies.Link
                     allatia.propModel.PropModel propModel = new allatia.propModel.PropModel((int)txSite.PropagationGroup, txSpec, pointSpacingInMeters, hillyTerrainTreatment, isTropicalClimate);
 
                     allatia.geoDBUtils.RemoteHeight.Type rxHeightType = allatia.geoDBUtils.RemoteHeight.Type.AGL;
-                    if (rxSite.ElevationType == BaseStationInfo.ElevType.AGL)
+                    if (rxSite.ElevationType == BaseStationInfo.ElevType.TRN_ONLY)
                         rxHeightType = allatia.geoDBUtils.RemoteHeight.Type.AGL;
-                    else if (rxSite.ElevationType == BaseStationInfo.ElevType.AMSL)
+                    else if (rxSite.ElevationType == BaseStationInfo.ElevType.MANUAL_AMSL)
                         rxHeightType = allatia.geoDBUtils.RemoteHeight.Type.AMSL;
-                    else if (rxSite.ElevationType == BaseStationInfo.ElevType.HAAT)
-                        rxHeightType = allatia.geoDBUtils.RemoteHeight.Type.HAAT;
 
                     allatia.pathProfile.PathProfileAndRxLoc pathProfileAndRxLocType = new allatia.pathProfile.PathProfileAndRxLoc(rxSite.Latitude, rxSite.Longitude, rxHeightType,
                                                                         rxSite.RXLinkAntennaInfo.AntennaHeight, pathProfile);
@@ -2057,7 +2047,7 @@ namespace BraleVio.Studies.Link
             double netAntGainDb = inERP;
             AntennaPattern ai = null;
             int flags = 0;
-            if (antPattern == AntennaInfo.DirectionalType.Custom)
+            if (antPattern == AntennaInfo.DirectionalType.USE_FILE)
             {
                 string antFileName = siteA.TXLinkAntennaInfo.AntennaPatternFilename;
                 if (!doTxToRx)

@@ -237,7 +237,7 @@ namespace BraleVio.Studies.Link
             this.clutterHt = (int)terrainPointList[8]; this.clutterHtInUnits = (int)terrainPointList[8];
             this.signalLevel = terrainPointList[9];
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 this.distanceInUnits = terrainPointList[0] * 0.621371192237334;
                 this.elevationInUnits = terrainPointList[1] * 3.280839895013123;

@@ -188,14 +188,14 @@ namespace BraleVio.Studies.Link
                         // The obstacle distance is converted from km into display units because
                         // GetTerrainElevation expects display units. For example, 1.5 km becomes
                         // about 0.932 mi.
-                        if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+                        if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
                         {
                             userObstacleDist *= 0.621371192237334;
                         }
                         double terrainElev = GetTerrainElevation(userObstacleDist, curPathProfile);
                         // Elevation comes back in feet under English units; multiplying by 0.3048
                         // brings it back to meters for the point's stored terrain elevation.
-                        if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+                        if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
                         {
                             terrainElev *= 0.3048;
                         }
@@ -394,7 +394,7 @@ namespace BraleVio.Studies.Link
                 {
                     double profDist = aProfilePoint.Distance_Km;
 
-                    if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+                    if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
                     {
                         profDist *= 0.621371192237334;
                     }
@@ -435,7 +435,7 @@ namespace BraleVio.Studies.Link
                     // same along the whole profile.
                     double curBldgHt = pathProfile[0].Bld_ht;   // bldg heights same along profile, so that is ok
 
-                    if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+                    if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
                     {
                         curBldgHt *= 3.280839895013123;
                     }
@@ -448,7 +448,7 @@ namespace BraleVio.Studies.Link
                     {
                         double curBldgHt = pathProfile[MINIDX].Bld_ht;  // bldg heights same along profile, so that is ok
 
-                        if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+                        if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
                         {
                             curBldgHt *= 3.280839895013123;
                         }
@@ -469,7 +469,7 @@ namespace BraleVio.Studies.Link
             double terrainElevInMeters = 0;
             allatia.terrain.TerrainDBType terrainDBType = default(allatia.terrain.TerrainDBType);
 
-            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
             {
                 // The distance is converted to km for the terrain lookup. For example, 2 mi
                 // becomes 3.218688 km along the profile bearing from Tx.
@@ -482,7 +482,7 @@ namespace BraleVio.Studies.Link
 
             retVal = terrainElevInMeters;
 
-            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
             {
                 retVal *= 3.280839895013123;
             }
@@ -558,7 +558,7 @@ namespace BraleVio.Studies.Link
             this.terrainElevationInUnits = profilePoint.Trn_elev;
             this.buildingHtInUnits = profilePoint.Bld_ht;
 
-            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
             {
                 this.distanceInUnits = profilePoint.Distance_Km * 0.621371192237334;
                 this.elevationInUnits = profilePoint.Elev * 3.280839895013123;
@@ -593,7 +593,7 @@ namespace BraleVio.Studies.Link
             this.elevationInUnits = elevation;
             this.terrainElevationInUnits = terrainElevation;
 
-            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
             {
                 this.distanceInUnits = obstacle.ObstacleDistance * 0.621371192237334;
                 this.elevationInUnits = obstacle.ObstacleHeight * 3.280839895013123;
