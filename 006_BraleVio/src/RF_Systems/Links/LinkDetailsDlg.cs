@@ -64,7 +64,7 @@ namespace BraleVio.RF_Systems.Links
                 }
             }
 
-            MapPrefInfo.MeasurementsFormat MeasSys = MapPrefInfo.MeasurementSystem;
+            ALLATIA.Geo.MeasurementSystem MeasSys = MapPrefInfo.MeasurementSystem;
             // Lat and Lon are scratch values for the first and second end of every numeric row,
             // not coordinates. Index1/Index2 and Value1/Value2 are reused the same way.
             double Lat = 0.0, Lon = 0.0;

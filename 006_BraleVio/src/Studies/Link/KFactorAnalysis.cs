@@ -58,7 +58,7 @@ namespace BraleVio.Studies.Link
         /// </summary>
         private double CalculateSingleK(double kval, int diversity)
         {
-            int prop_group = GetTxSite(_LinkInfo).PropagationGroup;
+            int prop_group = (int)GetTxSite(_LinkInfo).PropagationGroup;
 
             ALLATIA.Core.PropModel.PropModels propModels = _CommonBlocksInfo.PropModels;
             ALLATIA.Core.PropModel.PropModel propModel = propModels.GetOneBasedPropModel(prop_group);
@@ -99,7 +99,7 @@ namespace BraleVio.Studies.Link
             StringBuilder strbuilder = new StringBuilder();
             // This copy is used only to read the original factor for the final restore.
             ALLATIA.Core.PropModel.PropModels propModels = new ALLATIA.Core.PropModel.PropModels(_CommonBlocksInfo.PropModels);
-            int prop_group = GetTxSite(_LinkInfo).PropagationGroup;
+            int prop_group = (int)GetTxSite(_LinkInfo).PropagationGroup;
             ALLATIA.Core.PropModel.PropModel propModel = propModels.GetOneBasedPropModel(prop_group);
             ALLATIA.Core.Link.LinkReceiverInfo linkReceiverInfo = GetRxSite(_LinkInfo).LinkReceiverInfo;
             double diversity_spacing = linkReceiverInfo.DiversitySpacing;

@@ -18,6 +18,8 @@ using MigraDocCore.DocumentObjectModel;
 using MigraDocCore.DocumentObjectModel.Shapes;
 using MigraDocCore.DocumentObjectModel.Tables;
 using MigraDocCore.Rendering;
+using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
+using SixLabors.ImageSharp.PixelFormats;
 using PdfSharpCore.Pdf;
 
 namespace BraleVio.Studies.Link
@@ -97,6 +99,9 @@ namespace BraleVio.Studies.Link
             string documentString = LINKS + txorg + TO + rcorg;
 
             #region Create Document
+            // MigraDocCore reads the chart and logo images through ImageSharp.
+            if (ImageSource.ImageSourceImpl == null)
+                ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<Rgba32>();
             Document doc = new Document();
 
             doc.Info.Title = documentString;
@@ -139,7 +144,7 @@ namespace BraleVio.Studies.Link
             {
                 paging.AddTab();
                 paging.AddTab();
-                paging.AddImage(_logoPath);
+                paging.AddImage(ImageSource.FromFile(_logoPath));
             }
             section.Headers.Primary.Format.Font.Size = 16;
             section.Headers.Primary.Format.Font.Color = Colors.PaleGoldenrod;
@@ -157,7 +162,7 @@ namespace BraleVio.Studies.Link
 			// exist when RenderDocument runs.
 			string tempBitMapName = "_Temp_ForPDFGen_GraphBitmap.bmp"; 	
 			chartBitmap.Save(tempBitMapName, System.Drawing.Imaging.ImageFormat.Bmp);
-            MigraDocCore.DocumentObjectModel.Shapes.Image chartImage = section.AddImage(tempBitMapName);	
+            MigraDocCore.DocumentObjectModel.Shapes.Image chartImage = section.AddImage(ImageSource.FromFile(tempBitMapName));	
             // The image is drawn at 80% of its allotted height and 95% of the page width, then
             // shifted 50 points left.
             chartImage.Height = (double)((double)pageHeight * graphHeightRatio * 0.8);
@@ -234,7 +239,7 @@ namespace BraleVio.Studies.Link
             }
 
             // The true argument makes the renderer write Unicode text.
-            PdfDocumentRenderer renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+            PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
             renderer.Document = doc;
             renderer.RenderDocument();
             renderer.PdfDocument.Save(pdfPath);

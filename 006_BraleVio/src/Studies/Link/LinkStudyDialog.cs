@@ -56,7 +56,7 @@ namespace BraleVio.Studies.Link {
         bool inNotes = false;
         List<string> _OptionalDisplayStrings = new List<string>();
         Dictionary<string, TerrainPathFile> _TerrainPathFileDict = new Dictionary<string, TerrainPathFile>();
-        ALLATIAColor.ALLATIAColorMap _GroundCoverColorMap;
+        ALLATIA.Core.ALLATIAColor.ALLATIAColorMap _GroundCoverColorMap;
         LinkReliabilityInfos _LinkReliabilityInfos = new LinkReliabilityInfos();
         protected RFEquipmentListInfo _EquipmentList = new RFEquipmentListInfo();
         string _XMLGroundCoverColorXML = "";
@@ -79,7 +79,7 @@ namespace BraleVio.Studies.Link {
         LinkDetailsOptions _LinkDetailsOptions;
         protected ProjectedCoordinateSystem _ProjectedCoordSystem = new ProjectedCoordinateSystem();
         ALLATIA.Core.Studies.Fortran.Global.CommonBlocksInfo _CommonBlocksInfo = null;
-        SystemInfo.OFDMInfoVectorLTE _LteAMODList = new SystemInfo.OFDMInfoVectorLTE();
+        ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE _LteAMODList = new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE();
         string _DbClutterAttenuationFile = "";
         protected Datum _Datum;
         public LinkStudyPrefs _StyleDialog = null;
@@ -271,7 +271,7 @@ namespace BraleVio.Studies.Link {
                         RFGroupsContainer rfGroups, bool displayDialog, StudyPrefs studyPrefs, RFEquipmentListInfo rfEquipmentListInfo,
                         ProjectedCoordinateSystem projectedCoordSystem, SystemTypeInfos g12SystemTypeInfos, SystemTypeInfos g3SystemTypeInfos,
                         CommonBlocksInfo commonBlocksInfo, LinkDetailsOptions linkDetailsOptions,
-                        SystemInfo.OFDMInfoVectorLTE lteAMODList, string dbClutterAttenuationFile,
+                        ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE lteAMODList, string dbClutterAttenuationFile,
                         Dictionary<PropagationModelsDlg.ClassType, Dictionary<int, List<int>>> propModelIndexList = null,
                         Dictionary<string, string> linkColorDictionary = null) {
 
@@ -526,7 +526,7 @@ namespace BraleVio.Studies.Link {
 
             // The modulation tables must load before the propagation models and the terrain
             // rebuild, which depend on the engine state.
-            if (!SystemInfo.AdaptiveModulationTables.InitToEngineStatic(_LteAMODList)) {
+            if (!ALLATIA.Core.SystemInfo.AdaptiveModulationTables.InitToEngineStatic(_LteAMODList)) {
                 return ErrorAndExit("Link Study not setup, Link Study not run!");
             }
 
