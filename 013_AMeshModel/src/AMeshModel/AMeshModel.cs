@@ -2,13 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
-using allatia_general_dialog;
 using ALLATIA.Geo.LatLng;
-using GeoMapUtilM;
-using tileMakerDLL;
-using ALLATIA.GeoMap;
-using SelnevoPlugin;
-using MathFuncs;
 using allatia.antenna;
 
 namespace AMeshModel

@@ -2,20 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 
-using in_out;
-using ALLATIAService;
-using ALLATIAService.HelperClasses;
 using ALLATIA.Util;
 using ALLATIA.Geo.LatLng;
-using TOWER;
-using TaskManager.Database;
-using ALLATIA.Core.Writers;
 using ALLATIA.Core.SmartGrid;
-using ALLATIA.Core.Assist;
 using ALLATIA.Core.Query;
-using ALLATIA.AMeshQuery;
-using ALLATIA.RouteDX.Networks;
-using ALLATIA.RouteDX.RouteUtils;
 
 namespace AMeshModel
 {

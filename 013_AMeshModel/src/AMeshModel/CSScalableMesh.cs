@@ -1,14 +1,8 @@
-using EDCore;
-using EDUtil;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using System.IO;
-using EDGeoMapUtilM;
-using AMesh;
 using AMeshModel;
-using mxxAssistant;
-using TileMaker;
 
 namespace AMeshModel
 {

@@ -16,7 +16,6 @@ using System.Drawing;
 using ALLATIA.Util;
 using ALLATIA.Util.Help;
 
-using ALLATIA.WinForms.Controls;
 
 
 

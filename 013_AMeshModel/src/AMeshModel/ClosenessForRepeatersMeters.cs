@@ -1,13 +1,8 @@
 using System;
 using System.Windows.Forms;
 
-using ClassLibraryLRPpfl;
-using edu.ralrorel.est.measure;
-using edu.ralrorel.eng.publicSafety.sharing;
 
-using SharedCode;
 
-using edu.ralrorel.eng.pmp;
 
 namespace AMeshModel {
     /// <summary>

@@ -1,12 +1,7 @@
 using System.Windows.Forms;
 
-using ClassLibraryLRPpfl;
-using edu.ralrorel.est.measure;
-using edu.ralrorel.eng.publicSafety.sharing;
 
-using SharedCode;
 
-using edu.ralrorel.eng.pmp;
 
 namespace AMeshModel {
     /// <summary>

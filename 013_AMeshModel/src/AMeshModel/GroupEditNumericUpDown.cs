@@ -1,4 +1,3 @@
-using ALLATIAWinUtilM;
 using System;
 using System.ComponentModel.Design;
 using System.Windows.Forms;

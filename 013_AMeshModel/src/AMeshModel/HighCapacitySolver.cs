@@ -8,7 +8,6 @@ using System.Linq;
 using AutoRouterPlacement;
 using System.Threading.Tasks;
 using ALLATIA.Core.Cache;
-using ALLATIA.Core.PlsAssistant;
 using ALLATIA.Util;
 
 namespace AMeshModel

@@ -1,5 +1,4 @@
 using System;
-using allatia.database;
 
 namespace AMeshModel
 {

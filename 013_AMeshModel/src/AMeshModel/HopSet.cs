@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using allatia.defs;
 using ALLATIA.Geo.LatLng;
 
 namespace AMeshModel

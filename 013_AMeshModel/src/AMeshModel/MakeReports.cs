@@ -6,7 +6,6 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using allatia.arrayGraphs;
-using ALLATIAUtilM;
 using System.Collections;
 
 namespace AMeshModel

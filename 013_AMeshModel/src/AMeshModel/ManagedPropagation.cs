@@ -1,12 +1,7 @@
 using System;
-using ALLATIA.Core.DataObject;
-using ALLATIA.AIO;
-using ALLATIA.AIO.Composition.Metadata;
 
-using ALLATIA.DeviceData;
 using ALLATIA.Core;
 using ALLATIA.Core.SmartGrid;
-using ALLATIA.Geo.MapData;
 using ALLATIA.Geo.LatLng;
 
 namespace AMeshModel

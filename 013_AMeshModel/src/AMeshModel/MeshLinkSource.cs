@@ -8,22 +8,12 @@ using System.Windows.Forms;
 
 using System.Data.SqlClient;
 
-using GeoMapUtilM;
 
 using ALLATIA.Util;
 using ALLATIA.Geo.LatLng;
-using ALLATIA.Dbase;
-using ALLATIA.Win.Util;
 using ALLATIA.Core;
 using ALLATIA.Core.Link;
 
-using TileMaker.Utilities;
-using TileMaker;
-using TileMaker.Wrapper;
-using TileMaker.Resources;
-using TileMaker.Dbase;
-using TileMaker.Algorithm;
-using TileMaker.Profile;
 
 namespace AMeshModel
 {

@@ -3,10 +3,8 @@ using System.IO;
 using System.IO.Compression;
 using ALLATIA.Core;
 using ALLATIA.Util;
-using reference;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GeoMapGeneral.Coordinates;
 using AutoRouterPlacement;
 
 namespace AMeshModel

@@ -1,5 +1,4 @@
 using System;
-using ALLATIA.util;
 using System.Xml.Serialization;
 using System.IO;
 using ALLATIA.Core.SmartGrid;

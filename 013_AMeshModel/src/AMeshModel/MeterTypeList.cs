@@ -1,12 +1,8 @@
-using ALLATIA.Geo.Core;
 using System;
 using System.Collections.Generic;
-using ALLATIA.util;
 using System.IO;
 using ALLATIA.Core.SmartGrid;
-using ALLATIA.GeoUI.Core;
 using System.Windows.Forms;
-using ALLATIA.DBTables;
 using ALLATIA.Util;
 
 namespace AMeshModel

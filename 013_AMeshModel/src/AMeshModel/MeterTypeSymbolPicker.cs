@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Text;
-using ALLATIA.Core.StaticUtils;
 using ALLATIA.Core.SmartGrid;
 
 namespace AMeshModel

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ALLATIA.Geo.LatLng;
-using ALLATIA.util;
 using System.IO;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Core.FileIO.MifMid;

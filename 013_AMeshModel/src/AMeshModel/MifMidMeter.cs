@@ -1,13 +1,10 @@
 using System;
 using System.Collections.Generic;
-using ALLATIA.Geo.Core;
-using ALLATIA.util;
 using System.IO;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Core.FileIO.MifMid;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using ModelStudy;
 using AMeshModel;
 
 namespace AMeshModel

@@ -1,16 +1,10 @@
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
-using ALLATIA.arrayGraphs;
-using ALLATIA.sphericalGeometry;
-using ALLATIA.third_dimension;
 using SyleRa.Grid_Stuff;
 using allatia.areaStudy;
 using allatia.mxxData;
 using allatia.mxxHeader;
-using allatia.transmitter;
-using allatia.workQueue;
-using allatia.workQueue.standardWorkItems;
 using BraleVio;
 using AMeshModel.Meters;
 using System;
@@ -24,7 +18,7 @@ using System.Xml.Serialization;
 using System.Collections.Concurrent;
 using System.Globalization;
 using System.Threading;
-using TM = ALLATIA.Core.SmartGrid.TransmitterData;
+using TM = AMeshModel.TransmitterData;
 namespace AMeshModel
 {
     [Serializable]

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ALLATIAUtilM;
 
 
 namespace AMeshModel

@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.WinUtil;
 using ALLATIA.Util;
-using ALLATIA.WinUtil.UIMessageBox;
 
 namespace AMeshModel
 {

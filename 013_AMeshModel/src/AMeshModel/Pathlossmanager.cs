@@ -4,19 +4,14 @@ using System.Linq;
 using System.Text;
 using ALLATIA.Core.SmartGrid;
 using System.Threading.Tasks;
-using ALLATIA.SignalModel;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Core.Cache;
 using System.Windows.Forms;
 using ALLATIA.Util;
 using System.Diagnostics;
 using System.IO;
-using ALLATIA.Geo.Dtm2.Raster;
 using ALLATIA.Geo;
 using ALLATIA.Core;
-using ALLATIA.Core.RF;
-using ALLATIA.Db.Dialog.Prop;
-using ALLATIA.Geo.Dtm2;
 
 namespace AMeshModel
 {

@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using COMMON.allatiaSouceCode;
 using System.Linq;
 
 namespace AMeshModel

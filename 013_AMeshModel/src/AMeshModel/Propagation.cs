@@ -12,12 +12,10 @@ using allatia.groundCover;
 using ALLATIA.Core.Studies.Fortran;
 using ALLATIA.Core.Studies.Fortran.Databases;
 using ALLATIA.Core.SmartGrid;
-using TileMaker;
 using System.Xml.Serialization;
 using System.Threading;
 using ALLATIA.Core.Cache;
 using System.Timers;
-using allatia.terrain;
 
 namespace AMeshModel
 {    

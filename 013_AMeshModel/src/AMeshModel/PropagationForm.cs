@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using ALLATIA.DB.Extensions;
 using ALLATIA.Core.Cache;
 using ALLATIA.Core.Tx;
 

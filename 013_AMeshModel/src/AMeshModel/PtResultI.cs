@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using allatia.geoMap;
 using ALLATIA.Geo.LatLng;
 
 namespace AMeshModel

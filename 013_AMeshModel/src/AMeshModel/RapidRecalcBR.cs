@@ -1,12 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ALLATIA.A2Application;
-using ALLATIA.SGView;
 using ALLATIA.Core.SmartGrid;
-using ALLATIA.GeoMap;
-using ALLATIA.SmartGrid.Display;
-using ALLATIA.SGCommon.Common;
 
 namespace AMeshModel
 {

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EXUTIL = ALLATIA.Core.ALLATIAUtility;
-using AllatiaGen;
 using System.Text;                          // for parsing
 using System.Windows.Forms;                 // for message boxes
 using ALLATIA.Core;

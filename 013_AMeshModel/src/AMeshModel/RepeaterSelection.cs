@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.IO;
-using AMapRasterViewer;
-using AMapRasterViewer.Utils;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util.Help;
 

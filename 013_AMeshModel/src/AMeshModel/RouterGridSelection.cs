@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using ALLATIA.Core.StaticUtils;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Geo.LatLng;
 using AMeshModel.Meters;

@@ -4,7 +4,6 @@ using System.Linq;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Core.SmartGrid;
 
-using mxx;
 
 namespace AMeshModel
 {

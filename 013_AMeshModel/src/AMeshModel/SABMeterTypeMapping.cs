@@ -5,17 +5,10 @@ using System.Collections.Generic;
 using Mapping;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Core;
-using ALLATIA.Analysis.Advanced;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
-using ALLATIA.Modeling.IO;
 using System.Data.SqlClient;
-using ALLATIA.Modeling;
-using Misc;
 using Debug = System.Diagnostics.Debug;
-using ALLATIA.FileIO;
-using ALLATIA.Algorithms.Stats;
-using mxx;
 
 namespace AMeshModel
 {

@@ -1,4 +1,3 @@
-using allatia.defs;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;

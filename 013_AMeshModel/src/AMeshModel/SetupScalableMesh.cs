@@ -7,11 +7,8 @@ using System.Linq;
 using System.Windows.Forms;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Geo.LatLng;
-using ALLATIA.Mesh.NeighborListRelated;
-using ALLATIA.SmartGrid;
 using ALLATIA.Util;
 using ALLATIA.WinUtil;
-using ALLATIA.WinUtil.BackServices;
 using ALLATIA.Util.Help;
 
 namespace AMeshModel

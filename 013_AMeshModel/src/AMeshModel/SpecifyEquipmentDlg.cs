@@ -11,7 +11,6 @@ using ALLATIA.Core;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Util.Help;
 using SyleRa.Grid_Stuff;
-using ALLATIAUtil;
 
 using ALLATIA.Util;
 using ALLATIA.Core.Meters;

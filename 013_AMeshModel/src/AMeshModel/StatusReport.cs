@@ -1,8 +1,6 @@
 using System.Windows.Forms;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Geo;
-using META;
-using USC;
 
 namespace AMeshModel {
     public class StatusReport {

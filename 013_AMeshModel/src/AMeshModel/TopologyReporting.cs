@@ -6,7 +6,6 @@ using System.Threading;
 using System.Windows.Forms;
 using System.IO;
 using System.Threading.Tasks;
-using ALLATIA.Common.Util;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Util;
 using PairIntVector = System.Collections.Generic.List<AMeshModel.PairIntVal>;

@@ -9,13 +9,10 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using System.Xml.Serialization;
-using ALLATIA.Base;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
 using ALLATIA.Util.Help;
-using geoMap;
-using tiler;
 
 namespace AMeshModel
 {

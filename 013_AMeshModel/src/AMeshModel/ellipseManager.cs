@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 
-using TileMaker;
 
 using ALLATIA.Core;
 using ALLATIA.Core.Query;
-using ALLATIA.Db.Sqlite;
 using ALLATIA.Geo.LatLng;
-using ALLATIA.Geo.Srtm;
-using ALLATIA.Core.Writers;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Util;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using ALLATIA.Util;
-using allatia.geometry;
 using ALLATIA.Geo.LatLng;
 
 namespace AMeshModel

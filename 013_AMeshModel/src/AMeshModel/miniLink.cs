@@ -1,11 +1,9 @@
 using System;
 using ALLATIA.Geo.LatLng;
-using ALLATIA.util;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Core.FileIO.MifMid;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using ModelStudy;
 using AMeshModel;
 
 namespace AMeshModel

@@ -8,10 +8,7 @@ using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
 using ALLATIA.Core.SmartGrid;
 using allatia.geoMap;
-using allatia.graphLib;
 using allatia.arrayGraphs;
-using allatia.net;
-using mxxAssistant;
 using System.Threading.Tasks;
 
 namespace AMeshModel

@@ -1,31 +1,12 @@
-using AMeshUICollection;
-using DatabaseInterfaces;
 using ALLATIA.Core.SmartGrid;
-using ALLATIA.Database.PCDB.Models;
-using ALLATIA.DBAccess.MySqlDB;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
-using ALLATIA.Core.DataType;
-using ALLATIA.Core.Geo.Partition;
-using ALLATIA.Core.Geo.Path;
-using ALLATIA.Core.Geo.LinkBudget;
-using ALLATIA.Core.Geo.Plane;
-using ALLATIA.Core.Networks.SmartGrid;
-using ALLATIA.Core.Networks.SmartGrid.Config;
-using ALLATIA.Core.Networks.SmartGrid.Model;
-using ALLATIA.Core.Propagation.Model;
-using ALLATIA.Core.Propagation.Project;
-using ALLATIA.Geo.DTM;
-using ALLATIA.Geo.Building;
-using ALLATIA.Geo.Project;
-using MIMS;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using mxx;
 
 namespace AMeshModel
 {

@@ -1,14 +1,8 @@
 using ALLATIA.Core;
 using ALLATIA.Core.Cache;
-using ALLATIA.Core.Const;
 using ALLATIA.Core.Layers;
 using ALLATIA.Core.MapViews;
-using ALLATIA.Core.DataStructures;
-using ALLATIA.Database;
 using ALLATIA.Util;
-using ALLATIA.Util.Tiles;
-using ALLATIA.Core.Extensions;
-using ALLATIA.DB.Extensions;
 
 
 namespace AMeshModel

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using AutoRouterPlacement;
 
-using ALLATIA.SignalCore;
 using ALLATIA.Util;
 
 namespace AutoRouterPlacement

@@ -5,12 +5,7 @@ using System.Xml.Serialization;
 using System.Windows.Forms;
 using ALLATIA;
 using ALLATIA.Util;
-using ALLATIA.Spatial;
-using ALLATIA.Signal;
-using ALLATIA.Radio;
-using ALLATIA.MTM;
 using AMeshModel;
-using ALLATIA.Stochastic;
 
 namespace AutoRouterPlacement
 {

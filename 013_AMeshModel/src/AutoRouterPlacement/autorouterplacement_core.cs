@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using gCore;
-using geoCoreLib;
 using ALLATIA.Util;
-using ALLATIA.Ntwk.Analyzer;
 using System.Windows.Forms;
 
 namespace AutoRouterPlacement

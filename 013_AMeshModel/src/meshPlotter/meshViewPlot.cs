@@ -1,6 +1,3 @@
-using GeoMapMesh;
-using geoPlotter;
-using ALLATIAWinLib;
 
 namespace meshPlotter
 {

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AutoRouterPlacement;
-using ALLATIA.Ntwk.Analyzer;
 using ALLATIA.Util;
-using geoCoreLib;
 
 namespace AMeshModel.AutoPlacement
 {

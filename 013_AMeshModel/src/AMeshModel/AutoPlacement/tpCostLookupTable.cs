@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using gCore;
-using geoCoreLib;
 
 namespace AMeshModel.AutoPlacement
 {

@@ -4,14 +4,8 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using ALLATIA.Util;
 using ALLATIA.Geo.LatLng;
-using gMap = ALLATIA.Geo.gMap;
-using ALLATIA.DBase;
 using System.Drawing;
-using mxDB;
-using normCDF;
 using System.Linq;
-using DatabaseUtil;
-using USC;
 
 namespace AMeshModel.SOLNEVAN {
     /// <summary>

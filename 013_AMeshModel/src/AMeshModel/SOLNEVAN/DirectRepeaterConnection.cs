@@ -4,15 +4,8 @@ using System.Linq;
 using System.Data;
 using System.Data.SqlClient;
 using System.Collections.Concurrent;
-using ALLATIAUtilM;
-using GeoMapUtilM;
-using ALLATIACoreM;
-using allatiaCsSignal;
 using BraleVio;
 using System.Windows.Forms;
-using allatiaCsUtils;
-using mxxAssistant;
-using mxxMapping;
 
 namespace AMeshModel.SOLNEVAN
 {

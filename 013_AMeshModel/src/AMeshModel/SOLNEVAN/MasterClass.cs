@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using AMeshModel.SOLNEVAN;
-using AMeshLib.SOLNEVAN;
-using AMeshLib;
 
 
 namespace AMeshModel.SOLNEVAN

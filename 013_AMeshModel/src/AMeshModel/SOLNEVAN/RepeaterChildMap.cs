@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using AMeshLib;
-using AMeshLib.SOLNEVAN;
 
 namespace AMeshModel.SOLNEVAN
 {

@@ -2,11 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Microsoft.Win32;
-using ALLATIALibW;
 using System.Windows.Forms;
 using AMeshModel.SOLNEVAN;
-using AMeshLib;
-using AMeshLib.SOLNEVAN;
 
 namespace AMeshModel.SOLNEVAN
 {

@@ -1,4 +1,3 @@
-using ALLATIALibEx;
 
 namespace AMeshModel.SOLNEVAN
 {

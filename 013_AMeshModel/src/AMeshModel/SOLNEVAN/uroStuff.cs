@@ -3,11 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Core.SmartGrid;
-using allatia.geoMap;
 using ALLATIA.Util;
-using ALLATIA.DbAccess;
-using ALLATIA.System_Parameters;
-using ALLATIA.ProcessLog;
 using System.Xml.Serialization;
 
 namespace AMeshModel.SOLNEVAN

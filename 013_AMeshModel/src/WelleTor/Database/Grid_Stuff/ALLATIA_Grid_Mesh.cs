@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-using ALLATIACore;
 using AMeshModel;
 using AMeshModel.Meters;
 
