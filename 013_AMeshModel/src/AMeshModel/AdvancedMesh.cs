@@ -469,7 +469,7 @@ namespace AMeshModel
 
       private void repo_man_Click(object sender, System.EventArgs e)
       {
-         AutoPlacement autoPlacement = model_params.auto_placement;
+         AutoRouterPlacement.AutoPlacement autoPlacement = model_params.auto_placement;
 
          AutoCollectorPlacement dac = new AutoCollectorPlacement(autoPlacement, model_params);
          if (dac.ShowDialog() == DialogResult.OK)
@@ -718,7 +718,7 @@ namespace AMeshModel
 
          // The dialog works on a new AutoPlacement, which replaces model_params.auto_placement
          // only on OK.
-         AutoPlacement autoPlacement = new AutoPlacement(model_params.auto_placement);
+         AutoRouterPlacement.AutoPlacement autoPlacement = new AutoRouterPlacement.AutoPlacement(model_params.auto_placement);
          SelectCandidateLocationsDlg cand_sites = new SelectCandidateLocationsDlg(autosetup, autoPlacement);
          if (DialogResult.OK == cand_sites.ShowDialog())
          {

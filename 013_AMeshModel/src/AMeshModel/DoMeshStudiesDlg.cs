@@ -40,7 +40,7 @@ namespace AMeshModel
             _ModelHolder.model.SetPropSelectionState(MeshParams.propagationChoice.SETUP);
 
             ModelParameters model = _ModelHolder.model.CloneModelParameters();
-            PreparePropagation form = new PreparePropagation(null, model, false, true, scriptRunMode: false);
+            PreparePropagation form = new PreparePropagation(null, model, false, true, AllowCacheDel: false);
 
             DialogResult result = form.ShowDialog();
 
@@ -198,7 +198,7 @@ namespace AMeshModel
                     //ATTN:  Must clear the mxx file cache here if it had been used before.
                     model.pathManager.DeleteCacheInMemoryAndReset_theCache();
                     model.UsingMxxFiles = false;
-                    model.InitTxDataList(reinit: true);    //must be before TMdata
+                    model.InitTxDataList(force: true);    //must be before TMdata
                     model.pathManager.TheCacheNeedsToBeResetDueToMxxFileChanges();
                 }
             }
@@ -274,7 +274,7 @@ namespace AMeshModel
             // Changing the group rebuilds the tx list and only marks the cache for reset; no cache
             // files are deleted.
             _ModelHolder.model.txGroupForSetup = SetupTxGroupToUse(theGroupName);
-            _ModelHolder.model.InitTxDataList(reinit: true);    //no need to get master;
+            _ModelHolder.model.InitTxDataList(force: true);    //no need to get master;
             if (_ModelHolder.model.pathManager != null)
             {    //no need to delete cache since we aren't using the mxx.
                 _ModelHolder.model.pathManager.TheCacheNeedsToBeResetDueToMxxFileChanges();

@@ -1529,7 +1529,7 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
 
 
             double fillLevel;
-            List<CPEAssigns> CPEAssigns = GetAssignsForBestRep(hc, hcm.nominalRouterLoading, estimatedLoad, covered, out fillLevel);
+            var CPEAssigns = GetAssignsForBestRep(hc, hcm.nominalRouterLoading, estimatedLoad, covered, out fillLevel);
             double assignSum = tesCoverageForAssignments(hc, CPEAssigns);
             // A check value of false forces acceptance. This lets installed routers be added even
             // when they would serve less than minRouterLoading.
@@ -1570,7 +1570,7 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
             double estimatedLoad = GetCoverageScoreForRepList(bestCpeVector, hc.availLoadPerCPES);
 
             double fillLevel;
-            List<CPEAssigns> CPEAssigns = GetAssignsForBestRep(hc, hcm.nominalRouterLoading, estimatedLoad, covered, out fillLevel);
+            var CPEAssigns = GetAssignsForBestRep(hc, hcm.nominalRouterLoading, estimatedLoad, covered, out fillLevel);
 
             double assignSum;
             SetReducedCoverageFromAssignments(hc, CPEAssigns, out assignSum);

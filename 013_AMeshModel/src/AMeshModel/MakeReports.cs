@@ -300,7 +300,7 @@ namespace AMeshModel
             // Local list of graph edges; the field of the same name holds the PtLink list.
             EdgeList theLinks = null;
             // this will throw an exception if there is no valid meshcalc
-            Edgez[] ez;
+            List<Edgez> ez;
             ez = this.meshstudyform.model.getBasicMeshCalc().tmEdges;
             // nothing to report
             if (ez == null)
@@ -322,7 +322,7 @@ namespace AMeshModel
                 if (ed.tail > max)
                     max = ed.tail;
             }
-            Edgez[] mmEdgez = this.meshstudyform.model.getBasicMeshCalc().mmEdges;
+            List<Edgez> mmEdgez = this.meshstudyform.model.getBasicMeshCalc().mmEdges;
 
             // add all the m2m edges to the links, these are routing edges only
             foreach (Edgez ed in mmEdgez)

@@ -69,7 +69,7 @@ namespace AMeshModel
         public Propagation propagateM = new Propagation();
         public Propagation propagateS = new Propagation();
         public Propagation propagateR = new Propagation();
-        public AutoPlacement auto_placement = new AutoPlacement();
+        public AutoRouterPlacement.AutoPlacement auto_placement = new AutoRouterPlacement.AutoPlacement();
         public bool CullNeighbors;
 
         public int focus_id = 0;

@@ -136,6 +136,8 @@ namespace AMeshModel
         private static readonly object proplocker = new object();
         private static allatia.groundCover.GcvrDatabase gcdb = null;
         public enum propModel { FreeSpace, Hata, FromExternal};
+        public enum clutterMethod { NoClutter, UseClutterPassThru, UseClutter, UseConstClutterPassThru };
+        public static class clutterChoice { public const int NONE = (int)clutterMethod.NoClutter; }
         /// <summary>
         /// 30 m default; the kilometre field starts at 0.0321, not 0.030, until the setter runs.
         /// </summary>

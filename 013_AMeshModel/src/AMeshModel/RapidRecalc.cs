@@ -891,7 +891,7 @@ namespace AMeshModel
             LargeScaleMeshControls settings = qcalc.settings;
             int crossEdgeCount = settings.CrossEdgeCount;
             bool limitEdges = settings.limitEdges;
-            int limitSidewaysEdges = settings.limitSidewaysEdges;
+            bool limitSidewaysEdges = settings.limitSidewaysEdges;
             //the actual distance to go to be able to talk
             ClosenessForRepeatersMeters cfrm = new ClosenessForRepeatersMeters(settings);
 

@@ -234,7 +234,7 @@ namespace AMeshModel
             }
 
             string[] lines = File.ReadAllLines(candidates);
-            LatLng.LatLongPt pt = new LatLng.LatLongPt();
+            ALLATIA.Geo.LatLng.LatLongPt pt = new ALLATIA.Geo.LatLng.LatLongPt();
             int good = 0;
             int bad = 0;
             foreach (string line in lines)

@@ -14,7 +14,7 @@ namespace AMeshModel
         public bool includeRepeaterMeterLinks = false;
 
         public double maxRangeR_R = 1.0;
-        public ALLATIA.RFCalc.Propagation propagate = new ALLATIA.RFCalc.Propagation();
+        public Propagation propagate = new Propagation();
 
         /// <summary>
         /// Joins every setting into one string so a change to any of them gives a different check

@@ -126,7 +126,7 @@ namespace AMeshModel {
         /// Fills a SnapStuff from auto_placement and the meter file, shows the dialog, and copies
         /// the edited values back only on OK.
         /// </summary>
-        internal static bool runSnapper(ref AutoPlacement auto_placement, ref string boundingPoly,
+        internal static bool runSnapper(ref AutoRouterPlacement.AutoPlacement auto_placement, ref string boundingPoly,
                             ref string candidates, ref string streetDir, string metersFile, double antennaHeight) {
             SnapStuff snap = new SnapStuff();
             snap.meterTargets = ModelParameters.GetMeterPtsFromFileAsLatLongHeightPts(metersFile);

@@ -643,7 +643,7 @@ namespace AMeshModel
                     }
                     for (int t = 1; t < txList.Count; t++)
                     {
-                        double dist = ALLATIA.Geo.LatLng.Bearing.getDistance(ancestor, txList[t]);
+                        double dist = Bearing.getDistance(ancestor, txList[t]);
                         if (dist < minDist)
                         {
                             indexTx = t;

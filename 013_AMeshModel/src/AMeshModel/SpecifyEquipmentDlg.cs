@@ -410,7 +410,7 @@ namespace AMeshModel
                         bindingList.Add(meter);
                     }
 
-                    var importDataDlg = new MetersSpreadsheet<GridMeterPt>(bindingList, isReadOnly: true);
+                    var importDataDlg = new MetersSpreadsheet<GridMeterPt>(bindingList, canShowResults: false);
                     DialogResult dr = importDataDlg.ShowDialog();
                     if (dr == System.Windows.Forms.DialogResult.OK)
                     {

@@ -139,7 +139,7 @@ namespace AMeshModel
 
             LatLongPt pq = LatLongPt.GetAverageLocation(p, q);
             allatia.geoMap.Projection transverseMercatorProjection =
-                ALLATIAService.HelperClasses.quickCalcHolder.getTransverseMercatorProjection(pq.longitude, pq.latitude);
+                quickCalcHolder.getTransverseMercatorProjection(pq.longitude, pq.latitude);
             // Half the focal separation and half the focal sum in metres (500 = 1000/2): xs is the
             // focal half-distance, distrad the semi-major axis and ys the semi-minor axis.
             double xs = 500 * Bearing.getDistance(p, q);

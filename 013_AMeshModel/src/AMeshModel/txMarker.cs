@@ -1,7 +1,7 @@
 using ALLATIA.Core;
 using ALLATIA.Core.Cache;
 using ALLATIA.Core.Layers;
-using ALLATIA.Core.MapViews;
+using static ALLATIA.Core.MapViews;
 using ALLATIA.Util;
 
 

@@ -643,7 +643,7 @@ namespace AutoRouterPlacement
                 //
                 //   now run the minimesh connecting  meters IN NW to closest repeater via the ConatctedTask
                 //
-               mm.RunLazyStepping(taperBack: 0, sampFreq: sampFreq, propGroup: model.propagate.propGroup, pass_THru_Spacing: model.propagate.Pass_thru_spacing, radiusKM: sampRad);
+               mm.RunLazyStepping(extraMargin: 0, freqency: sampFreq, propI: model.propagate.propGroup, space: model.propagate.Pass_thru_spacing, maxkm: sampRad);
 
                 #region constructingClusters
 
@@ -710,7 +710,7 @@ namespace AutoRouterPlacement
                     
                 #endregion //constructingClusters
                 #region  HopCalculation 
-                ConcurrentBag<PairInt> repPairs = mm.getRepeaterRepeaterConnections(useRepeaters, taperBack: 0, sampFreq: sampFreq, propGroup: model.propagate.propGroup, pass_THru_Spacing: model.propagate.Pass_thru_spacing, radiusKM: sampRad);
+                ConcurrentBag<PairInt> repPairs = mm.getRepeaterRepeaterConnections(useRepeaters, extraMargin: 0, freqency: sampFreq, propI: model.propagate.propGroup, space: model.propagate.Pass_thru_spacing, maxkm: sampRad);
 
                 // This local hides the static dictNeighbors field, and the static field is not
                 // assigned here.

@@ -163,7 +163,7 @@ namespace AMeshModel.AutoPlacement
         // Any real score beats this start value, so the first scored candidate always becomes the
         // best.
         var maxScore = -9999D;
-        var bestcost = rp.defaultRouterCost;
+        double bestcost = rp.defaultRouterCost;
         double adjustedScore = rp.defaultRouterCost;
         if (rp.useCosts &&  LookupCostsSingleton.Instance.usingCost())
         {

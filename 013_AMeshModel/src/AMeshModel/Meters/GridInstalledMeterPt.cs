@@ -109,13 +109,13 @@ namespace AMeshModel.Meters
             List<DataGridViewColumn> columns = GridMeterPt.GetColumns();
 
             int columnIndex = columns.Count;
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Parent ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.eGdcString,
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Parent ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT,
                 false, columnIndex++, true, "ParentID"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Hops", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt,
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Hops", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC,
                 true, columnIndex++, true, "Hops"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Router ID", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcString,
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Router ID", 10, GridColumnDef.ALLATIA_GridColumnDefType.TEXT,
                 true, columnIndex++, true, "RouterID"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Status", 100, GridColumnDef.ALLATIA_GridColumnDefType.eGdcString,
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Status", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT,
                 true, columnIndex++, true, "Status"));
 
             return columns;

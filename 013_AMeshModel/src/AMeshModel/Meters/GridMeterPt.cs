@@ -239,16 +239,16 @@ namespace AMeshModel.Meters
             int displayIndex = 1;
             // Index is the only column created read-only here, so users cannot renumber meters in
             // the grid.
-            list.Add(GridColumnDef.MakeTextBoxColumn("Index", 7, GridColumnDef.ALLATIA_GridColumnDefType.Text, true, displayIndex++, true, "Index"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Index", 7, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, true, displayIndex++, true, "Index"));
             list.Add(GridColumnDef.MakeNumericColumn("Longitude", -180.0, 180.0, 5, 0.01, false, displayIndex++, true, "Longitude"));
             list.Add(GridColumnDef.MakeNumericColumn("Latitude", -90.0, 90.0, 5, 0.01, false, displayIndex++, true, "Latitude"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Meter ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, false, displayIndex++, true, "MeterID"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Meter Type", 3, GridColumnDef.ALLATIA_GridColumnDefType.Integer, false, displayIndex++, true, "MeterType"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Meter ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, displayIndex++, true, "MeterID"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Meter Type", 3, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, displayIndex++, true, "MeterType"));
             // Range for RSSI input is -3333.33 to 99999 with one decimal step.
             list.Add(GridColumnDef.MakeNumericColumn("Measured RSSI", -3333.33, 99999.0, 5, 0.1, false, displayIndex++, true, "MeasuredRSSI"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Address", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, false, displayIndex++, true, "Address"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("External Key", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, false, displayIndex++, true, "ExternalKey"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Label", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, false, displayIndex++, true, "Label"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Address", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, displayIndex++, true, "Address"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("External Key", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, displayIndex++, true, "ExternalKey"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Label", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, displayIndex++, true, "Label"));
             // Antenna height input cannot go below 0.1, although the setter itself accepts any
             // value.
             list.Add(GridColumnDef.MakeNumericColumn("Antenna Height", 0.1, 99999.0, 1, 0.1, false, displayIndex++, true, "AntennaHeight"));

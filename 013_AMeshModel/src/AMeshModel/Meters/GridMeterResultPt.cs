@@ -256,21 +256,21 @@ namespace AMeshModel.Meters
             // at 1. The first result column therefore reuses display index 10, the same as Antenna
             // Height.
             int displayIndex = fieldStart;
-            list.Add(GridColumnDef.MakeTextBoxColumn("Parent Index", 10, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "ParentIndex"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Parent ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, true, displayIndex++, true, "ParentID"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Hops", 10, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "Hops"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Parent Index", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "ParentIndex"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Parent ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, true, displayIndex++, true, "ParentID"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Hops", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "Hops"));
             list.Add(GridColumnDef.MakeCheckBoxColumn("Is Installed", true, true, displayIndex++, true, "IsInstalled"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Router Index", 3, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "RouterIndex"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Router ID", 10, GridColumnDef.ALLATIA_GridColumnDefType.Text, true, displayIndex++, true, "RouterID"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Worst Link RSSI", 6, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "WorstLinkRSSI"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Traffic", 4, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "Traffic"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Number of Servers", 3, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "NumberOfServers"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Number of Cuts", 3, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "NumberOfCuts"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Router Index", 3, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "RouterIndex"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Router ID", 10, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, true, displayIndex++, true, "RouterID"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Worst Link RSSI", 6, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "WorstLinkRSSI"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Traffic", 4, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "Traffic"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Number of Servers", 3, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "NumberOfServers"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Number of Cuts", 3, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "NumberOfCuts"));
             // The fifth argument is false only for Is a Cut, while every other column passes true.
             list.Add(GridColumnDef.MakeCheckBoxColumn("Is a Cut", true, true, displayIndex++, false, "IsACut"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Last Link RSSI", 6, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "Rssi"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Number Downstream Meters", 4, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "DownstreamMeters"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Failure mode", 4, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "FailureMode"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Last Link RSSI", 6, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "Rssi"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Number Downstream Meters", 4, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "DownstreamMeters"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Failure mode", 4, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "FailureMode"));
             //Make all newly added columns be hidden
             for (int i = fieldStart; i < list.Count; i++)
             {

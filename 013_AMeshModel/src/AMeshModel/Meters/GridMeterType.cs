@@ -187,20 +187,20 @@ namespace AMeshModel.Meters
             int columnIndex = 1;
             // The ID column passes true where every other column here passes false; the string in
             // the last argument must match a property name on this class.
-            columns.Add(GridColumnDef.MakeTextBoxColumn("ID", 6, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, true, columnIndex++, true, "TypeID"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Description", 100, GridColumnDef.ALLATIA_GridColumnDefType.eGdcString, false, columnIndex++, true, "Description"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("ID", 6, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, columnIndex++, true, "TypeID"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Description", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, columnIndex++, true, "Description"));
             // Frequency, power, gain, losses and data rates are declared as integer text columns
             // although the backing properties are doubles.
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Frequency (MHz)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "Frequency"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Tx Power (dBm)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "TxPower"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Rx Sensitivity (dBm)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "RxThreshold"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Frequency (MHz)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "Frequency"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Tx Power (dBm)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "TxPower"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Rx Sensitivity (dBm)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "RxThreshold"));
             // Antenna height uses a numeric column with range 0.1 to 1000 m, one decimal place and
             // a 0.1 step, so the default height of 0 is below that range.
             columns.Add(GridColumnDef.MakeNumericColumn("Antenna Height (m AGL)", 0.1, 1000, 1, 0.1, false, columnIndex++, true, "AntennaHeight"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Antenna Gain (dBi)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "AntennaGain"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Antenna Losses (dB)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "AntennaLocationLoss"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Data Rate - Nominal (kBPS)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "NominalDataRate"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Data Rate - Maximum (kBPS)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "MaximumDataRate"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Antenna Gain (dBi)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "AntennaGain"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Antenna Losses (dB)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "AntennaLocationLoss"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Data Rate - Nominal (kBPS)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "NominalDataRate"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Data Rate - Maximum (kBPS)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "MaximumDataRate"));
             // Creation percentage is limited to 0 to 100 with whole-number steps.
             columns.Add(GridColumnDef.MakeNumericColumn("Creation Percentage", 0, 100, 1, 1, false, columnIndex++, true, "CreationPercentage"));
             // Fan out allows -1, the default value of the field, up to 10000, with no decimal

@@ -155,7 +155,7 @@ namespace ALLATIA.Core.Meters
             string message = "";
             if (!validateMapping(out message))
             {
-                this.mappingValidLabel.ForeColor = Color.Red;
+                this.mappingValidLabel.ForeColor = System.Drawing.Color.Red;
                 this.mappingValidLabel.Text = message;
                 return;
             }

@@ -7,7 +7,7 @@ using System.Drawing;
 using AMeshModel;
 using AMeshModel.Meters;
 
-namespace WelleTor.Database.Grid_Stuff
+namespace SyleRa.Grid_Stuff
 {
     /// <summary>
     /// Grid for mesh meters that adds "Go to ID" to the context menu of the ParentID column.
