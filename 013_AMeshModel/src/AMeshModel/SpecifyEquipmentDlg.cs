@@ -11,7 +11,6 @@ using ALLATIA.Core;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Util.Help;
 using SyleRa.Grid_Stuff;
-using ALLATIAUtil;
 
 using ALLATIA.Util;
 using ALLATIA.Core.Meters;
@@ -411,7 +410,7 @@ namespace AMeshModel
                         bindingList.Add(meter);
                     }
 
-                    var importDataDlg = new MetersSpreadsheet<GridMeterPt>(bindingList, isReadOnly: true);
+                    var importDataDlg = new MetersSpreadsheet<GridMeterPt>(bindingList, canShowResults: false);
                     DialogResult dr = importDataDlg.ShowDialog();
                     if (dr == System.Windows.Forms.DialogResult.OK)
                     {
