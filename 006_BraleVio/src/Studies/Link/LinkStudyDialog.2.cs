@@ -820,12 +820,12 @@ namespace BraleVio.Studies.Link
             LinkAntennaInfo txInfo = LinkInfoList.GetTx(linkInfo);
             LinkAntennaInfo rxInfo = LinkInfoList.GetRx(linkInfo);
             double height = linkChart1.TxAntHeight;
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                 height = height * 0.3048;
             txInfo.AntennaHeight = height;
 
             height = linkChart1.RxAntHeight;
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                 height = height * 0.3048;
             rxInfo.AntennaHeight = height;
         }
