@@ -1,3 +1,5 @@
+using allatia.applog;
+using allatia.enclosedDataStorage;
 using allatia.projectUtils;
 using System;
 using System.Collections.Generic;
