@@ -2,7 +2,7 @@
 
 using System.Collections.Generic;
 using System.Windows.Forms;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa.Grid_Stuff;
 
 
 #endregion

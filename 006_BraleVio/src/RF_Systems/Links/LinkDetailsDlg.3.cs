@@ -5,7 +5,7 @@ using ALLATIA.Core.SystemInfo;
 using ALLATIA.Core.Tx;
 using ALLATIA.Geo;
 using ALLATIA.Geo.LatLng;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa.Grid_Stuff;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

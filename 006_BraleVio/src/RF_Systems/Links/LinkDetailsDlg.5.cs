@@ -19,8 +19,8 @@ using ALLATIA.Geo;
 using ALLATIA.Util;
 using ALLATIA.Util.Help;
 
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 
 using BraleVio;
 using BraleVio.RF_Systems;

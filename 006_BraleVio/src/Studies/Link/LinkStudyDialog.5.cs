@@ -133,7 +133,7 @@ namespace BraleVio.Studies.Link {
             Float64 angle = 0.0;
             // The bearing runs from this end toward link end 2, so the argument order sets the
             // direction.
-            SphereUtils.GetBearing(lat, lon, secondSiteLat, secondSiteLon, out angle);
+            allatia.sphericalGeometry.SphereUtils.GetBearing(lat, lon, secondSiteLat, secondSiteLon, out angle);
 
             oldTxt = angle.ToString("F2") + degree;
 
@@ -480,7 +480,7 @@ namespace BraleVio.Studies.Link {
             Float64 angle = 0.0;
             // The arguments are reversed from panel 1, so this is the bearing from link end 2 back
             // to link end 1.
-            SphereUtils.GetBearing(secondSiteLat, secondSiteLon, lat, lon, out angle);
+            allatia.sphericalGeometry.SphereUtils.GetBearing(secondSiteLat, secondSiteLon, lat, lon, out angle);
 
             newTxt = angle.ToString("F2") + degree;
 

@@ -474,7 +474,7 @@ namespace BraleVio.Studies.Link {
                 GetGroundCoverColorResult(_XMLGroundCoverColorXML, out _GroundCoverColorMap, out List<bool> _checkList);
             }
             // An unknown datum falls back to WGS84.
-            if (!DatumTable.TryGetValue(_ProjectedCoordSystem.Datum, ref _Datum))
+            if (!DatumTable.TryGetValue(_ProjectedCoordSystem.Datum, out _Datum))
                 _Datum = Datum.WGS84Datum;
 
 

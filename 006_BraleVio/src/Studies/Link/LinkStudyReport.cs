@@ -81,7 +81,7 @@ namespace BraleVio.Studies.Link
                 // The propagation group is one-based, and the lookup helper is named to match
                 // that.
                 int PROP_MODEL_ONE_BASED_GROUP_NUM = (int)focusLink.PropagationGroup;
-                PropModel propModel = commonBlocksInfo.PropModels.GetOneBasedPropModel(PROP_MODEL_ONE_BASED_GROUP_NUM);
+                ALLATIA.Core.PropModel.PropModel propModel = commonBlocksInfo.PropModels.GetOneBasedPropModel(PROP_MODEL_ONE_BASED_GROUP_NUM);
                 // The reliability record is found by the receiver's reliability name on the focus
                 // end. The returned zero-based index is used directly, so a name that is not found
                 // is not guarded against here.
@@ -95,18 +95,18 @@ namespace BraleVio.Studies.Link
                 largeListBox.Add("Propagation:");
                 largeListBox.Add("------------");
                 largeListBox.Add("Propagation Model Group: ".PadRight(PRINT_PADDING) + propModel.MethodName);
-                largeListBox.Add("Propagation Model: ".PadRight(PRINT_PADDING) + PropModel.EnumTypeToString(propModel.ModelType, "PropModelType"));
+                largeListBox.Add("Propagation Model: ".PadRight(PRINT_PADDING) + ALLATIA.Core.PropModel.PropModel.EnumTypeToString(propModel.ModelType, "PropModelType"));
 
-                if (propModel.ModelType == PropModel.PropModelType.PMT_OKUMURA_HATA ||
-                    propModel.ModelType == PropModel.PropModelType.PMT_COST_231_HATA ||
-                    propModel.ModelType == PropModel.PropModelType.PMT_HATA_EXTENDED_EP_DIFFRACTION ||
-                    propModel.ModelType == PropModel.PropModelType.PMT_MODIFIED_SHORTRANGE_HATA)
+                if (propModel.ModelType == ALLATIA.Core.PropModel.PropModel.PropModelType.PMT_OKUMURA_HATA ||
+                    propModel.ModelType == ALLATIA.Core.PropModel.PropModel.PropModelType.PMT_COST_231_HATA ||
+                    propModel.ModelType == ALLATIA.Core.PropModel.PropModel.PropModelType.PMT_HATA_EXTENDED_EP_DIFFRACTION ||
+                    propModel.ModelType == ALLATIA.Core.PropModel.PropModel.PropModelType.PMT_MODIFIED_SHORTRANGE_HATA)
                 {
                     // The enum values appear to be one-based, so 1 is subtracted to index the
                     // string table. A value of 0 would index at -1 and throw. The same rule holds
                     // for the climate, fade method, path region, rain method and rain rate lookups
                     // below.
-                    largeListBox.Add("Hata model environment: ".PadRight(PRINT_PADDING) + PropModel.OkumuraHataEnvironmentTypeStrings[(int)propModel.OkumuraHataEnvironment - 1]);
+                    largeListBox.Add("Hata model environment: ".PadRight(PRINT_PADDING) + ALLATIA.Core.PropModel.PropModel.OkumuraHataEnvironmentTypeStrings[(int)propModel.OkumuraHataEnvironment - 1]);
                 }
                 largeListBox.Add("Percent of time: ".PadRight(PRINT_PADDING) + propModel.PercentageOfTime.ToString("F2") + "%");
 
@@ -119,9 +119,9 @@ namespace BraleVio.Studies.Link
                 // Unlike the other lookups, atmospheric absorption indexes its string table
                 // directly, with no minus one.
                 largeListBox.Add("Atmosphere type: ".PadRight(PRINT_PADDING) +
-                    PropModel.AtmosphericAbsorptionTypeStrings[(int)propModel.AtmosphericAbsorption]);
+                    ALLATIA.Core.PropModel.PropModel.AtmosphericAbsorptionTypeStrings[(int)propModel.AtmosphericAbsorption]);
                 largeListBox.Add("Climate type: ".PadRight(PRINT_PADDING) + 
-                    PropModel.ClimateTypesStrings[(int)propModel.ClimateType - 1]);
+                    ALLATIA.Core.PropModel.PropModel.ClimateTypesStrings[(int)propModel.ClimateType - 1]);
                 largeListBox.Add("Use clutter data: ".PadRight(PRINT_PADDING) + ((propModel.UseLandUseClutterData) ? "Yes" : "No"));
                 largeListBox.Add("Use building data: ".PadRight(PRINT_PADDING) + ((propModel.UseBuildingData) ? "Yes" : "No"));
                 largeListBox.Add("Include reflection: ".PadRight(PRINT_PADDING) + ((propModel.InclGroundReflection) ? "Yes" : "No"));

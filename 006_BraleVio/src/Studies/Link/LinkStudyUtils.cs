@@ -316,7 +316,7 @@ namespace BraleVio.Studies.Link
                 double lat = 0;
                 double lon = 0;
                 double bestEllHt = 0;
-                datum.convertFromWGS84(startLatWGS84, startLngWGS84, 0, out lat, out lon, out bestEllHt);
+                datum.convertFromWGS84(startLatWGS84, startLngWGS84, 0, ref lat, ref lon, ref bestEllHt);
                 DegreeFormat.DecimalDegToDMS(lat, ref degreesInt, ref minInt, ref minDouble);
                 int degreesInt2 = 0;
                 int minInt2 = 0;
@@ -340,7 +340,7 @@ namespace BraleVio.Studies.Link
                 double lat = 0;
                 double lon = 0;
                 double bestEllHt = 0;
-                datum.convertFromWGS84(startLatWGS84, startLngWGS84, 0, out lat, out lon, out bestEllHt);
+                datum.convertFromWGS84(startLatWGS84, startLngWGS84, 0, ref lat, ref lon, ref bestEllHt);
                 int latDegreesInt = 0;
                 int latMinInt = 0;
                 double latMinDouble = 0;
@@ -475,7 +475,7 @@ namespace BraleVio.Studies.Link
                 double lat = 0;
                 double lon = 0;
                 double bestEllHt = 0;
-                datum.convertFromWGS84(startLatWGS84, startLngWGS84, 0, out lat, out lon, out bestEllHt);
+                datum.convertFromWGS84(startLatWGS84, startLngWGS84, 0, ref lat, ref lon, ref bestEllHt);
                 strList.Add(lat.ToString("F6"));
                 strList.Add(lon.ToString("F6"));
             }
@@ -2058,7 +2058,7 @@ namespace BraleVio.Studies.Link
 
                 if (System.IO.File.Exists(unTokenFileName))
                 {
-                    Singleton.LoadAntennaPattern(unTokenFileName, ref flags, ref ai);
+                    allatia.antenna.Singleton.LoadAntennaPattern(unTokenFileName, ref flags, ref ai);
 
                     LinkAntennaAzTiltOrient antAzTiltOrient = ALLATIA.Core.Studies.Fortran.Links.Link.GetAntAzTiltOrient(theLink, isForward ? 1 : 0);
 
