@@ -1,0 +1,189 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.IO.Compression;
+using ALLATIA.Core;
+using ALLATIA.Core.DatabaseInfo;
+using ALLATIA.Core.Link;
+using ALLATIA.Core.Link.Group;
+using ALLATIA.Core.PropModel;
+using ALLATIA.Core.Studies;
+using ALLATIA.Core.Tx.Group;
+using ALLATIA.Core.GeoMap;
+using ALLATIA.Util;
+using BraleVio.Studies.Link;
+using Xunit;
+using static ALLATIA.Core.Studies.Fortran.Global;
+
+namespace Allatia.Tests.Link
+{
+    /// <summary>
+    /// F4, the link study, on a project of two sites and one 5.8 GHz free-space link of 8.79 km
+    /// made in a temporary folder.
+    /// </summary>
+    public class LinkStudyTests : IDisposable
+    {
+        readonly string _Dir = Path.Combine(Path.GetTempPath(), "linkstudy_" + Guid.NewGuid().ToString("N")) + "/";
+
+        public LinkStudyTests()
+        {
+            foreach (string sub in new[] { "trn", "cache", "rays/links" })
+                Directory.CreateDirectory(_Dir + sub);
+            DataPath.SetProjectDir(_Dir);
+            DataPath.CommonDir = _Dir + "common";
+            Directory.CreateDirectory(DataPath.GetALLATIAConfigDir() + "Library Data/Equipment/Adaptive Modulation Tables");
+            MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.METRIC;
+            allatia.propModel.Singleton_PropGroup.Clear();
+            // What the engine registers with the signal kernel when it loads the models.
+            allatia.propModel.Singleton_PropGroup.Add(new allatia.propModel.PropGroup(1, allatia.propBasics.PropModelType.PMT_FREE_SPACE_RMD));
+        }
+
+        public void Dispose()
+        {
+            MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.METRIC;
+            Directory.Delete(_Dir, true);
+        }
+
+        static LinkInfo TwoSiteLink()
+        {
+            LinkInfo link = new LinkInfo();
+            link.First.ID = "TXA"; link.First.Name = "Hill site"; link.First.Latitude = 40.00; link.First.Longitude = -105.00;
+            link.Second.ID = "RXB"; link.Second.Name = "Town site"; link.Second.Latitude = 40.05; link.Second.Longitude = -104.92;
+            foreach (LinkSiteInfo site in new[] { link.First, link.Second })
+            {
+                site.Frequency = 5800; site.PropagationGroup = 1; site.StudyPointSpacing = 0.1;
+                site.TXLinkAntennaInfo.AntennaHeight = 30; site.RXLinkAntennaInfo.AntennaHeight = 30;
+            }
+            link.SetForwardFocused(true);
+            return link;
+        }
+
+        static CommonBlocksInfo Blocks()
+        {
+            PropModel freeSpace = new PropModel();
+            freeSpace.MethodName = "Free space";
+            freeSpace.ModelType = PropModel.PropModelType.PMT_FREE_SPACE_RMD;
+            LinkReliabilityInfos reliabilities = new LinkReliabilityInfos();
+            reliabilities.Add(new LinkReliabilityInfo());
+            return new CommonBlocksInfo
+            {
+                PropModels = new PropModels { freeSpace },
+                LinkRelInfos = reliabilities,
+                UplinkIX = new UplinkIX(UplinkIX.TemperatureType.STANDARD, RFGroups.GetMasterGroupName(), UplinkIX.UplinkIxTypes.ABSOLUTE, -160d, 0d),
+                BuildingDbInfo = new BuildingDatabaseInfo(),
+                GcvrDbInfo = new GroundCoverDatabaseInfo()
+            };
+        }
+
+        static double FreeSpaceLoss(double freqMHz, double distKm)
+        {
+            return 32.45 + 20 * Math.Log10(freqMHz) + 20 * Math.Log10(distKm);
+        }
+
+        static string Value(List<string> panel, string label)
+        {
+            string line = panel.Find(l => l.StartsWith(label));
+            return line.Substring(32).Trim();
+        }
+
+        static double Number(List<string> panel, string label)
+        {
+            return double.Parse(Value(panel, label).Split(' ')[0]);
+        }
+
+        [Fact]
+        public void LinkBudgetAndFresnelKmzOfTwoSiteLink()
+        {
+            LinkInfo link = TwoSiteLink();
+            LinkInfoList links = new LinkInfoList { link };
+            LinkGroups linkGroups = new LinkGroups();
+            ((LinkGroup)linkGroups.GetGroup(RFGroups.GetMasterGroupName())).AddLinkID(link.GetLinkID());
+            RFGroupsContainer rfGroups = new RFGroupsContainer { { "LINKS", linkGroups }, { "TX", new TxGroups() } };
+            CommonBlocksInfo blocks = Blocks();
+            ProjectedCoordinateSystem pcs = new ProjectedCoordinateSystem();
+            pcs.Datum = "WGS84";
+
+            double freeSpace;
+            PathLossInfo pathLoss = new PathLossInfo();
+            List<List<string>> panels = new List<List<string>>();
+            string error = LinkStudyUtils.LinkBudgetReport(false, true, link, links, rfGroups, blocks, blocks.LinkRelInfos,
+                new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE(), pcs, allatia.geoMap.Datum.WGS84Datum, out freeSpace, ref pathLoss, ref panels);
+
+            Assert.Equal("", error);
+            double lengthKm = LinkStudyUtils.PathLengthInKM(link);
+            Assert.Equal(8.79, lengthKm, 2);
+            Assert.Equal(FreeSpaceLoss(5800, lengthKm), freeSpace, 1);
+            Assert.Equal("TXA -> RXB", Value(panels[2], "Path:"));
+            Assert.Equal(FreeSpaceLoss(5800, lengthKm), Number(panels[2], "Path loss for Stats:"), 1);
+            Assert.True(File.Exists(_Dir + "trn/TXA-RXB.link"));
+
+            string kmz = _Dir + "TXA-RXB.kmz";
+            string kmlError = LinkStudyUtils.LinksExportFresnelToKML(false, kmz, false, links, new List<bool> { true, false, false },
+                new List<System.Drawing.Color> { System.Drawing.Color.Red, System.Drawing.Color.Green, System.Drawing.Color.Blue },
+                new List<double> { 100, 60, 30 }, rfGroups, blocks, new Dictionary<string, string>(), new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE());
+
+            Assert.Equal("", kmlError);
+            using (ZipArchive zip = ZipFile.OpenRead(kmz))
+            using (StreamReader reader = new StreamReader(zip.GetEntry("doc.kml").Open()))
+            {
+                string kml = reader.ReadToEnd();
+                Assert.Contains("Hill site", kml);
+                Assert.Contains("Town site", kml);
+                Assert.Contains("Fresnel Zone1", kml);
+                Assert.DoesNotContain("Fresnel Zone2", kml);
+            }
+        }
+
+        [Fact]
+        public void PathLossForStatsIsFreeSpacePlusExcessLoss()
+        {
+            LinkInfo link = TwoSiteLink();
+            link.Second.Frequency = 2400;
+            PathLossInfo pathLoss = new PathLossInfo();
+            pathLoss.ExcessPathLoss = 12.5;
+            pathLoss.FresnelZoneClearance = 150;
+            List<List<string>> panels = new List<List<string>> { new List<string>(), new List<string>(), new List<string>(), new List<string>() };
+            double lengthKm = LinkStudyUtils.PathLengthInKM(link);
+
+            LinkStudyDialog.PanelBottom2_CreateText(null, link, Blocks(), pathLoss, ref panels);
+            Assert.Equal(FreeSpaceLoss(5800, lengthKm) + 12.5, Number(panels[2], "Path loss for Stats:"), 1);
+            // A clearance of 99.9 or more is no obstruction at all.
+            Assert.Equal("----", Value(panels[2], "Path Fresnel zone clearance:"));
+            Assert.Equal("1.333", Value(panels[2], "K factor:"));
+
+            // Reverse focus: the second end transmits, at its own frequency; English units.
+            link.SetReverseFocused(true);
+            pathLoss.FresnelZoneClearance = 0.6;
+            MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.ENGLISH;
+            LinkStudyDialog.PanelBottom2_CreateText(null, link, Blocks(), pathLoss, ref panels);
+            Assert.Equal(FreeSpaceLoss(2400, lengthKm) + 12.5, Number(panels[2], "Path loss for Stats:"), 1);
+            Assert.Equal("0.60", Value(panels[2], "Path Fresnel zone clearance:"));
+            Assert.Equal((lengthKm * 0.621371192237334).ToString("F4") + " mi", Value(panels[2], "Length:"));
+        }
+
+        [Fact]
+        public void FresnelEdgeIsZoneRadiusBelowTheRayAndFollowsTheEarthBulge()
+        {
+            // 10 km, 6000 MHz, both ends 30 m high: at mid-path the first zone's radius is
+            // 17.3145 * sqrt(5 * 5 / (6 * 10)) = 11.18 m.
+            Func<double, CurvedFlatDisplay, double> midHeight = (zone, display) =>
+            {
+                double[] points = new double[101 * 3];
+                List<PathLossInfo.ClutterPathInfo> edge = new List<PathLossInfo.ClutterPathInfo>();
+                LinkStudyUtils.GetCoordsAndYForFresnel(101, 40.0, -105.0, 40.09, -105.0, 10.0, 30.0, 0.0, 30.0, 6000.0,
+                    4.0 / 3.0, zone, true, display, ref points, edge);
+                Assert.Equal(101, edge.Count);
+                Assert.Equal(30.0, edge[0].obstructionHeight, 6);
+                Assert.Equal(30.0, edge[100].obstructionHeight, 6);
+                Assert.Equal(5.0, edge[50].obstructionDistance, 6);
+                return edge[50].obstructionHeight;
+            };
+
+            Assert.Equal(30.0 - 11.18, midHeight(1.0, CurvedFlatDisplay.FLATEARTH), 2);
+            Assert.Equal(30.0 - 0.6 * 11.18, midHeight(0.6, CurvedFlatDisplay.FLATEARTH), 2);
+            // On the curved display the earth bulge, 0.0785 * 5 * 5 / (4/3) = 1.47 m, is taken off too.
+            Assert.Equal(30.0 - 11.18 - 1.47, midHeight(1.0, CurvedFlatDisplay.CURVEDEARTH), 2);
+            Assert.Equal(LinkStudyUtils.GetEffEarth(5.0, 4.0 / 3.0, 10.0), 1.4719, 4);
+        }
+    }
+}
