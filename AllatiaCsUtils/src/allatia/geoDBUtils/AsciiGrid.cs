@@ -14,6 +14,7 @@ namespace allatia.geoDBUtils
             AGL,
             /// <summary>Above ground level, the engine's own convention (same as AGL).</summary>
             ALLATIA_AGL = AGL,
+            AboveTerrain = AGL,
             /// <summary>Above mean sea level.</summary>
             AMSL,
             /// <summary>Above average terrain.</summary>
