@@ -4,13 +4,13 @@ namespace allatia.sphericalGeometry
 {
     public class LatLngD
     {
-        public double lat;
-        public double lng;
+        public double Lat;
+        public double Lng;
 
         public LatLngD(double lat, double lng)
         {
-            this.lat = lat;
-            this.lng = lng;
+            Lat = lat;
+            Lng = lng;
         }
     }
 

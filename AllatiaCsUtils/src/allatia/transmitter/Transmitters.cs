@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 
 namespace allatia.transmitter
@@ -12,12 +13,33 @@ namespace allatia.transmitter
         }
     }
 
-    /// <summary>The transmitters of a study result; ids run from 1.</summary>
-    public class Transmitters : List<Transmitter>
+    /// <summary>The transmitters of a study result, numbered from 1.</summary>
+    public class Transmitters : IEnumerable<Transmitter>
     {
-        public string getTxName(short id)
+        private readonly List<Transmitter> list = new List<Transmitter>();
+
+        public void Add(Transmitter tx)
         {
-            return this[id - 1].TxName;
+            list.Add(tx);
+        }
+
+        public int Count { get { return list.Count; } }
+
+        public Transmitter this[int txNumber] { get { return list[txNumber - 1]; } }
+
+        public string getTxName(short txNumber)
+        {
+            return this[txNumber].TxName;
+        }
+
+        public IEnumerator<Transmitter> GetEnumerator()
+        {
+            return list.GetEnumerator();
+        }
+
+        IEnumerator IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }
