@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace allatia.arrayGraphs
 {
@@ -23,13 +24,33 @@ namespace allatia.arrayGraphs
         }
     }
 
-    /// <summary>What a hop-limited look at the graph from its root nodes found.</summary>
+    /// <summary>How one node stands toward the roots.</summary>
+    public class NodeReport
+    {
+        /// <summary>Roots that reach the node within the hop limit.</summary>
+        public int coverageCount;
+        /// <summary>Other nodes whose loss would cut this node off from every root; int.MaxValue when no root reaches it.</summary>
+        public int cutCount = int.MaxValue;
+    }
+
+    /// <summary>What a hop-limited look at the graph from its root nodes found, per node id.</summary>
     public class GraphReporter
     {
         /// <summary>Nodes whose loss cuts some reached node off from every root.</summary>
         public List<int> CutNodes = new List<int>();
-        /// <summary>Nodes reached from the roots within the hop limit.</summary>
-        public int NodeCount;
+        private readonly NodeReport[] nodes;
+
+        public GraphReporter(int nodeCount)
+        {
+            nodes = new NodeReport[nodeCount];
+            for (int i = 0; i < nodeCount; i++)
+                nodes[i] = new NodeReport();
+        }
+
+        /// <summary>Node ids run from 0 to NodeCount - 1.</summary>
+        public int NodeCount { get { return nodes.Length; } }
+
+        public NodeReport this[int node] { get { return nodes[node]; } }
     }
 
     /// <summary>An undirected graph over node ids 0..maxId, with root nodes (e.g. routers).</summary>
@@ -73,8 +94,10 @@ namespace allatia.arrayGraphs
                     if (hops[v] < 0) { hops[v] = hops[u] + 1; queue.Enqueue(v); }
             }
             Func<int, IEnumerable<int>> neighbours = u => u == super ? (IEnumerable<int>)rootNodes : Around(u, hops, rootNodes, super);
-            var report = new GraphReporter();
-            for (int i = 0; i < n; i++) if (hops[i] >= 0) report.NodeCount++;
+            var report = new GraphReporter(n);
+            foreach (int r in rootNodes.Distinct())
+                foreach (int v in Reached(r, maxHops))
+                    report[v].coverageCount++;
 
             // Iterative Tarjan from the virtual node.
             var disc = new int[n + 1]; var low = new int[n + 1]; var parent = new int[n + 1];
@@ -113,7 +136,34 @@ namespace allatia.arrayGraphs
             }
             for (int i = 0; i < n; i++)
                 if (cut[i]) report.CutNodes.Add(i);
+            // The cut nodes between a node and the roots are its tree ancestors a whose child c
+            // on the way down has low[c] >= disc[a].
+            for (int v = 0; v < n; v++)
+            {
+                if (disc[v] == 0)
+                    continue;
+                int count = 0;
+                for (int c = v, a = parent[v]; a != super && a >= 0; c = a, a = parent[a])
+                    if (low[c] >= disc[a])
+                        count++;
+                report[v].cutCount = count;
+            }
             return report;
+        }
+
+        private IEnumerable<int> Reached(int root, int maxHops)
+        {
+            var hops = new Dictionary<int, int> { { root, 0 } };
+            var queue = new Queue<int>();
+            queue.Enqueue(root);
+            while (queue.Count > 0)
+            {
+                int u = queue.Dequeue();
+                if (hops[u] >= maxHops) continue;
+                foreach (int v in adjacency[u])
+                    if (!hops.ContainsKey(v)) { hops[v] = hops[u] + 1; queue.Enqueue(v); }
+            }
+            return hops.Keys;
         }
 
         private IEnumerable<int> Around(int u, int[] hops, List<int> rootNodes, int super)

@@ -9,17 +9,29 @@ using allatia.math;
 namespace allatia.mcs
 {
     /// <summary>
-    /// Kinds of figure in a building file. Three naming schemes are in use; names on one line
-    /// are the same kind.
+    /// Codes of the kinds of figure in a building file. Three naming schemes are in use; names
+    /// on one line are the same code.
     /// </summary>
-    public enum FigureType
+    public static class FigureType
     {
-        FT_2D_POLYGON = 0, FT_CLOSED_POLY = 0, generalPolyHeightFigure = 0,
-        FT_2D_POLYLINE = 1, FT_LINE = 1, generalPolyHeightWallFigure = 1,
-        FT_3D_POLYLINE = 2, structure3DPolylineBarrier = 2,
-        FT_ABSOLUTE = 3, structure3DPoly = 3,
-        FT_2D_HOLE = 4,
-        FT_REL_DVALUES = 5,
+        public const int FT_2D_POLYGON = 0, FT_CLOSED_POLY = 0, generalPolyHeightFigure = 0;
+        public const int FT_2D_POLYLINE = 1, FT_LINE = 1, generalPolyHeightWallFigure = 1;
+        public const int FT_3D_POLYLINE = 2, structure3DPolylineBarrier = 2;
+        public const int FT_ABSOLUTE = 3, structure3DPoly = 3;
+        public const int FT_2D_HOLE = 4;
+        public const int FT_REL_DVALUES = 5;
+
+        /// <summary>The code of a figure type written as a number or by one of its names.</summary>
+        public static int Parse(string s)
+        {
+            int code;
+            if (int.TryParse(s, NumberStyles.Integer, CultureInfo.InvariantCulture, out code))
+                return code;
+            var field = typeof(FigureType).GetField(s);
+            if (field == null)
+                throw new FormatException("unknown figure type " + s);
+            return (int)field.GetValue(null);
+        }
     }
 
     public enum McsElevationType
@@ -47,7 +59,7 @@ namespace allatia.mcs
     public class Structure : List<StructurePoint>
     {
         public int buildingId;
-        public FigureType figureType;
+        public int figureType;
         public double baseHeight;
         public double topHeight;
         public McsBaseTopKey mcsBaseTopKey;
@@ -98,7 +110,7 @@ namespace allatia.mcs
                         var st = new Structure
                         {
                             buildingId = int.Parse(f[1], CultureInfo.InvariantCulture),
-                            figureType = (FigureType)Enum.Parse(typeof(FigureType), f[2], true),
+                            figureType = FigureType.Parse(f[2]),
                             baseHeight = D(f[3]),
                             topHeight = D(f[4]),
                             mcsBaseTopKey = (McsBaseTopKey)Enum.Parse(typeof(McsBaseTopKey), f[5], true),
