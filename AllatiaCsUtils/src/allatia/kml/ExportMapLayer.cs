@@ -1,0 +1,102 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Text;
+using System.Xml;
+
+namespace allatia.kml
+{
+    public enum MapLayerType
+    {
+        LAYER_MXX,
+        LAYER_CT,
+        LAYER_LINKS,
+        LAYER_FRESNEL,
+        LAYER_TXSITES,
+        LAYER_MESH_LINK,
+        LAYER_MESH_ROUTE,
+        LAYER_ROUTE_STUDY,
+        LAYER_MULTIPOINT_STUDY,
+        LAYER_GEOGRAPHIC_CONTOUR,
+        LAYER_ADVANCED_MESH_METER,
+        LAYER_ADVANCED_MESH_LINK,
+        LAYER_CT_HUB_LINK,
+        LAYER_TOWER,
+    }
+
+    /// <summary>
+    /// Writes a map layer, sent as XML, to KML (or KMZ when the output name ends in .kmz). The
+    /// root element names the file in its outputName attribute. Every element carrying
+    /// latitude/longitude (or lat/lng) attributes becomes a point placemark; an element whose
+    /// children are two or more such points becomes one line instead.
+    /// </summary>
+    public static class ExportMapLayer
+    {
+        public static string Export(MapLayerType layer, string xml)
+        {
+            var doc = new XmlDocument();
+            doc.LoadXml(xml);
+            XmlElement root = doc.DocumentElement;
+            string output = root.GetAttribute("outputName");
+            if (output.Length == 0)
+                throw new ArgumentException("the layer message names no outputName");
+            var sb = new StringBuilder();
+            sb.AppendLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
+            sb.AppendLine("<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document>");
+            sb.AppendLine("<name>" + Escape(root.GetAttribute("projectName").Length > 0 ? root.GetAttribute("projectName") + " " + layer : layer.ToString()) + "</name>");
+            Write(root, sb);
+            sb.AppendLine("</Document></kml>");
+            if (output.EndsWith(".kmz", StringComparison.OrdinalIgnoreCase))
+            {
+                using (ZipArchive zip = ZipFile.Open(output, ZipArchiveMode.Create))
+                using (var w = new StreamWriter(zip.CreateEntry("doc.kml").Open(), new UTF8Encoding(false)))
+                    w.Write(sb.ToString());
+            }
+            else
+                File.WriteAllText(output, sb.ToString(), new UTF8Encoding(false));
+            return "ok";
+        }
+
+        private static bool TryPoint(XmlElement e, out string coords)
+        {
+            string lat = e.GetAttribute("latitude"), lng = e.GetAttribute("longitude");
+            if (lat.Length == 0) { lat = e.GetAttribute("lat"); lng = e.GetAttribute("lng"); }
+            coords = null;
+            double la, ln;
+            if (!double.TryParse(lat, NumberStyles.Float, CultureInfo.InvariantCulture, out la) || !double.TryParse(lng, NumberStyles.Float, CultureInfo.InvariantCulture, out ln))
+                return false;
+            coords = ln.ToString("R", CultureInfo.InvariantCulture) + "," + la.ToString("R", CultureInfo.InvariantCulture);
+            return true;
+        }
+
+        private static string NameOf(XmlElement e)
+        {
+            foreach (string a in new[] { "name", "PathTitle", "FresnelTitle", "title", "id" })
+                if (e.GetAttribute(a).Length > 0)
+                    return e.GetAttribute(a);
+            return e.Name;
+        }
+
+        private static void Write(XmlElement e, StringBuilder sb)
+        {
+            string coords;
+            var pts = e.ChildNodes.OfType<XmlElement>().Select(c => TryPoint(c, out coords) ? coords : null).Where(c => c != null).ToList();
+            if (pts.Count >= 2 && pts.Count == e.ChildNodes.OfType<XmlElement>().Count())
+            {
+                sb.AppendLine("<Placemark><name>" + Escape(NameOf(e)) + "</name><LineString><tessellate>1</tessellate><coordinates>" + string.Join(" ", pts) + "</coordinates></LineString></Placemark>");
+                return;
+            }
+            if (TryPoint(e, out coords))
+                sb.AppendLine("<Placemark><name>" + Escape(NameOf(e)) + "</name><Point><coordinates>" + coords + "</coordinates></Point></Placemark>");
+            foreach (XmlElement c in e.ChildNodes.OfType<XmlElement>())
+                Write(c, sb);
+        }
+
+        private static string Escape(string s)
+        {
+            return System.Security.SecurityElement.Escape(s);
+        }
+    }
+}
