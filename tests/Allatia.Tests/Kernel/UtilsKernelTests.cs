@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using allatia.antenna;
 using allatia.demographics;
+using Singleton = allatia.antenna.Singleton;
 using Xunit;
 
 namespace Allatia.Tests.Kernel

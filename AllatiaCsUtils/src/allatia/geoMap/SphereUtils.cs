@@ -41,9 +41,9 @@ namespace allatia.geoMap
 
     public static class Core
     {
-        /// <summary>The boundary file of US territory (BNA polygons, WGS84), beside this assembly.</summary>
+        /// <summary>The boundary file of US territory (BNA polygons, WGS84), beside this assembly (where it was loaded from, not a shadow copy).</summary>
         public static string USTerritoryBoundaryFile = System.IO.Path.Combine(
-            System.IO.Path.GetDirectoryName(typeof(Core).Assembly.Location), "us_territory.bna");
+            System.IO.Path.GetDirectoryName(new Uri(typeof(Core).Assembly.CodeBase).LocalPath), "us_territory.bna");
 
         private static geoPolygons.GeoPolygons usTerritory;
 
