@@ -3,8 +3,6 @@ using System.Xml;
 namespace ALLATIA.ZalraRix
 {
     using ALLATIA.Core.FileIO.XML;
-    using NetWrapper4Core;
-    using allatia.rfUtils;
 
     internal class Module1
     {
