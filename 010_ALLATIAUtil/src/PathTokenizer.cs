@@ -54,7 +54,8 @@ namespace ALLATIA.Util
                 path = Regex.Replace(path, Regex.Escape(DataPath.GetInstallDir()),
                                     TOKEN_INSTALL_PATH, RegexOptions.IgnoreCase);
             }
-            else if (path.StartsWith(DataPath.GetProjectDir(), System.StringComparison.OrdinalIgnoreCase))
+            else if (DataPath.GetProjectDir() != ""
+                && path.StartsWith(DataPath.GetProjectDir(), System.StringComparison.OrdinalIgnoreCase))
             {
                 path = Regex.Replace(path, Regex.Escape(DataPath.GetProjectDir()),
                                     TOKEN_PROJECT_PATH, RegexOptions.IgnoreCase);
@@ -105,7 +106,7 @@ namespace ALLATIA.Util
                     basedir = DataPath.GetInstallRootDir(false);
                 }
 
-                newPath = basedir + pathSep + newPath;
+                newPath = JoinBase(basedir, pathSep, newPath);
             }
             else if (newPath.Contains(TOKEN_ANTENNA_PATH))
             {
@@ -129,7 +130,7 @@ namespace ALLATIA.Util
                     m_AntennaPatDir = UntokenizePath(val);
                 }
 
-                newPath = m_AntennaPatDir + pathSep + newPath;
+                newPath = JoinBase(m_AntennaPatDir, pathSep, newPath);
             }
             else if (newPath.Contains(TOKEN_PROJECT_PATH))
             {
@@ -145,8 +146,8 @@ namespace ALLATIA.Util
                 // slow performance in Google Maps when passing folder paths
                 // whose upper/lower casing doesn't match the actual folder
                 // name casing for loading .kml hires terrain files.
-                newPath = (bReturnRealProjDirUpperLower ?
-                    DataPath.GetProjectDirTrue() : DataPath.GetProjectDir()) + pathSep + newPath;
+                newPath = JoinBase(bReturnRealProjDirUpperLower ?
+                    DataPath.GetProjectDirTrue() : DataPath.GetProjectDir(), pathSep, newPath);
             }
 
             else if (newPath.Contains(TOKEN_USER_DOC_PATH))
@@ -158,13 +159,25 @@ namespace ALLATIA.Util
                     pathSep = "\\";
                 }
 
-                newPath = DataPath.GetUserDocDir() + pathSep + newPath;
+                newPath = JoinBase(DataPath.GetUserDocDir(), pathSep, newPath);
             }
 
             return newPath;
 
 
         }
+        /// <summary>
+        /// Leaves out the separator when the base folder already ends with one.
+        /// </summary>
+        private static string JoinBase(string basedir, string pathSep, string rest)
+        {
+            if (basedir.EndsWith("\\") || basedir.EndsWith("/"))
+            {
+                pathSep = string.Empty;
+            }
+            return basedir + pathSep + rest;
+        }
+
         public static string TokenizedPathInstall(string path)
         {
             if (path.StartsWith(DataPath.GetInstallDir(), System.StringComparison.OrdinalIgnoreCase))

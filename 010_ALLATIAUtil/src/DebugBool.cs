@@ -1,0 +1,10 @@
+namespace ALLATIA.Util
+{
+    /// <summary>
+    /// A flag for self-test code to record a failure in.
+    /// </summary>
+    public class DebugBool
+    {
+        public bool Value;
+    }
+}

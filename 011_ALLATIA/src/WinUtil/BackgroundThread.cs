@@ -1,0 +1,11 @@
+using System.ComponentModel;
+
+namespace ALLATIA.WinUtil
+{
+    /// <summary>
+    /// The worker thread behind WaitDlg and the long-running dialogs.
+    /// </summary>
+    public class BackgroundThread : BackgroundWorker
+    {
+    }
+}
