@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ALLATIA.WpfUtil;
 using System.Xml;
-using ALLATIA.SDK.Util;
 using System.Text.RegularExpressions;
 
 namespace ALLATIA.WinUtil

@@ -33,8 +33,8 @@ namespace ALLATIA.WinUtil
         }
 
 
-        private ALLATIAColor.M_SymbolType symbol_;
-        public ALLATIAColor.M_SymbolType Symbol
+        private M_SymbolType symbol_;
+        public M_SymbolType Symbol
         {
             get { return symbol_; }
             set
@@ -86,7 +86,7 @@ namespace ALLATIA.WinUtil
             symbolControl1.ProviderChanged += symbolControl1_ProviderChanged;
         }
 
-        public SymbolColorRow(Color mycolor, ALLATIAColor.M_SymbolType symbol, bool isShow, string description)
+        public SymbolColorRow(Color mycolor, M_SymbolType symbol, bool isShow, string description)
         {
             InitializeComponent();
 
@@ -101,7 +101,7 @@ namespace ALLATIA.WinUtil
             button1.ForeColor = mycolor;
         }
 
-        public SymbolColorRow(Color mycolor, ALLATIAColor.M_SymbolType symbol)
+        public SymbolColorRow(Color mycolor, M_SymbolType symbol)
         {
             InitializeComponent();
 

@@ -7,7 +7,7 @@ using ALLATIA.Util;
 
 namespace ALLATIA.Controls.ColorMapping
 {
-   public class LevelControl : UserControl
+   public partial class LevelControl : UserControl
    {
       [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
       public LevelSetter Setter

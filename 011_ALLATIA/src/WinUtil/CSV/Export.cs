@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Text;
+using ColumnAssignment = ALLATIA.Core.Meters.ColumnMapping;
 
 namespace ALLATIA.WinUtil.CSV
 {
