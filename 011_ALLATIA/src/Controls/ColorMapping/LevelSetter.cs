@@ -129,7 +129,7 @@ namespace ALLATIA.Controls.ColorMapping{
 				return;
 			}else if(NumberOfLevels==1){
 				// A single level takes the midpoint of Min and Max.
-				values[0]=(Min+Max)/2/UnitsScalingFactor;
+				values[0]=Math.Round((Min+Max)/2*UnitsScalingFactor,DecimalPlaces)/UnitsScalingFactor;
 			}else{
 				for(int i=0;i<NumberOfLevels;i++){
 					// Rounding is done in scaled units before dividing back, so DecimalPlaces

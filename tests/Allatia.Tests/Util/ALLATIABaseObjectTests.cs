@@ -1,0 +1,108 @@
+using System.Xml;
+using ALLATIA.Core;
+using ALLATIA.Core.PropModel;
+using Xunit;
+
+namespace Allatia.Tests.Util
+{
+    public class ALLATIABaseObjectTests
+    {
+        [Fact]
+        public void SlopeInterceptWritesAndReadsBack()
+        {
+            SlopeInterceptInfo info = new SlopeInterceptInfo();
+            info.BreakPoints = 3;
+            info.Distances = new[] { 1.5, 10.0, 25.25, 0, 0 };
+            info.Slopes = new[] { 20.0, 35.5, 40.0, 0, 0 };
+
+            XmlDocument doc = new XmlDocument();
+            XmlNode model = doc.AppendChild(doc.CreateElement("PropModel"));
+            Assert.True(info.WriteXML(model));
+
+            XmlNode written = model.LastChild;
+            Assert.Equal("SlopeIntercept", written.Name);
+            Assert.Equal("3", written.Attributes["breakpoints"].Value);
+
+            SlopeInterceptInfo read = new SlopeInterceptInfo();
+            Assert.True(read.ReadXML(written));
+            Assert.Equal(3u, read.BreakPoints);
+            Assert.Equal(info.Distances, read.Distances);
+            Assert.Equal(info.Slopes, read.Slopes);
+            Assert.False(read.IsEdited());
+        }
+
+        [Fact]
+        public void NewAndDeletedStatesOutliveLaterEdits()
+        {
+            SlopeInterceptInfo info = new SlopeInterceptInfo();
+            Assert.False(info.IsEdited());
+
+            info.ObjectState = ALLATIABaseObject.ObjectStateType.Added;
+            info.BreakPoints = 2;
+            Assert.Equal(ALLATIABaseObject.ObjectStateType.Added, info.ObjectState);
+
+            info.ObjectState = ALLATIABaseObject.ObjectStateType.Deleted;
+            info.BreakPoints = 4;
+            Assert.True(info.IsDeleted());
+
+            info.OverrideDeleteState(ALLATIABaseObject.ObjectStateType.Updated);
+            Assert.False(info.IsDeleted());
+            Assert.True(info.IsEdited());
+        }
+
+        [Fact]
+        public void ReadingClearsAnEditButKeepsANewObjectNew()
+        {
+            XmlNode node = ALLATIABaseObject.XmlStringToNode(
+                "<SlopeIntercept breakpoints=\"2\"><distances>1 2</distances><powers>3 4</powers><slopes>5 6</slopes></SlopeIntercept>");
+
+            SlopeInterceptInfo edited = new SlopeInterceptInfo();
+            edited.BreakPoints = 5;
+            edited.ReadXML(node);
+            Assert.Equal(ALLATIABaseObject.ObjectStateType.Unchanged, edited.ObjectState);
+
+            SlopeInterceptInfo added = new SlopeInterceptInfo();
+            added.ObjectState = ALLATIABaseObject.ObjectStateType.Added;
+            added.ReadXML(node);
+            Assert.Equal(ALLATIABaseObject.ObjectStateType.Added, added.ObjectState);
+            Assert.Equal(2u, added.BreakPoints);
+        }
+
+        class Sample : ALLATIABaseObject
+        {
+            public static string[] KindTypeStrings = { "first kind", "second kind" };
+            public enum KindType { FIRST, SECOND }
+            public KindType Kind { get; set; }
+            public double Level { get; set; }
+
+            public override bool WriteXML(XmlNode node)
+            {
+                m_XMLName = "Sample";
+                m_XMLWriteOrder = new[] { "Kind", "GUID", "Level" };
+                return base.WriteXML(node);
+            }
+        }
+
+        [Fact]
+        public void EnumsUseDisplayStringsAndGuidIsReadAsLowerCase()
+        {
+            Sample sample = new Sample { Kind = Sample.KindType.SECOND, Level = -70.5 };
+            sample.MakeUnique();
+            XmlDocument doc = new XmlDocument();
+            XmlNode root = doc.AppendChild(doc.CreateElement("List"));
+            sample.WriteXML(root);
+
+            XmlNode written = root.FirstChild;
+            Assert.Equal("second kind", written.Attributes[0].Value);
+            Assert.Equal(sample.GetGUID(), written.Attributes["guid"].Value);
+            Assert.Equal("-70.5", written.Attributes["level"].Value);
+
+            Sample read = new Sample();
+            Assert.True(read.Nil());
+            read.ReadXML(written);
+            Assert.Equal(Sample.KindType.SECOND, read.Kind);
+            Assert.Equal(sample.GetGUID(), read.GetGUID());
+            Assert.Equal(-70.5, read.Level);
+        }
+    }
+}
