@@ -7,11 +7,8 @@ using System.Linq;
 using System.Windows.Forms;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Geo.LatLng;
-using ALLATIA.Mesh.NeighborListRelated;
-using ALLATIA.SmartGrid;
 using ALLATIA.Util;
 using ALLATIA.WinUtil;
-using ALLATIA.WinUtil.BackServices;
 using ALLATIA.Util.Help;
 
 namespace AMeshModel
@@ -646,7 +643,7 @@ namespace AMeshModel
                     }
                     for (int t = 1; t < txList.Count; t++)
                     {
-                        double dist = ALLATIA.Geo.LatLng.Bearing.getDistance(ancestor, txList[t]);
+                        double dist = Bearing.getDistance(ancestor, txList[t]);
                         if (dist < minDist)
                         {
                             indexTx = t;
