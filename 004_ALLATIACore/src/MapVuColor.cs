@@ -1,15 +1,9 @@
 namespace ALLATIA.Core
 {
-    using allatiaCsSignal.Signal;
-    using ALLATIA.Core.Colors;
     using ALLATIA.Core.ALLATIAColor;
-    using ALLATIA.Core.FileIO.LAS;
     using ALLATIA.Core.FileIO.XML;
-    using ALLATIA.Core.FileIO.XML.ProjectPrep;
     using ALLATIA.Geo;
-    using ALLATIA.Geo.CRS;
     using ALLATIA.Util;
-    using GeoMapUtil;
     using System;
     using System.Collections.Generic;
     using System.IO;

@@ -1,10 +1,7 @@
 using System;
 using ALLATIA.Util;
 using System.Collections.Generic;
-using ALLATIA.Util.File;
 using ALLATIA.Core.FileIO.XML;
-using ALLATIA.Core.Network;
-using ALLATIA.Duct;
 
 namespace ALLATIA.Core
 {

@@ -6,9 +6,7 @@ using System.Xml.Serialization;
 using System.IO;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
-using ALLATIA.GeoMap.BNA;
 using ALLATIA.Core.SmartGrid;
-using ALLATIA.Geo.Projection;
 using System.Runtime.Serialization;
 
 

@@ -1,7 +1,6 @@
 using System;
 using System.Xml;
 using ALLATIA.Util;
-using ALLATIA.Util.File;
 
 namespace ALLATIA.Core.CPE
 {

@@ -1,5 +1,4 @@
 using System;
-using ALLATIA.Util.File;
 using ALLATIA.Util;
 using System.Collections.Generic;
 using System.IO;

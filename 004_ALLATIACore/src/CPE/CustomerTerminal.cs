@@ -2,14 +2,11 @@ using System.IO;
 using System.Linq;
 using System;
 using System.Xml;
-using ALLATIA.Coverage;
 using ALLATIA.Core.Tx;
 using ALLATIA.Util;
-using ALLATIA.Util.File;
 using allatia.terrain;
 using System.Threading.Tasks;
 using System.Collections.Generic;
-using core;
 using ALLATIA.Core.FileIO.XML;
 using ALLATIA.Core.Flattened;
 

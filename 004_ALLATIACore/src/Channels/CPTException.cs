@@ -3,10 +3,6 @@ using System;
 namespace ALLATIA.Core.Channels
 {
     /// <summary>
-    /// the enum for cpt exception types
-    /// </summary>
-    public enum CPTExceptionEnum { NotSet, NoFileFound, FileMissingData, ReadError, WriteError };
-    /// <summary>
     /// Carries a CPTExceptionEnum so callers can tell the cause apart; Message is overridden with
     /// the text given here.
     /// </summary>

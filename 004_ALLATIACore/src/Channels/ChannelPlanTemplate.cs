@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using GeoMapUtilM.Bases;
 using System.Xml.XPath;
 
 namespace ALLATIA.Core.Channels

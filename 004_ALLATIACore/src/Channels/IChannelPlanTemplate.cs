@@ -1,5 +1,4 @@
 using System;
-using ALLATIA.Core.Exceptions;
 using System.Collections.Generic;
 
 namespace ALLATIA.Core.Channels

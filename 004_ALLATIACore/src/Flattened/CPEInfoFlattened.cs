@@ -5,7 +5,6 @@ using System.Xml;
 
 using ALLATIA.Util;
 using ALLATIA.Geo;
-using ALLATIA.XmlDatabase;
 using ALLATIA.Core.CPE;
 
 namespace ALLATIA.Core.Flattened

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using ALLATIA.Util;
 using ALLATIA.Geo;
-using ALLATIA.XmlDatabase;
 
 namespace ALLATIA.Core.Flattened
 {

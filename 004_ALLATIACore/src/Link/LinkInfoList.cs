@@ -7,7 +7,6 @@ using System.Xml;
 using ALLATIA.Core.FileIO.XML;
 using ALLATIA.Util;
 
-using GlobalEvents;
 using System.Windows.Forms;
 
 namespace ALLATIA.Core.Link

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Windows.Forms;
 using ALLATIA.Core.FileIO.XML;
 using ALLATIA.Util;
-using ALLATIA.Core.PSLinkModel;
 
 namespace ALLATIA.Core.Link
 {

@@ -8,7 +8,6 @@ using allatia.terrain;
 using ALLATIA.Util;
 using ALLATIA.Core.CPE;
 using ALLATIA.Core.Tx;
-using ALLATIA.Core.Rx;
 
 namespace ALLATIA.Core.Link
 {

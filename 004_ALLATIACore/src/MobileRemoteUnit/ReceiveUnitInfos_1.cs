@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using ALLATIA.Core.FileIO.XML;
 using System.Linq;
-using ALLATIA.Core.Services;
 
 namespace ALLATIA.Core.MobileRemoteUnit
 {

@@ -2,12 +2,6 @@ namespace ALLATIA.Core.MonteCarlo
 {
     using System;
     using System.Xml;
-    using ALLATIA.Skeleton.GIS;
-    using ALLATIA.Particles;
-    using ALLATIA.Core.Devices;
-    using ALLATIA.SimulatorEngine;
-    using ALLATIA.SPM;
-    using ALLATIA.Geometry;
 
     /// <summary>
     /// Monte Carlo settings for a traffic simulation; every setter marks the object Updated so the

@@ -3,12 +3,7 @@ using System.Drawing.Design;
 using System.Windows.Forms.Design;
 
 using ALLATIA.Core;
-using ALLATIA.Core.Utilities;
-using ALLATIA.Core.FileIO.StringIO;
 using ALLATIA.Core.FileIO.XML;
-using ALLATIA.Core.FileIO.Binary;
-using ALLATIA.Core.FileIO.Dataset;
-using ALLATIA.Signal;
 using ALLATIA.Core.Link;
 
 namespace ALLATIA.Core.PropModel

@@ -6,7 +6,6 @@ using allatia;
 using allatia.bna;
 using allatia.enums;
 using allatia.geoPolygons;
-using allatia.transmitter;
 using allatia.mxxData;
 using allatia.mxxHeader;
 using allatia.areaStudy;

@@ -9,7 +9,6 @@ using allatia.groundCover;
 using ALLATIA.Core.ALLATIAColor;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Geo;
-using ALLATIA.Database;
 using ALLATIA.Util;
 
 namespace ALLATIA.Core.Query

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 
-using allatia.transmitter;
 using allatia.rxx;
 using ALLATIA.Core.ALLATIAColor;
 

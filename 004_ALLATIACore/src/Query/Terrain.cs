@@ -8,14 +8,9 @@ using System.Drawing.Drawing2D;
 using System.IO.Compression;
 
 using allatia.terrain;
-using ALLATIA.DBS;
 using ALLATIA.Geo.Coords;
 using ALLATIA.Geo.LatLng;
-using ALLATIA.Geo.LLZ;
-using ALLATIA.Core.RFServices;
-using ALLATIA.Chart;
 using ALLATIA.Geo;
-using ALLATIA.Geo.Maps;
 using ALLATIA.Core.ALLATIAColor;
 
 namespace ALLATIA.Core.Query

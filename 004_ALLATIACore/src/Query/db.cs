@@ -1,14 +1,9 @@
-using ALLATIA.Core.DatabaseInfo.Parsers;
 using ALLATIA.Core.ALLATIAColor;
-using ALLATIA.Core.Query.Study;
+using static ALLATIA.Core.Query.Study;
 using ALLATIA.Geo.LatLng;
-using Allatia.AirPartners;
-using ALLATIA.Util.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ALLATIA.Core.CellularService;
-using Allatia.NetPlanner;
 using Enum = System.Enum;
 
 namespace ALLATIA.Core.Query

@@ -1,7 +1,6 @@
 using System;
 using ALLATIA.Util;
 using ALLATIA.Core.Link;
-using ALLATIA.Core.Link.Propagation;
 using System.Xml;
 
 namespace ALLATIA.Core.Tx

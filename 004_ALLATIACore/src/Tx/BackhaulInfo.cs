@@ -1,8 +1,4 @@
 using System;
-using ALLATIA.DbMgr;
-using ALLATIA.GeoMap;
-using ALLATIATrig = ALLATIA.Util.Trigonometry;
-using ALLATIAGeom = ALLATIA.Geometry.Geometry;
 using System.Xml;
 
 namespace ALLATIA.Core.Tx

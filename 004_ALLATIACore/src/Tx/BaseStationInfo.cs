@@ -1,10 +1,6 @@
 using System;
 using System.IO;
-using ALLATIA.DbMgr;
-using ALLATIA.GeoMap;
 using ALLATIA.Util;
-using ALLATIATrig = ALLATIA.Util.Trigonometry;
-using ALLATIAGeom = ALLATIA.Geometry.Geometry;
 using System.Xml;
 
 namespace ALLATIA.Core.Tx

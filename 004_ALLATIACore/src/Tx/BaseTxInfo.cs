@@ -1,10 +1,6 @@
 using ALLATIA.Util;
-using ALLATIA.DbMgr;
-using ALLATIACoor = ALLATIA.Coordinate;
-using ALLATIATrig = ALLATIA.Util.Trigonometry;
 using System.Drawing;
 using System.Xml;
-using ALLATIA.GeoMap;
 using System.Xml.Serialization;
 
 namespace ALLATIA.Core.Tx

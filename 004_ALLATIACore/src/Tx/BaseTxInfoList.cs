@@ -1,8 +1,5 @@
 using System.Collections.Generic;
-using ALLATIA.DBAccess;
-using ALLATIA.DbMgr;
 using ALLATIA.Core;
-using ALLATIA.GeoMap;
 using ALLATIA.Util;
 
 namespace ALLATIA.Core.Tx

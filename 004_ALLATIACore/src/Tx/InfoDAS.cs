@@ -1,7 +1,3 @@
-using ALLATIA.DbMgr;
-using ALLATIA.GeoMap;
-using ALLATIATrig = ALLATIA.Util.Trigonometry;
-using ALLATIAGeom = ALLATIA.Geometry.Geometry;
 using System.Xml;
 
 namespace ALLATIA.Core.Tx

@@ -1,11 +1,7 @@
-using ALLATIA.DbMgr;
 using ALLATIA.Util;
-using ALLATIATrig = ALLATIA.Util.Trigonometry;
 using System.Xml;
-using ALLATIA.Geometry;
 using System.Drawing.Imaging;
 using System.Runtime.Remoting.Messaging;
-using ALLATIA.GeoMap;
 
 namespace ALLATIA.Core.Tx
 {

@@ -1,6 +1,4 @@
 using System.IO;
-using ALLATIA.Net.Interface;
-using ALLATIA.Core.Map.Util;
 using ALLATIA.Core.Map.Layer;
 
 namespace ALLATIA.Core.Map.Layer

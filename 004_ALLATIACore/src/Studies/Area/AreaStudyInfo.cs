@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml;
-using ALLATIA.RFGuide.Configuration;
-using ALLATIA.Util.Interpolation;
 
 namespace ALLATIA.Core.Studies.Area
 {

@@ -9,15 +9,11 @@ using System.Windows.Forms;
 
 using ALLATIA.Core.PropModel;
 using ALLATIA.Core.DatabaseInfo;
-using ALLATIA.Core.Studies.Fortran.Link;
 using ALLATIA.Core.Studies.Fortran.Databases;
-using ALLATIA.Core.Studies.Fortran.Propagation;
 using ALLATIA.Core.Studies.Fortran.Links;
 using ALLATIA.Core.MobileRemoteUnit;
 using ALLATIA.Core.SystemInfo;
 using ALLATIA.Core.Link;
-using ALLATIA.Core.PType;
-using ALLATIA.Core.Util;
 
 namespace ALLATIA.Core.Studies.Fortran
 {

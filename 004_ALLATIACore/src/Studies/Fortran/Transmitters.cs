@@ -9,7 +9,6 @@ using ALLATIA.Core.MobileRemoteUnit;
 using System.Text;
 using ALLATIA.Util;
 using ALLATIA.Core.SystemInfo;
-using ALLATIA.Core.Studies.Area.TowerConfig;
 
 
 namespace ALLATIA.Core.Studies.Fortran

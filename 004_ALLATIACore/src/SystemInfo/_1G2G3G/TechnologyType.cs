@@ -1,6 +1,5 @@
 using System;
 
-using allatiaCsSignal.SignalData;
 using System.Windows.Forms;
 
 namespace ALLATIA.Core.SystemInfo._1G2G3G

@@ -2,16 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using ITWLIB;
 using ALLATIA.Util;
 using allatia.antenna;
-using allatia.fcc.ULS;
-using allatia.dataprovider.RCAmini;
-using allatia.proplossgui;
-using allatia.fcc.DataRecords;
-using ALLATIA.Global;
 using ALLATIA.Core.Studies.Fortran.RayTracing;
-using allatia.trx;
 
 namespace ALLATIA.Core.FileIO.Export.Remcom
 {

@@ -1,13 +1,7 @@
 using System;
 using System.IO;
-using ITWLIB;
 using ALLATIA.Util;
 using allatia.antenna;
-using allatia.fcc.ULS;
-using allatia.dataprovider.RCAmini;
-using allatia.proplossgui;
-using allatia.fcc.DataRecords;
-using ALLATIA.Global;
 namespace ALLATIA.Core.FileIO.Export.Remcom
 {
     /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ALLATIA.DbAccess;
 using allatia.mcs;
 
 namespace ALLATIA.Core.FileIO.Export.Remcom

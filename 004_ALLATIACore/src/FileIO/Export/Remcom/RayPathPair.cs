@@ -1,5 +1,4 @@
 using ALLATIA.Core.ALLATIAColor;
-using mxx.Files;
 
 namespace ALLATIA.Core.FileIO.Export.Remcom
 {

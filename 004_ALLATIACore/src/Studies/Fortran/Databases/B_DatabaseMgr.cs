@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using ALLATIA.Core.Studies;
 using ALLATIA.Core.Studies.Area;
 using ALLATIA.Util;
-using ALLATIA.Util.IO;
 
 using allatia;
 

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using ALLATIA.Core.Link;
 using ALLATIA.Core.Tx;
 using ALLATIA.Core.FileIO.Export.Remcom;
-using ALLATIA.Core.FileIO.Export.Remcom.PathsToKML;
+using static ALLATIA.Core.FileIO.Export.Remcom.PathsToKML;
 namespace ALLATIA.Core.Studies.Fortran.RayTracing
 {
     /// <summary>

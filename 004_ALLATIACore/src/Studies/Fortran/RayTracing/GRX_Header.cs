@@ -1,7 +1,6 @@
 using System.IO;
 using ALLATIA.Core.FileIO.Export.Remcom;
 using ALLATIA.Core.Tx;
-using ALLATIA.Core.Rx;
 namespace ALLATIA.Core.Studies.Fortran.RayTracing
 {
     /// <summary>

@@ -1,6 +1,6 @@
 using System;
  using System.IO;
- using ALLATIA.Core.FileIO.Export.Remcom.PathsToKML;
+ using static ALLATIA.Core.FileIO.Export.Remcom.PathsToKML;
 namespace ALLATIA.Core.Studies.Fortran.RayTracing
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Numerics;
-using ALLATIA.Core.FileIO.Export.Remcom.PathsToKML;
+using static ALLATIA.Core.FileIO.Export.Remcom.PathsToKML;
 
 namespace ALLATIA.Core.Studies.Fortran.RayTracing
 {
