@@ -5,7 +5,7 @@ namespace ALLATIA.Core.EquipmentList
     /// <summary>
     /// This class represents the RF Equipment List batch parameters.
     /// </summary>
-    public class RFEquipmentListInfo : ALLATIA.ALLATIABaseObject
+    public class RFEquipmentListInfo : ALLATIABaseObject
     {
         // Private data:
         private string _BaseHubLinkTxEquipmentListFile = "";

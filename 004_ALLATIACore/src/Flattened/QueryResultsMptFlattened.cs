@@ -88,7 +88,7 @@ namespace ALLATIA.Core.Flattened
             {
                 // The unit system is read on every get and set, so changing the map preference
                 // changes what the grid shows without rebuilding this object.
-                if (ALLATIA.Map.MapPrefInfo.MeasurementSystem == MeasurementSystem.SI)
+                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC)
                 {
                     return _resultData.DistanceToServer;
                 }
@@ -102,7 +102,7 @@ namespace ALLATIA.Core.Flattened
             }
             set
             {
-                if (ALLATIA.Map.MapPrefInfo.MeasurementSystem == MeasurementSystem.SI)
+                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC)
                 {
                     _resultData.DistanceToServer = value;
                 }

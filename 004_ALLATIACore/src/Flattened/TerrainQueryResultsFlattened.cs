@@ -26,7 +26,7 @@ namespace ALLATIA.Core.Flattened
                 double area = _resultData.Area;
                 // See if area needs to be converted
                 // Return results that is converted due to user preference for Unit of measurement
-                if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Mi)
+                if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
                 {
                     if (_bAreaIsKM)
                     {
@@ -50,7 +50,7 @@ namespace ALLATIA.Core.Flattened
 
                 // See if area needs to be converted
                 // Return results that is converted due to user preference for Unit of measurement
-                if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Mi)
+                if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
                 {
                     if (_bAreaIsKM)
                     {

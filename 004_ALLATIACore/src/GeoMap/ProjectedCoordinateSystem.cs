@@ -161,7 +161,7 @@ namespace ALLATIA.Core.GeoMap {
                 var x = startYUTM - startYMerid;
                 var y = startXUTM - startXMerid;
 
-                if (MapPrefInfo.MeasurementSystem == Geo.MeasurementSystem.Metric) {
+                if (MapPrefInfo.MeasurementSystem == Geo.MeasurementSystem.METRIC) {
                     strings.Add("X: ".PadRight(outputPadding) + x.ToString("F1") + " m");
                     strings.Add("Y: ".PadRight(outputPadding) + y.ToString("F1") + " m");
                 } else {

@@ -27,7 +27,7 @@ namespace ALLATIA.Core.MonteCarlo
         /// <summary>
         /// Defaults to the master RF group name, read once when the object is built.
         /// </summary>
-        private string m_TX_GroupID = ALLATIA.Core.Devices.RFGroups.GetMasterGroupName();
+        private string m_TX_GroupID = ALLATIA.Core.RFGroups.GetMasterGroupName();
 
         private double m_MultiplyRemotesNum;
         private bool m_bUseTerminateUGS_Blocked;

@@ -5,6 +5,7 @@ using System.Windows.Forms.Design;
 using ALLATIA.Core;
 using ALLATIA.Core.FileIO.XML;
 using ALLATIA.Core.Link;
+using static ALLATIA.Core.PropModel.PropModel;
 
 namespace ALLATIA.Core.PropModel
 {

@@ -226,7 +226,7 @@ namespace ALLATIA.Core.Query
         {
             double convertSquareArea = squareAreaInKMorM;
             //if we want Imperial system, we need to convert...
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Imperial)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 //period of fence between metric and imperial
                 if (this._GridSpacingOrig >= METER_BREAK_GRID_SPACING)
@@ -260,7 +260,7 @@ namespace ALLATIA.Core.Query
             // The area of one cell is the working spacing squared. For example, a 30 spacing gives
             // 900 per cell.
             double pxArea = Math.Pow((double)_GridSpacing, 2);
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
             String unitStrM = isMetric ? " m^2" : " ft^2";
             //should be >= otherwise area starts to break down in small areas
@@ -347,7 +347,7 @@ namespace ALLATIA.Core.Query
             // MLS studies count cells by best-server id instead of by result value.
             bool isMLSStudy = def.Properties.Equals("MLS1") || def.Properties.Equals("MLS2");
 
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
             String unitStrM = isMetric ? " m^2" : " ft^2";
             //should be >= otherwise area starts to break down in small areas
@@ -476,7 +476,7 @@ namespace ALLATIA.Core.Query
             // then per-server lines are appended in that order.
             List<string> header = base.ToStringList();
 
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
             String unitStrM = isMetric ? " m^2" : " ft^2";
             //should be >= otherwise area starts to break down in small areas
@@ -583,7 +583,7 @@ namespace ALLATIA.Core.Query
             temp.Add("Maximum value:" + _StudyResult.AreaCoverageData.MaxValue.ToString("F1", System.Globalization.CultureInfo.InvariantCulture).PadLeft(8));
             temp.Add("All areas based on study grid cell counts in query area: ");
 
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
             String unitStrM = isMetric ? " m^2" : " ft^2";
             //should be >= otherwise area starts to break down in small areas

@@ -158,7 +158,7 @@ namespace ALLATIA.Core.Query
             double validArea = validPixels * pixelArea;
 
             // Do output
-            bool areaInKM = (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric);
+            bool areaInKM = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC);
             string outputUnit = (areaInKM) ? " km^2" : " mi^2";
             string outputAreaUnit = (areaInKM) ? " m^2" : " ft^2";
             // Raw spacing of 0.001 km or more reports km² or mi² with three decimals. Finer grids
@@ -240,7 +240,7 @@ namespace ALLATIA.Core.Query
                 {
                      t = t.Remove(16);
                 }
-                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.English)
+                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                 {
                     if (_GridSpacingOrig >= .001)
                     {
@@ -289,7 +289,7 @@ namespace ALLATIA.Core.Query
         public override List<string> ToStringList()
         {
             /// True if metric
-            bool isMetric = (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric);
+            bool isMetric = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC);
 
             // Get the area units
             string outputUnit = (isMetric) ? " km^2" : " mi^2";
@@ -366,7 +366,7 @@ namespace ALLATIA.Core.Query
             QueryTable.Add(tempRow);
 
             // True if metric
-            bool isMetric = (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric);
+            bool isMetric = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC);
 
             // Get the area units
             string outputUnit = (isMetric) ? " km^2" : " mi^2";

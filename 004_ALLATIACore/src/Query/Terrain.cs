@@ -481,7 +481,7 @@ namespace ALLATIA.Core.Query
 
             List<ResultData> terrainResults = new List<ResultData>();
 
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             string onePointAreaNaming = isMetric ? " km^2" : " mi^2";
             string miSqName = isMetric ? " m^2" : " ft^2";
             string SquareName = _GridSpacingOrig >= 0.001 ? onePointAreaNaming : miSqName;
@@ -503,7 +503,7 @@ namespace ALLATIA.Core.Query
                 double averageInRange = 0;
 
                 string fromThreshInMStr = thresholdInM.ToString("F2", CultureInfo.InvariantCulture);
-                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.English)
+                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                 {
                     // Converts metres to feet for display only. The comparisons still use metres.
                     double tempOut = thresholdInM * 3.280839895013123;
@@ -539,7 +539,7 @@ namespace ALLATIA.Core.Query
                     double toThresholdInM = _Thresholds[i - 1] * 1000;
 
                     string toThreshInMStr = toThresholdInM.ToString("F2", CultureInfo.InvariantCulture);
-                    if (MapPrefInfo.MeasurementSystem == MeasurementSystem.English)
+                    if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                     {
                         double tempOut = toThresholdInM * 3.280839895013123;
                         toThreshInMStr = tempOut.ToString("F2", CultureInfo.InvariantCulture);
@@ -587,7 +587,7 @@ namespace ALLATIA.Core.Query
         public override List<string> ToStringList()
         {
             // If Kilometers Specified
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             string onePointAreaNaming = isMetric ? " km^2" : " mi^2";
             string miSqName = isMetric ? " m^2" : " ft^2";
             string SquareName = _GridSpacingOrig >= 0.001 ? onePointAreaNaming : miSqName;
@@ -617,7 +617,7 @@ namespace ALLATIA.Core.Query
             // Min and max are stored in metres and converted only for display. Elevations always
             // use the F1 format, whatever the spacing.
             double minVal = _GridData.MinElevInM, maxVal = _GridData.MaxElevInM;
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 minVal *= 3.280839895013123;
                 maxVal *= 3.280839895013123;
@@ -657,7 +657,7 @@ namespace ALLATIA.Core.Query
             final.Add(header);
 
             // If Kilometers Specified
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             string onePointAreaNaming = isMetric ? " km^2" : " mi^2";
             string miSqName = isMetric ? " m^2" : " ft^2";
             string SquareName = _GridSpacingOrig >= 0.001 ? onePointAreaNaming : miSqName;
@@ -692,7 +692,7 @@ namespace ALLATIA.Core.Query
 
             // Min and max heights
             double minVal = _GridData.MinElevInM, maxVal = _GridData.MaxElevInM;
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 minVal *= 3.280839895013123;
                 maxVal *= 3.280839895013123;

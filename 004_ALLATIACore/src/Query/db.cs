@@ -98,7 +98,7 @@ namespace ALLATIA.Core.Query
         {
             var area = squareAreaInKMorM;
 
-            if (MapPrefInfo.MeasurementSystem == Geo.MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == Geo.MeasurementSystem.ENGLISH)
             {
                 if (_GridSpacingOrig >= 0.001)
                     area = squareAreaInKMorM * 0.386102;

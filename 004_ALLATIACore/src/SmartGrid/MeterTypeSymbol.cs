@@ -31,7 +31,7 @@ namespace ALLATIA.Core.SmartGrid
         /// Colors
         /// </summary>
         [XmlIgnore]
-        public Color colour = Color.GreenYellow;
+        public System.Drawing.Color colour = System.Drawing.Color.GreenYellow;
         /// <summary>
         /// The colour is written to XML as a single ARGB int, because the serializer cannot write
         /// Color directly.
@@ -44,8 +44,8 @@ namespace ALLATIA.Core.SmartGrid
             {
                 // Any alpha read from the file is thrown away, so a loaded colour is always fully
                 // opaque.
-                Color c = Color.FromArgb(value);
-                colour = Color.FromArgb(255, c);
+                System.Drawing.Color c = System.Drawing.Color.FromArgb(value);
+                colour = System.Drawing.Color.FromArgb(255, c);
             }
             
         }//externalize color
@@ -72,7 +72,7 @@ namespace ALLATIA.Core.SmartGrid
             drawAt(g, x, y, colour);
         }
 
-        public void drawAt(Graphics g, float x, float y, Color theColor)
+        public void drawAt(Graphics g, float x, float y, System.Drawing.Color theColor)
         {
             float sz = (float)symbolSize;
             // The brush is made and disposed on every call, so nothing is held between draws.

@@ -26,11 +26,11 @@ namespace ALLATIA.Core.SmartGrid
         /// Colors
         /// </summary>
         [XmlIgnore]
-        public Color colour = Color.Chocolate;
+        public System.Drawing.Color colour = System.Drawing.Color.Chocolate;
 
         public MifSymbol(){}
 
-        public MifSymbol(int sz, int sy, Color c, string s)
+        public MifSymbol(int sz, int sy, System.Drawing.Color c, string s)
         {
             size = sz;
             symbol = sy;
@@ -46,8 +46,8 @@ namespace ALLATIA.Core.SmartGrid
             get { return (colour.ToArgb()); }
             set
             {
-                Color c = Color.FromArgb(value);
-                colour = Color.FromArgb(255, c);
+                System.Drawing.Color c = System.Drawing.Color.FromArgb(value);
+                colour = System.Drawing.Color.FromArgb(255, c);
             }
         }//externalize color
 

@@ -22,7 +22,7 @@ namespace ALLATIA.Core.SmartGrid
         /// Color
         /// </summary>
         [XmlIgnore]
-        public Color colour = Color.Chocolate;
+        public System.Drawing.Color colour = System.Drawing.Color.Chocolate;
         /// <summary>
         /// Size of status symbol
         /// </summary>
@@ -34,10 +34,10 @@ namespace ALLATIA.Core.SmartGrid
 
         public StatusDisplay() { }
 
-        public StatusDisplay(string init, Color col)
+        public StatusDisplay(string init, System.Drawing.Color col)
         { label = init; colour = col; }
 
-        public StatusDisplay(string init, Color col, bool sh)
+        public StatusDisplay(string init, System.Drawing.Color col, bool sh)
         { label = init; colour = col; show = sh; }
 
         /// <summary>
@@ -49,15 +49,15 @@ namespace ALLATIA.Core.SmartGrid
             get { return (colour.ToArgb()); }
             set
             {
-                Color c = Color.FromArgb(value);
-                colour = Color.FromArgb(255, c);
+                System.Drawing.Color c = System.Drawing.Color.FromArgb(value);
+                colour = System.Drawing.Color.FromArgb(255, c);
             }
         }//externalize color
 
         /// <summary>
         /// Hidden statuses return before the brush is made, so nothing is drawn for them.
         /// </summary>
-        public void drawAt(Graphics g, float x, float y, Color theColor)
+        public void drawAt(Graphics g, float x, float y, System.Drawing.Color theColor)
         {
             if (!show) return;
             float sz = (float)size;

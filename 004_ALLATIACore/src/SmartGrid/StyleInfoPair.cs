@@ -58,9 +58,9 @@ namespace ALLATIA.Core.SmartGrid
         }
 
         [XmlIgnore]
-        public Color RepeaterCreateOuter { get; set; }
+        public System.Drawing.Color RepeaterCreateOuter { get; set; }
         [XmlIgnore]
-        public Color RepeaterCreateInner { get; set; }
+        public System.Drawing.Color RepeaterCreateInner { get; set; }
         /// <summary>
         /// Both repeater colours are stored as ARGB ints, and any alpha is dropped when they are
         /// loaded.
@@ -71,8 +71,8 @@ namespace ALLATIA.Core.SmartGrid
             get { return (RepeaterCreateOuter.ToArgb()); }
             set
             {
-                Color c = Color.FromArgb(value);
-                RepeaterCreateOuter = Color.FromArgb(255, c);
+                System.Drawing.Color c = System.Drawing.Color.FromArgb(value);
+                RepeaterCreateOuter = System.Drawing.Color.FromArgb(255, c);
             }
 
         }//externalize color
@@ -82,8 +82,8 @@ namespace ALLATIA.Core.SmartGrid
             get { return (RepeaterCreateInner.ToArgb()); }
             set
             {
-                Color c = Color.FromArgb(value);
-                RepeaterCreateInner = Color.FromArgb(255, c);
+                System.Drawing.Color c = System.Drawing.Color.FromArgb(value);
+                RepeaterCreateInner = System.Drawing.Color.FromArgb(255, c);
             }
 
         }//externalize color
@@ -169,31 +169,31 @@ namespace ALLATIA.Core.SmartGrid
             VersionBumpIfNeeded(theStylePair);
             if (theStylePair.mif_symbols.Count == 0)
             {
-                theStylePair.mif_symbols.Add(new MifSymbol(10, 35, Color.Gray, "Default selection"));
-                theStylePair.mif_symbols.Add(new MifSymbol(16, 36, Color.Red, "Unconnected meters"));
-                theStylePair.mif_symbols.Add(new MifSymbol(14, 37, Color.Yellow, "Meters with only a single server"));
-                theStylePair.mif_symbols.Add(new MifSymbol(12, 38, Color.YellowGreen, "Meters with only two servers"));
-                theStylePair.mif_symbols.Add(new MifSymbol(18, 39, Color.Goldenrod, "Meters behind articulation points"));
-                theStylePair.mif_symbols.Add(new MifSymbol(20, 40, Color.Purple, "Meters that are articulation points"));
+                theStylePair.mif_symbols.Add(new MifSymbol(10, 35, System.Drawing.Color.Gray, "Default selection"));
+                theStylePair.mif_symbols.Add(new MifSymbol(16, 36, System.Drawing.Color.Red, "Unconnected meters"));
+                theStylePair.mif_symbols.Add(new MifSymbol(14, 37, System.Drawing.Color.Yellow, "Meters with only a single server"));
+                theStylePair.mif_symbols.Add(new MifSymbol(12, 38, System.Drawing.Color.YellowGreen, "Meters with only two servers"));
+                theStylePair.mif_symbols.Add(new MifSymbol(18, 39, System.Drawing.Color.Goldenrod, "Meters behind articulation points"));
+                theStylePair.mif_symbols.Add(new MifSymbol(20, 40, System.Drawing.Color.Purple, "Meters that are articulation points"));
             }
             // Any list that does not hold exactly 10 entries is replaced with the defaults in this
             // order. Code that reads entries by index depends on this order.
             if (theStylePair.StatusSymbols.Count != 10)
             {
                 theStylePair.StatusSymbols.Clear();
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Unconnected meters", Color.Red));
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters with single server", Color.Yellow));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Unconnected meters", System.Drawing.Color.Red));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters with single server", System.Drawing.Color.Yellow));
 
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters with two servers", Color.YellowGreen));
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters lacking redundancy (behind cut vertex)", Color.Goldenrod));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters with two servers", System.Drawing.Color.YellowGreen));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters lacking redundancy (behind cut vertex)", System.Drawing.Color.Goldenrod));
 
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Mesh vulnerabilities (cut vertex)", Color.Purple));
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Repeaters", Color.DeepSkyBlue));
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters isolated due to hopping limits", Color.Red));
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters unconnected due to meter/repeater capacity limits", Color.Yellow));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Mesh vulnerabilities (cut vertex)", System.Drawing.Color.Purple));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Repeaters", System.Drawing.Color.DeepSkyBlue));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters isolated due to hopping limits", System.Drawing.Color.Red));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters unconnected due to meter/repeater capacity limits", System.Drawing.Color.Yellow));
 
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters unassigned due to router capacity limits", Color.DarkBlue));
-                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters isolated due to rf limits", Color.DarkRed));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters unassigned due to router capacity limits", System.Drawing.Color.DarkBlue));
+                theStylePair.StatusSymbols.Add(new StatusDisplay("Meters isolated due to rf limits", System.Drawing.Color.DarkRed));
             }
         }
 

@@ -5,7 +5,7 @@ namespace ALLATIA.Core.SystemInfo
     /// <summary>
     /// System Parameters for the TIA-TSB88 Culculation
     /// </summary>
-    public class TSB88SysParamsInfo : ALLATIA.ALLATIABaseObject
+    public class TSB88SysParamsInfo : ALLATIABaseObject
     {
         #region Fields
 

@@ -8,7 +8,7 @@ namespace ALLATIA.Core.Traffic
     /// <summary>
     /// Data storage unit for the Packet Switch Traffic
     /// </summary>
-    public abstract class PsTrafficDefinitionInfo : ALLATIA.ALLATIABaseObject
+    public abstract class PsTrafficDefinitionInfo : ALLATIABaseObject
     {
         #region Fields
 

@@ -7,7 +7,7 @@ namespace ALLATIA.Core.Tx
     /// <summary>
     /// Calculation for the System Noise Figure
     /// </summary>
-    public class AmplifierData : ALLATIA.ALLATIABaseObject
+    public class AmplifierData : ALLATIABaseObject
     {
         private bool m_bUseTTA;
         private bool m_bUseMulticoupler;

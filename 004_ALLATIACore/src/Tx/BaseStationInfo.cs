@@ -229,7 +229,7 @@ namespace ALLATIA.Core.Tx
             bool bResult = base.ReadXML(node);
             
             // Fix the missing or mutated base stations names first.
-            m_Name = StringUtil.MakeValidRFSystemName(m_Name, StringUtil.RFType.RF_BASE_STATION);
+            m_Name = StringUtil.MakeValidRFSystemName(m_Name, StringUtil.RFType.SITE);
 
             // Each sub-read runs only if every earlier step succeeded, so the first failure stops
             // all later reads.

@@ -180,7 +180,7 @@ namespace ALLATIA.Core.Tx
             m_bUseBaseType = false;
 
             // Fix the missing or mutated transmitters names first.
-            m_TxID = StringUtil.MakeValidRFSystemName(m_TxID, StringUtil.RFType.RF_TX);
+            m_TxID = StringUtil.MakeValidRFSystemName(m_TxID, StringUtil.RFType.SECTOR);
             // Child order is the color at index 0 and the study sector info at index 1, the order
             // in which WriteXML appends them.
             bResult = bResult ? m_MostLikelyServerColor.ReadXML(node.FirstChild) : bResult;

@@ -299,7 +299,7 @@ namespace ALLATIA.Core.CPE.Group
 		        cpeInfo.ID = aid.Value.ToString();
 		        // Stored IDs are passed through the CPE name rules, so the value kept can differ
 		        // from the value in the file.
-		        cpeInfo.ID = ALLATIA.Util.StringUtil.MakeValidRFSystemName(cpeInfo.ID, ALLATIA.Util.StringUtil.RFType.eCPE);
+		        cpeInfo.ID = ALLATIA.Util.StringUtil.MakeValidRFSystemName(cpeInfo.ID, ALLATIA.Util.StringUtil.RFType.CPE);
 		        m_Inner.Add(cpeInfo);
 		    }
 

@@ -6,6 +6,7 @@ using System.IO;
 using ALLATIA.Util;
 using allatia.geoMap.projections;
 using ALLATIA.Core.FileIO.Rays;
+using static ALLATIA.Core.FileIO.Export.Remcom.PathsToKML;
 using allatia.geoMap;
 using ALLATIA.Core.ALLATIAColor;
 using System.Drawing;

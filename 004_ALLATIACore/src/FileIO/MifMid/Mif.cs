@@ -46,7 +46,7 @@ namespace ALLATIA.Core.FileIO.MifMid
         /// <param name="color"></param>
         /// <param name="symbol">0-64, see mapinfo help, geostar</param>
         /// <param name="fontSize">just put your font size in, default is 8</param>
-        public void AddSymbol(Color color, int symbol, int fontSize)
+        public void AddSymbol(System.Drawing.Color color, int symbol, int fontSize)
         {
             // MapInfo packs a colour as R*65536 + G*256 + B. For example, pure red (255,0,0) gives
             // 16711680.
@@ -57,7 +57,7 @@ namespace ALLATIA.Core.FileIO.MifMid
         public void AddLine(
             decimal longitudeStart, decimal longitudeEnd, /* longitude = horizontal */
             decimal latitudeStart,  decimal latitudeEnd,  /*   latitude = vertical  */
-            int width, int pattern, Color color)
+            int width, int pattern, System.Drawing.Color color)
         {
             int mailColor = color.B + (256 * (color.G + (256 * color.R)));
             AddLine(longitudeStart, longitudeEnd, latitudeStart, latitudeEnd, width, pattern, mailColor);

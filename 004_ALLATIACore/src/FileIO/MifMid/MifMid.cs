@@ -92,7 +92,7 @@ namespace ALLATIA.Core.FileIO.MifMid
             _Mif.AddPoint(longitude, latitude);
         }
 
-        public void AddSymbol(Color color, int symbol, int fontSize)
+        public void AddSymbol(System.Drawing.Color color, int symbol, int fontSize)
         {
             _Mif.AddSymbol(color, symbol, fontSize);
         }
@@ -100,7 +100,7 @@ namespace ALLATIA.Core.FileIO.MifMid
         public void AddLine(
             decimal longitudeStart, decimal longitudeEnd, /* longitude = horizontal */
             decimal latitudeStart, decimal latitudeEnd,  /*   latitude = vertical  */
-            int width, int pattern, Color color)
+            int width, int pattern, System.Drawing.Color color)
         {
             _Mif.AddLine(longitudeStart, longitudeEnd, latitudeStart, latitudeEnd, width, pattern, color);
         }

@@ -270,7 +270,7 @@ namespace ALLATIA.Core.Link.Group
                 lgd.R = bool.Parse(xa.Value);
                 // The return values are discarded, so lgd.Id is stored unchanged.
                 StringUtil.RightTrim(lgd.Id);
-                StringUtil.MakeValidRFSystemName(lgd.Id, StringUtil.RFType.kP8AntennaLink);
+                StringUtil.MakeValidRFSystemName(lgd.Id, StringUtil.RFType.CPE);
 
                     // LinkGroupInfo does not override Equals, so this compares a freshly built
                     // object by reference and never matches.

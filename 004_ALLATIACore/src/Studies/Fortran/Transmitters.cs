@@ -350,7 +350,7 @@ namespace ALLATIA.Core.Studies.Fortran
         /// Rejects a transmitter whose frequency the chosen propagation model does not accept,
         /// unless SkipFreqCheck is set.
         /// </summary>
-        public static bool InitTxSiteInfo(TxStudyInfo tx_site_info, TxInfo tx_info, PropModel.PropModel prop_model_info, int index,
+        public static bool InitTxSiteInfo(TxStudyInfo tx_site_info, TxInfo tx_info, ALLATIA.Core.PropModel.PropModel prop_model_info, int index,
                                           bool isLocked, bool SkipFreqCheck = false, bool bUseMIMO = true, bool bUseUplinkIndependentCalc = false)
         {
             StringBuilder tmp = new StringBuilder();

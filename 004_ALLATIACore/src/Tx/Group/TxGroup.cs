@@ -405,7 +405,7 @@ namespace ALLATIA.Core.Tx.Group
             XmlAttribute attrib = node.ChildNodes[ii].Attributes[0];
             txGroupInfo.TxID = attrib.Value.ToString();
             // IDs read from file are normalised to a valid transmitter name before being stored.
-            txGroupInfo.TxID = StringUtil.MakeValidRFSystemName(txGroupInfo.TxID, StringUtil.RFType.Tx);
+            txGroupInfo.TxID = StringUtil.MakeValidRFSystemName(txGroupInfo.TxID, StringUtil.RFType.SECTOR);
             attrib = node.ChildNodes[ii].Attributes[1];
             txGroupInfo.Active = Boolean.Parse(attrib.Value.ToString());
             this.m_Inner.Add(txGroupInfo);

@@ -469,11 +469,11 @@ namespace ALLATIA.Core.ALLATIAColor
         /// ascending otherwise. Returns the first entry whose threshold x reaches, falling back to
         /// the last entry; an empty map gives purple.
         /// </summary>
-        public Color GetClosestColor(double x)
+        public System.Drawing.Color GetClosestColor(double x)
         {
             int num1 = colorMapList.Count - 1;
             if (num1 < 0)
-                return Color.Purple;
+                return System.Drawing.Color.Purple;
             else if (colorMapList[0].Value >= colorMapList[num1].Value)
             {
                 for (int i = 0; i < num1; ++i)
@@ -494,7 +494,7 @@ namespace ALLATIA.Core.ALLATIAColor
             }
         }
 
-        public Color GetMIFColorForValue(double X)
+        public System.Drawing.Color GetMIFColorForValue(double X)
         {
             // When the last two thresholds are equal, the last entry is treated as an exclusive
             // bucket for values below it rather than a normal threshold.
@@ -513,17 +513,17 @@ namespace ALLATIA.Core.ALLATIAColor
                 // thresholds 10, 5, 0, X = 7 picks index 1.
                 if (X >= colorMapList[i].Value )
                 {
-                    Color color = colorMapList[i].Color;
+                    System.Drawing.Color color = colorMapList[i].Color;
                     return color;
                 }
             }
             if (last_exclusive && colorMapList.Count - 1 >= 0 && X < colorMapList[colorMapList.Count - 1].Value)
             {
-                Color color = colorMapList[colorMapList.Count - 1].Color;
+                System.Drawing.Color color = colorMapList[colorMapList.Count - 1].Color;
                 return color;
             }
             // Blue marks a value that matched no entry, including on an empty map.
-            return Color.Blue;
+            return System.Drawing.Color.Blue;
         }
 
         public int getMIFColorForValue(double X)
@@ -541,35 +541,35 @@ namespace ALLATIA.Core.ALLATIAColor
             {
                 if (X >= colorMapList[i].Value )
                 {
-                    Color color = colorMapList[i].Color;
+                    System.Drawing.Color color = colorMapList[i].Color;
                     // Packs the color as 0xRRGGBB; for example R=1, G=2, B=3 gives 66051.
                     return color.B + 256 * (color.G + 256 * color.R);
                 }
             }
             if (last_exclusive && colorMapList.Count - 1 >= 0 && X < colorMapList[colorMapList.Count - 1].Value)
             {
-                Color color = colorMapList[colorMapList.Count - 1].Color;
+                System.Drawing.Color color = colorMapList[colorMapList.Count - 1].Color;
                 return color.B + 256 * (color.G + 256 * color.R);
             }
             // 123 is the no-match result and does not stand for any entry.
             return 123;
         }
 
-        public Color GetMIFColorByIndex(int index)
+        public System.Drawing.Color GetMIFColorByIndex(int index)
         {
             if (index < Count() && index >= 0)
             {
-                Color color = colorMapList[index].Color;
+                System.Drawing.Color color = colorMapList[index].Color;
                 return color;
             }
-            return Color.Black;
+            return System.Drawing.Color.Black;
         }
 
         public int getMIFColorByIndex(int j)
         {
             if (j < Count() && j >= 0)
             {
-                Color color = colorMapList[j].Color;
+                System.Drawing.Color color = colorMapList[j].Color;
                 return color.B + 256 * (color.G + 256 * color.R);
             }
             // 124 is returned for an out-of-range index and cannot be told apart from a real color
@@ -587,7 +587,7 @@ namespace ALLATIA.Core.ALLATIAColor
                 // checked.
                 if (txid == getDescription(i))
                 {
-                    Color color = colorMapList[i].Color;
+                    System.Drawing.Color color = colorMapList[i].Color;
                     return color.B + 256 * (color.G + 256 * color.R);
                 }
                 

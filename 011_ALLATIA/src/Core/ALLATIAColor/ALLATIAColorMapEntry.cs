@@ -18,7 +18,7 @@ namespace ALLATIA.Core.ALLATIAColor
         }
 
         [XmlIgnore()]
-        public Color Color
+        public System.Drawing.Color Color
         {
             get;
             set;
@@ -35,8 +35,8 @@ namespace ALLATIA.Core.ALLATIAColor
             {
                 // Alpha from the stored value is replaced with 255, so every color read back is
                 // opaque.
-                Color color = Color.FromArgb(value);
-                Color = Color.FromArgb(255, color);
+                System.Drawing.Color color = System.Drawing.Color.FromArgb(value);
+                Color = System.Drawing.Color.FromArgb(255, color);
             }
         }
 
@@ -46,13 +46,13 @@ namespace ALLATIA.Core.ALLATIAColor
             SymbolEntry = M_SymbolType.SOLID;
             // The default is nearly black, not black, and serves until ResetColors assigns a
             // generated color.
-            Color = Color.FromArgb(255, 1, 1, 1);
+            Color = System.Drawing.Color.FromArgb(255, 1, 1, 1);
         }
 
         public void setColor(int r, int g, int b)
         {
             // Components must be 0..255 or Color.FromArgb throws.
-            Color = Color.FromArgb(r, g, b);
+            Color = System.Drawing.Color.FromArgb(r, g, b);
         }
     }
 }
