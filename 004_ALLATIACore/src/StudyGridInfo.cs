@@ -57,9 +57,9 @@ namespace ALLATIA.Core
                    PointSpacing.ToString();
         }
 
-        public LatLng.LatLngBounds getBounds()
+        public Geo.LatLng.LatLngBounds getBounds()
         {
-            LatLng.LatLngBounds bounds;
+            Geo.LatLng.LatLngBounds bounds;
             int columns, rows;
             this.GetBoundsAndDimension(out bounds, out columns, out rows, false);
             return bounds;

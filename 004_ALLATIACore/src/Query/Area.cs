@@ -6,6 +6,7 @@ using allatia;
 using allatia.bna;
 using allatia.enums;
 using allatia.geoPolygons;
+using allatia.transmitter;
 using allatia.mxxData;
 using allatia.mxxHeader;
 using allatia.areaStudy;
@@ -121,7 +122,7 @@ namespace ALLATIA.Core.Query
             // string has no "Ellipse;" entry.
             if (_PolygonFile.Contains("Ellipse;"))
             {
-                ShapeHelper.EllipseData(mifpolyFileListSplit, out a, out b, out h, out k);
+                ShapeHelper.EllipseData(mifpolyFileListSplit, ref a, ref b, ref h, ref k);
             }
 
             CodecBaseDouble codec = (CodecBaseDouble)def.CodecDouble;

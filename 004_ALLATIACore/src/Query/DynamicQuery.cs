@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
 using System.Linq.Dynamic;
+using System.Linq.Dynamic.Core;
 using System.Linq.Expressions;
 using System.Text;
 using System.Reflection;
@@ -155,7 +156,7 @@ namespace ALLATIA.Core.Query
                 // Call linq on sb every 100 queries, or when the end of the queue is reached.
                 if (numCompleted % 101 >= 100 || numCompleted >= totalQueries)
                 {
-                    var query2 = DynamicQueryable.Where(qbase, sb.ToString());
+                    var query2 = DynamicQueryableExtensions.Where(qbase, sb.ToString());
 
                     // Combine filters
                     if (foundList.Count == 0)

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 
 
+using allatia.transmitter;
 using allatia.rxx;
 using ALLATIA.Core.ALLATIAColor;
 
