@@ -13,11 +13,9 @@ public sealed class AreaStudyDefs
   {
   static AreaStudyDefs instance;
   readonly SortedDictionary<int, AreaStudyDef> defs = new SortedDictionary<int, AreaStudyDef>();
-  public readonly String AsdFilePath;
 
   AreaStudyDefs(String asdFilePath)
     {
-    AsdFilePath = asdFilePath;
     foreach (AreaStudyDef def in readFile(asdFilePath, Consts.ASD_FILE_HEADER))
       {
       defs[def.Id] = def;

@@ -15,13 +15,14 @@ namespace Allatia.Tests.Hybrid
         public void LookupFindsStandardAndAnnexDefinitions()
         {
             string asd = Path.Combine(MxxFiles.NewDir(), "my.asd");
-            File.Copy(Path.Combine(BaseDir, Consts.ASD_FILE_NAME), asd);
+            File.WriteAllText(asd, "AREA_STUDY_DEFS_V100\n# comment\n\n7|Own study|Ratio|dB;dB;dB|BER|0.5|0\n");
 
             Assert.Equal(new[] { "p", "10" }, AreaStudyDefs.initViaCommandLineArgs(new[] { "p", "-a", asd, "10" }));
             AreaStudyDefs defs = AreaStudyDefs.getInstance();
-            Assert.Equal(asd, defs.AsdFilePath);
-            Assert.True(defs[2].isRangeDataType());
-            Assert.Equal("FIELDSTRENGTH", defs[2].Properties);
+            Assert.Null(defs[1]);
+            Assert.Equal("Own study", defs[7].Label);
+            Assert.Equal("BER", defs[7].Properties);
+            Assert.Equal(1.5, defs[7].CodecDouble.decode(3));
             Assert.Null(defs[10]);
             Assert.False(defs.hasAsdId(10));
 
