@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Drawing.Imaging;
 
-using TileMaker;
 
 using ALLATIA.Core;
 using ALLATIA.Core.Query;
-using ALLATIA.Db.Sqlite;
 using ALLATIA.Geo.LatLng;
-using ALLATIA.Geo.Srtm;
-using ALLATIA.Core.Writers;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Util;
 
@@ -143,7 +139,7 @@ namespace AMeshModel
 
             LatLongPt pq = LatLongPt.GetAverageLocation(p, q);
             allatia.geoMap.Projection transverseMercatorProjection =
-                ALLATIAService.HelperClasses.quickCalcHolder.getTransverseMercatorProjection(pq.longitude, pq.latitude);
+                quickCalcHolder.getTransverseMercatorProjection(pq.longitude, pq.latitude);
             // Half the focal separation and half the focal sum in metres (500 = 1000/2): xs is the
             // focal half-distance, distrad the semi-major axis and ys the semi-minor axis.
             double xs = 500 * Bearing.getDistance(p, q);

@@ -6,9 +6,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using AutoRouterPlacement;
-using ALLATIA.Ntwk.Analyzer;
 using ALLATIA.Util;
-using geoCoreLib;
 
 namespace AMeshModel.AutoPlacement
 {
@@ -165,7 +163,7 @@ namespace AMeshModel.AutoPlacement
         // Any real score beats this start value, so the first scored candidate always becomes the
         // best.
         var maxScore = -9999D;
-        var bestcost = rp.defaultRouterCost;
+        double bestcost = rp.defaultRouterCost;
         double adjustedScore = rp.defaultRouterCost;
         if (rp.useCosts &&  LookupCostsSingleton.Instance.usingCost())
         {
