@@ -28,7 +28,7 @@ namespace SyleRa
             this.textDAS.Enabled = this.checkBoxDAS.Checked;
             this.browseDAS.Enabled = this.checkBoxDAS.Checked;
 
-            if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+            if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
             {
                 this.labelUnits.Text = "ft";
                 // Maximum must be scaled before Value: the Value setter throws when the new value
@@ -78,7 +78,7 @@ namespace SyleRa
             // The control may show feet, but the stored margin is always in metres. For example,
             // 10 ft shown is saved as 10 / CALC_M_FT.
             double heightErrorMargin = (double) this.numericHeightErrorMargin.Value;
-            if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+            if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
             {
                 heightErrorMargin /= (double) ALLATIA.Core.MapPrefInfo.CALC_M_FT;
             }

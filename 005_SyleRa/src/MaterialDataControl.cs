@@ -8,11 +8,9 @@ namespace SyleRa
     using System.Linq;
     using System.Windows.Forms;
 
-    using ALLATIACoreM.Elements;
 
     using DataGridViewNumericUpDownElements;
 
-    using ALLATIAWinUtil;
 
     /// <summary>
     /// Material data control.

@@ -5,8 +5,6 @@ using System.IO;
 
 using ALLATIA.Util;
 using ALLATIA.Util.Help;
-using ALLATIA.DBResource.Controls;
-using ALLATIA.DBResource;
 using System.Text;
 using System.Collections.Generic;
 
@@ -58,7 +56,7 @@ namespace SyleRa
         /// </summary>
         private bool ValidMaterials() 
         {
-            Dictionary<int, ALLATIA.DBResource.Material> invalidTypes = m_MaterialDataCtrl.MaterialFile.Validate();
+            Dictionary<int, Material> invalidTypes = m_MaterialDataCtrl.MaterialFile.Validate();
 
             if (invalidTypes.Count == 0)
             {

@@ -107,7 +107,7 @@ namespace SyleRa
 
 			m_Tabber.SuspendLayout();
 			page.SuspendLayout();
-			grid.BeginInit();
+			((ISupportInitialize)grid).BeginInit();
 			this.SuspendLayout();
 
 			m_Tabber.Controls.Add(page);
@@ -164,7 +164,7 @@ namespace SyleRa
 
             m_Tabber.ResumeLayout(false);
             page.ResumeLayout(false);
-            grid.EndInit();
+            ((ISupportInitialize)grid).EndInit();
             this.ResumeLayout(false);
 
 			m_Tabber.SelectedIndex = page.TabIndex;

@@ -29,7 +29,7 @@ namespace DravoRo
         /// </summary>
         private void InitializeComponent()
         {
-            this.m_DetailsGrid = new WelleTor.Database.Grid_Stuff.ALLATIA_Grid();
+            this.m_DetailsGrid = new SyleRa.Grid_Stuff.ALLATIA_Grid();
             this.m_BtnOK = new System.Windows.Forms.Button();
             this.m_BtnCancel = new System.Windows.Forms.Button();
             this.m_BtnCSVLoad = new System.Windows.Forms.Button();
@@ -413,7 +413,7 @@ namespace DravoRo
         private System.Windows.Forms.Button m_BtnCancel;
         private System.Windows.Forms.Button m_BtnCSVLoad;
         private System.Windows.Forms.Button m_BtnCSVWrite;
-        private WelleTor.Database.Grid_Stuff.ALLATIA_Grid m_DetailsGrid;
+        private SyleRa.Grid_Stuff.ALLATIA_Grid m_DetailsGrid;
         private System.Windows.Forms.ComboBox m_CBTemplateNames;
         private System.Windows.Forms.Label m_LblTemplate;
         private System.Windows.Forms.ListBox m_LBGroups;

@@ -7,6 +7,7 @@ using System.Text;
 using ALLATIA.Util;
 using ALLATIA.Core;
 using ALLATIA.Core.Flattened;
+using ALLATIA.Core.GeoMap;
 using ALLATIA.WinUtil;
 using System.Threading;
 using System.Xml;
@@ -28,7 +29,7 @@ namespace DravoRo
         /// <summary>
         /// This is where displayed data is stored
         /// </summary>
-        protected WelleTor.Database.GridInfoData m_Details = new WelleTor.Database.GridInfoData();
+        protected SyleRa.GridInfoData m_Details = new SyleRa.GridInfoData();
         /// <summary>
         /// Set during load. The grid's top edge depends on it: 41 with templates, 15 without.
         /// </summary>
@@ -86,9 +87,9 @@ namespace DravoRo
             return m_UpdatedDetailsXML;
         }
 
-        protected ProjectedCoordinateSystem.DataEntryDisplayType m_DataEntryDisplay = ProjectedCoordinateSystem.DataEntryDisplayType.LLDecDegHideCC2;
+        protected ProjectedCoordinateSystem.DataEntryDisplayTypes m_DataEntryDisplay = ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DECIMAL_DEGREES;
 
-        public ProjectedCoordinateSystem.DataEntryDisplayType DataEntryDisplay
+        public ProjectedCoordinateSystem.DataEntryDisplayTypes DataEntryDisplay
         {
             get { return m_DataEntryDisplay; }
             set { m_DataEntryDisplay = value; }
@@ -115,7 +116,7 @@ namespace DravoRo
             return m_DeletedXML;
         }
 
-        protected WelleTor.Database.Grid_Stuff.ALLATIA_Grid DetailsGrid
+        protected SyleRa.Grid_Stuff.ALLATIA_Grid DetailsGrid
         {
             get { return m_DetailsGrid; }
         }
@@ -235,12 +236,12 @@ namespace DravoRo
             // startIndex + 16. Only the last argument changes with the display type. Latitude and
             // Longitude take it only when none of the six listed types is chosen, as with the
             // default LLDecDegHideCC2.
-            bool bLLDecDeg = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.LLDecDeg;
-            bool bLLDecMinutes = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.LLDecMinutes;
-            bool bProjection = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.Projection;
-            bool bUSNationalGrid = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.USNational;
-            bool bAU = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.AustraliaGrid;
-            bool bUK = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.UKGrid;
+            bool bLLDecDeg = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
+            bool bLLDecMinutes = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS;
+            bool bProjection = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY;
+            bool bUSNationalGrid = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS;
+            bool bAU = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID;
+            bool bUK = m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS;
 
             m_Details.AddNumericColumn("Latitude", -90, 90, 6, 5, false, startIndex, !(bProjection) && !(bLLDecDeg) && !(bLLDecMinutes) && !(bUSNationalGrid) && !(bAU) && !(bUK));
             m_Details.AddNumericColumn("Longitude", -180, 180, 6, 5, false, startIndex + 1, !(bProjection) && !(bLLDecDeg) && !(bLLDecMinutes) && !(bUSNationalGrid) && !(bAU) && !(bUK));
@@ -510,7 +511,7 @@ namespace DravoRo
                 int colIndex = 0;
                 // The column index passed is the position in ColumnDefs, so the grid columns
                 // follow the order in which the columns were added.
-                foreach (WelleTor.Database.GridColumnDef col in m_Details.ColumnDefs)
+                foreach (SyleRa.GridColumnDef col in m_Details.ColumnDefs)
                 {
                     m_DetailsGrid.UpdateColumnInfo(colIndex, col.GridViewColumn);
                     colIndex++;
@@ -545,7 +546,7 @@ namespace DravoRo
                         }
                         Dictionary<string, double> d = m_CoordData[id];
 
-                        if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.Projection)
+                        if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
                         {
                             // TryGetValue sets value to 0 when a key is missing, so a missing
                             // coordinate shows as 0 rather than keeping the previous cell value.
@@ -555,7 +556,7 @@ namespace DravoRo
                             d.TryGetValue("Y", out value);
                             row.Cells["Y"].Value = value;
                         }
-                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.LLDecDeg)
+                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC)
                         {
                             d.TryGetValue("LatDeg", out value);
                             row.Cells["LatitudeDegrees"].Value = value;
@@ -575,7 +576,7 @@ namespace DravoRo
                             d.TryGetValue("LongSec", out value);
                             row.Cells["LongitudeSeconds"].Value = value;
                         }
-                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.LLDecMinutes)
+                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS)
                         {
                             d.TryGetValue("LatDeg", out value);
                             row.Cells["LatitudeDegrees"].Value = value;
@@ -589,7 +590,7 @@ namespace DravoRo
                             d.TryGetValue("LongMinThous", out value);
                             row.Cells["LongitudeMinuteThousands"].Value = value;
                         }
-                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.LLDecDegHideCC2)
+                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DECIMAL_DEGREES)
                         {
                             d.TryGetValue("Latitude", out value);
                             row.Cells["Latitude"].Value = value;
@@ -597,7 +598,7 @@ namespace DravoRo
                             d.TryGetValue("Longitude", out value);
                             row.Cells["Longitude"].Value = value;
                         }
-                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.USNational)
+                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS)
                         {
                             d.TryGetValue("Zone", out value);
                             row.Cells["Zone"].Value = value;
@@ -608,7 +609,7 @@ namespace DravoRo
                             d.TryGetValue("North", out value);
                             row.Cells["North"].Value = value;
                         }
-                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.AustraliaGrid)
+                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID)
                         {
                             d.TryGetValue("Zone", out value);
                             row.Cells["Zone"].Value = value;
@@ -619,7 +620,7 @@ namespace DravoRo
                             d.TryGetValue("South", out value);
                             row.Cells["South"].Value = value;
                         }
-                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.UKGrid)
+                        else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
                         {
                             d.TryGetValue("East", out value);
                             row.Cells["East"].Value = value;
@@ -675,7 +676,7 @@ namespace DravoRo
         protected void AddCoordData(CoordSysFlattened coordsObj, string name)
         {
             Dictionary<string, double> listItems = new Dictionary<string, double>();
-            if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.LLDecDeg)
+            if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC)
             {
                 // Dec/Deg
                 listItems.Add("LatDeg", coordsObj.LatitudeDegrees);
@@ -685,7 +686,7 @@ namespace DravoRo
                 listItems.Add("LongMin", coordsObj.LongitudeMinutes);
                 listItems.Add("LongSec", coordsObj.LongitudeSeconds);
             }
-            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.LLDecMinutes)
+            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS)
             {
                 // Dec/Minute
                 listItems .Add("LatDeg", coordsObj.LatitudeDegrees);
@@ -693,33 +694,33 @@ namespace DravoRo
                 listItems.Add("LongDeg", coordsObj.LongitudeDegrees);
                 listItems.Add("LongMinThous", coordsObj.LongitudeMinuteThousands);
             }
-            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.Projection)
+            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
             {
                 // Projection
                 listItems.Add("X", coordsObj.X);
                 listItems.Add("Y", coordsObj.Y);
             }
-            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.LLDecDegHideCC2)
+            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DECIMAL_DEGREES)
             {
                 // Dec/Deg Hide CC2
                 listItems.Add("Latitude", coordsObj.Latitude);
                 listItems.Add("Longitude", coordsObj.Longitude);
             }
-            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.USNational)
+            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS)
             {
                 // USNational
                 listItems.Add("Zone", coordsObj.Zone);
                 listItems.Add("East", coordsObj.East);
                 listItems.Add("North", coordsObj.North);
             }
-            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.AustraliaGrid)
+            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID)
             {
                 // AU National
                 listItems.Add("Zone", coordsObj.Zone);
                 listItems.Add("East", coordsObj.East);
                 listItems.Add("South", coordsObj.South);
             }
-            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayType.UKGrid)
+            else if (m_DataEntryDisplay == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
             {
                 //UK
                 listItems.Add("ZoneLetters", CoordSysFlattened.GetCodeLoc(coordsObj.ZoneLetters));
@@ -738,7 +739,7 @@ namespace DravoRo
             }
             else
             {
-                name = ALLATIA.Util.StringUtil.MakeValidRFSystemName(name, ALLATIA.Util.StringUtil.RFType.RFSystems);
+                name = ALLATIA.Util.StringUtil.MakeValidRFSystemName(name, ALLATIA.Util.StringUtil.RFType.SITE);
             }
 
             if (!m_bDisplayedConvertMessage && strStart != name)
@@ -881,7 +882,7 @@ namespace DravoRo
 
         private void LoadCSV()
         {
-            m_DetailsGrid.Import(m_DataBoundClass, m_CkCSVHasHeaders.Checked, WelleTor.Database.Grid_Stuff.ALLATIA_Grid.ImportType.CSV);
+            m_DetailsGrid.Import(m_DataBoundClass, m_CkCSVHasHeaders.Checked, SyleRa.Grid_Stuff.ALLATIA_Grid.ImportType.CSV);
         }
 
         private void WriteCSV()
@@ -908,7 +909,7 @@ namespace DravoRo
         private void ImportKML()
         {
             m_DetailsGrid.Import(m_DataBoundClass, 
-                m_CkCSVHasHeaders.Checked, WelleTor.Database.Grid_Stuff.ALLATIA_Grid.ImportType.KML);
+                m_CkCSVHasHeaders.Checked, SyleRa.Grid_Stuff.ALLATIA_Grid.ImportType.KML);
         }
 
         protected string GetCurrentRFTemplate()
@@ -949,7 +950,7 @@ namespace DravoRo
         /// Implement if overriding data can not be added the the XMLData for you
         /// </summary>
         protected abstract bool UpdateXMLData(System.Xml.XmlNode topXmlNode);
-        protected abstract WelleTor.Database.Grid_Stuff.ALLATIA_Grid CloneGrid();
+        protected abstract SyleRa.Grid_Stuff.ALLATIA_Grid CloneGrid();
         protected abstract void m_BtnHelp_Click(object sender, EventArgs e);
 
         protected virtual void TemplateChanged()

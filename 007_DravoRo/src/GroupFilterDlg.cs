@@ -31,7 +31,7 @@ public class GroupFilterDlg : Form
       }
     }
 
-    public WelleTor.Database.Grid_Stuff.ALLATIA_Grid GridData 
+    public SyleRa.Grid_Stuff.ALLATIA_Grid GridData 
     { set 
       { m_ALLATIAGridPerGroup.SetGrid( value, true, false );
       }
@@ -109,8 +109,8 @@ public class GroupFilterDlg : Form
     private Button m_BtnCancel;
     private Button m_BtnOK;
     private SaveFileDialog m_SaveFileDlg;
-    private WelleTor.Database.Grid_Stuff.ALLATIA_Grid m_ALLATIAGridPerGroup;
-    private WelleTor.Database.Grid_Stuff.ALLATIA_Grid m_ALLATIAGridResults;
+    private SyleRa.Grid_Stuff.ALLATIA_Grid m_ALLATIAGridPerGroup;
+    private SyleRa.Grid_Stuff.ALLATIA_Grid m_ALLATIAGridResults;
 
                   //--------------------
                   // Member Functions //
@@ -446,13 +446,13 @@ public GroupFilterDlg()
         this.m_BtnEdit = new Button();
         this.m_BtnAdd = new Button();
         this.m_FilterView = new ListView();
-        this.m_ALLATIAGridPerGroup = new WelleTor.Database.Grid_Stuff.ALLATIA_Grid();
+        this.m_ALLATIAGridPerGroup = new SyleRa.Grid_Stuff.ALLATIA_Grid();
         this.m_TBGroupName = new TextBox();
         this.label4 = new Label();
         this.m_OpenFileDlg = new OpenFileDialog();
         this.flowLayoutPanel3 = new FlowLayoutPanel();
         this.groupBox4 = new GroupBox();
-        this.m_ALLATIAGridResults = new WelleTor.Database.Grid_Stuff.ALLATIA_Grid();
+        this.m_ALLATIAGridResults = new SyleRa.Grid_Stuff.ALLATIA_Grid();
         this.panel1 = new Panel();
         this.splitContainer1 = new SplitContainer();
         this.panel2 = new Panel();

@@ -13,8 +13,8 @@ using ALLATIA.Core.Tx;
 using ALLATIA.Geo;
 using ALLATIA.Util;
 using ALLATIA.Util.Help;
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 
 namespace DravoRo
 {
@@ -63,7 +63,7 @@ namespace DravoRo
             string longDistCol = " (m)";
             string shortDistCol = " (km)";
 
-            if (MapPrefInfo.MeasurementSystem != MeasurementSystem.ms_Metric)
+            if (MapPrefInfo.MeasurementSystem != MeasurementSystem.METRIC)
             {
                 longDistCol = " (ft)";
                 shortDistCol = " (mi)";
@@ -83,7 +83,7 @@ namespace DravoRo
 
             double maxElev = 100000;
             double minElev = -1000;
-            if (MapPrefInfo.MeasurementSystem != MeasurementSystem.ms_Metric)
+            if (MapPrefInfo.MeasurementSystem != MeasurementSystem.METRIC)
             {
                 // The limits are in metres and scaled to feet when the display is not metric. For
                 // example, 100000 m × 3.2808 ≈ 328084 ft.
@@ -94,7 +94,7 @@ namespace DravoRo
 
             double studySpacingMin = 0.0001;
             double studySpacingMax = 100;
-            if (MapPrefInfo.MeasurementSystem != MeasurementSystem.ms_Metric)
+            if (MapPrefInfo.MeasurementSystem != MeasurementSystem.METRIC)
             {
                 // The limits are stored in km and shown in miles when the display is not metric.
                 // For example, 100 km / 1.609344 ≈ 62.137 mi.
@@ -118,7 +118,7 @@ namespace DravoRo
             m_Details.AddComboBoxColumn("SAT", ChannelInfo.SATTypeStrings);
             m_Details.AddCheckBoxColumn("Use AMOD Table", false, false);
 
-            var amodTables = new SystemInfo.AdaptiveModulationTables();
+            var amodTables = new ALLATIA.Core.SystemInfo.AdaptiveModulationTables();
             var tableNames = amodTables.TableNames();
 
             m_Details.AddComboBoxColumn("AMOD Table", tableNames);            
@@ -140,7 +140,7 @@ namespace DravoRo
             double maxAntHeight = 100000;
             // Unlike the other length columns, this conversion is applied only when the
             // measurement system is exactly English.
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ms_English)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 minAntHeight *= FeetPerMeter;
                 maxAntHeight *= FeetPerMeter;
@@ -160,7 +160,7 @@ namespace DravoRo
 
             foreach (string s in AntennaInfo.AntennaPatternTypeStrings)
             {
-                if (!s.StringCaseEqual("Leaky Coax"))
+                if (!StringUtil.StringCaseEqual(s, "Leaky Coax"))
                 {
                     antennaPatternTypeStrings[ii++] = s;
                 }
@@ -173,7 +173,7 @@ namespace DravoRo
 
             double lineLengthLower = 0.1;
             double lineLengthUpper = 999.999;
-            if (MapPrefInfo.MeasurementSystem != MeasurementSystem.ms_Metric)
+            if (MapPrefInfo.MeasurementSystem != MeasurementSystem.METRIC)
             {
                 lineLengthLower *= FeetPerMeter;
                 lineLengthUpper *= FeetPerMeter;
@@ -247,11 +247,11 @@ namespace DravoRo
                 // Every link becomes two grid rows, forward then reverse, and both rows share the
                 // link ID as their key. The save logic relies on this adjacent forward and reverse
                 // order.
-                LinkInfoFlattened obj = new LinkInfoFlattened(linkInfo, LinkInfoFlattened.LinkDirType.ldt_Forward);
+                LinkInfoFlattened obj = new LinkInfoFlattened(linkInfo, LinkInfoFlattened.LinkDirType.FIRST);
                 obj.NameOfParentSite = linkInfo.GetLinkID();
                 fList.Add(obj);
 
-                LinkInfoFlattened reverseObj = new LinkInfoFlattened(linkInfo, LinkInfoFlattened.LinkDirType.ldt_Reverse);
+                LinkInfoFlattened reverseObj = new LinkInfoFlattened(linkInfo, LinkInfoFlattened.LinkDirType.SECOND);
                 reverseObj.NameOfParentSite = linkInfo.GetLinkID();
                 fList.Add(reverseObj);
             }
@@ -354,7 +354,7 @@ namespace DravoRo
             // All other groups we have to look for.
             foreach (LinkGroup group in m_RFGroups)
             {
-                if (group.Name.StringCaseEqual(groupName))
+                if (StringUtil.StringCaseEqual(group.Name, groupName))
                 {
                     // containter is a list containing all of the id's plus possible some crud but we put it there.
                     // for filtering we just want things that literally match our ids in the group.  Nothing else.
@@ -530,7 +530,7 @@ namespace DravoRo
                         // We may need to grab the next item for this link as well because we are only modifying the forward link
                         // or only the reverse link.  Otherwise the LinkInfo instance becomes inconsistent because we assert
                         // that First, Second, First, Second, etc.  Ugly.
-                        if (obj.GetLinkDir() == LinkInfoFlattened.LinkDirType.ldt_Forward)
+                        if (obj.GetLinkDir() == LinkInfoFlattened.LinkDirType.FIRST)
                             addLast = true;
                         else if (lastInfoFlattened != null && !lastInfoFlattened.IsEdited())
                         {

@@ -5,14 +5,14 @@ using ALLATIA.Core;
 using ALLATIA.Core.Tx;
 using ALLATIA.Core.Tx.Group;
 using ALLATIA.Core.Flattened;
-using WelleTor.Database;
+using SyleRa;
 using System.Windows.Forms;
 using ALLATIA.Util;
 using System.Xml;
 using System.Data;
 using System.Drawing;
 using ALLATIA.WinUtil;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa.Grid_Stuff;
 using ALLATIA.Core.Channels;
 
 namespace DravoRo
@@ -836,7 +836,7 @@ namespace DravoRo
                                     // current value.
                                     updateCell.DataSource = null; // needed - the combo cell will disappear if the new list has the current cell value
                                     updateCell.DataSource = allChannels;
-                                    updateCell.Style.ForeColor = Color.Red;
+                                    updateCell.Style.ForeColor = System.Drawing.Color.Red;
                                 }
 
                                 if (m_GridSetupComplete == false)

@@ -6,15 +6,14 @@ using System.Net;
 using System.Text;
 using System.Xml;
 
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 using ALLATIA.Core;
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core.Tx;
 using ALLATIA.Core.REST;
 using ALLATIA.Geo;
 using ALLATIA.Util;
-using ALLATIA.Util.CoordSys;
 using ALLATIA.WinUtil;
 
 using ALLATIA.Util.Help;
@@ -106,12 +105,12 @@ namespace DravoRo
 
 		protected override void InitMe(XmlNodeList xmlChildren)
 		{
-			string stdUnitsStr = (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) ? " (m)" : " (ft)";
+			string stdUnitsStr = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) ? " (m)" : " (ft)";
 
 			m_Details.AddTextColumn("Name", 64, false);
 			// The elevation limit is 100000 m, or the same distance in feet (about 328084 ft) when
 			// imperial units are used.
-			double maxElev = (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) ? 100000.0 : (100000.0 / 0.3048);
+			double maxElev = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) ? 100000.0 : (100000.0 / 0.3048);
 			m_Details.AddNumericColumn("Elevation" + stdUnitsStr, -maxElev, maxElev, 1, 10.0, false);
 			m_Details.AddTextColumn("Address Line1", 50, false);
 			m_Details.AddTextColumn("Address Line2", 50, false);

@@ -100,13 +100,13 @@ namespace SyleRa.Grid_Stuff
         {
             List<int> visibleRows = new List<int>();
 
-            if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.LATITUDE_DD_LLLL
-                || projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.MAP_CENTER_METERS)
+            if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DECIMAL_DEGREES
+                || projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
             {
                 visibleRows.Add(ROW_LATITUDE);
                 visibleRows.Add(ROW_LONGITUDE);
             }
-            else if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS)
+            else if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC)
             {
                 visibleRows.Add(ROW_LATITUDE_DEGREES);
                 visibleRows.Add(ROW_LATITUDE_MINUTES);
@@ -116,20 +116,20 @@ namespace SyleRa.Grid_Stuff
                 visibleRows.Add(ROW_LONGITUDE_MINUTES);
                 visibleRows.Add(ROW_LONGITUDE_SECONDS);
             }
-            else if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_MMM)
+            else if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS)
             {
                 visibleRows.Add(ROW_LATITUDE_DEGREES);
                 visibleRows.Add(ROW_LATITUDE_MIN_THOUS);
                 visibleRows.Add(ROW_LONGITUDE_DEGREES);
                 visibleRows.Add(ROW_LONGITUDE_MIN_THOUS);
             }
-            else if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM
-                || projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIA
-                    || projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_NATIONAL)
+            else if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS
+                || projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID
+                    || projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
             {
                 // UK grid references use a lettered square instead of a numeric zone. Exactly one
                 // of the two zone rows is shown.
-                if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_NATIONAL)
+                if (projCoordSys == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
                 {
                     visibleRows.Add(ROW_COORD_UK_ZONE_LETTERS);
                 }
@@ -155,7 +155,7 @@ namespace SyleRa.Grid_Stuff
             ProjectedCoordinateSystem projCoordSys,
             List<ALLATIA.Geo.LatLng.LatLngHeightPt> coords)
         {
-            bool bMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool bMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             List<double> lats = new List<double>();
             List<double> lngs = new List<double>();
             // Shared out-parameter for the datum calls. Its value is never used in the grid.
@@ -218,8 +218,8 @@ namespace SyleRa.Grid_Stuff
             string coordXText = "Latitude";
             string coordYText = "Longitude";
             int precision = 6;
-            if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS
-                || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_MMM)
+            if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC
+                || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS)
             {
                 double latDec = 0.0;
                 double lngDec = 0.0;
@@ -254,7 +254,7 @@ namespace SyleRa.Grid_Stuff
                     LngMinThous.Add(Math.Abs(lngMin + lngSec / 60.0));
                 }
             }
-            else  if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.MAP_CENTER_METERS)
+            else  if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
             {
                 coordXText = "X " + (bMetric ? "(m)" : "(ft)");
                 coordYText = "Y " + (bMetric ? "(m)" : "(ft)");
@@ -297,7 +297,7 @@ namespace SyleRa.Grid_Stuff
                     precision = 4;
                 }
             }
-            else if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM)
+            else if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS)
             {
                 zoneNums.Clear();
                 EastList.Clear();
@@ -319,7 +319,7 @@ namespace SyleRa.Grid_Stuff
                     NorthList.Add(northing * (bMetric ? 1.0 : 3.280839895013123));
                 }
             }
-            else if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIA)
+            else if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID)
             {
                 zoneNums.Clear();
                 EastList.Clear();
@@ -353,7 +353,7 @@ namespace SyleRa.Grid_Stuff
                 MIN_COORD_NORTH = 0.0M;
                 MAX_COORD_NORTH = 9999999.9M;
             }
-            else if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_NATIONAL)
+            else if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
             {
                 double easting = 0, northing = 0, outEasting = 0, outNorthing = 0;
                 double uklat = 0;
@@ -452,12 +452,12 @@ namespace SyleRa.Grid_Stuff
             else
             { //Start of bUpdate=false
                 bool bShowMetricCoords =
-                    projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LATITUDE_DD_LLLL
-                    || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.MAP_CENTER_METERS;
+                    projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DECIMAL_DEGREES
+                    || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY;
                 bool bShowUtmCoords =
-                    projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM
-                    || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIA
-                    || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_NATIONAL;
+                    projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS
+                    || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID
+                    || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS;
                 List<decimal> decimalValues = new List<decimal>();
 
                 // Each block appends a row, sets its header, builds numeric cells with limits and
@@ -478,56 +478,56 @@ namespace SyleRa.Grid_Stuff
                 Rows.Add(LatDegs.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Latitude Degrees";
                 foreach (int d in LatDegs) decimalValues.Add(d);
                 CreateCellNumeric(MIN_GEOG_LAT, MAX_GEOG_LAT, 0, decimalValues);
-                Rows[Rows.Count - 1].Visible = (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS) || (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_MMM);
+                Rows[Rows.Count - 1].Visible = (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC) || (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS);
                 decimalValues.Clear();
 
                 Rows.Add(LatMins.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Latitude Minutes";
                 foreach (int d in LatMins) decimalValues.Add(d);
                 CreateCellNumeric(0, 59, 0, decimalValues);
-                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS;
+                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
                 decimalValues.Clear();
 
                 Rows.Add(LatSecsList.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Latitude Seconds";
                 foreach (double d in LatSecsList) { double tmp = d; decimalValues.Add((decimal)tmp); }
                 CreateCellNumeric(0, 59.99M, 2, decimalValues);
-                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS;
+                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
                 decimalValues.Clear();
 
                 Rows.Add(LatMinThous.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Latitude MinThousands";
                 foreach (double d in LatMinThous) { double tmp = d; decimalValues.Add((decimal)tmp); }
                 CreateCellNumeric(0, 59.999M, 3, decimalValues);
-                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_MMM;
+                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS;
                 decimalValues.Clear();
 
                 Rows.Add(LngDegs.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Longitude Degrees";
                 foreach (int d in LngDegs) decimalValues.Add(d);
                 CreateCellNumeric(MIN_GEOG_LNG, MAX_GEOG_LNG, 0, decimalValues);
-                Rows[Rows.Count - 1].Visible = (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS) || (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_MMM);
+                Rows[Rows.Count - 1].Visible = (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC) || (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS);
                 decimalValues.Clear();
 
                 Rows.Add(LngMins.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Longitude Minutes";
                 foreach (int d in LngMins) decimalValues.Add(d);
                 CreateCellNumeric(0, 59, 0, decimalValues);
-                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS;
+                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
                 decimalValues.Clear();
 
                 Rows.Add(LngSecsList.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Longitude Seconds";
                 foreach (double d in LngSecsList) { double tmp = d; decimalValues.Add((decimal)tmp); }
                 CreateCellNumeric(0, 59.99M, 2, decimalValues);
-                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS;
+                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
                 decimalValues.Clear();
 
                 Rows.Add(LngMinThous.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Longitude MinThousands";
                 foreach (double d in LngMinThous) { double tmp = d; decimalValues.Add((decimal)tmp); }
                 CreateCellNumeric(0, 59.999M, 3, decimalValues);
-                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_MMM;
+                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS;
                 decimalValues.Clear();
 
                 Rows.Add(zoneNums.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Zone";
                 foreach (int d in zoneNums) decimalValues.Add(d);
                 CreateCellNumeric(-60, 60, 0, decimalValues);
-                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM
-                    || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIA;
+                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS
+                    || projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID;
                 decimalValues.Clear();
 
                 // The whole array is passed as a single cell value here. The combo cells are then
@@ -536,7 +536,7 @@ namespace SyleRa.Grid_Stuff
                 List<Object> utmStringValues = new List<Object>();
                 foreach (string s in rowUKZoneLetters) utmStringValues.Add(s);
                 CreateCellCombo(CoordSysFlattened.UKCodes.ToArray(), utmStringValues);
-                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_NATIONAL;
+                Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS;
                 decimalValues.Clear();
 
                 Rows.Add(EastList.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "East" + (bMetric ? " (m)" : " (ft)");
@@ -545,7 +545,7 @@ namespace SyleRa.Grid_Stuff
                 Rows[Rows.Count - 1].Visible = bShowUtmCoords;
                 decimalValues.Clear();
 
-                string northStr = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIA ?
+                string northStr = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID ?
                     "South" : "North";
                 Rows.Add(NorthList.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = northStr + (bMetric ? " (m)" : " (ft)");
                 foreach (double d in NorthList) { double tmp = d; decimalValues.Add((decimal)tmp); }
@@ -564,7 +564,7 @@ namespace SyleRa.Grid_Stuff
             allatia.geoMap.Datum datum,
             ProjectedCoordinateSystem projCoordSys)
         {
-            bool bMetric = ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric;
+            bool bMetric = ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC;
             List<double> lats = new List<double>();
             List<double> lngs = new List<double>();
             double rLat = 0.0,
@@ -597,7 +597,7 @@ namespace SyleRa.Grid_Stuff
                 item.Elevation = elevation * MapPrefInfo.CALC_FT_M;
             }
 
-            if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.MAP_CENTER_METERS)
+            if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
             {
                 double mapCenterLat = projCoordSys.MapCenterLatitude,
                     mapCenterLng = projCoordSys.MapCenterLongitude;
@@ -629,7 +629,7 @@ namespace SyleRa.Grid_Stuff
                 }
             }
             else if (projCoordSys.DataEntryDisplayType ==
-                ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_SEC_SSS)
+                ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC)
             {
                 int latDeg = 0, lonDeg = 0, latMin = 0, lonMin = 0;
                 double latSec = 0, lonSec = 0;
@@ -660,7 +660,7 @@ namespace SyleRa.Grid_Stuff
                 }
             }
             else if (projCoordSys.DataEntryDisplayType ==
-                ProjectedCoordinateSystem.DataEntryDisplayTypes.DEG_MIN_MMM)
+                ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS)
             {
                 int latDeg = 0, lonDeg = 0;
                 double latMin = 0.0, lonMin = 0.0;
@@ -682,11 +682,11 @@ namespace SyleRa.Grid_Stuff
                 }
             }
             else if (projCoordSys.DataEntryDisplayType ==
-                ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM ||
+                ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS ||
                 projCoordSys.DataEntryDisplayType ==
-                ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIA ||
+                ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID ||
                 projCoordSys.DataEntryDisplayType ==
-                ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_NATIONAL)
+                ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
             {
                 int zoneNum = 0;
                 double east = 0, north = 0;
@@ -704,7 +704,7 @@ namespace SyleRa.Grid_Stuff
                     north *= bMetric ? 1.0 : 0.3048;
 
                     if (projCoordSys.DataEntryDisplayType ==
-                        ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM)
+                        ProjectedCoordinateSystem.DataEntryDisplayTypes.UTM_COORDS)
                     {
                         allatia.geoMap.blockProjections.UTM utm = new allatia.geoMap.blockProjections.UTM(datum,
                                   0.9996);
@@ -713,7 +713,7 @@ namespace SyleRa.Grid_Stuff
                         lngs[row] = rLng;
                     }
                     else if (projCoordSys.DataEntryDisplayType ==
-                        ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIA)
+                        ProjectedCoordinateSystem.DataEntryDisplayTypes.AUSTRALIAN_MAP_GRID)
                     {
                         allatia.geoMap.blockProjections.AustraliaMapGrid66.xyToLatDLngD(zoneNum, east,
                             north, ref rLat, ref rLng);
@@ -729,7 +729,7 @@ namespace SyleRa.Grid_Stuff
                         lngs[row] = rLng;
                     }
                     else if (projCoordSys.DataEntryDisplayType ==
-                        ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_NATIONAL)
+                        ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
                     {
                         displayValue = Rows[ROW_COORD_UK_ZONE_LETTERS].Cells[row].Value;
                         string square = displayValue.ToString();
@@ -829,8 +829,8 @@ namespace SyleRa.Grid_Stuff
                     allatia.terrain.Singleton.GetElevation(coords[x].latitude, coords[x].longitude, ref terrain, ref db);
                     allatia.features.Singleton.Get_building_height(coords[x].latitude,coords[x].longitude, ref building, ref rID);
 
-                    string toolTip = "Terrain elevation: " + (terrain * MapPrefInfo.CALC_M_FT).ToString("F2") + (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric ? " m" : " ft")
-                        + "\nBuilding height: " + (building * MapPrefInfo.CALC_M_FT).ToString("F2") + (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric ? " m" : " ft");
+                    string toolTip = "Terrain elevation: " + (terrain * MapPrefInfo.CALC_M_FT).ToString("F2") + (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC ? " m" : " ft")
+                        + "\nBuilding height: " + (building * MapPrefInfo.CALC_M_FT).ToString("F2") + (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC ? " m" : " ft");
                     
                     Rows[ROW_ELEVATION].Cells[x].ToolTipText = toolTip;
                 }

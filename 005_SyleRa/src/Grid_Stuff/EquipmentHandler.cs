@@ -7,8 +7,6 @@ using ALLATIA.Core.EquipmentList;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using ALLATIA.Core;
-using ALLATIAUtilM;
-using ALLATIA.Common.Math;
 
 namespace SyleRa.Grid_Stuff
 {

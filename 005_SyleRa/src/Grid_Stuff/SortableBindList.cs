@@ -6,7 +6,7 @@ namespace SyleRa.Grid_Stuff
 	using System.ComponentModel;
 	using System.Collections.Generic;
 	using System.Linq;
-	using System.Linq.Dynamic;
+	using System.Linq.Dynamic.Core;
 	using System.Reflection;
 
 
@@ -384,11 +384,11 @@ namespace SyleRa.Grid_Stuff
 				// row index 2.
 				if(0 == this.Count % 2)  // Either 0 or Even
 				{
-					linkF.SetDataFromTemplateXML(m_SpecialData, ALLATIA.Core.Flattened.LinkInfoFlattened.LinkDirType.LNK_TX);
+					linkF.SetDataFromTemplateXML(m_SpecialData, ALLATIA.Core.Flattened.LinkInfoFlattened.LinkDirType.FIRST);
 				}
 				else
 				{  // Odd
-					linkF.SetDataFromTemplateXML(m_SpecialData, ALLATIA.Core.Flattened.LinkInfoFlattened.LinkDirType.LNK_RX);
+					linkF.SetDataFromTemplateXML(m_SpecialData, ALLATIA.Core.Flattened.LinkInfoFlattened.LinkDirType.SECOND);
 					// In case we have multiple pairs of end-points for same site...
 					ALLATIA.Core.Flattened.LinkInfoFlattened prevLink = this[this.Count - 1] as ALLATIA.Core.Flattened.LinkInfoFlattened;
 					if(null != prevLink)

@@ -7,7 +7,7 @@ using System.Xml;
 using System.Runtime.InteropServices;
 using ALLATIA.Core;
 using ALLATIA.Core.CPE;
-using ALLATIA.Core.Studies.UplinkIX;
+using static ALLATIA.Core.Studies.UplinkIX;
 using ALLATIA.Geo;
 
 namespace DravoRo.CPE
@@ -169,7 +169,7 @@ namespace DravoRo.CPE
             }
 
             // Antenna gain
-            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.DBD)
+            if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd)
             {
                 _lblAntGainUnits.Text = "dBd";
                 // 2.15 is the dBi to dBd offset, so the -50..60 dBi range becomes -52.15..57.85
@@ -201,7 +201,7 @@ namespace DravoRo.CPE
 
             // The noise level belongs to the dialog, not to a record. It is computed for the
             // season chosen by _TempType and recomputed when inputs change.
-            _NoiseLevel = _CPETypes[0].NoiseLevel(_TempType == TemperatureType.WINTER);
+            _NoiseLevel = _CPETypes[0].NoiseLevel(_TempType == TemperatureType.LOW_KELVIN);
 
             // Update the GUI with the current tab's CPE Type
             DataToControls();
@@ -290,7 +290,7 @@ namespace DravoRo.CPE
                 bChangedNoise = true;
             }
 
-            _NoiseLevel = rec.NoiseLevel(_TempType == TemperatureType.WINTER);
+            _NoiseLevel = rec.NoiseLevel(_TempType == TemperatureType.LOW_KELVIN);
 
             if (bChangedNoise)
                 rec.EffNoiseBandwidth = oldNoise;
@@ -303,7 +303,7 @@ namespace DravoRo.CPE
                 return;
 
             CPEType rec = _CPETypes[index];
-            rec.SetNoiseLevel(_NoiseLevel, _TempType == TemperatureType.WINTER);
+            rec.SetNoiseLevel(_NoiseLevel, _TempType == TemperatureType.LOW_KELVIN);
         }
 
         // Transfer the data from the dataItem to the controls.  The only value that
@@ -334,7 +334,7 @@ namespace DravoRo.CPE
             // The range is tested first because setting NumericUpDown.Value outside
             // Minimum..Maximum throws. On false, this and every control after it keep the values
             // of the previously shown type.
-            decimal testVal = (decimal)rec.RequiredServiceThreshold(_TempType == TemperatureType.WINTER);
+            decimal testVal = (decimal)rec.RequiredServiceThreshold(_TempType == TemperatureType.LOW_KELVIN);
             if (testVal < _nudReqServThreshold.Minimum || testVal > _nudReqServThreshold.Maximum)
             {
                 return false;
@@ -615,7 +615,7 @@ namespace DravoRo.CPE
                 // The entered threshold is turned back into a C(I+N) ratio. The edit is accepted
                 // only if that ratio fits the range of _nudReqCIN, so the two controls can never
                 // disagree after validation.
-                double cinRatio = dataItem.CIN_FromRequiredServiceThreshold(threshold, _TempType == TemperatureType.WINTER);
+                double cinRatio = dataItem.CIN_FromRequiredServiceThreshold(threshold, _TempType == TemperatureType.LOW_KELVIN);
 
                 // The threshold will be out of parameters if the CIN value calculated from the
                 // threshold value and current noise value is outside the bounds of the CIN value.
