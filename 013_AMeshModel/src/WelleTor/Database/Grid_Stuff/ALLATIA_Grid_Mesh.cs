@@ -4,11 +4,10 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-using ALLATIACore;
 using AMeshModel;
 using AMeshModel.Meters;
 
-namespace WelleTor.Database.Grid_Stuff
+namespace SyleRa.Grid_Stuff
 {
     /// <summary>
     /// Grid for mesh meters that adds "Go to ID" to the context menu of the ParentID column.
