@@ -282,7 +282,7 @@ namespace DravoRo
             {
                 foreach (LinkInfoFlattened obj in fList)
                 {
-                    obj.ObjectState = ALLATIABaseObject.ObjectStateType.ost_Current;
+                    obj.ObjectState = ALLATIABaseObject.ObjectStateType.Unchanged;
                 }
             }
 
@@ -508,7 +508,7 @@ namespace DravoRo
                 // If this item was edited or we are specifically getting the last item because it is the pair to a modified item.
                 if (obj.IsEdited() || addLast)
                 {
-                    obj.ObjectState = ALLATIABaseObject.ObjectStateType.ost_Edit;
+                    obj.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
 
                     editList.Add(obj);       
                     
@@ -516,7 +516,7 @@ namespace DravoRo
                     addLast = false;
 
                     // Keep track of links that have been renamed. We need this for the .linksites file.
-                    if (obj.GetOriginalNameOfParent() != obj.NameOfParentSite && obj.ObjectState != ALLATIABaseObject.ObjectStateType.ost_New)
+                    if (obj.GetOriginalNameOfParent() != obj.NameOfParentSite && obj.ObjectState != ALLATIABaseObject.ObjectStateType.Added)
                     {
                         if (obj.Name == null)
                         {
@@ -534,7 +534,7 @@ namespace DravoRo
                             addLast = true;
                         else if (lastInfoFlattened != null && !lastInfoFlattened.IsEdited())
                         {
-                            lastInfoFlattened.ObjectState = ALLATIABaseObject.ObjectStateType.ost_Edit;
+                            lastInfoFlattened.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
                             editList.Add(lastInfoFlattened);
                         }
                     }
@@ -569,7 +569,7 @@ namespace DravoRo
 
                         if (found1 || found2)
                         {
-                            if (editObj.ObjectState == ALLATIABaseObject.ObjectStateType.ost_Edit)
+                            if (editObj.ObjectState == ALLATIABaseObject.ObjectStateType.Updated)
                             {
                                 if (found1)
                                     editObj.UpdateXML(xmlNode.ChildNodes[0].FirstChild);
@@ -578,7 +578,7 @@ namespace DravoRo
 
                                 dontContinue = true;
                             }
-                            else if (editObj.ObjectState == ALLATIABaseObject.ObjectStateType.ost_Delete)
+                            else if (editObj.ObjectState == ALLATIABaseObject.ObjectStateType.Deleted)
                             {                            
                                 // The deleted link is reported by its parent-site ID, which is the
                                 // link ID set from GetLinkID when the grid was loaded.
@@ -609,7 +609,7 @@ namespace DravoRo
             // Anything left is new
             foreach (LinkInfoFlattened obj in editList)
             {
-                if (obj.ObjectState == ALLATIABaseObject.ObjectStateType.ost_New)
+                if (obj.ObjectState == ALLATIABaseObject.ObjectStateType.Added)
                 {
                         // The link ID has the form SiteA-SiteB. ids[0] names the first end and
                         // ids[1] the second, so a name without a '-' has no ids[1].

@@ -224,7 +224,7 @@ namespace DravoRo
             {
                 foreach (SectorChannelInfoFlattened flat in list)
                 {
-                    flat.ObjectState = ALLATIABaseObject.ObjectStateType.OS_Original;
+                    flat.ObjectState = ALLATIABaseObject.ObjectStateType.Unchanged;
                 }
             }
 
@@ -420,7 +420,7 @@ namespace DravoRo
                             antennaIndex = antennaNumber;
                             if (antennaIndex >= 0)
                             {
-                                if (flat.ObjectState == ALLATIABaseObject.ObjectStateType.OS_Edited)
+                                if (flat.ObjectState == ALLATIABaseObject.ObjectStateType.Updated)
                                 {
                                     flat.UpdateXML(siteNode);
                                     bFoundIt = true;

@@ -335,7 +335,7 @@ namespace DravoRo
 						bool bSearch = false;
 						bool bEdited = false;
 						
-						if(site.ObjectState == ALLATIABaseObject.ObjectStateType.Edited)
+						if(site.ObjectState == ALLATIABaseObject.ObjectStateType.Updated)
 						{
 							site.UpdateXML(aSiteNode);
 							bSearch = true;
@@ -359,7 +359,7 @@ namespace DravoRo
 
 						// After an edit the row is forced back to Edited so that a later save
 						// still treats it as existing rather than as a new site.
-						site.OverrideDeleteState(ALLATIABaseObject.ObjectStateType.Edited); // AddedNew isn't handled, Edited can handle that for this state.
+						site.OverrideDeleteState(ALLATIABaseObject.ObjectStateType.Updated); // AddedNew isn't handled, Edited can handle that for this state.
 						break;
 					}
 				}
@@ -369,7 +369,7 @@ namespace DravoRo
 			// Only AddedNew rows get a fresh TxStudyDoc node; rows still left in other states are
 			// skipped.
 			foreach (SiteInfoFlattened siteInfoFlattened in changings) {
-				if (siteInfoFlattened.ObjectState != ALLATIABaseObject.ObjectStateType.AddedNew) {
+				if (siteInfoFlattened.ObjectState != ALLATIABaseObject.ObjectStateType.Added) {
 					continue;
 				}
 

@@ -358,7 +358,7 @@ namespace SyleRa.Grid_Stuff
 			if(null != pALLATIABase)
 			{
 				// Marked new so that deleting it again before saving keeps it out of DeletedItems.
-				pALLATIABase.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.OST_New;
+				pALLATIABase.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Added;
 			}
 			// Check for Templates/Special Data Content
 			ALLATIA.Core.Flattened.CPEInfoFlattened cpeF = e.NewObject as ALLATIA.Core.Flattened.CPEInfoFlattened;
@@ -423,11 +423,11 @@ namespace SyleRa.Grid_Stuff
 			{
 				// Only records that already existed are kept in DeletedItems. New ones are just
 				// dropped.
-				if(ALLATIA.Core.ALLATIABaseObject.ObjectStateType.OST_New != pObj.ObjectState)
+				if(ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Added != pObj.ObjectState)
 				{
 					m_DeletedList.Add(this[index]);
 				}
-				pObj.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.OST_Deleted;
+				pObj.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Deleted;
 				this.m_OrigList.Remove(this[index]);
 			}
 			base.RemoveItem(index);
