@@ -61,5 +61,23 @@ namespace ALLATIA.WinUtil
         {
             return m_CBItems.SelectedIndex;
         }
+
+        /// <summary>
+        /// Asks which of the data columns 1..numColumns of a measurement file to use; returns its
+        /// number.
+        /// </summary>
+        public static int GetSelectedDataColumn(int defaultColumn, int numColumns)
+        {
+            List<string> columns = new List<string>();
+            for (int i = 1; i <= numColumns; i++)
+            {
+                columns.Add(i.ToString());
+            }
+            UserListSelection dlg = new UserListSelection(columns, "Data column to use:", defaultColumn - 1);
+            dlg.Text = "Select Data Column";
+            dlg.RemoveCancelButton();
+            dlg.ShowDialog();
+            return dlg.GetSelectedIndex() + 1;
+        }
     }
 }
