@@ -104,7 +104,7 @@ namespace SyleRa.Grid_Stuff
             m_DataGridView.UserDeletingRow += DataGridView_UserDeletingRow;
             m_DataGridView.DataBindingComplete += (s, e) => { if (DataBindingCompleteCallback != null) DataBindingCompleteCallback(GridType); };
             m_DataGridView.DataError += (s, e) => { e.ThrowException = false; };
-            m_DataGridView.CellMouseClick += DataGridView_CellMouseClick;
+            m_DataGridView.CellMouseDown += DataGridView_CellMouseDown;
             m_CellContextMenu.ItemClicked += CellMenuItemClicked;
 
             Controls.Add(m_DataGridView);
@@ -272,6 +272,37 @@ namespace SyleRa.Grid_Stuff
                     m_DataGridView.Columns.Add((DataGridViewColumn)col.Clone());
                 }
             }
+        }
+
+        public void AddColumn(DataGridViewColumn column)
+        {
+            m_DataGridView.Columns.Add(column);
+        }
+
+        public void ShowColumns(List<string> columnNames)
+        {
+            SetColumnsVisible(columnNames, true);
+        }
+
+        public void HideColumns(List<string> columnNames)
+        {
+            SetColumnsVisible(columnNames, false);
+        }
+
+        private void SetColumnsVisible(List<string> columnNames, bool bVisible)
+        {
+            foreach (DataGridViewColumn col in m_DataGridView.Columns)
+            {
+                if (columnNames.Contains(col.Name) || columnNames.Contains(col.DataPropertyName))
+                {
+                    col.Visible = bVisible;
+                }
+            }
+        }
+
+        public void ChangeDataGridSize(Size size)
+        {
+            Size = size;
         }
 
         protected int FindIndexFromDisplayIndex(int displayIndex)
@@ -466,21 +497,36 @@ namespace SyleRa.Grid_Stuff
             }
         }
 
-        private void DataGridView_CellMouseClick(object sender, DataGridViewCellMouseEventArgs e)
+        /// <summary>
+        /// A right click remembers its cell for the menu; a column without its own menu shows the
+        /// grid's cell menu.
+        /// </summary>
+        private void DataGridView_CellMouseDown(object sender, DataGridViewCellMouseEventArgs e)
         {
             if (e.Button != MouseButtons.Right || e.RowIndex < 0 || e.ColumnIndex < 0)
             {
                 return;
             }
             m_ContextCell = new Point(e.ColumnIndex, e.RowIndex);
+            if (m_DataGridView.Columns[e.ColumnIndex].ContextMenuStrip == null)
+            {
+                SetContextMenus();
+                if (m_CellContextMenu.Items.Count > 0)
+                {
+                    m_CellContextMenu.Show(Cursor.Position);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Fills the cell menu: the column hide/show entry where the owner handles it.
+        /// </summary>
+        public void SetContextMenus()
+        {
             m_CellContextMenu.Items.Clear();
             if (HideShowDlgCallback != null && DisplayContextColShowHide)
             {
                 m_CellContextMenu.Items.Add(HIDE_SHOW);
-            }
-            if (m_CellContextMenu.Items.Count > 0)
-            {
-                m_CellContextMenu.Show(Cursor.Position);
             }
         }
 
