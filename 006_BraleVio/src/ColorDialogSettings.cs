@@ -1,4 +1,3 @@
-using ALLATIA.System.Maps;
 
 
 

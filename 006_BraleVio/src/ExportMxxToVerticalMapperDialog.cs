@@ -9,23 +9,11 @@ using System.IO;
 
 using ALLATIA.Util;
 using ALLATIA.Util.Help;
-using ALLATIA.Dlg;
 using allatia.areaStudy;
 using allatia.areaStudy.codecs;
-using allatia.bufferMgmt;
-using allatia.errorManagement;
-using allatia.fileUtils;
-using allatia.filterValidators;
-using allatia.filterWrappers;
-using allatia.geomap;
-using allatia.lowHigh;
 using allatia.mxx;
 using allatia.mxxData;
 using allatia.mxxHeader;
-using allatia.mxxStats;
-using allatia.projectUtils;
-using allatia.sepUtilities;
-using geoMapUtilM;
 
 
 namespace BraleVio

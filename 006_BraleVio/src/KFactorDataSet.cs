@@ -1,6 +1,3 @@
-using allatia.applog;
-using allatia.enclosedDataStorage;
-using allatia.projectUtils;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,7 +1,5 @@
 using System;
 using allatia.kml;
-using allatia.winForm.common;
-using allatia.fileManager;
 using allatia.projectUtils;
 using System.Windows.Forms;
 using allatia.areaStudy;

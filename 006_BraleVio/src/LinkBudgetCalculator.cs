@@ -8,7 +8,6 @@ using System.IO;
 using System.Xml;
 
 using ALLATIA.Core;
-using ALLATIA.CsSignal;
 
 namespace BraleVio
 {

@@ -1,5 +1,3 @@
-using ALLATIACore;
-using ALLATIAUtil;
 
 namespace BraleVio
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using WelleTor.Exporting;
-using PdfSharp.Pdf;
 
 namespace BraleVio
 {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -7,7 +8,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 using ALLATIA.Util.Help;
-using ALLATIA.Util.CLI;
+using ALLATIA.GeoMaps;
 
 using ALLATIA.Geo.LatLng;
 
@@ -15,7 +16,8 @@ using ALLATIA.WinUtil.CSV;
 using ALLATIA.Util;
 using ALLATIA.Core.Meters;
 
-using ColumnMapping = ALLATIA.WinUtil.CSV.ColumnMapping;
+using ColumnMapping = ALLATIA.Core.Meters.FileColumnMappingParameters;
+using ColumnAssignment = ALLATIA.Core.Meters.ColumnMapping;
 
 namespace BraleVio.Databases
 {
@@ -358,7 +360,7 @@ namespace BraleVio.Databases
 
 				// Build the mapping from the column assignments.
 				columnMapping = new ColumnMapping();
-				columnMapping.ReplaceList( assignments );
+				columnMapping.ColumnMappingParams = new BindingList<ColumnAssignment>( assignments );
 			}
 
 			var importDlg = new ImportDlg<PolePt>( columnMapping,
@@ -376,7 +378,7 @@ namespace BraleVio.Databases
 				int mountingHeightWasZero = -1;
 				int overallHeightWasZero = -1;
 
-				foreach ( ColumnAssignment ca in columnMapping )
+				foreach ( ColumnAssignment ca in columnMapping.ColumnMappingParams )
 				{
 					if ( ca.PropertyName == "MountingHeight" &&
 						 ca.MappedColumnName == ALLATIA.Core.Meters.ColumnMapping.NoColumn )
@@ -584,7 +586,7 @@ namespace BraleVio.Databases
 				tempIndexMap.Add( -1 );
 			}
 
-			foreach ( ColumnAssignment ca in cmp )
+			foreach ( ColumnAssignment ca in cmp.ColumnMappingParams )
 			{
 				string notMappedColName = ca.NotMappedColumnName;
 				// Assignments whose name matches no known property are ignored.
@@ -956,12 +958,12 @@ namespace BraleVio.Databases
 
 				// Build the mapping from the column assignments.
 				columnMapping = new ColumnMapping();
-				columnMapping.ReplaceList( newAssignments );
+				columnMapping.ColumnMappingParams = new BindingList<ColumnAssignment>( newAssignments );
 			}
 
-            var data = Export.ConvertToDataTable( polePtList);
+            var data = ALLATIA.Core.Meters.Export.ConvertToDataTable( polePtList);
 
-			var assignmentList = columnMapping.ToList();
+			var assignmentList = columnMapping.ColumnMappingParams.ToList();
 
 			// exclude the unmapped columns.
 			var excludedColumns = new List<DataColumn>();
@@ -994,7 +996,7 @@ namespace BraleVio.Databases
 			// ExportDlg.
 			foreach ( ColumnAssignment ca in assignmentList )
 			{
-				columnMapping.Remove( ca );
+				columnMapping.ColumnMappingParams.Remove( ca );
 			}
 
 			var form = new ExportDlg( columnMapping, data, "Export Poles to CSV file");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 using System.Windows.Forms;
 using System.IO;
@@ -13,7 +14,8 @@ using allatia.geoMap;
 using allatia.geoMap.projections;
 using System.Linq;
 using ALLATIA.WinUtil;
-using ColumnMapping = ALLATIA.WinUtil.CSV.ColumnMapping;
+using ColumnMapping = ALLATIA.Core.Meters.FileColumnMappingParameters;
+using ColumnAssignment = ALLATIA.Core.Meters.ColumnMapping;
 
 namespace BraleVio.Databases
 {
@@ -523,7 +525,7 @@ namespace BraleVio.Databases
 		private void buttonExportCSV_Click(object sender, EventArgs e)
 		{
 			var defaultMapping = PolePt.GetDefaultColumnMapping();
-			ColumnMapping colMapping = ALLATIA.WinUtil.CSV.ColumnMapping.ReadXML(exortColMappingFilePath);
+			ColumnMapping colMapping = ColumnMapping.ReadXML(exortColMappingFilePath);
 			if (colMapping == null)
 			{
 				var columns = new List<ColumnAssignment>();
@@ -536,11 +538,11 @@ namespace BraleVio.Databases
 					columns.Add(column);
 				}
 				colMapping = new ColumnMapping();
-				colMapping.ReplaceList(columns);
+				colMapping.ColumnMappingParams = new BindingList<ColumnAssignment>(columns);
 			}
 			DataTable dt = ALLATIA.Core.Meters.Export.ConvertToDataTable(polePtList);
 
-			var mappings = colMapping.ToList();
+			var mappings = colMapping.ColumnMappingParams.ToList();
 			var unmappedColumns = new List<DataColumn>();
 			foreach (DataColumn col in dt.Columns)
 			{
@@ -565,10 +567,10 @@ namespace BraleVio.Databases
 			}
 			foreach (ColumnAssignment column in mappings)
 			{
-				colMapping.Remove(column);
+				colMapping.ColumnMappingParams.Remove(column);
 			}
 
-			var selectForm = new ALLATIA.WinUtil.CSV.ExportDlg(colMapping, dt, "Export Poles to CSV file");
+			var selectForm = new ExportDlg(colMapping, dt, "Export Poles to CSV file");
 			if (selectForm.ShowDialog() == DialogResult.OK)
 			{
 				colMapping = selectForm.mappingParameters;
@@ -699,10 +701,10 @@ namespace BraleVio.Databases
 					columns.Add(column);
 				}
 				colMapping = new ColumnMapping();
-				colMapping.ReplaceList(columns);
+				colMapping.ColumnMappingParams = new BindingList<ColumnAssignment>(columns);
 			}
 
-			var selectForm = new ALLATIA.WinUtil.CSV.ImportDlg<PolePt>(colMapping, TryParsePolePts, "Import Poles", "Poles CSV File:", importFilePath);
+			var selectForm = new ImportDlg<PolePt>(colMapping, TryParsePolePts, "Import Poles", "Poles CSV File:", importFilePath);
 			if (selectForm.ShowDialog() == DialogResult.OK)
 			{
 				colMapping = selectForm.mappingParameters;
@@ -711,7 +713,7 @@ namespace BraleVio.Databases
 				int heightColMnt = -1;
 				int heightColOvr = -1;
 				// save some coding convenience for filling in default heights
-				foreach (ColumnAssignment columnA in colMapping)
+				foreach (ColumnAssignment columnA in colMapping.ColumnMappingParams)
 				{
 					if (columnA.PropertyName == "MountingHeight")
 					{
@@ -916,7 +918,7 @@ namespace BraleVio.Databases
 				indexes.Add(-1);
 			}
 
-			foreach (ColumnAssignment column in cmp)
+			foreach (ColumnAssignment column in cmp.ColumnMappingParams)
 			{
 				string notMappedColName = column.NotMappedColumnName;
 

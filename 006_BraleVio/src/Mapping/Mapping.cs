@@ -5,7 +5,6 @@ using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 using System.IO;
-using ALLATIAUtilM;
 
 namespace Mapping
 {

@@ -4,7 +4,6 @@ using System.Linq;
 using System.ComponentModel;
 using System.Xml.Serialization;
 using System.Windows.Forms;
-using ALLATIAUtilM;
 
 namespace Mapping
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
 using ALLATIA.Core.Query;
-using ALLATIA.Core.Query.Study;
+using static ALLATIA.Core.Query.Study;
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core;
 using System.Globalization;

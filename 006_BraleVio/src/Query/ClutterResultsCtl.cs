@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using ALLATIA.Core;
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core.Query;
-using ALLATIA.Core.Query.Study;
+using static ALLATIA.Core.Query.Study;
 using ALLATIA.Geo;
 using WelleTor.Database;
 using WelleTor.Database.Grid_Stuff;

@@ -1,6 +1,6 @@
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core.Query;
-using ALLATIA.Core.Query.Study;
+using static ALLATIA.Core.Query.Study;
 using WelleTor.Database;
 using WelleTor.Database.Grid_Stuff;
 using System;

@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using ALLATIA.Core.ALLATIAColor;
 using ALLATIA.Core.Query;
-using ALLATIA.Core.Query.Study;
+using static ALLATIA.Core.Query.Study;
 
 namespace BraleVio.Query
 {

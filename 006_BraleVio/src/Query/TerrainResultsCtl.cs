@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ALLATIA.Core.Query;
-using ALLATIA.Core.Query.Study;
+using static ALLATIA.Core.Query.Study;
 using ALLATIA.Core.Flattened;
 using WelleTor.Database;
 using WelleTor.Database.Grid_Stuff;

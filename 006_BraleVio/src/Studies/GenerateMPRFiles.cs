@@ -4,13 +4,9 @@ using allatia.antenna;
 using allatia.geoDBUtils;
 using allatia.propBasics.ext;
 using allatia.propModel;
-using allatia.sigBasics;
 using allatia.sphericalGeometry;
 
-using ALLATIAWinUtilM;
-using ALLATIAWinUtilM.Math;
 
-using ALLATIA.Util.GUIUtils;
 
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using ALLATIA.Database;
 using allatia.mcs;
 using System;
 using ALLATIA.Core.ALLATIAColor;

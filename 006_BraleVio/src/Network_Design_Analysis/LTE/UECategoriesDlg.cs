@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using DataGridViewNumericUpDownElements;
 
-using ALLATIA.Util.Help;
 
 namespace BraleVio.Network_Design_Analysis.LTE
 {
