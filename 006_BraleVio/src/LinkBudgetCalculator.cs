@@ -8,6 +8,7 @@ using System.IO;
 using System.Xml;
 
 using ALLATIA.Core;
+using Color = System.Drawing.Color;
 
 namespace BraleVio
 {

@@ -3,6 +3,7 @@ using System;
 using System.Drawing;
 using ALLATIA.WinUtil;
 using ALLATIA.Core;
+using Color = System.Drawing.Color;
 
 namespace BraleVio
 {

@@ -1,4 +1,4 @@
-using WelleTor.Database.Grid_Stuff;
+using SyleRa.Grid_Stuff;
 namespace BraleVio.Query
 {
     partial class AreaStudyResultsCtl
@@ -42,7 +42,7 @@ namespace BraleVio.Query
             this._lblMinValue = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
-            this._gridTxResults = new WelleTor.Database.Grid_Stuff.ALLATIA_Grid();
+            this._gridTxResults = new SyleRa.Grid_Stuff.ALLATIA_Grid();
             this._cxUseCsvHeaders = new System.Windows.Forms.CheckBox();
             this._btnWriteCSV = new System.Windows.Forms.Button();
             this._cxIncludeUnits = new System.Windows.Forms.CheckBox();
@@ -259,7 +259,7 @@ namespace BraleVio.Query
 
         private System.Windows.Forms.BindingNavigator m_BindNav;
         private System.Windows.Forms.TextBox _tbThresholdResults;
-        private WelleTor.Database.Grid_Stuff.ALLATIA_Grid _gridTxResults;
+        private SyleRa.Grid_Stuff.ALLATIA_Grid _gridTxResults;
         private System.Windows.Forms.Label label1;
         private System.Windows.Forms.Label _lblTotalAreaResult;
         private System.Windows.Forms.Label label3;

@@ -9,8 +9,8 @@ using static ALLATIA.Core.Query.Study;
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core;
 using System.Globalization;
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 
 #endregion
 
@@ -57,7 +57,7 @@ namespace BraleVio.Query
             // The grid columns are bound by index in this order, so UpdateGridResultsData relies
             // on the area column being index 1.
             m_Details.AddTextColumn("Server ID", 8, true, -1, true);
-            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric)
+            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC)
             {
                 m_Details.AddTextColumn("Area (km^2)", 10, true, -1, true);
             }
@@ -68,7 +68,7 @@ namespace BraleVio.Query
             m_Details.AddTextColumn("Area Percent (%)", 6, true, -1, true);
             m_Details.AddTextColumn("Average Value", 10, true, -1, true);
             m_Details.AddTextColumn("Maximum EiRP", 10, true, -1, true);
-            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric)
+            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC)
             {
                 m_Details.AddTextColumn("Antenna Height (m)", 10, true, -1, true);
             }
@@ -130,7 +130,7 @@ namespace BraleVio.Query
         {
             double Area = squareAreaInKMorM;
 
-            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
             {
                 if (bAreaInKM)
                     Area = squareAreaInKMorM * 0.386102;
@@ -142,7 +142,7 @@ namespace BraleVio.Query
 
         public override void UpdateResultsData(StudyResult studyResult, int kmap)
         {
-            bool bUseMKS = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric);
+            bool bUseMKS = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
             string sRangeUnits = bUseMKS ? " km^2" : " mi^2";
             string sRangeUnits2 = bUseMKS ? "  m^2" : " ft^2";
             // The area label unit follows whether the study reported km^2 or m^2, and each case
@@ -178,7 +178,7 @@ namespace BraleVio.Query
             // relies on the column order set in _gridTxResults_Load.
             if (!bAreaIsKM)
             {
-                bool bUseMKS = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric);
+                bool bUseMKS = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
                 string headerColName = bUseMKS ? "Area (m^2)" : "Area (ft^2)";
 
                 GridInfoData fakedetails = new GridInfoData();

@@ -9,8 +9,8 @@ using ALLATIA.Core.Flattened;
 using ALLATIA.Core.Query;
 using static ALLATIA.Core.Query.Study;
 using ALLATIA.Geo;
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 
 namespace BraleVio.Query
 {
@@ -70,7 +70,7 @@ namespace BraleVio.Query
 			// Add columns we want visible in the Details tab of properties, instead of in default form
 			m_Details.AddTextColumn("Clutter", 25, true, -1, true);
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC)
             {
                 m_Details.AddTextColumn("Area (km^2)", 10, true, -1, true);
             }
@@ -131,7 +131,7 @@ namespace BraleVio.Query
             // using factor 0.386102 from km^2 to mi^2 or 10.7639 from m^2 to ft^2. For example, 10
             // km^2 becomes 3.86102 mi^2.
             double dArea = squareAreaInKMorM;
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.English)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 if (bAreaInKM == true)
                 {                    
@@ -148,7 +148,7 @@ namespace BraleVio.Query
         public override void UpdateResultsData(StudyResult studyResult, int kmap)
         {
             // Used to format the text based on the measurement system preference, squre area
-            bool bMeterFlag = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool bMeterFlag = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             // Used to format the text based on the measurement system preference, km^2 to square miles
             string szAreaTypeText = bMeterFlag ? " km^2" : " mi^2";
 
@@ -190,7 +190,7 @@ namespace BraleVio.Query
             // case.
             if (bAreaIsKM == false)
             {
-                bool bMeterFlag = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+                bool bMeterFlag = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
                 string szTxNumberHeader = bMeterFlag ? "Area (m^2)" : "Area (ft^2)";
 
                 GridInfoData tempColTextProperties = new GridInfoData();

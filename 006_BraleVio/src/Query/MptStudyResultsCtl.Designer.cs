@@ -34,7 +34,7 @@ namespace BraleVio.Query
             this.label2 = new System.Windows.Forms.Label();
             this._lblPercentValidPoints = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
-            this._gridTxResults = new WelleTor.Database.Grid_Stuff.ALLATIA_Grid();
+            this._gridTxResults = new SyleRa.Grid_Stuff.ALLATIA_Grid();
             this._tbThresholdResults = new System.Windows.Forms.TextBox();
             this._lblValidPoints = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
@@ -237,7 +237,7 @@ namespace BraleVio.Query
 
         #endregion
 
-        private WelleTor.Database.Grid_Stuff.ALLATIA_Grid _gridTxResults;
+        private SyleRa.Grid_Stuff.ALLATIA_Grid _gridTxResults;
         private System.Windows.Forms.TextBox _tbThresholdResults;
         private System.Windows.Forms.Label _lblMaxValue;
         private System.Windows.Forms.Label _lblMinValue;

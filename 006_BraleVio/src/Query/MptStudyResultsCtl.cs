@@ -1,8 +1,8 @@
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core.Query;
 using static ALLATIA.Core.Query.Study;
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -56,7 +56,7 @@ namespace BraleVio.Query
         #region Events
         private void _gridTxResults_Load(object sender, EventArgs e)
         {
-            String elev = ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric ? "(m)" : "(ft)";
+            String elev = ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC ? "(m)" : "(ft)";
             m_Details.AddTextColumn("ID", 8, true);
             m_Details.AddTextColumn("Latitude", 10, true);
             m_Details.AddTextColumn("Longitude", 6, true);
@@ -67,7 +67,7 @@ namespace BraleVio.Query
             m_Details.AddTextColumn("Server 1 Result " + unitType, 10, true);
             m_Details.AddTextColumn("Azimuth To Server 1 (deg)", 10, true);
             m_Details.AddTextColumn("Elevation To Server 1 (deg)", 10, true);
-            if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric)
+            if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC)
                 m_Details.AddTextColumn("Distance To Server 1 (km)", 10, true);
             else
                 m_Details.AddTextColumn("Distance To Server 1 (mi)", 10, true);

@@ -12,10 +12,10 @@ using System.Runtime.InteropServices;
 namespace BraleVio.Query
 {
     using System.Drawing.Imaging;
-    using MigraDoc.DocumentObjectModel;
-    using MigraDoc.DocumentObjectModel.Tables;
-    using MigraDoc.Rendering;
-    using PdfSharp.Pdf;
+    using MigraDocCore.DocumentObjectModel;
+    using MigraDocCore.DocumentObjectModel.Tables;
+    using MigraDocCore.Rendering;
+    using PdfSharpCore.Pdf;
     using allatia.areaStudy;
     using ALLATIA;
     using ALLATIA.Core;
@@ -28,7 +28,7 @@ namespace BraleVio.Query
     using ALLATIA.Util.Help;
     using ALLATIA.WinUtil;
     
-    using MigraDoc.DocumentObjectModel.Shapes;
+    using MigraDocCore.DocumentObjectModel.Shapes;
 
     using Color = System.Drawing.Color;
     using Font = System.Drawing.Font;
@@ -435,7 +435,7 @@ namespace BraleVio.Query
             _SavedColorMaps.Add("Route", new Dictionary<int, ALLATIAColorMap>());
             _SavedColorMaps.Add("Multipoint", new Dictionary<int, ALLATIAColorMap>());
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.UNITS_MILES)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 _lblPointSpacingUnits.Text = "mi";
                 if (_StudyGridInfo != null)
@@ -720,7 +720,7 @@ namespace BraleVio.Query
                 // kilometres before use; 1.0 mi becomes about 1.609 km. This writes into the
                 // StudyGridInfo passed to the constructor.
                 _StudyGridInfo.PointSpacing = (double)_nudPointSpacing.Value;
-                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.UNITS_MILES)
+                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                     _StudyGridInfo.PointSpacing *= MapPrefInfo.MI_TO_KM;
                 _TerrainQuery = new ALLATIA.Core.Query.Terrain(_ViewIndex, fileName, TerrainColorMap, _StudyGridInfo, TerrainColorMap.GetThresholds());
                 ALLATIA.Core.Query.Study.StudyResult studyResult = _TerrainQuery.RunQuery();

@@ -122,7 +122,7 @@ namespace BraleVio.Query
 
         #endregion
 
-        private Database.Grid_Stuff.ALLATIA_Grid _gridTxResults;
+        private SyleRa.Grid_Stuff.ALLATIA_Grid _gridTxResults;
         private System.Windows.Forms.Button _btnClose;
         private System.Windows.Forms.TextBox _tbThresholdResults;
         private System.Windows.Forms.Button _btnWriteCSV;

@@ -36,7 +36,7 @@ namespace BraleVio.Query {
 
     private void _gridTxResults_Load(object sender, EventArgs e) {
       m_Details.AddTextColumn("Server ID", 8, true, -1, true);
-      if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric) {
+      if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC) {
         m_Details.AddNumericColumn("Area (km^2)", 0, 9999.9, 3, 1, true, -1, true);
       } else {
         m_Details.AddNumericColumn("Area (mi^2)", 0, 9999.9, 3, 1, true, -1, true);

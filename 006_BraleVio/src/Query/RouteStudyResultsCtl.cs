@@ -1,8 +1,8 @@
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core.Query;
 using static ALLATIA.Core.Query.Study;
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -233,7 +233,7 @@ namespace BraleVio.Query
             this.label2 = new System.Windows.Forms.Label();
             this._lblPercentValidPoints = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
-            this._gridTxResults = new WelleTor.Database.Grid_Stuff.ALLATIA_Grid();
+            this._gridTxResults = new SyleRa.Grid_Stuff.ALLATIA_Grid();
             this._tbThresholdResults = new System.Windows.Forms.TextBox();
             this._cxIncludeUnits = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();

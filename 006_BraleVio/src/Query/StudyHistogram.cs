@@ -13,6 +13,7 @@ using System.Windows.Forms.DataVisualization.Charting;
 using ALLATIA.Core.ALLATIAColor;
 using ALLATIA.Core.Query;
 using static ALLATIA.Core.Query.Study;
+using Color = System.Drawing.Color;
 
 namespace BraleVio.Query
 {
@@ -361,7 +362,7 @@ namespace BraleVio.Query
                     // 0.25 becomes 250.
                     double threshold = thresholds[i] * 1000;
                     string displayText = threshold.ToString();
-                    if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.British)
+                    if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
                     {
                         // Only the label text is converted to feet; the counts still compare
                         // values in metres.
@@ -413,7 +414,7 @@ namespace BraleVio.Query
 
             series["PointWidth"] = "1";
             String distanceText = " (m)";
-            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.British)
+            if (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
             {
                 distanceText = " (ft)";
             }

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 
 using ALLATIA.Core.Query;
-using WelleTor.Database;
+using SyleRa;
 
 namespace BraleVio.Query
 {

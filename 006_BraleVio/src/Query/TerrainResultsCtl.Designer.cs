@@ -3,8 +3,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 
 namespace BraleVio.Query
 {
@@ -65,7 +65,7 @@ namespace BraleVio.Query
             this._lblMinValue = new System.Windows.Forms.Label();
             this.label4 = new System.Windows.Forms.Label();
             this.label2 = new System.Windows.Forms.Label();
-            this._gridTxResults = new WelleTor.Database.Grid_Stuff.ALLATIA_Grid();
+            this._gridTxResults = new SyleRa.Grid_Stuff.ALLATIA_Grid();
             this._cxUseCsvHeaders = new System.Windows.Forms.CheckBox();
             this._btnWriteCSV = new System.Windows.Forms.Button();
             this._cxIncludeUnits = new System.Windows.Forms.CheckBox();

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using ALLATIA.Core.Query;
 using static ALLATIA.Core.Query.Study;
 using ALLATIA.Core.Flattened;
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 
 using System.Drawing;
 using System.Windows.Forms;
@@ -54,7 +54,7 @@ namespace BraleVio.Query
 		private void _gridTxResults_Load(object sender, EventArgs e)
 		{
 			m_Details.AddNumericColumn("Threshold Index", 0, 9999, 0, 0, true);
-			if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric)
+			if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC)
 			{
 				m_Details.AddTextColumn("Area (km^2)", 10);
 			}
@@ -63,7 +63,7 @@ namespace BraleVio.Query
 				m_Details.AddTextColumn("Area (mi^2)", 10);
 			}
 			m_Details.AddTextColumn("Area Percent (%)", 6);
-			if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric)
+			if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC)
 			{
 				m_Details.AddTextColumn("Average (m)", 6);
 			}
@@ -112,7 +112,7 @@ namespace BraleVio.Query
 		private double ConvertSquareArea(double squareAreaInKMorM, bool bAreaInKM)
 		{
 			double squareArea = squareAreaInKMorM;
-			if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+			if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
 			{
 				if (bAreaInKM)
 				{
@@ -132,7 +132,7 @@ namespace BraleVio.Query
 		#region StudyResultsCtl overrides
 		public override void UpdateResultsData(StudyResult studyResult, int kmap)
 		{
-			bool bMetric = (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric);
+			bool bMetric = (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
 			string degGlyph = (bMetric) ? " km^2" : " mi^2";
 			string degGlyphM = (bMetric) ? "  m^2" : " ft^2";
 			// The labels follow the study's own unit size: km^2/mi^2 for km results, m^2/ft^2
@@ -151,7 +151,7 @@ namespace BraleVio.Query
 			_lblValidAreaResult.Text = totalArea.ToString(format, System.Globalization.CultureInfo.InvariantCulture) + units;
 			double minValue = studyResult.TerrainCoverageData.MinValue;
 			double maxValue = studyResult.TerrainCoverageData.MaxValue;
-			if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.English)
+			if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
 			{
 				// Min and max are taken as metres; 100 m shows as 328.08 ft.
 				minValue *= 3.280839895013123; // from m to ft.
@@ -169,7 +169,7 @@ namespace BraleVio.Query
 			// Create list (grid source) of named objects, one for each threshold results result.
 			if (!bAreaIsKM)
 			{
-				bool bMetric = (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric);
+				bool bMetric = (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
 				string areaHeaderText = (bMetric) ? "Area (m^2)" : "Area (ft^2)";
 
                 GridInfoData areaM2 = new GridInfoData();

@@ -32,8 +32,8 @@ namespace BraleVio.Studies
         {
             bool standardNoiseTempQ = false;
             // Any temperature other than Standard shows as low-Kelvin and is saved back as
-            // UseLowKelvin.
-            if (m_UplinkIX.Temperature == UplinkIX.TemperatureType.Standard) 
+            // LOW_KELVIN.
+            if (m_UplinkIX.Temperature == UplinkIX.TemperatureType.STANDARD) 
                 standardNoiseTempQ = true;
             m_rbGeneralModel.Checked = standardNoiseTempQ;
             m_rbLowKelvinModel.Checked = !standardNoiseTempQ;            
@@ -49,10 +49,10 @@ namespace BraleVio.Studies
             m_rbStoch90.Checked = false;
             switch (m_UplinkIX.UplinkIxType)
             {
-                case UplinkIX.UplinkIxTypes.ABSOLUTE_POWER:
+                case UplinkIX.UplinkIxTypes.ABSOLUTE:
                     m_rbAbsoluteLevel.Checked = true;
                     break;
-                case UplinkIX.UplinkIxTypes.NOISE_RELATIVE_POWER:
+                case UplinkIX.UplinkIxTypes.NOISE_LEVEL:
                     m_rbNoiseRiseIXLevel.Checked = true;
                     break;
                 case UplinkIX.UplinkIxTypes.STOCH_50:
@@ -62,7 +62,7 @@ namespace BraleVio.Studies
                     m_rbStoch90.Checked = true;
                     break;
                 // Any unrecognised type shows as absolute level, and OK then saves it as
-                // ABSOLUTE_POWER.
+                // ABSOLUTE.
                 default:
                     m_rbAbsoluteLevel.Checked = true;
                     break;
@@ -75,15 +75,15 @@ namespace BraleVio.Studies
         /// </summary>
         private void m_btnOK_Click(object sender, EventArgs e)
         {
-            m_UplinkIX.Temperature = (m_rbGeneralModel.Checked) ? UplinkIX.TemperatureType.Standard : UplinkIX.TemperatureType.UseLowKelvin;
+            m_UplinkIX.Temperature = (m_rbGeneralModel.Checked) ? UplinkIX.TemperatureType.STANDARD : UplinkIX.TemperatureType.LOW_KELVIN;
             m_UplinkIX.GroupName = m_cbTxGroups.Text;
             m_UplinkIX.Absolute = (double)m_numAbsolute.Value;
             m_UplinkIX.NoiseLevel = (double)m_numNoiseRise.Value;
             // If no button is checked, the previous UplinkIxType is kept.
             if (m_rbAbsoluteLevel.Checked)
-                m_UplinkIX.UplinkIxType = UplinkIX.UplinkIxTypes.ABSOLUTE_POWER;
+                m_UplinkIX.UplinkIxType = UplinkIX.UplinkIxTypes.ABSOLUTE;
             else if (m_rbNoiseRiseIXLevel.Checked)
-                m_UplinkIX.UplinkIxType = UplinkIX.UplinkIxTypes.NOISE_RELATIVE_POWER;
+                m_UplinkIX.UplinkIxType = UplinkIX.UplinkIxTypes.NOISE_LEVEL;
             else if (m_rbStoch50.Checked)
                 m_UplinkIX.UplinkIxType = UplinkIX.UplinkIxTypes.STOCH_50;
             else if(m_rbStoch90.Checked)

@@ -61,19 +61,19 @@ namespace BraleVio.Studies.PropagationModels
 			// PassThruClutter unchanged.
 			switch (_PropModel.ModifiedShortRangeHata.PassThruClutter)
 			{
-				case ModifiedShortRangeHata.PassThruClutterType.NO_CLUTTER:
+				case ModifiedShortRangeHata.PassThruClutterType.OFF:
 					_rbClutterOff.Checked = true;
 					break;
 
-				case ModifiedShortRangeHata.PassThruClutterType.USE_PASS_THRU_CLUTTER:
+				case ModifiedShortRangeHata.PassThruClutterType.USE:
 					_rbUsePassThruClutter.Checked = true;
 					break;
 
-				case ModifiedShortRangeHata.PassThruClutterType.USE_CLUTTER_TRANSMITTER_RECEIVER:
+				case ModifiedShortRangeHata.PassThruClutterType.USE_AT_TX_RX:
 					_rbUseClutterTxRx.Checked = true;
 					break;
 
-				case ModifiedShortRangeHata.PassThruClutterType.USE_CONSTANT_PASS_THRU_VALUE:
+				case ModifiedShortRangeHata.PassThruClutterType.USE_CONSTANT_CLUTTER_VALUE:
 					_rbUseConstantPassThruValue.Checked = true;
 					break;
 			}
@@ -113,19 +113,19 @@ namespace BraleVio.Studies.PropagationModels
 			// If no option is checked, the existing PassThruClutter is kept.
 			if (_rbClutterOff.Checked)
 			{
-				_PropModel.ModifiedShortRangeHata.PassThruClutter = ModifiedShortRangeHata.PassThruClutterType.NO_CLUTTER;
+				_PropModel.ModifiedShortRangeHata.PassThruClutter = ModifiedShortRangeHata.PassThruClutterType.OFF;
 			}
 			else if (_rbUsePassThruClutter.Checked)
 			{
-				_PropModel.ModifiedShortRangeHata.PassThruClutter = ModifiedShortRangeHata.PassThruClutterType.USE_PASS_THRU_CLUTTER;
+				_PropModel.ModifiedShortRangeHata.PassThruClutter = ModifiedShortRangeHata.PassThruClutterType.USE;
 			}
 			else if (_rbUseClutterTxRx.Checked)
 			{
-				_PropModel.ModifiedShortRangeHata.PassThruClutter = ModifiedShortRangeHata.PassThruClutterType.USE_CLUTTER_TRANSMITTER_RECEIVER;
+				_PropModel.ModifiedShortRangeHata.PassThruClutter = ModifiedShortRangeHata.PassThruClutterType.USE_AT_TX_RX;
 			}
 			else if (_rbUseConstantPassThruValue.Checked)
 			{
-				_PropModel.ModifiedShortRangeHata.PassThruClutter = ModifiedShortRangeHata.PassThruClutterType.USE_CONSTANT_PASS_THRU_VALUE;
+				_PropModel.ModifiedShortRangeHata.PassThruClutter = ModifiedShortRangeHata.PassThruClutterType.USE_CONSTANT_CLUTTER_VALUE;
 			}
 
 			// Also store Okumura-Hata environment type

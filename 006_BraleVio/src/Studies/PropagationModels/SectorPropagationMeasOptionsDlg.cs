@@ -103,7 +103,7 @@ namespace BraleVio.Studies.PropagationModels
             UpdateControlsForChecks();
 
             // Set up for English/Metric
-            if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == MeasurementSystem.English)
+            if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 _lblLimitDistUnits.Text = "miles";
                 _lblAvgDataUnits.Text = "miles";
@@ -300,7 +300,7 @@ namespace BraleVio.Studies.PropagationModels
 
             // This check comes after the transmitter setup. A unit using the DAS elevation
             // reference stops the run with a warning.
-            if (_RcvUnitInfos.Current.HeightReferenceType == ReceiveUnitInfo.HeightReferenceTypes.DasElevation)
+            if (_RcvUnitInfos.Current.HeightReferenceType == ReceiveUnitInfo.HeightReferenceTypes.DAS)
             {
                 MessageBox.Show(
                     "The test Measurement study can not be performed within a building.  The Mobile/Remote Unit '"
@@ -309,15 +309,15 @@ namespace BraleVio.Studies.PropagationModels
                 return;
             }
 
-            // The flag is true only when the uplink temperature type is Fahrenheit.
-            Transmitters.InitReceiveUnits(_RcvUnitInfos, _UplinkIX.Temperature == UplinkIX.TemperatureType.F, 0);
+            // The flag is true only when the uplink temperature type is standard.
+            Transmitters.InitReceiveUnits(_RcvUnitInfos, _UplinkIX.Temperature == UplinkIX.TemperatureType.STANDARD, 0);
 
             // Defaults are data column 0 and type "(all)". File types other than STI, ZK and
             // Anritsu KML use them unchanged.
             int selectedDataColumn = 0;
             string selectedDataType = "(all)";
 
-            if (_PropModels.MeasAnalysisInfo.MeasDataFileType == MeasAnalysisInfo.DataFileType.sti)
+            if (_PropModels.MeasAnalysisInfo.MeasDataFileType == MeasAnalysisInfo.DataFileType.STI)
             {
                 int numOfDataFields;
                 // Any exception while counting STI fields or picking the column shows one message
@@ -333,11 +333,11 @@ namespace BraleVio.Studies.PropagationModels
                     return;
                 }
             }
-            else if (_PropModels.MeasAnalysisInfo.MeasDataFileType == MeasAnalysisInfo.DataFileType.zk)
+            else if (_PropModels.MeasAnalysisInfo.MeasDataFileType == MeasAnalysisInfo.DataFileType.ZK_CELLTEST)
             {
                 selectedDataType = BuildSlopeInterceptDataDlg.SelectFilterForZKFile(_PropModels.MeasAnalysisInfo.DataFileName, selectedDataType);
             }
-            else if (_PropModels.MeasAnalysisInfo.MeasDataFileType == MeasAnalysisInfo.DataFileType.anritsukml)
+            else if (_PropModels.MeasAnalysisInfo.MeasDataFileType == MeasAnalysisInfo.DataFileType.ANRITSU)
             {
                 // Stays RSSI when the chooser is cancelled or index 0 is kept. Only index 1
                 // switches to BER.

@@ -67,7 +67,7 @@ namespace BraleVio.Studies.PropagationModels
        _nudExponent2.Minimum = new decimal(1);
        _nudExponent2.Maximum = new decimal(10);
 
-       if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Imperial)
+       if (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.ENGLISH)
        {
          _lblAvgRoofHeight.Text = _lblAvgRoofHeight.Text.Replace("(m)", "(ft)");
          _lblAvgWidth.Text = _lblAvgWidth.Text.Replace("(m)", "(ft)");

@@ -382,7 +382,7 @@ namespace ALLATIA.WinUtil.Graphs
             // Now set the range for the chart...
             chartArea.AxisY.Minimum = yStart;
             chartArea.AxisY.Maximum = yEnd;
-            chartArea.AxisX.Title = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.Metric) ? "Distance (km)" : "Distance (mi)";
+            chartArea.AxisX.Title = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC) ? "Distance (km)" : "Distance (mi)";
             chartArea.AxisX.Minimum = 0;
             chartArea.AxisX.Maximum = xEnd;
             chartArea.AxisY.Interval = yIntervalRange;
