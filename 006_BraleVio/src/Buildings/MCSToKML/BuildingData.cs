@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using allatia.geoMap;
+using XYZDbl = ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.XYZDbl;
 
 namespace BraleVio.Buildings.MCSToKML
 {

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using XYZDbl = ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.XYZDbl;
 
 namespace BraleVio.Buildings.MCSToKML
 {

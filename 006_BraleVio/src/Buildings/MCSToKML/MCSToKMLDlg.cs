@@ -7,6 +7,7 @@ using System.IO;
 using allatia.geoMap;
 using ALLATIA.ViewDlg;
 using ALLATIA.WinUtil;
+using XYZDbl = ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.XYZDbl;
 
 namespace BraleVio.Buildings.MCSToKML
 {
