@@ -29,6 +29,7 @@ namespace BraleVio.Query
     using ALLATIA.WinUtil;
     
     using MigraDocCore.DocumentObjectModel.Shapes;
+    using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 
     using Color = System.Drawing.Color;
     using Font = System.Drawing.Font;
@@ -1374,6 +1375,8 @@ namespace BraleVio.Query
                 numColsToCreate = 30;
 
             /* Document and page setup */
+            if (ImageSource.ImageSourceImpl == null)
+                ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
             Document theDocument = new Document();
             {
                 theDocument.Info.Title = title;
@@ -1415,7 +1418,7 @@ namespace BraleVio.Query
                 {
                     paragraph.AddTab();
                     paragraph.AddTab();
-                    paragraph.AddImage(_LogoPath);
+                    paragraph.AddImage(ImageSource.FromFile(_LogoPath));
                 }
 
                 section.Headers.Primary.Format.Font.Size = 16;
@@ -1531,14 +1534,14 @@ namespace BraleVio.Query
                         var imageHistPath = "_Temp_ForPDFGen_HistBitMap.bmp";
                         graphHistBitamp.Save(imageHistPath, ImageFormat.Bmp);
                         paragraphHist.AddLineBreak();
-                        MigraDoc.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(imageHistPath);
+                        MigraDocCore.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(ImageSource.FromFile(imageHistPath));
                         imgHist.Left = Unit.FromCentimeter(-2.4);
 
                         var paragraphDist = section.AddParagraph("Distribution Graph");
                         var imageDistPath = "_Temp_ForPDFGen_DistBitMap.bmp";
                         graphDistBitamp.Save(imageDistPath, ImageFormat.Bmp);
                         paragraphDist.AddLineBreak();
-                        MigraDoc.DocumentObjectModel.Shapes.Image imgDist = paragraphDist.AddImage(imageDistPath);
+                        MigraDocCore.DocumentObjectModel.Shapes.Image imgDist = paragraphDist.AddImage(ImageSource.FromFile(imageDistPath));
                         imgDist.Left = Unit.FromCentimeter(-2.4);
                     }
                     else
@@ -1553,7 +1556,7 @@ namespace BraleVio.Query
                             var imageHistPath = "_Temp_ForPDFGen_HistBitMap.bmp";
                             graphHistBitamp.Save(imageHistPath, ImageFormat.Bmp);
                             paragraphHist.AddLineBreak();
-                            MigraDoc.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(imageHistPath);
+                            MigraDocCore.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(ImageSource.FromFile(imageHistPath));
                             imgHist.Left = Unit.FromCentimeter(-2.4);
                         }
                     }
@@ -1594,7 +1597,7 @@ namespace BraleVio.Query
                         return;
                     }
 
-                    PdfDocumentRenderer renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+                    PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
                     {
                         renderer.Document = theDocument;
                         renderer.RenderDocument();
