@@ -7,7 +7,7 @@ using ALLATIA.WinUtil;
 using SyleRa;
 using ALLATIA.Core.Meters;
 using System.ComponentModel;
-using StatusIconClass = StatusIcon;
+using StatusIconClass = AMeshModel.StatusIcon;
 using AMeshModel.Meters;
 using SyleRa.Grid_Stuff;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using ALLATIA.Util;
 using ALLATIA.Core.Cache;
@@ -9,12 +10,16 @@ namespace AMeshModel {
 		/// The main entry point for the application.
 		/// </summary>
 		[STAThread]
-		static void Main() {
+		static void Main(string[] args) {
 			// Both calls must come before any window is created; SetCompatibleTextRenderingDefault
 			// throws once one exists.
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
-			DataPath.SetProjectDir("c:\\allatia\\projects\\mangle");
+			DataPath.SetProjectDir(args.Length > 0 ? args[0] : "c:\\allatia\\projects\\mangle");
+			// Run without the host frame: no ground cover, no host templates, groups or databases.
+			Application.Run(new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+				new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo()));
 		}
+
 	}
 }
