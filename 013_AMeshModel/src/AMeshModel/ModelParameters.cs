@@ -1,6 +1,7 @@
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
+using allatia.arrayGraphs;
 using SyleRa.Grid_Stuff;
 using allatia.areaStudy;
 using allatia.mxxData;
