@@ -88,10 +88,9 @@ namespace AMeshModel
         {
             theHiCapModel = this;
             string json;
-            if (JSON.Write(this, out json))
-            {
-                File.WriteAllText(getModelPath(), JSON.PrettyPrint(json));
-            }
+            JSON.Write(this, out json);
+            File.WriteAllText(getModelPath(), JSON.PrettyPrint(json));
+
         }
 
         public static string GetJSONAsString(HiCapModel m)
