@@ -39,7 +39,10 @@ namespace AMeshModel {
         public CustomHata(CustomHata ch) {
             setFrequency(ch.frequency);
             environmnent = ch.environmnent;
+            crossover_distance_km = ch.crossover_distance_km;
+            use_crossover = ch.use_crossover;
             this.coeff = ch.coeff;
+
         }
         internal void setFrequency(double f) {
             this.frequency = f;

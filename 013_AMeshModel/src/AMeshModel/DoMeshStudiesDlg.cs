@@ -349,7 +349,7 @@ namespace AMeshModel
             {
                 return;
             }
-            MxxCacheManager cache = this._ModelHolder.model.pathManager;
+            Pathlossmanager cache = this._ModelHolder.model.pathManager;
         }
         /// <summary>
         /// This clears the on-disk cache for the setup prop group, then the in-memory cache.

@@ -265,7 +265,7 @@ namespace AMeshModel
             // apart compare equal and keep no set order.
             pts.Sort((a, b) => (int)(1000 * (a.theta- b.theta)));
 
-            double tol = .25 * bestBearing.safeTF_2PI / 45;
+            double tol = .25 * Constants.TwoPI / 45;
             double tol2 = 5 * tol;
             int added = 0;
 

@@ -77,7 +77,7 @@ namespace AMeshModel.Tools
             ManagedPropagation manProp = new ManagedPropagation(this.model);
          
             // Free space uses no cache, so there is nothing to export.
-            if (model.propagate.prop_model == PropagationData.free_space)
+            if (model.propagate.prop_model == Propagation.propModel.FreeSpace)
             {
                 MessageBox.Show("The propagation model is Free Space. No cache is being used.");
                 return;
