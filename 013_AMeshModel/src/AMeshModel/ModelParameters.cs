@@ -382,7 +382,7 @@ namespace AMeshModel
 
         public double distance_always_cnx = 0;
         public double distance_never_cnx = 0;
-        public FriendlyVersion version = new FriendlyVersion(0, 0, 0, 0);
+        public ALLATIA.Util.Version version = new ALLATIA.Util.Version(0, 0, 0, 0);
 
         internal Dictionary<int, int> meterIdToTx = new Dictionary<int, int>();
         internal Dictionary<int, int> meterIdToRouterCount = new Dictionary<int, int>();
@@ -3915,13 +3915,13 @@ namespace AMeshModel
         /// </summary>
         private void Bump()
         {
-            var buildVersion = new FriendlyVersion(ProgTypeAndOptions.Version);
+            var buildVersion = new ALLATIA.Util.Version(ProgTypeAndOptions.Version);
             var needToUpgrade = this.version.LessThan(buildVersion);
             if (!needToUpgrade) { return; }
 
             // Models older than 8.2.1 keep their meter-creation settings in flat fields; these are
             // copied into createMetersParameters.
-            var v2 = new FriendlyVersion(8, 2, 1, 0);
+            var v2 = new ALLATIA.Util.Version(8, 2, 1, 0);
             var needToUpgradeToV2 = this.version.LessThan(v2);
             if (needToUpgradeToV2)
             {
