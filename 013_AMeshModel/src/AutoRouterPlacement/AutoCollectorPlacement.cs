@@ -119,7 +119,7 @@ namespace AutoRouterPlacement
         /// Runs the solver of the given type. chosen maps each chosen site (index into towers) to
         /// the devices it serves; installed holds the routers the solver started from.
         /// </summary>
-        public bool CalculateVersionII(out Dictionary<int, List<CpeWeight>> chosen, out Dictionary<int, List<CpeWeight>> installed,
+        internal bool CalculateVersionII(out Dictionary<int, List<CpeWeight>> chosen, out Dictionary<int, List<CpeWeight>> installed,
             out List<TowerProxy> towers, CalculateRouterToDevice.SolutionType type)
         {
             chosen = new Dictionary<int, List<CpeWeight>>();
@@ -184,7 +184,7 @@ namespace AutoRouterPlacement
         /// Creates the chosen sites in the host with the router template, and with createGroup
         /// puts them in the AutoPlacement's new Tx group.
         /// </summary>
-        public void CalculateOut(Dictionary<int, List<CpeWeight>> chosen, Dictionary<int, List<CpeWeight>> installed, List<TowerProxy> towers, bool createGroup)
+        internal void CalculateOut(Dictionary<int, List<CpeWeight>> chosen, Dictionary<int, List<CpeWeight>> installed, List<TowerProxy> towers, bool createGroup)
         {
             List<TowerProxy> sites = chosen.Keys.Where(k => k >= 0 && k < towers.Count).Select(k => towers[k]).ToList();
             List<string> sectorNames;
