@@ -118,7 +118,7 @@ namespace AMeshModel
 
 			foreach (GridMeterType mt in DataSource)
 			{
-				if (mt.ObjectState != ALLATIABaseObject.ObjectStateType.clean)
+				if (mt.ObjectState != ALLATIABaseObject.ObjectStateType.Unchanged)
 				{
 					return true;
 				}
@@ -174,7 +174,7 @@ namespace AMeshModel
 				mt.Frequency = defaultMeterType.Frequency;
                 // Marking the row dirty makes GridWasModified count a new row even if the user
                 // edits nothing.
-                mt.ObjectState = ALLATIABaseObject.ObjectStateType.dirty;
+                mt.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
 			}
 		}
 

@@ -183,7 +183,7 @@ namespace AMeshModel
     {
       foreach (var item in DataSource)
       {
-        item.ObjectState = ALLATIABaseObject.ObjectStateType.NoChange;
+        item.ObjectState = ALLATIABaseObject.ObjectStateType.Unchanged;
       }
     }
 
@@ -195,7 +195,7 @@ namespace AMeshModel
       //Find out if an item has been modified
       foreach (var item in DataSource)
       {
-        if (item.ObjectState != ALLATIABaseObject.ObjectStateType.NoChange)
+        if (item.ObjectState != ALLATIABaseObject.ObjectStateType.Unchanged)
         {
           return true;
         }

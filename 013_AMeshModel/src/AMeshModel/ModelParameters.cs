@@ -3136,7 +3136,7 @@ namespace AMeshModel
                     if (item.ObjectState != ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Unchanged)
                     {
                         changed = true;
-                        if (item.ObjectState == ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Modified)
+                        if (item.ObjectState == ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated)
                         {
                             updatedPts.Add(pt);
                         }
@@ -3195,7 +3195,7 @@ namespace AMeshModel
                     if (item.ObjectState != ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Unchanged)
                     {
                         changed = true;
-                        if (item.ObjectState == ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Modified)
+                        if (item.ObjectState == ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated)
                         {
                             updatedPts.Add(pt);
                         }

@@ -147,7 +147,7 @@ namespace AMeshModel
                         {
                             flushLiveCache = true; //this means the item is totally new.
                         }
-                        else if (item.ObjectState == Meters.GridMeterType.ObjectStateType.Changed)
+                        else if (item.ObjectState == Meters.GridMeterType.ObjectStateType.Updated)
                         {
                             var previousItem = unmodifiedTypes.Find(x => x.meterTypeID == item.TypeID);
                             if (previousItem != null && previousItem.ShouldFlushCache(newItem))

@@ -76,7 +76,7 @@ namespace AMeshModel.Meters
             get { return m_ParentID; }
             // A null assignment is dropped and leaves both the value and ObjectState unchanged, so
             // the field never holds null.
-            set { if (value != null) { m_ParentID = value; ObjectState = ObjectStateType.osModified; } }
+            set { if (value != null) { m_ParentID = value; ObjectState = ObjectStateType.Updated; } }
         } // ParentID
 
         public int Hops
@@ -84,19 +84,19 @@ namespace AMeshModel.Meters
             get { return m_Hops; }
             // Hops and Status accept any value, and setting even the same value still marks the
             // row modified.
-            set { m_Hops = value; ObjectState = ObjectStateType.osModified; }
+            set { m_Hops = value; ObjectState = ObjectStateType.Updated; }
         } // Hops
 
         public string RouterID
         {
             get { return m_RouterID; }
-            set { if (value != null) { m_RouterID = value; ObjectState = ObjectStateType.osModified; } }
+            set { if (value != null) { m_RouterID = value; ObjectState = ObjectStateType.Updated; } }
         } // RouterID
 
         public MeterStatus Status
         {
             get { return m_Status; }
-            set { m_Status = value; ObjectState = ObjectStateType.osModified; }
+            set { m_Status = value; ObjectState = ObjectStateType.Updated; }
         } // Status
 
 

@@ -23,7 +23,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_PickDistance = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 

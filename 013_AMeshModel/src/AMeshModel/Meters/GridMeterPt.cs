@@ -86,7 +86,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Index = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -99,7 +99,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Longitude = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -112,7 +112,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Latitude = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -132,7 +132,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_MeterID = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -145,7 +145,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_MeterType = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -158,7 +158,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_MeasuredRSSI = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -175,7 +175,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_Address = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -192,7 +192,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_ExternalKey = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -209,7 +209,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_Label = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -222,7 +222,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_antenna_height = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 

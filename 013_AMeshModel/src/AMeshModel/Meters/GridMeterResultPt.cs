@@ -63,7 +63,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_ParentIndex = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -80,7 +80,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_ParentID = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -93,7 +93,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Hops = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -106,7 +106,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_IsInstalled = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -119,7 +119,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_RouterIndex = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -136,7 +136,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_RouterID = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -149,7 +149,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_WorstLinkRSSI = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -162,7 +162,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Traffic = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -175,7 +175,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_NumberOfServers = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -188,7 +188,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_NumberOfCuts = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -201,7 +201,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_IsACut = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -214,7 +214,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Rssi = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -227,7 +227,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_DownstreamMeters = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -240,7 +240,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_FailureMode = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 

@@ -69,7 +69,7 @@ namespace AMeshModel.Meters
         public int TypeID
         {
             get { return typeID; }
-            set { typeID = value; ObjectState = ObjectStateType.osModified; }
+            set { typeID = value; ObjectState = ObjectStateType.Updated; }
         } // TypeID
 
         //-----------------------------------
@@ -80,7 +80,7 @@ namespace AMeshModel.Meters
             get { return description; }
             // A null description is ignored, so the field never holds null and the object is not
             // marked modified.
-            set { if (value != null) { description = value; ObjectState = ObjectStateType.osModified; } }
+            set { if (value != null) { description = value; ObjectState = ObjectStateType.Updated; } }
         } // Description
 
         //-----------------------------------
@@ -89,7 +89,7 @@ namespace AMeshModel.Meters
         public double Frequency
         {
             get { return frequency; }
-            set { frequency = value; ObjectState = ObjectStateType.osModified; }
+            set { frequency = value; ObjectState = ObjectStateType.Updated; }
         } // Frequency
 
 
@@ -99,7 +99,7 @@ namespace AMeshModel.Meters
         public double TxPower
         {
             get { return txPower; }
-            set { txPower = value; ObjectState = ObjectStateType.osModified; }
+            set { txPower = value; ObjectState = ObjectStateType.Updated; }
         } // TxPower
 
         //-----------------------------------
@@ -108,7 +108,7 @@ namespace AMeshModel.Meters
         public double RxThreshold
         {
             get { return rxThreshold; }
-            set { rxThreshold = value; ObjectState = ObjectStateType.osModified; }
+            set { rxThreshold = value; ObjectState = ObjectStateType.Updated; }
         } // RxThreshold
 
         //-----------------------------------
@@ -117,7 +117,7 @@ namespace AMeshModel.Meters
         public double AntennaHeight
         {
             get { return antennaHeight; }
-            set { antennaHeight = value; ObjectState = ObjectStateType.osModified; }
+            set { antennaHeight = value; ObjectState = ObjectStateType.Updated; }
         } // AntennaHeight
 
         //-----------------------------------
@@ -126,7 +126,7 @@ namespace AMeshModel.Meters
         public double AntennaGain
         {
             get { return antennaGain; }
-            set { antennaGain = value; ObjectState = ObjectStateType.osModified; }
+            set { antennaGain = value; ObjectState = ObjectStateType.Updated; }
         } // AntennaGain
 
         //-----------------------------------
@@ -135,7 +135,7 @@ namespace AMeshModel.Meters
         public double AntennaLocationLoss
         {
             get { return antennaLocationLoss; }
-            set { antennaLocationLoss = value; ObjectState = ObjectStateType.osModified; }
+            set { antennaLocationLoss = value; ObjectState = ObjectStateType.Updated; }
         } // AntennaLocationLoss
 
         //-----------------------------------
@@ -144,7 +144,7 @@ namespace AMeshModel.Meters
         public double NominalDataRate
         {
             get { return nominalDataRate; }
-            set { nominalDataRate = value; ObjectState = ObjectStateType.osModified; }
+            set { nominalDataRate = value; ObjectState = ObjectStateType.Updated; }
         } // NominalDataRate
 
         //-----------------------------------
@@ -153,7 +153,7 @@ namespace AMeshModel.Meters
         public double MaximumDataRate
         {
             get { return maximumDataRate; }
-            set { maximumDataRate = value; ObjectState = ObjectStateType.osModified; }
+            set { maximumDataRate = value; ObjectState = ObjectStateType.Updated; }
         } // MaximumDataRate
 
         //-----------------------------------
@@ -162,7 +162,7 @@ namespace AMeshModel.Meters
         public double CreationPercentage
         {
             get { return creationPercentage; }
-            set { creationPercentage = value; ObjectState = ObjectStateType.osModified; }
+            set { creationPercentage = value; ObjectState = ObjectStateType.Updated; }
         } // CreationPercentage
 
         //-----------------------------------
@@ -171,7 +171,7 @@ namespace AMeshModel.Meters
         public int FanOut
         {
             get { return fanOut; }
-            set { fanOut = value; ObjectState = ObjectStateType.osModified; }
+            set { fanOut = value; ObjectState = ObjectStateType.Updated; }
         } // FanOut
 
         // ********************************
