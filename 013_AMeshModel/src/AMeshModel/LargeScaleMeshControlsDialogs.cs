@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using Thermal_Prediction;
-using ALLATIA.ElectricGroup;
-using GIS;
 using System.IO;
 using ALLATIA.WinUtil;
 using SyleRa;
-using ALLATIA.Database;
 using ALLATIA.Core.Meters;
 using System.ComponentModel;
-using StatusIconClass = StatusIcon;
+using StatusIconClass = AMeshModel.StatusIcon;
 using AMeshModel.Meters;
 using SyleRa.Grid_Stuff;
 

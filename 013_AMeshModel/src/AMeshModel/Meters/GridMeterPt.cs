@@ -86,7 +86,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Index = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -99,7 +99,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Longitude = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -112,7 +112,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Latitude = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -132,7 +132,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_MeterID = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -145,7 +145,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_MeterType = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -158,7 +158,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_MeasuredRSSI = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -175,7 +175,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_Address = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -192,7 +192,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_ExternalKey = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -209,7 +209,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_Label = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -222,7 +222,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_antenna_height = value;
-                this.ObjectState = ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -239,16 +239,16 @@ namespace AMeshModel.Meters
             int displayIndex = 1;
             // Index is the only column created read-only here, so users cannot renumber meters in
             // the grid.
-            list.Add(GridColumnDef.MakeTextBoxColumn("Index", 7, GridColumnDef.ALLATIA_GridColumnDefType.Text, true, displayIndex++, true, "Index"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Index", 7, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, true, displayIndex++, true, "Index"));
             list.Add(GridColumnDef.MakeNumericColumn("Longitude", -180.0, 180.0, 5, 0.01, false, displayIndex++, true, "Longitude"));
             list.Add(GridColumnDef.MakeNumericColumn("Latitude", -90.0, 90.0, 5, 0.01, false, displayIndex++, true, "Latitude"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Meter ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, false, displayIndex++, true, "MeterID"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Meter Type", 3, GridColumnDef.ALLATIA_GridColumnDefType.Integer, false, displayIndex++, true, "MeterType"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Meter ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, displayIndex++, true, "MeterID"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Meter Type", 3, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, displayIndex++, true, "MeterType"));
             // Range for RSSI input is -3333.33 to 99999 with one decimal step.
             list.Add(GridColumnDef.MakeNumericColumn("Measured RSSI", -3333.33, 99999.0, 5, 0.1, false, displayIndex++, true, "MeasuredRSSI"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Address", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, false, displayIndex++, true, "Address"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("External Key", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, false, displayIndex++, true, "ExternalKey"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Label", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, false, displayIndex++, true, "Label"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Address", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, displayIndex++, true, "Address"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("External Key", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, displayIndex++, true, "ExternalKey"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Label", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, displayIndex++, true, "Label"));
             // Antenna height input cannot go below 0.1, although the setter itself accepts any
             // value.
             list.Add(GridColumnDef.MakeNumericColumn("Antenna Height", 0.1, 99999.0, 1, 0.1, false, displayIndex++, true, "AntennaHeight"));

@@ -63,7 +63,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_ParentIndex = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -80,7 +80,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_ParentID = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -93,7 +93,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Hops = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -106,7 +106,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_IsInstalled = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -119,7 +119,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_RouterIndex = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -136,7 +136,7 @@ namespace AMeshModel.Meters
                     return;
                 }
                 this.m_RouterID = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -149,7 +149,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_WorstLinkRSSI = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -162,7 +162,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Traffic = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -175,7 +175,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_NumberOfServers = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -188,7 +188,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_NumberOfCuts = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -201,7 +201,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_IsACut = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -214,7 +214,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_Rssi = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -227,7 +227,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_DownstreamMeters = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -240,7 +240,7 @@ namespace AMeshModel.Meters
             set
             {
                 this.m_FailureMode = value;
-                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Changed;
+                this.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated;
             }
         }
 
@@ -256,21 +256,21 @@ namespace AMeshModel.Meters
             // at 1. The first result column therefore reuses display index 10, the same as Antenna
             // Height.
             int displayIndex = fieldStart;
-            list.Add(GridColumnDef.MakeTextBoxColumn("Parent Index", 10, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "ParentIndex"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Parent ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.Text, true, displayIndex++, true, "ParentID"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Hops", 10, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "Hops"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Parent Index", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "ParentIndex"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Parent ID", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, true, displayIndex++, true, "ParentID"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Hops", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "Hops"));
             list.Add(GridColumnDef.MakeCheckBoxColumn("Is Installed", true, true, displayIndex++, true, "IsInstalled"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Router Index", 3, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "RouterIndex"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Router ID", 10, GridColumnDef.ALLATIA_GridColumnDefType.Text, true, displayIndex++, true, "RouterID"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Worst Link RSSI", 6, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "WorstLinkRSSI"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Traffic", 4, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "Traffic"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Number of Servers", 3, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "NumberOfServers"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Number of Cuts", 3, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "NumberOfCuts"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Router Index", 3, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "RouterIndex"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Router ID", 10, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, true, displayIndex++, true, "RouterID"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Worst Link RSSI", 6, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "WorstLinkRSSI"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Traffic", 4, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "Traffic"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Number of Servers", 3, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "NumberOfServers"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Number of Cuts", 3, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "NumberOfCuts"));
             // The fifth argument is false only for Is a Cut, while every other column passes true.
             list.Add(GridColumnDef.MakeCheckBoxColumn("Is a Cut", true, true, displayIndex++, false, "IsACut"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Last Link RSSI", 6, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "Rssi"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Number Downstream Meters", 4, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "DownstreamMeters"));
-            list.Add(GridColumnDef.MakeTextBoxColumn("Failure mode", 4, GridColumnDef.ALLATIA_GridColumnDefType.Integer, true, displayIndex++, true, "FailureMode"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Last Link RSSI", 6, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "Rssi"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Number Downstream Meters", 4, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "DownstreamMeters"));
+            list.Add(GridColumnDef.MakeTextBoxColumn("Failure mode", 4, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, displayIndex++, true, "FailureMode"));
             //Make all newly added columns be hidden
             for (int i = fieldStart; i < list.Count; i++)
             {

@@ -69,7 +69,7 @@ namespace AMeshModel.Meters
         public int TypeID
         {
             get { return typeID; }
-            set { typeID = value; ObjectState = ObjectStateType.osModified; }
+            set { typeID = value; ObjectState = ObjectStateType.Updated; }
         } // TypeID
 
         //-----------------------------------
@@ -80,7 +80,7 @@ namespace AMeshModel.Meters
             get { return description; }
             // A null description is ignored, so the field never holds null and the object is not
             // marked modified.
-            set { if (value != null) { description = value; ObjectState = ObjectStateType.osModified; } }
+            set { if (value != null) { description = value; ObjectState = ObjectStateType.Updated; } }
         } // Description
 
         //-----------------------------------
@@ -89,7 +89,7 @@ namespace AMeshModel.Meters
         public double Frequency
         {
             get { return frequency; }
-            set { frequency = value; ObjectState = ObjectStateType.osModified; }
+            set { frequency = value; ObjectState = ObjectStateType.Updated; }
         } // Frequency
 
 
@@ -99,7 +99,7 @@ namespace AMeshModel.Meters
         public double TxPower
         {
             get { return txPower; }
-            set { txPower = value; ObjectState = ObjectStateType.osModified; }
+            set { txPower = value; ObjectState = ObjectStateType.Updated; }
         } // TxPower
 
         //-----------------------------------
@@ -108,7 +108,7 @@ namespace AMeshModel.Meters
         public double RxThreshold
         {
             get { return rxThreshold; }
-            set { rxThreshold = value; ObjectState = ObjectStateType.osModified; }
+            set { rxThreshold = value; ObjectState = ObjectStateType.Updated; }
         } // RxThreshold
 
         //-----------------------------------
@@ -117,7 +117,7 @@ namespace AMeshModel.Meters
         public double AntennaHeight
         {
             get { return antennaHeight; }
-            set { antennaHeight = value; ObjectState = ObjectStateType.osModified; }
+            set { antennaHeight = value; ObjectState = ObjectStateType.Updated; }
         } // AntennaHeight
 
         //-----------------------------------
@@ -126,7 +126,7 @@ namespace AMeshModel.Meters
         public double AntennaGain
         {
             get { return antennaGain; }
-            set { antennaGain = value; ObjectState = ObjectStateType.osModified; }
+            set { antennaGain = value; ObjectState = ObjectStateType.Updated; }
         } // AntennaGain
 
         //-----------------------------------
@@ -135,7 +135,7 @@ namespace AMeshModel.Meters
         public double AntennaLocationLoss
         {
             get { return antennaLocationLoss; }
-            set { antennaLocationLoss = value; ObjectState = ObjectStateType.osModified; }
+            set { antennaLocationLoss = value; ObjectState = ObjectStateType.Updated; }
         } // AntennaLocationLoss
 
         //-----------------------------------
@@ -144,7 +144,7 @@ namespace AMeshModel.Meters
         public double NominalDataRate
         {
             get { return nominalDataRate; }
-            set { nominalDataRate = value; ObjectState = ObjectStateType.osModified; }
+            set { nominalDataRate = value; ObjectState = ObjectStateType.Updated; }
         } // NominalDataRate
 
         //-----------------------------------
@@ -153,7 +153,7 @@ namespace AMeshModel.Meters
         public double MaximumDataRate
         {
             get { return maximumDataRate; }
-            set { maximumDataRate = value; ObjectState = ObjectStateType.osModified; }
+            set { maximumDataRate = value; ObjectState = ObjectStateType.Updated; }
         } // MaximumDataRate
 
         //-----------------------------------
@@ -162,7 +162,7 @@ namespace AMeshModel.Meters
         public double CreationPercentage
         {
             get { return creationPercentage; }
-            set { creationPercentage = value; ObjectState = ObjectStateType.osModified; }
+            set { creationPercentage = value; ObjectState = ObjectStateType.Updated; }
         } // CreationPercentage
 
         //-----------------------------------
@@ -171,7 +171,7 @@ namespace AMeshModel.Meters
         public int FanOut
         {
             get { return fanOut; }
-            set { fanOut = value; ObjectState = ObjectStateType.osModified; }
+            set { fanOut = value; ObjectState = ObjectStateType.Updated; }
         } // FanOut
 
         // ********************************
@@ -187,20 +187,20 @@ namespace AMeshModel.Meters
             int columnIndex = 1;
             // The ID column passes true where every other column here passes false; the string in
             // the last argument must match a property name on this class.
-            columns.Add(GridColumnDef.MakeTextBoxColumn("ID", 6, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, true, columnIndex++, true, "TypeID"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Description", 100, GridColumnDef.ALLATIA_GridColumnDefType.eGdcString, false, columnIndex++, true, "Description"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("ID", 6, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, true, columnIndex++, true, "TypeID"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Description", 100, GridColumnDef.ALLATIA_GridColumnDefType.TEXT, false, columnIndex++, true, "Description"));
             // Frequency, power, gain, losses and data rates are declared as integer text columns
             // although the backing properties are doubles.
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Frequency (MHz)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "Frequency"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Tx Power (dBm)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "TxPower"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Rx Sensitivity (dBm)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "RxThreshold"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Frequency (MHz)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "Frequency"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Tx Power (dBm)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "TxPower"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Rx Sensitivity (dBm)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "RxThreshold"));
             // Antenna height uses a numeric column with range 0.1 to 1000 m, one decimal place and
             // a 0.1 step, so the default height of 0 is below that range.
             columns.Add(GridColumnDef.MakeNumericColumn("Antenna Height (m AGL)", 0.1, 1000, 1, 0.1, false, columnIndex++, true, "AntennaHeight"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Antenna Gain (dBi)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "AntennaGain"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Antenna Losses (dB)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "AntennaLocationLoss"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Data Rate - Nominal (kBPS)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "NominalDataRate"));
-            columns.Add(GridColumnDef.MakeTextBoxColumn("Data Rate - Maximum (kBPS)", 10, GridColumnDef.ALLATIA_GridColumnDefType.eGdcInt, false, columnIndex++, true, "MaximumDataRate"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Antenna Gain (dBi)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "AntennaGain"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Antenna Losses (dB)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "AntennaLocationLoss"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Data Rate - Nominal (kBPS)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "NominalDataRate"));
+            columns.Add(GridColumnDef.MakeTextBoxColumn("Data Rate - Maximum (kBPS)", 10, GridColumnDef.ALLATIA_GridColumnDefType.NUMERIC, false, columnIndex++, true, "MaximumDataRate"));
             // Creation percentage is limited to 0 to 100 with whole-number steps.
             columns.Add(GridColumnDef.MakeNumericColumn("Creation Percentage", 0, 100, 1, 1, false, columnIndex++, true, "CreationPercentage"));
             // Fan out allows -1, the default value of the field, up to 10000, with no decimal
