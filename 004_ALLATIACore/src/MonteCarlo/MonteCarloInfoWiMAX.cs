@@ -2,12 +2,6 @@ namespace ALLATIA.Core.MonteCarlo
 {
     using System;
     using System.Xml;
-    using ALLATIA.Skeleton.GIS;
-    using ALLATIA.Particles;
-    using ALLATIA.Core.Devices;
-    using ALLATIA.SimulatorEngine;
-    using ALLATIA.SPM;
-    using ALLATIA.Geometry;
 
     /// <summary>
     /// Monte Carlo settings for a traffic simulation; every setter marks the object Updated so the
@@ -33,7 +27,7 @@ namespace ALLATIA.Core.MonteCarlo
         /// <summary>
         /// Defaults to the master RF group name, read once when the object is built.
         /// </summary>
-        private string m_TX_GroupID = ALLATIA.Core.Devices.RFGroups.GetMasterGroupName();
+        private string m_TX_GroupID = ALLATIA.Core.RFGroups.GetMasterGroupName();
 
         private double m_MultiplyRemotesNum;
         private bool m_bUseTerminateUGS_Blocked;

@@ -1,10 +1,6 @@
 using System;
 using System.IO;
-using ALLATIA.DbMgr;
-using ALLATIA.GeoMap;
 using ALLATIA.Util;
-using ALLATIATrig = ALLATIA.Util.Trigonometry;
-using ALLATIAGeom = ALLATIA.Geometry.Geometry;
 using System.Xml;
 
 namespace ALLATIA.Core.Tx
@@ -233,7 +229,7 @@ namespace ALLATIA.Core.Tx
             bool bResult = base.ReadXML(node);
             
             // Fix the missing or mutated base stations names first.
-            m_Name = StringUtil.MakeValidRFSystemName(m_Name, StringUtil.RFType.RF_BASE_STATION);
+            m_Name = StringUtil.MakeValidRFSystemName(m_Name, StringUtil.RFType.SITE);
 
             // Each sub-read runs only if every earlier step succeeded, so the first failure stops
             // all later reads.
