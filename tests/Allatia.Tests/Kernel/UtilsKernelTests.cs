@@ -144,5 +144,38 @@ namespace Allatia.Tests.Kernel
                 Assert.False(File.Exists(map));
             }
         }
+
+        [Fact]
+        public void MxxPopulationCount_CountsByBestServerInsideThePolygon()
+        {
+            using (var data = new KernelData())
+            {
+                data.Grid("pop/pop.asc", 4, 4, 0.0, 0.0, 0.01, (r, c) => 100);
+                allatia.demographics.Singleton.InitSingleton(Path.Combine(data.Dir, "pop"), DatabaseType.WorldPopDatabase_1x1);
+                // 3 x 3 cells of 0.01 degree over the south-west of the population grid; rows from the
+                // south: -90 dBm from A, -70 from B, -50 from A.
+                allatia.areaStudy.AreaStudyDefs.initialize(null);
+                var cells = new allatia.mxxData.MxxValueDecodedOut[9];
+                for (int c = 0; c < 9; c++)
+                    cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c / 3 == 1 ? 2 : 1), v1 = -90 + 20 * (c / 3) };
+                string mxx = Path.Combine(data.Dir, "study.mxx");
+                new allatia.mxxHeader.MxxHeader(1, "level", 0.015, 0.015, (float)(0.01 * 111.180), 1, 1, new System.Collections.Generic.List<string> { "A", "B" }).write(mxx, cells);
+
+                int[] pop = null;
+                string[] lines = null;
+                string tmp = Path.Combine(data.Dir, "census.tmp");
+                allatia.demographics.Singleton.MxxPopulationCount(mxx, -80, -40, null, tmp, ref pop, ref lines);
+                Assert.Equal(new[] { 600, 300, 300 }, pop);
+                Assert.Equal("B: 300", lines[2]);
+                Assert.True(File.Exists(tmp));
+
+                string id = "", comment = "";
+                allatia.geoPolygons.GeoPolygon north = null;
+                allatia.bna.Utils.FirstPolygonReader(data.Write("north.bna", "\"north\",\"1\",4\n-1,0.02\n1,0.02\n1,1\n-1,1\n"), ref id, ref comment, ref north);
+                Assert.Equal("north", id);
+                allatia.demographics.Singleton.MxxPopulationCount(mxx, -80, -40, north, "", ref pop, ref lines);
+                Assert.Equal(new[] { 300, 300, 0 }, pop);
+            }
+        }
     }
 }

@@ -130,44 +130,125 @@ namespace allatia.demographics
         }
 
         /// <summary>
-        /// Counts the population of the study cells (an ESRI ASCII grid of study values) whose
-        /// value is within the bounds, inside the region filter. The map modes also write the
+        /// Counts the population of the study cells (an mxx result, or an ESRI ASCII grid of study
+        /// values) whose value is within the bounds, inside the region filter. The map modes also write the
         /// counted population as a grid of the population cells to mapFile.
         /// </summary>
         public static void demographic_count(Pop_data_params p, MapOrCount mapOrCount, ref float popHi, string mapFile, int contourId,
             ref int[] popHiMXX, ref string[] reportMessages, bool showProgress)
         {
-            var study = new AsciiGrid(p.sourceFile);
             Func<double, double, bool> inRegion = RegionFilter(p.useFilter, p.filterType, p.filterFile);
-            double total = 0;
-            int cells = 0;
-            var counted = grids.Select(g => new float[g.Values.Length]).ToList();
-            for (int gi = 0; gi < grids.Count; gi++)
-            {
-                AsciiGrid g = grids[gi];
-                for (int r = 0; r < g.NRows; r++)
-                {
-                    double lat = g.YllCorner + (g.NRows - r - 0.5) * g.CellSize;
-                    for (int c = 0; c < g.NCols; c++)
-                    {
-                        float v = g.Values[r * g.NCols + c];
-                        double lng = g.XllCorner + (c + 0.5) * g.CellSize, sv;
-                        if (v == g.NoData || v <= 0 || !study.TryGetCell(lat, lng, out sv) || sv < p.lowerBound || sv > p.upperBound || !inRegion(lat, lng))
-                            continue;
-                        total += v;
-                        cells++;
-                        counted[gi][r * g.NCols + c] = v;
-                    }
-                }
-            }
+            short[] servers;
+            float[][] counted = Count(p.sourceFile, p.attributeNum, p.lowerBound, p.upperBound, inRegion, out servers);
+            double total = counted.Sum(g => g.Sum(v => (double)v));
             popHi = (float)total;
             popHiMXX = new[] { (int)Math.Round(total) };
             reportMessages = new[]
             {
-                string.Format(CultureInfo.InvariantCulture, "Contour {0}: population {1:F0} in {2} cells with values {3} to {4}", contourId, total, cells, p.lowerBound, p.upperBound),
+                string.Format(CultureInfo.InvariantCulture, "Contour {0}: population {1:F0} in {2} cells with values {3} to {4}", contourId, total, counted.Sum(g => g.Count(v => v > 0)), p.lowerBound, p.upperBound),
             };
             if (mapOrCount != MapOrCount.COUNT_ACROSS_MIDPOINTS_ONLY && grids.Count > 0)
                 WriteGrid(mapFile.Trim(), grids[0], counted[0]);
+        }
+
+        /// <summary>
+        /// The population of each population cell whose midpoint lies in a study cell with a
+        /// value inside the bounds and inside the region (0 elsewhere), per grid; servers gives
+        /// the best server of each counted cell in order (mxx results only, else 0).
+        /// </summary>
+        private static float[][] Count(string studyFile, int attributeNum, double lo, double hi, Func<double, double, bool> inRegion, out short[] servers)
+        {
+            var lats = new List<double>();
+            var lngs = new List<double>();
+            foreach (AsciiGrid g in grids)
+                for (int r = 0; r < g.NRows; r++)
+                    for (int c = 0; c < g.NCols; c++)
+                    {
+                        lats.Add(g.YllCorner + (g.NRows - r - 0.5) * g.CellSize);
+                        lngs.Add(g.XllCorner + (c + 0.5) * g.CellSize);
+                    }
+            short[] best;
+            double[] values = StudyValues(studyFile, attributeNum, lats, lngs, out best);
+            var counted = new float[grids.Count][];
+            var serverList = new List<short>();
+            int k = 0;
+            for (int gi = 0; gi < grids.Count; gi++)
+            {
+                AsciiGrid g = grids[gi];
+                counted[gi] = new float[g.Values.Length];
+                for (int i = 0; i < g.Values.Length; i++, k++)
+                {
+                    float v = g.Values[i];
+                    if (v == g.NoData || v <= 0 || double.IsNaN(values[k]) || values[k] < lo || values[k] > hi || !inRegion(lats[k], lngs[k]))
+                        continue;
+                    counted[gi][i] = v;
+                    serverList.Add(best[k]);
+                }
+            }
+            servers = serverList.ToArray();
+            return counted;
+        }
+
+        /// <summary>
+        /// Study values at the points (NaN where none): value attributeNum (1-3, of the three best
+        /// servers) of an mxx result, with the best server, or the cells of an ESRI ASCII grid.
+        /// </summary>
+        private static double[] StudyValues(string file, int attributeNum, List<double> lats, List<double> lngs, out short[] servers)
+        {
+            var values = new double[lats.Count];
+            servers = new short[lats.Count];
+            if (file.EndsWith(".mxx", StringComparison.OrdinalIgnoreCase))
+            {
+                var points = new sphericalGeometry.LatLngD[lats.Count];
+                for (int i = 0; i < points.Length; i++)
+                    points[i] = new sphericalGeometry.LatLngD(lats[i], lngs[i]);
+                mxxData.MxxValueDecodedOut[] cells = new mxxHeader.MxxHeader(file).getMxxValueDecodedOut(points);
+                for (int i = 0; i < cells.Length; i++)
+                {
+                    mxxData.MxxValueDecodedOut cell = cells[i];
+                    values[i] = cell == null ? double.NaN : attributeNum == 3 ? cell.v3 : attributeNum == 2 ? cell.v2 : cell.v1;
+                    servers[i] = cell == null ? (short)0 : attributeNum == 3 ? cell.t3 : attributeNum == 2 ? cell.t2 : cell.t1;
+                }
+                return values;
+            }
+            var grid = new AsciiGrid(file);
+            for (int i = 0; i < values.Length; i++)
+            {
+                double v;
+                values[i] = grid.TryGetCell(lats[i], lngs[i], out v) ? v : double.NaN;
+            }
+            return values;
+        }
+
+        /// <summary>
+        /// Population of an mxx result between the value bounds (inside the polygon when one is
+        /// given): popList[0] the total and popList[t] that served by transmitter t, with a report
+        /// line each; the counted population grid goes to tmpFile for Make_detailed_pop_file.
+        /// </summary>
+        public static void MxxPopulationCount(string mxxFile, double lo, double hi, GeoPolygon polygon, string tmpFile, ref int[] popList, ref string[] reportMessages)
+        {
+            Func<double, double, bool> inRegion = polygon == null ? (Func<double, double, bool>)((lat, lng) => true) : polygon.containsLatLng;
+            short[] servers;
+            float[][] counted = Count(mxxFile.Trim(), 1, lo, hi, inRegion, out servers);
+            var txNames = new mxxHeader.MxxHeader(mxxFile.Trim()).Transmitters;
+            var pop = new double[txNames.Count + 1];
+            int k = 0;
+            foreach (float[] g in counted)
+                foreach (float v in g)
+                    if (v > 0)
+                    {
+                        pop[0] += v;
+                        short t = servers[k++];
+                        if (t > 0 && t < pop.Length)
+                            pop[t] += v;
+                    }
+            popList = pop.Select(v => (int)Math.Round(v)).ToArray();
+            var lines = new List<string> { string.Format(CultureInfo.InvariantCulture, "Population with values {0} to {1}: {2}", lo, hi, popList[0]) };
+            for (short t = 1; t < pop.Length; t++)
+                lines.Add(txNames.getTxName(t) + ": " + popList[t]);
+            reportMessages = lines.ToArray();
+            if (tmpFile.Trim().Length > 0 && grids.Count > 0)
+                WriteGrid(tmpFile.Trim(), grids[0], counted[0]);
         }
 
         internal static void WriteGrid(string fileName, AsciiGrid shape, float[] values)
