@@ -177,5 +177,23 @@ namespace Allatia.Tests.Kernel
                 Assert.Equal(new[] { 300, 300, 0 }, pop);
             }
         }
+
+        [Fact]
+        public void TrafficDatafile_FromPopulation_InsideTheArea()
+        {
+            using (var data = new KernelData())
+            {
+                // 2 x 2 population cells of 0.01 degree with 1000 people; the area covers the west column.
+                data.Grid("pop/pop.asc", 2, 2, 0.0, 0.0, 0.01, (r, c) => 1000);
+                allatia.demographics.Singleton.InitSingleton(Path.Combine(data.Dir, "pop"), DatabaseType.WorldPopDatabase_1x1);
+                string area = data.Write("area.bna", "\"area\",\"1\",4\n0,0\n0.01,0\n0.01,0.02\n0,0.02\n");
+                string output = Path.Combine(data.Dir, "traffic.asc");
+                allatia.traffic.Singleton.make_Traffic_Datafile(2, 0, 0, 5, 36, area, "", output);
+                var grid = new allatia.geoDBUtils.AsciiGrid(output);
+                Assert.Equal(1, grid.NCols);
+                Assert.Equal(2, grid.NRows);
+                Assert.Equal(new float[] { 5, 5 }, grid.Values);   // 1000 people x 5 per 1000
+            }
+        }
     }
 }

@@ -148,7 +148,7 @@ namespace allatia.demographics
                 string.Format(CultureInfo.InvariantCulture, "Contour {0}: population {1:F0} in {2} cells with values {3} to {4}", contourId, total, counted.Sum(g => g.Count(v => v > 0)), p.lowerBound, p.upperBound),
             };
             if (mapOrCount != MapOrCount.COUNT_ACROSS_MIDPOINTS_ONLY && grids.Count > 0)
-                WriteGrid(mapFile.Trim(), grids[0], counted[0]);
+                AsciiGrid.Write(mapFile.Trim(), grids[0].NCols, grids[0].NRows, grids[0].XllCorner, grids[0].YllCorner, grids[0].CellSize, counted[0]);
         }
 
         /// <summary>
@@ -248,19 +248,7 @@ namespace allatia.demographics
                 lines.Add(txNames.getTxName(t) + ": " + popList[t]);
             reportMessages = lines.ToArray();
             if (tmpFile.Trim().Length > 0 && grids.Count > 0)
-                WriteGrid(tmpFile.Trim(), grids[0], counted[0]);
-        }
-
-        internal static void WriteGrid(string fileName, AsciiGrid shape, float[] values)
-        {
-            var ci = CultureInfo.InvariantCulture;
-            var sb = new StringBuilder();
-            sb.AppendLine("ncols " + shape.NCols).AppendLine("nrows " + shape.NRows);
-            sb.AppendLine("xllcorner " + shape.XllCorner.ToString("R", ci)).AppendLine("yllcorner " + shape.YllCorner.ToString("R", ci));
-            sb.AppendLine("cellsize " + shape.CellSize.ToString("R", ci)).AppendLine("NODATA_value -9999");
-            for (int r = 0; r < shape.NRows; r++)
-                sb.AppendLine(string.Join(" ", Enumerable.Range(0, shape.NCols).Select(c => values[r * shape.NCols + c].ToString("R", ci))));
-            File.WriteAllText(fileName, sb.ToString());
+                AsciiGrid.Write(tmpFile.Trim(), grids[0].NCols, grids[0].NRows, grids[0].XllCorner, grids[0].YllCorner, grids[0].CellSize, counted[0]);
         }
 
         /// <summary>

@@ -108,6 +108,23 @@ namespace allatia.geoDBUtils
             return true;
         }
 
+        /// <summary>Writes a grid of ncols x nrows cells (values row by row from the north) in this form.</summary>
+        public static void Write(string fileName, int ncols, int nrows, double xllCorner, double yllCorner, double cellSize, float[] values)
+        {
+            var ci = CultureInfo.InvariantCulture;
+            var sb = new System.Text.StringBuilder();
+            sb.AppendLine("ncols " + ncols).AppendLine("nrows " + nrows);
+            sb.AppendLine("xllcorner " + xllCorner.ToString("R", ci)).AppendLine("yllcorner " + yllCorner.ToString("R", ci));
+            sb.AppendLine("cellsize " + cellSize.ToString("R", ci)).AppendLine("NODATA_value -9999");
+            for (int r = 0; r < nrows; r++)
+            {
+                for (int c = 0; c < ncols; c++)
+                    sb.Append(values[r * ncols + c].ToString("R", ci)).Append(' ');
+                sb.AppendLine();
+            }
+            File.WriteAllText(fileName, sb.ToString());
+        }
+
         /// <summary>The grid files of a database location: the file itself, or every file of a folder whose first line starts an ASCII grid header.</summary>
         public static List<AsciiGrid> LoadAll(string path)
         {

@@ -77,14 +77,7 @@ namespace allatia.traffic
                         }
                     values[r * ncols + c] = (float)v;
                 }
-            var ci = CultureInfo.InvariantCulture;
-            var sb = new StringBuilder();
-            sb.AppendLine("ncols " + ncols).AppendLine("nrows " + nrows);
-            sb.AppendLine("xllcorner " + minLng.ToString("R", ci)).AppendLine("yllcorner " + (maxLat - nrows * cell).ToString("R", ci));
-            sb.AppendLine("cellsize " + cell.ToString("R", ci)).AppendLine("NODATA_value -9999");
-            for (int r = 0; r < nrows; r++)
-                sb.AppendLine(string.Join(" ", Enumerable.Range(0, ncols).Select(c => values[r * ncols + c].ToString("R", ci))));
-            System.IO.File.WriteAllText(createdTrafficDatafile.Trim(), sb.ToString());
+            AsciiGrid.Write(createdTrafficDatafile.Trim(), ncols, nrows, minLng, maxLat - nrows * cell, cell, values);
         }
 
         public static void StatusDisplay()
