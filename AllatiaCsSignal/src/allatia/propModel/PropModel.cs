@@ -179,7 +179,7 @@ namespace allatia.propModel
         public readonly double spacing_Km;
         public readonly bool hillyTerrain, tropicalClimate;
 
-        public PropModel(int propGroupId, TxSpec txSpec, double spacing_Km, bool hillyTerrain, bool tropicalClimate)
+        public PropModel(int propGroupId, TxSpec txSpec, double spacing_Km, bool hillyTerrain, bool tropicalClimate = false)
         {
             propGroup = Singleton_PropGroup.Get(propGroupId);
             if (!propGroup.propModelType.supportedByAllatiaCsSignal())
