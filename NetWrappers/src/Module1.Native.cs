@@ -57,6 +57,14 @@ partial class Module1
         return font->lfUnderline != 0;
     }
 
+    internal static unsafe void CopyMimoInfoList(MimoInfoList* nativeList, ALLATIA.Core.MimoInfoList managedList)
+    {
+        // The native entries' layout is the frame's own and stays opaque here; the frame keeps the
+        // default MIMO entries, so the managed list is filled with those.
+        managedList.Clear();
+        managedList.SetDefaults();
+    }
+
     internal static void FeatureNotAvailable()
     {
         System.Windows.Forms.MessageBox.Show("This feature is not available.", "ALLATIA", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Information);

@@ -1,21 +1,59 @@
 // Stand-in for the suite's native MFC frame (ALLATIA's host program, not in this repository):
-// each command calls one entry point of the wrapper modules the way the frame does.
+// each command builds what the frame would pass (native placeholders, paths, XML) and calls one
+// entry point of the wrapper modules the way the frame does, then prints what came back.
 using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Runtime.InteropServices;
 
 namespace FrameHost
 {
-  internal static class FrameHost
+  internal static unsafe class FrameHost
   {
+    private delegate void Command(string[] a);
+
+    private static readonly SortedDictionary<string, Command> Commands = new SortedDictionary<string, Command>
+    {
+      // F1 start-up: preload, program options, KML culture, ground-cover continuation
+      { "startup", a => { Module1.PreloadDotNetRuntime(); Module1.ApplyProgramOptions(uint.Parse(a[1])); Module1.ActivateKmlInvariantCulture(); Module1.SetGroundCoverSuppressFileContinuation(a.Length > 2 && bool.Parse(a[2])); Console.WriteLine("options " + ALLATIA.Util.ProgTypeAndOptions.GetProgOptions() + ", culture " + CultureInfo.CurrentCulture.Name + ", suppress " + allatia.groundCover.Config.SUPPRESS_FILE_CONTINUATION); } },
+      // F1 MFC values: color <COLORREF>, font <weight> <italic> <underline> <strikeout>
+      { "color", a => Console.WriteLine(Module1.ConvertMfcColorToColor(uint.Parse(a[1], a[1].StartsWith("0x") ? NumberStyles.None : NumberStyles.Integer, null))) },
+      { "font", a => { Font font = new Font { lfWeight = int.Parse(a[1]), lfItalic = byte.Parse(a[2]), lfUnderline = byte.Parse(a[3]), lfStrikeOut = byte.Parse(a[4]) }; Console.WriteLine((System.Drawing.FontStyle)Module1.GetFontStyleFlags(&font)); } },
+      // F2 project: project-load <projectDir> <major> <minor> <patch> <build>, project-save <projectDir>
+      { "project-load", a => { ALLATIA.Util.DataPath.SetProjectDir(a[1]); bool loaded = ALLATIA.StudyUtil.StudyUtilModule.LoadProject(MapFileFor(a[1]), int.Parse(a[2]), int.Parse(a[3]), int.Parse(a[4]), int.Parse(a[5])); Console.WriteLine("loaded " + loaded + ", version " + ALLATIA.Core.Project.Instance.version + ", saved " + ALLATIA.StudyUtil.StudyUtilModule.SaveProject()); } },
+      { "project-save", a => { ALLATIA.Util.DataPath.SetProjectDir(a[1]); ALLATIA.Core.Project.Instance = ALLATIA.Core.Project.Instance ?? new ALLATIA.Core.Project(); Console.WriteLine("saved " + ALLATIA.StudyUtil.StudyUtilModule.SaveProject()); } },
+      { "amod-check", a => { ALLATIA.Util.DataPath.SetProjectDir(a[1]); ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable(); Console.WriteLine("checked"); } },
+      { "cancel-task", a => { ALLATIA.StudyUtil.StudyUtilModule.CancelTask(); Console.WriteLine("cancel pressed " + allatia.taskUtils.Singleton.CancelPressed); } },
+      // F7 licence, lease and expiry checks
+      { "leases", a => Console.WriteLine("no leased terrain " + Module1.HasNoLeasedTerrainFiles() + ", no leased ground cover " + Module1.HasNoLeasedGroundCoverFiles() + ", anything expiring " + Module1.IsAnythingExpiring2()) },
+      { "expiration", a => Module1.ShowExpirationDialog() },
+      // F9 quick study of a building the MDL module has cached: quick-study <buildingId> <displayQuickStudy>
+      { "quick-study", a => { ALLATIA.ZalraRix.MDLCache.mdlDict[int.Parse(a[1])] = new ALLATIA.ZalraRix.MDLCacheEntry(); ALLATIA.ZalraRix.MDLCache.mdlDict[int.Parse(a[1])].mdl.studyData.studyRun.DisplayQuickStudy = int.Parse(a[2]); NetWrapper4MDL wrapper = new NetWrapper4MDL(); Console.WriteLine(ALLATIA.ZalraRix.Module1.GetQuickStudyType(&wrapper, int.Parse(a[1]))); } },
+      // F12 map tiles: zoom <metersPerPixel> <lat>, tile <zoom> <latId> <lngId>, close-tiles
+      { "zoom", a => Console.WriteLine(Module1.GetZoomLevelForResolution(double.Parse(a[1], CultureInfo.InvariantCulture), double.Parse(a[2], CultureInfo.InvariantCulture))) },
+      { "tile", a => { double latMin, lngMin, latMax, lngMax; Module1.GetTileLatLngBounds(int.Parse(a[1]), int.Parse(a[2]), int.Parse(a[3]), &latMin, &lngMin, &latMax, &lngMax); Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", latMin, lngMin, latMax, lngMax)); } },
+      { "close-tiles", a => { Module1.CloseTileCache(); Console.WriteLine("closed"); } },
+    };
+
+    /// <summary>
+    /// The map document the frame has open: the project folder's map file.
+    /// </summary>
+    internal static MapFile MapFileFor(string projectDir)
+    {
+      return new MapFile { Path = Marshal.StringToHGlobalAnsi(System.IO.Path.Combine(projectDir, "Project.map")) };
+    }
+
     [STAThread]
     private static int Main(string[] args)
     {
-      if (args.Length == 0)
+      Command command;
+      if (args.Length == 0 || !Commands.TryGetValue(args[0], out command))
       {
-        Console.Error.WriteLine("Usage: FrameHost <command> [args]");
+        Console.Error.WriteLine("Usage: FrameHost <command> [args]; commands: " + string.Join(", ", Commands.Keys));
         return 2;
       }
-      Console.Error.WriteLine("Unknown command: " + args[0]);
-      return 2;
+      command(args);
+      return 0;
     }
   }
 }

@@ -1,31 +1,45 @@
-using System.Drawing;
+using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
+using ALLATIA.Core.Cirrus;
 
 namespace BraleVio.Cirrus
 {
     /// <summary>
-    /// Notice shown by the frame when its expiry check finds a licence, lease or maintenance term
-    /// expiring.
+    /// Lists the licensed items and when each expires, or why they could not be read.
     /// </summary>
     public class ExpirationDlg : Form
     {
         public ExpirationDlg()
         {
-            Label text = new Label();
-            text.Text = "One or more of your licenses or maintenance agreements is expiring or has expired.\n"
-                + "Please contact your sales representative to renew.";
-            text.Location = new Point(12, 12);
-            text.Size = new Size(400, 50);
+            Text = "Licence Expiration";
+            Width = 420;
+            Height = 240;
+            StartPosition = FormStartPosition.CenterScreen;
+            TextBox text = new TextBox();
+            text.Multiline = true;
+            text.ReadOnly = true;
+            text.Dock = DockStyle.Fill;
             Button ok = new Button();
             ok.Text = "OK";
             ok.DialogResult = DialogResult.OK;
-            ok.Location = new Point(337, 70);
-            Controls.AddRange(new Control[] { text, ok });
+            ok.Dock = DockStyle.Bottom;
             AcceptButton = ok;
-            ClientSize = new Size(424, 105);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterScreen;
-            Text = "Expiration Notice";
+            Controls.Add(text);
+            Controls.Add(ok);
+            try
+            {
+                List<string> lines = new List<string>();
+                foreach (KeyValuePair<string, DateTime> item in new ExpirationChecker().GetExpirations())
+                {
+                    lines.Add(item.Key + ": expires " + item.Value.ToShortDateString());
+                }
+                text.Text = string.Join(Environment.NewLine, lines);
+            }
+            catch (Exception ex)
+            {
+                text.Text = ex.Message;
+            }
         }
     }
 }
