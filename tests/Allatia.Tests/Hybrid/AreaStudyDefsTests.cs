@@ -37,7 +37,7 @@ namespace Allatia.Tests.Hybrid
         public void CodecsDecodeValuesAndClasses()
         {
             AreaStudyDefs.initialize(null);
-            AreaStudyDef shadow = AreaStudyDefs.getInstance()[5];
+            var shadow = AreaStudyDefs.getInstance()[5];
             Assert.True(shadow.isDiscreteDataType());
             Assert.Equal("Shadow", shadow.CodecString.decode(-1));
             Assert.Equal("7", shadow.CodecString.decode(7));
