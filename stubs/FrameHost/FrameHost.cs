@@ -33,6 +33,17 @@ namespace FrameHost
       { "zoom", a => Console.WriteLine(Module1.GetZoomLevelForResolution(double.Parse(a[1], CultureInfo.InvariantCulture), double.Parse(a[2], CultureInfo.InvariantCulture))) },
       { "tile", a => { double latMin, lngMin, latMax, lngMax; Module1.GetTileLatLngBounds(int.Parse(a[1]), int.Parse(a[2]), int.Parse(a[3]), &latMin, &lngMin, &latMax, &lngMax); Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", latMin, lngMin, latMax, lngMax)); } },
       { "close-tiles", a => { Module1.CloseTileCache(); Console.WriteLine("closed"); } },
+      // F10 signal wrappers, F11 utility wrappers
+      { "terrain", KernelCommands.PathProfile },
+      { "field-strength", KernelCommands.FieldStrength },
+      { "paths", KernelCommands.Paths },
+      { "us", KernelCommands.UsTerritory },
+      { "antenna", KernelCommands.Antenna },
+      { "gcvr-attn", KernelCommands.GroundCoverAttenuation },
+      { "gaussian", KernelCommands.Gaussian },
+      { "demographics", KernelCommands.Database },
+      { "traffic", KernelCommands.Database },
+      { "structures", KernelCommands.Structures },
     };
 
     /// <summary>
@@ -46,6 +57,8 @@ namespace FrameHost
     [STAThread]
     private static int Main(string[] args)
     {
+      // The frame shows no message boxes for the engines' errors: they go to the console and the log.
+      allatia.projectUtils.NotifyAndLog.UseGUI = false;
       Command command;
       if (args.Length == 0 || !Commands.TryGetValue(args[0], out command))
       {
