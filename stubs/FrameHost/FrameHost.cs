@@ -57,7 +57,7 @@ namespace FrameHost
     [STAThread]
     private static int Main(string[] args)
     {
-      // The frame shows no message boxes for the engines' errors: they go to the console and the log.
+      // The engines report their errors on the console and in the log, so no command waits on a message box.
       allatia.projectUtils.NotifyAndLog.UseGUI = false;
       Command command;
       if (args.Length == 0 || !Commands.TryGetValue(args[0], out command))
