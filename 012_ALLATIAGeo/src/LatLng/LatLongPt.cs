@@ -46,7 +46,10 @@ namespace ALLATIA.Geo.LatLng
         /// </summary>
         public static void DecToDegMinSec(double dec, out int deg, out int min, out int sec, out bool positive)
         {
-            DegreeFormat.DecimalDegToDMS(dec, out deg, out min, out double secd);
+            deg = 0;
+            min = 0;
+            double secd = 0;
+            DegreeFormat.DecimalDegToDMS(dec, ref deg, ref min, ref secd);
             min = Math.Abs(min);
             sec = (int)Math.Abs(secd);
             // A zero degree part reports positive, so a value such as -0.5 loses its sign here.
