@@ -16,7 +16,7 @@ namespace ALLATIA.Util
         {
             try
             {
-                json = JsonConvert.SerializeObject(obj, Formatting.Indented);
+                json = JsonConvert.SerializeObject(obj);
                 return true;
             }
             catch (Exception ex)
