@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Text;
-using ColumnAssignment = ALLATIA.Core.Meters.ColumnMapping;
 
 namespace ALLATIA.WinUtil.CSV
 {
