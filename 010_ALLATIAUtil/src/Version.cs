@@ -10,6 +10,16 @@ namespace ALLATIA.Util
         public int Patch;
         public int Build;
 
+        /// <summary>0.0.0.0; for the XML and JSON readers.</summary>
+        public Version()
+        {
+        }
+
+        public Version(Version other)
+            : this(other.Major, other.Minor, other.Patch, other.Build)
+        {
+        }
+
         public Version(int major, int minor, int patch, int build)
         {
             Major = major;
