@@ -1,8 +1,10 @@
 using System;
+using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
 using System.Threading;
 using System.Xml;
+using System.Xml.Serialization;
 
 namespace ALLATIA.Core
 {
@@ -67,8 +69,9 @@ namespace ALLATIA.Core
 
         /// <summary>
         /// Current edit state. Updated does not replace Added or Deleted, and is ignored while
-        /// XML is being read.
+        /// XML is being read. Not shown in grids.
         /// </summary>
+        [Browsable(false), XmlIgnore]
         public ObjectStateType ObjectState
         {
             get { return m_ObjectState; }
@@ -99,7 +102,8 @@ namespace ALLATIA.Core
 
         #region GUID identity
 
-        /// <summary>Identity, written as the property "GUID".</summary>
+        /// <summary>Identity, written as the property "GUID". Not shown in grids.</summary>
+        [Browsable(false)]
         public string GUID
         {
             get { return GetGUID(); }
