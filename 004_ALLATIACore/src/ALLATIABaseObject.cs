@@ -69,9 +69,9 @@ namespace ALLATIA.Core
 
         /// <summary>
         /// Current edit state. Updated does not replace Added or Deleted, and is ignored while
-        /// XML is being read. Not shown in grids.
+        /// XML is being read.
         /// </summary>
-        [Browsable(false), XmlIgnore]
+        [XmlIgnore]
         public ObjectStateType ObjectState
         {
             get { return m_ObjectState; }
