@@ -1,0 +1,72 @@
+using System.IO;
+using System.Runtime.CompilerServices;
+using ALLATIA.Core;
+using ALLATIA.Core.FileIO.XML;
+using ALLATIA.Core.Tx;
+using ALLATIA.Util;
+using Xunit;
+
+namespace Allatia.Tests.Core
+{
+    /// <summary>
+    /// Job C1: a project's XML files and Project.json read, one Tx site changed, saved and read back.
+    /// </summary>
+    public class ProjectFilesTests
+    {
+        /// <summary>A fresh copy of the sample project of Data/Core/Project, set as the project folder.</summary>
+        internal static string UseSampleProject([CallerFilePath] string source = "")
+        {
+            string sample = Path.Combine(Path.GetDirectoryName(source), "..", "Data", "Core", "Project");
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            foreach (string file in Directory.GetFiles(sample))
+                File.Copy(file, Path.Combine(dir, Path.GetFileName(file)));
+            DataPath.SetProjectDir(dir);
+            return dir;
+        }
+
+        [Fact]
+        public void ReadsProjectChangesOneSiteSavesAndReadsItBack()
+        {
+            string dir = UseSampleProject();
+
+            Assert.True(Project.Load());
+            Assert.Equal(8, Project.Instance.version.Major);
+            Assert.NotNull(Project.Instance.autoPlacementForMultipoint);
+
+            Common common = new Common();
+            Assert.True(common.ReadXML());
+            Assert.Equal(15, common.TerrainDatabase.TerrainHeightErrorMargin);
+            Assert.Equal(@"terrain\srtm", common.TerrainDatabase.Sources[0].Path);
+            Assert.False(common.TerrainDatabase.Sources[1].Active);
+
+            Standard standard = new Standard();
+            Assert.True(standard.ReadXML());
+            Assert.Equal("QPSK", standard.DigSysInfo.ModulationType);
+            Assert.True(standard.LteAMODList.Use256_QAM);
+            Assert.Equal(3, standard.LteAMODList.Count);
+            Assert.Equal(60, standard.MonteCarloLTE.UE_Categories.GetPercentageForUECategory(1));
+
+            SiteInfoList sites = new SiteInfoList();
+            Assert.True(sites.ReadXML());
+            Assert.Equal(2, sites.Count);
+            sites[1].BaseStationInfo.Name = "River Bend East";
+            sites[1].BaseStationInfo.Latitude = 44.625;
+            sites.WriteXML(true);
+
+            SiteInfoList saved = new SiteInfoList();
+            Assert.True(saved.ReadXML(XMLHelper.PrepareXMLFromFile(Path.Combine(dir, "project.txcsharp.xml"), "Transmitters").OuterXml));
+            Assert.Equal(2, saved.Count);
+            Assert.Equal("North Hill", saved[0].BaseStationInfo.Name);
+            Assert.Equal("River Bend East", saved[1].BaseStationInfo.Name);
+            Assert.Equal(44.625, saved[1].BaseStationInfo.Latitude);
+            Assert.Equal("RBND001", saved[1].TxInfoList[0].TxId);
+            Assert.Equal(sites[1].BaseStationInfo.GetGUID(), saved[1].BaseStationInfo.GetGUID());
+
+            Project.Instance.version = new Version(8, 3, 0, 0);
+            Assert.True(Project.Instance.Save());
+            Assert.True(Project.Load());
+            Assert.Equal(3, Project.Instance.version.Minor);
+        }
+    }
+}
