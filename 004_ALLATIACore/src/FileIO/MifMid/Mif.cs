@@ -123,8 +123,8 @@ namespace ALLATIA.Core.FileIO.MifMid
             double lat_135 = 0.0;
 
             //WGS84
-            allatia.geoMap.Datum.WGS84Datum.getEndPointLatLng(centerLat, centerLong, -45.0, (double)(radius * Math.Sqrt(2.0)), ref long_NEG45, ref lat_NEG45);
-            allatia.geoMap.Datum.WGS84Datum.getEndPointLatLng(centerLat, centerLong, 135, (double)(radius * Math.Sqrt(2)), ref long_135, ref lat_135);
+            allatia.geoMap.Datum.WGS84Datum.getEndPointLatLng(centerLat, centerLong, -45.0, (double)(radius * Math.Sqrt(2.0)), out long_NEG45, out lat_NEG45);
+            allatia.geoMap.Datum.WGS84Datum.getEndPointLatLng(centerLat, centerLong, 135, (double)(radius * Math.Sqrt(2)), out long_135, out lat_135);
             // The latitudes are passed into the longitude parameters and the longitudes into the
             // latitude parameters, so each written pair comes out as lat lon.
             AddEllipse(
