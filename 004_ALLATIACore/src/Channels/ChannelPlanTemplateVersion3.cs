@@ -24,6 +24,9 @@ namespace ALLATIA.Core.Channels
                 {
                     ChannelPlanTemplateRowVersion3 row = new ChannelPlanTemplateRowVersion3();
                     List<string> cells = ChannelPlanTemplateUtilities.ParseCSVLine(lines[i]);
+                    // ParseCSVLine drops an empty last field (WriteFile leaves blank notes empty).
+                    if (lines[i].TrimEnd().EndsWith(","))
+                        cells.Add("");
                     List<string> cols = row.GetColumnNames();
                     if (cells.Count != cols.Count)
                     {
