@@ -12,10 +12,10 @@ using System.Runtime.InteropServices;
 namespace BraleVio.Query
 {
     using System.Drawing.Imaging;
-    using MigraDoc.DocumentObjectModel;
-    using MigraDoc.DocumentObjectModel.Tables;
-    using MigraDoc.Rendering;
-    using PdfSharp.Pdf;
+    using MigraDocCore.DocumentObjectModel;
+    using MigraDocCore.DocumentObjectModel.Tables;
+    using MigraDocCore.Rendering;
+    using PdfSharpCore.Pdf;
     using allatia.areaStudy;
     using ALLATIA;
     using ALLATIA.Core;
@@ -28,7 +28,8 @@ namespace BraleVio.Query
     using ALLATIA.Util.Help;
     using ALLATIA.WinUtil;
     
-    using MigraDoc.DocumentObjectModel.Shapes;
+    using MigraDocCore.DocumentObjectModel.Shapes;
+    using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 
     using Color = System.Drawing.Color;
     using Font = System.Drawing.Font;
@@ -435,7 +436,7 @@ namespace BraleVio.Query
             _SavedColorMaps.Add("Route", new Dictionary<int, ALLATIAColorMap>());
             _SavedColorMaps.Add("Multipoint", new Dictionary<int, ALLATIAColorMap>());
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.UNITS_MILES)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 _lblPointSpacingUnits.Text = "mi";
                 if (_StudyGridInfo != null)
@@ -720,7 +721,7 @@ namespace BraleVio.Query
                 // kilometres before use; 1.0 mi becomes about 1.609 km. This writes into the
                 // StudyGridInfo passed to the constructor.
                 _StudyGridInfo.PointSpacing = (double)_nudPointSpacing.Value;
-                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.UNITS_MILES)
+                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                     _StudyGridInfo.PointSpacing *= MapPrefInfo.MI_TO_KM;
                 _TerrainQuery = new ALLATIA.Core.Query.Terrain(_ViewIndex, fileName, TerrainColorMap, _StudyGridInfo, TerrainColorMap.GetThresholds());
                 ALLATIA.Core.Query.Study.StudyResult studyResult = _TerrainQuery.RunQuery();
@@ -1374,6 +1375,8 @@ namespace BraleVio.Query
                 numColsToCreate = 30;
 
             /* Document and page setup */
+            if (ImageSource.ImageSourceImpl == null)
+                ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
             Document theDocument = new Document();
             {
                 theDocument.Info.Title = title;
@@ -1415,7 +1418,7 @@ namespace BraleVio.Query
                 {
                     paragraph.AddTab();
                     paragraph.AddTab();
-                    paragraph.AddImage(_LogoPath);
+                    paragraph.AddImage(ImageSource.FromFile(_LogoPath));
                 }
 
                 section.Headers.Primary.Format.Font.Size = 16;
@@ -1531,14 +1534,14 @@ namespace BraleVio.Query
                         var imageHistPath = "_Temp_ForPDFGen_HistBitMap.bmp";
                         graphHistBitamp.Save(imageHistPath, ImageFormat.Bmp);
                         paragraphHist.AddLineBreak();
-                        MigraDoc.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(imageHistPath);
+                        MigraDocCore.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(ImageSource.FromFile(imageHistPath));
                         imgHist.Left = Unit.FromCentimeter(-2.4);
 
                         var paragraphDist = section.AddParagraph("Distribution Graph");
                         var imageDistPath = "_Temp_ForPDFGen_DistBitMap.bmp";
                         graphDistBitamp.Save(imageDistPath, ImageFormat.Bmp);
                         paragraphDist.AddLineBreak();
-                        MigraDoc.DocumentObjectModel.Shapes.Image imgDist = paragraphDist.AddImage(imageDistPath);
+                        MigraDocCore.DocumentObjectModel.Shapes.Image imgDist = paragraphDist.AddImage(ImageSource.FromFile(imageDistPath));
                         imgDist.Left = Unit.FromCentimeter(-2.4);
                     }
                     else
@@ -1553,7 +1556,7 @@ namespace BraleVio.Query
                             var imageHistPath = "_Temp_ForPDFGen_HistBitMap.bmp";
                             graphHistBitamp.Save(imageHistPath, ImageFormat.Bmp);
                             paragraphHist.AddLineBreak();
-                            MigraDoc.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(imageHistPath);
+                            MigraDocCore.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(ImageSource.FromFile(imageHistPath));
                             imgHist.Left = Unit.FromCentimeter(-2.4);
                         }
                     }
@@ -1594,7 +1597,7 @@ namespace BraleVio.Query
                         return;
                     }
 
-                    PdfDocumentRenderer renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+                    PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
                     {
                         renderer.Document = theDocument;
                         renderer.RenderDocument();
