@@ -373,8 +373,9 @@ namespace ALLATIA.Core.Cache
         /// </summary>
         static bool GetTerrainElevation(double latD, double lngD, out double elevM, bool addBuildingHeight)
         {
-            allatia.terrain.TerrainDBType terrainTyp;
-            bool ret = allatia.terrain.Singleton.GetElevation(latD, lngD, out elevM, out terrainTyp);
+            allatia.terrain.TerrainDBType terrainTyp = allatia.terrain.TerrainDBType.None;
+            elevM = 0;
+            bool ret = allatia.terrain.Singleton.GetElevation(latD, lngD, ref elevM, ref terrainTyp);
             if (!ret) return false;
             if (addBuildingHeight)
             {
@@ -860,15 +861,16 @@ namespace ALLATIA.Core.Cache
         public double GetPathLoss(LatLongPt p2, double height2)
         {
             allatia.geoDBUtils.RemoteHeight.Type DBType = allatia.geoDBUtils.RemoteHeight.Type.ALLATIA_AGL;
-            double xmtrAntennaHeight, raDist, pathloss, FresnelZoneClear;
-            propM.calc_pathloss(p2.latitude, p2.longitude, DBType, height2, out xmtrAntennaHeight, out raDist, out pathloss, out FresnelZoneClear);
+            double xmtrAntennaHeight = 0, raDist = 0, pathloss = 0, FresnelZoneClear = 0;
+            propM.calc_pathloss(p2.latitude, p2.longitude, DBType, height2, ref xmtrAntennaHeight, ref raDist, ref pathloss, ref FresnelZoneClear);
             return pathloss;
         }
         public double GetPathLoss(LatLongPt p2, double height2, out double fresnel_zone_clearance)
         {
             allatia.geoDBUtils.RemoteHeight.Type DBType = allatia.geoDBUtils.RemoteHeight.Type.ALLATIA_AGL;
-            double xmtrAntennaHeight, raDist, pathloss;
-            propM.calc_pathloss(p2.latitude, p2.longitude, DBType, height2, out xmtrAntennaHeight, out raDist, out pathloss, out fresnel_zone_clearance);
+            double xmtrAntennaHeight = 0, raDist = 0, pathloss = 0;
+            fresnel_zone_clearance = 0;
+            propM.calc_pathloss(p2.latitude, p2.longitude, DBType, height2, ref xmtrAntennaHeight, ref raDist, ref pathloss, ref fresnel_zone_clearance);
             return pathloss;
         }
         /// <summary>

@@ -29,9 +29,9 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
         {
             if (!File.Exists(app.filename)) return;
             bool vertical = app.isVertical;
-            int junk;
-            AntennaPattern antPat;
-            Singleton.LoadAntennaPattern(app.filename, out junk, out antPat);
+            int junk = 0;
+            AntennaPattern antPat = null;
+            Singleton.LoadAntennaPattern(app.filename, ref junk, ref antPat);
             
             double gain = antPat.antennaGain;
 
@@ -51,7 +51,7 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
                     // down through 0 to 270, that is -90.
                     double theta = (90 - itheta + 360) % 360;
                     double vMag = 0.0, vDir = 0.0;
-                    antPat.getPatternValue(phi, theta, 0.0, 0.0, 0.0, ref vMag, ref vDir);
+                    antPat.getPatternValue(phi, theta, 0.0, 0.0, 0.0, out vMag, out vDir);
                     // The gain is 20·log10 of the product of the two returned values.
                     string values = "  " + GetGainFromV(vDir, vMag).ToString(format); 
                     patternData.Add(itheta.ToString(format) + 

@@ -23,8 +23,8 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             antennaPatternFilename = PathTokenizer.UntokenizePath(filen, false);
             if (File.Exists(antennaPatternFilename))
             {
-                int junk;
-                Singleton.LoadAntennaPattern(antennaPatternFilename, out junk, out AntPat);
+                int junk = 0;
+                Singleton.LoadAntennaPattern(antennaPatternFilename, ref junk, ref AntPat);
             }
         }
 
@@ -35,7 +35,7 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
         {
             if (AntPat == null) return 0.0;
             double vMag = 0.0, vDir = 0.0;
-            AntPat.getPatternValue(azD, bmTiltD, 0.0, 0.0, 0.0, ref vMag, ref vDir);
+            AntPat.getPatternValue(azD, bmTiltD, 0.0, 0.0, 0.0, out vMag, out vDir);
             // Same 20·log10 product as Antenna.Convert; a zero value gives negative infinity.
             return 20.0 * Math.Log10(vMag*vDir);
         }

@@ -5,7 +5,6 @@ using System.IO;
 using allatia.mcs;
 using ALLATIA.Core.Studies.Fortran.RayTracing;
 using allatia.terrain;
-using allatia.mcs.processing;
 using allatia.geoMap;
 using allatia.geoMap.projections;
 using ALLATIA.Geo.LatLng;

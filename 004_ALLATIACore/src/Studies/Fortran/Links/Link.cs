@@ -222,7 +222,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
             if (tx.TXLinkAntennaInfo.UseAutoTilt)
             {
                 dist2 = 0.0;
-                SphereUtils.GetBearingAndDistance_ALLATIA_Radius(tx.Latitude, tx.Longitude, rx.Latitude, rx.Longitude, ref txOrient, ref dist2);
+                SphereUtils.GetBearingAndDistance_ALLATIA_Radius(tx.Latitude, tx.Longitude, rx.Latitude, rx.Longitude, out txOrient, out dist2);
                 // Elevation angle from the TX antenna tip to the RX antenna tip; the distance is
                 // multiplied by 1000, so it is taken to be in kilometres while heights are in
                 // metres. Example: a 50 m rise over 5 km gives atan2(50, 5000), about 0.57
@@ -243,7 +243,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
             if (rx.RXLinkAntennaInfo.UseAutoTilt)
             {
                 dist1 = 0.0;
-                SphereUtils.GetBearingAndDistance_ALLATIA_Radius(rx.Latitude, rx.Longitude, tx.Latitude, tx.Longitude, ref rxOrient, ref dist1);
+                SphereUtils.GetBearingAndDistance_ALLATIA_Radius(rx.Latitude, rx.Longitude, tx.Latitude, tx.Longitude, out rxOrient, out dist1);
                 rxTilt = Math.Atan2(
                     tx.Elevation + tx.TXLinkAntennaInfo.AntennaHeight - (rx.Elevation + rx.RXLinkAntennaInfo.AntennaHeight),
                     1000 * dist1) * (180.0 / Math.PI);
@@ -389,7 +389,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
             if (tx.TXLinkAntennaInfo.UseAutoTilt)
             {
                 dist2 = 0.0;
-                SphereUtils.GetBearingAndDistance_ALLATIA_Radius(tx.Latitude, tx.Longitude, rx.Latitude, rx.Longitude, ref txOrient, ref dist2);
+                SphereUtils.GetBearingAndDistance_ALLATIA_Radius(tx.Latitude, tx.Longitude, rx.Latitude, rx.Longitude, out txOrient, out dist2);
                 txTilt = Math.Atan2(
                     rx.Elevation + rx.RXLinkAntennaInfo.AntennaHeight - (tx.Elevation + tx.TXLinkAntennaInfo.AntennaHeight),
                     1000 * dist2) * (180.0 / Math.PI);
@@ -404,7 +404,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
             if (rx.RXLinkAntennaInfo.UseAutoTilt)
             {
                 dist1 = 0.0;
-                SphereUtils.GetBearingAndDistance_ALLATIA_Radius(rx.Latitude, rx.Longitude, tx.Latitude, tx.Longitude, ref rxOrient, ref dist1);
+                SphereUtils.GetBearingAndDistance_ALLATIA_Radius(rx.Latitude, rx.Longitude, tx.Latitude, tx.Longitude, out rxOrient, out dist1);
                 rxTilt = Math.Atan2(
                     tx.Elevation + tx.TXLinkAntennaInfo.AntennaHeight - (rx.Elevation + rx.RXLinkAntennaInfo.AntennaHeight),
                     1000 * dist1) * (180.0 / Math.PI);

@@ -503,7 +503,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
                 {
                     double bearing = 0;
                     double distance = 0;
-                    allatia.geoMap.SphereUtils.GetBearingAndDistance_ALLATIA_Radius(grxHead.tx_lat, grxHead.tx_lon, recPositions[i].latitude, recPositions[i].longitude, ref bearing, ref distance);
+                    allatia.geoMap.SphereUtils.GetBearingAndDistance_ALLATIA_Radius(grxHead.tx_lat, grxHead.tx_lon, recPositions[i].latitude, recPositions[i].longitude, out bearing, out distance);
                     if (distance > studyRange)
                     {
                         // Points beyond studyRange get the out-of-range marker -3300, in tenths of
@@ -570,7 +570,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
 
             double bearing = 0;
             double distance = 0;
-            allatia.geoMap.SphereUtils.GetBearingAndDistance_ALLATIA_Radius(grxHead.tx_lat, grxHead.tx_lon, recPos.latitude, recPos.longitude, ref bearing, ref distance);
+            allatia.geoMap.SphereUtils.GetBearingAndDistance_ALLATIA_Radius(grxHead.tx_lat, grxHead.tx_lon, recPos.latitude, recPos.longitude, out bearing, out distance);
             if (distance > studyRange)
             {
                 currGridPOint.xpl_h = -3300;

@@ -118,7 +118,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
                     double bearing = 0;
                     SphereUtils.GetBearingAndDistance_ALLATIA_Radius(recPositions[i].latitude, recPositions[i].longitude,
                         recPositions[i - 1].latitude, recPositions[i - 1].longitude,
-                        ref bearing, ref range);
+                        out bearing, out range);
                     // Running total. Example: steps of 0.5 and 0.7 give 0, 0.5, 1.2.
                     pts[i].dxx_route = pts[i - 1].dxx_route + (float)range;
 
@@ -424,7 +424,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
             if (vp.rayPathList.Count + hp.rayPathList.Count > 0)
             {
                 SphereUtils.GetBearingAndDistance_ALLATIA_Radius(txHead.tx_lat, txHead.tx_lon, recPos.latitude, recPos.longitude,
-                    ref bearing, ref range);
+                    out bearing, out range);
             }
 
             // This point's values stay at -300 (power and field), with zero loss and zero delay

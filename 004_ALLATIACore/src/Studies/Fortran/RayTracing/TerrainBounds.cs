@@ -60,8 +60,8 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
                     double xval = startXPt + p * idealTriangleSideLength;
                     double lat = 0.0, longit = 0.0, elev = 0.0;
                     allatia.terrain.TerrainDBType tdbt = allatia.terrain.TerrainDBType.None;
-                    trm.theProjection.xy2LatDLngD(xval, yval, out lat, out longit);
-                    allatia.terrain.Singleton.GetElevation(lat, longit, out elev, out tdbt);
+                    trm.theProjection.xy2LatDLngD(xval, yval, ref lat, ref longit);
+                    allatia.terrain.Singleton.GetElevation(lat, longit, ref elev, ref tdbt);
                     
                     trm.AddTerElev(elev);
                 }
