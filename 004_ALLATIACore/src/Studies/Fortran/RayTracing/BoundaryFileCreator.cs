@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Text;
 
-using ALLATIA.Core.Map;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Core.Studies;
 using ALLATIA.Core.Tx.Group;

@@ -1,7 +1,6 @@
 using System;
 
 using ALLATIA.Core.Studies;
-using ALLATIA.Core.Map;
 
 namespace ALLATIA.Core.Studies.Fortran.RayTracing
 {
