@@ -8,6 +8,7 @@ using ALLATIA.Core.Link;
 using ALLATIA.Core.Tx;
 using ALLATIA.Core.FileIO.Export.Remcom;
 using static ALLATIA.Core.FileIO.Export.Remcom.PathsToKML;
+using PairInt = AMeshModel.PairInt;
 namespace ALLATIA.Core.Studies.Fortran.RayTracing
 {
     /// <summary>
