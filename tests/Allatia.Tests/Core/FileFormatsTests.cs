@@ -102,6 +102,26 @@ namespace Allatia.Tests.Core
             Assert.StartsWith("isotropic.ant", radFile.Header._AntennaPatternFile);
         }
 
+        [Fact]
+        public void RayFileOfAnotherVersionLoadsNothing()
+        {
+            string rays = Path.Combine(NewProjectDir(), "cache", "rays.dat");
+            File.WriteAllLines(rays, new[] { "rays_v0.9" }.Concat(RayFile.Skip(1)));
+            RayPoints rayPoints = new RayPoints(rays);
+            Assert.False(rayPoints.Load());
+            Assert.Empty(rayPoints.SitePaths);
+        }
+
+        [Fact]
+        public void TruncatedRadFileThrows()
+        {
+            string rad = Path.Combine(NewProjectDir(), "short.rad");
+            WriteRadFile(rad, 3, 4);
+            byte[] bytes = File.ReadAllBytes(rad);
+            File.WriteAllBytes(rad, bytes.Take(bytes.Length - 10).ToArray());
+            Assert.Throws<EndOfStreamException>(() => new RadFile(rad));
+        }
+
         /// <summary>
         /// A RAD file as RadHeader/RadFile read it: the 516-byte header, then per radial its
         /// azimuth and six ints per point.

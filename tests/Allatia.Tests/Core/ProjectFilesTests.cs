@@ -68,5 +68,33 @@ namespace Allatia.Tests.Core
             Assert.True(Project.Load());
             Assert.Equal(3, Project.Instance.version.Minor);
         }
+        [Fact]
+        public void ProjectWithoutFilesReadsNothingAndKeepsDefaults()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(dir);
+            DataPath.SetProjectDir(dir);
+
+            Assert.False(Project.Load());
+            Common common = new Common();
+            Assert.False(common.ReadXML());
+            Assert.Equal(5, common.TerrainDatabase.Sources.Count);
+            Assert.False(new Standard().ReadXML());
+            SiteInfoList sites = new SiteInfoList();
+            Assert.False(sites.ReadXML());
+            Assert.Empty(sites);
+        }
+
+        [Fact]
+        public void BrokenStandardSectionFailsTheReadButKeepsEarlierSections()
+        {
+            string dir = UseSampleProject();
+            string std = Path.Combine(dir, "project.std.xml");
+            File.WriteAllText(std, File.ReadAllText(std).Replace("use256_qam=\"True\"", "use256_qam=\"yes\""));
+
+            Standard standard = new Standard();
+            Assert.False(standard.ReadXML());
+            Assert.Equal("QPSK", standard.DigSysInfo.ModulationType);
+        }
     }
 }
