@@ -1,10 +1,12 @@
 using System.IO;
-using ALLATIA.Core.SystemInfo;
 using ALLATIA.Util;
 using Xunit;
 
 namespace Allatia.Tests.Core
 {
+    // Inside the namespace, so NetWrappers' global OFDMInfo placeholder does not hide it.
+    using ALLATIA.Core.SystemInfo;
+
     /// <summary>
     /// The .amod tables behind link studies and the engine: file round trip, row order and the
     /// choice of a modulation for a C/(I+N).

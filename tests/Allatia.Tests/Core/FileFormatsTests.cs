@@ -2,19 +2,21 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using ALLATIA.Core;
 using ALLATIA.Core.FileIO.Export;
 using ALLATIA.Core.FileIO.KML;
 using ALLATIA.Core.FileIO.MifMid;
 using ALLATIA.Core.FileIO.RAD;
 using ALLATIA.Core.FileIO.Rays;
-using ALLATIA.Core.Tx;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
 using Xunit;
 
 namespace Allatia.Tests.Core
 {
+    // Inside the namespace, so NetWrappers' global placeholders do not hide them.
+    using ALLATIA.Core;
+    using ALLATIA.Core.Tx;
+
     /// <summary>
     /// Job C2: KML, MIF/MID, a measurement file, a RAD file and a ray file made for the run,
     /// written and read through the suite's readers and writers.
