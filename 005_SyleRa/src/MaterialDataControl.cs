@@ -641,13 +641,14 @@ namespace SyleRa
         {
             // Header events (-1) and rows not yet in the list are skipped. New rows reach the list
             // through RowValidated.
-            if (e.RowIndex == -1 || this._Materials == null || e.RowIndex >= this._Materials.Count)
+            // UpdateMaterialType reads the current row, so only a change in the current row is
+            // taken (rows filled in by Rows.Add may raise this for other rows).
+            if (e.RowIndex == -1 || this._Materials == null || e.RowIndex >= this._Materials.Count
+                || this.m_GridViewType.CurrentRow == null || e.RowIndex != this.m_GridViewType.CurrentRow.Index)
             {
                 return;
             }
 
-            // The row index picks the Material, but UpdateMaterialType reads the current row. In
-            // normal cell editing these are the same row.
             Material material = this._Materials[e.RowIndex];
             this.UpdateMaterialType(material);
         }
@@ -786,8 +787,9 @@ namespace SyleRa
 
             Material material = this._Materials[this.m_GridViewType.CurrentRow.Index];
             // Rows past the end of DataRows are new entries. m_GridViewTypeData_RowValidated adds
-            // them.
-            if (e.RowIndex < material.DataRows.Count)
+            // them. UpdateMaterialTypeData reads the current row, so only its changes are taken.
+            if (e.RowIndex < material.DataRows.Count && this.m_GridViewTypeData.CurrentRow != null
+                && e.RowIndex == this.m_GridViewTypeData.CurrentRow.Index)
             {
                 this.UpdateMaterialTypeData(material.DataRows[e.RowIndex]);
             }
