@@ -8,7 +8,7 @@ using System.IO;
 using System.Xml;
 
 using ALLATIA.Core;
-using ALLATIA.CsSignal;
+using Color = System.Drawing.Color;
 
 namespace BraleVio
 {

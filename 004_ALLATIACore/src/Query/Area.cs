@@ -122,7 +122,7 @@ namespace ALLATIA.Core.Query
             // string has no "Ellipse;" entry.
             if (_PolygonFile.Contains("Ellipse;"))
             {
-                ShapeHelper.EllipseData(mifpolyFileListSplit, out a, out b, out h, out k);
+                ShapeHelper.EllipseData(mifpolyFileListSplit, ref a, ref b, ref h, ref k);
             }
 
             CodecBaseDouble codec = (CodecBaseDouble)def.CodecDouble;
@@ -227,7 +227,7 @@ namespace ALLATIA.Core.Query
         {
             double convertSquareArea = squareAreaInKMorM;
             //if we want Imperial system, we need to convert...
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.Imperial)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 //period of fence between metric and imperial
                 if (this._GridSpacingOrig >= METER_BREAK_GRID_SPACING)
@@ -261,7 +261,7 @@ namespace ALLATIA.Core.Query
             // The area of one cell is the working spacing squared. For example, a 30 spacing gives
             // 900 per cell.
             double pxArea = Math.Pow((double)_GridSpacing, 2);
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
             String unitStrM = isMetric ? " m^2" : " ft^2";
             //should be >= otherwise area starts to break down in small areas
@@ -348,7 +348,7 @@ namespace ALLATIA.Core.Query
             // MLS studies count cells by best-server id instead of by result value.
             bool isMLSStudy = def.Properties.Equals("MLS1") || def.Properties.Equals("MLS2");
 
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
             String unitStrM = isMetric ? " m^2" : " ft^2";
             //should be >= otherwise area starts to break down in small areas
@@ -477,7 +477,7 @@ namespace ALLATIA.Core.Query
             // then per-server lines are appended in that order.
             List<string> header = base.ToStringList();
 
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
             String unitStrM = isMetric ? " m^2" : " ft^2";
             //should be >= otherwise area starts to break down in small areas
@@ -584,7 +584,7 @@ namespace ALLATIA.Core.Query
             temp.Add("Maximum value:" + _StudyResult.AreaCoverageData.MaxValue.ToString("F1", System.Globalization.CultureInfo.InvariantCulture).PadLeft(8));
             temp.Add("All areas based on study grid cell counts in query area: ");
 
-            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric;
+            bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
             String unitStrM = isMetric ? " m^2" : " ft^2";
             //should be >= otherwise area starts to break down in small areas
