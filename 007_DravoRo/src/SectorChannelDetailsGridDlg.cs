@@ -539,7 +539,7 @@ namespace DravoRo
                 }
                 catch (CPTException cptEx)
                 {
-                    if (cptEx.ExceptionType == CPTExceptionEnum.CPT_FileNameMissing)
+                    if (cptEx.ExceptionType == CPTExceptionEnum.NoFileFound)
                     {
                         return "The CPT file name " + cptFileName + " was not found for sector " + flatInfo.SectorID + ".\n";
                     }
@@ -706,7 +706,7 @@ namespace DravoRo
                 }
                 catch (CPTException cptEx)
                 {
-                    if (cptEx.ExceptionType == CPTExceptionEnum.CPT_FileNameMissing)
+                    if (cptEx.ExceptionType == CPTExceptionEnum.NoFileFound)
                     {
                         msg += "The CPT file name " + cptFileName + " was not found for sector " + flat.SectorID + " and will not be displayed.\n";
                         badRows.Add(flat.SiteID + "_" + flat.SectorID);
