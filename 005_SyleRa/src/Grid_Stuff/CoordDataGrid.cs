@@ -306,7 +306,7 @@ namespace SyleRa.Grid_Stuff
 
                 foreach (ALLATIA.Geo.LatLng.LatLngHeightPt coord in coords)
                 {
-                    datum.convertFromWGS84(coord.latitude, coord.longitude, ref lat, ref lng);
+                    datum.convertFromWGS84(coord.latitude, coord.longitude, out lat, out lng);
                     double easting = 0, northing = 0;
                     // Uses a zone-based transverse Mercator with scale 0.9996 in the selected
                     // datum. The zone is chosen by the projection and stored per column.
@@ -328,7 +328,7 @@ namespace SyleRa.Grid_Stuff
 
                 foreach (ALLATIA.Geo.LatLng.LatLngHeightPt coord in coords)
                 {
-                    datum.convertFromWGS84(coord.latitude, coord.longitude, ref lat, ref lng);
+                    datum.convertFromWGS84(coord.latitude, coord.longitude, out lat, out lng);
                     double easting = 0, northing = 0;
                     int eye = 0;
 
@@ -367,7 +367,7 @@ namespace SyleRa.Grid_Stuff
                 {
                     // The UK grid works on OSGB36-based latitude/longitude, so input is converted
                     // from WGS84 with that grid's own datum and the caller's datum is ignored.
-                    allatia.geoMap.blockProjections.UK_NationalGrid.Datum_OSGS36.convertFromWGS84(coord.latitude, coord.longitude, ref uklat, ref uklong);
+                    allatia.geoMap.blockProjections.UK_NationalGrid.Datum_OSGS36.convertFromWGS84(coord.latitude, coord.longitude, out uklat, out uklong);
 
                     bool bResult = true;
                     string outName = "";
@@ -753,7 +753,7 @@ namespace SyleRa.Grid_Stuff
                 if (datum != null)
                 {
                         datum.convertToWGS84(lats[row], lngs[row], 0.0,
-                            ref latTemp, ref lngTemp, ref heightTemp);                    
+                            out latTemp, out lngTemp, out heightTemp);                    
                 }
                 else
                 {
@@ -827,7 +827,7 @@ namespace SyleRa.Grid_Stuff
                     // Terrain is queried again after the cell is set, so the tooltip shows bare
                     // terrain even when the cell includes building height.
                     allatia.terrain.Singleton.GetElevation(coords[x].latitude, coords[x].longitude, ref terrain, ref db);
-                    allatia.features.Singleton.Get_building_height(coords[x].latitude,coords[x].longitude, ref building, ref rID);
+                    allatia.features.Singleton.Get_building_height(coords[x].latitude,coords[x].longitude, out building, out rID);
 
                     string toolTip = "Terrain elevation: " + (terrain * MapPrefInfo.CALC_M_FT).ToString("F2") + (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC ? " m" : " ft")
                         + "\nBuilding height: " + (building * MapPrefInfo.CALC_M_FT).ToString("F2") + (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC ? " m" : " ft");
@@ -859,7 +859,7 @@ namespace SyleRa.Grid_Stuff
             allatia.terrain.Singleton.GetElevation(latDeg, lonDeg, ref elevation, ref db);
             if (bldOpt == EnhancedElevationTypeStrings[1])
             {
-                allatia.features.Singleton.Get_building_height(latDeg,lonDeg, ref building, ref rID);
+                allatia.features.Singleton.Get_building_height(latDeg,lonDeg, out building, out rID);
                 elevation += building;
             }  
            
