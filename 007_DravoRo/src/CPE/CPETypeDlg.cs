@@ -124,6 +124,10 @@ namespace DravoRo.CPE
                 return;
             }
 
+            // The link template choices go in first: adding the first tab can already select it
+            // and set the template index.
+            _cbLinkTemplate.Items.AddRange(LinkTemplateNames.ToArray());
+
             // Add the tabs according to the number of CPE types and make a local copy
             // of the data.
             int tabCnt = 0;
@@ -149,7 +153,6 @@ namespace DravoRo.CPE
             foreach (var item in _CPETypes)
                 _CPETypeBindingSource.Add(item);
 
-            _cbLinkTemplate.Items.AddRange(LinkTemplateNames.ToArray());
             // This needs at least one type to have been read, LinkTemplateNames to be set, and
             // LinkTemplateId to be a valid combo index; otherwise the indexer or SelectedIndex
             // throws.
