@@ -6,7 +6,7 @@ namespace SyleRa.Grid_Stuff
 	using System.ComponentModel;
 	using System.Collections.Generic;
 	using System.Linq;
-	using System.Linq.Dynamic;
+	using System.Linq.Dynamic.Core;
 	using System.Reflection;
 
 
@@ -358,7 +358,7 @@ namespace SyleRa.Grid_Stuff
 			if(null != pALLATIABase)
 			{
 				// Marked new so that deleting it again before saving keeps it out of DeletedItems.
-				pALLATIABase.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.OST_New;
+				pALLATIABase.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Added;
 			}
 			// Check for Templates/Special Data Content
 			ALLATIA.Core.Flattened.CPEInfoFlattened cpeF = e.NewObject as ALLATIA.Core.Flattened.CPEInfoFlattened;
@@ -384,11 +384,11 @@ namespace SyleRa.Grid_Stuff
 				// row index 2.
 				if(0 == this.Count % 2)  // Either 0 or Even
 				{
-					linkF.SetDataFromTemplateXML(m_SpecialData, ALLATIA.Core.Flattened.LinkInfoFlattened.LinkDirType.LNK_TX);
+					linkF.SetDataFromTemplateXML(m_SpecialData, ALLATIA.Core.Flattened.LinkInfoFlattened.LinkDirType.FIRST);
 				}
 				else
 				{  // Odd
-					linkF.SetDataFromTemplateXML(m_SpecialData, ALLATIA.Core.Flattened.LinkInfoFlattened.LinkDirType.LNK_RX);
+					linkF.SetDataFromTemplateXML(m_SpecialData, ALLATIA.Core.Flattened.LinkInfoFlattened.LinkDirType.SECOND);
 					// In case we have multiple pairs of end-points for same site...
 					ALLATIA.Core.Flattened.LinkInfoFlattened prevLink = this[this.Count - 1] as ALLATIA.Core.Flattened.LinkInfoFlattened;
 					if(null != prevLink)
@@ -423,11 +423,11 @@ namespace SyleRa.Grid_Stuff
 			{
 				// Only records that already existed are kept in DeletedItems. New ones are just
 				// dropped.
-				if(ALLATIA.Core.ALLATIABaseObject.ObjectStateType.OST_New != pObj.ObjectState)
+				if(ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Added != pObj.ObjectState)
 				{
 					m_DeletedList.Add(this[index]);
 				}
-				pObj.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.OST_Deleted;
+				pObj.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Deleted;
 				this.m_OrigList.Remove(this[index]);
 			}
 			base.RemoveItem(index);
