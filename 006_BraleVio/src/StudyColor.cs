@@ -109,7 +109,7 @@ namespace BraleVio
                     int red = ((50 * (r.Next(255) + 1)) % 255);
                     int blue = ((5 * (r.Next(255) + 1)) % 255);
                     int green = ((2 * (r.Next(255) + 1)) % 255);
-                    ALLATIAColor.M_SymbolType symbolType = ALLATIAColor.M_Symbol.GetSymbol("SOLID");
+                    ALLATIA.Core.ALLATIAColor.M_SymbolType symbolType = ALLATIA.Core.ALLATIAColor.M_Symbol.GetSymbol("SOLID");
                     Color c = Color.FromArgb(red, blue, green);
                     StudySymbolColorRow colorRow = new StudySymbolColorRow(c, symbolType, isDiscreteType);
                     // Discrete rows get no threshold value.

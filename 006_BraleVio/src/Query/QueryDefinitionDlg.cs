@@ -22,7 +22,6 @@ namespace BraleVio.Query
     using ALLATIA.Core.ALLATIAColor;
     using ALLATIA.Core.Query;
     using ALLATIA.Core.StudyInfo;
-    using ALLATIA.Core.SymbolDefinitions;
     using ALLATIA.Geo;
     using ALLATIA.Util;
     using ALLATIA.Util.Help;
@@ -663,14 +662,14 @@ namespace BraleVio.Query
             WindowState = FormWindowState.Normal;
             // The type is checked against the current radio selection, because Done picks it from
             // the radios when the drawing finishes.
-            if ((queryType == DB.QueryType.Clutter) && !_rbClutter.Checked)
+            if ((queryType == DB.QueryType.CLUTTER) && !_rbClutter.Checked)
             {
                 MessageBox.Show("Not currently set to run a Clutter Query.", "Clutter Query Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
-            if ((queryType == DB.QueryType.Terrain) && !_rbTerrain.Checked)
+            if ((queryType == DB.QueryType.TERRAIN) && !_rbTerrain.Checked)
             {
                 MessageBox.Show("Not currently set to run a Terrain Query.", "Terrain Query Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -707,7 +706,7 @@ namespace BraleVio.Query
                 fileName = DataPath.GetProjectDir() + "query_poly.bna"; // Always same name for irregular polygon queries
             }
 
-            if (queryType == DB.QueryType.Clutter)
+            if (queryType == DB.QueryType.CLUTTER)
             {
                 _ClutterQuery = new ALLATIA.Core.Query.Clutter(_ViewIndex, fileName, ClutterColorMap);
                 ALLATIA.Core.Query.Study.StudyResult studyResult = _ClutterQuery.RunQuery();
@@ -850,7 +849,7 @@ namespace BraleVio.Query
                 else
                 {
                     var dbQuery = new ModalWaitDelegateForDB(DbQuery);
-                    Invoke(dbQuery, _rbClutter.Checked ? DB.QueryType.Clutter : DB.QueryType.Terrain); // This is done synchronously to the caller (waits for inner function to complete/return before returning).
+                    Invoke(dbQuery, _rbClutter.Checked ? DB.QueryType.CLUTTER : DB.QueryType.TERRAIN); // This is done synchronously to the caller (waits for inner function to complete/return before returning).
                 }
                 return;
             }
@@ -948,7 +947,7 @@ namespace BraleVio.Query
                         if (_rbAreaStudy.Checked)
                             AreaStudyQuery();
                         else
-                            DbQuery(_rbClutter.Checked ? DB.QueryType.Clutter : DB.QueryType.Terrain);
+                            DbQuery(_rbClutter.Checked ? DB.QueryType.CLUTTER : DB.QueryType.TERRAIN);
 
                         return;
                     }
@@ -1024,7 +1023,7 @@ namespace BraleVio.Query
                         if (_rbAreaStudy.Checked)
                             AreaStudyQuery();
                         else
-                            DbQuery(_rbClutter.Checked ? DB.QueryType.Clutter : DB.QueryType.Terrain);
+                            DbQuery(_rbClutter.Checked ? DB.QueryType.CLUTTER : DB.QueryType.TERRAIN);
 
                         return;
                     }
@@ -1060,7 +1059,7 @@ namespace BraleVio.Query
                 if (_rbAreaStudy.Checked)
                     AreaStudyQuery();
                 else
-                    DbQuery(_rbClutter.Checked ? DB.QueryType.Clutter : DB.QueryType.Terrain);
+                    DbQuery(_rbClutter.Checked ? DB.QueryType.CLUTTER : DB.QueryType.TERRAIN);
             }
             catch (Exception ex)
             {

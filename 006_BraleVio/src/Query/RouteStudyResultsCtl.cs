@@ -67,11 +67,11 @@ namespace BraleVio.Query
         /// <param name="e"></param>
         private void _gridTxResults_Load(object sender, EventArgs e)
         {
-            m_Details.AddTextColumn("Latitude", 10, true, -1, readOnly: true);
-            m_Details.AddTextColumn("Longitude", 6, true, -1, readOnly: true);
+            m_Details.AddTextColumn("Latitude", 10, true, -1, true);
+            m_Details.AddTextColumn("Longitude", 6, true, -1, true);
 
-            m_Details.AddTextColumn("Server 1", 6, true, -1, readOnly: true);
-            m_Details.AddTextColumn("Server 1 Result", 6, true, -1, readOnly: true);
+            m_Details.AddTextColumn("Server 1", 6, true, -1, true);
+            m_Details.AddTextColumn("Server 1 Result", 6, true, -1, true);
             m_Details.AddTextColumn("ObjectState", 30, true, -1, false);
 
             _DataSourceResults = new SortableBindList<QueryResultsRoute>();
@@ -127,7 +127,7 @@ namespace BraleVio.Query
         protected override void UpdateUnitsColumn(String units)
         {
             GridInfoData degGrid = new GridInfoData();
-            degGrid.AddTextColumn("Server 1 Result " + '(' + units + ')', 10, true, -1, readOnly: true);
+            degGrid.AddTextColumn("Server 1 Result " + '(' + units + ')', 10, true, -1, true);
             // Index 3 is the fourth column added in the grid's Load handler, "Server 1 Result";
             // only that column's header gains the units suffix, so reordering the columns there
             // moves the suffix to another column.
