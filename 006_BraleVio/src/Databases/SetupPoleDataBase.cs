@@ -764,7 +764,7 @@ namespace BraleVio.Databases
 			msg = "";
 			int rowCount = dt.Rows.Count;
 			int columnCount = dt.Columns.Count;
-			List<string[]> LSA = dt.ConvertDataTableToStringArrayList();
+			List<string[]> LSA = CSV.ConvertDataTableToStringArrayList(dt);
 			polePtList = new List<PolePt>(rowCount);
 
 			// import header

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.IO;
 using allatia.geoMap;
-using ALLATIA.ViewDlg;
 using ALLATIA.WinUtil;
 using XYZDbl = ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.XYZDbl;
 
