@@ -24,11 +24,11 @@ namespace BraleVio
             m_cbMimo = new ComboBox();
             m_cbMimo.DropDownStyle = ComboBoxStyle.DropDownList;
             m_cbMimo.Location = new System.Drawing.Point(12, ClientSize.Height - 30);
-            m_cbMimo.Size = new System.Drawing.Size(120, 21);
+            m_cbMimo.Size = new System.Drawing.Size(150, 21);
             m_cbMimo.SelectedIndexChanged += new EventHandler(Recalculate);
             Button mimo = new Button();
             mimo.Text = "MIMO...";
-            mimo.Location = new System.Drawing.Point(140, ClientSize.Height - 31);
+            mimo.Location = new System.Drawing.Point(168, ClientSize.Height - 31);
             mimo.Click += new EventHandler(mimo_Click);
             Controls.Add(m_cbMimo);
             Controls.Add(mimo);
