@@ -175,7 +175,7 @@ namespace AMeshModel
                      // Symbol is centred at half the row height, e.g. a 48-pixel row gives size 24
                      // drawn 24 pixels down.
                      mb.symbolSize = h / 2;
-                     mb.drawAt(e.Graphics, X, Y, new ALLATIA.Core.Color(Color.Black));
+                     mb.drawAt(e.Graphics, X, Y, Color.Black);
                  }
             }
         }
@@ -189,7 +189,7 @@ namespace AMeshModel
             int Y = R.Height / 2;
             int X = R.Width / 2;
             MeterTypeSymbol mb = new MeterTypeSymbol(theID,theSymbol,(double)theFontSize,true);
-            mb.drawAt(g, X, Y,new ALLATIA.Core.Color(theColor));
+            mb.drawAt(g, X, Y,theColor);
         }
     }
 }

@@ -3915,7 +3915,7 @@ namespace AMeshModel
         /// </summary>
         private void Bump()
         {
-            var buildVersion = new ALLATIA.Util.Version(ProgTypeAndOptions.Version);
+            var buildVersion = ProgTypeAndOptions.Version;
             var needToUpgrade = this.version.LessThan(buildVersion);
             if (!needToUpgrade) { return; }
 

@@ -47,7 +47,7 @@ namespace AMeshModel
                 // OK.
                 msp.theFontSize = (int) statusDisplay.size;
                 msp.theShow = statusDisplay.show;
-                msp.theColor = statusDisplay.colour.ManagedColor;
+                msp.theColor = statusDisplay.colour;
                 msp.theSymbol = statusDisplay.symbol;
                 msp.Label = statusDisplay.label;
                 msp.Dock = DockStyle.Top;
@@ -80,7 +80,7 @@ namespace AMeshModel
                 StatusDisplay statusDisplay = this.displayStates[i];
                 statusDisplay.size = msp.theFontSize;
                 statusDisplay.show = msp.theShow;
-                statusDisplay.colour = new ALLATIA.Core.Color(msp.theColor);
+                statusDisplay.colour = msp.theColor;
                 statusDisplay.symbol = msp.theSymbol;
             }
         }

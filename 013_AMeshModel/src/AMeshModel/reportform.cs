@@ -664,7 +664,7 @@ namespace AMeshModel
                         (decimal)en.longitude,
                         (decimal)st.latitude,
                         (decimal)en.latitude,
-                        lineWidth, lineType, z.Color.ManagedColor);
+                        lineWidth, lineType, z.Color);
                 }
             }
 

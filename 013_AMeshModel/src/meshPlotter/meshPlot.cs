@@ -528,7 +528,7 @@ namespace meshPlotter
                 for (int i = 0; i < maxMapIndx; i++)
                 {
                     var entry = cMap.get(i);
-                    Color color = entry.Color.ManagedColor;
+                    Color color = entry.Color;
                     brushes.Add(new SolidBrush(color));
 
                 }
@@ -593,7 +593,7 @@ namespace meshPlotter
                 for (int i = 0; i < maxMapIndx; i++)
                 {
                     var entry = cMap.get(i);
-                    Color color = entry.Color.ManagedColor;
+                    Color color = entry.Color;
                     brushes.Add(new SolidBrush(color));
 
                 }
@@ -615,9 +615,9 @@ namespace meshPlotter
             List<StatusDisplay> statusList = styleInfoPair.StatusSymbols;
             if (statusList.Count > 0) 
                     sd = statusList[0];
-            else sd = new StatusDisplay("", new ALLATIA.Core.Color(Color.HotPink));
+            else sd = new StatusDisplay("", Color.HotPink);
 
-            SolidBrush nonRoutedBrush = new SolidBrush(sd.colour.ManagedColor);
+            SolidBrush nonRoutedBrush = new SolidBrush(sd.colour);
 
             float x, y;
             int hops;
@@ -649,7 +649,7 @@ namespace meshPlotter
                 for (int i = 0; i < maxMapIndx; i++)
                 {
                     var entry = cMap.get(i);
-                    Color color = entry.Color.ManagedColor;
+                    Color color = entry.Color;
                     brushes.Add(new Pen(color));
                 }
             }//if there's a valid colormap
@@ -700,7 +700,7 @@ namespace meshPlotter
             if (maxMapIndx > 0)
             {
                 var entry = cMap.get(txIndx % maxMapIndx);
-                Color color = entry.Color.ManagedColor;
+                Color color = entry.Color;
                 p = new Pen(color);
             }//if there's a valid colormap
 
