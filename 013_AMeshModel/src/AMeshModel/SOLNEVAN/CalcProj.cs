@@ -143,9 +143,9 @@ namespace AMeshModel.SOLNEVAN {
 
     class grid {
 
-        int cellsWide, cellsHigh;
-        int halfCellx, halfCelly;
-        double gridSpace;
+        internal int cellsWide, cellsHigh;
+        internal int halfCellx, halfCelly;
+        internal double gridSpace;
         double inverseGS;
         internal int maxIndex;
         /// <summary>
