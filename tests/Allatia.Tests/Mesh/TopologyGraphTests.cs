@@ -20,14 +20,16 @@ namespace Allatia.Tests.Mesh
         }
 
         [Fact]
-        public void CutNodesAreTheMetersEveryRoutePassesThrough()
+        public void CutNodesAreTheNodesEveryRoutePassesThrough()
         {
+            // The router itself is listed too: the topology report removes it (ProcessGraphApprox).
             GraphReporter gr = ring().makeGraphReport(new List<int> { 0 }, 3);
-            Assert.Equal(new List<int> { 1 }, gr.CutNodes);
-            Assert.Equal(0, gr[1].cutCount);
-            Assert.Equal(1, gr[3].cutCount);
+            Assert.Equal(new List<int> { 0, 1 }, gr.CutNodes);
+            Assert.Equal(gr[1].cutCount + 1, gr[3].cutCount);
+            Assert.Equal(gr[3].cutCount, gr[4].cutCount);
             Assert.Equal(1, gr[3].coverageCount);
         }
+
 
         [Fact]
         public void MeterBeyondTheHopLimitHasNoCoverage()

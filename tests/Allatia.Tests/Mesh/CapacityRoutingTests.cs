@@ -1,0 +1,94 @@
+using System.Collections.Generic;
+using System.Linq;
+using AMeshModel;
+using Xunit;
+
+namespace Allatia.Tests.Mesh
+{
+    /// <summary>
+    /// The capacity limits of capacity-limited routing (job M7), run in the order the routing
+    /// form's forward calculation uses: router 1; meters 2..5 in a line from it, meter 6 with no
+    /// link at all, meters 7 and 8 linked only to each other.
+    /// </summary>
+    public class CapacityRoutingTests
+    {
+        static Edgez edge(int a, int b, double power)
+        {
+            Edgez e = new Edgez(a, b, false);
+            e.setPower(power);
+            return e;
+        }
+
+        static CapacityCalc run(int routerLimit, int meterLimit, int hopLimit, List<Edgez> mm = null)
+        {
+            var tm = new List<Edgez> { edge(1, 2, 10) };
+            mm = mm ?? new List<Edgez> { edge(2, 3, 8), edge(3, 4, 8), edge(4, 5, 8), edge(7, 8, 9) };
+            // no repeaters: the first repeater index lies past the last
+            CapacityCalc cc = new CapacityCalc(1, 100, 99, tm, new List<Edgez>(), mm, new List<Edgez>());
+            cc.edgeToMeterType = Enumerable.Range(2, 7).ToDictionary(i => i, i => 0);
+            cc.SymmetrizeAndSortLists();
+            CapacityRouting cr = new CapacityRouting { routerLimit = routerLimit, meterLimit = meterLimit, HoppingMax = hopLimit };
+            cc.setRunParameters(cr);
+            cc.SetOptionalRepeaters(false);
+            cc.SetVetoList(new List<int>());
+            Assert.True(cc.setupAllHoppingPairsWithVetoList());
+            cc.SetupMeterConnectTableList();
+            cc.AddAllMeterToTableInOneGo();
+            cc.SortMeterConnectingTable();
+            cc.CreateMeterPriorityList(cc.getfirstRepeaterWithOffset());
+            cc.ConstructChainsfromPriorityList(new List<int>(), null);
+            return cc;
+        }
+
+        static List<int> chained(CapacityCalc cc) { return cc.goodMeterChains.SelectMany(c => c.meterIDS).OrderBy(i => i).ToList(); }
+
+        [Fact]
+        public void MetersChainOntoTheRouterAndUnlinkedMetersAreIsolated()
+        {
+            CapacityCalc cc = run(100, 10, 7);
+            Assert.Equal(new List<int> { 2, 3, 4, 5 }, chained(cc));
+            Assert.Equal(1, cc.goodMeterChains[0].parentIndices[0]);
+            Assert.Equal(new List<int> { 6 }, cc.RF_IsolatedPtsList);
+            Assert.Equal(new List<int> { 6, 7, 8 }, cc.IsolatedPtsList.OrderBy(i => i).ToList());
+            Assert.Empty(cc.failedMeters);
+        }
+
+        [Fact]
+        public void HopLimitLeavesFartherMetersFailed()
+        {
+            CapacityCalc cc = run(100, 10, 2);
+            Assert.Equal(new List<int> { 2, 3, 4 }, chained(cc));
+            Assert.Equal(new List<int> { 5 }, cc.failedMeters);
+        }
+
+        [Fact]
+        public void RouterLimitCapsTheMetersServed()
+        {
+            CapacityCalc cc = run(2, 10, 7);
+            Assert.Equal(new List<int> { 2, 3 }, chained(cc));
+            Assert.Equal(2, cc.ServerLoading[1]);
+            Assert.Equal(new List<int> { 4, 5 }, cc.failedMeters.OrderBy(i => i).ToList());
+        }
+
+        [Fact]
+        public void MeterLimitCapsChildrenPerMeter()
+        {
+            // meter 2 hears 3, 4 and 5 directly; with room for one child only the strongest joins
+            var star = new List<Edgez> { edge(2, 3, 5), edge(2, 4, 9), edge(2, 5, 7) };
+            CapacityCalc cc = run(100, 1, 7, star);
+            Assert.Equal(new List<int> { 2, 4 }, chained(cc));
+        }
+
+        [Fact]
+        public void AssignmentCutsAChainToTheRoomLeft()
+        {
+            CapacityCalc cc = run(100, 10, 7);
+            cc.InitializeServerAssignment(true, false, new[] { false, true }, 3);
+            cc.MakeAssignmenstForGoodChains();
+            int unassigned;
+            cc.GetAssignmentStats(cc.ServerLoading, out unassigned);
+            Assert.Equal(3, cc.goodMeterChains[0].partialAssignment);
+            Assert.Equal(1, unassigned);
+        }
+    }
+}
