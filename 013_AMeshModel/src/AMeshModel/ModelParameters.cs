@@ -6,6 +6,7 @@ using SyleRa.Grid_Stuff;
 using allatia.areaStudy;
 using allatia.mxxData;
 using allatia.mxxHeader;
+using allatia.sphericalGeometry;
 using allatia.transmitter;
 using BraleVio;
 using AMeshModel.Meters;

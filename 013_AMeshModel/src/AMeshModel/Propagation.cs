@@ -865,7 +865,7 @@ namespace AMeshModel
                 PolarizationAxisType p_axis = PolarizationAxisType.VERTICAL;
                 TxSpec txs = new TxSpec(p1.latitude, p1.longitude, p1_height, height1, maxRadKM, freq, p_axis);
                 bool wall_crossing = true;
-                PropModel propModel = new PropModel(propIndex, txs, spaceKM, wall_crossing,false);
+                allatia.propModel.PropModel propModel = new allatia.propModel.PropModel(propIndex, txs, spaceKM, wall_crossing,false);
                
                 RemoteHeight.Type hgtType = RemoteHeight.Type.GROUND;
                 // this call is slooooow SLOW!!!!!

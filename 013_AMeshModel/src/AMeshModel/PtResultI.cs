@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using allatia.geoMap;
 using ALLATIA.Geo.LatLng;
 
 namespace AMeshModel

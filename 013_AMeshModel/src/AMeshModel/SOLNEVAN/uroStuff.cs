@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Core.SmartGrid;
+using allatia.geoMap;
 using ALLATIA.Util;
 using System.Xml.Serialization;
 
