@@ -673,7 +673,7 @@ namespace AMeshModel
                             foreach (Point2d pdw in holder)
                             {
                                 LatLongPt tempPt = new LatLongPt();
-                                proj.xy2LatDLngD(pdw.X, pdw.Y, out tempPt.latitude, out tempPt.longitude);
+                                proj.xy2LatDLngD(pdw.X, pdw.Y, ref tempPt.latitude, ref tempPt.longitude);
                                 if (sabf.PointIsIn(tempPt))
                                 {
                                     LatLongPt usePt = new LatLongPt(tempPt.latitude, tempPt.longitude);
@@ -714,7 +714,7 @@ namespace AMeshModel
                             // through collection is not kept.
                             CreateMeterPoints.Point2d p = GetPointInside(mcs[i], this.random, out collection);
                             LatLongPt latLongPt = new LatLongPt();
-                            proj.xy2LatDLngD(p.X, p.Y, out latLongPt.latitude, out latLongPt.longitude);
+                            proj.xy2LatDLngD(p.X, p.Y, ref latLongPt.latitude, ref latLongPt.longitude);
                             if (sabf.PointIsIn(latLongPt))
                             {
                                 buildingPts.Add(latLongPt);
@@ -753,7 +753,7 @@ namespace AMeshModel
                             double distance = getMarsagliaPolarMethodGaussian(random, offsetMeanM, offsetStdDevM);
                             Point2d p = GetPointOutside(mcs[i], distance, random);
                             LatLongPt latLongPt = new LatLongPt();
-                            proj.xy2LatDLngD(p.X, p.Y, out latLongPt.latitude, out latLongPt.longitude);
+                            proj.xy2LatDLngD(p.X, p.Y, ref latLongPt.latitude, ref latLongPt.longitude);
                             if (sabf.PointIsIn(latLongPt))
                             {
                                 buildingPts.Add(latLongPt);

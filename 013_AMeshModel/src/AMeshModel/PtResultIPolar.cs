@@ -40,7 +40,7 @@ namespace AMeshModel
         {
             double xx = (1000 * radius) * Math.Cos(theta);
             double yy = (1000 * radius) * Math.Sin(theta);
-            proj.xy2LatDLngD(xx, yy, out this.latitude, out this.longitude);
+            proj.xy2LatDLngD(xx, yy, ref this.latitude, ref this.longitude);
             this.x = (float)(xx*.001);
             this.y = (float)(yy*.001);            
         }
@@ -110,8 +110,8 @@ namespace AMeshModel
             double dxx = (x * factor);
             double dyy = (y * factor);
 
-            double la, lb;
-            proj.xy2LatDLngD(dxx, dyy, out la, out lb);
+            double la = 0, lb = 0;
+            proj.xy2LatDLngD(dxx, dyy, ref la, ref lb);
             return new LatLongPt (la,lb);
         }
 
@@ -135,8 +135,8 @@ namespace AMeshModel
             double dyy = (y * 1000 * fac);
 
 
-            double la, lb;
-            proj.xy2LatDLngD(dxx, dyy, out la, out lb);
+            double la = 0, lb = 0;
+            proj.xy2LatDLngD(dxx, dyy, ref la, ref lb);
             return new LatLongPt(la, lb);
 
         }

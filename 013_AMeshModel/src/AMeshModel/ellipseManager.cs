@@ -163,7 +163,7 @@ namespace AMeshModel
             double thetappqq = Math.Atan2(qy - py, qx - px);
             double currentAngle = 0;
             double xx, yy;
-            double currentLat, currentLong;
+            double currentLat = 0, currentLong = 0;
 
             // Floating error in the angle increment can leave this loop with one point more or
             // fewer than numPts.
@@ -171,7 +171,7 @@ namespace AMeshModel
             {
                 xx = distrad * Math.Cos(currentAngle) * Math.Cos(thetappqq) - ys * Math.Sin(currentAngle) * Math.Sin(thetappqq);
                 yy = distrad * Math.Cos(currentAngle) * Math.Sin(thetappqq) + ys * Math.Sin(currentAngle) * Math.Cos(thetappqq);
-                transverseMercatorProjection.xy2LatDLngD(xx, yy, out currentLat, out currentLong);
+                transverseMercatorProjection.xy2LatDLngD(xx, yy, ref currentLat, ref currentLong);
                 retlist.Add(new LatLongPt(currentLat, currentLong));
 
                 currentAngle += incrementrad;

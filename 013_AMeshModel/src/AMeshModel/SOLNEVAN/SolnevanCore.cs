@@ -130,8 +130,9 @@ namespace AMeshModel.SOLNEVAN
                 int cy = kv.Key / theGrid.cellsWide;
                 double x = (cx - theGrid.halfCellx - 0.5) * theGrid.gridSpace;
                 double y = (cy - theGrid.halfCelly - 0.5) * theGrid.gridSpace;
-                double lat, lng;
-                centerTMProjection.xy2LatDLngD(x * 1000.0, y * 1000.0, out lat, out lng);
+                double lat = 0, lng = 0;
+                centerTMProjection.xy2LatDLngD(x * 1000.0, y * 1000.0, ref lat, ref lng);
+
                 result[new LatLongXYID(lat, lng, x, y, kv.Key)] = kv.Value;
             }
             return result;
