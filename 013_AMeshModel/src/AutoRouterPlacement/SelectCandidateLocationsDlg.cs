@@ -204,11 +204,11 @@ namespace AutoRouterPlacement
             // If no radio button is checked, candidateType keeps its earlier value; if several
             // are, the last check wins.
             if (rb_use_tx_group.Checked)
-                the_auto_placement.candidateType = CandidateType.POINTS_FROM_GROUP;
+                the_auto_placement.candidateType = CandidateType.Group;
             if (rb_create_from_file.Checked)
-                the_auto_placement.candidateType = CandidateType.POINTS_FROM_FILE;
+                the_auto_placement.candidateType = CandidateType.File;
             if (rb_use_pole_file.Checked)
-                the_auto_placement.candidateType = CandidateType.POINTS_FROM_POLES;
+                the_auto_placement.candidateType = CandidateType.PoleDatabase;
             the_auto_placement.selected_template = cb_template.SelectedIndex;
             // Null when the combo has no selection.
             the_auto_placement.selected_tx_group = (String)cb_tx_group.SelectedItem;

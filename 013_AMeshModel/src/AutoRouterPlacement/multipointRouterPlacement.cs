@@ -212,7 +212,7 @@ namespace AutoRouterPlacement
                     string s = r.Name + " antenna height:" + r.AntennaHeight.ToString("f2");
                     if (r.CoPolarizedAntennaType == ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfo.AntennaType.ISOTROPIC)
                         s += " using  isotropic antenna pattern";
-                    if (r.CoPolarizedAntennaType == ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfo.AntennaType.PATTERN)
+                    if (r.CoPolarizedAntennaType == ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfo.AntennaType.USE_FILE)
                         s += " using pattern " + r.CoPolarizedAntennaPatternFile;
 
                     cbRemoteUnit.Items.Add(s);
@@ -293,7 +293,7 @@ namespace AutoRouterPlacement
 
             bool buildings = false;
             var heightReference = theActiveRemote.HeightReferenceType;
-            buildings = (heightReference == ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfo.HeightReferenceTypes.BUILDING);
+            buildings = (heightReference == ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfo.HeightReferenceTypes.TRN_BLDG);
 
             List<CPEForLeveling> lis = new List<CPEForLeveling>();
             bool useLatLongOrder = false;  // it was use lat LON order UNTIL noon 15 July 2020
@@ -382,7 +382,7 @@ namespace AutoRouterPlacement
 
             bool buildings = false;
             var heightReference = theActiveRemote.HeightReferenceType;
-            buildings = (heightReference == ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfo.HeightReferenceTypes.BUILDING);
+            buildings = (heightReference == ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfo.HeightReferenceTypes.TRN_BLDG);
 
 
             List<CPEForLeveling> lis = new List<CPEForLeveling>();
