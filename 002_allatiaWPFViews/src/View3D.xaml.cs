@@ -482,27 +482,27 @@ namespace allatia.WPFViews
             model.SetValue(floorDP, name);
             if (!isHorizontal)
             {
-                tmpCorners.Add(new Point3D(-0.5 * width, 0 * yOffSet, -0.5 * width) - position);
-                tmpCorners.Add(new Point3D(0.5 * width, 0 * yOffSet, -0.5 * width) - position);
-                tmpCorners.Add(new Point3D(-0.5 * width, 1 * yOffSet, -0.5 * width) - position);
-                tmpCorners.Add(new Point3D(0.5 * width, 1 * yOffSet, -0.5 * width) - position);
+                tmpCorners.Add(new Point3D(-0.5 * width, 0 * yOffSet, -0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(0.5 * width, 0 * yOffSet, -0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(-0.5 * width, 1 * yOffSet, -0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(0.5 * width, 1 * yOffSet, -0.5 * width) - (Vector3D)position);
 
-                tmpCorners.Add(new Point3D(-0.5 * width, 0 * yOffSet, 0.5 * width) - position);
-                tmpCorners.Add(new Point3D(0.5 * width, 0 * yOffSet, 0.5 * width) - position);
-                tmpCorners.Add(new Point3D(-0.5 * width, 1 * yOffSet, 0.5 * width) - position);
-                tmpCorners.Add(new Point3D(0.5 * width, 1 * yOffSet, 0.5 * width) - position);
+                tmpCorners.Add(new Point3D(-0.5 * width, 0 * yOffSet, 0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(0.5 * width, 0 * yOffSet, 0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(-0.5 * width, 1 * yOffSet, 0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(0.5 * width, 1 * yOffSet, 0.5 * width) - (Vector3D)position);
             }
             else
             {
-                tmpCorners.Add(new Point3D(0 * yOffSet, -0.5 * width, -0.5 * width) - position);
-                tmpCorners.Add(new Point3D(1 * yOffSet, -0.5 * width, -0.5 * width) - position);
-                tmpCorners.Add(new Point3D(0 * yOffSet, 0.5 * width, -0.5 * width) - position);
-                tmpCorners.Add(new Point3D(1 * yOffSet, 0.5 * width, -0.5 * width) - position);
+                tmpCorners.Add(new Point3D(0 * yOffSet, -0.5 * width, -0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(1 * yOffSet, -0.5 * width, -0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(0 * yOffSet, 0.5 * width, -0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(1 * yOffSet, 0.5 * width, -0.5 * width) - (Vector3D)position);
 
-                tmpCorners.Add(new Point3D(0 * yOffSet, -0.5 * width, 0.5 * width) - position);
-                tmpCorners.Add(new Point3D(1 * yOffSet, -0.5 * width, 0.5 * width) - position);
-                tmpCorners.Add(new Point3D(0 * yOffSet, 0.5 * width, 0.5 * width) - position);
-                tmpCorners.Add(new Point3D(1 * yOffSet, 0.5 * width, 0.5 * width) - position);
+                tmpCorners.Add(new Point3D(0 * yOffSet, -0.5 * width, 0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(1 * yOffSet, -0.5 * width, 0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(0 * yOffSet, 0.5 * width, 0.5 * width) - (Vector3D)position);
+                tmpCorners.Add(new Point3D(1 * yOffSet, 0.5 * width, 0.5 * width) - (Vector3D)position);
             }
             cube.Positions = tmpCorners;
 
@@ -937,15 +937,15 @@ namespace allatia.WPFViews
             Point3DCollection tmpCorners = new Point3DCollection();
             model.SetValue(floorDP, name);
 
-            tmpCorners.Add(new Point3D(-0.5 * width2D, 0 * yOffSet, -0.5 * height2D) - position);
-            tmpCorners.Add(new Point3D(0.5 * width2D, 0 * yOffSet, -0.5 * height2D) - position);
-            tmpCorners.Add(new Point3D(-0.5 * width2D, 1 * yOffSet, -0.5 * height2D) - position);
-            tmpCorners.Add(new Point3D(0.5 * width2D, 1 * yOffSet, -0.5 * height2D) - position);
+            tmpCorners.Add(new Point3D(-0.5 * width2D, 0 * yOffSet, -0.5 * height2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(0.5 * width2D, 0 * yOffSet, -0.5 * height2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(-0.5 * width2D, 1 * yOffSet, -0.5 * height2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(0.5 * width2D, 1 * yOffSet, -0.5 * height2D) - (Vector3D)position);
 
-            tmpCorners.Add(new Point3D(-0.5 * width2D, 0 * yOffSet, 0.5 * height2D) - position);
-            tmpCorners.Add(new Point3D(0.5 * width2D, 0 * yOffSet, 0.5 * height2D) - position);
-            tmpCorners.Add(new Point3D(-0.5 * width2D, 1 * yOffSet, 0.5 * height2D) - position);
-            tmpCorners.Add(new Point3D(0.5 * width2D, 1 * yOffSet, 0.5 * height2D) - position);
+            tmpCorners.Add(new Point3D(-0.5 * width2D, 0 * yOffSet, 0.5 * height2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(0.5 * width2D, 0 * yOffSet, 0.5 * height2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(-0.5 * width2D, 1 * yOffSet, 0.5 * height2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(0.5 * width2D, 1 * yOffSet, 0.5 * height2D) - (Vector3D)position);
             cube.Positions = tmpCorners;
 
             Int32Collection cornerIndices = new Int32Collection();
@@ -1028,15 +1028,15 @@ namespace allatia.WPFViews
             MeshGeometry3D cube = new MeshGeometry3D();
             Point3DCollection tmpCorners = new Point3DCollection();
             model.SetValue(floorDP, name);
-            tmpCorners.Add(new Point3D(-0.5 * yOffSet, 0 * stairThick, -0.5 * width2D) - position);
-            tmpCorners.Add(new Point3D(-0.5 * yOffSet, 0 * stairThick, 0.5 * width2D) - position);
-            tmpCorners.Add(new Point3D(-0.5 * yOffSet, 1 * stairThick, -0.5 * width2D) - position);
-            tmpCorners.Add(new Point3D(-0.5 * yOffSet, 1 * stairThick, 0.5 * width2D) - position);
+            tmpCorners.Add(new Point3D(-0.5 * yOffSet, 0 * stairThick, -0.5 * width2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(-0.5 * yOffSet, 0 * stairThick, 0.5 * width2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(-0.5 * yOffSet, 1 * stairThick, -0.5 * width2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(-0.5 * yOffSet, 1 * stairThick, 0.5 * width2D) - (Vector3D)position);
 
-            tmpCorners.Add(new Point3D(0.5 * yOffSet, 0 * stairThick, -0.5 * width2D) - position);
-            tmpCorners.Add(new Point3D(0.5 * yOffSet, 0 * stairThick, 0.5 * width2D) - position);
-            tmpCorners.Add(new Point3D(0.5 * yOffSet, 1 * stairThick, -0.5 * width2D) - position);
-            tmpCorners.Add(new Point3D(0.5 * yOffSet, 1 * stairThick, 0.5 * width2D) - position);
+            tmpCorners.Add(new Point3D(0.5 * yOffSet, 0 * stairThick, -0.5 * width2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(0.5 * yOffSet, 0 * stairThick, 0.5 * width2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(0.5 * yOffSet, 1 * stairThick, -0.5 * width2D) - (Vector3D)position);
+            tmpCorners.Add(new Point3D(0.5 * yOffSet, 1 * stairThick, 0.5 * width2D) - (Vector3D)position);
             cube.Positions = tmpCorners;
 
             Int32Collection cornerIndices = new Int32Collection();
@@ -1097,15 +1097,15 @@ namespace allatia.WPFViews
             Point3DCollection myPositionCollection = new Point3DCollection();
             model3d.SetValue(floorDP, floorDescription);
 
-            myPositionCollection.Add(new Point3D(-0.5 * length, 0, 0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(-0.5 * length, 0, -0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(0.5 * length, 0, -0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(0.5 * length, 0, 0.5 * width) - position);
+            myPositionCollection.Add(new Point3D(-0.5 * length, 0, 0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(-0.5 * length, 0, -0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(0.5 * length, 0, -0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(0.5 * length, 0, 0.5 * width) - (Vector3D)position);
 
-            myPositionCollection.Add(new Point3D(-0.5 * length, -floorWidth, 0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(-0.5 * length, -floorWidth, -0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(0.5 * length, -floorWidth, -0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(0.5 * length, -floorWidth, 0.5 * width) - position);
+            myPositionCollection.Add(new Point3D(-0.5 * length, -floorWidth, 0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(-0.5 * length, -floorWidth, -0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(0.5 * length, -floorWidth, -0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(0.5 * length, -floorWidth, 0.5 * width) - (Vector3D)position);
             model.Positions = myPositionCollection;
 
             Int32Collection myTriangleIndicesCollection = new Int32Collection();
@@ -1201,15 +1201,15 @@ namespace allatia.WPFViews
             model3d.SetValue(floorDP, floorDescription);
             double voidFloorWidth = -0.3;
 
-            myPositionCollection.Add(new Point3D(-0.5 * length, 0.1, 0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(-0.5 * length, 0.1, -0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(0.5 * length, 0.1, -0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(0.5 * length, 0.1, 0.5 * width) - position);
+            myPositionCollection.Add(new Point3D(-0.5 * length, 0.1, 0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(-0.5 * length, 0.1, -0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(0.5 * length, 0.1, -0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(0.5 * length, 0.1, 0.5 * width) - (Vector3D)position);
 
-            myPositionCollection.Add(new Point3D(-0.5 * length, voidFloorWidth, 0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(-0.5 * length, voidFloorWidth, -0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(0.5 * length, voidFloorWidth, -0.5 * width) - position);
-            myPositionCollection.Add(new Point3D(0.5 * length, voidFloorWidth, 0.5 * width) - position);
+            myPositionCollection.Add(new Point3D(-0.5 * length, voidFloorWidth, 0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(-0.5 * length, voidFloorWidth, -0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(0.5 * length, voidFloorWidth, -0.5 * width) - (Vector3D)position);
+            myPositionCollection.Add(new Point3D(0.5 * length, voidFloorWidth, 0.5 * width) - (Vector3D)position);
             model.Positions = myPositionCollection;
 
             Int32Collection myTriangleIndicesCollection = new Int32Collection();
@@ -1297,15 +1297,15 @@ namespace allatia.WPFViews
             Point3DCollection myPositionCollection = new Point3DCollection();
             model3d.SetValue(floorDP, wallDescription);
 
-            myPositionCollection.Add(new Point3D(-width, topHt, 0) - position1);
-            myPositionCollection.Add(new Point3D(-width, topHt, 0) - position2);
-            myPositionCollection.Add(new Point3D(width, topHt, 0) - position2);
-            myPositionCollection.Add(new Point3D(width, topHt, 0) - position1);
+            myPositionCollection.Add(new Point3D(-width, topHt, 0) - (Vector3D)position1);
+            myPositionCollection.Add(new Point3D(-width, topHt, 0) - (Vector3D)position2);
+            myPositionCollection.Add(new Point3D(width, topHt, 0) - (Vector3D)position2);
+            myPositionCollection.Add(new Point3D(width, topHt, 0) - (Vector3D)position1);
 
-            myPositionCollection.Add(new Point3D(-width, baseHt, 0) - position1);
-            myPositionCollection.Add(new Point3D(-width, baseHt, 0) - position2);
-            myPositionCollection.Add(new Point3D(width, baseHt, 0) - position2);
-            myPositionCollection.Add(new Point3D(width, baseHt, 0) - position1);
+            myPositionCollection.Add(new Point3D(-width, baseHt, 0) - (Vector3D)position1);
+            myPositionCollection.Add(new Point3D(-width, baseHt, 0) - (Vector3D)position2);
+            myPositionCollection.Add(new Point3D(width, baseHt, 0) - (Vector3D)position2);
+            myPositionCollection.Add(new Point3D(width, baseHt, 0) - (Vector3D)position1);
             model.Positions = myPositionCollection;
 
             Int32Collection myTriangleIndicesCollection = new Int32Collection();
@@ -1394,15 +1394,15 @@ namespace allatia.WPFViews
             Point3DCollection myPositionCollection = new Point3DCollection();
             model3d.SetValue(floorDP, "A Line");
 
-            myPositionCollection.Add(new Point3D(-width, width, 0) - position1);
-            myPositionCollection.Add(new Point3D(-width, width, 0) - position2);
-            myPositionCollection.Add(new Point3D(width, width, 0) - position2);
-            myPositionCollection.Add(new Point3D(width, width, 0) - position1);
+            myPositionCollection.Add(new Point3D(-width, width, 0) - (Vector3D)position1);
+            myPositionCollection.Add(new Point3D(-width, width, 0) - (Vector3D)position2);
+            myPositionCollection.Add(new Point3D(width, width, 0) - (Vector3D)position2);
+            myPositionCollection.Add(new Point3D(width, width, 0) - (Vector3D)position1);
 
-            myPositionCollection.Add(new Point3D(-width, -width, 0) - position1);
-            myPositionCollection.Add(new Point3D(-width, -width, 0) - position2);
-            myPositionCollection.Add(new Point3D(width, -width, 0) - position2);
-            myPositionCollection.Add(new Point3D(width, -width, 0) - position1);
+            myPositionCollection.Add(new Point3D(-width, -width, 0) - (Vector3D)position1);
+            myPositionCollection.Add(new Point3D(-width, -width, 0) - (Vector3D)position2);
+            myPositionCollection.Add(new Point3D(width, -width, 0) - (Vector3D)position2);
+            myPositionCollection.Add(new Point3D(width, -width, 0) - (Vector3D)position1);
             model.Positions = myPositionCollection;
 
             Int32Collection myTriangleIndicesCollection = new Int32Collection();
