@@ -1,5 +1,6 @@
 using System;
 
+using allatiaCsSignal.SignalData;
 using System.Windows.Forms;
 
 namespace ALLATIA.Core.SystemInfo._1G2G3G
