@@ -175,7 +175,7 @@ namespace DravoRo
                 {
                     continue;
                 }
-                XmlNode cpeNode = cpeNodes.Find(n => n.Attributes != null && n.Attributes["GUID"] != null && n.Attributes["GUID"].Value == cpe.GetCPEGUID());
+                XmlNode cpeNode = cpeNodes.Find(n => n.Attributes != null && n.Attributes["guid"] != null && n.Attributes["guid"].Value == cpe.GetCPEGUID());
                 if (cpe.ObjectState == ALLATIABaseObject.ObjectStateType.Deleted)
                 {
                     if (cpeNode != null)
