@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Allatia.Tests.Grids
+{
+    /// <summary>
+    /// Shows a dialog modally, runs the steps once it is up and closes the message boxes it opens,
+    /// keeping their texts.
+    /// </summary>
+    internal static class DialogRunner
+    {
+        public static DialogResult Run(Form dlg, Action steps, List<string> messages = null)
+        {
+            Timer closer = new Timer();
+            closer.Interval = 100;
+            closer.Tick += (s, e) =>
+            {
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+                {
+                    if (form.GetType().Name == "MessageBoxForm")
+                    {
+                        if (messages != null)
+                        {
+                            // Mono's message box keeps its text in this field.
+                            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                            messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                        }
+                        form.Close();
+                    }
+                }
+            };
+            dlg.Shown += (s, e) => dlg.BeginInvoke(new Action(() =>
+            {
+                closer.Start();
+                steps();
+            }));
+            DialogResult result = dlg.ShowDialog();
+            closer.Stop();
+            return result;
+        }
+
+        private static IEnumerable<Form> Cast(this FormCollection forms)
+        {
+            foreach (Form form in forms)
+            {
+                yield return form;
+            }
+        }
+
+        public static T Find<T>(Control parent, string name) where T : Control
+        {
+            return (T)parent.Controls.Find(name, true)[0];
+        }
+
+        public static string TempDir()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "allatia-grids-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+    }
+}

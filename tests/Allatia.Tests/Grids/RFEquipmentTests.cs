@@ -1,0 +1,39 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Allatia.Tests.Grids
+{
+    using SyleRa;
+
+    public class RFEquipmentTests
+    {
+        [Fact]
+        public void AnAddedTransmitterIsSavedToTheTransmitterList()
+        {
+            string dir = DialogRunner.TempDir();
+            string tx = Path.Combine(dir, "tx.lst");
+            File.WriteAllLines(tx, new[] { "'TX-100','A',40,10,0" });
+            foreach (string name in new[] { "rx.lst", "mobile.lst", "antenna.lst" })
+            {
+                File.WriteAllText(Path.Combine(dir, name), "");
+            }
+            RFEquipmentDlg dlg = new RFEquipmentDlg();
+            dlg.TransmitterFile = tx;
+            dlg.ReceiverFile = Path.Combine(dir, "rx.lst");
+            dlg.MobileFile = Path.Combine(dir, "mobile.lst");
+            dlg.AntennaFile = Path.Combine(dir, "antenna.lst");
+
+            DialogRunner.Run(dlg, () =>
+            {
+                TabbedGridDataControl tabs = DialogRunner.Find<TabbedGridDataControl>(dlg, "m_TabbedGridControl");
+                tabs.SetCurTab(0);
+                tabs.AddNewRow(new object[] { "TX-200", "B", 43.5, 13, 7 });
+                DialogRunner.Find<Button>(dlg, "m_BtnSave").PerformClick();
+                dlg.Close();
+            });
+
+            Assert.Equal(new[] { "'TX-100','A',40,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
+        }
+    }
+}
