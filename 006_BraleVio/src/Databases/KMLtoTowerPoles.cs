@@ -47,7 +47,7 @@ namespace BraleVio.Databases
 				MessageBox.Show("The KML file '" + textKmlFile.Text + "' does not exist.");
 				return;
 			}
-			TowerLocations = new TowerLocations().GetTowerLocations(textKmlFile.Text);
+			TowerLocations = new TowerLocations { Key = "Name" }.GetTowerLocations(textKmlFile.Text);
 			foreach (TowerLocation tower in TowerLocations)
 			{
 				tower.MountingHeight = mountingHeight;
