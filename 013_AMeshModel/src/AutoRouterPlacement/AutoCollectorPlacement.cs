@@ -106,7 +106,8 @@ namespace AutoRouterPlacement
                 foreach (string sector in TransmitterLookup.GetActiveSectorListForGroup(autoPlacement.selected_tx_group))
                 {
                     TransmitterData td = TransmitterLookup.GetTransmitterDataForSector(sector);
-                    sites.Add(new TowerProxy(td.latLong.latitude, td.latLong.longitude, td.height, sector) { Index = sites.Count });
+                    if (td != null) sites.Add(new TowerProxy(td.latLong.latitude, td.latLong.longitude, td.height, sector) { Index = sites.Count });
+
                 }
                 return sites;
             }
