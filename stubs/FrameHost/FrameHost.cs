@@ -44,6 +44,10 @@ namespace FrameHost
       { "demographics", KernelCommands.Database },
       { "traffic", KernelCommands.Database },
       { "structures", KernelCommands.Structures },
+      // F6 maintenance and news check, U1 the Earth-viewer link, W1 the 3-D building view
+      { "maintenance", WpfCommands.Maintenance },
+      { "earth-viewer", WpfCommands.EarthViewer },
+      { "view3d", WpfCommands.View3D },
     };
 
     /// <summary>
