@@ -213,20 +213,14 @@ namespace SyleRa.Grid_Stuff
         }
 
         /// <summary>
-        /// Called once the columns are in: the key column is frozen first, and read only unless
-        /// Editable; the saved default layout of this grid type is applied.
+        /// Called once the columns are in: the key column is read only unless Editable; the saved
+        /// default layout of this grid type is applied.
         /// </summary>
         public void SetColumnSettings()
         {
-            if (m_DataGridView.Columns.Contains(ConvertedKey))
+            if (m_DataGridView.Columns.Contains(ConvertedKey) && !Editable)
             {
-                DataGridViewColumn keyCol = m_DataGridView.Columns[ConvertedKey];
-                keyCol.DisplayIndex = 0;
-                keyCol.Frozen = true;
-                if (!Editable)
-                {
-                    keyCol.ReadOnly = true;
-                }
+                m_DataGridView.Columns[ConvertedKey].ReadOnly = true;
             }
             UpdateColumnTemplateNames();
             string defaultName = m_ColumnPersist.GetDefaultName(GridType);
