@@ -6,6 +6,8 @@ using SyleRa.Grid_Stuff;
 using allatia.areaStudy;
 using allatia.mxxData;
 using allatia.mxxHeader;
+using allatia.sphericalGeometry;
+using allatia.transmitter;
 using BraleVio;
 using AMeshModel.Meters;
 using System;
@@ -3915,7 +3917,7 @@ namespace AMeshModel
         /// </summary>
         private void Bump()
         {
-            var buildVersion = new ALLATIA.Util.Version(ProgTypeAndOptions.Version);
+            var buildVersion = ProgTypeAndOptions.Version;
             var needToUpgrade = this.version.LessThan(buildVersion);
             if (!needToUpgrade) { return; }
 
