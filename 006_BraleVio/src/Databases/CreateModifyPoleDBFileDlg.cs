@@ -12,7 +12,6 @@ using ALLATIA.GeoMaps;
 
 using ALLATIA.Geo.LatLng;
 
-using ALLATIA.WinUtil.CSV;
 using ALLATIA.Util;
 using ALLATIA.Core.Meters;
 

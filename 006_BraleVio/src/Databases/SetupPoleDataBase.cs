@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.IO;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Core.Meters;
-using ALLATIA.WinUtil.CSV;
 using ALLATIA.Util;
 using ALLATIA.Util.Help;
 using ALLATIA.GeoMaps;
