@@ -169,8 +169,8 @@ namespace BraleVio.Studies.PropagationModels
             this._dgvLinks.Size = new Size(428, 150);
             this._dgvLinks.Columns.Add("link", "Link");
             this._dgvLinks.Columns[0].ReadOnly = true;
-            this._dgvLinks.Columns.Add(new DataGridViewComboBoxColumn() { HeaderText = "First end model", Width = 170 });
-            this._dgvLinks.Columns.Add(new DataGridViewComboBoxColumn() { HeaderText = "Second end model", Width = 170 });
+            this._dgvLinks.Columns.Add(new DataGridViewComboBoxColumn() { HeaderText = "First end model", Width = 150 });
+            this._dgvLinks.Columns.Add(new DataGridViewComboBoxColumn() { HeaderText = "Second end model", Width = 150 });
             ok.Text = "OK";
             ok.Location = new Point(284, 340);
             ok.Click += new EventHandler(this._btnOK_Click);
