@@ -124,7 +124,8 @@ int CreateNewTxGroupFromPoly(char *streetDir, char *bna_poly, char *nu_group, in
     return -1;
 }
 
-/* Puts the comma-separated members into the group (existing members stay unless inactivated). */
+/* Puts the comma-separated members (each may be in double quotes) into the group; existing
+ * members stay unless inactivated. */
 int SetTxGroupMembership(char *the_group, char *group_members, int inactivateExisting, int groupMembersActive,
     int addGroupMembers)
 {
@@ -138,7 +139,12 @@ int SetTxGroupMembership(char *the_group, char *group_members, int inactivateExi
     copy[sizeof(copy) - 1] = 0;
     for (tok = strtok(copy, ","); tok; tok = strtok(NULL, ","))
     {
+        size_t n;
+        while (*tok == ' ' || *tok == '"') tok++;
+        n = strlen(tok);
+        while (n > 0 && (tok[n - 1] == ' ' || tok[n - 1] == '"')) tok[--n] = 0;
         i = find_site(tok);
+
         if (i >= 0) { strncpy(site_group[i], the_group, NAME_LEN - 1); site_group[i][NAME_LEN - 1] = 0; }
     }
     return 0;
