@@ -1,0 +1,70 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using AMeshModel;
+using AutoRouterPlacement;
+using Xunit;
+
+namespace Allatia.Tests.Mesh
+{
+    /// <summary>
+    /// Job M6: automatic router placement over candidate poles from a file and a dozen sample
+    /// devices, the chosen router created in the frame as a new Tx group.
+    /// </summary>
+    public class AutoRouterPlacementTests
+    {
+        [Fact]
+        public void CapacityPlacementPicksOneRouterAndCreatesItsGroup()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM6_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                File.WriteAllLines(dir + "poles.csv", new[] { "-97.1000,32.7000,10,0,P1,0", "-97.0800,32.7000,10,0,P2,0", "-97.2000,32.9000,10,0,P3,0" });
+                var samples = new List<string>();
+                for (int i = 0; i < 12; i++)
+                    samples.Add((-97.1 + (i % 2) * 0.02 + 0.001 * (i / 2)).ToString("0.######") + ", " + (32.7 + 0.0005 * i).ToString("0.######") + ", 1, 0, 3, 0, 0, d" + i);
+                File.WriteAllLines(dir + "samples.txt", samples.ToArray());
+
+                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                AutoPlacement ap = am.Model_params.auto_placement;
+                ap.candidateType = CandidateType.File;
+                ap.snap.candidatesFile = dir + "poles.csv";
+                ap.defaultCPE.setRepresentativeMeterPath(dir + "samples.txt");
+                ap.threshold = -100;
+                ap.max_router_range_km = 5;
+                ap.max_meters_per_router = 1000;
+                ap.newTxGroupName = "M6Routers";
+                AutoCollectorPlacement acp = new AutoCollectorPlacement(ap, am.Model_params);
+                BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
+                MethodInfo calc = typeof(AutoCollectorPlacement).GetMethod("CalculateVersionII", bf);
+                object capacity = Enum.Parse(calc.GetParameters()[3].ParameterType, "CAPACITY");
+
+                // a minimum of 0 devices per router is refused before anything is placed
+                ap.max_orphan_size = 0;
+                object[] args = { null, null, null, capacity };
+                Assert.False((bool)calc.Invoke(acp, args));
+                Assert.Contains("must be positive", acp.result);
+
+                ap.max_orphan_size = 1;
+                args = new object[] { null, null, null, capacity };
+                Assert.True((bool)calc.Invoke(acp, args));
+                var chosen = (Dictionary<int, List<CpeWeight>>)args[0];
+                Assert.Equal(new[] { 0 }, chosen.Keys);
+                Assert.Equal(12, chosen[0].Count);
+
+                typeof(AutoCollectorPlacement).GetMethod("CalculateOut", bf).Invoke(acp, new object[] { args[0], args[1], args[2], true });
+                var group = (List<string>)typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup")
+                    .GetMethod("GetActiveSectorListForGroup").Invoke(null, new object[] { "M6Routers" });
+                Assert.Equal(new List<string> { "P1" }, group);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
