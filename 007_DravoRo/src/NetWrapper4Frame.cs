@@ -6,10 +6,11 @@ using ALLATIA.WinUtil;
 namespace DravoRo
 {
     /// <summary>
-    /// The managed half of the frame's details-grid entries (008 Module1.Show*DetailsGridCore): each
-    /// opens its grid dialog on the project's files and returns the DialogResult as an int (1 = OK).
-    /// The dialog comes back through dlg so the caller can read what it returns (UpdatedXML,
-    /// AddedXML, DeletedXML, GroupsXML, GetCoordData, and for links DeletedLinks/RenamedLinks).
+    /// The managed half of the frame module NetWrapper4Frame's details-grid entries (008
+    /// Module1.Show*DetailsGridCore): each opens its grid dialog on the project's files and
+    /// returns the DialogResult as an int (1 = OK). The dialog comes back through dlg so the
+    /// caller can read what it returns (UpdatedXML, AddedXML, DeletedXML, GroupsXML,
+    /// GetCoordData, and for links DeletedLinks/RenamedLinks).
     /// </summary>
     public static class FrameDetailsGrids
     {
