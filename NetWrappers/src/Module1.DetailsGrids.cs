@@ -1,6 +1,7 @@
 // The details-grid half of the frame's Module1: the native lists mirror the project's files, which
 // the grid dialogs edit in place and the frame reads back.
 using System;
+using System.IO;
 using ALLATIA.Util;
 using DravoRo;
 
@@ -19,18 +20,18 @@ partial class Module1
     internal static unsafe int ShowTxDetailsGridCore(CWnd* parent, TxStudyInfoList* txList, TxGroups* txGroups, std.StringLayout* xmlTemplateNames, std.StringLayout* xmlTemplates, int preselectedTemplate, MapPrefInfo* mapPrefInfo, ProjectedCoordinateSystem* projCoordSys, NetWrapper4Frame.DetailsGridTypeEnum gridType)
     {
         ALLATIADetailsGridDlg dlg;
-        return NetWrapper4Frame.ShowTxDetailsGridCore(IntPtr.Zero, ProjectFile("project.txcsharp.xml"), "", Strings(xmlTemplateNames), Strings(xmlTemplates), preselectedTemplate, null, null, gridType, new string[0], out dlg);
+        return FrameDetailsGrids.ShowTxDetailsGridCore(IntPtr.Zero, ProjectFile("project.tx.xml"), "", Strings(xmlTemplateNames), Strings(xmlTemplates), preselectedTemplate, null, null, gridType != NetWrapper4Frame.DetailsGridTypeEnum.Tx, new string[0], out dlg);
     }
 
     internal static unsafe int ShowCpeDetailsGridCore(CWnd* parent, CustomerTerminalDataList* cpeList, CPEGroups* cpeGroups, int preselectedTemplate, MapPrefInfo* mapPrefInfo, ProjectedCoordinateSystem* projCoordSys)
     {
         ALLATIADetailsGridDlg dlg;
-        return NetWrapper4Frame.ShowCpeDetailsGridCore(IntPtr.Zero, ProjectFile("project.cpecsharp.xml"), "", new[] { "" }, new string[0], preselectedTemplate, null, null, out dlg);
+        return FrameDetailsGrids.ShowCpeDetailsGridCore(IntPtr.Zero, ProjectFile("project.cpe.xml"), "", new[] { "" }, new string[0], preselectedTemplate, null, null, out dlg);
     }
 
     internal static unsafe int ShowLinkDetailsGridCore(CWnd* parent, LinkInfoList* linkList, LinkGroups* linkGroups, std.StringLayout* xmlTemplateNames, std.StringLayout* xmlTemplates, int preselectedTemplate, MapPrefInfo* mapPrefInfo, ProjectedCoordinateSystem* projCoordSys)
     {
         ALLATIADetailsGridDlg dlg;
-        return NetWrapper4Frame.ShowLinkDetailsGridCore(IntPtr.Zero, ProjectFile("project.linkcsharp.xml"), "", Strings(xmlTemplateNames), Strings(xmlTemplates), preselectedTemplate, null, null, out dlg);
+        return FrameDetailsGrids.ShowLinkDetailsGridCore(IntPtr.Zero, File.ReadAllText(ProjectFile("project.lnx.xml")), "", Strings(xmlTemplateNames), Strings(xmlTemplates), preselectedTemplate, null, null, out dlg);
     }
 }

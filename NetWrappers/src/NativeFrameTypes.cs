@@ -73,6 +73,19 @@ internal struct LinkGroups
 }
 
 /// <summary>
+/// The native frame wrapper module; the managed code uses only its enum.
+/// </summary>
+internal struct NetWrapper4Frame
+{
+	internal enum DetailsGridTypeEnum
+	{
+		Tx,
+		TxWithGroups,
+		TxWithGroupsNoPreselection
+	}
+}
+
+/// <summary>
 /// The native building (MDL) wrapper module; the managed code uses only its quick-study enum.
 /// </summary>
 internal struct NetWrapper4MDL

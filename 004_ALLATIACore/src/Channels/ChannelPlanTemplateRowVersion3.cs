@@ -48,7 +48,7 @@ namespace ALLATIA.Core.Channels
         /// Keeps the same letters as the keys of channelUseMap, in enum order.
         /// </summary>
         public char[] channelChars = { 'D', 'U', 'T', 'M' };
-        public enum ChannelUseEnum { DOWNLINK, UPLINK, DOWNLINK_AND_UPLINK, MULTIPLE_ACCESS };
+        public enum ChannelUseEnum { DOWNLINK, UPLINK, DOWNLINK_AND_UPLINK, MULTIPLE_ACCESS, BroadcastChannelExcludeFromSearches };
 
         public int Version
         {
