@@ -6,15 +6,14 @@ using System.Net;
 using System.Text;
 using System.Xml;
 
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 using ALLATIA.Core;
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core.Tx;
 using ALLATIA.Core.REST;
 using ALLATIA.Geo;
 using ALLATIA.Util;
-using ALLATIA.Util.CoordSys;
 using ALLATIA.WinUtil;
 
 using ALLATIA.Util.Help;
@@ -106,12 +105,12 @@ namespace DravoRo
 
 		protected override void InitMe(XmlNodeList xmlChildren)
 		{
-			string stdUnitsStr = (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) ? " (m)" : " (ft)";
+			string stdUnitsStr = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) ? " (m)" : " (ft)";
 
 			m_Details.AddTextColumn("Name", 64, false);
 			// The elevation limit is 100000 m, or the same distance in feet (about 328084 ft) when
 			// imperial units are used.
-			double maxElev = (MapPrefInfo.MeasurementSystem == MeasurementSystem.Metric) ? 100000.0 : (100000.0 / 0.3048);
+			double maxElev = (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) ? 100000.0 : (100000.0 / 0.3048);
 			m_Details.AddNumericColumn("Elevation" + stdUnitsStr, -maxElev, maxElev, 1, 10.0, false);
 			m_Details.AddTextColumn("Address Line1", 50, false);
 			m_Details.AddTextColumn("Address Line2", 50, false);
@@ -336,7 +335,7 @@ namespace DravoRo
 						bool bSearch = false;
 						bool bEdited = false;
 						
-						if(site.ObjectState == ALLATIABaseObject.ObjectStateType.Edited)
+						if(site.ObjectState == ALLATIABaseObject.ObjectStateType.Updated)
 						{
 							site.UpdateXML(aSiteNode);
 							bSearch = true;
@@ -360,7 +359,7 @@ namespace DravoRo
 
 						// After an edit the row is forced back to Edited so that a later save
 						// still treats it as existing rather than as a new site.
-						site.OverrideDeleteState(ALLATIABaseObject.ObjectStateType.Edited); // AddedNew isn't handled, Edited can handle that for this state.
+						site.OverrideDeleteState(ALLATIABaseObject.ObjectStateType.Updated); // AddedNew isn't handled, Edited can handle that for this state.
 						break;
 					}
 				}
@@ -370,7 +369,7 @@ namespace DravoRo
 			// Only AddedNew rows get a fresh TxStudyDoc node; rows still left in other states are
 			// skipped.
 			foreach (SiteInfoFlattened siteInfoFlattened in changings) {
-				if (siteInfoFlattened.ObjectState != ALLATIABaseObject.ObjectStateType.AddedNew) {
+				if (siteInfoFlattened.ObjectState != ALLATIABaseObject.ObjectStateType.Added) {
 					continue;
 				}
 

@@ -12,23 +12,23 @@ using System.Runtime.InteropServices;
 namespace BraleVio.Query
 {
     using System.Drawing.Imaging;
-    using MigraDoc.DocumentObjectModel;
-    using MigraDoc.DocumentObjectModel.Tables;
-    using MigraDoc.Rendering;
-    using PdfSharp.Pdf;
+    using MigraDocCore.DocumentObjectModel;
+    using MigraDocCore.DocumentObjectModel.Tables;
+    using MigraDocCore.Rendering;
+    using PdfSharpCore.Pdf;
     using allatia.areaStudy;
     using ALLATIA;
     using ALLATIA.Core;
     using ALLATIA.Core.ALLATIAColor;
     using ALLATIA.Core.Query;
     using ALLATIA.Core.StudyInfo;
-    using ALLATIA.Core.SymbolDefinitions;
     using ALLATIA.Geo;
     using ALLATIA.Util;
     using ALLATIA.Util.Help;
     using ALLATIA.WinUtil;
     
-    using MigraDoc.DocumentObjectModel.Shapes;
+    using MigraDocCore.DocumentObjectModel.Shapes;
+    using MigraDocCore.DocumentObjectModel.MigraDoc.DocumentObjectModel.Shapes;
 
     using Color = System.Drawing.Color;
     using Font = System.Drawing.Font;
@@ -435,7 +435,7 @@ namespace BraleVio.Query
             _SavedColorMaps.Add("Route", new Dictionary<int, ALLATIAColorMap>());
             _SavedColorMaps.Add("Multipoint", new Dictionary<int, ALLATIAColorMap>());
 
-            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.UNITS_MILES)
+            if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
             {
                 _lblPointSpacingUnits.Text = "mi";
                 if (_StudyGridInfo != null)
@@ -662,14 +662,14 @@ namespace BraleVio.Query
             WindowState = FormWindowState.Normal;
             // The type is checked against the current radio selection, because Done picks it from
             // the radios when the drawing finishes.
-            if ((queryType == DB.QueryType.Clutter) && !_rbClutter.Checked)
+            if ((queryType == DB.QueryType.CLUTTER) && !_rbClutter.Checked)
             {
                 MessageBox.Show("Not currently set to run a Clutter Query.", "Clutter Query Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
 
-            if ((queryType == DB.QueryType.Terrain) && !_rbTerrain.Checked)
+            if ((queryType == DB.QueryType.TERRAIN) && !_rbTerrain.Checked)
             {
                 MessageBox.Show("Not currently set to run a Terrain Query.", "Terrain Query Error",
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -706,7 +706,7 @@ namespace BraleVio.Query
                 fileName = DataPath.GetProjectDir() + "query_poly.bna"; // Always same name for irregular polygon queries
             }
 
-            if (queryType == DB.QueryType.Clutter)
+            if (queryType == DB.QueryType.CLUTTER)
             {
                 _ClutterQuery = new ALLATIA.Core.Query.Clutter(_ViewIndex, fileName, ClutterColorMap);
                 ALLATIA.Core.Query.Study.StudyResult studyResult = _ClutterQuery.RunQuery();
@@ -720,7 +720,7 @@ namespace BraleVio.Query
                 // kilometres before use; 1.0 mi becomes about 1.609 km. This writes into the
                 // StudyGridInfo passed to the constructor.
                 _StudyGridInfo.PointSpacing = (double)_nudPointSpacing.Value;
-                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.UNITS_MILES)
+                if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                     _StudyGridInfo.PointSpacing *= MapPrefInfo.MI_TO_KM;
                 _TerrainQuery = new ALLATIA.Core.Query.Terrain(_ViewIndex, fileName, TerrainColorMap, _StudyGridInfo, TerrainColorMap.GetThresholds());
                 ALLATIA.Core.Query.Study.StudyResult studyResult = _TerrainQuery.RunQuery();
@@ -849,7 +849,7 @@ namespace BraleVio.Query
                 else
                 {
                     var dbQuery = new ModalWaitDelegateForDB(DbQuery);
-                    Invoke(dbQuery, _rbClutter.Checked ? DB.QueryType.Clutter : DB.QueryType.Terrain); // This is done synchronously to the caller (waits for inner function to complete/return before returning).
+                    Invoke(dbQuery, _rbClutter.Checked ? DB.QueryType.CLUTTER : DB.QueryType.TERRAIN); // This is done synchronously to the caller (waits for inner function to complete/return before returning).
                 }
                 return;
             }
@@ -947,7 +947,7 @@ namespace BraleVio.Query
                         if (_rbAreaStudy.Checked)
                             AreaStudyQuery();
                         else
-                            DbQuery(_rbClutter.Checked ? DB.QueryType.Clutter : DB.QueryType.Terrain);
+                            DbQuery(_rbClutter.Checked ? DB.QueryType.CLUTTER : DB.QueryType.TERRAIN);
 
                         return;
                     }
@@ -1023,7 +1023,7 @@ namespace BraleVio.Query
                         if (_rbAreaStudy.Checked)
                             AreaStudyQuery();
                         else
-                            DbQuery(_rbClutter.Checked ? DB.QueryType.Clutter : DB.QueryType.Terrain);
+                            DbQuery(_rbClutter.Checked ? DB.QueryType.CLUTTER : DB.QueryType.TERRAIN);
 
                         return;
                     }
@@ -1059,7 +1059,7 @@ namespace BraleVio.Query
                 if (_rbAreaStudy.Checked)
                     AreaStudyQuery();
                 else
-                    DbQuery(_rbClutter.Checked ? DB.QueryType.Clutter : DB.QueryType.Terrain);
+                    DbQuery(_rbClutter.Checked ? DB.QueryType.CLUTTER : DB.QueryType.TERRAIN);
             }
             catch (Exception ex)
             {
@@ -1374,6 +1374,8 @@ namespace BraleVio.Query
                 numColsToCreate = 30;
 
             /* Document and page setup */
+            if (ImageSource.ImageSourceImpl == null)
+                ImageSource.ImageSourceImpl = new PdfSharpCore.Utils.ImageSharpImageSource<SixLabors.ImageSharp.PixelFormats.Rgba32>();
             Document theDocument = new Document();
             {
                 theDocument.Info.Title = title;
@@ -1415,7 +1417,7 @@ namespace BraleVio.Query
                 {
                     paragraph.AddTab();
                     paragraph.AddTab();
-                    paragraph.AddImage(_LogoPath);
+                    paragraph.AddImage(ImageSource.FromFile(_LogoPath));
                 }
 
                 section.Headers.Primary.Format.Font.Size = 16;
@@ -1531,14 +1533,14 @@ namespace BraleVio.Query
                         var imageHistPath = "_Temp_ForPDFGen_HistBitMap.bmp";
                         graphHistBitamp.Save(imageHistPath, ImageFormat.Bmp);
                         paragraphHist.AddLineBreak();
-                        MigraDoc.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(imageHistPath);
+                        MigraDocCore.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(ImageSource.FromFile(imageHistPath));
                         imgHist.Left = Unit.FromCentimeter(-2.4);
 
                         var paragraphDist = section.AddParagraph("Distribution Graph");
                         var imageDistPath = "_Temp_ForPDFGen_DistBitMap.bmp";
                         graphDistBitamp.Save(imageDistPath, ImageFormat.Bmp);
                         paragraphDist.AddLineBreak();
-                        MigraDoc.DocumentObjectModel.Shapes.Image imgDist = paragraphDist.AddImage(imageDistPath);
+                        MigraDocCore.DocumentObjectModel.Shapes.Image imgDist = paragraphDist.AddImage(ImageSource.FromFile(imageDistPath));
                         imgDist.Left = Unit.FromCentimeter(-2.4);
                     }
                     else
@@ -1553,7 +1555,7 @@ namespace BraleVio.Query
                             var imageHistPath = "_Temp_ForPDFGen_HistBitMap.bmp";
                             graphHistBitamp.Save(imageHistPath, ImageFormat.Bmp);
                             paragraphHist.AddLineBreak();
-                            MigraDoc.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(imageHistPath);
+                            MigraDocCore.DocumentObjectModel.Shapes.Image imgHist = paragraphHist.AddImage(ImageSource.FromFile(imageHistPath));
                             imgHist.Left = Unit.FromCentimeter(-2.4);
                         }
                     }
@@ -1594,7 +1596,7 @@ namespace BraleVio.Query
                         return;
                     }
 
-                    PdfDocumentRenderer renderer = new PdfDocumentRenderer(true, PdfFontEmbedding.Default);
+                    PdfDocumentRenderer renderer = new PdfDocumentRenderer(true);
                     {
                         renderer.Document = theDocument;
                         renderer.RenderDocument();

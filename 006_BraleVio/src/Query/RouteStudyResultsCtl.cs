@@ -1,8 +1,8 @@
 using ALLATIA.Core.Flattened;
 using ALLATIA.Core.Query;
-using ALLATIA.Core.Query.Study;
-using WelleTor.Database;
-using WelleTor.Database.Grid_Stuff;
+using static ALLATIA.Core.Query.Study;
+using SyleRa;
+using SyleRa.Grid_Stuff;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -67,11 +67,11 @@ namespace BraleVio.Query
         /// <param name="e"></param>
         private void _gridTxResults_Load(object sender, EventArgs e)
         {
-            m_Details.AddTextColumn("Latitude", 10, true, -1, readOnly: true);
-            m_Details.AddTextColumn("Longitude", 6, true, -1, readOnly: true);
+            m_Details.AddTextColumn("Latitude", 10, true, -1, true);
+            m_Details.AddTextColumn("Longitude", 6, true, -1, true);
 
-            m_Details.AddTextColumn("Server 1", 6, true, -1, readOnly: true);
-            m_Details.AddTextColumn("Server 1 Result", 6, true, -1, readOnly: true);
+            m_Details.AddTextColumn("Server 1", 6, true, -1, true);
+            m_Details.AddTextColumn("Server 1 Result", 6, true, -1, true);
             m_Details.AddTextColumn("ObjectState", 30, true, -1, false);
 
             _DataSourceResults = new SortableBindList<QueryResultsRoute>();
@@ -127,7 +127,7 @@ namespace BraleVio.Query
         protected override void UpdateUnitsColumn(String units)
         {
             GridInfoData degGrid = new GridInfoData();
-            degGrid.AddTextColumn("Server 1 Result " + '(' + units + ')', 10, true, -1, readOnly: true);
+            degGrid.AddTextColumn("Server 1 Result " + '(' + units + ')', 10, true, -1, true);
             // Index 3 is the fourth column added in the grid's Load handler, "Server 1 Result";
             // only that column's header gains the units suffix, so reordering the columns there
             // moves the suffix to another column.
@@ -233,7 +233,7 @@ namespace BraleVio.Query
             this.label2 = new System.Windows.Forms.Label();
             this._lblPercentValidPoints = new System.Windows.Forms.Label();
             this.label5 = new System.Windows.Forms.Label();
-            this._gridTxResults = new WelleTor.Database.Grid_Stuff.ALLATIA_Grid();
+            this._gridTxResults = new SyleRa.Grid_Stuff.ALLATIA_Grid();
             this._tbThresholdResults = new System.Windows.Forms.TextBox();
             this._cxIncludeUnits = new System.Windows.Forms.CheckBox();
             this.SuspendLayout();

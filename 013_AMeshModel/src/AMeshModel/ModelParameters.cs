@@ -1,10 +1,13 @@
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Util;
+using allatia.arrayGraphs;
 using SyleRa.Grid_Stuff;
 using allatia.areaStudy;
 using allatia.mxxData;
 using allatia.mxxHeader;
+using allatia.sphericalGeometry;
+using allatia.transmitter;
 using BraleVio;
 using AMeshModel.Meters;
 using System;
@@ -381,7 +384,7 @@ namespace AMeshModel
 
         public double distance_always_cnx = 0;
         public double distance_never_cnx = 0;
-        public FriendlyVersion version = new FriendlyVersion(0, 0, 0, 0);
+        public ALLATIA.Util.Version version = new ALLATIA.Util.Version(0, 0, 0, 0);
 
         internal Dictionary<int, int> meterIdToTx = new Dictionary<int, int>();
         internal Dictionary<int, int> meterIdToRouterCount = new Dictionary<int, int>();
@@ -3135,7 +3138,7 @@ namespace AMeshModel
                     if (item.ObjectState != ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Unchanged)
                     {
                         changed = true;
-                        if (item.ObjectState == ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Modified)
+                        if (item.ObjectState == ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated)
                         {
                             updatedPts.Add(pt);
                         }
@@ -3194,7 +3197,7 @@ namespace AMeshModel
                     if (item.ObjectState != ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Unchanged)
                     {
                         changed = true;
-                        if (item.ObjectState == ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Modified)
+                        if (item.ObjectState == ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Updated)
                         {
                             updatedPts.Add(pt);
                         }
@@ -3914,13 +3917,13 @@ namespace AMeshModel
         /// </summary>
         private void Bump()
         {
-            var buildVersion = new FriendlyVersion(ProgTypeAndOptions.Version);
+            var buildVersion = ProgTypeAndOptions.Version;
             var needToUpgrade = this.version.LessThan(buildVersion);
             if (!needToUpgrade) { return; }
 
             // Models older than 8.2.1 keep their meter-creation settings in flat fields; these are
             // copied into createMetersParameters.
-            var v2 = new FriendlyVersion(8, 2, 1, 0);
+            var v2 = new ALLATIA.Util.Version(8, 2, 1, 0);
             var needToUpgradeToV2 = this.version.LessThan(v2);
             if (needToUpgradeToV2)
             {

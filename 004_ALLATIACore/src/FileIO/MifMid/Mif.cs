@@ -46,7 +46,7 @@ namespace ALLATIA.Core.FileIO.MifMid
         /// <param name="color"></param>
         /// <param name="symbol">0-64, see mapinfo help, geostar</param>
         /// <param name="fontSize">just put your font size in, default is 8</param>
-        public void AddSymbol(Color color, int symbol, int fontSize)
+        public void AddSymbol(System.Drawing.Color color, int symbol, int fontSize)
         {
             // MapInfo packs a colour as R*65536 + G*256 + B. For example, pure red (255,0,0) gives
             // 16711680.
@@ -57,7 +57,7 @@ namespace ALLATIA.Core.FileIO.MifMid
         public void AddLine(
             decimal longitudeStart, decimal longitudeEnd, /* longitude = horizontal */
             decimal latitudeStart,  decimal latitudeEnd,  /*   latitude = vertical  */
-            int width, int pattern, Color color)
+            int width, int pattern, System.Drawing.Color color)
         {
             int mailColor = color.B + (256 * (color.G + (256 * color.R)));
             AddLine(longitudeStart, longitudeEnd, latitudeStart, latitudeEnd, width, pattern, mailColor);
@@ -123,8 +123,8 @@ namespace ALLATIA.Core.FileIO.MifMid
             double lat_135 = 0.0;
 
             //WGS84
-            allatia.geoMap.Datum.WGS84Datum.getEndPointLatLng(centerLat, centerLong, -45.0, (double)(radius * Math.Sqrt(2.0)), ref long_NEG45, ref lat_NEG45);
-            allatia.geoMap.Datum.WGS84Datum.getEndPointLatLng(centerLat, centerLong, 135, (double)(radius * Math.Sqrt(2)), ref long_135, ref lat_135);
+            allatia.geoMap.Datum.WGS84Datum.getEndPointLatLng(centerLat, centerLong, -45.0, (double)(radius * Math.Sqrt(2.0)), out long_NEG45, out lat_NEG45);
+            allatia.geoMap.Datum.WGS84Datum.getEndPointLatLng(centerLat, centerLong, 135, (double)(radius * Math.Sqrt(2)), out long_135, out lat_135);
             // The latitudes are passed into the longitude parameters and the longitudes into the
             // latitude parameters, so each written pair comes out as lat lon.
             AddEllipse(

@@ -1,4 +1,3 @@
-using ALLATIA.Database;
 using allatia.mcs;
 using System;
 using ALLATIA.Core.ALLATIAColor;
@@ -6,8 +5,8 @@ using System.Windows.Forms;
 using System.Collections.Generic;
 using System.IO;
 using allatia.geoMap;
-using ALLATIA.ViewDlg;
 using ALLATIA.WinUtil;
+using XYZDbl = ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.XYZDbl;
 
 namespace BraleVio.Buildings.MCSToKML
 {
