@@ -48,6 +48,21 @@ namespace FrameHost
       { "maintenance", WpfCommands.Maintenance },
       { "earth-viewer", WpfCommands.EarthViewer },
       { "view3d", WpfCommands.View3D },
+      // the dialogs the frame opens: F3 details grids, F4 link study, F5 worksheets, F8 results, Y1, Y2, D1-D3, M10
+      { "details-grid", DialogCommands.DetailsGrid },
+      { "link-study", DialogCommands.LinkStudy },
+      { "ofdm", DialogCommands.Worksheet },
+      { "lte-ofdm", DialogCommands.Worksheet },
+      { "area-results", DialogCommands.AreaResults },
+      { "building-db", DialogCommands.BuildingDatabase },
+      { "rf-equipment", DialogCommands.RFEquipment },
+      { "amod", DialogCommands.AdaptiveModulation },
+      { "cpe-types", DialogCommands.CpeTypes },
+      { "distributed-antenna", DialogCommands.DistributedAntenna },
+      { "mesh-spy", DialogCommands.MeshSpy },
+      // B1-B7: the entries the frame drives with XML, and the KML layers
+      { "run", DialogCommands.Run },
+      { "kml", DialogCommands.Kml },
     };
 
     /// <summary>

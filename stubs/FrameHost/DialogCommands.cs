@@ -1,0 +1,140 @@
+// Part of the native frame's stand-in: the dialogs the frame opens itself (details grids,
+// databases, equipment, worksheets, results) and the entries it drives with XML.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using ALLATIA.Util;
+
+namespace FrameHost
+{
+  internal static unsafe class DialogCommands
+  {
+    /// <summary>run &lt;Namespace.Class&gt; &lt;xmlFile&gt;: a dialog's static Run(string xml), as the frame passes its XML</summary>
+    internal static void Run(string[] a)
+    {
+      Type type = typeof(BraleVio.KmlExport).Assembly.GetType(a[1], true);
+      MethodInfo run = type.GetMethod("Run", new[] { typeof(string) });
+      Console.WriteLine(run.Invoke(null, new object[] { File.ReadAllText(a[2]) }));
+    }
+
+    /// <summary>kml &lt;layerFunction&gt; &lt;xmlFile&gt;: one KmlExport layer of the XML the frame writes</summary>
+    internal static void Kml(string[] a)
+    {
+      MethodInfo layer = typeof(BraleVio.KmlExport).GetMethod(a[1], new[] { typeof(string) });
+      Console.WriteLine(layer.Invoke(null, new object[] { File.ReadAllText(a[2]) }));
+    }
+
+    /// <summary>details-grid tx|cpe|link &lt;projectDir&gt;: the details grid on the project's files</summary>
+    internal static void DetailsGrid(string[] a)
+    {
+      DataPath.SetProjectDir(a[2]);
+      int result;
+      if (a[1] == "tx")
+      {
+        result = Module1.ShowTxDetailsGrid(null, null, null, null, -1, null, null);
+      }
+      else if (a[1] == "cpe")
+      {
+        result = Module1.ShowCpeDetailsGrid(null, null, null, -1, null, null);
+      }
+      else
+      {
+        result = Module1.ShowLinkDetailsGrid(null, null, null, null, null, -1, null, null);
+      }
+      Console.WriteLine((DialogResult)result);
+    }
+
+    /// <summary>building-db &lt;projectDir&gt;: the building database and its wall materials</summary>
+    internal static void BuildingDatabase(string[] a)
+    {
+      DataPath.SetProjectDir(a[1]);
+      ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo info = new ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo();
+      Console.WriteLine(new SyleRa.BuildingDatabaseDlg(info, new string[0]).ShowDialog());
+    }
+
+    /// <summary>rf-equipment &lt;txList&gt; &lt;rxList&gt; &lt;remoteRxList&gt; &lt;lineList&gt; &lt;antennaLibrary&gt;</summary>
+    internal static void RFEquipment(string[] a)
+    {
+      ALLATIA.Core.EquipmentList.RFEquipmentListInfo info = new ALLATIA.Core.EquipmentList.RFEquipmentListInfo();
+      info.BaseHubLinkTxEquipmentListFile = a[1];
+      info.BaseHubLinkRxEquipmentListFile = a[2];
+      info.RemoteRxEquipmentListFile = a[3];
+      info.TxLineWaveguideListFile = a[4];
+      info.AntennaPatternLibraryFile = a[5];
+      Console.WriteLine(new SyleRa.RFEquipmentListDlg(info).ShowDialog());
+    }
+
+    /// <summary>amod: the adaptive modulation tables of the configuration folder</summary>
+    internal static void AdaptiveModulation(string[] a)
+    {
+      DravoRo.AdaptiveModulationDlg dlg = new DravoRo.AdaptiveModulationDlg();
+      Console.WriteLine(dlg.ShowDialog() + ", tables changed: " + string.Join(", ", dlg.AmodTableNamesModified));
+    }
+
+    /// <summary>cpe-types &lt;cpeTypesXmlFile&gt;: the CPE types; on OK the file gets the edited types</summary>
+    internal static void CpeTypes(string[] a)
+    {
+      DravoRo.CPE.CPETypeDlg dlg = new DravoRo.CPE.CPETypeDlg(true, ALLATIA.Core.Studies.UplinkIX.TemperatureType.STANDARD);
+      dlg.CPETypeXML = File.ReadAllText(a[1]);
+      dlg.LinkTemplateNames = new System.Collections.Generic.List<string>();
+      DialogResult result = dlg.ShowDialog();
+      if (result == DialogResult.OK)
+      {
+        File.WriteAllText(a[1], dlg.CPETypeXML);
+      }
+      Console.WriteLine(result);
+    }
+
+    /// <summary>distributed-antenna: the distributed antenna of a Tx antenna</summary>
+    internal static void DistributedAntenna(string[] a)
+    {
+      ALLATIA.Core.TxAntennaInfo antenna = new ALLATIA.Core.TxAntennaInfo();
+      Console.WriteLine(new DravoRo.Tx.DistributedAntennaDlg(antenna).ShowDialog());
+      Console.WriteLine(antenna.WriteXML(false));
+    }
+
+    /// <summary>ofdm, lte-ofdm: the worksheets</summary>
+    internal static void Worksheet(string[] a)
+    {
+      if (a[0] == "ofdm")
+      {
+        Module1.RunOfdmWorksheet();
+      }
+      else
+      {
+        MimoInfoList nativeList = new MimoInfoList();
+        Module1.RunLteOfdmWorksheet(&nativeList);
+      }
+    }
+
+    /// <summary>area-results: the area study results window, then the frame closes it</summary>
+    internal static void AreaResults(string[] a)
+    {
+      allatia.areaStudy.AreaStudyDefs.initialize(null);
+      ALLATIADlg.View.AreaStudyResultsWnd.GetWnd().Show();
+      Application.DoEvents();
+      Console.WriteLine("available " + Module1.IsAreaStudyResultsAvailable());
+      Module1.CloseAreaStudyResults();
+      Console.WriteLine("available " + Module1.IsAreaStudyResultsAvailable());
+    }
+
+    /// <summary>link-study: the frame's link study dialog, then the frame closes it</summary>
+    internal static void LinkStudy(string[] a)
+    {
+      BraleVio.Studies.Link.LinkStudyDialog.GetDlg().Show();
+      Application.DoEvents();
+      Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
+      Module1.CloseLinkStudyDialog();
+      Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
+    }
+
+    /// <summary>mesh-spy &lt;lat1,lng1,lat2,lng2&gt;: the link XML of the mesh link between two points</summary>
+    internal static void MeshSpy(string[] a)
+    {
+      string display;
+      Console.WriteLine(AMeshModel.MeshLinkSource.AdvancedMeshSpy(a[1], out display));
+      Console.WriteLine(display);
+    }
+  }
+}
