@@ -689,8 +689,8 @@ namespace BraleVio.Studies.Link
             }
 
             TerrainPathFile terrainPathFile = new TerrainPathFile(_TxRxLinkFileName, linkInfo.ObstacleList, linkInfo.IsForwardFocused());
-            ILSite firstSite = linkInfo.First;
-            ILSite secondSite = linkInfo.Second;
+            LinkSiteInfo firstSite = linkInfo.First;
+            LinkSiteInfo secondSite = linkInfo.Second;
             if (linkInfo.IsReverseFocused())
             {
                 firstSite = linkInfo.Second;
@@ -866,8 +866,8 @@ namespace BraleVio.Studies.Link
             {
                 e.Graphics.Clear(panelBottom4.BackColor);
                 LinkInfo linkInfo = _LinkInfoList.GetFocusLink();
-                ILSite fSite = linkInfo.First;
-                ILSite sSite = linkInfo.Second;
+                LinkSiteInfo fSite = linkInfo.First;
+                LinkSiteInfo sSite = linkInfo.Second;
                 if (linkInfo.IsReverseFocused())
                 {
                     fSite = linkInfo.Second;
