@@ -89,7 +89,7 @@ namespace FrameHost
     /// <summary>distributed-antenna: the distributed antenna of a Tx antenna</summary>
     internal static void DistributedAntenna(string[] a)
     {
-      ALLATIA.Core.TxAntennaInfo antenna = new ALLATIA.Core.TxAntennaInfo();
+      ALLATIA.Core.Tx.TxAntennaInfo antenna = new ALLATIA.Core.Tx.TxAntennaInfo();
       Console.WriteLine(new DravoRo.Tx.DistributedAntennaDlg(antenna).ShowDialog());
       Console.WriteLine(antenna.WriteXML(false));
     }
