@@ -3,6 +3,7 @@
 // stands in for the server's entitlement check) and answers news from its own data file.
 // usage: UpdateServer <address, e.g. http://127.0.0.1:45008/edxservice.svc> [newsFile]
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.ServiceModel;
@@ -17,6 +18,9 @@ namespace UpdateServer
     {
         private readonly string newsFile;
 
+        /// <summary>What the server was asked and answered, one line a call.</summary>
+        public readonly List<string> Calls = new List<string>();
+
         public UpdateServer(string newsFile)
         {
             this.newsFile = newsFile;
@@ -24,21 +28,28 @@ namespace UpdateServer
 
         public UpdateResponse UpdateAvailableForArchitecture(short serial, ALLATIAProduct product, bool is64Bit, ALLATIA.NetworkUtil.ALLATIAService.Version version, XElement manifest)
         {
-            Console.WriteLine("update check: serial " + serial + ", " + product + ", version " + version.Major + "." + version.Minor + "." + version.Patch + "." + version.Build + ", mods " + (string)manifest.Element("mods") + ": refused");
+            Record("update check: serial " + serial + ", " + product + ", version " + version.Major + "." + version.Minor + "." + version.Patch + "." + version.Build + ", mods " + (string)manifest.Element("mods") + ": refused");
             return new UpdateResponse { IsUpdateAvailable = false, UpdateMessage = "Serial " + serial + " is not covered by a maintenance agreement. No updates are available." };
         }
 
         public Stream DownloadUpdateForArchitecture(short serial, ALLATIAProduct product, bool is64Bit, ALLATIA.NetworkUtil.ALLATIAService.Version version, XElement manifest)
         {
-            Console.WriteLine("download: serial " + serial + ": refused");
+            Record("download: serial " + serial + ": refused");
             return null;
         }
 
         public NewsResponse CheckForNews(short serial, ALLATIAProduct product, bool is64Bit, ALLATIA.NetworkUtil.ALLATIAService.Version version, XElement xmlString)
         {
             XElement news = XElement.Load(newsFile);
-            Console.WriteLine("news check: serial " + serial + ": " + news.Descendants("Types").Elements().Count() + " items");
+            Record("news check: serial " + serial + ": " + news.Descendants("Types").Elements().Count() + " items");
             return new NewsResponse { NewsAvailable = news.Descendants("Types").Elements().Any(), XmlString = news };
+        }
+
+        private void Record(string line)
+        {
+            lock (Calls)
+                Calls.Add(line);
+            Console.WriteLine(line);
         }
 
         /// <summary>Hosts the service at the address (127.0.0.1 only) until the host is closed.</summary>

@@ -96,7 +96,7 @@ namespace ALLATIA.Util.Comm.SPCommService
 
             waitDlg = new WaitDlg(false) { FirstString = "Starting the Earth viewer..." };
             waitDlg.Show();
-            geProcess = Process.Start(viewer, "\"" + ServiceAddress + "\" \"" + ClientAddress + "\" \"" + projectDir + "\"");
+            geProcess = Process.Start(new ProcessStartInfo(viewer, "\"" + ServiceAddress + "\" \"" + ClientAddress + "\" \"" + projectDir + "\"") { UseShellExecute = false });
             geProcess.EnableRaisingEvents = true;
             geProcess.Exited += (sender, e) => { if (theServer == this) Reset(); };
         }
