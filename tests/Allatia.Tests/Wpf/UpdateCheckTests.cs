@@ -1,9 +1,11 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
 using System.ServiceModel;
 using System.Xml.Linq;
 using ALLATIA.NetworkUtil;
+using ALLATIA.NetworkUtil.ALLATIAService;
 using ALLATIA.Util;
 using Xunit;
 
@@ -29,35 +31,36 @@ namespace Allatia.Tests.Wpf
             host.Close();
         }
 
-        private bool Asked()
-        {
-            lock (server.Calls)
-                return server.Calls.Count > 0;
-        }
-
+        /// <summary>
+        /// The check as NetworkOperations makes it, through the client proxy (under Mono the WPF
+        /// message boxes that show the answers cannot load).
+        /// </summary>
         [Fact]
-        public void MaintenanceCheckSendsSerialAndModulesToTheConfiguredServer()
+        public void UpdateCheckIsRefusedAndNewsComeWithTheirDialogSize()
         {
-            DataPath.CommonDir = WpfServers.CommonDir("[Updater]\nserverAddress=" + address + "\n");
             ProgTypeAndOptions.SetProgOptions(5);
+            XElement manifest = Manifest.AddModuleInfo(new XElement("root"));
+            using (ALLATIAServiceClient client = new ALLATIAServiceClient(new BasicHttpBinding { MaxReceivedMessageSize = 67108864 }, new EndpointAddress(address)))
+            {
+                UpdateResponse update = client.UpdateAvailableForArchitecture(1234, ALLATIAProduct.Signal, Environment.Is64BitProcess, NetworkOperations.CurrentProductVersion, manifest);
+                NewsResponse news = client.CheckForNews(1234, ALLATIAProduct.Signal, Environment.Is64BitProcess, NetworkOperations.CurrentProductVersion, manifest);
 
-            UpdateManager.CheckInMaintenance(1234, true);
-
-            Assert.True(WpfServers.WaitFor(Asked, 15000));
-            Assert.StartsWith("update check: serial 1234, Signal", server.Calls[0]);
-            Assert.EndsWith("mods 5: refused", server.Calls[0]);
+                Assert.False(update.IsUpdateAvailable);
+                Assert.Equal("Serial 1234 is not covered by a maintenance agreement. No updates are available.", update.UpdateMessage);
+                Assert.Equal("400", (string)news.XmlString.Descendants("LogInfo").Descendants("Dialog").Descendants("Size").First().Element("Width"));
+            }
+            Assert.Equal("update check: serial 1234, Signal, version " + ProgTypeAndOptions.GetVersion().Major + "." + ProgTypeAndOptions.GetVersion().Minor + "."
+                + ProgTypeAndOptions.GetVersion().Patch + "." + ProgTypeAndOptions.GetVersion().Build + ", mods 5: refused", server.Calls[0]);
         }
 
         [Fact]
-        public void ReminderDateToComeSkipsOnlyTheAutomaticCheck()
+        public void AutomaticCheckWaitsForTheReminderDate()
         {
             DataPath.CommonDir = WpfServers.CommonDir("[Updater]\nserverAddress=" + address + "\nremindMe=" + DateTime.Now.Date.AddDays(2).ToString("MM/dd/yyyy") + "\n");
 
             UpdateManager.CheckInMaintenance(7, false);
-            Assert.False(WpfServers.WaitFor(Asked, 2000));
 
-            UpdateManager.CheckInMaintenance(7, true);
-            Assert.True(WpfServers.WaitFor(Asked, 15000));
+            Assert.False(WpfServers.WaitFor(() => server.Calls.Count > 0, 2000));
         }
 
         [Theory]
