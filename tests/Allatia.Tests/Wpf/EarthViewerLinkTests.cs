@@ -12,6 +12,7 @@ namespace Allatia.Tests.Wpf
         [Fact]
         public void ViewerGetsTheSitesTheLinkAndTheLinkToShow()
         {
+            string commonDir = DataPath.CommonDir;
             DataPath.CommonDir = WpfServers.CommonDir("[SignalPro]\nserviceAddress=http://127.0.0.1:" + WpfServers.FreePort() + "/SignalPro\nclientAddress=http://127.0.0.1:" + WpfServers.FreePort() + "/GepComm\nviewer="
                 + Path.Combine(Path.GetDirectoryName(typeof(EarthViewerLinkTests).Assembly.Location), "EarthViewer.exe") + "\n");
             string projectDir = WpfServers.CommonDir("");
@@ -19,7 +20,10 @@ namespace Allatia.Tests.Wpf
 
             SPServer.GetServer().Start(projectDir, new Link { bPromptUser = false, bUpdateData = true, linkID = "North-South" });
 
-            Assert.True(WpfServers.WaitFor(() => !SPServer.IsAvailable(), 60000));
+            bool closed = WpfServers.WaitFor(() => !SPServer.IsAvailable(), 60000);
+            DataPath.CommonDir = commonDir;
+
+            Assert.True(closed);
             Assert.Equal(new[] {
                 "Site North (1) 40.5 -105.25 1600",
                 "Site South (2) 40.25 -105.5 1550",

@@ -16,12 +16,13 @@ namespace Allatia.Tests.Wpf
     {
         private readonly ServiceHost host;
         private readonly UpdateServer.UpdateServer server;
+        private readonly string commonDir = DataPath.CommonDir;
         private readonly string address = "http://127.0.0.1:" + WpfServers.FreePort() + "/edxservice.svc";
 
         public UpdateCheckTests()
         {
             string news = Path.GetTempFileName();
-            File.WriteAllText(news, "<News><LogInfo><Dialog><Size><Width>400</Width><Height>300</Height></Size></Dialog><Types /></LogInfo></News>");
+            File.WriteAllText(news, "<News><LogInfo><Dialog><Size><Width>400</Width><Height>300</Height></Size></Dialog><Types><Welcome>Hello</Welcome></Types></LogInfo></News>");
             host = UpdateServer.UpdateServer.Start(address, news);
             server = (UpdateServer.UpdateServer)host.SingletonInstance;
         }
@@ -29,6 +30,7 @@ namespace Allatia.Tests.Wpf
         public void Dispose()
         {
             host.Close();
+            DataPath.CommonDir = commonDir;
         }
 
         /// <summary>
@@ -47,6 +49,7 @@ namespace Allatia.Tests.Wpf
 
                 Assert.False(update.IsUpdateAvailable);
                 Assert.Equal("Serial 1234 is not covered by a maintenance agreement. No updates are available.", update.UpdateMessage);
+                Assert.True(news.NewsAvailable);
                 Assert.Equal("400", (string)news.XmlString.Descendants("LogInfo").Descendants("Dialog").Descendants("Size").First().Element("Width"));
             }
             Assert.Equal("update check: serial 1234, Signal, version " + ProgTypeAndOptions.GetVersion().Major + "." + ProgTypeAndOptions.GetVersion().Minor + "."
