@@ -3,6 +3,7 @@
 // messages, records everything it is sent in EarthViewer.txt in the project folder, and closes.
 // usage: EarthViewer <serviceAddress> <clientAddress> <projectDir>
 using System;
+using System.Globalization;
 using System.IO;
 using System.ServiceModel;
 using System.Threading;
@@ -56,7 +57,7 @@ namespace EarthViewer
 
         private static string Describe(SitePlacemark site)
         {
-            return site.name + " (" + site.id + ") " + site.latitude + " " + site.longitude + " " + site.elevation;
+            return string.Format(CultureInfo.InvariantCulture, "{0} ({1}) {2} {3} {4}", site.name, site.id, site.latitude, site.longitude, site.elevation);
         }
 
         private static int Main(string[] args)
