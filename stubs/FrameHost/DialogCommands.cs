@@ -91,7 +91,9 @@ namespace FrameHost
     {
       ALLATIA.Core.Tx.TxAntennaInfo antenna = new ALLATIA.Core.Tx.TxAntennaInfo();
       Console.WriteLine(new DravoRo.Tx.DistributedAntennaDlg(antenna).ShowDialog());
-      Console.WriteLine(antenna.WriteXML(false));
+      System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+      antenna.WriteXML(doc.AppendChild(doc.CreateElement("Antenna")));
+      Console.WriteLine(doc.OuterXml);
     }
 
     /// <summary>ofdm, lte-ofdm: the worksheets</summary>

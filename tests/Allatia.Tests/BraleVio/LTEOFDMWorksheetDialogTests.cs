@@ -1,11 +1,12 @@
 using System.Linq;
 using System.Windows.Forms;
-using ALLATIA.Core;
-using BraleVio;
 using Xunit;
 
 namespace Allatia.Tests.BraleVio
 {
+    using ALLATIA.Core;
+    using global::BraleVio;
+
     /// <summary>
     /// The LTE OFDM worksheet the frame opens with its MIMO list (job F5).
     /// </summary>

@@ -1,17 +1,18 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using ALLATIA.Core.PropModel;
-using ALLATIA.Core.Studies;
-using ALLATIA.Core.SystemInfo._1G2G3G;
-using ALLATIA.Core.Tx;
-using ALLATIA.Core.Tx.Group;
-using BraleVio.Studies.PropagationModels;
 using Xunit;
 using static ALLATIA.Core.Studies.Fortran.Global;
 
 namespace Allatia.Tests.BraleVio
 {
+    using ALLATIA.Core.PropModel;
+    using ALLATIA.Core.Studies;
+    using ALLATIA.Core.SystemInfo._1G2G3G;
+    using ALLATIA.Core.Tx;
+    using ALLATIA.Core.Tx.Group;
+    using global::BraleVio.Studies.PropagationModels;
+
     /// <summary>
     /// The project's propagation models and the model at each link end (job B5).
     /// </summary>

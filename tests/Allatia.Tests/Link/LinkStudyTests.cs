@@ -2,21 +2,22 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
-using ALLATIA.Core;
-using ALLATIA.Core.DatabaseInfo;
-using ALLATIA.Core.Link;
-using ALLATIA.Core.Link.Group;
-using ALLATIA.Core.PropModel;
-using ALLATIA.Core.Studies;
-using ALLATIA.Core.Tx.Group;
-using ALLATIA.Core.GeoMap;
-using ALLATIA.Util;
-using BraleVio.Studies.Link;
 using Xunit;
 using static ALLATIA.Core.Studies.Fortran.Global;
 
 namespace Allatia.Tests.Link
 {
+    using ALLATIA.Core;
+    using ALLATIA.Core.DatabaseInfo;
+    using ALLATIA.Core.Link;
+    using ALLATIA.Core.Link.Group;
+    using ALLATIA.Core.PropModel;
+    using ALLATIA.Core.Studies;
+    using ALLATIA.Core.Tx.Group;
+    using ALLATIA.Core.GeoMap;
+    using ALLATIA.Util;
+    using global::BraleVio.Studies.Link;
+
     /// <summary>
     /// F4, the link study, on a project of two sites and one 5.8 GHz free-space link of 8.79 km
     /// made in a temporary folder.

@@ -18,7 +18,7 @@ namespace Allatia.Tests.Wpf
             string projectDir = WpfServers.CommonDir("");
             SignalProService.AddNewLink(new StringBuilder("North"), new StringBuilder("South"), 0, 40.5, -105.25, 1600, 40.25, -105.5, 1550);
 
-            SPServer.GetServer().Start(projectDir, new Link { bPromptUser = false, bUpdateData = true, linkID = "North-South" });
+            SPServer.GetServer().Start(projectDir, new ALLATIA.Util.Comm.SPCommService.Link { bPromptUser = false, bUpdateData = true, linkID = "North-South" });
 
             bool closed = WpfServers.WaitFor(() => !SPServer.IsAvailable(), 60000);
             DataPath.CommonDir = commonDir;
