@@ -772,6 +772,10 @@ namespace ALLATIA.Core.Cache
             return tx_ << 7 ^ rx_;
         }
     }
+    public class TxLayer
+    {
+        public AMeshModel.MeterType theLayerType;
+    }
 	public class PropagationTX
 	{
 		LatLongPt p1;
@@ -783,6 +787,10 @@ namespace ALLATIA.Core.Cache
 		allatia.propModel.PropModel propM;
 		allatia.propModel.TxSpec txSpec;
         bool use_building_db_for_height_lookup;
+        /// <summary>
+        /// The mesh layer this transmitter sends on; its meter type gives the layer's tx_power.
+        /// </summary>
+        public TxLayer layer;
         public LatLongPt theLatLong
         {
             get { return this.p1; }
