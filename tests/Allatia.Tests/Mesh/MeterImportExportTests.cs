@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using ALLATIA.Core.Meters;
+using AMeshModel;
+using AMeshModel.Meters;
+using SyleRa.Grid_Stuff;
+using Xunit;
+
+namespace Allatia.Tests.Mesh
+{
+    /// <summary>
+    /// Job M2: meters imported from a CSV through the import dialog become the raw meter file;
+    /// one is edited in the spreadsheet and all are exported through the export dialog. A file
+    /// with a latitude that is not a number is refused with its row and column.
+    /// </summary>
+    public class MeterImportExportTests
+    {
+        const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
+
+        static ImportDlg<GridMeterPt> import(SpecifyEquipmentDlg dlg, string csv)
+        {
+            // the default mapping of SpecifyEquipmentDlg.ImportLocationsButton_Click: field n to column n
+            var mappings = new BindingList<ColumnMapping>();
+            int col = 1;
+            foreach (var cm in GridMeterPt.GetImportColumnMapping())
+            {
+                cm.MappedColumnName = ColumnMapping.Column(col++);
+                mappings.Add(cm);
+            }
+            var fcmp = new FileColumnMappingParameters();
+            fcmp.ColumnMappingParams = mappings;
+            fcmp.HasHeader = true;
+            var parse = (ImportDlg<GridMeterPt>.ImportDelegate)Delegate.CreateDelegate(typeof(ImportDlg<GridMeterPt>.ImportDelegate), dlg, typeof(SpecifyEquipmentDlg).GetMethod("TryParseGridPts", bf));
+            var imp = new ImportDlg<GridMeterPt>(fcmp, parse, "Import Small Cell/Meters", "Small Cell/Meters File:", csv);
+            typeof(ImportDlg<GridMeterPt>).GetMethod("importButton_Click", bf).Invoke(imp, new object[] { null, EventArgs.Empty });
+            return imp;
+        }
+
+        [Fact]
+        public void ImportedMetersAreSavedEditedAndExported()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM2_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                ModelParameters m = am.Model_params;
+                var dlg = new SpecifyEquipmentDlg(m, new ALLATIA.Core.StudyGridInfo(), true);
+
+                File.WriteAllLines(dir + "bad.csv", new[] { "lat,lng,id,type,rssi,addr,key,label,height", "32.7x,-97.1,A1,0,-70,,,,3" });
+                var bad = import(dlg, dir + "bad.csv");
+                Assert.False(bad.ImportWasSuccessful);
+                Assert.Equal("Row: 1 column: 1 is not a decimal value or cannot be read.", ((Label)typeof(ImportDlg<GridMeterPt>).GetField("importSuccessLabel", bf).GetValue(bad)).Text);
+
+                File.WriteAllLines(dir + "in.csv", new[] { "lat,lng,id,type,rssi,addr,key,label,height",
+                    "32.70,-97.10,A1,0,-70,1 Main St,K1,first,3", "32.71,-97.11,A2,0,-71,2 Main St,K2,second,4", "32.72,-97.12,A3,0,-72,3 Main St,K3,third,5" });
+                var imp = import(dlg, dir + "in.csv");
+                Assert.True(imp.ImportWasSuccessful);
+                typeof(ModelParameters).GetMethod("InitializeRawPoints", bf).Invoke(m, new object[] { imp.Results.Select(p => p.ToMeterPt()).ToList(), dir + "Meters.csv" });
+
+                object[] read = { null };
+                Assert.True((bool)typeof(ModelParameters).GetMethod("getRawPtsFromFile", bf).Invoke(m, read));
+                var saved = (List<ALLATIA.Core.SmartGrid.MeterPt>)read[0];
+                Assert.Equal(new[] { 32.70, 32.71, 32.72 }, saved.Select(p => p.latitude).ToArray());
+                Assert.Equal(new[] { -97.10, -97.11, -97.12 }, saved.Select(p => p.longitude).ToArray());
+
+                // edit the second meter's label in the spreadsheet, then export through its dialog
+                var rows = new SortableBindList<GridMeterPt>();
+                // Mono's grid moves onto its new-row line on a list reset and fails; no new row here
+                rows.AllowNew = false;
+                foreach (var p in imp.Results) rows.Add(p);
+                rows[1].Label = "edited";
+                var sheet = new MetersSpreadsheet<GridMeterPt>(rows, canShowResults: false);
+                string outCsv = dir + "out.csv";
+                EventHandler export = null;
+                export = (s, e) =>
+                {
+                    var ex = Application.OpenForms.OfType<ExportDlg>().FirstOrDefault();
+                    if (ex == null) return;
+                    Application.Idle -= export;
+                    object[] args = { outCsv, null };
+                    typeof(ExportDlg).GetMethod("DoExportData", bf).Invoke(ex, args);
+                    ex.DialogResult = DialogResult.OK;
+                };
+                Application.Idle += export;
+                sheet.GetType().GetMethod("m_BtnExport_Click", bf).Invoke(sheet, new object[] { null, EventArgs.Empty });
+
+                string[] lines = File.ReadAllLines(outCsv);
+                // no header by default
+                Assert.Equal(3, lines.Length);
+                Assert.Contains("edited", lines[1]);
+                Assert.Contains("A3", lines[2]);
+                Assert.True(File.Exists(ALLATIA.Util.DataPath.GetSmartGridDir() + "/RawMeterExportParameters.xml"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
