@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Allatia.Tests.Grids;
+using AMeshModel;
+using Xunit;
+
+namespace Allatia.Tests.Mesh
+{
+    /// <summary>
+    /// Job M3, repeater options: in the dialog of the main window's button a base repeater file is
+    /// tested (good and bad lines counted) and the options are kept with the saved configuration.
+    /// </summary>
+    public class RepeaterOptionsTests
+    {
+        const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
+        static AdvancedMesh open()
+        {
+            return new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+        }
+
+        [Fact]
+        public void RepeaterOptionsAreCheckedAndSaved()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM3_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                File.WriteAllLines(dir + "bases.csv", new[] { "32.70,-97.10", "32.71,-97.11", "not a point" });
+                AdvancedMesh am = open();
+                RepeaterFileSetup rfs = new RepeaterFileSetup(am.Model_params, am.Model_params.scaleableMeshControl);
+                string tested = null;
+                DialogRunner.Run(rfs, () =>
+                {
+                    DialogRunner.Find<TextBox>(rfs, "tbBaseFile").Text = dir + "bases.csv";
+                    DialogRunner.Find<Button>(rfs, "butTestBase").PerformClick();
+                    tested = DialogRunner.Find<Button>(rfs, "butTestBase").Text;
+                    DialogRunner.Find<NumericUpDown>(rfs, "numBaseMeterType").Value = 1;
+                    DialogRunner.Find<NumericUpDown>(rfs, "numBridgeMeterType").Value = 2;
+                    DialogRunner.Find<Button>(rfs, "butOK").PerformClick();
+                });
+                Assert.Equal(" Test base file has 2 good pts.. and 1 bad points. " + dir + "bases.csv", tested);
+
+                typeof(AdvancedMesh).GetMethod("save_Click", bf).Invoke(am, new object[] { null, EventArgs.Empty });
+                CapacityRouting cr = open().Model_params.scaleableMeshControl.theCapacityRouting;
+                Assert.Equal(1, cr.repeaterBaseID);
+                Assert.Equal(2, cr.repeaterBridgeID);
+                Assert.Equal(dir + "bases.csv", typeof(CapacityRouting).GetMethod("getBaseRepeaterFilename", bf).Invoke(cr, null));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
