@@ -518,7 +518,7 @@ namespace BraleVio
             {
                 // On failure this only reports the error. mxxHeader keeps its previous value,
                 // which is null before the first successful read.
-                Message.Error("Fail reading MxxFile " 
+                allatia.errorManagement.Message.Error("Fail reading MxxFile " 
                     + this.SourceFile,
                                 "Problem Loading MxxFile:\n" + e.Message);
                 return;
