@@ -29,8 +29,9 @@ namespace allatia.kml
     /// <summary>
     /// Writes a map layer, sent as XML, to KML (or KMZ when the output name ends in .kmz). The
     /// root element names the file in its outputName attribute. Every element carrying
-    /// latitude/longitude (or lat/lng) attributes becomes a point placemark; an element whose
-    /// children are two or more such points becomes one line instead.
+    /// latitude/longitude (or lat/lng) attributes becomes a point placemark; in the layers of
+    /// links, routes and contours an element whose children are two or more such points becomes
+    /// one line instead.
     /// </summary>
     public static class ExportMapLayer
     {
@@ -46,7 +47,7 @@ namespace allatia.kml
             sb.AppendLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
             sb.AppendLine("<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document>");
             sb.AppendLine("<name>" + Escape(root.GetAttribute("projectName").Length > 0 ? root.GetAttribute("projectName") + " " + layer : layer.ToString()) + "</name>");
-            Write(root, sb);
+            Write(root, sb, IsLineLayer(layer));
             sb.AppendLine("</Document></kml>");
             if (output.EndsWith(".kmz", StringComparison.OrdinalIgnoreCase))
             {
@@ -79,11 +80,18 @@ namespace allatia.kml
             return e.Name;
         }
 
-        private static void Write(XmlElement e, StringBuilder sb)
+        /// <summary>Sites, terminals, towers, meters and study points are points; the other layers are lines.</summary>
+        private static bool IsLineLayer(MapLayerType layer)
+        {
+            return layer != MapLayerType.LAYER_MXX && layer != MapLayerType.LAYER_CT && layer != MapLayerType.LAYER_TXSITES
+                && layer != MapLayerType.LAYER_MULTIPOINT_STUDY && layer != MapLayerType.LAYER_ADVANCED_MESH_METER && layer != MapLayerType.LAYER_TOWER;
+        }
+
+        private static void Write(XmlElement e, StringBuilder sb, bool lines)
         {
             string coords;
             var pts = e.ChildNodes.OfType<XmlElement>().Select(c => TryPoint(c, out coords) ? coords : null).Where(c => c != null).ToList();
-            if (pts.Count >= 2 && pts.Count == e.ChildNodes.OfType<XmlElement>().Count())
+            if (lines && pts.Count >= 2 && pts.Count == e.ChildNodes.OfType<XmlElement>().Count())
             {
                 sb.AppendLine("<Placemark><name>" + Escape(NameOf(e)) + "</name><LineString><tessellate>1</tessellate><coordinates>" + string.Join(" ", pts) + "</coordinates></LineString></Placemark>");
                 return;
@@ -91,7 +99,7 @@ namespace allatia.kml
             if (TryPoint(e, out coords))
                 sb.AppendLine("<Placemark><name>" + Escape(NameOf(e)) + "</name><Point><coordinates>" + coords + "</coordinates></Point></Placemark>");
             foreach (XmlElement c in e.ChildNodes.OfType<XmlElement>())
-                Write(c, sb);
+                Write(c, sb, lines);
         }
 
         private static string Escape(string s)
