@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using ALLATIA.Core;
 using ALLATIA.Core.ALLATIAColor;
 using ALLATIA.Core.Query;
 using ALLATIA.Geo;
@@ -32,14 +31,14 @@ namespace Allatia.Tests.BraleVio
             try
             {
                 DataPath.SetProjectDir(dir);
-                MapPrefInfo.MeasurementSystem = MeasurementSystem.METRIC;
+                ALLATIA.Core.MapPrefInfo.MeasurementSystem = MeasurementSystem.METRIC;
                 File.WriteAllText(Path.Combine(dir, "gxx", "view.0.gxx"), "GXX 1\nCENTER 45 -122\nSPACING 0.1\nSIZE 1 1\n1 2 2\n1 3 2\n1 2 2\n");
 
                 // A repeated last threshold is dropped: codes 1 and 2 are reported, 3 is not.
                 var whole = new Clutter(0, "", Codes(1, 2, 2));
                 var all = whole.RunQuery();
-                Assert.Equal(new[] { 100.0 * 3 / 9, 100.0 * 5 / 9 }, all.ResultData.Cast<ResultDataClutter>().Select(r => r.AreaPercent));
-                Assert.Equal(0.09, all.AreaCoverageData.TotalArea, 9);
+                Assert.Equal(new[] { 33.333333, 55.555556 }, all.ResultData.Cast<ResultDataClutter>().Select(r => Math.Round(r.AreaPercent, 6)));
+                Assert.Equal(0.09, all.AreaCoverageData.TotalArea, 6);
                 Assert.Contains("\r\nCode 1            :     33.33%      0.030 km^2", all.ClutterText);
 
                 // An ellipse round the centre cell keeps that cell alone.

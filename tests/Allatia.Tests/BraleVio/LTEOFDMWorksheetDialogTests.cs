@@ -14,7 +14,7 @@ namespace Allatia.Tests.BraleVio
         [Fact]
         public void PeakRateUsesTheChosenMimoMultiplier()
         {
-            MimoInfoList list = new MimoInfoList();
+            ALLATIA.Core.MimoInfoList list = new ALLATIA.Core.MimoInfoList();
             list.SetDefaults();
             using (LTEOFDMWorksheetDialog dlg = new LTEOFDMWorksheetDialog(list))
             {

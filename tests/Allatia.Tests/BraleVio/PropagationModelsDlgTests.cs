@@ -21,13 +21,13 @@ namespace Allatia.Tests.BraleVio
         public void OkStoresTheChosenModelOfEachLinkEnd()
         {
             CommonBlocksInfo cbi = new CommonBlocksInfo();
-            cbi.PropModels = new PropModels();
+            cbi.PropModels = new ALLATIA.Core.PropModel.PropModels();
             cbi.PropModels.Add(new PropModel { MethodName = "Urban Hata", ModelType = PropModel.PropModelType.PMT_OKUMURA_HATA });
             cbi.PropModels.Add(new PropModel { MethodName = "Free space", ModelType = PropModel.PropModelType.PMT_FREE_SPACE_RMD });
             var links = new Dictionary<int, List<int>> { { 0, new List<int> { 0, 0 } }, { 1, new List<int> { 1, 0 } } };
             var map = new Dictionary<PropagationModelsDlg.ClassType, Dictionary<int, List<int>>> { { PropagationModelsDlg.ClassType.LINK, links } };
 
-            using (PropagationModelsDlg dlg = new PropagationModelsDlg(new SiteInfoList(), new TxGroups(), new StudyPrefs(), map,
+            using (PropagationModelsDlg dlg = new PropagationModelsDlg(new SiteInfoList(), new ALLATIA.Core.Tx.Group.TxGroups(), new ALLATIA.Core.Studies.StudyPrefs(), map,
                 new SystemTypeInfos(false), new SystemTypeInfos(true), cbi, ""))
             {
                 dlg.Show();
