@@ -17,7 +17,7 @@ namespace FrameHost
       // F1 start-up: preload, program options, KML culture, ground-cover continuation
       { "startup", a => { Module1.PreloadDotNetRuntime(); Module1.ApplyProgramOptions(uint.Parse(a[1])); Module1.ActivateKmlInvariantCulture(); Module1.SetGroundCoverSuppressFileContinuation(a.Length > 2 && bool.Parse(a[2])); Console.WriteLine("options " + ALLATIA.Util.ProgTypeAndOptions.GetProgOptions() + ", culture " + CultureInfo.CurrentCulture.Name + ", suppress " + allatia.groundCover.Config.SUPPRESS_FILE_CONTINUATION); } },
       // F1 MFC values: color <COLORREF>, font <weight> <italic> <underline> <strikeout>
-      { "color", a => Console.WriteLine(Module1.ConvertMfcColorToColor(uint.Parse(a[1], a[1].StartsWith("0x") ? NumberStyles.None : NumberStyles.Integer, null))) },
+      { "color", a => Console.WriteLine(Module1.ConvertMfcColorToColor((a[1].StartsWith("0x") ? uint.Parse(a[1].Substring(2), NumberStyles.HexNumber) : uint.Parse(a[1])))) },
       { "font", a => { Font font = new Font { lfWeight = int.Parse(a[1]), lfItalic = byte.Parse(a[2]), lfUnderline = byte.Parse(a[3]), lfStrikeOut = byte.Parse(a[4]) }; Console.WriteLine((System.Drawing.FontStyle)Module1.GetFontStyleFlags(&font)); } },
       // F2 project: project-load <projectDir> <major> <minor> <patch> <build>, project-save <projectDir>
       { "project-load", a => { ALLATIA.Util.DataPath.SetProjectDir(a[1]); bool loaded = ALLATIA.StudyUtil.StudyUtilModule.LoadProject(MapFileFor(a[1]), int.Parse(a[2]), int.Parse(a[3]), int.Parse(a[4]), int.Parse(a[5])); Console.WriteLine("loaded " + loaded + ", version " + ALLATIA.Core.Project.Instance.version + ", saved " + ALLATIA.StudyUtil.StudyUtilModule.SaveProject()); } },
