@@ -131,11 +131,12 @@ namespace FrameHost
       Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
     }
 
-    /// <summary>mesh-spy &lt;lat1,lng1,lat2,lng2&gt;: the link XML of the mesh link between two points</summary>
+    /// <summary>mesh-spy &lt;projectDir&gt; &lt;lat1,lng1,lat2,lng2&gt;: the link XML of the mesh link between two points</summary>
     internal static void MeshSpy(string[] a)
     {
       string display;
-      Console.WriteLine(AMeshModel.MeshLinkSource.AdvancedMeshSpy(a[1], out display));
+      DataPath.SetProjectDir(a[1]);
+      Console.WriteLine(AMeshModel.MeshLinkSource.AdvancedMeshSpy(a[2], out display));
       Console.WriteLine(display);
     }
   }
