@@ -14,8 +14,9 @@ namespace FrameHost
 
     private static readonly SortedDictionary<string, Command> Commands = new SortedDictionary<string, Command>
     {
-      // F1 start-up: preload, program options, KML culture, ground-cover continuation
-      { "startup", a => { Module1.PreloadDotNetRuntime(); Module1.ApplyProgramOptions(uint.Parse(a[1])); Module1.ActivateKmlInvariantCulture(); Module1.SetGroundCoverSuppressFileContinuation(a.Length > 2 && bool.Parse(a[2])); Console.WriteLine("options " + ALLATIA.Util.ProgTypeAndOptions.GetProgOptions() + ", culture " + CultureInfo.CurrentCulture.Name + ", suppress " + allatia.groundCover.Config.SUPPRESS_FILE_CONTINUATION); } },
+      // F1 start-up: preload, program options, KML culture, ground-cover continuation; the frame
+      // applies the modules its licence grants, and the licence engine's stand-in grants none
+      { "startup", a => { Module1.PreloadDotNetRuntime(); Module1.ApplyProgramOptions(0); Module1.ActivateKmlInvariantCulture(); Module1.SetGroundCoverSuppressFileContinuation(a.Length > 1 && bool.Parse(a[1])); Console.WriteLine("options " + ALLATIA.Util.ProgTypeAndOptions.GetProgOptions() + ", culture " + CultureInfo.CurrentCulture.Name + ", suppress " + allatia.groundCover.Config.SUPPRESS_FILE_CONTINUATION); } },
       // F1 MFC values: color <COLORREF>, font <weight> <italic> <underline> <strikeout>
       { "color", a => Console.WriteLine(Module1.ConvertMfcColorToColor((a[1].StartsWith("0x") ? uint.Parse(a[1].Substring(2), NumberStyles.HexNumber) : uint.Parse(a[1])))) },
       { "font", a => { Font font = new Font { lfWeight = int.Parse(a[1]), lfItalic = byte.Parse(a[2]), lfUnderline = byte.Parse(a[3]), lfStrikeOut = byte.Parse(a[4]) }; Console.WriteLine((System.Drawing.FontStyle)Module1.GetFontStyleFlags(&font)); } },

@@ -9,7 +9,7 @@ namespace Allatia.Tests.Wrappers
     public unsafe class FrameWrapperTests
     {
         [Fact]
-        public void F1_MfcColourFontAndProgramOptions()
+        public void F1_MfcColourAndFont()
         {
             System.Drawing.Color colour = Module1.ConvertMfcColorToColor(0x00FF8000);
             Assert.Equal(new[] { 255, 0, 0x80, 0xFF }, new int[] { colour.A, colour.R, colour.G, colour.B });
@@ -18,9 +18,6 @@ namespace Allatia.Tests.Wrappers
             Assert.Equal(System.Drawing.FontStyle.Bold | System.Drawing.FontStyle.Italic | System.Drawing.FontStyle.Strikeout, (System.Drawing.FontStyle)Module1.GetFontStyleFlags(&font));
             font = new Font { lfWeight = 400 };
             Assert.Equal(System.Drawing.FontStyle.Regular, (System.Drawing.FontStyle)Module1.GetFontStyleFlags(&font));
-
-            Module1.ApplyProgramOptions(5);
-            Assert.Equal(5UL, ALLATIA.Util.ProgTypeAndOptions.GetProgOptions());
         }
 
         [Theory]
