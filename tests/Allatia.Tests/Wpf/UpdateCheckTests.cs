@@ -31,6 +31,7 @@ namespace Allatia.Tests.Wpf
         {
             host.Close();
             DataPath.CommonDir = commonDir;
+            ProgTypeAndOptions.SetProgOptions(0);
         }
 
         /// <summary>
