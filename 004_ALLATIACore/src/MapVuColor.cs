@@ -555,7 +555,9 @@ namespace ALLATIA.Core
                 success = ReadXML(xmlChildren);
             }
             catch (Exception)
-            { }
+            {
+                ALLATIABaseObject.GlobalReadingXML(false);
+            }
 
             return success;
         }
@@ -675,8 +677,6 @@ namespace ALLATIA.Core
                 else if (xmlChildNode.Name == "RFEquipmentList")
                 {
                     _RfEquipmentListInfo = new ALLATIA.Core.EquipmentList.RFEquipmentListInfo();
-                    // The global flag is cleared only if the loop finishes. When an exception
-                    // escapes, the outer catch returns false with the flag still set.
                     _RfEquipmentListInfo.ReadXML(xmlChildNode);
                 }
                 else if (xmlChildNode.Name == "MimoInfoList")

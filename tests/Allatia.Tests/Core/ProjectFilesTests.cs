@@ -95,6 +95,7 @@ namespace Allatia.Tests.Core
             Standard standard = new Standard();
             Assert.False(standard.ReadXML());
             Assert.Equal("QPSK", standard.DigSysInfo.ModulationType);
+            Assert.False(ALLATIABaseObject.ReadingXML);
         }
     }
 }
