@@ -500,10 +500,10 @@ namespace ALLATIA.Core.Tx
             txNode.Attributes.Append(countAttrib);
 
             ParallelOptions options = new ParallelOptions();
-            options.MaxDegreeOfParallelism = Environment.ProcessorCount;
+            // The sites' nodes all come from the same XmlDocument, which is not thread-safe: one at
+            // a time. The results are keyed by index to keep the list order.
+            options.MaxDegreeOfParallelism = 1;
             ALLATIA.Core.ALLATIABaseObject.GlobalWritingXML(true);
-            // Each site's node is built in parallel from the same XmlDocument; the results are
-            // keyed by index to keep the list order.
             Parallel.For(0, Count, options, childNum =>
             {
                 XmlNode siteXMLNode = txsListNode.OwnerDocument.CreateNode(global::System.Xml.XmlNodeType.Element, "TxSite", null);
