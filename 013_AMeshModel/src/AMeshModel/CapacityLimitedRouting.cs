@@ -2672,14 +2672,14 @@ private void butSaveAndClose_Click(object sender, EventArgs e)
     if (indz != -1) { hasbase = true; }
     int indx = this.GetClosestOptionalRepeater(here, false, out dist2);
     if (indx != -1) { hasbridge = true; }
-    // Position in the sorted repeater file plus the first-repeater offset gives the repeater's
-    // edge ID. A -1 from an empty file is screened out by hasbase and hasbridge.
-    int indxBridge = this.capacityCalculation.getfirstRepeaterWithOffset() + indx;
-    int indxBase = this.capacityCalculation.getfirstBaseRepeaterIndexWithOffset() + indz;
     if (this.RepeaterChainGoodCandidates == null)
     {
       return "no candidate repeaters";
     }
+    // Position in the sorted repeater file plus the first-repeater offset gives the repeater's
+    // edge ID. A -1 from an empty file is screened out by hasbase and hasbridge.
+    int indxBridge = this.capacityCalculation.getfirstRepeaterWithOffset() + indx;
+    int indxBase = this.capacityCalculation.getfirstBaseRepeaterIndexWithOffset() + indz;
 
     if (this.RepeaterChainGoodCandidates == null)
     {
