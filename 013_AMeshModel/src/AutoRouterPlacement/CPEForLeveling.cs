@@ -10,8 +10,9 @@ namespace AutoRouterPlacement
 {
     /// <summary>
     /// A sample device (CPE or meter) for router placement: where it is, how many devices it
-    /// stands for, its traffic and antenna. Sample files hold one per line:
-    /// longitude, latitude, population, traffic, height, gain, loss, id.
+    /// stands for, its traffic and antenna. Sample files hold one per line, as the sample writers
+    /// of ModelParameters write them: longitude, latitude, label, height, gain, loss, population,
+    /// traffic (an empty traffic is 0).
     /// </summary>
     public class CPEForLeveling
     {
@@ -69,9 +70,8 @@ namespace AutoRouterPlacement
         public string ToSampleLine(string label)
         {
             CultureInfo ci = CultureInfo.InvariantCulture;
-            return string.Join(", ", longitude.ToString("0.#######", ci), latitude.ToString("0.#######", ci),
-                sample_population.ToString(ci), traffic.ToString(ci), height.ToString(ci), gain.ToString(ci), loss.ToString(ci),
-                string.IsNullOrEmpty(id) ? label : id);
+            return string.Join(", ", longitude.ToString("0.#######", ci), latitude.ToString("0.#######", ci), label,
+                height.ToString(ci), gain.ToString(ci), loss.ToString(ci), sample_population.ToString(ci), traffic.ToString(ci));
         }
 
         /// <summary>
@@ -96,15 +96,16 @@ namespace AutoRouterPlacement
                 return true;
             }
             int pop;
-            if (!int.TryParse(a[2], NumberStyles.Integer, ci, out pop) || !double.TryParse(a[3], NumberStyles.Float, ci, out p.traffic)
-                || !double.TryParse(a[4], NumberStyles.Float, ci, out p.height) || !double.TryParse(a[5], NumberStyles.Float, ci, out p.gain)
-                || !double.TryParse(a[6], NumberStyles.Float, ci, out p.loss))
+            p.traffic = 0;
+            if (!double.TryParse(a[3], NumberStyles.Float, ci, out p.height) || !double.TryParse(a[4], NumberStyles.Float, ci, out p.gain)
+                || !double.TryParse(a[5], NumberStyles.Float, ci, out p.loss) || !int.TryParse(a[6], NumberStyles.Integer, ci, out pop)
+                || (a.Length > 7 && !double.TryParse(a[7], NumberStyles.Float, ci, out p.traffic)))
             {
                 p = null;
                 return false;
             }
             p.sample_population = pop;
-            if (a.Length > 7) { p.id = a[7]; }
+            p.id = a[2];
             return true;
         }
 

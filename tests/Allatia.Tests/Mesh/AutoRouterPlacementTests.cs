@@ -25,7 +25,7 @@ namespace Allatia.Tests.Mesh
                 File.WriteAllLines(dir + "poles.csv", new[] { "-97.1000,32.7000,10,0,P1,0", "-97.0800,32.7000,10,0,P2,0", "-97.2000,32.9000,10,0,P3,0" });
                 var samples = new List<string>();
                 for (int i = 0; i < 12; i++)
-                    samples.Add((-97.1 + (i % 2) * 0.02 + 0.001 * (i / 2)).ToString("0.######") + ", " + (32.7 + 0.0005 * i).ToString("0.######") + ", 1, 0, 3, 0, 0, d" + i);
+                    samples.Add((-97.1 + (i % 2) * 0.02 + 0.001 * (i / 2)).ToString("0.######") + ", " + (32.7 + 0.0005 * i).ToString("0.######") + ", d" + i + ", 3, 0, 0, 1, 0");
                 File.WriteAllLines(dir + "samples.txt", samples.ToArray());
 
                 AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
