@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Allatia.Tests.Grids;
+using AMeshModel;
+using AutoRouterPlacement;
+using Xunit;
+
+namespace Allatia.Tests.Mesh
+{
+    /// <summary>
+    /// Job M4: the mesh study window without a study file, a dozen meters on a line between two
+    /// routers of a Tx group. "Prepare propagation matrix" builds the links behind the progress
+    /// window (ProgressBarDlg), then Start/Run links meters generation by generation.
+    /// </summary>
+    public class MeshStudyTests
+    {
+        const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
+
+        [Fact]
+        public void StudyWithoutMxxConnectsEveryMeter()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM4_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir + "mxx");
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                var meters = new List<string>();
+                for (int i = 1; i <= 12; i++)
+                    meters.Add(i + ", " + (-97.1 + 0.002 * i).ToString("0.#######") + ", 32.7, \"M" + i + "\", 0, -70.00, \"\", \"\", \"\", 3.0");
+                File.WriteAllLines(dir + "Meters.csv", meters.ToArray());
+                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                ModelParameters m = am.Model_params;
+                m.GetType().GetMethod("setRawPointsFilePath", bf).Invoke(m, new object[] { dir + "Meters.csv" });
+                typeof(AdvancedMesh).GetMethod("save_Click", bf).Invoke(am, new object[] { null, EventArgs.Empty });
+                Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
+                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, -97.101, 15, "R1"), new TowerProxy(32.7, -97.075, 15, "R2") }, 0, null };
+                lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
+                lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "M4Routers", create[2], false, true, true });
+                typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M4Routers" });
+                // as the propagation set-up leaves them for point-to-point router links
+                m.propagate.selected_tx_group = "M4Routers";
+                m.propagate.getTMDirect = true;
+
+                // RunMesh, with InitRun's lookups but not its GC.WaitForFullGCComplete (not in Mono)
+                m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
+                m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
+                m.propagate.gcPassThruLookup = new gcAttenuationLookup(m.frequency);
+                m.propagate.gcClutterLookup = new gcAttenuationLookup(m.frequency);
+                MeshStudyForm msf = new MeshStudyForm(m);
+                string report = null, status = null;
+                // the propagation set-up dialog answered with "Save and Calculate Propagation paths"
+                Timer answer = new Timer { Interval = 100 };
+                answer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f is PreparePropagation && f.Visible) { DialogRunner.Find<Button>(f, "butOK").PerformClick(); break; }
+                };
+                DialogRunner.Run(msf, () =>
+                {
+                    answer.Start();
+                    typeof(MeshStudyForm).GetMethod("butPrecompute_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
+                    answer.Stop();
+                    status = ((ToolStripStatusLabel)typeof(MeshStudyForm).GetField("m_ToolStripStatusText", bf).GetValue(msf)).Text;
+                    typeof(MeshStudyForm).GetMethod("run_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
+                    report = DialogRunner.Find<RichTextBox>(msf, "tb_report").Text;
+                    msf.Close();
+                });
+                Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
+                Assert.StartsWith("Connected: 8\nIsolated: 4", report);
+                Assert.Contains("\nConnected: 12\nIsolated: 0", report);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
