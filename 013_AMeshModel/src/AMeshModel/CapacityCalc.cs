@@ -12,7 +12,8 @@ namespace AMeshModel
     /// chained onto routers nearest first: each chain starts at a meter linked to a router, and
     /// grows through the strongest links while a node has room for children (meterLimit, or
     /// repeaterBaseLimit for a base repeater), the hop limit is kept and the router has room
-    /// (routerLimit).
+    /// (routerLimit). A node joins a chain no more hops from its router than it is from its
+    /// nearest router (one more when sideways hopping is allowed).
     /// </summary>
     public class CapacityCalc
     {
@@ -266,6 +267,7 @@ namespace AMeshModel
                         int v = other(e, u);
                         if (room <= 0 || ServerLoading[tx] >= capacityRouting.routerLimit) break;
                         if (v <= txCount || meterCNXTable[v].indexChainList != -1 || !usable(v)) continue;
+                        if (chain.hopValues[p] + 2 > hopFromRouter[v] + (capacityRouting.AllowSidewaysHoping ? 1 : 0)) continue;
                         chain.meterIDS.Add(v);
                         chain.parentIndices.Add((short)p);
                         chain.hopValues.Add((short)(chain.hopValues[p] + 1));

@@ -19,12 +19,12 @@ namespace Allatia.Tests.Mesh
             return e;
         }
 
-        static CapacityCalc run(int routerLimit, int meterLimit, int hopLimit, List<Edgez> mm = null)
+        static CapacityCalc run(int routerLimit, int meterLimit, int hopLimit, List<Edgez> mm = null, List<Edgez> tm = null, int routers = 1)
         {
-            var tm = new List<Edgez> { edge(1, 2, 10) };
+            tm = tm ?? new List<Edgez> { edge(1, 2, 10) };
             mm = mm ?? new List<Edgez> { edge(2, 3, 8), edge(3, 4, 8), edge(4, 5, 8), edge(7, 8, 9) };
             // no repeaters: the first repeater index lies past the last
-            CapacityCalc cc = new CapacityCalc(1, 100, 99, tm, new List<Edgez>(), mm, new List<Edgez>());
+            CapacityCalc cc = new CapacityCalc(routers, 100, 99, tm, new List<Edgez>(), mm, new List<Edgez>());
             cc.edgeToMeterType = Enumerable.Range(2, 7).ToDictionary(i => i, i => 0);
             cc.SymmetrizeAndSortLists();
             CapacityRouting cr = new CapacityRouting { routerLimit = routerLimit, meterLimit = meterLimit, HoppingMax = hopLimit };
@@ -77,6 +77,17 @@ namespace Allatia.Tests.Mesh
             var star = new List<Edgez> { edge(2, 3, 5), edge(2, 4, 9), edge(2, 5, 7) };
             CapacityCalc cc = run(100, 1, 7, star);
             Assert.Equal(new List<int> { 2, 4 }, chained(cc));
+        }
+
+        [Fact]
+        public void MetersChainOntoTheRouterFewestHopsAway()
+        {
+            // routers 1 and 2 at the ends of meters 3..8 in a line; router 2's chain starts first
+            var line = new List<Edgez> { edge(3, 4, 8), edge(4, 5, 8), edge(5, 6, 8), edge(6, 7, 8), edge(7, 8, 8) };
+            CapacityCalc cc = run(100, 10, 7, line, new List<Edgez> { edge(1, 3, 10), edge(2, 8, 20) }, 2);
+            var byRouter = cc.goodMeterChains.ToLookup(c => (int)c.parentIndices[0], c => c.meterIDS);
+            Assert.Equal(new List<int> { 3, 4, 5 }, byRouter[1].SelectMany(m => m).OrderBy(i => i).ToList());
+            Assert.Equal(new List<int> { 6, 7, 8 }, byRouter[2].SelectMany(m => m).OrderBy(i => i).ToList());
         }
 
         [Fact]

@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Allatia.Tests.Grids;
+using AMeshModel;
+using AutoRouterPlacement;
+using Xunit;
+
+namespace Allatia.Tests.Mesh
+{
+    /// <summary>
+    /// Job M7 through the capacity-limited routing window: an area study of two routers over a
+    /// dozen meters on a line, propagation elements computed and saved, then "Read saved
+    /// propagation files" and "Run and Assign All Routers" (behind the progress window).
+    /// </summary>
+    public class CapacityRoutingFormTests
+    {
+        const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
+
+        static void click(CapacityLimitedRouting clr, string handler)
+        {
+            typeof(CapacityLimitedRouting).GetMethod(handler, bf).Invoke(clr, new object[] { null, EventArgs.Empty });
+        }
+
+        [Fact]
+        public void RunAndAssignAllRoutersServesEveryMeter()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM7_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir + "mxx");
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                var meters = new List<string>();
+                for (int i = 1; i <= 12; i++)
+                    meters.Add(i + ", " + (-97.1 + 0.002 * i).ToString("0.#######") + ", 32.7, \"M" + i + "\", 0, -70.00, \"\", \"\", \"\", 3.0");
+                File.WriteAllLines(dir + "Meters.csv", meters.ToArray());
+                // the area study: R1 best server in the west, R2 in the east
+                allatia.areaStudy.AreaStudyDefs.initialize(null);
+                var cells = new allatia.mxxData.MxxValueDecodedOut[13 * 5];
+                for (int c = 0; c < cells.Length; c++)
+                    cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c % 13 < 6 ? 1 : 2), v1 = -60 };
+                new allatia.mxxHeader.MxxHeader(1, "level", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R1", "R2" }).write(dir + "mxx/study.mxx", cells);
+
+                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                ModelParameters m = am.Model_params;
+                m.GetType().GetMethod("setRawPointsFilePath", bf).Invoke(m, new object[] { dir + "Meters.csv" });
+                typeof(AdvancedMesh).GetMethod("save_Click", bf).Invoke(am, new object[] { null, EventArgs.Empty });
+                Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
+                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, -97.101, 15, "R1"), new TowerProxy(32.7, -97.075, 15, "R2") }, 0, null };
+                lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
+                lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "M7Routers", create[2], false, true, true });
+                m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M7Routers" });
+                m.propagate.selected_tx_group = "M7Routers";
+                m.propagate.getTMDirect = true;
+                // butCapLimitedStudy_Click, with InitRun's lookups but not its GC.WaitForFullGCComplete
+                m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
+                m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
+                m.propagate.gcPassThruLookup = new gcAttenuationLookup(m.frequency);
+                m.propagate.gcClutterLookup = new gcAttenuationLookup(m.frequency);
+
+                CapacityLimitedRouting clr = new CapacityLimitedRouting(m);
+                string report = null, status = null;
+                DialogRunner.Run(clr, () =>
+                {
+                    // CalcPropagationElements without its dialog; the edge files are written before
+                    // its GC.WaitForFullGCComplete, which Mono lacks
+                    try { typeof(CapacityLimitedRouting).GetMethod("CalcPropagationElements", bf).Invoke(clr, new object[] { false }); }
+                    catch (TargetInvocationException e) when (e.InnerException is NotImplementedException) { }
+                    click(clr, "butSaveProp_Click");
+                    click(clr, "butRunAllClk");
+                    report = DialogRunner.Find<RichTextBox>(clr, "tb_report").Text;
+                    status = DialogRunner.Find<RichTextBox>(clr, "rt_status").Text;
+                    clr.Close();
+                });
+                Assert.True(File.Exists(dir + "SmartGrid/the_mmEdges.csv"));
+                // R1 hears M1-M4 directly, R2 M8-M12; M5-M7 hop on to R2, whose chain starts first
+                Assert.StartsWith("Router loading and traffic:\n R1: meters 4  traffic 4\n R2: meters 8  traffic 8\n", report);
+                Assert.Contains("capacitated out 0", status);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
