@@ -232,6 +232,8 @@ namespace AMeshModel
         /// Builds the chains; the repeaters in vetoRepeaters are not used. Unplaced nodes end up
         /// in RF_IsolatedPtsList (no link at all), IsolatedPtsList (no route to a router, the RF
         /// isolated included) or failedMeters (routes exist but no capacity or hops were left).
+        /// The callers read false as a cancelled run, which leaves the progress window open, so
+        /// finding no chain is no failure.
         /// </summary>
         public bool ConstructChainsfromPriorityList(List<int> vetoRepeaters, List<int> startList)
         {
@@ -300,7 +302,7 @@ namespace AMeshModel
             }
             outputOfStudy = "\nchains: " + goodMeterChains.Count + "  meters on chains: " + goodMeterChains.Sum(c => c.meterCount())
                 + "  isolated: " + IsolatedPtsList.Count + " (no link " + RF_IsolatedPtsList.Count + ")  failed: " + failedMeters.Count + "\n";
-            return goodMeterChains.Count > 0;
+            return true;
         }
 
         /// <summary>

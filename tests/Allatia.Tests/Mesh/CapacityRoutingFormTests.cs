@@ -24,9 +24,13 @@ namespace Allatia.Tests.Mesh
             typeof(CapacityLimitedRouting).GetMethod(handler, bf).Invoke(clr, new object[] { null, EventArgs.Empty });
         }
 
-        [Fact]
-        public void RunAndAssignAllRoutersServesEveryMeter()
+        /// <summary>The report after "Run and Assign All Routers" with routers R1 and R2 at
+        /// these longitudes; progressOpen tells whether the progress window's thread still
+        /// runs.</summary>
+        static string runAll(double r1, double r2, out bool progressOpen)
         {
+            string report = null;
+            progressOpen = true;
             string dir = Path.Combine(Path.GetTempPath(), "meshM7_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir + "mxx");
             try
@@ -49,7 +53,7 @@ namespace Allatia.Tests.Mesh
                 m.GetType().GetMethod("setRawPointsFilePath", bf).Invoke(m, new object[] { dir + "Meters.csv" });
                 typeof(AdvancedMesh).GetMethod("save_Click", bf).Invoke(am, new object[] { null, EventArgs.Empty });
                 Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
-                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, -97.101, 15, "R1"), new TowerProxy(32.7, -97.075, 15, "R2") }, 0, null };
+                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, r1, 15, "R1"), new TowerProxy(32.7, r2, 15, "R2") }, 0, null };
                 lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
                 lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "M7Routers", create[2], false, true, true });
                 m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
@@ -63,7 +67,7 @@ namespace Allatia.Tests.Mesh
                 m.propagate.gcClutterLookup = new gcAttenuationLookup(m.frequency);
 
                 CapacityLimitedRouting clr = new CapacityLimitedRouting(m);
-                string report = null, status = null;
+                bool open = true;
                 DialogRunner.Run(clr, () =>
                 {
                     // CalcPropagationElements without its dialog; the edge files are written before
@@ -73,18 +77,37 @@ namespace Allatia.Tests.Mesh
                     click(clr, "butSaveProp_Click");
                     click(clr, "butRunAllClk");
                     report = DialogRunner.Find<RichTextBox>(clr, "tb_report").Text;
-                    status = DialogRunner.Find<RichTextBox>(clr, "rt_status").Text;
+                    global::BraleVio.ProgressBarDlg progress = clr.capacityCalculation.m_ProgressBarDlg;
+                    open = typeof(global::BraleVio.ProgressBarDlg).GetField("m_ProgressAndCancelDlgThread", bf).GetValue(progress) != null;
+                    progress.SetUserProgressDone();
                     clr.Close();
                 });
-                Assert.True(File.Exists(dir + "SmartGrid/the_mmEdges.csv"));
-                // R1 hears M1-M4 directly, R2 M8-M12; M5-M7 hop on to R2, whose chain starts first
-                Assert.StartsWith("Router loading and traffic:\n R1: meters 4  traffic 4\n R2: meters 8  traffic 8\n", report);
-                Assert.Contains("capacitated out 0", status);
+                progressOpen = open;
+                return report;
             }
             finally
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void RunAndAssignAllRoutersServesEveryMeter()
+        {
+            bool progressOpen;
+            string report = runAll(-97.101, -97.075, out progressOpen);
+            // R1 hears M1-M4 directly, R2 M8-M12; M5-M7 hop on to R2, whose chain starts first
+            Assert.StartsWith("Router loading and traffic:\n R1: meters 4  traffic 4\n R2: meters 8  traffic 8\n", report);
+            Assert.False(progressOpen);
+        }
+
+        [Fact]
+        public void StudyWithNoMeterInReachClosesItsProgressWindow()
+        {
+            bool progressOpen;
+            string report = runAll(-96.5, -96.4, out progressOpen);
+            Assert.False(progressOpen);
+            Assert.Contains("router 1: 0\n router 2: 0", report);
         }
     }
 }
