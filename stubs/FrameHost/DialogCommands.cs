@@ -131,6 +131,46 @@ namespace FrameHost
       Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
     }
 
+    /// <summary>query &lt;projectDir&gt; &lt;viewIndex&gt; &lt;colorMapFile&gt; [&lt;asdId&gt; &lt;studyFile&gt;]...: the map view's query
+    /// definition over its area studies; on close the frame takes back the thresholds saved for each study</summary>
+    internal static void Query(string[] a)
+    {
+      DataPath.SetProjectDir(a[1]);
+      allatia.areaStudy.AreaStudyDefs.initialize(null);
+      BraleVio.Query.QueryDefinitionDlg dlg = new BraleVio.Query.QueryDefinitionDlg(int.Parse(a[2]), "");
+      dlg.StudyInfosArea = new ALLATIA.Core.StudyInfo.StudyInfos();
+      for (int i = 4; i + 1 < a.Length; i += 2)
+      {
+        ALLATIA.Core.ALLATIAColor.ALLATIAColorMap colorMap = new ALLATIA.Core.ALLATIAColor.ALLATIAColorMap();
+        colorMap.load(File.ReadAllText(a[3]));
+        dlg.StudyInfosArea.Add(new ALLATIA.Core.StudyInfo.StudyInfo(int.Parse(a[i]), "", colorMap, a[i + 1]));
+      }
+      Console.WriteLine(dlg.ShowDialog());
+      foreach (System.Collections.Generic.KeyValuePair<int, ALLATIA.Core.ALLATIAColor.ALLATIAColorMap> saved in dlg.UpdatedColorMapsArea)
+      {
+        Console.WriteLine("study " + saved.Key + ": " + saved.Value.getXmlOutput());
+      }
+    }
+
+    /// <summary>locate &lt;xmlFile&gt; &lt;lat&gt; &lt;lng&gt; &lt;buildingDir&gt;: the frame's locate dialog on its sites, sectors, links and
+    /// CPEs near the point; prints the SendCommand the frame acts on</summary>
+    internal static void Locate(string[] a)
+    {
+      ALLATIA.Geo.LatLng.LatLongPt location = new ALLATIA.Geo.LatLng.LatLongPt(double.Parse(a[2], System.Globalization.CultureInfo.InvariantCulture), double.Parse(a[3], System.Globalization.CultureInfo.InvariantCulture));
+      BraleVio.LocateDialog dlg = new BraleVio.LocateDialog(location, File.ReadAllText(a[1]), new System.Collections.Generic.Dictionary<uint, BraleVio.LatLong>(), a[4]);
+      Console.WriteLine(dlg.ShowDialog());
+      Console.WriteLine(dlg.ResultString);
+    }
+
+    /// <summary>export-vm &lt;projectDir&gt; &lt;xmlFile&gt;: export the area study layer the XML names to Vertical Mapper</summary>
+    internal static void ExportVerticalMapper(string[] a)
+    {
+      DataPath.SetProjectDir(a[1]);
+      BraleVio.ExportMxxToVerticalMapperDialog dlg = new BraleVio.ExportMxxToVerticalMapperDialog(File.ReadAllText(a[2]));
+      // Without the Vertical Mapper option the dialog has closed itself, and the frame shows nothing.
+      Console.WriteLine(dlg.VMDllsExist ? dlg.ShowDialog().ToString() : "Vertical Mapper not installed; source " + dlg.SourceFile + ", destination " + dlg.DestinationFile);
+    }
+
     /// <summary>mesh-spy &lt;projectDir&gt; &lt;lat1,lng1,lat2,lng2&gt;: the link XML of the mesh link between two points</summary>
     internal static void MeshSpy(string[] a)
     {

@@ -61,6 +61,10 @@ namespace FrameHost
       { "cpe-types", DialogCommands.CpeTypes },
       { "distributed-antenna", DialogCommands.DistributedAntenna },
       { "mesh-spy", DialogCommands.MeshSpy },
+      // B1 query definition, B7 locate, and the area study layer's Vertical Mapper export, from the frame's menus
+      { "query", DialogCommands.Query },
+      { "locate", DialogCommands.Locate },
+      { "export-vm", DialogCommands.ExportVerticalMapper },
       // B1-B7: the entries the frame drives with XML, and the KML layers
       { "run", DialogCommands.Run },
       { "kml", DialogCommands.Kml },

@@ -1,6 +1,7 @@
 /* Stand-in for VerticalMapperInterface.dll (the optional Vertical Mapper grid bridge). The
- * option is not installed: every call answers with a VMErr whose error number is not 0. */
-typedef struct { const char *errMsg_; int errNumber_; const char *utilsMsg_; } VMErr;
+ * option is not installed: every call answers with a VMErr whose error number is not 0. VMErr is
+ * packed as the managed VMCalls.VMErr (Pack = 1) reads it. */
+typedef struct __attribute__((packed)) { const char *errMsg_; int errNumber_; const char *utilsMsg_; } VMErr;
 
 static VMErr notInstalled = { "Vertical Mapper support is not installed.", 1, "" };
 
