@@ -1,6 +1,7 @@
 /* Stand-in for the link-study entry points of ALLATIAFrame.dll, the suite's native MFC frame
  * (not in this repository): LinkSetFocus, ShowLink, GE_IsAvailable (LinkStudyDialog.cs) and
- * GetPathLossToPoint (LinkStudyUtils.cs). There is no map window and no Earth viewer behind them,
+ * GetPathLossToPoint (LinkStudyUtils.cs), and GetDasFloorBaseElevation (Global.cs: the link's
+ * reliability asks it; the frame has no distributed-antenna floor open, so 0 m). There is no map window and no Earth viewer behind them,
  * and no engine for the propagation models the managed kernel does not compute: those report no
  * loss and no obstacle. */
 #include <string.h>
@@ -12,6 +13,8 @@ void LinkSetFocus(const char *linkID, int bForward) { (void)linkID; (void)bForwa
 void ShowLink(int bShowPrompt, const char *linkID) { (void)bShowPrompt; (void)linkID; }
 
 int GE_IsAvailable(void) { return 0; }
+
+double GetDasFloorBaseElevation(void) { return 0.0; }
 
 void GetPathLossToPoint(int link_focus, float tx_rx_distance, int no_points,
     const double *distances, const double *elevations, const int *clutter_codes, const int *clutter_heights,

@@ -422,17 +422,28 @@ namespace System.Windows.Forms.DataVisualization.Charting
                     break;
                 case SeriesChartType.Range:
                 case SeriesChartType.Area:
-                    List<PointF> outline = points.Select(p => new PointF(x.ValueToPixel(p.XValue), y.ValueToPixel(p.YValues[0]))).ToList();
-                    outline.AddRange(points.Reverse().Select(p => new PointF(x.ValueToPixel(p.XValue),
-                        series.ChartType == SeriesChartType.Range && p.YValues.Length > 1 ? y.ValueToPixel(p.YValues[1]) : area.plot.Bottom)));
-                    if (outline.Count > 2)
+                    // One band from each point to the next, in the later point's colour where it has one.
+                    for (int i = 1; i < points.Count; i++)
                     {
-                        g.FillPolygon(fill, outline.ToArray());
-                        if (!series.BorderColor.IsEmpty)
+                        PointF[] band = new[] { points[i - 1], points[i] }.Select(p => new PointF(x.ValueToPixel(p.XValue), y.ValueToPixel(p.YValues[0])))
+                            .Concat(new[] { points[i], points[i - 1] }.Select(p => new PointF(x.ValueToPixel(p.XValue),
+                                series.ChartType == SeriesChartType.Range && p.YValues.Length > 1 ? y.ValueToPixel(p.YValues[1]) : area.plot.Bottom))).ToArray();
+                        if (points[i].Color.IsEmpty || points[i].Color == series.Color)
                         {
-                            using (Pen pen = new Pen(series.BorderColor, series.BorderWidth))
+                            g.FillPolygon(fill, band);
+                        }
+                        else
+                        {
+                            using (Brush brush = new SolidBrush(points[i].Color))
                             {
-                                g.DrawPolygon(pen, outline.ToArray());
+                                g.FillPolygon(brush, band);
+                            }
+                        }
+                        if (!points[i].BorderColor.IsEmpty && points[i].BorderColor != Color.Transparent)
+                        {
+                            using (Pen pen = new Pen(points[i].BorderColor, points[i].BorderWidth))
+                            {
+                                g.DrawPolygon(pen, band);
                             }
                         }
                     }

@@ -121,14 +121,83 @@ namespace FrameHost
       Console.WriteLine("available " + Module1.IsAreaStudyResultsAvailable());
     }
 
-    /// <summary>link-study: the frame's link study dialog, then the frame closes it</summary>
+    /// <summary>link-study [projectDir]: the frame's link study dialog, then the frame closes it; with a project,
+    /// the dialog set up on the project's links (project.lnx.xml) and shown until the user closes it</summary>
     internal static void LinkStudy(string[] a)
     {
+      if (a.Length > 1)
+      {
+        LinkStudyOnProject(a[1]);
+        return;
+      }
       BraleVio.Studies.Link.LinkStudyDialog.GetDlg().Show();
       Application.DoEvents();
       Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
       Module1.CloseLinkStudyDialog();
       Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
+    }
+
+    /// <summary>
+    /// The link study as the frame opens it on its project: the links and their group, a free-space model
+    /// for propagation group 1, the project's preferences and an empty equipment list.
+    /// </summary>
+    private static void LinkStudyOnProject(string projectDir)
+    {
+      DataPath.SetProjectDir(projectDir);
+      ALLATIA.Core.Link.LinkInfoList links = new ALLATIA.Core.Link.LinkInfoList();
+      Console.WriteLine("links read " + links.ReadXML() + ": " + links.Count);
+      ALLATIA.Core.Link.Group.LinkGroups linkGroups = new ALLATIA.Core.Link.Group.LinkGroups();
+      foreach (ALLATIA.Core.Link.LinkInfo link in links)
+      {
+        ((ALLATIA.Core.Link.Group.LinkGroup)linkGroups.GetGroup(ALLATIA.Core.RFGroups.GetMasterGroupName())).AddLinkID(link.GetLinkID());
+      }
+      ALLATIA.Core.RFGroupsContainer rfGroups = new ALLATIA.Core.RFGroupsContainer { { "LINKS", linkGroups }, { "TX", new ALLATIA.Core.Tx.Group.TxGroups() } };
+      allatia.propModel.Singleton_PropGroup.Clear();
+      allatia.propModel.Singleton_PropGroup.Add(new allatia.propModel.PropGroup(1, allatia.propBasics.PropModelType.PMT_FREE_SPACE_RMD));
+      ALLATIA.Core.PropModel.PropModel freeSpace = new ALLATIA.Core.PropModel.PropModel();
+      freeSpace.MethodName = "Free space";
+      freeSpace.ModelType = ALLATIA.Core.PropModel.PropModel.PropModelType.PMT_FREE_SPACE_RMD;
+      ALLATIA.Core.Link.LinkReliabilityInfos reliabilities = new ALLATIA.Core.Link.LinkReliabilityInfos();
+      reliabilities.Add(new ALLATIA.Core.Link.LinkReliabilityInfo());
+      ALLATIA.Core.Studies.Fortran.Global.CommonBlocksInfo blocks = new ALLATIA.Core.Studies.Fortran.Global.CommonBlocksInfo
+      {
+        PropModels = new ALLATIA.Core.PropModel.PropModels { freeSpace },
+        LinkRelInfos = reliabilities,
+        StudyGridInfo = new ALLATIA.Core.StudyGridInfo(),
+        MimoInfoList = new ALLATIA.Core.MimoInfoList(),
+        ReceiveUnitInfos = new ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfos(),
+        DigSysInfo = new ALLATIA.Core.SystemInfo.DigitalSystemParametersInfo(),
+        UplinkIX = new ALLATIA.Core.Studies.UplinkIX(ALLATIA.Core.Studies.UplinkIX.TemperatureType.STANDARD, ALLATIA.Core.RFGroups.GetMasterGroupName(), ALLATIA.Core.Studies.UplinkIX.UplinkIxTypes.ABSOLUTE, -160d, 0d),
+        BuildingDbInfo = new ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo(),
+        GcvrDbInfo = new ALLATIA.Core.DatabaseInfo.GroundCoverDatabaseInfo()
+      };
+      ALLATIA.Core.GeoMap.ProjectedCoordinateSystem pcs = new ALLATIA.Core.GeoMap.ProjectedCoordinateSystem();
+      pcs.Datum = "WGS84";
+      System.Collections.Generic.Dictionary<string, object> objects = new System.Collections.Generic.Dictionary<string, object>
+      {
+        { "viewName", "Map" }, { "trnFileName", Path.Combine(projectDir, "trn", links[0].GetLinkID() + ".trn") }, { "typeOfLinkToDisplay", "LinkStudy" }
+      };
+      System.Collections.Generic.Dictionary<BraleVio.Studies.PropagationModels.PropagationModelsDlg.ClassType, System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>> propModelIndex =
+        new System.Collections.Generic.Dictionary<BraleVio.Studies.PropagationModels.PropagationModelsDlg.ClassType, System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>>>
+        { { BraleVio.Studies.PropagationModels.PropagationModelsDlg.ClassType.LINK, new System.Collections.Generic.Dictionary<int, System.Collections.Generic.List<int>> { { 0, new System.Collections.Generic.List<int> { 0, 0 } } } } };
+      // The project's display preferences: the path, terrain, land use, obstacles, grid and first Fresnel zone shown.
+      ALLATIA.Core.Link.LinkStudyPrefs prefs = new ALLATIA.Core.Link.LinkStudyPrefs();
+      prefs.ShowSignalPath = prefs.ShowTerrainProfile = prefs.ShowLandUseClutterData = prefs.ShowObstacles = prefs.ShowGrid = prefs.ShowFresnelZoneRadiusNo1 = true;
+      prefs.SignalPathPen = new ALLATIA.Core.PenDesc(ALLATIA.Core.PenDesc.DashStyleType.SOLID, 2, new ALLATIA.Core.Color(System.Drawing.Color.Red));
+      prefs.TerrainPen = new ALLATIA.Core.PenDesc(ALLATIA.Core.PenDesc.DashStyleType.SOLID, 2, new ALLATIA.Core.Color(System.Drawing.Color.SaddleBrown));
+      prefs.GridPen = new ALLATIA.Core.PenDesc(ALLATIA.Core.PenDesc.DashStyleType.DOT, 1, new ALLATIA.Core.Color(System.Drawing.Color.Gray));
+      prefs.FresnelZoneRadiusPenNo1 = new ALLATIA.Core.PenDesc(ALLATIA.Core.PenDesc.DashStyleType.DASH, 1, new ALLATIA.Core.Color(System.Drawing.Color.Blue));
+      BraleVio.Studies.Link.LinkStudyDialog dlg = BraleVio.Studies.Link.LinkStudyDialog.GetDlg();
+      bool setUp = dlg.DialogSetupData(objects, links, new ALLATIA.Core.Tx.SiteInfoList(), prefs, new ALLATIA.Core.Link.LinkLabels(), "",
+        rfGroups, true, new ALLATIA.Core.Studies.StudyPrefs(), new ALLATIA.Core.EquipmentList.RFEquipmentListInfo(), pcs,
+        new ALLATIA.Core.SystemInfo._1G2G3G.SystemTypeInfos(false), new ALLATIA.Core.SystemInfo._1G2G3G.SystemTypeInfos(true), blocks, new ALLATIA.Core.DataGrid.LinkDetailsOptions(),
+        new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE(), "", propModelIndex);
+      Console.WriteLine("set up " + setUp);
+      if (setUp)
+      {
+        Console.WriteLine(dlg.ShowDialog());
+        Console.WriteLine(dlg.LinkInfoListXML);
+      }
     }
 
     /// <summary>mesh-spy &lt;projectDir&gt; &lt;lat1,lng1,lat2,lng2&gt;: the link XML of the mesh link between two points</summary>
