@@ -122,7 +122,7 @@ namespace FrameHost
     }
 
     /// <summary>link-study [projectDir]: the frame's link study dialog, then the frame closes it; with a project,
-    /// the dialog set up on the project's links (project.lnx.xml) and shown until the user closes it</summary>
+    /// the dialog set up on the project's links (project.lnx.xml), shown until the user closes it, then the link's KMZ</summary>
     internal static void LinkStudy(string[] a)
     {
       if (a.Length > 1)
@@ -197,6 +197,10 @@ namespace FrameHost
       {
         Console.WriteLine(dlg.ShowDialog());
         Console.WriteLine(dlg.LinkInfoListXML);
+        // The frame's Earth-viewer layer of the link: its Fresnel zones to a KMZ named by the frame.
+        string kmz = Path.Combine(projectDir, links[0].GetLinkID() + ".kmz");
+        dlg.ExportFresnelToKMZInvokable(false, kmz);
+        Console.WriteLine("kmz " + File.Exists(kmz));
       }
     }
 
