@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
+using System.Linq;
+using System.Windows.Forms;
+using Allatia.Tests.Grids;
 using Xunit;
 using static ALLATIA.Core.Studies.Fortran.Global;
 
@@ -185,6 +188,66 @@ namespace Allatia.Tests.Link
             // On the curved display the earth bulge, 0.0785 * 5 * 5 / (4/3) = 1.47 m, is taken off too.
             Assert.Equal(30.0 - 11.18 - 1.47, midHeight(1.0, CurvedFlatDisplay.CURVEDEARTH), 2);
             Assert.Equal(LinkStudyUtils.GetEffEarth(5.0, 4.0 / 3.0, 10.0), 1.4719, 4);
+        }
+
+        [Fact]
+        public void StudyRunThroughTheDialogPutsTheProfileChartIntoThePdfReport()
+        {
+            LinkInfo link = TwoSiteLink();
+            LinkInfoList links = new LinkInfoList { link };
+            LinkGroups linkGroups = new LinkGroups();
+            ((LinkGroup)linkGroups.GetGroup(RFGroups.GetMasterGroupName())).AddLinkID(link.GetLinkID());
+            RFGroupsContainer rfGroups = new RFGroupsContainer { { "LINKS", linkGroups }, { "TX", new TxGroups() } };
+            CommonBlocksInfo blocks = Blocks();
+            blocks.StudyGridInfo = new StudyGridInfo();
+            blocks.MimoInfoList = new MimoInfoList();
+            blocks.ReceiveUnitInfos = new ALLATIA.Core.MobileRemoteUnit.ReceiveUnitInfos();
+            blocks.DigSysInfo = new ALLATIA.Core.SystemInfo.DigitalSystemParametersInfo();
+            ProjectedCoordinateSystem pcs = new ProjectedCoordinateSystem();
+            pcs.Datum = "WGS84";
+            LinkStudyPrefs prefs = new LinkStudyPrefs();
+            prefs.ShowSignalPath = prefs.ShowTerrainProfile = true;
+            prefs.SignalPathPen = new PenDesc(PenDesc.DashStyleType.SOLID, 2, new Color(System.Drawing.Color.Red));
+            Dictionary<string, object> objects = new Dictionary<string, object> { { "viewName", "Map" }, { "trnFileName", _Dir + "trn/TXA-RXB.trn" } };
+
+            LinkStudyDialog dlg = LinkStudyDialog.GetDlg();
+            Assert.True(dlg.DialogSetupData(objects, links, new ALLATIA.Core.Tx.SiteInfoList(), prefs, new LinkLabels(), "", rfGroups, true,
+                new StudyPrefs(), new ALLATIA.Core.EquipmentList.RFEquipmentListInfo(), pcs, new ALLATIA.Core.SystemInfo._1G2G3G.SystemTypeInfos(false),
+                new ALLATIA.Core.SystemInfo._1G2G3G.SystemTypeInfos(true), blocks, new ALLATIA.Core.DataGrid.LinkDetailsOptions(),
+                new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE(), ""));
+
+            // The report set-up dialog is confirmed with its default file name in the project folder.
+            Timer confirm = new Timer { Interval = 200 };
+            confirm.Tick += (s, e) =>
+            {
+                Form setup = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is LinkPrintReportSetupDlg);
+                if (setup != null)
+                {
+                    DialogRunner.Find<Button>(setup, "buttonOK").PerformClick();
+                }
+            };
+            DialogRunner.Run(dlg, () =>
+            {
+                confirm.Start();
+                try
+                {
+                    DialogRunner.Find<Button>(dlg, "buttonWritePDF").PerformClick();
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // The written report is then opened in the desktop's viewer, which this machine has not.
+                }
+                confirm.Stop();
+                dlg.Close();
+            });
+
+            string pdf = Directory.GetFiles(_Dir, "LinkStudy_*.pdf").Single();
+            Assert.Matches(@"/Subtype\s*/Image", File.ReadAllText(pdf, System.Text.Encoding.GetEncoding(28591)));
+            // The chart image the report took: the red signal path of the profile crosses its middle.
+            using (System.Drawing.Bitmap chart = new System.Drawing.Bitmap("_Temp_ForPDFGen_GraphBitmap.bmp"))
+            {
+                Assert.Contains(Enumerable.Range(0, chart.Height), y => chart.GetPixel(chart.Width / 2, y).ToArgb() == System.Drawing.Color.Red.ToArgb());
+            }
         }
     }
 }
