@@ -18,6 +18,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
         private static readonly Color[] palette = { Color.FromArgb(65, 140, 240), Color.FromArgb(252, 180, 65), Color.FromArgb(224, 64, 10), Color.FromArgb(5, 100, 146), Color.FromArgb(191, 191, 191), Color.FromArgb(26, 59, 105) };
         private ToolTip toolTip = new ToolTip();
         private string toolTipText = "";
+        private Point selectionStart;
 
         public Chart()
         {
@@ -74,6 +75,44 @@ namespace System.Windows.Forms.DataVisualization.Charting
         protected override void OnPaint(PaintEventArgs e)
         {
             Draw(e.Graphics, ClientSize);
+        }
+
+        /// <summary>
+        /// A drag over an area whose cursors allow user selection zooms its axes to the box, in steps of the
+        /// cursor's interval.
+        /// </summary>
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            selectionStart = e.Location;
+            base.OnMouseDown(e);
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            base.OnMouseUp(e);
+            ChartArea area = ChartAreas.FirstOrDefault(a => a.Visible && a.plot.Contains(selectionStart));
+            if (area == null || Math.Abs(e.X - selectionStart.X) < 4 || !(area.CursorX.IsUserSelectionEnabled || area.CursorY.IsUserSelectionEnabled))
+            {
+                return;
+            }
+            if (area.CursorX.IsUserSelectionEnabled)
+            {
+                Zoom(area.AxisX, area.CursorX, selectionStart.X, e.X);
+            }
+            if (area.CursorY.IsUserSelectionEnabled && Math.Abs(e.Y - selectionStart.Y) >= 4)
+            {
+                Zoom(area.AxisY, area.CursorY, selectionStart.Y, e.Y);
+            }
+            Invalidate();
+            AxisViewChanged?.Invoke(this, new ViewEventArgs());
+        }
+
+        private static void Zoom(Axis axis, Cursor cursor, int fromPixel, int toPixel)
+        {
+            double a = axis.PixelPositionToValue(fromPixel), b = axis.PixelPositionToValue(toPixel);
+            double step = cursor.Interval > 0 ? cursor.Interval : 1e-9;
+            axis.ScaleView.from = Math.Floor(Math.Min(a, b) / step) * step;
+            axis.ScaleView.to = Math.Max(Math.Ceiling(Math.Max(a, b) / step) * step, axis.ScaleView.from + step);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
@@ -266,8 +305,8 @@ namespace System.Windows.Forms.DataVisualization.Charting
             {
                 low = Math.Min(low, 0);
             }
-            axis.min = double.IsNaN(axis.Minimum) || axis.Minimum == double.MaxValue ? low : axis.Minimum;
-            axis.max = double.IsNaN(axis.Maximum) ? high : axis.Maximum;
+            axis.min = axis.ScaleView.IsZoomed ? axis.ScaleView.from : double.IsNaN(axis.Minimum) || axis.Minimum == double.MaxValue ? low : axis.Minimum;
+            axis.max = axis.ScaleView.IsZoomed ? axis.ScaleView.to : double.IsNaN(axis.Maximum) ? high : axis.Maximum;
             if (axis.max <= axis.min)
             {
                 axis.max = axis.min + 1;
@@ -328,7 +367,7 @@ namespace System.Windows.Forms.DataVisualization.Charting
             {
                 double interval = Interval(axis);
                 double offset = double.IsNaN(axis.LabelStyle.IntervalOffset) ? 0 : axis.LabelStyle.IntervalOffset;
-                double first = axis.min + offset;
+                double first = Math.Ceiling(axis.min / interval - 1e-9) * interval + offset;
                 for (int i = 0; first + i * interval <= axis.max + interval * 1e-9 && i < 1000; i++)
                 {
                     double v = first + i * interval;

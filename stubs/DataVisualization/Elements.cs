@@ -117,18 +117,20 @@ namespace System.Windows.Forms.DataVisualization.Charting
         }
     }
 
+    /// <summary>The part of the axis shown: the range a box selection zoomed to, else the whole axis.</summary>
     [Serializable]
     public class AxisScaleView
     {
         internal Axis axis;
+        internal double from = double.NaN, to = double.NaN;
 
-        /// <summary>The view is never zoomed here: it is always the whole axis.</summary>
-        public bool IsZoomed { get { return false; } }
+        public bool IsZoomed { get { return !double.IsNaN(from); } }
 
         public double ViewMinimum { get { return axis.min; } }
 
         public void ZoomReset()
         {
+            from = to = double.NaN;
         }
     }
 
