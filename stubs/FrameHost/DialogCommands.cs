@@ -121,22 +121,6 @@ namespace FrameHost
       Console.WriteLine("available " + Module1.IsAreaStudyResultsAvailable());
     }
 
-    /// <summary>link-study [projectDir]: the frame's link study dialog, then the frame closes it; with a project,
-    /// the dialog set up on the project's links (project.lnx.xml), shown until the user closes it, then the link's KMZ</summary>
-    internal static void LinkStudy(string[] a)
-    {
-      if (a.Length > 1)
-      {
-        LinkStudyOnProject(a[1]);
-        return;
-      }
-      BraleVio.Studies.Link.LinkStudyDialog.GetDlg().Show();
-      Application.DoEvents();
-      Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
-      Module1.CloseLinkStudyDialog();
-      Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
-    }
-
     /// <summary>
     /// The link study as the frame opens it on its project: the links and their group, a free-space model
     /// for propagation group 1, the project's preferences and an empty equipment list.
@@ -202,6 +186,22 @@ namespace FrameHost
         dlg.ExportFresnelToKMZInvokable(false, kmz);
         Console.WriteLine("kmz " + File.Exists(kmz));
       }
+    }
+
+    /// <summary>link-study [projectDir]: the frame's link study dialog, then the frame closes it; with a project,
+    /// the dialog set up on the project's links (project.lnx.xml), shown until the user closes it, then the link's KMZ</summary>
+    internal static void LinkStudy(string[] a)
+    {
+      if (a.Length > 1)
+      {
+        LinkStudyOnProject(a[1]);
+        return;
+      }
+      BraleVio.Studies.Link.LinkStudyDialog.GetDlg().Show();
+      Application.DoEvents();
+      Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
+      Module1.CloseLinkStudyDialog();
+      Console.WriteLine("available " + Module1.IsLinkStudyDialogAvailable());
     }
 
     /// <summary>mesh-spy &lt;projectDir&gt; &lt;lat1,lng1,lat2,lng2&gt;: the link XML of the mesh link between two points</summary>
