@@ -122,6 +122,7 @@ namespace Allatia.Tests.Link
             Assert.True(File.Exists(_Dir + "trn/TXA-RXB.link"));
 
             string kmz = _Dir + "TXA-RXB.kmz";
+            File.WriteAllText(kmz, "an earlier export, replaced");
             string kmlError = LinkStudyUtils.LinksExportFresnelToKML(false, kmz, false, links, new List<bool> { true, false, false },
                 new List<System.Drawing.Color> { System.Drawing.Color.Red, System.Drawing.Color.Green, System.Drawing.Color.Blue },
                 new List<double> { 100, 60, 30 }, rfGroups, blocks, new Dictionary<string, string>(), new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE());

@@ -31,7 +31,7 @@ namespace allatia.kml
     /// root element names the file in its outputName attribute. Every element carrying
     /// latitude/longitude (or lat/lng) attributes becomes a point placemark; in the layers of
     /// links, routes and contours an element whose children are two or more such points becomes
-    /// one line instead.
+    /// one line instead. With promptUser="true" the user picks the file, outputName proposed.
     /// </summary>
     public static class ExportMapLayer
     {
@@ -41,6 +41,15 @@ namespace allatia.kml
             doc.LoadXml(xml);
             XmlElement root = doc.DocumentElement;
             string output = root.GetAttribute("outputName");
+            if (root.GetAttribute("promptUser") == "true")
+            {
+                using (var dlg = new System.Windows.Forms.SaveFileDialog { Filter = "KMZ (*.kmz)|*.kmz|KML (*.kml)|*.kml", FileName = output })
+                {
+                    if (dlg.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        return "cancel";
+                    output = dlg.FileName;
+                }
+            }
             if (output.Length == 0)
                 throw new ArgumentException("the layer message names no outputName");
             var sb = new StringBuilder();
@@ -51,7 +60,7 @@ namespace allatia.kml
             sb.AppendLine("</Document></kml>");
             if (output.EndsWith(".kmz", StringComparison.OrdinalIgnoreCase))
             {
-                using (ZipArchive zip = ZipFile.Open(output, ZipArchiveMode.Create))
+                using (var zip = new ZipArchive(File.Create(output), ZipArchiveMode.Create))
                 using (var w = new StreamWriter(zip.CreateEntry("doc.kml").Open(), new UTF8Encoding(false)))
                     w.Write(sb.ToString());
             }
