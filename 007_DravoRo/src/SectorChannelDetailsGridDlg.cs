@@ -152,7 +152,7 @@ namespace DravoRo
         {
             // The text columns must be added first, followed by 50 include and then 50 exclude
             // columns, so that their indexes match includeColStart through excludeColEnd.
-            m_Details.AddTextColumn("Site", 64, true, -1, true);
+            m_Details.AddTextColumn("Site ID", 64, true, -1, true);
             m_Details.AddTextColumn("Sector ID", 8, true, -1, true);
 
             List<string> comboBoxChoicesList = new List<string>();
@@ -971,7 +971,8 @@ namespace DravoRo
                                     {
                                         // A typed value that is not one of the offered choices is
                                         // dropped, and it is reported under the duplicate flag.
-                                        if (updateCell.Items.Contains(currValue) == false)
+                                        // The choices are the cell's DataSource: Mono's Items does not list them.
+                                        if (((System.Collections.IList)updateCell.DataSource ?? updateCell.Items).Contains(currValue) == false)
                                         {
                                             currValue = @"";
                                             idFoundDupChannel = true;

@@ -25,7 +25,7 @@ namespace FrameHost
       Console.WriteLine(layer.Invoke(null, new object[] { File.ReadAllText(a[2]) }));
     }
 
-    /// <summary>details-grid tx|cpe|link &lt;projectDir&gt;: the details grid on the project's files</summary>
+    /// <summary>details-grid tx|sector|cpe|link &lt;projectDir&gt;: the details grid on the project's files</summary>
     internal static void DetailsGrid(string[] a)
     {
       DataPath.SetProjectDir(a[2]);
@@ -33,6 +33,10 @@ namespace FrameHost
       if (a[1] == "tx")
       {
         result = Module1.ShowTxDetailsGrid(null, null, null, null, -1, null, null);
+      }
+      else if (a[1] == "sector")
+      {
+        result = Module1.ShowTxDetailsGridWithGroups(null, null, null, null, null, -1, null, null);
       }
       else if (a[1] == "cpe")
       {

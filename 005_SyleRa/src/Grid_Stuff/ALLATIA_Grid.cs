@@ -56,6 +56,7 @@ namespace SyleRa.Grid_Stuff
         private Point m_ContextCell = new Point(-1, -1);
         private string m_KeyColumn = "";
         private string m_DefaultFilter = "";
+        private bool m_InCellValueChangedCallback = false;
         private string m_OldKeyValue = null;
         private const string HIDE_SHOW = "Hide/Show Columns...";
 
@@ -103,6 +104,9 @@ namespace SyleRa.Grid_Stuff
             m_DataGridView.UserAddedRow += DataGridView_UserAddedRow;
             m_DataGridView.UserDeletingRow += DataGridView_UserDeletingRow;
             m_DataGridView.DataBindingComplete += (s, e) => { if (DataBindingCompleteCallback != null) DataBindingCompleteCallback(GridType); };
+            // Mono's view raises DataBindingComplete only when its source is set, not when the list
+            // is reset (a filter set or removed): the reset is passed on as well.
+            m_BindSource.ListChanged += (s, e) => { if (e.ListChangedType == ListChangedType.Reset && DataBindingCompleteCallback != null) DataBindingCompleteCallback(GridType); };
             m_DataGridView.DataError += (s, e) => { e.ThrowException = false; };
             m_DataGridView.CellMouseDown += DataGridView_CellMouseDown;
             m_CellContextMenu.ItemClicked += CellMenuItemClicked;
@@ -441,9 +445,19 @@ namespace SyleRa.Grid_Stuff
             {
                 KeyColChangedCallback(m_OldKeyValue, KeyValue(e.RowIndex));
             }
-            if (CellValueChangedCallback != null)
+            // The callback's own cell updates are not passed back to it: Mono reports a value set
+            // again unchanged as a change, and the callback would call itself without end.
+            if (CellValueChangedCallback != null && !m_InCellValueChangedCallback)
             {
-                CellValueChangedCallback("row=" + e.RowIndex + ",col=" + e.ColumnIndex + ",grid=" + GridType);
+                m_InCellValueChangedCallback = true;
+                try
+                {
+                    CellValueChangedCallback("row=" + e.RowIndex + ",col=" + e.ColumnIndex + ",grid=" + GridType);
+                }
+                finally
+                {
+                    m_InCellValueChangedCallback = false;
+                }
             }
             if (CellValueChangedCallback2 != null)
             {
