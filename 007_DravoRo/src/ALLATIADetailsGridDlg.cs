@@ -793,9 +793,9 @@ namespace DravoRo
                     m_DataBoundClass == "ALLATIA.Core.Flattened.CPEInfoFlattened";
 
 
-                // For the site and CPE classes the edited node is wrapped in a new "ALLATIA"
-                // element and written back over the file it was loaded from. UpdatedXML then
-                // returns that file name, not XML text.
+                // For the site and CPE classes the edited node is wrapped in a new "Talvania"
+                // element (the root PrepareXML reads) and written back over the file it was
+                // loaded from. UpdatedXML then returns that file name, not XML text.
                 if (bSIteInfo)
                 {
                         // Add the full XML string to the object
@@ -807,7 +807,7 @@ namespace DravoRo
 
                         if (m_XmlNodeTop != null)
                         {
-                            XmlNode newTopNode = m_XmlNodeTop.OwnerDocument.CreateNode(XmlNodeType.Element,"ALLATIA", null);
+                            XmlNode newTopNode = m_XmlNodeTop.OwnerDocument.CreateNode(XmlNodeType.Element,"Talvania", null);
                             // AppendChild re-parents m_XmlNodeTop under the new root element, so
                             // the node itself is written with no copy made.
                             newTopNode.AppendChild(m_XmlNodeTop);  

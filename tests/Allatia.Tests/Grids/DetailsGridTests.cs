@@ -48,7 +48,7 @@ namespace Allatia.Tests.Grids
             Assert.Equal(file, dlg.UpdatedXML());
             XmlDocument written = new XmlDocument();
             written.Load(file);
-            XmlNodeList rows = written.SelectNodes("/ALLATIA/CPEs/CPEData");
+            XmlNodeList rows = written.SelectNodes("/Talvania/CPEs/CPEData");
             Assert.Equal(2, rows.Count);
             Assert.Equal("customer 1", rows[0].Attributes["customerterminaltext_"].Value);
             Assert.Equal("edited", rows[1].Attributes["customerterminaltext_"].Value);
