@@ -32,7 +32,22 @@ namespace FrameHost
       int result;
       if (a[1] == "tx")
       {
-        result = Module1.ShowTxDetailsGrid(null, null, null, null, -1, null, null);
+        // The frame passes its five Tx templates (the project's RF templates): names and site XML.
+        ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+        standard.ReadXML();
+        std.StringLayout names = new std.StringLayout(), templates = new std.StringLayout();
+        names.Count = templates.Count = 5;
+        names.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
+        templates.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
+        for (int i = 0; i < 5; i++)
+        {
+          System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+          System.Xml.XmlNode site = doc.AppendChild(doc.CreateElement("Template")).AppendChild(doc.CreateElement("TxSite"));
+          (i < standard.RF_Templates.SiteTemplates.Count ? standard.RF_Templates.SiteTemplates[i] : new ALLATIA.Core.Tx.TxStudyInfo()).WriteXML(site);
+          names.Items[i] = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(standard.RF_Templates.GetTxTemplateNames()[i]);
+          templates.Items[i] = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(doc.OuterXml);
+        }
+        result = Module1.ShowTxDetailsGrid(null, null, &names, &templates, -1, null, null);
       }
       else if (a[1] == "sector")
       {
