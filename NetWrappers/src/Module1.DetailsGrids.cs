@@ -18,28 +18,55 @@ partial class Module1
         return strings == null ? new string[0] : strings->ToArray();
     }
 
+    /// <summary>
+    /// The frame's groups and systems, as the project's standard file holds them.
+    /// </summary>
+    private static ALLATIA.Core.Standard Standard()
+    {
+        ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+        standard.ReadXML();
+        return standard;
+    }
+
+    private static string GroupsXml(ALLATIA.Core.RFGroups groups)
+    {
+        System.Xml.XmlNode node = new System.Xml.XmlDocument().CreateElement("Groups");
+        groups.WriteXML(node);
+        return node.InnerXml;
+    }
+
     internal static unsafe int ShowTxDetailsGridCore(CWnd* parent, TxStudyInfoList* txList, TxGroups* txGroups, std.StringLayout* xmlTemplateNames, std.StringLayout* xmlTemplates, int preselectedTemplate, MapPrefInfo* mapPrefInfo, ProjectedCoordinateSystem* projCoordSys, NetWrapper4Frame.DetailsGridTypeEnum gridType)
     {
         ALLATIADetailsGridDlg dlg;
-        // The group variants (the sector channel grid) get the project's Tx groups and the channel
-        // plan file of each system: 0 is none, then the five 1G/2G and the two 3G systems.
-        ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
-        standard.ReadXML();
-        System.Xml.XmlNode groups = new System.Xml.XmlDocument().CreateElement("Groups");
-        standard.TxGroups.WriteXML(groups);
+        // The group variants (the sector channel grid) get the Tx groups and the channel plan file
+        // of each system: 0 is none, then the five 1G/2G and the two 3G systems.
+        ALLATIA.Core.Standard standard = Standard();
         string[] cptFileNames = new[] { "" }.Concat(standard.G12Systems.List.Concat(standard.G3Systems.List).Select(s => s.ChannelPlanTemplate.ChannelPlanTemplateFilename)).ToArray();
-        return FrameDetailsGrids.ShowTxDetailsGridCore(IntPtr.Zero, ProjectFile("project.tx.xml"), groups.InnerXml, Strings(xmlTemplateNames), Strings(xmlTemplates), preselectedTemplate, null, null, gridType != NetWrapper4Frame.DetailsGridTypeEnum.Tx, cptFileNames, out dlg);
+        return FrameDetailsGrids.ShowTxDetailsGridCore(IntPtr.Zero, ProjectFile("project.tx.xml"), GroupsXml(standard.TxGroups), Strings(xmlTemplateNames), Strings(xmlTemplates), preselectedTemplate, null, null, gridType != NetWrapper4Frame.DetailsGridTypeEnum.Tx, cptFileNames, out dlg);
     }
 
     internal static unsafe int ShowCpeDetailsGridCore(CWnd* parent, CustomerTerminalDataList* cpeList, CPEGroups* cpeGroups, int preselectedTemplate, MapPrefInfo* mapPrefInfo, ProjectedCoordinateSystem* projCoordSys)
     {
         ALLATIADetailsGridDlg dlg;
-        return FrameDetailsGrids.ShowCpeDetailsGridCore(IntPtr.Zero, ProjectFile("project.cpe.xml"), "", new[] { "" }, new string[0], preselectedTemplate, null, null, out dlg);
+        return FrameDetailsGrids.ShowCpeDetailsGridCore(IntPtr.Zero, ProjectFile("project.cpe.xml"), GroupsXml(Standard().CPEGroups), new[] { "" }, new string[0], preselectedTemplate, null, null, out dlg);
     }
 
     internal static unsafe int ShowLinkDetailsGridCore(CWnd* parent, LinkInfoList* linkList, LinkGroups* linkGroups, std.StringLayout* xmlTemplateNames, std.StringLayout* xmlTemplates, int preselectedTemplate, MapPrefInfo* mapPrefInfo, ProjectedCoordinateSystem* projCoordSys)
     {
         ALLATIADetailsGridDlg dlg;
-        return FrameDetailsGrids.ShowLinkDetailsGridCore(IntPtr.Zero, File.ReadAllText(ProjectFile("project.lnx.xml")), "", Strings(xmlTemplateNames), Strings(xmlTemplates), preselectedTemplate, null, null, out dlg);
+        ALLATIA.Core.Link.LinkInfoList links = new ALLATIA.Core.Link.LinkInfoList();
+        links.ReadXML();
+        // The frame's propagation models name the links' propagation groups (group 1 is the first).
+        ALLATIA.Core.Standard standard = Standard();
+        ALLATIA.Core.Flattened.LinkInfoFlattened.PropagationModelNames.Clear();
+        ALLATIA.Core.Flattened.LinkInfoFlattened.PropagationModelNames.AddRange(standard.PropModels.Select(m => m.MethodName));
+        int result = FrameDetailsGrids.ShowLinkDetailsGridCore(IntPtr.Zero, links.WriteXML(false), GroupsXml(standard.LinkGroups), Strings(xmlTemplateNames), Strings(xmlTemplates), preselectedTemplate, null, null, out dlg);
+        // The link grid returns the edited links as XML (it writes no file): they go back into
+        // the link list, the project's link file.
+        if (result == (int)System.Windows.Forms.DialogResult.OK)
+        {
+            File.WriteAllText(ProjectFile("project.lnx.xml"), dlg.UpdatedXML());
+        }
+        return result;
     }
 }

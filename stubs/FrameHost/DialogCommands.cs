@@ -29,29 +29,37 @@ namespace FrameHost
     internal static void DetailsGrid(string[] a)
     {
       DataPath.SetProjectDir(a[2]);
+      // The frame passes its five Tx or link templates (the project's RF templates): names and XML.
+      ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+      standard.ReadXML();
+      ALLATIA.Core.RF_Templates rf = standard.RF_Templates;
+      std.StringLayout names = new std.StringLayout(), templates = new std.StringLayout();
+      names.Count = templates.Count = 5;
+      names.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
+      templates.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
+      for (int i = 0; i < 5; i++)
+      {
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        System.Xml.XmlNode template = doc.AppendChild(doc.CreateElement("Template"));
+        if (a[1] == "link")
+        {
+          (i < rf.LinkTemplates.Count ? rf.LinkTemplates[i] : new ALLATIA.Core.Link.LinkInfo()).WriteXML(template);
+        }
+        else
+        {
+          (i < rf.SiteTemplates.Count ? rf.SiteTemplates[i] : new ALLATIA.Core.Tx.TxStudyInfo()).WriteXML(template.AppendChild(doc.CreateElement("TxSite")));
+        }
+        names.Items[i] = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi((a[1] == "link" ? rf.GetLinkTemplateNames() : rf.GetTxTemplateNames())[i]);
+        templates.Items[i] = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(doc.OuterXml);
+      }
       int result;
       if (a[1] == "tx")
       {
-        // The frame passes its five Tx templates (the project's RF templates): names and site XML.
-        ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
-        standard.ReadXML();
-        std.StringLayout names = new std.StringLayout(), templates = new std.StringLayout();
-        names.Count = templates.Count = 5;
-        names.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
-        templates.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
-        for (int i = 0; i < 5; i++)
-        {
-          System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-          System.Xml.XmlNode site = doc.AppendChild(doc.CreateElement("Template")).AppendChild(doc.CreateElement("TxSite"));
-          (i < standard.RF_Templates.SiteTemplates.Count ? standard.RF_Templates.SiteTemplates[i] : new ALLATIA.Core.Tx.TxStudyInfo()).WriteXML(site);
-          names.Items[i] = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(standard.RF_Templates.GetTxTemplateNames()[i]);
-          templates.Items[i] = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(doc.OuterXml);
-        }
         result = Module1.ShowTxDetailsGrid(null, null, &names, &templates, -1, null, null);
       }
       else if (a[1] == "sector")
       {
-        result = Module1.ShowTxDetailsGridWithGroups(null, null, null, null, null, -1, null, null);
+        result = Module1.ShowTxDetailsGridWithGroups(null, null, null, &names, &templates, -1, null, null);
       }
       else if (a[1] == "cpe")
       {
@@ -59,7 +67,7 @@ namespace FrameHost
       }
       else
       {
-        result = Module1.ShowLinkDetailsGrid(null, null, null, null, null, -1, null, null);
+        result = Module1.ShowLinkDetailsGrid(null, null, null, &names, &templates, -1, null, null);
       }
       Console.WriteLine((DialogResult)result);
     }
