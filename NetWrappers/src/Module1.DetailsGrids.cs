@@ -48,7 +48,26 @@ partial class Module1
     internal static unsafe int ShowCpeDetailsGridCore(CWnd* parent, CustomerTerminalDataList* cpeList, CPEGroups* cpeGroups, int preselectedTemplate, MapPrefInfo* mapPrefInfo, ProjectedCoordinateSystem* projCoordSys)
     {
         ALLATIADetailsGridDlg dlg;
-        return FrameDetailsGrids.ShowCpeDetailsGridCore(IntPtr.Zero, ProjectFile("project.cpe.xml"), GroupsXml(Standard().CPEGroups), new[] { "" }, new string[0], preselectedTemplate, null, null, out dlg);
+        // The frame's CPE list is the project's CPE file (CPEList: the CPEs and the CPE types).
+        // The grid gets the CPEs in a file of its own and the type names in CPEInfoFlattened; the
+        // CPEs it saves go back into the list and the project's file.
+        ALLATIA.Core.CPE.CustomerTerminalList cpes = new ALLATIA.Core.CPE.CustomerTerminalList();
+        cpes.ReadXML();
+        ALLATIA.Core.Flattened.CPEInfoFlattened.CPETypeNames.Clear();
+        ALLATIA.Core.Flattened.CPEInfoFlattened.CPETypeNames.AddRange(cpes.GetCPETypeNames());
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        cpes.WriteXML(doc.AppendChild(doc.CreateElement("Talvania")));
+        string gridFile = Path.GetTempFileName();
+        doc.Save(gridFile);
+        int result = FrameDetailsGrids.ShowCpeDetailsGridCore(IntPtr.Zero, gridFile, GroupsXml(Standard().CPEGroups), new[] { "" }, new string[0], preselectedTemplate, null, null, out dlg);
+        if (result == (int)System.Windows.Forms.DialogResult.OK)
+        {
+            cpes.ReadXML(ALLATIA.Core.FileIO.XML.XMLHelper.PrepareXMLFromFile(gridFile, "CPEs").OuterXml);
+            doc = new System.Xml.XmlDocument();
+            cpes.WriteXML(doc.AppendChild(doc.CreateElement("CPEList")));
+            doc.Save(ProjectFile("project.cpe.xml"));
+        }
+        return result;
     }
 
     internal static unsafe int ShowLinkDetailsGridCore(CWnd* parent, LinkInfoList* linkList, LinkGroups* linkGroups, std.StringLayout* xmlTemplateNames, std.StringLayout* xmlTemplates, int preselectedTemplate, MapPrefInfo* mapPrefInfo, ProjectedCoordinateSystem* projCoordSys)
