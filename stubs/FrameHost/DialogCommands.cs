@@ -72,12 +72,17 @@ namespace FrameHost
       Console.WriteLine((DialogResult)result);
     }
 
-    /// <summary>building-db &lt;projectDir&gt;: the building database and its wall materials</summary>
+    /// <summary>building-db &lt;projectDir&gt;: the building database (with the project's Tx templates) and its wall materials</summary>
     internal static void BuildingDatabase(string[] a)
     {
       DataPath.SetProjectDir(a[1]);
       ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo info = new ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo();
-      Console.WriteLine(new SyleRa.BuildingDatabaseDlg(info, new string[0]).ShowDialog());
+      ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+      standard.ReadXML();
+      Console.WriteLine(new SyleRa.BuildingDatabaseDlg(info, standard.RF_Templates.GetTxTemplateNames().ToArray()).ShowDialog());
+      System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+      info.WriteXML(doc.AppendChild(doc.CreateElement("BuildingDatabase")));
+      Console.WriteLine(doc.OuterXml);
     }
 
     /// <summary>rf-equipment &lt;txList&gt; &lt;rxList&gt; &lt;remoteRxList&gt; &lt;lineList&gt; &lt;antennaLibrary&gt;</summary>
@@ -104,7 +109,7 @@ namespace FrameHost
     {
       DravoRo.CPE.CPETypeDlg dlg = new DravoRo.CPE.CPETypeDlg(true, ALLATIA.Core.Studies.UplinkIX.TemperatureType.STANDARD);
       dlg.CPETypeXML = File.ReadAllText(a[1]);
-      dlg.LinkTemplateNames = new System.Collections.Generic.List<string>();
+      dlg.LinkTemplateNames = new ALLATIA.Core.RF_Templates().GetLinkTemplateNames();
       DialogResult result = dlg.ShowDialog();
       if (result == DialogResult.OK)
       {
