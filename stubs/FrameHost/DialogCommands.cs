@@ -25,14 +25,41 @@ namespace FrameHost
       Console.WriteLine(layer.Invoke(null, new object[] { File.ReadAllText(a[2]) }));
     }
 
-    /// <summary>details-grid tx|cpe|link &lt;projectDir&gt;: the details grid on the project's files</summary>
+    /// <summary>details-grid tx|sector|cpe|link &lt;projectDir&gt;: the details grid on the project's files</summary>
     internal static void DetailsGrid(string[] a)
     {
       DataPath.SetProjectDir(a[2]);
+      // The frame passes its five Tx or link templates (the project's RF templates): names and XML.
+      ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+      standard.ReadXML();
+      ALLATIA.Core.RF_Templates rf = standard.RF_Templates;
+      std.StringLayout names = new std.StringLayout(), templates = new std.StringLayout();
+      names.Count = templates.Count = 5;
+      names.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
+      templates.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
+      for (int i = 0; i < 5; i++)
+      {
+        System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+        System.Xml.XmlNode template = doc.AppendChild(doc.CreateElement("Template"));
+        if (a[1] == "link")
+        {
+          (i < rf.LinkTemplates.Count ? rf.LinkTemplates[i] : new ALLATIA.Core.Link.LinkInfo()).WriteXML(template);
+        }
+        else
+        {
+          (i < rf.SiteTemplates.Count ? rf.SiteTemplates[i] : new ALLATIA.Core.Tx.TxStudyInfo()).WriteXML(template.AppendChild(doc.CreateElement("TxSite")));
+        }
+        names.Items[i] = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi((a[1] == "link" ? rf.GetLinkTemplateNames() : rf.GetTxTemplateNames())[i]);
+        templates.Items[i] = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(doc.OuterXml);
+      }
       int result;
       if (a[1] == "tx")
       {
-        result = Module1.ShowTxDetailsGrid(null, null, null, null, -1, null, null);
+        result = Module1.ShowTxDetailsGrid(null, null, &names, &templates, -1, null, null);
+      }
+      else if (a[1] == "sector")
+      {
+        result = Module1.ShowTxDetailsGridWithGroups(null, null, null, &names, &templates, -1, null, null);
       }
       else if (a[1] == "cpe")
       {
@@ -40,17 +67,22 @@ namespace FrameHost
       }
       else
       {
-        result = Module1.ShowLinkDetailsGrid(null, null, null, null, null, -1, null, null);
+        result = Module1.ShowLinkDetailsGrid(null, null, null, &names, &templates, -1, null, null);
       }
       Console.WriteLine((DialogResult)result);
     }
 
-    /// <summary>building-db &lt;projectDir&gt;: the building database and its wall materials</summary>
+    /// <summary>building-db &lt;projectDir&gt;: the building database (with the project's Tx templates) and its wall materials</summary>
     internal static void BuildingDatabase(string[] a)
     {
       DataPath.SetProjectDir(a[1]);
       ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo info = new ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo();
-      Console.WriteLine(new SyleRa.BuildingDatabaseDlg(info, new string[0]).ShowDialog());
+      ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+      standard.ReadXML();
+      Console.WriteLine(new SyleRa.BuildingDatabaseDlg(info, standard.RF_Templates.GetTxTemplateNames().ToArray()).ShowDialog());
+      System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+      info.WriteXML(doc.AppendChild(doc.CreateElement("BuildingDatabase")));
+      Console.WriteLine(doc.OuterXml);
     }
 
     /// <summary>rf-equipment &lt;txList&gt; &lt;rxList&gt; &lt;remoteRxList&gt; &lt;lineList&gt; &lt;antennaLibrary&gt;</summary>
@@ -77,7 +109,7 @@ namespace FrameHost
     {
       DravoRo.CPE.CPETypeDlg dlg = new DravoRo.CPE.CPETypeDlg(true, ALLATIA.Core.Studies.UplinkIX.TemperatureType.STANDARD);
       dlg.CPETypeXML = File.ReadAllText(a[1]);
-      dlg.LinkTemplateNames = new System.Collections.Generic.List<string>();
+      dlg.LinkTemplateNames = new ALLATIA.Core.RF_Templates().GetLinkTemplateNames();
       DialogResult result = dlg.ShowDialog();
       if (result == DialogResult.OK)
       {
