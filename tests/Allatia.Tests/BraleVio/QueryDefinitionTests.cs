@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Allatia.Tests.BraleVio
+{
+    using ALLATIA.Core.ALLATIAColor;
+    using ALLATIA.Core.StudyInfo;
+    using ALLATIA.WinUtil;
+    using global::BraleVio.Query;
+
+    /// <summary>
+    /// The map view's query definition over an area study (job B1): the thresholds typed in the
+    /// rows are queried and handed back to the frame.
+    /// </summary>
+    public class QueryDefinitionTests
+    {
+        [Fact]
+        public void TypedThresholdIsQueriedAndSavedForTheFrame()
+        {
+            string dir = Hybrid.MxxFiles.NewDir();
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                ALLATIA.Core.MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.METRIC;
+                // 15 cells of 0.25 km^2 from -105 dBm up in steps of 3, the middle one empty.
+                string mxx = Hybrid.MxxFiles.Write(dir, "view.0.1.mxx", "Site 1", c => c == 7 ? (double?)null : -105 + 3 * c);
+                var levels = new ALLATIAColorMap();
+                levels.load("<ColorMapData><ColorMap><ColorMapEntry val='-80' r='0' g='255' b='0' symbol='SOLID'/>"
+                    + "<ColorMapEntry val='-90' r='255' g='255' b='0' symbol='SOLID'/><ColorMapEntry val='-100' r='255' g='0' b='0' symbol='SOLID'/></ColorMap></ColorMapData>");
+                using (var dlg = new QueryDefinitionDlg(0, ""))
+                {
+                    dlg.StudyInfosArea = new StudyInfos { new StudyInfo(1, "", levels, mxx) };
+                    dlg.Show();
+                    Func<string, object> field = name => typeof(QueryDefinitionDlg).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+                    ((RowRangeQueryThreshold)((List<Control>)field("thresholdRows"))[0]).FromVal = "-85";
+                    ((Button)field("_btnRun")).PerformClick();
+                    ((Button)field("_btnSaveThresholds")).PerformClick();
+
+                    string text = string.Concat(((ALLATIA.Core.Query.Area)field("_AreaQuery")).ToStringList());
+                    Assert.Contains("Total query area: 3.750 km^2", text);
+                    Assert.Contains(" >= -85.00            :    46.667%      1.750 km^2", text);
+                    Assert.Equal(-85, dlg.UpdatedColorMapsArea[0].get(0).Value);
+                }
+            }
+            finally
+            {
+                ALLATIA.Util.DataPath.SetProjectDir("");
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
