@@ -109,5 +109,24 @@ namespace Allatia.Tests.Mesh
             Assert.False(progressOpen);
             Assert.Contains("router 1: 0\n router 2: 0", report);
         }
+
+        [Fact]
+        public void HoveringThePlotBeforeACalculationNamesNoRepeater()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM7h_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                CapacityLimitedRouting clr = new CapacityLimitedRouting(new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo()).Model_params);
+                object[] args = { new ALLATIA.Geo.LatLng.LatLongPt(32.7, -97.09), 0, false };
+                Assert.Equal("no candidate repeaters", typeof(CapacityLimitedRouting).GetMethod("getRepFromLatLngPt", bf).Invoke(clr, args));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
