@@ -126,7 +126,8 @@ namespace AMeshModel
 
         /// <summary>
         /// The links each node can use (vetoed and unused optional repeaters left out), and the
-        /// hops of each node from the nearest router. False when there are no links.
+        /// hops of each node from the nearest router. Always true: the caller reads false as a
+        /// cancelled run, and a study without links still completes.
         /// </summary>
         public bool setupAllHoppingPairsWithVetoList()
         {
@@ -158,7 +159,7 @@ namespace AMeshModel
                     q.Enqueue(v);
                 }
             }
-            return links.Count > 0;
+            return true;
         }
 
         void addLink(int node, Edgez e)

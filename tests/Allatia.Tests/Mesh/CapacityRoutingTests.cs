@@ -91,6 +91,21 @@ namespace Allatia.Tests.Mesh
         }
 
         [Fact]
+        public void AStudyWithoutLinksStillCompletes()
+        {
+            // the routing form reads false as a cancelled run and leaves its progress window open
+            var none = new List<Edgez>();
+            CapacityCalc cc = new CapacityCalc(1, 100, 99, none, none, none, none);
+            cc.edgeToMeterType = new Dictionary<int, int> { { 2, 0 }, { 3, 0 } };
+            Assert.True(cc.setupAllHoppingPairsWithVetoList());
+            cc.SetupMeterConnectTableList();
+            cc.AddAllMeterToTableInOneGo();
+            cc.CreateMeterPriorityList(cc.getfirstRepeaterWithOffset());
+            Assert.True(cc.ConstructChainsfromPriorityList(new List<int>(), null));
+            Assert.Equal(new List<int> { 2, 3 }, cc.RF_IsolatedPtsList);
+        }
+
+        [Fact]
         public void AssignmentCutsAChainToTheRoomLeft()
         {
             CapacityCalc cc = run(100, 10, 7);
