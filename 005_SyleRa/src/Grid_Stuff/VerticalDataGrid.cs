@@ -103,6 +103,8 @@ namespace SyleRa.Grid_Stuff
                 DataGridViewCheckBoxCell cxCell = new DataGridViewCheckBoxCell();
                 cxCell.Value = vals[x];
                 Rows[Rows.Count - 1].Cells[x] = cxCell;
+                // Mono's cell collection inserts the new cell instead of replacing the old one: drop the old one.
+                if (Rows[Rows.Count - 1].Cells.Count > ColumnCount) Rows[Rows.Count - 1].Cells.RemoveAt(x + 1);
             }
         }
 
@@ -120,6 +122,7 @@ namespace SyleRa.Grid_Stuff
                 cellNumericUpDown.DecimalPlaces = decimalPlaces;
                 cellNumericUpDown.Value = vals[c];
 				Rows[Rows.Count - 1].Cells[c] = cellNumericUpDown;
+				if (Rows[Rows.Count - 1].Cells.Count > ColumnCount) Rows[Rows.Count - 1].Cells.RemoveAt(c + 1);
 			}                        
 		}
 
@@ -146,6 +149,7 @@ namespace SyleRa.Grid_Stuff
                     stringifiedNames.Add(item.ToString());
                 }
                 Rows[Rows.Count - 1].Cells[index] = cellCombo;
+                if (Rows[Rows.Count - 1].Cells.Count > ColumnCount) Rows[Rows.Count - 1].Cells.RemoveAt(index + 1);
 
                 Rows[Rows.Count - 1].Cells[index].Value = vals[index];
                 // The comparison uses the string form, so an enum value matches the item of the
@@ -185,6 +189,7 @@ namespace SyleRa.Grid_Stuff
                     stringifiedNames.Add(item.ToString());
                 }
                 Rows[row].Cells[index] = cellCombo;
+                if (Rows[row].Cells.Count > ColumnCount) Rows[row].Cells.RemoveAt(index + 1);
 
                 Rows[row].Cells[index].Value = vals[index];
                 string cellColIndexVal = Rows[row].Cells[index].Value.ToString();
@@ -213,6 +218,7 @@ namespace SyleRa.Grid_Stuff
                 cell.Style.Alignment = alignment;
 
                 Rows[Rows.Count - 1].Cells[i] = cell;
+                if (Rows[Rows.Count - 1].Cells.Count > ColumnCount) Rows[Rows.Count - 1].Cells.RemoveAt(i + 1);
             }
         }
 

@@ -191,10 +191,9 @@ namespace Allatia.Tests.Link
             Assert.Equal(LinkStudyUtils.GetEffEarth(5.0, 4.0 / 3.0, 10.0), 1.4719, 4);
         }
 
-        [Fact]
-        public void StudyRunThroughTheDialogPutsTheProfileChartIntoThePdfReport()
+        /// <summary>The link study dialog set up on the link as the frame sets it up.</summary>
+        LinkStudyDialog SetUpDialog(LinkInfo link)
         {
-            LinkInfo link = TwoSiteLink();
             LinkInfoList links = new LinkInfoList { link };
             LinkGroups linkGroups = new LinkGroups();
             ((LinkGroup)linkGroups.GetGroup(RFGroups.GetMasterGroupName())).AddLinkID(link.GetLinkID());
@@ -211,11 +210,63 @@ namespace Allatia.Tests.Link
             prefs.SignalPathPen = new PenDesc(PenDesc.DashStyleType.SOLID, 2, new Color(System.Drawing.Color.Red));
             Dictionary<string, object> objects = new Dictionary<string, object> { { "viewName", "Map" }, { "trnFileName", _Dir + "trn/TXA-RXB.trn" } };
 
+            Dictionary<global::BraleVio.Studies.PropagationModels.PropagationModelsDlg.ClassType, Dictionary<int, List<int>>> propModelIndex =
+                new Dictionary<global::BraleVio.Studies.PropagationModels.PropagationModelsDlg.ClassType, Dictionary<int, List<int>>>
+                { { global::BraleVio.Studies.PropagationModels.PropagationModelsDlg.ClassType.LINK, new Dictionary<int, List<int>> { { 0, new List<int> { 0, 0 } } } } };
+
             LinkStudyDialog dlg = LinkStudyDialog.GetDlg();
             Assert.True(dlg.DialogSetupData(objects, links, new ALLATIA.Core.Tx.SiteInfoList(), prefs, new LinkLabels(), "", rfGroups, true,
                 new StudyPrefs(), new ALLATIA.Core.EquipmentList.RFEquipmentListInfo(), pcs, new ALLATIA.Core.SystemInfo._1G2G3G.SystemTypeInfos(false),
                 new ALLATIA.Core.SystemInfo._1G2G3G.SystemTypeInfos(true), blocks, new ALLATIA.Core.DataGrid.LinkDetailsOptions(),
-                new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE(), ""));
+                new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE(), "", propModelIndex));
+            return dlg;
+        }
+
+        [Fact]
+        public void LinkDetailsEditOfTheTxFrequencyReachesTheLinkBudget()
+        {
+            LinkInfo link = TwoSiteLink();
+            LinkStudyDialog dlg = SetUpDialog(link);
+
+            // The frequency of the first site is typed into the link details grid and confirmed.
+            Timer edit = new Timer { Interval = 200 };
+            edit.Tick += (s, e) =>
+            {
+                Form details = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::BraleVio.RF_Systems.Links.LinkDetailsDlg);
+                if (details == null)
+                {
+                    return;
+                }
+                edit.Stop();
+                DataGridView grid = DialogRunner.Find<DataGridView>(details, "_dgvLinkDetails");
+                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.HeaderCell.Value == "Frequency (MHz)").Cells[0].Value = "5900";
+                DialogRunner.Find<Button>(details, "_btnOK").PerformClick();
+            };
+            Exception error = null;
+            DialogRunner.Run(dlg, () =>
+            {
+                edit.Start();
+                try
+                {
+                    DialogRunner.Find<Button>(dlg, "_btnLinkDetails").PerformClick();
+                }
+                catch (Exception x)
+                {
+                    error = x;
+                }
+                edit.Stop();
+                dlg.Close();
+            });
+
+            Assert.Null(error);
+            Assert.Equal(5900, link.First.Frequency);
+            Assert.Equal(5800, link.Second.Frequency);
+        }
+
+        [Fact]
+        public void StudyRunThroughTheDialogPutsTheProfileChartIntoThePdfReport()
+        {
+            LinkStudyDialog dlg = SetUpDialog(TwoSiteLink());
 
             // The report set-up dialog is confirmed with its default file name in the project folder.
             Timer confirm = new Timer { Interval = 200 };

@@ -566,7 +566,7 @@ namespace BraleVio.Studies.Link
 
             // The KML file sits in a webroot folder beside the link directory: for ...\study\links
             // the path becomes ...\study\webroot\<tx>-<rx>.kml.
-            int repS = dirName.LastIndexOf("\\");
+            int repS = dirName.LastIndexOf(Path.DirectorySeparatorChar);
             string ThisKmlFile = dirName.Substring(0, repS) + @"\webroot\" + txName + "-" + rxName + ".kml";
             // Set while another action is driving the selection, so the globe view is not
             // refreshed for every change.
