@@ -282,7 +282,14 @@ namespace AMeshModel
         {
             DateTime t1 = DateTime.Now;
             GC.Collect();
-            GC.WaitForFullGCComplete(1000 * 20);
+            try
+            {
+                GC.WaitForFullGCComplete(1000 * 20);
+            }
+            catch (NotImplementedException)
+            {
+                // Mono has no full-GC notification; with none registered the wait is a no-op anyway.
+            }
             DateTime t2 = DateTime.Now;
 
             TimeSpan ts = t2 - t1;

@@ -17,7 +17,9 @@ namespace AMeshModel {
 			Application.SetCompatibleTextRenderingDefault(false);
 			DataPath.SetProjectDir(args.Length > 0 ? args[0] : "c:\\allatia\\projects\\mangle");
 			// Run without the host frame: no ground cover, no host templates, groups or databases.
-			Application.Run(new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+			// The design process the host starts: MEGA unless named (LARGE_SCALE opens the mesh studies).
+			AdvancedMesh.AdvancedMeshType type = args.Length > 1 ? (AdvancedMesh.AdvancedMeshType)Enum.Parse(typeof(AdvancedMesh.AdvancedMeshType), args[1]) : AdvancedMesh.AdvancedMeshType.MEGA;
+			Application.Run(new AdvancedMesh(type, "", "", 0, new string[0], new string[0],
 				new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo()));
 		}
 

@@ -60,20 +60,17 @@ namespace Allatia.Tests.Mesh
                 m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M7Routers" });
                 m.propagate.selected_tx_group = "M7Routers";
                 m.propagate.getTMDirect = true;
-                // butCapLimitedStudy_Click, with InitRun's lookups but not its GC.WaitForFullGCComplete
+                // butCapLimitedStudy_Click up to its window
                 m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
                 m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
-                m.propagate.gcPassThruLookup = new gcAttenuationLookup(m.frequency);
-                m.propagate.gcClutterLookup = new gcAttenuationLookup(m.frequency);
+                typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
 
                 CapacityLimitedRouting clr = new CapacityLimitedRouting(m);
                 bool open = true;
                 DialogRunner.Run(clr, () =>
                 {
-                    // CalcPropagationElements without its dialog; the edge files are written before
-                    // its GC.WaitForFullGCComplete, which Mono lacks
-                    try { typeof(CapacityLimitedRouting).GetMethod("CalcPropagationElements", bf).Invoke(clr, new object[] { false }); }
-                    catch (TargetInvocationException e) when (e.InnerException is NotImplementedException) { }
+                    // CalcPropagationElements without its dialog
+                    typeof(CapacityLimitedRouting).GetMethod("CalcPropagationElements", bf).Invoke(clr, new object[] { false });
                     click(clr, "butSaveProp_Click");
                     click(clr, "butRunAllClk");
                     report = DialogRunner.Find<RichTextBox>(clr, "tb_report").Text;

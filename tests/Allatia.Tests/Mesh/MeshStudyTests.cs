@@ -46,11 +46,10 @@ namespace Allatia.Tests.Mesh
                 m.propagate.selected_tx_group = "M4Routers";
                 m.propagate.getTMDirect = true;
 
-                // RunMesh, with InitRun's lookups but not its GC.WaitForFullGCComplete (not in Mono)
+                // RunMesh up to its window
                 m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
                 m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
-                m.propagate.gcPassThruLookup = new gcAttenuationLookup(m.frequency);
-                m.propagate.gcClutterLookup = new gcAttenuationLookup(m.frequency);
+                typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
                 MeshStudyForm msf = new MeshStudyForm(m);
                 string report = null, status = null;
                 // the propagation set-up dialog answered with "Save and Calculate Propagation paths"
