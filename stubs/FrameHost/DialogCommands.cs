@@ -85,6 +85,19 @@ namespace FrameHost
       Console.WriteLine(doc.OuterXml);
     }
 
+    /// <summary>lte-monte-carlo &lt;projectDir&gt;: the LTE static Monte-Carlo set-up of the project's standard file, on its Tx groups</summary>
+    internal static void LteMonteCarlo(string[] a)
+    {
+      DataPath.SetProjectDir(a[1]);
+      ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+      standard.ReadXML();
+      string[] groups = standard.TxGroups.ConvertAll(g => g.Name).ToArray();
+      Console.WriteLine(new BraleVio.Network_Design_Analysis.LTE.StaticMonteCarloDlg(standard.MonteCarloLTE, groups).ShowDialog());
+      System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+      standard.MonteCarloLTE.WriteXML(doc.AppendChild(doc.CreateElement("MonteCarloData")));
+      Console.WriteLine(doc.OuterXml);
+    }
+
     /// <summary>rf-equipment &lt;txList&gt; &lt;rxList&gt; &lt;remoteRxList&gt; &lt;lineList&gt; &lt;antennaLibrary&gt;</summary>
     internal static void RFEquipment(string[] a)
     {

@@ -56,6 +56,7 @@ namespace FrameHost
       { "lte-ofdm", DialogCommands.Worksheet },
       { "area-results", DialogCommands.AreaResults },
       { "building-db", DialogCommands.BuildingDatabase },
+      { "lte-monte-carlo", DialogCommands.LteMonteCarlo },
       { "rf-equipment", DialogCommands.RFEquipment },
       { "amod", DialogCommands.AdaptiveModulation },
       { "cpe-types", DialogCommands.CpeTypes },

@@ -345,7 +345,7 @@ namespace BraleVio.Network_Design_Analysis.LTE
             this.m_LblPercentUM_Blocked.Text = "% of UM traffic is blocked";
             // m_CB_AM_Held
             this.m_CB_AM_Held.AutoSize = true;
-            this.m_CB_AM_Held.DataBindings.Add(new Binding("CheckState", this.m_MonteCarloInfoLTEBindingSource, "UseTerminateAM_Held", true));
+            this.m_CB_AM_Held.DataBindings.Add(new Binding("Checked", this.m_MonteCarloInfoLTEBindingSource, "UseTerminateAM_Held", true));
             this.m_CB_AM_Held.Location = new Point(154, 198);
             this.m_CB_AM_Held.Name = "m_CB_AM_Held";
             this.m_CB_AM_Held.Size = new Size(15, 14);
@@ -353,7 +353,7 @@ namespace BraleVio.Network_Design_Analysis.LTE
             this.m_CB_AM_Held.UseVisualStyleBackColor = true;
             // m_CB_UM_Blocked
             this.m_CB_UM_Blocked.AutoSize = true;
-            this.m_CB_UM_Blocked.DataBindings.Add(new Binding("CheckState", this.m_MonteCarloInfoLTEBindingSource, "UseTerminateUM_Blocked", true));
+            this.m_CB_UM_Blocked.DataBindings.Add(new Binding("Checked", this.m_MonteCarloInfoLTEBindingSource, "UseTerminateUM_Blocked", true));
             this.m_CB_UM_Blocked.Location = new Point(154, 172);
             this.m_CB_UM_Blocked.Name = "m_CB_UM_Blocked";
             this.m_CB_UM_Blocked.Size = new Size(15, 14);
@@ -478,7 +478,7 @@ namespace BraleVio.Network_Design_Analysis.LTE
             this.m_BtnUE_Cats.Click += new EventHandler(this.m_BtnUE_Cats_Click);
             // m_CB_UseUECats
             this.m_CB_UseUECats.AutoSize = true;
-            this.m_CB_UseUECats.DataBindings.Add(new Binding("CheckState", this.m_MonteCarloInfoLTEBindingSource, "UseLTE_UE_Categories", true));
+            this.m_CB_UseUECats.DataBindings.Add(new Binding("Checked", this.m_MonteCarloInfoLTEBindingSource, "UseLTE_UE_Categories", true));
             this.m_CB_UseUECats.Location = new Point(6, 82);
             this.m_CB_UseUECats.Name = "m_CB_UseUECats";
             this.m_CB_UseUECats.Size = new Size(139, 17);
