@@ -588,7 +588,7 @@ namespace AMeshModel
                                 best_router = curr[k].head;
                             }
                         }
-                        if (currMeterIndex > 0)
+                        if (currMeterIndex >= 0)
                         {
                             theResults[currMeterIndex].SetTxIndex(best_router);
                             theResults[currMeterIndex].SetRSSI(bestPower);
@@ -634,7 +634,7 @@ namespace AMeshModel
                         best_router = curr[k].head;
                     }
                 }
-                if (currMeterIndex > 0)
+                if (currMeterIndex >= 0)
                 {
                     theResults[currMeterIndex].SetRSSI(bestPower);
                     theResults[currMeterIndex].SetTxIndex(best_router);

@@ -70,7 +70,7 @@ namespace Allatia.Tests.Mesh
                     msf.Close();
                 });
                 Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
-                Assert.StartsWith("Connected: 8\nIsolated: 4", report);
+                Assert.StartsWith("Connected: 9\nIsolated: 3", report);
                 Assert.Contains("\nConnected: 12\nIsolated: 0", report);
             }
             finally
