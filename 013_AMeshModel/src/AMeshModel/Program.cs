@@ -16,10 +16,13 @@ namespace AMeshModel {
 			Application.EnableVisualStyles();
 			Application.SetCompatibleTextRenderingDefault(false);
 			DataPath.SetProjectDir(args.Length > 0 ? args[0] : "c:\\allatia\\projects\\mangle");
-			// Run without the host frame: no ground cover, no host templates, groups or databases.
+			// Run without the host frame: no ground cover or databases; the project's Tx templates and
+			// groups stand for the host's.
+			ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+			standard.ReadXML();
 			// The design process the host starts: MEGA unless named (LARGE_SCALE opens the mesh studies).
 			AdvancedMesh.AdvancedMeshType type = args.Length > 1 ? (AdvancedMesh.AdvancedMeshType)Enum.Parse(typeof(AdvancedMesh.AdvancedMeshType), args[1]) : AdvancedMesh.AdvancedMeshType.MEGA;
-			Application.Run(new AdvancedMesh(type, "", "", 0, new string[0], new string[0],
+			Application.Run(new AdvancedMesh(type, "", "", 0, standard.RF_Templates.GetTxTemplateNames().ToArray(), standard.TxGroups.ConvertAll(g => g.Name).ToArray(),
 				new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo()));
 		}
 
