@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Windows.Forms;
 using Allatia.Tests.Grids;
 using AMeshModel;
-using AutoRouterPlacement;
 using Xunit;
 
 namespace Allatia.Tests.Mesh
@@ -31,15 +30,9 @@ namespace Allatia.Tests.Mesh
         {
             string report = null;
             progressOpen = true;
-            string dir = Path.Combine(Path.GetTempPath(), "meshM7_" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(dir + "mxx");
+            string dir = MeshProject.WriteMeters("meshM7");
             try
             {
-                ALLATIA.Util.DataPath.SetProjectDir(dir);
-                var meters = new List<string>();
-                for (int i = 1; i <= 12; i++)
-                    meters.Add(i + ", " + (-97.1 + 0.002 * i).ToString("0.#######") + ", 32.7, \"M" + i + "\", 0, -70.00, \"\", \"\", \"\", 3.0");
-                File.WriteAllLines(dir + "Meters.csv", meters.ToArray());
                 // the area study: R1 best server in the west, R2 in the east
                 allatia.areaStudy.AreaStudyDefs.initialize(null);
                 var cells = new allatia.mxxData.MxxValueDecodedOut[13 * 5];
@@ -47,15 +40,9 @@ namespace Allatia.Tests.Mesh
                     cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c % 13 < 6 ? 1 : 2), v1 = -60 };
                 new allatia.mxxHeader.MxxHeader(1, "level", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R1", "R2" }).write(dir + "mxx/study.mxx", cells);
 
-                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
-                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                AdvancedMesh am = MeshProject.Open(dir);
                 ModelParameters m = am.Model_params;
-                m.GetType().GetMethod("setRawPointsFilePath", bf).Invoke(m, new object[] { dir + "Meters.csv" });
-                typeof(AdvancedMesh).GetMethod("save_Click", bf).Invoke(am, new object[] { null, EventArgs.Empty });
-                Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
-                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, r1, 15, "R1"), new TowerProxy(32.7, r2, 15, "R2") }, 0, null };
-                lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
-                lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "M7Routers", create[2], false, true, true });
+                MeshProject.Routers("M7Routers", r1, r2);
                 m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
                 m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M7Routers" });
                 m.propagate.selected_tx_group = "M7Routers";

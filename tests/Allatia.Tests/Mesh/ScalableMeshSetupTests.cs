@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using AMeshModel;
-using AutoRouterPlacement;
 using Xunit;
 
 namespace Allatia.Tests.Mesh
@@ -21,26 +19,14 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void ExpressSortAssignsEachMeterToItsNearerRouter()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM5_" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(dir + "mxx");
+            string dir = MeshProject.WriteMeters("meshM5");
             try
             {
-                ALLATIA.Util.DataPath.SetProjectDir(dir);
-                var meters = new List<string>();
-                for (int i = 1; i <= 12; i++)
-                    meters.Add(i + ", " + (-97.1 + 0.002 * i).ToString("0.#######") + ", 32.7, \"M" + i + "\", 0, -70.00, \"\", \"\", \"\", 3.0");
-                File.WriteAllLines(dir + "Meters.csv", meters.ToArray());
-                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
-                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                AdvancedMesh am = MeshProject.Open(dir);
                 ModelParameters m = am.Model_params;
-                m.GetType().GetMethod("setRawPointsFilePath", bf).Invoke(m, new object[] { dir + "Meters.csv" });
-                typeof(AdvancedMesh).GetMethod("save_Click", bf).Invoke(am, new object[] { null, EventArgs.Empty });
 
                 // the routers R1 (west end) and R2 (east end) as sites of the frame, in one group
-                Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
-                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, -97.101, 15, "R1"), new TowerProxy(32.7, -97.075, 15, "R2") }, 0, null };
-                lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
-                lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "M5Routers", create[2], false, true, true });
+                MeshProject.Routers("M5Routers", -97.101, -97.075);
                 m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M5Routers" });
                 m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
 
