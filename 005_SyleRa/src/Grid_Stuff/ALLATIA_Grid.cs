@@ -123,7 +123,12 @@ namespace SyleRa.Grid_Stuff
             get { return m_BindSource.DataSource; }
             set
             {
+                // Mono's view adds a row to a list reset under its new-row line while it binds
+                // (and fails): the line is taken away while the source is set.
+                bool allowAdd = m_DataGridView.AllowUserToAddRows;
+                m_DataGridView.AllowUserToAddRows = false;
                 m_BindSource.DataSource = value;
+                m_DataGridView.AllowUserToAddRows = allowAdd;
                 UpdateColumnTemplateNames();
             }
         }

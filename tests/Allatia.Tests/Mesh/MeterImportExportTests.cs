@@ -73,8 +73,6 @@ namespace Allatia.Tests.Mesh
 
                 // edit the second meter's label in the spreadsheet, then export through its dialog
                 var rows = new SortableBindList<GridMeterPt>();
-                // Mono's grid moves onto its new-row line on a list reset and fails; no new row here
-                rows.AllowNew = false;
                 foreach (var p in imp.Results) rows.Add(p);
                 rows[1].Label = "edited";
                 var sheet = new MetersSpreadsheet<GridMeterPt>(rows, canShowResults: false);
