@@ -26,7 +26,9 @@ namespace BraleVio
             m_UpdateProgressBar = new UpdateProgressBarDelegate(UpdateProgressBar);
             m_SetDialogButtonText = new SetDialogButtonTextDelegate(SetDialogButtonText);
             m_SetProgressText = new SetProgressTextDelegate(SetProgressText);
-            m_CloseDialog = new CloseDialogDelegate(Close);
+            // Mono leaves a closed window on screen when its thread is stopped at once (see
+            // ProgressBarDlg.SetUserProgressDone): the window is disposed as well.
+            m_CloseDialog = () => { Close(); Dispose(); };
         }
 
         private bool UpdateProgressBar(int done, int all)

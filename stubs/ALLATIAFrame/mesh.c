@@ -115,13 +115,39 @@ int GetAllTxSiteNames(char *buf, int *bufSize)
     return put_string(buf, bufSize, list);
 }
 
-/* Candidate snapping needs the frame's map data: no group is made. */
+static void add_site(double lat, double lng, double h, const char *name);
+
+/* Makes a site for each line of the candidates file (longitude, latitude, height, then the
+ * label in the fourth or fifth field, as the planner writes it) and puts them in the new group.
+ * Snapping the candidates to streets needs the frame's map data: no group is made then. */
 int CreateNewTxGroupFromPoly(char *streetDir, char *bna_poly, char *nu_group, int templateIndex, double rad,
     double pc_extension, int snap_to, int only_keep_snapers)
 {
-    (void)streetDir; (void)bna_poly; (void)nu_group; (void)templateIndex; (void)rad; (void)pc_extension;
-    (void)snap_to; (void)only_keep_snapers;
-    return -1;
+    char line[512], *f[6];
+    int n, made = 0;
+    FILE *in;
+    (void)streetDir; (void)templateIndex; (void)rad; (void)pc_extension; (void)only_keep_snapers;
+    if (snap_to || (in = fopen(bna_poly, "r")) == NULL) return -1;
+    while (fgets(line, sizeof(line), in))
+    {
+        char *lbl, *end;
+        double lng, lat, h;
+        line[strcspn(line, "\r\n")] = 0;
+        for (n = 0, f[0] = strtok(line, ","); f[n] && n < 5; f[++n] = strtok(NULL, ",")) ;
+        if (n < 3) continue;
+        lng = strtod(f[0], &end); if (end == f[0]) continue;
+        lat = strtod(f[1], &end); if (end == f[1]) continue;
+        h = strtod(f[2], NULL);
+        lbl = (n > 3 && (strtod(f[3], &end), end == f[3])) ? f[3] : n > 4 ? f[4] : "";
+        while (*lbl == ' ' || *lbl == '"') lbl++;
+        for (n = (int)strlen(lbl); n > 0 && (lbl[n - 1] == ' ' || lbl[n - 1] == '"'); ) lbl[--n] = 0;
+        if (!*lbl) continue;
+        add_site(lat, lng, h, lbl);
+        strncpy(site_group[find_site(lbl)], nu_group, NAME_LEN - 1);
+        made++;
+    }
+    fclose(in);
+    return made > 0 ? 0 : -1;
 }
 
 /* Puts the comma-separated members (each may be in double quotes) into the group; existing

@@ -17,8 +17,9 @@ namespace Allatia.Tests.Mesh
     /// </summary>
     public class CandidateRouterLocationsTests
     {
-        [Fact]
-        public void CandidateFileIsKeptForPlacement()
+        /// <summary>The placement settings after the candidate dialog, opened from the main
+        /// window on a project holding poles.csv, was filled in by fill and closed with OK.</summary>
+        static AutoPlacement candidates(Action<Form, string> fill)
         {
             string dir = Path.Combine(Path.GetTempPath(), "meshM3c_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
@@ -37,6 +38,7 @@ namespace Allatia.Tests.Mesh
                             answer.Stop();
                             DialogRunner.Find<RadioButton>(f, "rb_create_from_file").Checked = true;
                             DialogRunner.Find<TextBox>(f, "textCollectorCandidates").Text = dir + "poles.csv";
+                            fill(f, dir);
                             DialogRunner.Find<Button>(f, "_btnOK").PerformClick();
                             break;
                         }
@@ -44,17 +46,37 @@ namespace Allatia.Tests.Mesh
                 answer.Start();
                 typeof(AdvancedMesh).GetMethod("_btnSelectCandidateRouterLocs_Click", BindingFlags.NonPublic | BindingFlags.Instance)
                     .Invoke(am, new object[] { null, EventArgs.Empty });
-
-                AutoPlacement ap = am.Model_params.auto_placement;
-                Assert.Equal(CandidateType.File, ap.candidateType);
-                Assert.Equal(dir + "poles.csv", ALLATIA.Util.DataPath.Detoken(ap.snap.candidatesFile));
-                Assert.Equal(0, ap.selected_template);
+                return am.Model_params.auto_placement;
             }
             finally
             {
                 answer.Stop();
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void CandidateFileIsKeptForPlacement()
+        {
+            string dir = null;
+            AutoPlacement ap = candidates((f, d) => dir = d);
+            Assert.Equal(CandidateType.File, ap.candidateType);
+            Assert.Equal(dir + "poles.csv", ALLATIA.Util.DataPath.Detoken(ap.snap.candidatesFile));
+            Assert.Equal(0, ap.selected_template);
+        }
+
+        [Fact]
+        public void TheCandidateFileMakesANewRouterGroup()
+        {
+            AutoPlacement ap = candidates((f, d) =>
+            {
+                DialogRunner.Find<TextBox>(f, "text_new_txgroup").Text = "M3Candidates";
+                DialogRunner.Find<Button>(f, "butCreateNewTxGroup").PerformClick();
+            });
+            Assert.Equal(CandidateType.Group, ap.candidateType);
+            var members = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup").GetMethod("GetActiveSectorListForGroup")
+                .Invoke(null, new object[] { "M3Candidates" });
+            Assert.Equal(new List<string> { "P1", "P2" }, members);
         }
     }
 }
