@@ -1722,6 +1722,8 @@ namespace AMeshModel
                 model.propagate.getTMDirect = pp.GetTMDirect();
                 model.propagate.selected_tx_group = pp.GetSelectedTXGroup();
                 model.propagate.initial_sector_range = pp.GetSectorRange();
+                model.SetupTxGroupToUse(pp.GetSelectedTXGroup());
+                model.InitTxDataList(true);
                 if (_managedPropagation != null)
                 {
                     _managedPropagation.ResetManagedPropagation(model, model.propagate, true);
@@ -1731,7 +1733,6 @@ namespace AMeshModel
                     _managedPropagation = new ManagedPropagation(model);
                 }
                 model.EndPropSelectionState(MeshParams.propagationChoice.MESH);
-                model.SetupTxGroupToUse(pp.GetSelectedTXGroup());
             }
             // OK only applies the settings. Yes also rebuilds the propagation matrix when no saved
             // result can be used or a recalculation is forced.

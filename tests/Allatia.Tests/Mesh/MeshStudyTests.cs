@@ -17,19 +17,23 @@ namespace Allatia.Tests.Mesh
     {
         const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
 
-        [Fact]
-        public void StudyWithoutMxxConnectsEveryMeter()
+        /// <summary>
+        /// The study window on the dozen meters and the routers of group, its propagation matrix
+        /// prepared and a Start/Run made; the status after the matrix and the diagnostics report.
+        /// </summary>
+        static void study(string group, bool groupSetUp, out string status, out string report)
         {
             string dir = MeshProject.WriteMeters("meshM4");
             try
             {
                 AdvancedMesh am = MeshProject.Open(dir);
                 ModelParameters m = am.Model_params;
-                MeshProject.Routers("M4Routers", -97.101, -97.075);
+                MeshProject.Routers(group, -97.101, -97.075);
                 typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M4Routers" });
+                if (groupSetUp)
+                    m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { group });
                 // as the propagation set-up leaves them for point-to-point router links
-                m.propagate.selected_tx_group = "M4Routers";
+                m.propagate.selected_tx_group = group;
                 m.propagate.getTMDirect = true;
 
                 // RunMesh up to its window
@@ -37,7 +41,7 @@ namespace Allatia.Tests.Mesh
                 m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
                 typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
                 MeshStudyForm msf = new MeshStudyForm(m);
-                string report = null, status = null;
+                string st = null, rep = null;
                 // the propagation set-up dialog answered with "Save and Calculate Propagation paths"
                 Timer answer = new Timer { Interval = 100 };
                 answer.Tick += (s, e) =>
@@ -50,19 +54,40 @@ namespace Allatia.Tests.Mesh
                     answer.Start();
                     typeof(MeshStudyForm).GetMethod("butPrecompute_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
                     answer.Stop();
-                    status = ((ToolStripStatusLabel)typeof(MeshStudyForm).GetField("m_ToolStripStatusText", bf).GetValue(msf)).Text;
+                    st = ((ToolStripStatusLabel)typeof(MeshStudyForm).GetField("m_ToolStripStatusText", bf).GetValue(msf)).Text;
                     typeof(MeshStudyForm).GetMethod("run_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
-                    report = DialogRunner.Find<RichTextBox>(msf, "tb_report").Text;
+                    rep = DialogRunner.Find<RichTextBox>(msf, "tb_report").Text;
                     msf.Close();
                 });
-                Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
-                Assert.StartsWith("Connected: 9\nIsolated: 3", report);
-                Assert.Contains("\nConnected: 12\nIsolated: 0", report);
+                status = st;
+                report = rep;
             }
             finally
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void StudyWithoutMxxConnectsEveryMeter()
+        {
+            string status, report;
+            study("M4Routers", true, out status, out report);
+            Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
+            Assert.StartsWith("Connected: 9\nIsolated: 3", report);
+            Assert.Contains("\nConnected: 12\nIsolated: 0", report);
+        }
+
+        /// <summary>
+        /// Opened before any link propagation set-up chose a router group, the window takes the
+        /// group the propagation dialog gives, and its matrix holds that group's router links.
+        /// </summary>
+        [Fact]
+        public void PropagationMatrixUsesTheDialogsGroup()
+        {
+            string status, report;
+            study("M4Group", false, out status, out report);
+            Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
         }
     }
 }
