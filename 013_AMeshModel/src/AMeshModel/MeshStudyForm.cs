@@ -1313,10 +1313,11 @@ namespace AMeshModel
             int total = 0;
             List<string> theReport = new List<string>();
             int fixed_count=0;
-            // When "use all" is checked, every router in the list is counted, whatever its own
-            // check state.
-            bool use_all = cx_lb_tx.GetItemCheckState(0) == CheckState.Checked;
-            for (int t = 1; t < cx_lb_tx.Items.Count; t++)
+            // When "use all" is checked, or there is no list (no area study), every router is
+            // counted, whatever its own check state; list item t stands for transmitter t.
+            bool use_all = cx_lb_tx.Items.Count == 0 || cx_lb_tx.GetItemCheckState(0) == CheckState.Checked;
+            int n_tx = model.GetTransmitters().Count;
+            for (int t = 1; t < n_tx; t++)
             {
                 if (use_all || cx_lb_tx.GetItemCheckState(t) == CheckState.Checked)
                 {
@@ -1329,7 +1330,7 @@ namespace AMeshModel
             double sum_meters_sq = 0;
             double routerz = 0;
 
-            for (int t = 1; t < cx_lb_tx.Items.Count; t++)
+            for (int t = 1; t < n_tx; t++)
             {
                 if (use_all || cx_lb_tx.GetItemCheckState(t) == CheckState.Checked)
                 {

@@ -19,9 +19,10 @@ namespace Allatia.Tests.Mesh
 
         /// <summary>
         /// The study window on the dozen meters and the routers of group, its propagation matrix
-        /// prepared and a Start/Run made; the status after the matrix and the diagnostics report.
+        /// prepared and a Start/Run made; the status after the matrix, the diagnostics report and
+        /// the meter loading of "Create Reports".
         /// </summary>
-        static void study(string group, bool groupSetUp, out string status, out string report)
+        static void study(string group, bool groupSetUp, out string status, out string report, out string loads)
         {
             string dir = MeshProject.WriteMeters("meshM4");
             try
@@ -41,26 +42,35 @@ namespace Allatia.Tests.Mesh
                 m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
                 typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
                 MeshStudyForm msf = new MeshStudyForm(m);
-                string st = null, rep = null;
+                string st = null, rep = null, lds = null;
                 // the propagation set-up dialog answered with "Save and Calculate Propagation paths"
                 Timer answer = new Timer { Interval = 100 };
                 answer.Tick += (s, e) =>
                 {
                     foreach (Form f in Application.OpenForms)
                         if (f is PreparePropagation && f.Visible) { DialogRunner.Find<Button>(f, "butOK").PerformClick(); break; }
+                        else if (f is MakeReports && f.Visible)
+                        {
+                            DialogRunner.Find<Button>(f, "butMeterLoads").PerformClick();
+                            lds = DialogRunner.Find<RichTextBox>(f, "rtb_report").Text;
+                            f.Close();
+                            break;
+                        }
                 };
                 DialogRunner.Run(msf, () =>
                 {
                     answer.Start();
                     typeof(MeshStudyForm).GetMethod("butPrecompute_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
-                    answer.Stop();
                     st = ((ToolStripStatusLabel)typeof(MeshStudyForm).GetField("m_ToolStripStatusText", bf).GetValue(msf)).Text;
                     typeof(MeshStudyForm).GetMethod("run_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
                     rep = DialogRunner.Find<RichTextBox>(msf, "tb_report").Text;
+                    typeof(MeshStudyForm).GetMethod("butCreateRep_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
+                    answer.Stop();
                     msf.Close();
                 });
                 status = st;
                 report = rep;
+                loads = lds;
             }
             finally
             {
@@ -71,11 +81,24 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void StudyWithoutMxxConnectsEveryMeter()
         {
-            string status, report;
-            study("M4Routers", true, out status, out report);
+            string status, report, loads;
+            study("M4Routers", true, out status, out report, out loads);
             Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
             Assert.StartsWith("Connected: 9\nIsolated: 3", report);
             Assert.Contains("\nConnected: 12\nIsolated: 0", report);
+        }
+
+        /// <summary>
+        /// Without an area study the window lists no routers; "Create Reports" then counts the
+        /// meters of every router of the group.
+        /// </summary>
+        [Fact]
+        public void MeterLoadingCountsEveryRouterWithoutAStudyFile()
+        {
+            string status, report, loads;
+            study("M4Loads", true, out status, out report, out loads);
+            Assert.StartsWith("Router R1 serves ", loads);
+            Assert.Contains("Total meters: 12", loads);
         }
 
         /// <summary>
@@ -85,8 +108,8 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void PropagationMatrixUsesTheDialogsGroup()
         {
-            string status, report;
-            study("M4Group", false, out status, out report);
+            string status, report, loads;
+            study("M4Group", false, out status, out report, out loads);
             Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
         }
     }
