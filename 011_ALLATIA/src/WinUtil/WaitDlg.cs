@@ -84,6 +84,11 @@ namespace ALLATIA.WinUtil
         {
             // Closes whatever the outcome, since the event args are not checked, which ends a
             // modal ShowDialog for the caller.
+            // Mono refuses Close() to a modal form while another modal form (its owner) is still
+            // the active one, as under a window manager that has not yet activated this dialog;
+            // the DialogResult ends the modal loop there. On .NET Close() gives the same Cancel.
+            if (Modal)
+                DialogResult = DialogResult.Cancel;
             Close();
         }
 
