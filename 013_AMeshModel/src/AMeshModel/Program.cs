@@ -20,6 +20,10 @@ namespace AMeshModel {
 			// groups stand for the host's.
 			ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
 			standard.ReadXML();
+			// The host defines the project's propagation models as propagation groups 1..N; the mesh
+			// studies key their caches by the group's settings.
+			for (int i = 0; i < standard.PropModels.Count; i++)
+				allatia.propModel.Singleton_PropGroup.Add(new allatia.propModel.PropGroup(i + 1, (allatia.propBasics.PropModelType)standard.PropModels[i].ModelType));
 			// The design process the host starts: MEGA unless named (LARGE_SCALE opens the mesh studies).
 			AdvancedMesh.AdvancedMeshType type = args.Length > 1 ? (AdvancedMesh.AdvancedMeshType)Enum.Parse(typeof(AdvancedMesh.AdvancedMeshType), args[1]) : AdvancedMesh.AdvancedMeshType.MEGA;
 			Application.Run(new AdvancedMesh(type, "", "", 0, standard.RF_Templates.GetTxTemplateNames().ToArray(), standard.TxGroups.ConvertAll(g => g.Name).ToArray(),

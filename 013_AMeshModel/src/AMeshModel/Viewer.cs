@@ -469,7 +469,8 @@ namespace AMeshModel
         private static string getTxNamefromDir(string theDir)
         {
             theDir = Path.GetDirectoryName(theDir);
-            var parts = theDir.Split('\\');
+            // Mono's GetDirectoryName gives '/' separators; splitting on both is the same on .NET.
+            var parts = theDir.Split('\\', '/');
             int lastA = parts.Length - 2;
             if (lastA < 0)
                 return "bad"; //shouldnt happen
