@@ -1217,6 +1217,9 @@ namespace AMeshModel
 
             if (mxx_file_files.Length > 0)
             {
+                // Mono gives a tool strip's combo box no binding context, so it would take no
+                // items from the list; on .NET it inherits the form's, the same one.
+                m_TSCmb_MxxFile.ComboBox.BindingContext = BindingContext;
                 m_TSCmb_MxxFile.ComboBox.DataSource = faster;
                 m_TSCmb_MxxFile.ComboBox.DisplayMember= "StudyName";
                 m_TSCmb_MxxFile.ComboBox.ValueMember = "FileName";

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -111,6 +112,62 @@ namespace Allatia.Tests.Mesh
             string status, report, loads;
             study("M4Group", false, out status, out report, out loads);
             Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
+        }
+
+        /// <summary>
+        /// With an area study in the project the window offers it for RSSI, and "Area Lookup"
+        /// lists its routers and serves each meter from its best server.
+        /// </summary>
+        [Fact]
+        public void AreaLookupServesMetersFromTheStudyFile()
+        {
+            string dir = MeshProject.WriteMeters("meshM4mxx");
+            try
+            {
+                allatia.areaStudy.AreaStudyDefs.initialize(null);
+                var cells = new allatia.mxxData.MxxValueDecodedOut[13 * 5];
+                for (int c = 0; c < cells.Length; c++)
+                    cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c % 13 < 6 ? 1 : 2), v1 = -60 };
+                new allatia.mxxHeader.MxxHeader(1, "level", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R1", "R2" }).write(dir + "mxx/study.mxx", cells);
+                AdvancedMesh am = MeshProject.Open(dir);
+                ModelParameters m = am.Model_params;
+                MeshProject.Routers("M4Study", -97.101, -97.075);
+                typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M4Study" });
+                m.propagate.selected_tx_group = "M4Study";
+                m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
+                m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
+                typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
+                // the other tests' routers of the same names may leave the group's check in doubt:
+                // its message box is answered
+                Timer ok = new Timer { Interval = 100 };
+                ok.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
+                };
+                ok.Start();
+                MeshStudyForm msf = new MeshStudyForm(m);
+                ok.Stop();
+                string study = null, status = null;
+                var routers = new List<string>();
+                DialogRunner.Run(msf, () =>
+                {
+                    study = ((ToolStripComboBox)typeof(MeshStudyForm).GetField("m_TSCmb_MxxFile", bf).GetValue(msf)).Text;
+                    typeof(MeshStudyForm).GetMethod("mxx_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
+                    status = ((ToolStripStatusLabel)typeof(MeshStudyForm).GetField("m_ToolStripStatusText", bf).GetValue(msf)).Text;
+                    foreach (object item in DialogRunner.Find<CheckedListBox>(msf, "cx_lb_tx").Items)
+                        routers.Add((string)item);
+                    msf.Close();
+                });
+                Assert.Equal("level", study);
+                Assert.Equal("Meters with direct service 12", status);
+                Assert.Equal(new List<string> { "Use all transmitters", "R1        [  1 ]", "R2        [  2 ]" }, routers);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }
