@@ -98,7 +98,7 @@ namespace Allatia.Tests.Mesh
         {
             string status, report, loads;
             study("M4Loads", true, out status, out report, out loads);
-            Assert.StartsWith("Router R1 serves ", loads);
+            Assert.StartsWith("Router R1 serves 6\nRouter R2 serves 6\n", loads);
             Assert.Contains("Total meters: 12", loads);
         }
 
