@@ -111,7 +111,7 @@ namespace AutoRouterPlacement
                 }
                 return sites;
             }
-            string path = autoPlacement.CandidatesFromFile() ? autoPlacement.snap.candidatesFile
+            string path = autoPlacement.CandidatesFromFile() ? DataPath.Detoken(autoPlacement.snap.candidatesFile)
                 : (modelHolder.IsMultiPoint() ? modelHolder.towerPath : modelHolder.model.towers_poles_database_path);
             return File.Exists(path) ? CalculateRouterToDevice.ReadTowersFromDatabaseFile(path) : new List<TowerProxy>();
         }

@@ -32,7 +32,7 @@ namespace Allatia.Tests.Mesh
                     new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
                 AutoPlacement ap = am.Model_params.auto_placement;
                 ap.candidateType = CandidateType.File;
-                ap.snap.candidatesFile = dir + "poles.csv";
+                ap.snap.candidatesFile = ALLATIA.Util.DataPath.Tokenize(dir + "poles.csv"); // as the candidate dialog stores it
                 ap.defaultCPE.setRepresentativeMeterPath(dir + "samples.txt");
                 ap.threshold = -100;
                 ap.max_router_range_km = 5;
