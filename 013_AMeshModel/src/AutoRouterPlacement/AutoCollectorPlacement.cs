@@ -141,7 +141,9 @@ namespace AutoRouterPlacement
             switch (type)
             {
                 case CalculateRouterToDevice.SolutionType.RPMA:
-                    solver = new AMeshModel.AutoPlacement.CustomCoverageSolver(RPMAModel.theRPMAModel == null ? autoPlacement.required_coverage_percent * 0.01 : RPMAModel.theRPMAModel.required_fraction);
+                    // The solver reads its settings from the RPMA model, which the custom solver dialog sets.
+                    if (RPMAModel.theRPMAModel == null) RPMAModel.theRPMAModel = RPMAModel.LoadModel();
+                    solver = new AMeshModel.AutoPlacement.CustomCoverageSolver(RPMAModel.theRPMAModel.required_fraction);
                     break;
                 case CalculateRouterToDevice.SolutionType.CLUSTER:
                     solver = new HighCapacitySolver(modelHolder.model);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
+using Allatia.Tests.Grids;
 using AMeshModel;
 using AutoRouterPlacement;
 using Xunit;
@@ -60,6 +61,48 @@ namespace Allatia.Tests.Mesh
                 var group = (List<string>)typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup")
                     .GetMethod("GetActiveSectorListForGroup").Invoke(null, new object[] { "M6Routers" });
                 Assert.Equal(new List<string> { "P1" }, group);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void CoverageSolverRunsFromThePlacementWindowOnTheSavedModel()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM6c_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                File.WriteAllLines(dir + "poles.csv", new[] { "-97.0950,32.7000,10,0,P1,0", "-97.0800,32.7000,10,0,P2,0" });
+                var samples = new List<string>();
+                for (int i = 1; i <= 12; i++)
+                    samples.Add((-97.1 + 0.002 * i).ToString("0.######") + ", 32.7, x, 3.0, 8.0, 10.0, 1, 1");
+                File.WriteAllLines(dir + "samples.txt", samples.ToArray());
+                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                AutoPlacement ap = am.Model_params.auto_placement;
+                ap.candidateType = CandidateType.File;
+                ap.snap.candidatesFile = dir + "poles.csv";
+                ap.defaultCPE.setRepresentativeMeterPath(dir + "samples.txt");
+                RPMAModel.theRPMAModel = null; // the custom solver dialog was not opened
+                AutoCollectorPlacement acp = new AutoCollectorPlacement(ap, am.Model_params);
+                MethodInfo calc = typeof(AutoCollectorPlacement).GetMethod("CalculateVersionII", BindingFlags.NonPublic | BindingFlags.Instance);
+                object[] args = { null, null, null, Enum.Parse(calc.GetParameters()[3].ParameterType, "RPMA") };
+                bool ok = false;
+                ALLATIA.Util.TaskOwner.RunDirect = true;
+                DialogRunner.Run(acp, () =>
+                {
+                    try { ok = (bool)calc.Invoke(acp, args); }
+                    catch (TargetInvocationException) { }
+                    acp.Close();
+                }, new List<string>());
+                ALLATIA.Util.TaskOwner.RunDirect = false;
+
+                Assert.True(ok);
+                Assert.NotEmpty((Dictionary<int, List<CpeWeight>>)args[0]);
             }
             finally
             {
