@@ -612,6 +612,8 @@ namespace AMeshModel
         private bool canConnect(PropagationTX tx, PtResultI uncon, PtResultI Con, out parentAndSignal ps, double extraMargin)
         {
             double dispersion,margin;
+            // The transmitter sends on the layer of the meter it was made from.
+            tx.layer = new TxLayer { theLayerType = model.meterTypes.Types[uncon.meterTypeID] };
             double margin2 = model.propagate.getMarginAndSignalSameType(theCacheHolder,tx, uncon, Con, model, out margin, out dispersion);
             // A link is accepted only when the margin is strictly above extraMargin. The direct
             // margin, not margin2, is stored as the signal.
@@ -627,6 +629,7 @@ namespace AMeshModel
         private bool canConnect(PropagationTX tx, PtResultI uncon, PtResultI Con, double extraMargin)
         {
             double dispersion,margin;
+            tx.layer = new TxLayer { theLayerType = model.meterTypes.Types[uncon.meterTypeID] };
             double margin2 = model.propagate.getMarginAndSignalSameType(theCacheHolder,tx, uncon, Con, model, out margin, out dispersion);
             if (margin2 > extraMargin)
             {

@@ -68,8 +68,9 @@ namespace Allatia.Tests.Mesh
             }
         }
 
-        [Fact]
-        public void CoverageSolverRunsFromThePlacementWindowOnTheSavedModel()
+        /// <summary>A run of the placement window's solver over two candidate poles and a
+        /// dozen sample devices on a line: whether it finished, the routers chosen and its report.</summary>
+        static bool placementWindowRun(string solver, Action<AutoPlacement, ModelParameters> setup, out Dictionary<int, List<CpeWeight>> chosen, out string report)
         {
             string dir = Path.Combine(Path.GetTempPath(), "meshM6c_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
@@ -87,10 +88,10 @@ namespace Allatia.Tests.Mesh
                 ap.candidateType = CandidateType.File;
                 ap.snap.candidatesFile = dir + "poles.csv";
                 ap.defaultCPE.setRepresentativeMeterPath(dir + "samples.txt");
-                RPMAModel.theRPMAModel = null; // the custom solver dialog was not opened
+                setup(ap, am.Model_params);
                 AutoCollectorPlacement acp = new AutoCollectorPlacement(ap, am.Model_params);
                 MethodInfo calc = typeof(AutoCollectorPlacement).GetMethod("CalculateVersionII", BindingFlags.NonPublic | BindingFlags.Instance);
-                object[] args = { null, null, null, Enum.Parse(calc.GetParameters()[3].ParameterType, "RPMA") };
+                object[] args = { null, null, null, Enum.Parse(calc.GetParameters()[3].ParameterType, solver) };
                 bool ok = false;
                 ALLATIA.Util.TaskOwner.RunDirect = true;
                 DialogRunner.Run(acp, () =>
@@ -100,14 +101,39 @@ namespace Allatia.Tests.Mesh
                     acp.Close();
                 }, new List<string>());
                 ALLATIA.Util.TaskOwner.RunDirect = false;
-
-                Assert.True(ok);
-                Assert.NotEmpty((Dictionary<int, List<CpeWeight>>)args[0]);
+                chosen = (Dictionary<int, List<CpeWeight>>)args[0];
+                report = acp.result;
+                return ok;
             }
             finally
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void CoverageSolverRunsFromThePlacementWindowOnTheSavedModel()
+        {
+            Dictionary<int, List<CpeWeight>> chosen;
+            string report;
+            // the custom solver dialog was not opened
+            Assert.True(placementWindowRun("RPMA", (ap, m) => RPMAModel.theRPMAModel = null, out chosen, out report));
+            Assert.NotEmpty(chosen);
+        }
+
+        [Fact]
+        public void ClusterSolverLinksTheDevicesOnTheirMeterTypesLayer()
+        {
+            Dictionary<int, List<CpeWeight>> chosen;
+            string report;
+            Assert.True(placementWindowRun("CLUSTER", (ap, m) =>
+            {
+                allatia.propModel.Singleton_PropGroup.Clear();
+                allatia.propModel.Singleton_PropGroup.Add(new allatia.propModel.PropGroup(1, allatia.propBasics.PropModelType.PMT_FREE_SPACE_RMD));
+                m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { m });
+            }, out chosen, out report));
+            allatia.propModel.Singleton_PropGroup.Clear();
+            Assert.Contains("Inter-Hopping propagation found 56 links.", report);
         }
     }
 }
