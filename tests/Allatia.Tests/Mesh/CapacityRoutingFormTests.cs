@@ -33,12 +33,7 @@ namespace Allatia.Tests.Mesh
             string dir = MeshProject.WriteMeters("meshM7");
             try
             {
-                // the area study: R1 best server in the west, R2 in the east
-                allatia.areaStudy.AreaStudyDefs.initialize(null);
-                var cells = new allatia.mxxData.MxxValueDecodedOut[13 * 5];
-                for (int c = 0; c < cells.Length; c++)
-                    cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c % 13 < 6 ? 1 : 2), v1 = -60 };
-                new allatia.mxxHeader.MxxHeader(1, "level", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R1", "R2" }).write(dir + "mxx/study.mxx", cells);
+                MeshProject.WriteStudy(dir);
 
                 AdvancedMesh am = MeshProject.Open(dir);
                 ModelParameters m = am.Model_params;
@@ -48,9 +43,7 @@ namespace Allatia.Tests.Mesh
                 m.propagate.selected_tx_group = "M7Routers";
                 m.propagate.getTMDirect = true;
                 // butCapLimitedStudy_Click up to its window
-                m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
-                m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
-                typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
+                MeshProject.PrepareRun(am);
 
                 CapacityLimitedRouting clr = new CapacityLimitedRouting(m);
                 bool open = true;

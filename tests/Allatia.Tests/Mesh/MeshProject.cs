@@ -39,6 +39,25 @@ namespace Allatia.Tests.Mesh
             return am;
         }
 
+        /// <summary>The area study mxx/study.mxx: R1 best server in the west, R2 in the east.</summary>
+        internal static void WriteStudy(string dir)
+        {
+            allatia.areaStudy.AreaStudyDefs.initialize(null);
+            var cells = new allatia.mxxData.MxxValueDecodedOut[13 * 5];
+            for (int c = 0; c < cells.Length; c++)
+                cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c % 13 < 6 ? 1 : 2), v1 = -60 };
+            new allatia.mxxHeader.MxxHeader(1, "level", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R1", "R2" }).write(dir + "mxx/study.mxx", cells);
+        }
+
+        /// <summary>What the planner's study buttons do before they open their window.</summary>
+        internal static void PrepareRun(AdvancedMesh am)
+        {
+            ModelParameters m = am.Model_params;
+            m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
+            m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
+            typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
+        }
+
         /// <summary>The routers R1 and R2 at these longitudes as sites of the frame, in the group.</summary>
         internal static void Routers(string group, double r1, double r2)
         {

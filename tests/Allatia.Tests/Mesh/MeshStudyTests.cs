@@ -39,9 +39,7 @@ namespace Allatia.Tests.Mesh
                 m.propagate.getTMDirect = true;
 
                 // RunMesh up to its window
-                m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
-                m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
-                typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
+                MeshProject.PrepareRun(am);
                 MeshStudyForm msf = new MeshStudyForm(m);
                 string st = null, rep = null, lds = null;
                 // the propagation set-up dialog answered with "Save and Calculate Propagation paths"
@@ -126,20 +124,14 @@ namespace Allatia.Tests.Mesh
             string dir = MeshProject.WriteMeters("meshM4mxx");
             try
             {
-                allatia.areaStudy.AreaStudyDefs.initialize(null);
-                var cells = new allatia.mxxData.MxxValueDecodedOut[13 * 5];
-                for (int c = 0; c < cells.Length; c++)
-                    cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c % 13 < 6 ? 1 : 2), v1 = -60 };
-                new allatia.mxxHeader.MxxHeader(1, "level", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R1", "R2" }).write(dir + "mxx/study.mxx", cells);
+                MeshProject.WriteStudy(dir);
                 AdvancedMesh am = MeshProject.Open(dir);
                 ModelParameters m = am.Model_params;
                 MeshProject.Routers("M4Study", -97.101, -97.075);
                 typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
                 m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M4Study" });
                 m.propagate.selected_tx_group = "M4Study";
-                m.GetType().GetMethod("SetPropSelectionState", bf).Invoke(m, new object[] { MeshParams.propagationChoice.MESH });
-                m.GetType().GetMethod("LoadRawModel", bf).Invoke(m, null);
-                typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
+                MeshProject.PrepareRun(am);
                 // the other tests' routers of the same names may leave the group's check in doubt:
                 // its message box is answered
                 Timer ok = new Timer { Interval = 100 };
