@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
+using System.Xml.Linq;
 using Allatia.Tests.Grids;
 using Xunit;
 using static ALLATIA.Core.Studies.Fortran.Global;
@@ -125,7 +126,7 @@ namespace Allatia.Tests.Link
             File.WriteAllText(kmz, "an earlier export, replaced");
             string kmlError = LinkStudyUtils.LinksExportFresnelToKML(false, kmz, false, links, new List<bool> { true, false, false },
                 new List<System.Drawing.Color> { System.Drawing.Color.Red, System.Drawing.Color.Green, System.Drawing.Color.Blue },
-                new List<double> { 100, 60, 30 }, rfGroups, blocks, new Dictionary<string, string>(), new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE());
+                new List<double> { 100, 60, 30 }, rfGroups, blocks, new Dictionary<string, string> { { "TXA-RXB", "FF112233" } }, new ALLATIA.Core.SystemInfo.OFDMInfoVectorLTE());
 
             Assert.Equal("", kmlError);
             using (ZipArchive zip = ZipFile.OpenRead(kmz))
@@ -136,6 +137,13 @@ namespace Allatia.Tests.Link
                 Assert.Contains("Town site", kml);
                 Assert.Contains("Fresnel Zone1", kml);
                 Assert.DoesNotContain("Fresnel Zone2", kml);
+                // The zone in its red (AABBGGRR) at its heights above sea level, from the 30 m antenna tops; the sites in the link's colour.
+                XNamespace ns = "http://www.opengis.net/kml/2.2";
+                XElement zone = XDocument.Parse(kml).Descendants(ns + "Placemark").Single(p => p.Element(ns + "name").Value == "Fresnel Zone1 Section1");
+                Assert.Equal("FF0000FF", zone.Descendants(ns + "color").Single().Value);
+                Assert.Equal("absolute", zone.Descendants(ns + "altitudeMode").Single().Value);
+                Assert.Equal(30.0, double.Parse(zone.Descendants(ns + "coordinates").Single().Value.Split(' ')[0].Split(',')[2]), 6);
+                Assert.Contains("<Style><IconStyle><color>FF332211</color></IconStyle></Style><Point><coordinates>-105,40</coordinates>", kml);
             }
         }
 

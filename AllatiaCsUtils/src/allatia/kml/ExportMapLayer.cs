@@ -31,7 +31,10 @@ namespace allatia.kml
     /// root element names the file in its outputName attribute. Every element carrying
     /// latitude/longitude (or lat/lng) attributes becomes a point placemark; in the layers of
     /// links, routes and contours an element whose children are two or more such points becomes
-    /// one line instead. With promptUser="true" the user picks the file, outputName proposed.
+    /// one line instead. A point's pathY is its altitude (metres above sea level), and an element's
+    /// colour attribute (AABBGGRR: defaultColorAsArgbHex, linkColor, PathColor, FresnelColor)
+    /// colours it and what it holds. With promptUser="true" the user picks the file, outputName
+    /// proposed.
     /// </summary>
     public static class ExportMapLayer
     {
@@ -56,7 +59,7 @@ namespace allatia.kml
             sb.AppendLine("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
             sb.AppendLine("<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document>");
             sb.AppendLine("<name>" + Escape(root.GetAttribute("projectName").Length > 0 ? root.GetAttribute("projectName") + " " + layer : layer.ToString()) + "</name>");
-            Write(root, sb, IsLineLayer(layer));
+            Write(root, sb, IsLineLayer(layer), null);
             sb.AppendLine("</Document></kml>");
             if (output.EndsWith(".kmz", StringComparison.OrdinalIgnoreCase))
             {
@@ -77,7 +80,10 @@ namespace allatia.kml
             double la, ln;
             if (!double.TryParse(lat, NumberStyles.Float, CultureInfo.InvariantCulture, out la) || !double.TryParse(lng, NumberStyles.Float, CultureInfo.InvariantCulture, out ln))
                 return false;
-            coords = ln.ToString("R", CultureInfo.InvariantCulture) + "," + la.ToString("R", CultureInfo.InvariantCulture);
+            coords = Coords(ln, la);
+            double y;
+            if (double.TryParse(e.GetAttribute("pathY"), NumberStyles.Float, CultureInfo.InvariantCulture, out y))
+                coords += "," + y.ToString("R", CultureInfo.InvariantCulture);
             return true;
         }
 
@@ -96,19 +102,31 @@ namespace allatia.kml
                 && layer != MapLayerType.LAYER_MULTIPOINT_STUDY && layer != MapLayerType.LAYER_ADVANCED_MESH_METER && layer != MapLayerType.LAYER_TOWER;
         }
 
-        private static void Write(XmlElement e, StringBuilder sb, bool lines)
+        private static void Write(XmlElement e, StringBuilder sb, bool lines, string color)
         {
             string coords;
+            color = e.Attributes.OfType<XmlAttribute>().Where(a => a.Name.Contains("Color")).Select(a => a.Value).FirstOrDefault() ?? color;
             var pts = e.ChildNodes.OfType<XmlElement>().Select(c => TryPoint(c, out coords) ? coords : null).Where(c => c != null).ToList();
             if (lines && pts.Count >= 2 && pts.Count == e.ChildNodes.OfType<XmlElement>().Count())
             {
-                sb.AppendLine("<Placemark><name>" + Escape(NameOf(e)) + "</name><LineString><tessellate>1</tessellate><coordinates>" + string.Join(" ", pts) + "</coordinates></LineString></Placemark>");
+                sb.AppendLine("<Placemark><name>" + Escape(NameOf(e)) + "</name>" + Style("LineStyle", color) + "<LineString>" + (pts[0].Count(ch => ch == ',') == 2 ? "<altitudeMode>absolute</altitudeMode>" : "<tessellate>1</tessellate>")
+                    + "<coordinates>" + string.Join(" ", pts) + "</coordinates></LineString></Placemark>");
                 return;
             }
             if (TryPoint(e, out coords))
-                sb.AppendLine("<Placemark><name>" + Escape(NameOf(e)) + "</name><Point><coordinates>" + coords + "</coordinates></Point></Placemark>");
+                sb.AppendLine("<Placemark><name>" + Escape(NameOf(e)) + "</name>" + Style("IconStyle", color) + "<Point><coordinates>" + coords + "</coordinates></Point></Placemark>");
             foreach (XmlElement c in e.ChildNodes.OfType<XmlElement>())
-                Write(c, sb, lines);
+                Write(c, sb, lines, color);
+        }
+
+        private static string Coords(double lng, double lat)
+        {
+            return lng.ToString("R", CultureInfo.InvariantCulture) + "," + lat.ToString("R", CultureInfo.InvariantCulture);
+        }
+
+        private static string Style(string kind, string color)
+        {
+            return color == null ? "" : "<Style><" + kind + "><color>" + Escape(color) + "</color></" + kind + "></Style>";
         }
 
         private static string Escape(string s)
