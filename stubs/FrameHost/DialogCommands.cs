@@ -18,9 +18,23 @@ namespace FrameHost
       Console.WriteLine(run.Invoke(null, new object[] { File.ReadAllText(a[2]) }));
     }
 
-    /// <summary>kml &lt;layerFunction&gt; &lt;xmlFile&gt;: one KmlExport layer of the XML the frame writes</summary>
+    /// <summary>
+    /// kml &lt;layerFunction&gt; &lt;xmlFile&gt; [hybridDir]: one KmlExport layer of the XML the frame writes. For mxx the frame's
+    /// Mxx assistant first reads the study definitions beside the program (and the hybrid ones of hybridDir), and the XML
+    /// is the area study layer, e.g. &lt;AreaStudyLayer projectName="P" mxxFileName="out.mxx" outputName="out.kml"&gt;
+    /// &lt;ColorMap size="2"&gt;&lt;ColorMapEntry val="-70" r="255" g="0" b="0"/&gt;&lt;ColorMapEntry val="-90" r="0" g="0" b="255"/&gt;
+    /// &lt;/ColorMap&gt;&lt;/AreaStudyLayer&gt;: the levels from the highest, each with its colour.
+    /// </summary>
     internal static void Kml(string[] a)
     {
+      if (a[1] == "mxx")
+      {
+        BraleVio.KmlExport.MxxAssistantRequireAsdFilePath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "allatia.asd"));
+        if (a.Length > 3)
+        {
+          BraleVio.KmlExport.MxxAssistantSetHybridDir(a[3]);
+        }
+      }
       MethodInfo layer = typeof(BraleVio.KmlExport).GetMethod(a[1], new[] { typeof(string) });
       Console.WriteLine(layer.Invoke(null, new object[] { File.ReadAllText(a[2]) }));
     }

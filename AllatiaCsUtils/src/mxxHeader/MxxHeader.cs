@@ -26,7 +26,7 @@ public class MxxHeader
   {
   const String MXX_FILE_HEADER = "MXX_V100";
   const int CELL_SHORTS = 6;
-  const double KM_PER_DEGREE = 111.180;
+  public const double KM_PER_DEGREE = 111.180;
 
   public String FileName { get; private set; }
   public int AreaStudyDefId { get; private set; }

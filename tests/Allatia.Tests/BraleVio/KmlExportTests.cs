@@ -13,6 +13,7 @@ namespace Allatia.Tests.BraleVio
     /// <summary>
     /// Sites and a study exported to KML as the frame sends them, then read back (job B4).
     /// </summary>
+    [Collection("AreaStudyDefs")]
     public class KmlExportTests
     {
         static readonly XNamespace Kml = "http://www.opengis.net/kml/2.2";
@@ -59,6 +60,37 @@ namespace Allatia.Tests.BraleVio
                 File.Delete(kml);
             }
             Assert.Equal("error", KmlExport.txSitesMapLayer("<TxSites><Site latitude='1' longitude='2'/></TxSites>"));
+        }
+
+        [Fact]
+        public void StudyLayerWritesTheGridCellsOfEachLevelInItsColour()
+        {
+            string dir = Allatia.Tests.Hybrid.MxxFiles.NewDir();
+            try
+            {
+                // 5 x 3 cells of 0.5 km about 40N 75W: -60, -63, ... from the south-west cell, the last without result.
+                string mxx = Allatia.Tests.Hybrid.MxxFiles.Write(dir, "s.mxx", "SiteA", c => c == 14 ? (double?)null : -60 - 3 * c);
+                string kml = Path.Combine(dir, "s.kml");
+                Assert.Equal("ok", KmlExport.mxx("<AreaStudyLayer projectName='P' mxxFileName='" + mxx + "' outputName='" + kml + "'><ColorMap size='2'>"
+                    + "<ColorMapEntry val='-70' r='255' g='0' b='0'/><ColorMapEntry val='-80' r='0' g='255' b='0'/></ColorMap></AreaStudyLayer>"));
+
+                List<XElement> bands = XDocument.Load(kml).Descendants(Kml + "Placemark").ToList();
+                Assert.Equal(new[] { "-70", "-80" }, bands.Select(b => b.Element(Kml + "name").Value));
+                Assert.Equal(new[] { "ff0000ff", "ff00ff00" }, bands.Select(b => b.Descendants(Kml + "color").Single().Value));
+                // -60..-69 reach -70, -72..-78 reach -80; the cells below -80 are left out.
+                Assert.Equal(new[] { 4, 3 }, bands.Select(b => b.Descendants(Kml + "Polygon").Count()));
+                double[][] corners = bands[0].Descendants(Kml + "coordinates").First().Value.Split(' ')
+                    .Select(p => p.Split(',').Select(double.Parse).ToArray()).ToArray();
+                double dLat = 0.5 / 111.18, dLng = dLat / Math.Cos((40 - dLat) * Math.PI / 180);
+                Assert.Equal(-75 - 2.5 * dLng, corners[0][0], 9);
+                Assert.Equal(40 - 1.5 * dLat, corners[0][1], 9);
+                Assert.Equal(-75 - 1.5 * dLng, corners[2][0], 9);
+                Assert.Equal(40 - 0.5 * dLat, corners[2][1], 9);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
     }
 }

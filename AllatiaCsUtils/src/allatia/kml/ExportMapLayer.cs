@@ -5,6 +5,8 @@ using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Xml;
+using allatia.mxxData;
+using allatia.mxxHeader;
 
 namespace allatia.kml
 {
@@ -33,8 +35,9 @@ namespace allatia.kml
     /// links, routes and contours an element whose children are two or more such points becomes
     /// one line instead. A point's pathY is its altitude (metres above sea level), and an element's
     /// colour attribute (AABBGGRR: defaultColorAsArgbHex, linkColor, PathColor, FresnelColor)
-    /// colours it and what it holds. With promptUser="true" the user picks the file, outputName
-    /// proposed.
+    /// colours it and what it holds. The mxx layer, &lt;AreaStudyLayer mxxFileName="..."&gt; with a
+    /// &lt;ColorMap&gt; of &lt;ColorMapEntry val r g b/&gt; levels, writes the study grid. With
+    /// promptUser="true" the user picks the file, outputName proposed.
     /// </summary>
     public static class ExportMapLayer
     {
@@ -60,6 +63,8 @@ namespace allatia.kml
             sb.AppendLine("<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document>");
             sb.AppendLine("<name>" + Escape(root.GetAttribute("projectName").Length > 0 ? root.GetAttribute("projectName") + " " + layer : layer.ToString()) + "</name>");
             Write(root, sb, IsLineLayer(layer), null);
+            if (layer == MapLayerType.LAYER_MXX)
+                WriteMxx(root, sb);
             sb.AppendLine("</Document></kml>");
             if (output.EndsWith(".kmz", StringComparison.OrdinalIgnoreCase))
             {
@@ -127,6 +132,35 @@ namespace allatia.kml
         private static string Style(string kind, string color)
         {
             return color == null ? "" : "<Style><" + kind + "><color>" + Escape(color) + "</color></" + kind + "></Style>";
+        }
+
+        /// <summary>
+        /// The grid of the layer's mxx file, one placemark a ColorMapEntry: the cells whose first value
+        /// reaches its val and no earlier entry's (the frame sends the levels from the highest), as squares
+        /// filled in its r, g, b. Cells without a result or below every level are left out.
+        /// </summary>
+        private static void WriteMxx(XmlElement root, StringBuilder sb)
+        {
+            var header = new MxxHeader(root.GetAttribute("mxxFileName"));
+            MxxValueDecodedOut[] cells = header.getMxxValueDecodedOutGrid();
+            var levels = root.GetElementsByTagName("ColorMapEntry").OfType<XmlElement>().ToList();
+            var bands = levels.Select(l => new StringBuilder()).ToList();
+            double dLat = header.GridSpacing / MxxHeader.KM_PER_DEGREE;
+            for (int c = 0; c < cells.Length; c++)
+            {
+                int band = cells[c] == null ? -1 : levels.FindIndex(l => cells[c].v1 >= double.Parse(l.GetAttribute("val"), CultureInfo.InvariantCulture));
+                if (band < 0)
+                    continue;
+                double lat = header.CenterLat + (c / header.NumInRow - header.Ny) * dLat;
+                double dLng = dLat / Math.Cos(lat * Math.PI / 180);
+                double lng = header.CenterLng + (c % header.NumInRow - header.Nx) * dLng;
+                string sw = Coords(lng - dLng / 2, lat - dLat / 2), se = Coords(lng + dLng / 2, lat - dLat / 2), ne = Coords(lng + dLng / 2, lat + dLat / 2), nw = Coords(lng - dLng / 2, lat + dLat / 2);
+                bands[band].Append("<Polygon><outerBoundaryIs><LinearRing><coordinates>" + string.Join(" ", sw, se, ne, nw, sw) + "</coordinates></LinearRing></outerBoundaryIs></Polygon>");
+            }
+            for (int i = 0; i < levels.Count; i++)
+                if (bands[i].Length > 0)
+                    sb.AppendLine("<Placemark><name>" + Escape(levels[i].GetAttribute("val")) + "</name>" + Style("PolyStyle", "ff" + string.Concat(new[] { "b", "g", "r" }.Select(k => byte.Parse(levels[i].GetAttribute(k)).ToString("x2"))))
+                        + "<MultiGeometry>" + bands[i] + "</MultiGeometry></Placemark>");
         }
 
         private static string Escape(string s)
