@@ -297,5 +297,79 @@ namespace FrameHost
       Console.WriteLine(AMeshModel.MeshLinkSource.AdvancedMeshSpy(a[2], out display));
       Console.WriteLine(display);
     }
+
+    // B2, B3, B7: the pole database, buildings-to-KML, map-mode and geographic layer dialogs of the frame's menus
+
+    /// <summary>pole-db|pole-db-edit &lt;poleFile&gt; [&lt;boundary.bna&gt; [&lt;streetDir&gt;]]: the pole database set-up (or its
+    /// create/modify dialog); the frame keeps the files it names</summary>
+    internal static void PoleDatabase(string[] a)
+    {
+      string boundary = a.Length > 2 ? a[2] : "", street = a.Length > 3 ? a[3] : "";
+      if (a[0] == "pole-db")
+      {
+        BraleVio.Databases.SetupPoleDataBase dlg = new BraleVio.Databases.SetupPoleDataBase(a[1], boundary, street);
+        Console.WriteLine(dlg.ShowDialog());
+        Console.WriteLine("pole database " + dlg.Path + ", boundary " + dlg.BoundingFile + ", streets " + dlg.StreetDir);
+      }
+      else
+      {
+        BraleVio.Databases.CreateModifyPoleDBFileDlg dlg = new BraleVio.Databases.CreateModifyPoleDBFileDlg(a[1], boundary, street);
+        Console.WriteLine(dlg.ShowDialog());
+        Console.WriteLine("pole database " + dlg.Path + ", boundary " + dlg.BoundingFile + ", streets " + dlg.StreetDir);
+      }
+    }
+
+    /// <summary>mcs-kml &lt;buildingsDir&gt; &lt;out.kml&gt; [&lt;r,g,b,height&gt;...]: the buildings (.mcs) of a folder to KML, coloured
+    /// by the height levels given; prints what the run reported</summary>
+    internal static void McsToKml(string[] a)
+    {
+      System.Collections.Generic.List<System.Collections.Generic.List<double>> levels = new System.Collections.Generic.List<System.Collections.Generic.List<double>>();
+      for (int i = 3; i < a.Length; i++)
+      {
+        levels.Add(new System.Collections.Generic.List<double>(Array.ConvertAll(a[i].Split(','), v => double.Parse(v, System.Globalization.CultureInfo.InvariantCulture))));
+      }
+      BraleVio.Buildings.MCSToKML.MCSToKMLDlg dlg = new BraleVio.Buildings.MCSToKML.MCSToKMLDlg(a[1], a[2], levels, true, false, levels.Count > 1, false, true);
+      Console.WriteLine(dlg.ShowDialog());
+      Console.WriteLine(dlg.RtnMessage);
+      Console.WriteLine("kml " + File.Exists(a[2]));
+    }
+
+    /// <summary>map-mode: the map-mode tool window over the frame's window; prints the commands it sends the frame</summary>
+    internal static void MapMode(string[] a)
+    {
+      using (Form frame = new Form())
+      {
+        int frameWindow = frame.Handle.ToInt32();
+        FrameWindowProc proc = (hwnd, msg, wParam, lParam) =>
+        {
+          Console.WriteLine((hwnd == frameWindow ? "frame" : "window " + hwnd) + " message " + msg + " (" + wParam + ", " + lParam + ")");
+          return 0;
+        };
+        SetFrameWindowProc(proc);
+        Console.WriteLine(BraleVio.MapMode.MapModeSelector.GetMapModeSelector(frame).ShowDialog());
+        SetFrameWindowProc(null);
+        GC.KeepAlive(proc);
+      }
+    }
+
+    private delegate int FrameWindowProc(int hwnd, uint msg, long wParam, long lParam);
+
+    [System.Runtime.InteropServices.DllImport("user32.dll")]
+    private static extern void SetFrameWindowProc(FrameWindowProc proc);
+
+    /// <summary>geo-layer &lt;bnaFile&gt;...: the geographic layer dialog, offering a specific file or each area boundary file;
+    /// prints the layer the frame adds</summary>
+    internal static void GeographicLayer(string[] a)
+    {
+      System.Collections.Generic.List<string> types = new System.Collections.Generic.List<string> { "Use specific file" }, bnas = new System.Collections.Generic.List<string> { "" };
+      for (int i = 1; i < a.Length; i++)
+      {
+        types.Add(Path.GetFileNameWithoutExtension(a[i]));
+        bnas.Add(a[i]);
+      }
+      BraleVio.Layers.GeographicLayerDlg dlg = new BraleVio.Layers.GeographicLayerDlg(types, bnas);
+      Console.WriteLine(dlg.ShowDialog());
+      Console.WriteLine("layer " + dlg.layerName + ", file " + dlg.path);
+    }
   }
 }

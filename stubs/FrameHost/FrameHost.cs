@@ -66,6 +66,12 @@ namespace FrameHost
       { "query", DialogCommands.Query },
       { "locate", DialogCommands.Locate },
       { "export-vm", DialogCommands.ExportVerticalMapper },
+      // B2 pole database, B3 buildings to KML, B7 map mode and geographic layer
+      { "pole-db", DialogCommands.PoleDatabase },
+      { "pole-db-edit", DialogCommands.PoleDatabase },
+      { "mcs-kml", DialogCommands.McsToKml },
+      { "map-mode", DialogCommands.MapMode },
+      { "geo-layer", DialogCommands.GeographicLayer },
       // B1-B7: the entries the frame drives with XML, and the KML layers
       { "run", DialogCommands.Run },
       { "kml", DialogCommands.Kml },

@@ -435,8 +435,8 @@ namespace BraleVio.Databases
 			if (textPoleDB.Text.Length == 0)
 			{
 				MessageBox.Show("Pole database filename is blank.  You need to specify a filename!");
-				// Button.OnClick sets the form's DialogResult to OK before this handler runs, and
-				// resetting it to None here keeps the dialog open.
+				// The button sets no DialogResult (Mono would close the form before this handler
+				// runs), so None keeps the dialog open; OK is set once the checks pass.
 				this.DialogResult = DialogResult.None;
 				return;
 			}
@@ -457,6 +457,7 @@ namespace BraleVio.Databases
 					WriteDataAsPoleDB(textPoleDB.Text);
 				}
 			}
+			this.DialogResult = DialogResult.OK;
 		}
 
 		private void AskAndSaveAsPoleDBFile(bool askSaveAs)

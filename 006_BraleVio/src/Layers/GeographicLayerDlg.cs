@@ -143,8 +143,8 @@ namespace BraleVio.Layers
         {
             if (textFileName.Text == "")
             {
-                // buttonOK carries DialogResult.OK, which would close the form after this handler.
-                // Resetting it to None keeps the dialog open.
+                // buttonOK carries no DialogResult (Mono would close the form before this handler
+                // runs), so None keeps the dialog open; OK is set once the checks pass.
                 DialogResult = DialogResult.None;
                 string Caption = "You must enter a file name before clicking on OK!";
                 string Title = "Warning";
@@ -155,12 +155,13 @@ namespace BraleVio.Layers
             // browser supplies a folder path.
             if (!System.IO.Directory.Exists(textFileName.Text) && !System.IO.File.Exists(textFileName.Text))
             {
-                // No return is needed, since this is the last check.
                 DialogResult = DialogResult.None;
                 string Caption = textFileName.Text + " not found for \"Geographic File Name.\"";
                 string Title = "Warning";
                 MessageBox.Show(Caption, Title, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
             }
+            DialogResult = DialogResult.OK;
         }
 
         /// <summary>
@@ -305,7 +306,6 @@ namespace BraleVio.Layers
             // 
             // buttonOK
             // 
-            this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
             this.buttonOK.Location = new System.Drawing.Point(95, 166);
             this.buttonOK.Name = "buttonOK";
             this.buttonOK.Size = new System.Drawing.Size(75, 23);

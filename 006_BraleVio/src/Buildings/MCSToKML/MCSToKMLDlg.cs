@@ -68,11 +68,12 @@ namespace BraleVio.Buildings.MCSToKML
             this.Height = 290;
             this.buttonOK.Visible = true;
             this.buttonCancel.Visible = true;
+            // Set before the boxes: ticking Specify Height Colors reads the map.
+            colorMap = ColorMapFromList(colorMapRGBValList);
             checkBoxUseClosedPolygons.Checked = useClosedPolygons;
             checkBoxUseLines.Checked = useLines;
             checkBoxSpecifyHeightColors.Checked = specifyHeightColors;
             checkBoxFloorHtAsSeparateFolder.Checked = floorHeightsInSeparateFolders;
-            colorMap = ColorMapFromList(colorMapRGBValList);
             // In silent mode the whole conversion runs inside the constructor. The caller reads
             // the outcome from RtnMessage.
             if (!displayDialog)
