@@ -16,22 +16,7 @@ namespace Allatia.Tests.Grids
         {
             Timer closer = new Timer();
             closer.Interval = 100;
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
-                {
-                    if (form.GetType().Name == "MessageBoxForm")
-                    {
-                        if (messages != null)
-                        {
-                            // Mono's message box keeps its text in this field.
-                            FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
-                            messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
-                        }
-                        form.Close();
-                    }
-                }
-            };
+            closer.Tick += (s, e) => CloseMessageBoxes(messages);
             dlg.Shown += (s, e) => dlg.BeginInvoke(new Action(() =>
             {
                 closer.Start();
@@ -40,6 +25,66 @@ namespace Allatia.Tests.Grids
             DialogResult result = dlg.ShowDialog();
             closer.Stop();
             return result;
+        }
+
+        /// <summary>
+        /// Runs a FrameHost command as S3 does, runs each step (one user action) after its own tick once the
+        /// dialog T it opens is up, closes the message boxes, keeping their texts; returns what it printed.
+        /// </summary>
+        public static string RunCommand<T>(string[] args, List<string> messages, params Action<T>[] steps) where T : Form
+        {
+            int next = 0;
+            bool running = false;
+            Timer closer = new Timer();
+            closer.Interval = 100;
+            closer.Tick += (s, e) =>
+            {
+                CloseMessageBoxes(messages);
+                foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+                {
+                    if (!running && next < steps.Length && form is T && form.Visible)
+                    {
+                        running = true;
+                        Action<T> step = steps[next++];
+                        form.BeginInvoke(new Action(() =>
+                        {
+                            step((T)form);
+                            running = false;
+                        }));
+                    }
+                }
+            };
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                closer.Start();
+                Assembly.Load("FrameHost").EntryPoint.Invoke(null, new object[] { args });
+            }
+            finally
+            {
+                closer.Stop();
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        private static void CloseMessageBoxes(List<string> messages)
+        {
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
+            {
+                if (form.GetType().Name == "MessageBoxForm")
+                {
+                    if (messages != null)
+                    {
+                        // Mono's message box keeps its text in this field.
+                        FieldInfo text = form.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        messages.Add(text != null ? (string)text.GetValue(form) : form.Text);
+                    }
+                    form.Close();
+                }
+            }
         }
 
         private static IEnumerable<Form> Cast(this FormCollection forms)
