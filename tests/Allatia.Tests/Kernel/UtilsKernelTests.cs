@@ -86,13 +86,14 @@ namespace Allatia.Tests.Kernel
         {
             using (var data = new KernelData())
             {
-                string attn = data.Write("gcattn.dat", "# code,name,height,freq,attn,dbkm\n2,Urban,20,100,10,1\n2,Urban,20,1000,19,4\n7,Forest,15,500,6,2\n");
+                string attn = data.Write("gcattn.dat", "version 4 ALLATIA land use attribute file\n2 2\n2, 'Urban', 20.0 , 0.0 , 1.0 , 1\n7, 'Forest', 15.0 , 0.0 , 1.0 , 1\n"
+                    + "       100    1000   \n2      10.0   19.0   \n7      6.0    6.0    \n2      1.0    4.0    \n7      2.0    2.0    \n");
                 allatia.gcvrAttn.Singleton.InitSingleton(attn);
                 Assert.Throws<InvalidOperationException>(() => allatia.gcvrAttn.Singleton.GetAttnForClutterID(2));
                 allatia.gcvrAttn.Singleton.Load_gc_attn_for_freq(550);
                 Assert.Equal(14.5, allatia.gcvrAttn.Singleton.GetAttnForClutterID(2), 6);
                 Assert.Equal(2.5, allatia.gcvrAttn.Singleton.GetDbkmForClutterID(2), 6);
-                Assert.Equal(6.0, allatia.gcvrAttn.Singleton.GetAttnForClutterID(7), 6);   // one frequency: held
+                Assert.Equal(6.0, allatia.gcvrAttn.Singleton.GetAttnForClutterID(7), 6);
                 Assert.True(allatia.gcvrAttn.Singleton.ValidGcvrCode(7, false));
                 Assert.False(allatia.gcvrAttn.Singleton.ValidGcvrCode(0, false));
                 Assert.True(allatia.gcvrAttn.Singleton.ValidGcvrCode(0, true));

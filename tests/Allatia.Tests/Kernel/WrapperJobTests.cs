@@ -82,7 +82,8 @@ namespace Allatia.Tests.Kernel
                 Assert.True(npat > 0);
                 Assert.Equal((int)allatia.antenna.AntennaFileDataType_F.AFDT_MSI_PLANET, kyant);
 
-                byte[] attn = Ansi(data.Write("gcattn.dat", "5,Suburban,8,450,6,0.5\n5,Suburban,8,850,10,1.5\n"));
+                byte[] attn = Ansi(data.Write("gcattn.dat", "version 4 ALLATIA land use attribute file\n2 2\n"
+                    + "5, 'Suburban', 8.0 , 0.0 , 1.0 , 1\n6, 'Forest', 15.0 , 0.0 , 1.0 , 1\n       450    850    \n5      6.0    10.0   \n6      9.0    13.0   \n5      0.5    1.5    \n6      2.0    2.0    \n"));
                 fixed (byte* a = attn)
                     Module1.GCVR1_RESET_GROUNDCOVER_ATTN((sbyte*)a, attn.Length, ref nerr, ref exc);
                 double freq = 650, fattn = 0;

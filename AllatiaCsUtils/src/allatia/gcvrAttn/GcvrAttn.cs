@@ -21,10 +21,12 @@ namespace allatia.gcvrAttn
     }
 
     /// <summary>
-    /// The ground-cover attenuation table. Its file holds one row per clutter class and frequency:
-    /// code, name, height m, frequency MHz, attenuation dB, dB per km (comma separated, '#'
-    /// comments). Loading a frequency interpolates each class linearly between its two nearest
-    /// frequencies (the end rows outside the range).
+    /// The ground-cover attenuation table, read from the project's land use attribute file
+    /// ("version 4 ALLATIA land use attribute file"): a counts line (classes, frequencies), one
+    /// code, 'label', height, ... line per class, a frequency header (MHz), then a block of class
+    /// rows of clutter attenuation (dB) and one of pass-through attenuation (dB/km), each row a code
+    /// and one value per frequency. Loading a frequency interpolates each class linearly between
+    /// its two nearest frequencies (the end rows outside the range).
     /// </summary>
     public class GcvrAttnTable
     {
@@ -36,28 +38,51 @@ namespace allatia.gcvrAttn
         public GcvrAttnTable(string fileName)
         {
             FileName = fileName;
-            foreach (string raw in File.ReadAllLines(fileName))
+            string[] lines = File.ReadAllLines(fileName);
+            int version;
+            if (lines.Length < 2 || lines[0].Length < 10 || string.Compare(lines[0].Substring(0, 8), "version ", true) != 0
+                || string.Compare(lines[0].Substring(10), "ALLATIA land use attribute file", true) != 0
+                || !int.TryParse(lines[0].Substring(8, 2), out version) || version < 4)
+                throw new InvalidDataException(fileName + ": not a version 4 ALLATIA land use attribute file");
+            string[] counts = lines[1].Split(' ');
+            int nClasses = int.Parse(counts[0], CultureInfo.InvariantCulture), nFreqs = int.Parse(counts[1], CultureInfo.InvariantCulture);
+            var classes = new Dictionary<int, GcvrProperties>();
+            for (int i = 0; i < nClasses; i++)
             {
-                string line = raw.Trim();
-                if (line.Length == 0 || line.StartsWith("#"))
-                    continue;
-                string[] f = line.Split(',');
-                if (f.Length < 6)
-                    throw new InvalidDataException(fileName + ": expected code,name,height,freq,attn,dbkm in \"" + line + "\"");
+                string[] parts = lines[2 + i].Split('\'');
+                if (parts.Length < 3)
+                    throw new InvalidDataException(fileName + ": expected code, 'label', height, ... in \"" + lines[2 + i] + "\"");
                 var p = new GcvrProperties
                 {
-                    clutterId = int.Parse(f[0].Trim(), CultureInfo.InvariantCulture),
-                    name = f[1].Trim(),
-                    height_m = double.Parse(f[2], CultureInfo.InvariantCulture),
-                    freqMhz = double.Parse(f[3], CultureInfo.InvariantCulture),
-                    attn_dB = double.Parse(f[4], CultureInfo.InvariantCulture),
-                    dBkm = double.Parse(f[5], CultureInfo.InvariantCulture),
+                    clutterId = int.Parse(parts[0].Trim(new char[] { ' ', ',' }), CultureInfo.InvariantCulture),
+                    name = parts[1].Trim(),
+                    height_m = double.Parse(parts[2].Trim(new char[] { ',' }).Split(',')[0], CultureInfo.InvariantCulture),
                 };
-                List<GcvrProperties> list;
-                if (!Rows.TryGetValue(p.clutterId, out list))
-                    Rows[p.clutterId] = list = new List<GcvrProperties>();
-                list.Add(p);
+                classes[p.clutterId] = p;
             }
+            int line = 2 + nClasses;
+            char[] space = new char[] { ' ' };
+            string[] header = lines[line++].Split(space, StringSplitOptions.RemoveEmptyEntries);
+            if (header.Length != nFreqs)
+                throw new InvalidDataException(fileName + ": the frequency line does not hold " + nFreqs + " frequencies");
+            double[] freqs = header.Select(f => double.Parse(f, CultureInfo.InvariantCulture)).ToArray();
+            // The clutter block (dB) then the pass-through block (dB/km); a row of another width, or
+            // of a code the class lines don't name, is skipped.
+            for (int block = 0; block <= 1; block++)
+                for (int i = 0; i < nClasses; i++)
+                {
+                    string[] f = lines[line++].Split(space, StringSplitOptions.RemoveEmptyEntries);
+                    GcvrProperties c;
+                    List<GcvrProperties> list;
+                    if (f.Length != nFreqs + 1 || !classes.TryGetValue(int.Parse(f[0], CultureInfo.InvariantCulture), out c))
+                        continue;
+                    if (block == 0)
+                        Rows[c.clutterId] = freqs.Select((freq, k) => new GcvrProperties { clutterId = c.clutterId, name = c.name, height_m = c.height_m,
+                            freqMhz = freq, attn_dB = double.Parse(f[k + 1], CultureInfo.InvariantCulture) }).ToList();
+                    else if (Rows.TryGetValue(c.clutterId, out list))
+                        for (int k = 0; k < nFreqs; k++)
+                            list[k].dBkm = double.Parse(f[k + 1], CultureInfo.InvariantCulture);
+                }
             foreach (List<GcvrProperties> list in Rows.Values)
                 list.Sort((a, b) => a.freqMhz.CompareTo(b.freqMhz));
         }
