@@ -289,6 +289,119 @@ namespace FrameHost
       Console.WriteLine(dlg.VMDllsExist ? dlg.ShowDialog().ToString() : "Vertical Mapper not installed; source " + dlg.SourceFile + ", destination " + dlg.DestinationFile);
     }
 
+    /// <summary>server-selection &lt;projectDir&gt;: the server selection criteria of the project's common file; on OK the frame takes the chosen ID</summary>
+    internal static void ServerSelection(string[] a)
+    {
+      DataPath.SetProjectDir(a[1]);
+      ALLATIA.Core.Common common = new ALLATIA.Core.Common();
+      common.ReadXML();
+      BraleVio.Studies.ServerSelectionCriteriaDlg dlg = new BraleVio.Studies.ServerSelectionCriteriaDlg(common.ServerSelectionCriteria.SelectedCriteriaID);
+      DialogResult result = dlg.ShowDialog();
+      if (result == DialogResult.OK)
+      {
+        common.ServerSelectionCriteria.SelectedCriteriaID = dlg.SelectedID;
+      }
+      Console.WriteLine(result + ", criteria " + common.ServerSelectionCriteria.SelectedCriteriaID);
+    }
+
+    /// <summary>study-route: how the route of a route study is taken from the map</summary>
+    internal static void StudyRoute(string[] a)
+    {
+      BraleVio.Studies.StudyRouteDefineMapDlg dlg = new BraleVio.Studies.StudyRouteDefineMapDlg();
+      Console.WriteLine(dlg.ShowDialog() + ", " + dlg.Type);
+    }
+
+    /// <summary>uplink-ix &lt;projectDir&gt;: the uplink interference of the project's standard file, on its Tx groups</summary>
+    internal static void UplinkInterference(string[] a)
+    {
+      DataPath.SetProjectDir(a[1]);
+      ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+      standard.ReadXML();
+      Console.WriteLine(new BraleVio.Studies.UplinkInterferenceDlg(standard.UplinkIX, standard.TxGroups.ConvertAll(g => g.Name)).ShowDialog());
+      System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+      standard.UplinkIX.WriteXML(doc);
+      Console.WriteLine(doc.OuterXml);
+    }
+
+    /// <summary>ue-categories &lt;projectDir&gt;: the LTE UE categories of the project's Monte-Carlo set-up</summary>
+    internal static void UECategories(string[] a)
+    {
+      DataPath.SetProjectDir(a[1]);
+      ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
+      standard.ReadXML();
+      BraleVio.Network_Design_Analysis.LTE.UECategoriesDlg dlg = new BraleVio.Network_Design_Analysis.LTE.UECategoriesDlg();
+      dlg.UE_Categories = standard.MonteCarloLTE.UE_Categories;
+      Console.WriteLine(dlg.ShowDialog());
+      System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+      dlg.UE_Categories.WriteXML(doc);
+      Console.WriteLine(doc.OuterXml);
+    }
+
+    /// <summary>traffic-definitions edit|use &lt;definitionsXml&gt; [service]...: the LTE traffic definitions of the file (its
+    /// PsTrafficDefinitionsInfo elements) in the frame's traffic grid, editable or chosen for the services in use; on OK the
+    /// file gets the definitions and the services in use are printed</summary>
+    internal static void TrafficDefinitions(string[] a)
+    {
+      System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
+      doc.Load(a[2]);
+      ALLATIA.Core.Traffic.PsTrafficDefinitionsInfo definitions = new ALLATIA.Core.Traffic.PsTrafficDefinitionsInfo();
+      foreach (System.Xml.XmlNode node in doc.DocumentElement.ChildNodes)
+      {
+        ALLATIA.Core.Traffic.PsTrafficDefinitionInfoLTE definition = new ALLATIA.Core.Traffic.PsTrafficDefinitionInfoLTE();
+        definition.ReadXML(node);
+        definitions.Add(definition);
+      }
+      System.Collections.Generic.List<string> inUse = new System.Collections.Generic.List<string>(a);
+      inUse.RemoveRange(0, 3);
+      BraleVio.Network_Design_Analysis.Traffic.TrafficDefinitionsDataGrid grid = new BraleVio.Network_Design_Analysis.Traffic.TrafficDefinitionsDataGrid();
+      grid.AllowEditing = a[1] == "edit";
+      grid.SetServiceFlowTypes(ALLATIA.Core.Traffic.PsTrafficDefinitionInfoLTE.ServiceFlowTypesStrings);
+      grid.SetData(inUse, definitions);
+      Button ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new System.Drawing.Point(12, 232) };
+      Form host = new Form { Text = "Traffic Definitions", ClientSize = new System.Drawing.Size(668, 264), AcceptButton = ok };
+      host.Controls.Add(grid);
+      host.Controls.Add(ok);
+      DialogResult result = host.ShowDialog();
+      if (result == DialogResult.OK)
+      {
+        doc.DocumentElement.RemoveAll();
+        foreach (ALLATIA.Core.Traffic.PsTrafficDefinitionInfo definition in grid.Definitions)
+        {
+          definition.WriteXML(doc.DocumentElement);
+        }
+        doc.Save(a[2]);
+      }
+      Console.WriteLine(result + ", in use: " + string.Join(", ", grid.InUseServiceNames));
+    }
+
+    /// <summary>query-results &lt;projectDir&gt;: the area query's result details, with the transmitter data of the project's sectors</summary>
+    internal static void QueryResults(string[] a)
+    {
+      DataPath.SetProjectDir(a[1]);
+      ALLATIA.Core.Tx.SiteInfoList sites = new ALLATIA.Core.Tx.SiteInfoList();
+      sites.ReadXML();
+      System.Collections.Generic.Dictionary<string, ALLATIA.Core.Query.TxData> txData = new System.Collections.Generic.Dictionary<string, ALLATIA.Core.Query.TxData>();
+      foreach (ALLATIA.Core.Tx.TxStudyInfo site in sites)
+      {
+        foreach (ALLATIA.Core.Tx.TxInfo tx in site.TxInfoList)
+        {
+          txData[tx.TxId] = new ALLATIA.Core.Query.TxData { Latitude = site.BaseStationInfo.Latitude, Longitude = site.BaseStationInfo.Longitude, Elevation = site.BaseStationInfo.Elevation,
+            AntennaHeight = tx.TxAntennaInfo.AntennaHeight, AntennaAzimuth = tx.TxAntennaInfo.AzOrient, MaxEiRP = tx.TxAntennaInfo.CalcMaxERP(), Frequency = tx.Frequency };
+        }
+      }
+      Console.WriteLine("servers " + string.Join(", ", txData.Keys));
+      Console.WriteLine(new BraleVio.Query.ResultDetailsDlg(txData).ShowDialog());
+    }
+
+    /// <summary>user-selection &lt;title&gt; &lt;text&gt; &lt;choice&gt;...: the frame's question with a drop list; prints the chosen index</summary>
+    internal static void UserSelection(string[] a)
+    {
+      string[] choices = new string[a.Length - 3];
+      Array.Copy(a, 3, choices, 0, choices.Length);
+      ALLATIA.WinUtil.UserSelectionDlg dlg = new ALLATIA.WinUtil.UserSelectionDlg(a[1], a[2], choices);
+      Console.WriteLine(dlg.ShowDialog() + ", selected " + dlg.SelectedIndex);
+    }
+
     /// <summary>mesh-spy &lt;projectDir&gt; &lt;lat1,lng1,lat2,lng2&gt;: the link XML of the mesh link between two points</summary>
     internal static void MeshSpy(string[] a)
     {

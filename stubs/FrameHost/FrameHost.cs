@@ -62,6 +62,14 @@ namespace FrameHost
       { "cpe-types", DialogCommands.CpeTypes },
       { "distributed-antenna", DialogCommands.DistributedAntenna },
       { "mesh-spy", DialogCommands.MeshSpy },
+      // B6 study, LTE and traffic dialogs, B1 query result details and the frame's question with a drop list
+      { "server-selection", DialogCommands.ServerSelection },
+      { "study-route", DialogCommands.StudyRoute },
+      { "uplink-ix", DialogCommands.UplinkInterference },
+      { "ue-categories", DialogCommands.UECategories },
+      { "traffic-definitions", DialogCommands.TrafficDefinitions },
+      { "query-results", DialogCommands.QueryResults },
+      { "user-selection", DialogCommands.UserSelection },
       // B1 query definition, B7 locate, and the area study layer's Vertical Mapper export, from the frame's menus
       { "query", DialogCommands.Query },
       { "locate", DialogCommands.Locate },

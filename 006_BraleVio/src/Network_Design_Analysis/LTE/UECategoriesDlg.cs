@@ -45,6 +45,9 @@ namespace BraleVio.Network_Design_Analysis.LTE
         private void m_BtnOK_Click(object sender, EventArgs e)
         {
             m_bOKClicked = true;
+            // Set here, not as the button's DialogResult: Mono closes the form on that before this
+            // handler runs.
+            DialogResult = DialogResult.OK;
         }
 
         private void UECategoriesDlg_FormClosing(object sender, FormClosingEventArgs e)
@@ -183,7 +186,6 @@ namespace BraleVio.Network_Design_Analysis.LTE
             // m_BtnOK
             // 
             this.m_BtnOK.Anchor = AnchorStyles.Bottom;
-            this.m_BtnOK.DialogResult = DialogResult.OK;
             this.m_BtnOK.Location = new System.Drawing.Point( 115, 154 );
             this.m_BtnOK.Name = "m_BtnOK";
             this.m_BtnOK.Size = new System.Drawing.Size( 75, 23 );
