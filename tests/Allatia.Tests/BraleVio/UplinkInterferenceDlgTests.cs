@@ -1,40 +1,35 @@
-using System.Collections.Generic;
-using System.Linq;
+using System.IO;
 using System.Windows.Forms;
-using ALLATIA.Core.Studies;
-using BraleVio.Studies;
+using Allatia.Tests.Grids;
 using Xunit;
 
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The uplink interference settings of a study (job B6): shown from the UplinkIX, written back
-    /// on OK.
+    /// The uplink interference settings of a study (job B6), opened by the frame's stand-in
+    /// (uplink-ix) on the project's standard file and Tx groups: written back on OK.
     /// </summary>
     public class UplinkInterferenceDlgTests
     {
-        private static T Find<T>(Control parent, string name) where T : Control
-        {
-            return (T)parent.Controls.Find(name, true).Single();
-        }
-
         [Fact]
         public void OkWritesTheChosenMethodAndNoiseModelBack()
         {
-            UplinkIX ix = new UplinkIX(UplinkIX.TemperatureType.STANDARD, "All", UplinkIX.UplinkIxTypes.NOISE_LEVEL, -100, 3);
-            using (UplinkInterferenceDlg dlg = new UplinkInterferenceDlg(ix, new List<string> { "All", "North" }))
+            string dir = Core.ProjectFilesTests.UseSampleProject();
+            string std = Path.Combine(dir, "project.std.xml");
+            File.WriteAllText(std, File.ReadAllText(std).Replace("</StandardData>", "<UplinkIX temperature=\"STANDARD\" groupname=\"North\" uplinkixtype=\"NOISE_LEVEL\" absolute=\"-100\" noiselevel=\"3\" />"
+                + "<TxGroups size=\"2\"><TxGroup name=\"Master group\" number=\"0\" /><TxGroup name=\"North\" number=\"0\" /></TxGroups></StandardData>"));
+            string shown = null;
+            string output = DialogRunner.Command(dlg =>
             {
-                dlg.Show();
-                Assert.True(Find<RadioButton>(dlg, "m_rbGeneralModel").Checked);
-                Assert.True(Find<RadioButton>(dlg, "m_rbNoiseRiseIXLevel").Checked);
+                shown = DialogRunner.Find<RadioButton>(dlg, "m_rbGeneralModel").Checked + " " + DialogRunner.Find<RadioButton>(dlg, "m_rbNoiseRiseIXLevel").Checked
+                    + " " + DialogRunner.Find<ComboBox>(dlg, "m_cbTxGroups").Items.Count;
+                DialogRunner.Find<RadioButton>(dlg, "m_rbLowKelvinModel").Checked = true;
+                DialogRunner.Find<RadioButton>(dlg, "m_rbAbsoluteLevel").Checked = true;
+                DialogRunner.Find<Button>(dlg, "m_btnOK").PerformClick();
+            }, null, "uplink-ix", dir);
 
-                Find<RadioButton>(dlg, "m_rbLowKelvinModel").Checked = true;
-                Find<RadioButton>(dlg, "m_rbAbsoluteLevel").Checked = true;
-                Find<Button>(dlg, "m_btnOK").PerformClick();
-            }
-            Assert.Equal(UplinkIX.TemperatureType.LOW_KELVIN, ix.Temperature);
-            Assert.Equal(UplinkIX.UplinkIxTypes.ABSOLUTE, ix.UplinkIxType);
-            Assert.Equal(-100, ix.Absolute);
+            Assert.Equal("True True 2", shown);
+            Assert.Equal("OK\n<UplinkIX temperature=\"LOW_KELVIN\" groupname=\"North\" uplinkixtype=\"ABSOLUTE\" absolute=\"-100\" noiselevel=\"3\" />\n", output.Replace("\r", ""));
         }
     }
 }

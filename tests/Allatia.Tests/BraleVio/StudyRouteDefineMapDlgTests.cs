@@ -1,0 +1,24 @@
+using System.Windows.Forms;
+using Allatia.Tests.Grids;
+using Xunit;
+
+namespace Allatia.Tests.BraleVio
+{
+    /// <summary>
+    /// How a route study's route is taken from the map (job B6), opened by the frame's stand-in (study-route).
+    /// </summary>
+    public class StudyRouteDefineMapDlgTests
+    {
+        [Fact]
+        public void ReturnsTheChosenRouteType()
+        {
+            string output = DialogRunner.Command(dlg =>
+            {
+                DialogRunner.Find<RadioButton>(dlg, "m_rbLineGroups").Checked = true;
+                DialogRunner.Find<Button>(dlg, "m_BtnOK").PerformClick();
+            }, null, "study-route");
+
+            Assert.Equal("OK, LINE_GROUPS", output.Trim());
+        }
+    }
+}

@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Allatia.Tests.Grids;
+using BraleVio.Network_Design_Analysis.Traffic;
+using Xunit;
+
+namespace Allatia.Tests.BraleVio
+{
+    /// <summary>
+    /// The traffic definitions grid (job B6), hosted by the frame's stand-in (traffic-definitions) on a
+    /// definitions file: a row for each service in use, filled from its definition; on OK the file gets the
+    /// definitions back.
+    /// </summary>
+    public class TrafficDefinitionsDataGridTests
+    {
+        [Fact]
+        public void ShowsTheServicesInUseAndWritesTheDefinitionsBack()
+        {
+            string file = Path.Combine(DialogRunner.TempDir(), "traffic.xml");
+            File.WriteAllText(file, "<TrafficDefinitions>"
+                + "<PsTrafficDefinitionsInfo servicename=\"Voice\" downlinkdatarate=\"12.2\" uplinkdatarate=\"12.2\" activitypercent=\"50\" serviceflow=\"UM\" />"
+                + "<PsTrafficDefinitionsInfo servicename=\"Video\" downlinkdatarate=\"512\" uplinkdatarate=\"64\" activitypercent=\"80\" serviceflow=\"AM\" />"
+                + "</TrafficDefinitions>");
+            string[] rows = null;
+            string output = DialogRunner.Command(dlg =>
+            {
+                TrafficDefinitionsDataGrid grid = dlg.Controls.OfType<TrafficDefinitionsDataGrid>().Single();
+                rows = grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join(" ", r.Cells.Cast<DataGridViewCell>().Select(c => c.Value))).ToArray();
+                dlg.Controls.OfType<Button>().Single().PerformClick();
+            }, null, "traffic-definitions", "use", file, "Video", "Voice");
+
+            Assert.Equal(new[] { "Video AM 512 64 80", "Voice UM 12.2 12.2 50" }, rows);
+            Assert.Equal("OK, in use: Video, Voice", output.Trim());
+            Assert.Contains("servicename=\"Video\" downlinkdatarate=\"512\"", File.ReadAllText(file));
+        }
+    }
+}
