@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Reflection;
@@ -11,9 +12,10 @@ namespace ALLATIA.Core
     /// <summary>
     /// Base of the ALLATIA data objects: edit state, GUID identity and the reflective ALLATIA XML
     /// reader/writer. WriteXML appends an element named m_XMLName with one attribute per public
-    /// property listed in m_XMLWriteOrder, in that order; ReadXML sets each public property from
-    /// the attribute of the same name (case ignored). Enum properties are written with the display
-    /// strings of the owner's static string[] "&lt;Enum&gt;Strings" table where it has one.
+    /// property listed in m_XMLWriteOrder, in that order (with no order, per public property that
+    /// ReadXML can set); ReadXML sets each public property from the attribute of the same name
+    /// (case ignored). Enum properties are written with the display strings of the owner's static
+    /// string[] "&lt;Enum&gt;Strings" table where it has one.
     /// </summary>
     public class ALLATIABaseObject
     {
@@ -211,7 +213,10 @@ namespace ALLATIA.Core
             return true;
         }
 
-        /// <summary>Appends an m_XMLName element under node with one attribute per m_XMLWriteOrder entry.</summary>
+        /// <summary>
+        /// Appends an m_XMLName element under node with one attribute per m_XMLWriteOrder entry, or,
+        /// when no order is set, per public property of the class that ReadXML can set.
+        /// </summary>
         public virtual bool WriteXML(XmlNode node)
         {
             XmlDocument doc = (node as XmlDocument) ?? node.OwnerDocument;
@@ -219,7 +224,7 @@ namespace ALLATIA.Core
             try
             {
                 XmlNode element = doc.CreateNode(XmlNodeType.Element, m_XMLName, null);
-                foreach (string name in m_XMLWriteOrder)
+                foreach (string name in m_XMLWriteOrder.Length > 0 ? m_XMLWriteOrder : ReadableProperties())
                 {
                     PropertyInfo property = FindProperty(name);
                     if (property == null || !property.CanRead)
@@ -327,6 +332,31 @@ namespace ALLATIA.Core
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Names of the settable public properties that the class and its bases declare (not
+        /// ALLATIABaseObject's own GUID and state) and whose values ReadXML reads from text.
+        /// </summary>
+        private string[] ReadableProperties()
+        {
+            List<string> names = new List<string>();
+            Type type = GetType();
+            if (m_bUseBaseType)
+            {
+                while (type.BaseType != null && type.BaseType != typeof(ALLATIABaseObject))
+                    type = type.BaseType;
+            }
+            for (; type != null && type != typeof(ALLATIABaseObject); type = type.BaseType)
+            {
+                foreach (PropertyInfo property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+                {
+                    if (property.CanRead && property.CanWrite && property.GetIndexParameters().Length == 0 &&
+                        typeof(IConvertible).IsAssignableFrom(property.PropertyType) && !names.Contains(property.Name))
+                        names.Add(property.Name);
+                }
+            }
+            return names.ToArray();
         }
 
         private PropertyInfo FindProperty(string name)

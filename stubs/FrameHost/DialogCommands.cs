@@ -72,17 +72,33 @@ namespace FrameHost
       Console.WriteLine((DialogResult)result);
     }
 
-    /// <summary>building-db &lt;projectDir&gt;: the building database (with the project's Tx templates) and its wall materials</summary>
+    /// <summary>
+    /// building-db &lt;projectDir&gt;: the project's building database (with its Tx templates) and its wall
+    /// materials; OK saves the settings in the project's project.prj.xml, in place of the ones it held
+    /// </summary>
     internal static void BuildingDatabase(string[] a)
     {
       DataPath.SetProjectDir(a[1]);
-      ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo info = new ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo();
+      ALLATIA.Core.Common common = new ALLATIA.Core.Common();
+      common.ReadXML();
+      ALLATIA.Core.DatabaseInfo.BuildingDatabaseInfo info = common.BuildingDbInfo;
       ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
       standard.ReadXML();
-      Console.WriteLine(new SyleRa.BuildingDatabaseDlg(info, standard.RF_Templates.GetTxTemplateNames().ToArray()).ShowDialog());
+      DialogResult result = new SyleRa.BuildingDatabaseDlg(info, standard.RF_Templates.GetTxTemplateNames().ToArray()).ShowDialog();
+      Console.WriteLine(result);
+      string file = Path.Combine(a[1], "project.prj.xml");
       System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
-      info.WriteXML(doc.AppendChild(doc.CreateElement("BuildingDatabase")));
-      Console.WriteLine(doc.OuterXml);
+      if (File.Exists(file))
+        doc.Load(file);
+      else
+        doc.AppendChild(doc.CreateElement("CommonData"));
+      System.Xml.XmlNode held = doc.DocumentElement.SelectSingleNode("BuildingDatabase");
+      if (held != null)
+        doc.DocumentElement.RemoveChild(held);
+      info.WriteXML(doc.DocumentElement);
+      if (result == DialogResult.OK)
+        doc.Save(file);
+      Console.WriteLine(doc.DocumentElement.LastChild.OuterXml);
     }
 
     /// <summary>lte-monte-carlo &lt;projectDir&gt;: the LTE static Monte-Carlo set-up of the project's standard file, on its Tx groups</summary>

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
+using System.Xml;
+using ALLATIA.Core;
+using ALLATIA.Util;
 using Xunit;
 
 namespace Allatia.Tests.Grids
@@ -38,6 +41,16 @@ namespace Allatia.Tests.Grids
             Assert.Equal(DialogResult.OK, result);
             Assert.Equal(buildings, info.BuildingFloorplanDatabasePath);
             Assert.Equal(3.5, info.BuildingHeightErrorMargin);
+
+            // saved in the project's shared file as the frame keeps it, and read back by the project
+            XmlDocument project = new XmlDocument();
+            info.WriteXML(project.AppendChild(project.CreateElement("CommonData")));
+            project.Save(Path.Combine(dir, "project.prj.xml"));
+            DataPath.SetProjectDir(dir);
+            Common common = new Common();
+            Assert.True(common.ReadXML());
+            Assert.Equal(buildings, common.BuildingDbInfo.BuildingFloorplanDatabasePath);
+            Assert.Equal(3.5, common.BuildingDbInfo.BuildingHeightErrorMargin);
 
             ObstacleMaterialTypeDlg materials = new ObstacleMaterialTypeDlg(walls);
             DialogRunner.Run(materials, () =>
