@@ -11,11 +11,12 @@ namespace BraleVio
     /// Edits a colour map as ColorDialogSettings describe it: for a Range map the level control
     /// lays out the levels between min and max; each row holds a level's value, colour (click to
     /// change) and description, plus a Show check for CheckedStudyDiscrete maps (kept as the
-    /// annotated description "show"). The map is changed only on OK.
+    /// annotated description "show"). The caller's map is changed, in place, only on OK.
     /// </summary>
     public class ALLATIAColorMapDialog : Form
     {
         private ALLATIAColorMap _ColorMap;
+        private ALLATIAColorMap _CallersColorMap;
         private ColorDialogSettings _Settings;
         private LevelControl _LevelControl;
         private DataGridView _Grid;
@@ -23,6 +24,7 @@ namespace BraleVio
         public ALLATIAColorMapDialog(ALLATIAColorMap colorMap, ColorDialogSettings settings)
         {
             _ColorMap = colorMap;
+            _CallersColorMap = colorMap;
             _Settings = settings;
             InitializeComponent();
             if (!String.IsNullOrEmpty(settings.caption))
@@ -54,7 +56,7 @@ namespace BraleVio
 
         public ALLATIAColorMap getColorMap()
         {
-            return _ColorMap;
+            return _CallersColorMap;
         }
 
         private void MapToGrid()
@@ -99,29 +101,31 @@ namespace BraleVio
 
         private void _btnOK_Click(object sender, EventArgs e)
         {
-            ALLATIAColorMap map = new ALLATIAColorMap();
+            double[] values = new double[_Grid.Rows.Count];
             string[] descriptions = new string[_Grid.Rows.Count];
             string[] shown = new string[_Grid.Rows.Count];
             for (int i = 0; i < _Grid.Rows.Count; i++)
             {
                 DataGridViewRow row = _Grid.Rows[i];
-                double value;
-                if (!double.TryParse(Convert.ToString(row.Cells[0].Value), NumberStyles.Float, CultureInfo.CurrentCulture, out value))
+                if (!double.TryParse(Convert.ToString(row.Cells[0].Value), NumberStyles.Float, CultureInfo.CurrentCulture, out values[i]))
                 {
                     MessageBox.Show("Row " + (i + 1) + " has no valid value.", Text);
                     return;
                 }
-                ALLATIAColorMapEntry entry = i < _ColorMap.Count() ? _ColorMap.get(i) : new ALLATIAColorMapEntry();
-                entry.Value = value / _Settings.scalingFactor;
-                entry.Color = row.Cells[1].Style.BackColor;
-                map.add(entry);
                 descriptions[i] = Convert.ToString(row.Cells[2].Value);
                 shown[i] = (bool)row.Cells[3].Value ? "show" : "";
             }
-            map.setDescriptions(new System.Collections.Generic.List<string>(descriptions));
+            ALLATIAColorMapEntry[] entries = new ALLATIAColorMapEntry[values.Length];
+            for (int i = 0; i < values.Length; i++)
+            {
+                entries[i] = i < _ColorMap.Count() ? _ColorMap.get(i) : new ALLATIAColorMapEntry();
+                entries[i].Value = values[i] / _Settings.scalingFactor;
+                entries[i].Color = _Grid.Rows[i].Cells[1].Style.BackColor;
+            }
+            _CallersColorMap.ColorMapEntry = entries;
+            _CallersColorMap.setDescriptions(new System.Collections.Generic.List<string>(descriptions));
             if (_Settings.dialogType == ColorDialogTypes.CheckedStudyDiscrete)
-                map.setAnnoatedDescriptions(new System.Collections.Generic.List<string>(shown));
-            _ColorMap = map;
+                _CallersColorMap.setAnnoatedDescriptions(new System.Collections.Generic.List<string>(shown));
             DialogResult = DialogResult.OK;
         }
 

@@ -1,10 +1,13 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using System.Xml;
 using ALLATIA.Controls.ColorMapping;
 using ALLATIA.Core.ALLATIAColor;
 using ALLATIA.Core.FileIO.Color;
+using ALLATIA.Core.SmartGrid;
 using ALLATIA.Util;
+using AMeshModel;
 using Xunit;
 
 namespace Allatia.Tests.WinUtil
@@ -71,6 +74,51 @@ namespace Allatia.Tests.WinUtil
                 DataPath.CommonDir = saved;
                 Directory.Delete(common, true);
             }
+        }
+
+        /// <summary>Opens the style dialog's colour map editor, makes the edit in it and presses OK.</summary>
+        static void EditColorMap(SGStyleDlg dlg, Action<Form> edit)
+        {
+            Timer editor = new Timer { Interval = 100 };
+            editor.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is global::BraleVio.ALLATIAColorMapDialog && f.Visible)
+                    {
+                        editor.Stop();
+                        edit(f);
+                        ((Button)f.AcceptButton).PerformClick();
+                        break;
+                    }
+            };
+            editor.Start();
+            Grids.DialogRunner.Find<Button>(dlg, "butNodeColorMapEdit").PerformClick();
+        }
+
+        [Fact]
+        public void LevelsSetInTheMeshStyleDialogAreSavedInTheStyleFile()
+        {
+            string dir = Grids.DialogRunner.TempDir();
+            DataPath.SetProjectDir(dir + "/");
+            SGStyleDlg dlg = new SGStyleDlg(dir);
+            Grids.DialogRunner.Run(dlg, () =>
+            {
+                Grids.DialogRunner.Find<TabControl>(dlg, "tabControl").SelectedIndex = 1;
+                Grids.DialogRunner.Find<RadioButton>(dlg, "rbColorRSSI").Checked = true;
+                EditColorMap(dlg, f =>
+                {
+                    Grids.DialogRunner.Find<NumericUpDown>(f, "num_Levels").Value = 4;
+                    Grids.DialogRunner.Find<Button>(f, "button_SetLevels").PerformClick();
+                });
+                Grids.DialogRunner.Find<RadioButton>(dlg, "rbColorHop").Checked = true;
+                EditColorMap(dlg, f => ((DataGridView)f.Controls[1]).Rows[1].Cells[1].Style.BackColor = System.Drawing.Color.Red);
+                Grids.DialogRunner.Find<Button>(dlg, "saveButton").PerformClick();
+            });
+
+            StyleInfoPair reopened;
+            StyleInfoPair.LoadAction(dir + "/styledlg.xml", out reopened);
+            Assert.Equal(new double[] { -160, -126.67, -93.33, -60 }, reopened.linkStyle.rssi_colormap.GetThresholds().ToArray());
+            Assert.Equal(System.Drawing.Color.Red.ToArgb(), reopened.linkStyle.hop_colormap.get(1).Color.ToArgb());
         }
     }
 }
