@@ -656,9 +656,16 @@ namespace ALLATIA.Core.SystemInfo
             // mark file Read-Write
             SecurityIdentifier everyone = new SecurityIdentifier(WellKnownSidType.WorldSid, null);
 
-            FileSecurity fSecurity = File.GetAccessControl(filename);
-            fSecurity.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.FullControl, AccessControlType.Allow));
-            File.SetAccessControl(filename, fSecurity);
+            try
+            {
+                FileSecurity fSecurity = File.GetAccessControl(filename);
+                fSecurity.AddAccessRule(new FileSystemAccessRule(everyone, FileSystemRights.FullControl, AccessControlType.Allow));
+                File.SetAccessControl(filename, fSecurity);
+            }
+            catch (PlatformNotSupportedException)
+            {
+                // Mono has no access control lists: the table keeps the rights it was written with.
+            }
         }
 
         public static bool DoesTableExist(string tableName)
