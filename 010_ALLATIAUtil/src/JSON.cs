@@ -61,7 +61,10 @@ namespace ALLATIA.Util
             }
         }
 
-        public static bool ReadFromFile<T>(string file, out T obj, out List<string> errors)
+        /// <summary>
+        /// Reads obj from the file; when nothing could be read, obj is a new T, so the caller still has an object.
+        /// </summary>
+        public static bool ReadFromFile<T>(string file, out T obj, out List<string> errors) where T : class, new()
         {
             errors = new List<string>();
             obj = default(T);
@@ -80,7 +83,9 @@ namespace ALLATIA.Util
             {
                 errors.Add(ex.Message);
             }
-            return obj != null && errors.Count == 0;
+            bool read = obj != null && errors.Count == 0;
+            obj = obj ?? new T();
+            return read;
         }
 
         /// <summary>The JSON text indented.</summary>
