@@ -29,6 +29,8 @@ namespace FrameHost
     internal static void DetailsGrid(string[] a)
     {
       DataPath.SetProjectDir(a[2]);
+      // The frame has checked its AMOD tables (F2) before it opens a dialog that reads them.
+      ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable();
       // The frame passes its five Tx or link templates (the project's RF templates): names and XML.
       ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
       standard.ReadXML();
@@ -113,6 +115,7 @@ namespace FrameHost
     /// <summary>amod: the adaptive modulation tables of the configuration folder</summary>
     internal static void AdaptiveModulation(string[] a)
     {
+      ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable();
       DravoRo.AdaptiveModulationDlg dlg = new DravoRo.AdaptiveModulationDlg();
       Console.WriteLine(dlg.ShowDialog() + ", tables changed: " + string.Join(", ", dlg.AmodTableNamesModified));
     }
@@ -173,6 +176,7 @@ namespace FrameHost
     private static void LinkStudyOnProject(string projectDir)
     {
       DataPath.SetProjectDir(projectDir);
+      ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable();
       ALLATIA.Core.Link.LinkInfoList links = new ALLATIA.Core.Link.LinkInfoList();
       Console.WriteLine("links read " + links.ReadXML() + ": " + links.Count);
       ALLATIA.Core.Link.Group.LinkGroups linkGroups = new ALLATIA.Core.Link.Group.LinkGroups();
@@ -254,7 +258,9 @@ namespace FrameHost
     internal static void Query(string[] a)
     {
       DataPath.SetProjectDir(a[1]);
+      // The frame has the definitions and the hybrid ones of the annex beside it.
       allatia.areaStudy.AreaStudyDefs.initialize(null);
+      allatia.areaStudy.AreaStudyDefs.InitializeHybridASDs(AppDomain.CurrentDomain.BaseDirectory);
       BraleVio.Query.QueryDefinitionDlg dlg = new BraleVio.Query.QueryDefinitionDlg(int.Parse(a[2]), "");
       dlg.StudyInfosArea = new ALLATIA.Core.StudyInfo.StudyInfos();
       for (int i = 4; i + 1 < a.Length; i += 2)
