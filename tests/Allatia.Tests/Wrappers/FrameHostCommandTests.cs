@@ -1,0 +1,164 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Allatia.Tests.Wrappers
+{
+    using ALLATIA.Util;
+
+    /// <summary>
+    /// S3 as a new user starts it: FrameHost.exe's commands (F2, F3, F4, D1, B1) on a common folder
+    /// that is still empty, with a project made for the test.
+    /// </summary>
+    [Collection("AreaStudyDefs")]
+    public class FrameHostCommandTests : IDisposable
+    {
+        readonly string _Saved = DataPath.CommonDir;
+        readonly string _Dir = Grids.DialogRunner.TempDir();
+
+        public FrameHostCommandTests()
+        {
+            DataPath.CommonDir = Path.Combine(_Dir, "common");
+        }
+
+        public void Dispose()
+        {
+            DataPath.CommonDir = _Saved;
+            DataPath.SetProjectDir("");
+            Directory.Delete(_Dir, true);
+        }
+
+        /// <summary>FrameHost.exe started with the arguments; the steps run on its dialog of type T once it is up. Returns what it printed, with the message boxes it showed.</summary>
+        static string FrameHost<T>(Action<T> steps, params string[] args) where T : Form
+        {
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                // A message box is noted among what the command printed and closed, so the command ends.
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
+                {
+                    Console.WriteLine("message box: " + box.Text);
+                    box.Close();
+                }
+                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault();
+                if (dlg != null)
+                {
+                    timer.Stop();
+                    steps(dlg);
+                }
+            };
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            timer.Start();
+            try
+            {
+                Assembly.Load("FrameHost").GetType("FrameHost.FrameHost").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
+            }
+            finally
+            {
+                timer.Stop();
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
+        /// <summary>The project: two sites and a 5.8 GHz free-space link between them (project.lnx.xml).</summary>
+        string LinkProject()
+        {
+            foreach (string sub in new[] { "trn", "cache", "rays/links" })
+                Directory.CreateDirectory(Path.Combine(_Dir, sub));
+            DataPath.SetProjectDir(_Dir);
+            ALLATIA.Core.Link.LinkInfo link = new ALLATIA.Core.Link.LinkInfo();
+            link.First.ID = "TXA"; link.First.Latitude = 40.00; link.First.Longitude = -105.00;
+            link.Second.ID = "RXB"; link.Second.Latitude = 40.05; link.Second.Longitude = -104.92;
+            foreach (ALLATIA.Core.Link.LinkSiteInfo site in new[] { link.First, link.Second })
+            {
+                site.Frequency = 5800; site.PropagationGroup = 1; site.StudyPointSpacing = 0.1;
+            }
+            link.SetForwardFocused(true);
+            File.WriteAllText(Path.Combine(_Dir, "project.lnx.xml"), "<LinkList>" + new ALLATIA.Core.Link.LinkInfoList { link }.WriteXML(false) + "</LinkList>");
+            ALLATIA.Core.PropModel.PropModel freeSpace = new ALLATIA.Core.PropModel.PropModel();
+            freeSpace.MethodName = "Free space";
+            File.WriteAllText(Path.Combine(_Dir, "project.std.xml"), "<StandardData>" + new ALLATIA.Core.PropModel.PropModels { freeSpace }.WriteXML() + "</StandardData>");
+            return _Dir;
+        }
+
+        [Fact]
+        public void F2_AmodCheckWritesTheGlobalTableOnItsFirstRun()
+        {
+            Assert.Equal("checked", FrameHost<Form>(null, "amod-check", _Dir).Trim());
+            Assert.StartsWith("\"Global Table\",16,16", File.ReadAllText(DataPath.GetALLATIAConfigDir() + "Library Data/Equipment/Adaptive Modulation Tables/Global Table.amod"));
+        }
+
+        [Fact]
+        public void F2_ANewProjectIsLoadedWithTheRunningVersionAndSaved()
+        {
+            Assert.Equal("loaded False, version 9.0.0.0, saved True", FrameHost<Form>(null, "project-load", _Dir, "9", "0", "0", "0").Trim());
+            Assert.Contains("\"Major\":9", File.ReadAllText(Path.Combine(_Dir, "Project.json")));
+        }
+
+        [Fact]
+        public void F2_AProjectFileThatFailsToLoadIsNotWrittenOver()
+        {
+            string json = Path.Combine(_Dir, "Project.json");
+            File.WriteAllText(json, "{\"version\":\"bogus\"}");
+            Assert.EndsWith("saved False", FrameHost<Form>(null, "project-load", _Dir, "9", "0", "0", "0").Trim());
+            Assert.Equal("{\"version\":\"bogus\"}", File.ReadAllText(json));
+        }
+
+        [Fact]
+        public void F4_LinkStudyOfTwoSitesOpensOnAFreshCommonFolder()
+        {
+            string output = FrameHost<global::BraleVio.Studies.Link.LinkStudyDialog>(dlg => dlg.Close(), "link-study", LinkProject());
+            Assert.Contains("set up True", output);
+            Assert.Contains("kmz True", output);
+        }
+
+        [Fact]
+        public void F3_LinkDetailsGridOpensOnAFreshCommonFolder()
+        {
+            string output = FrameHost<DravoRo.LinkDetailsGridDlg>(dlg => dlg.DialogResult = DialogResult.Cancel, "details-grid", "link", LinkProject());
+            Assert.Equal("Cancel", output.Trim());
+        }
+
+        [Fact]
+        public void D1_AdaptiveModulationTablesOpenOnAFreshCommonFolder()
+        {
+            List<string> tables = null;
+            FrameHost<DravoRo.AdaptiveModulationDlg>(dlg =>
+            {
+                tables = Grids.DialogRunner.Find<ComboBox>(dlg, "_cmbAmodNames").Items.Cast<string>().ToList();
+                dlg.DialogResult = DialogResult.Cancel;
+            }, "amod");
+            Assert.Equal(new[] { "Global Table" }, tables);
+        }
+
+        [Fact]
+        public void B1_QueryOfAHybridStudyMadeWithS1()
+        {
+            string a = Hybrid.MxxFiles.Write(_Dir, "a.mxx", "SiteA", c => -60 - c);
+            string b = Hybrid.MxxFiles.Write(_Dir, "b.mxx", "SiteB", c => -74 + c);
+            string best = Path.Combine(_Dir, "best.mxx");
+            Assert.Equal(0, allatia.hybridDriver.tests.MainWrapper.proxyMain(new[] { _Dir, "10", best, a, b }));
+            string levels = Path.Combine(_Dir, "levels.xml");
+            File.WriteAllText(levels, "<ColorMapData><ColorMap><ColorMapEntry val='-65' r='0' g='255' b='0' symbol='SOLID'/><ColorMapEntry val='-70' r='255' g='255' b='0' symbol='SOLID'/><ColorMapEntry val='-75' r='255' g='0' b='0' symbol='SOLID'/></ColorMap></ColorMapData>");
+
+            string text = null;
+            FrameHost<global::BraleVio.Query.QueryDefinitionDlg>(dlg =>
+            {
+                Func<string, object> field = name => typeof(global::BraleVio.Query.QueryDefinitionDlg).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+                ((Button)field("_btnRun")).PerformClick();
+                text = string.Concat(((ALLATIA.Core.Query.Area)field("_AreaQuery")).ToStringList());
+                dlg.DialogResult = DialogResult.Cancel;
+            }, "query", _Dir, "0", levels, "10", best);
+            // The best of the two: 12 of the 15 cells of 0.25 km^2 are at -65 dBm or more.
+            Assert.Contains("Total query area: 3.750 km^2", text);
+            Assert.Contains(" >= -65.00            :    80.000%      3.000 km^2", text);
+        }
+    }
+}
