@@ -19,8 +19,8 @@ namespace FrameHost
     }
 
     /// <summary>
-    /// kml &lt;layerFunction&gt; &lt;xmlFile&gt; [hybridDir]: one KmlExport layer of the XML the frame writes. For mxx the frame's
-    /// Mxx assistant first reads the study definitions beside the program (and the hybrid ones of hybridDir), and the XML
+    /// kml &lt;layerFunction&gt; &lt;xmlFile&gt;: one KmlExport layer of the XML the frame writes. For mxx the frame's
+    /// Mxx assistant first reads the study definitions and the hybrid ones beside the program, and the XML
     /// is the area study layer, e.g. &lt;AreaStudyLayer projectName="P" mxxFileName="out.mxx" outputName="out.kml"&gt;
     /// &lt;ColorMap size="2"&gt;&lt;ColorMapEntry val="-70" r="255" g="0" b="0"/&gt;&lt;ColorMapEntry val="-90" r="0" g="0" b="255"/&gt;
     /// &lt;/ColorMap&gt;&lt;/AreaStudyLayer&gt;: the levels from the highest, each with its colour.
@@ -30,10 +30,7 @@ namespace FrameHost
       if (a[1] == "mxx")
       {
         BraleVio.KmlExport.MxxAssistantRequireAsdFilePath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "allatia.asd"));
-        if (a.Length > 3)
-        {
-          BraleVio.KmlExport.MxxAssistantSetHybridDir(a[3]);
-        }
+        BraleVio.KmlExport.MxxAssistantSetHybridDir(AppDomain.CurrentDomain.BaseDirectory);
       }
       MethodInfo layer = typeof(BraleVio.KmlExport).GetMethod(a[1], new[] { typeof(string) });
       Console.WriteLine(layer.Invoke(null, new object[] { File.ReadAllText(a[2]) }));
@@ -43,6 +40,8 @@ namespace FrameHost
     internal static void DetailsGrid(string[] a)
     {
       DataPath.SetProjectDir(a[2]);
+      // The frame has checked its AMOD tables (F2) before it opens a dialog that reads them.
+      ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable();
       // The frame passes its five Tx or link templates (the project's RF templates): names and XML.
       ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
       standard.ReadXML();
@@ -143,6 +142,7 @@ namespace FrameHost
     /// <summary>amod: the adaptive modulation tables of the configuration folder</summary>
     internal static void AdaptiveModulation(string[] a)
     {
+      ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable();
       DravoRo.AdaptiveModulationDlg dlg = new DravoRo.AdaptiveModulationDlg();
       Console.WriteLine(dlg.ShowDialog() + ", tables changed: " + string.Join(", ", dlg.AmodTableNamesModified));
     }
@@ -203,6 +203,7 @@ namespace FrameHost
     private static void LinkStudyOnProject(string projectDir)
     {
       DataPath.SetProjectDir(projectDir);
+      ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable();
       ALLATIA.Core.Link.LinkInfoList links = new ALLATIA.Core.Link.LinkInfoList();
       Console.WriteLine("links read " + links.ReadXML() + ": " + links.Count);
       ALLATIA.Core.Link.Group.LinkGroups linkGroups = new ALLATIA.Core.Link.Group.LinkGroups();
@@ -284,7 +285,9 @@ namespace FrameHost
     internal static void Query(string[] a)
     {
       DataPath.SetProjectDir(a[1]);
+      // The frame has the definitions and the hybrid ones of the annex beside it.
       allatia.areaStudy.AreaStudyDefs.initialize(null);
+      allatia.areaStudy.AreaStudyDefs.InitializeHybridASDs(AppDomain.CurrentDomain.BaseDirectory);
       BraleVio.Query.QueryDefinitionDlg dlg = new BraleVio.Query.QueryDefinitionDlg(int.Parse(a[2]), "");
       dlg.StudyInfosArea = new ALLATIA.Core.StudyInfo.StudyInfos();
       for (int i = 4; i + 1 < a.Length; i += 2)
