@@ -13,7 +13,21 @@ namespace AMeshModel
     internal class HCSolution
     {
         public int seed;
-        public List<Coverage> cpeCoverage = new List<Coverage>();
+        List<Coverage> coverage = new List<Coverage>();
+        /// <summary>
+        /// What is left to serve of each device; setting it starts the trial's unassigned load and
+        /// untouched count from it, so a trial that adds no router is scored on all it left.
+        /// </summary>
+        public List<Coverage> cpeCoverage
+        {
+            get { return coverage; }
+            set
+            {
+                coverage = value;
+                unAssignedEstimate = value.Where(c => c.Loaded).Sum(c => c.AvailableLoad);
+                unTouchedCount = value.Count(c => c.Loaded && c.fractionRemainingToBeServed == 1.0);
+            }
+        }
         public double[] availLoadPerCPES = new double[0];
         public List<TowerProxy> ChosenTxPts = new List<TowerProxy>();
         public List<int> rawRouterIndices = new List<int>();

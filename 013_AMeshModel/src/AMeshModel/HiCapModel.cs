@@ -15,8 +15,8 @@ namespace AMeshModel
 
         /// <summary>Repeater hops a router may reach through.</summary>
         public int hopToUse = 2;
-        public double nominalRouterLoading = 500;
-        public double minRouterLoading = 100;
+        public double nominalRouterLoading = 20;
+        public double minRouterLoading = 10;
         /// <summary>Meter type used for the repeater hops.</summary>
         public int repType;
         public string boundaryfile = string.Empty;
@@ -32,7 +32,7 @@ namespace AMeshModel
         /// <summary>0 means no limit.</summary>
         public int maxRouterCount;
         public bool treatShortHopsAsConnected;
-        public double overrideMeshDistance;
+        public double overrideMeshDistance = 0.1;
         public int leveling_penalty;
         public double EdgeEnhancement;
         public OptimizationSettings opts = new OptimizationSettings();

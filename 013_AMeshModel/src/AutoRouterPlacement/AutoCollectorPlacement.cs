@@ -146,6 +146,8 @@ namespace AutoRouterPlacement
                     solver = new AMeshModel.AutoPlacement.CustomCoverageSolver(RPMAModel.theRPMAModel.required_fraction);
                     break;
                 case CalculateRouterToDevice.SolutionType.CLUSTER:
+                    // The solver reads its settings from the HiCap model, as the capacity planner window saved it.
+                    HiCapModel.LoadModel();
                     solver = new HighCapacitySolver(modelHolder.model);
                     break;
                 case CalculateRouterToDevice.SolutionType.PARTIAL_COVERAGE:

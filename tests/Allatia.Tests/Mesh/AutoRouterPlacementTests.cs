@@ -121,19 +121,45 @@ namespace Allatia.Tests.Mesh
             Assert.NotEmpty(chosen);
         }
 
-        [Fact]
-        public void ClusterSolverLinksTheDevicesOnTheirMeterTypesLayer()
+        /// <summary>A CLUSTER run in a new session of the program; planner, when given, is first
+        /// set in the capacity planner window and saved with its OK.</summary>
+        static Dictionary<int, List<CpeWeight>> clusterRun(Action<System.Windows.Forms.Form> planner, out string report)
         {
             Dictionary<int, List<CpeWeight>> chosen;
-            string report;
             Assert.True(placementWindowRun("CLUSTER", (ap, m) =>
             {
                 allatia.propModel.Singleton_PropGroup.Clear();
                 allatia.propModel.Singleton_PropGroup.Add(new allatia.propModel.PropGroup(1, allatia.propBasics.PropModelType.PMT_FREE_SPACE_RMD));
                 m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { m });
+                if (planner != null)
+                {
+                    Directory.CreateDirectory(ALLATIA.Util.DataPath.GetSmartGridDir());
+                    var dlg = (System.Windows.Forms.Form)typeof(OptimizedCapacityPlanner).GetConstructors(BindingFlags.NonPublic | BindingFlags.Instance)[0]
+                        .Invoke(new object[] { new AutoCollectorPlacement(ap, m), m });
+                    DialogRunner.Run(dlg, () => { planner(dlg); DialogRunner.Find<System.Windows.Forms.Button>(dlg, "butOK").PerformClick(); });
+                }
+                HiCapModel.theHiCapModel = new HiCapModel(); // what a new session starts with
             }, out chosen, out report));
             allatia.propModel.Singleton_PropGroup.Clear();
+            return chosen;
+        }
+
+        [Fact]
+        public void ClusterSolverPlacesRoutersWithThePlannerDefaults()
+        {
+            string report;
+            Dictionary<int, List<CpeWeight>> chosen = clusterRun(null, out report);
             Assert.Contains("Inter-Hopping propagation found 56 links.", report);
+            Assert.Single(chosen);
+        }
+
+        [Fact]
+        public void ClusterSolverUsesTheSettingsSavedInThePlannerWindow()
+        {
+            string report;
+            Dictionary<int, List<CpeWeight>> chosen = clusterRun(dlg => DialogRunner.Find<System.Windows.Forms.NumericUpDown>(dlg, "numTrials").Value = 3, out report);
+            Assert.Contains("for3 trials", report);
+            Assert.Single(chosen);
         }
     }
 }
