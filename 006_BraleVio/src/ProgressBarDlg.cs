@@ -105,7 +105,9 @@ namespace BraleVio
 
             m_ProgressAndCancelDlg = null;
 
-            if (m_ProgressAndCancelDlgThread != null && m_ProgressAndCancelDlgThread.IsAlive)
+            // The closed dialog ends the thread's message loop; the thread is aborted only if it
+            // does not end (Mono may crash aborting a thread that is leaving its message loop).
+            if (m_ProgressAndCancelDlgThread != null && !m_ProgressAndCancelDlgThread.Join(8 * SLEEPTIME))
             {
                 m_ProgressAndCancelDlgThread.Abort();
                 m_ProgressAndCancelDlgThread.Join();
