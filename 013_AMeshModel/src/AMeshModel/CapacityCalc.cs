@@ -125,15 +125,29 @@ namespace AMeshModel
         }
 
         /// <summary>
+        /// True when Cancel was pressed in the progress window: the window is then closed and the
+        /// user told, as the propagation step does.
+        /// </summary>
+        bool cancelled(int done, int all)
+        {
+            if (!m_ProgressBarDlg.UpdateUserProgress(done, all)) return false;
+            m_ProgressBarDlg.SetUserProgressDone();
+            System.Windows.Forms.MessageBox.Show("Cancel Pressed - calculation aborted.");
+            return true;
+        }
+
+        /// <summary>
         /// The links each node can use (vetoed and unused optional repeaters left out), and the
-        /// hops of each node from the nearest router. Always true: the caller reads false as a
-        /// cancelled run, and a study without links still completes.
+        /// hops of each node from the nearest router. False only when the user cancelled; a study
+        /// without links still completes.
         /// </summary>
         public bool setupAllHoppingPairsWithVetoList()
         {
             links = new Dictionary<int, List<Edgez>>();
+            int list = 0;
             foreach (List<Edgez> l in new List<Edgez>[] { tm, tr, mm, rrm })
             {
+                if (cancelled(list++, 4)) return false;
                 foreach (Edgez e in l)
                 {
                     if ((e.head > txCount && !usable(e.head)) || (e.tail > txCount && !usable(e.tail))) continue;
@@ -233,8 +247,7 @@ namespace AMeshModel
         /// Builds the chains; the repeaters in vetoRepeaters are not used. Unplaced nodes end up
         /// in RF_IsolatedPtsList (no link at all), IsolatedPtsList (no route to a router, the RF
         /// isolated included) or failedMeters (routes exist but no capacity or hops were left).
-        /// The callers read false as a cancelled run, which leaves the progress window open, so
-        /// finding no chain is no failure.
+        /// False only when the user cancelled; finding no chain is no failure.
         /// </summary>
         public bool ConstructChainsfromPriorityList(List<int> vetoRepeaters, List<int> startList)
         {
@@ -246,8 +259,11 @@ namespace AMeshModel
             ResetServerLoading();
             foreach (meterConnectingTable t in meterCNXTable) t.indexChainList = -1;
 
-            foreach (int root in startList ?? priorityList)
+            List<int> roots = startList ?? priorityList;
+            for (int r = 0; r < roots.Count; r++)
             {
+                int root = roots[r];
+                if (r % 100 == 0 && cancelled(r, roots.Count)) return false;
                 if (meterCNXTable[root].indexChainList != -1 || vetoList.Contains(root)) continue;
                 Edgez toRouter = bestRouterLink(root);
                 if (toRouter == null) continue;

@@ -24,9 +24,9 @@ namespace Allatia.Tests.Mesh
         }
 
         /// <summary>The report after "Run and Assign All Routers" with routers R1 and R2 at
-        /// these longitudes; progressOpen tells whether the progress window's thread still
-        /// runs.</summary>
-        static string runAll(double r1, double r2, out bool progressOpen)
+        /// these longitudes, Cancel pressed in its progress window first when cancel is set;
+        /// progressOpen tells whether the progress window's thread still runs.</summary>
+        static string runAll(double r1, double r2, out bool progressOpen, bool cancel = false)
         {
             string report = null;
             progressOpen = true;
@@ -52,6 +52,13 @@ namespace Allatia.Tests.Mesh
                     // CalcPropagationElements without its dialog
                     typeof(CapacityLimitedRouting).GetMethod("CalcPropagationElements", bf).Invoke(clr, new object[] { false });
                     click(clr, "butSaveProp_Click");
+                    if (cancel)
+                    {
+                        global::BraleVio.ProgressBarDlg shown = clr.capacityCalculation.m_ProgressBarDlg;
+                        shown.SetupUserProgress();
+                        Form dlg = (Form)shown.GetType().GetField("m_ProgressAndCancelDlg", bf).GetValue(shown);
+                        dlg.Invoke(new Action(() => ((Button)dlg.GetType().GetField("buttonCancel", bf).GetValue(dlg)).PerformClick()));
+                    }
                     click(clr, "butRunAllClk");
                     report = DialogRunner.Find<RichTextBox>(clr, "tb_report").Text;
                     global::BraleVio.ProgressBarDlg progress = clr.capacityCalculation.m_ProgressBarDlg;
@@ -75,6 +82,16 @@ namespace Allatia.Tests.Mesh
             string report = runAll(-97.101, -97.075, out progressOpen);
             // R1 hears M1-M4 directly, R2 M8-M12; M5-M7 hop on to R2, whose chain starts first
             Assert.StartsWith("Router loading and traffic:\n R1: meters 4  traffic 4\n R2: meters 8  traffic 8\n", report);
+            Assert.False(progressOpen);
+        }
+
+        [Fact]
+        public void CancelStopsTheStudyAndClosesItsProgressWindow()
+        {
+            bool progressOpen;
+            string report = runAll(-97.101, -97.075, out progressOpen, true);
+            Assert.Contains("cancel study", report);
+            Assert.StartsWith("Router loading and traffic:\n R1: meters 0  traffic 0\n R2: meters 0  traffic 0\n", report);
             Assert.False(progressOpen);
         }
 

@@ -37,6 +37,7 @@ namespace Allatia.Tests.Mesh
             cc.SortMeterConnectingTable();
             cc.CreateMeterPriorityList(cc.getfirstRepeaterWithOffset());
             cc.ConstructChainsfromPriorityList(new List<int>(), null);
+            cc.m_ProgressBarDlg.SetUserProgressDone();
             return cc;
         }
 
@@ -93,7 +94,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void AStudyWithoutLinksStillCompletes()
         {
-            // the routing form reads false as a cancelled run and leaves its progress window open
+            // the routing form reads false as a cancelled run
             var none = new List<Edgez>();
             CapacityCalc cc = new CapacityCalc(1, 100, 99, none, none, none, none);
             cc.edgeToMeterType = new Dictionary<int, int> { { 2, 0 }, { 3, 0 } };
@@ -102,6 +103,7 @@ namespace Allatia.Tests.Mesh
             cc.AddAllMeterToTableInOneGo();
             cc.CreateMeterPriorityList(cc.getfirstRepeaterWithOffset());
             Assert.True(cc.ConstructChainsfromPriorityList(new List<int>(), null));
+            cc.m_ProgressBarDlg.SetUserProgressDone();
             Assert.Equal(new List<int> { 2, 3 }, cc.RF_IsolatedPtsList);
         }
 
