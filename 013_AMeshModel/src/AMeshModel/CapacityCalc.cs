@@ -13,7 +13,8 @@ namespace AMeshModel
     /// grows through the strongest links while a node has room for children (meterLimit, or
     /// repeaterBaseLimit for a base repeater), the hop limit is kept and the router has room
     /// (routerLimit). A node joins a chain no more hops from its router than it is from its
-    /// nearest router (one more when sideways hopping is allowed).
+    /// nearest router; when sideways hopping is allowed, the nodes no chain took so are then
+    /// joined one hop more.
     /// </summary>
     public class CapacityCalc
     {
@@ -274,29 +275,15 @@ namespace AMeshModel
                 chain.hopValues.Add(0);
                 meterCNXTable[root].indexChainList = chain.listID;
                 ServerLoading[tx]++;
-                for (int p = 0; p < chain.meterIDS.Count && ServerLoading[tx] < capacityRouting.routerLimit; p++)
-                {
-                    int u = chain.meterIDS[p];
-                    if (chain.hopValues[p] + 1 > capacityRouting.HoppingMax) continue;
-                    int room = IsMeterABaseRepeater(u) ? simpleMeterChain.maxRepeaterCapacity : simpleMeterChain.maxMeterCapacity;
-                    List<Edgez> lu;
-                    if (!links.TryGetValue(u, out lu)) continue;
-                    foreach (Edgez e in lu.OrderByDescending(x => x.getPower()))
-                    {
-                        int v = other(e, u);
-                        if (room <= 0 || ServerLoading[tx] >= capacityRouting.routerLimit) break;
-                        if (v <= txCount || meterCNXTable[v].indexChainList != -1 || !usable(v)) continue;
-                        if (chain.hopValues[p] + 2 > hopFromRouter[v] + (capacityRouting.AllowSidewaysHoping ? 1 : 0)) continue;
-                        chain.meterIDS.Add(v);
-                        chain.parentIndices.Add((short)p);
-                        chain.hopValues.Add((short)(chain.hopValues[p] + 1));
-                        meterCNXTable[v].indexChainList = chain.listID;
-                        chain.HasBaseRepeaters |= IsMeterABaseRepeater(v);
-                        ServerLoading[tx]++;
-                        room--;
-                    }
-                }
+                grow(chain, 0);
                 goodMeterChains.Add(chain);
+            }
+            // Sideways links only take the nodes no chain reached forward, so a node another
+            // router hears directly is not drawn one hop deeper onto this one.
+            for (int c = 0; c < goodMeterChains.Count && capacityRouting.AllowSidewaysHoping; c++)
+            {
+                if (c % 100 == 0 && cancelled(c, goodMeterChains.Count)) return false;
+                grow(goodMeterChains[c], 1);
             }
 
             foreach (meterConnectingTable t in meterCNXTable)
@@ -320,6 +307,40 @@ namespace AMeshModel
             outputOfStudy = "\nchains: " + goodMeterChains.Count + "  meters on chains: " + goodMeterChains.Sum(c => c.meterCount())
                 + "  isolated: " + IsolatedPtsList.Count + " (no link " + RF_IsolatedPtsList.Count + ")  failed: " + failedMeters.Count + "\n";
             return true;
+        }
+
+        /// <summary>
+        /// Adds to the chain, strongest links first, the free nodes its members link to that lie
+        /// no more than extra hops deeper than from their nearest router.
+        /// </summary>
+        void grow(simpleMeterChain chain, int extra)
+        {
+            int tx = chain.parentIndices[0];
+            List<int> children = chain.meterIDS.Select(i => 0).ToList();
+            for (int i = 1; i < chain.parentIndices.Count; i++) children[chain.parentIndices[i]]++;
+            for (int p = 0; p < chain.meterIDS.Count && ServerLoading[tx] < capacityRouting.routerLimit; p++)
+            {
+                int u = chain.meterIDS[p];
+                if (chain.hopValues[p] + 1 > capacityRouting.HoppingMax) continue;
+                int room = (IsMeterABaseRepeater(u) ? simpleMeterChain.maxRepeaterCapacity : simpleMeterChain.maxMeterCapacity) - children[p];
+                List<Edgez> lu;
+                if (!links.TryGetValue(u, out lu)) continue;
+                foreach (Edgez e in lu.OrderByDescending(x => x.getPower()))
+                {
+                    int v = other(e, u);
+                    if (room <= 0 || ServerLoading[tx] >= capacityRouting.routerLimit) break;
+                    if (v <= txCount || meterCNXTable[v].indexChainList != -1 || !usable(v)) continue;
+                    if (chain.hopValues[p] + 2 > hopFromRouter[v] + extra) continue;
+                    chain.meterIDS.Add(v);
+                    chain.parentIndices.Add((short)p);
+                    chain.hopValues.Add((short)(chain.hopValues[p] + 1));
+                    children.Add(0);
+                    meterCNXTable[v].indexChainList = chain.listID;
+                    chain.HasBaseRepeaters |= IsMeterABaseRepeater(v);
+                    ServerLoading[tx]++;
+                    room--;
+                }
+            }
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace Allatia.Tests.Mesh
             return e;
         }
 
-        static CapacityCalc run(int routerLimit, int meterLimit, int hopLimit, List<Edgez> mm = null, List<Edgez> tm = null, int routers = 1)
+        static CapacityCalc run(int routerLimit, int meterLimit, int hopLimit, List<Edgez> mm = null, List<Edgez> tm = null, int routers = 1, bool sideways = false)
         {
             tm = tm ?? new List<Edgez> { edge(1, 2, 10) };
             mm = mm ?? new List<Edgez> { edge(2, 3, 8), edge(3, 4, 8), edge(4, 5, 8), edge(7, 8, 9) };
@@ -27,7 +27,7 @@ namespace Allatia.Tests.Mesh
             CapacityCalc cc = new CapacityCalc(routers, 100, 99, tm, new List<Edgez>(), mm, new List<Edgez>());
             cc.edgeToMeterType = Enumerable.Range(2, 7).ToDictionary(i => i, i => 0);
             cc.SymmetrizeAndSortLists();
-            CapacityRouting cr = new CapacityRouting { routerLimit = routerLimit, meterLimit = meterLimit, HoppingMax = hopLimit };
+            CapacityRouting cr = new CapacityRouting { routerLimit = routerLimit, meterLimit = meterLimit, HoppingMax = hopLimit, AllowSidewaysHoping = sideways };
             cc.setRunParameters(cr);
             cc.SetOptionalRepeaters(false);
             cc.SetVetoList(new List<int>());
@@ -89,6 +89,19 @@ namespace Allatia.Tests.Mesh
             var byRouter = cc.goodMeterChains.ToLookup(c => (int)c.parentIndices[0], c => c.meterIDS);
             Assert.Equal(new List<int> { 3, 4, 5 }, byRouter[1].SelectMany(m => m).OrderBy(i => i).ToList());
             Assert.Equal(new List<int> { 6, 7, 8 }, byRouter[2].SelectMany(m => m).OrderBy(i => i).ToList());
+        }
+
+        [Fact]
+        public void SidewaysHopsTakeOnlyMetersNoRouterReachesForward()
+        {
+            // router 1 hears meter 3, router 2 meter 4; 3 links best to 4, and 5 hears only 4.
+            // With room for two meters per router, router 2's chain (started first) takes 5, not
+            // 3, which router 1 hears directly.
+            var mm = new List<Edgez> { edge(3, 4, 15), edge(4, 5, 8) };
+            CapacityCalc cc = run(2, 10, 7, mm, new List<Edgez> { edge(1, 3, 10), edge(2, 4, 20) }, 2, true);
+            var byRouter = cc.goodMeterChains.ToLookup(c => (int)c.parentIndices[0], c => c.meterIDS);
+            Assert.Equal(new List<int> { 3 }, byRouter[1].SelectMany(m => m).ToList());
+            Assert.Equal(new List<int> { 4, 5 }, byRouter[2].SelectMany(m => m).OrderBy(i => i).ToList());
         }
 
         [Fact]
