@@ -13,7 +13,8 @@ namespace AMeshModel
     /// grows through the strongest links while a node has room for children (meterLimit, or
     /// repeaterBaseLimit for a base repeater), the hop limit is kept and the router has room
     /// (routerLimit). A node joins a chain no more hops from its router than it is from its
-    /// nearest router (one more when sideways hopping is allowed).
+    /// nearest router; when sideways hopping is allowed, the nodes no chain took so are then
+    /// joined one hop more.
     /// </summary>
     public class CapacityCalc
     {
@@ -125,15 +126,29 @@ namespace AMeshModel
         }
 
         /// <summary>
+        /// True when Cancel was pressed in the progress window: the window is then closed and the
+        /// user told, as the propagation step does.
+        /// </summary>
+        bool cancelled(int done, int all)
+        {
+            if (!m_ProgressBarDlg.UpdateUserProgress(done, all)) return false;
+            m_ProgressBarDlg.SetUserProgressDone();
+            System.Windows.Forms.MessageBox.Show("Cancel Pressed - calculation aborted.");
+            return true;
+        }
+
+        /// <summary>
         /// The links each node can use (vetoed and unused optional repeaters left out), and the
-        /// hops of each node from the nearest router. Always true: the caller reads false as a
-        /// cancelled run, and a study without links still completes.
+        /// hops of each node from the nearest router. False only when the user cancelled; a study
+        /// without links still completes.
         /// </summary>
         public bool setupAllHoppingPairsWithVetoList()
         {
             links = new Dictionary<int, List<Edgez>>();
+            int list = 0;
             foreach (List<Edgez> l in new List<Edgez>[] { tm, tr, mm, rrm })
             {
+                if (cancelled(list++, 4)) return false;
                 foreach (Edgez e in l)
                 {
                     if ((e.head > txCount && !usable(e.head)) || (e.tail > txCount && !usable(e.tail))) continue;
@@ -233,8 +248,7 @@ namespace AMeshModel
         /// Builds the chains; the repeaters in vetoRepeaters are not used. Unplaced nodes end up
         /// in RF_IsolatedPtsList (no link at all), IsolatedPtsList (no route to a router, the RF
         /// isolated included) or failedMeters (routes exist but no capacity or hops were left).
-        /// The callers read false as a cancelled run, which leaves the progress window open, so
-        /// finding no chain is no failure.
+        /// False only when the user cancelled; finding no chain is no failure.
         /// </summary>
         public bool ConstructChainsfromPriorityList(List<int> vetoRepeaters, List<int> startList)
         {
@@ -246,8 +260,11 @@ namespace AMeshModel
             ResetServerLoading();
             foreach (meterConnectingTable t in meterCNXTable) t.indexChainList = -1;
 
-            foreach (int root in startList ?? priorityList)
+            List<int> roots = startList ?? priorityList;
+            for (int r = 0; r < roots.Count; r++)
             {
+                int root = roots[r];
+                if (r % 100 == 0 && cancelled(r, roots.Count)) return false;
                 if (meterCNXTable[root].indexChainList != -1 || vetoList.Contains(root)) continue;
                 Edgez toRouter = bestRouterLink(root);
                 if (toRouter == null) continue;
@@ -258,29 +275,15 @@ namespace AMeshModel
                 chain.hopValues.Add(0);
                 meterCNXTable[root].indexChainList = chain.listID;
                 ServerLoading[tx]++;
-                for (int p = 0; p < chain.meterIDS.Count && ServerLoading[tx] < capacityRouting.routerLimit; p++)
-                {
-                    int u = chain.meterIDS[p];
-                    if (chain.hopValues[p] + 1 > capacityRouting.HoppingMax) continue;
-                    int room = IsMeterABaseRepeater(u) ? simpleMeterChain.maxRepeaterCapacity : simpleMeterChain.maxMeterCapacity;
-                    List<Edgez> lu;
-                    if (!links.TryGetValue(u, out lu)) continue;
-                    foreach (Edgez e in lu.OrderByDescending(x => x.getPower()))
-                    {
-                        int v = other(e, u);
-                        if (room <= 0 || ServerLoading[tx] >= capacityRouting.routerLimit) break;
-                        if (v <= txCount || meterCNXTable[v].indexChainList != -1 || !usable(v)) continue;
-                        if (chain.hopValues[p] + 2 > hopFromRouter[v] + (capacityRouting.AllowSidewaysHoping ? 1 : 0)) continue;
-                        chain.meterIDS.Add(v);
-                        chain.parentIndices.Add((short)p);
-                        chain.hopValues.Add((short)(chain.hopValues[p] + 1));
-                        meterCNXTable[v].indexChainList = chain.listID;
-                        chain.HasBaseRepeaters |= IsMeterABaseRepeater(v);
-                        ServerLoading[tx]++;
-                        room--;
-                    }
-                }
+                grow(chain, 0);
                 goodMeterChains.Add(chain);
+            }
+            // Sideways links only take the nodes no chain reached forward, so a node another
+            // router hears directly is not drawn one hop deeper onto this one.
+            for (int c = 0; c < goodMeterChains.Count && capacityRouting.AllowSidewaysHoping; c++)
+            {
+                if (c % 100 == 0 && cancelled(c, goodMeterChains.Count)) return false;
+                grow(goodMeterChains[c], 1);
             }
 
             foreach (meterConnectingTable t in meterCNXTable)
@@ -304,6 +307,40 @@ namespace AMeshModel
             outputOfStudy = "\nchains: " + goodMeterChains.Count + "  meters on chains: " + goodMeterChains.Sum(c => c.meterCount())
                 + "  isolated: " + IsolatedPtsList.Count + " (no link " + RF_IsolatedPtsList.Count + ")  failed: " + failedMeters.Count + "\n";
             return true;
+        }
+
+        /// <summary>
+        /// Adds to the chain, strongest links first, the free nodes its members link to that lie
+        /// no more than extra hops deeper than from their nearest router.
+        /// </summary>
+        void grow(simpleMeterChain chain, int extra)
+        {
+            int tx = chain.parentIndices[0];
+            List<int> children = chain.meterIDS.Select(i => 0).ToList();
+            for (int i = 1; i < chain.parentIndices.Count; i++) children[chain.parentIndices[i]]++;
+            for (int p = 0; p < chain.meterIDS.Count && ServerLoading[tx] < capacityRouting.routerLimit; p++)
+            {
+                int u = chain.meterIDS[p];
+                if (chain.hopValues[p] + 1 > capacityRouting.HoppingMax) continue;
+                int room = (IsMeterABaseRepeater(u) ? simpleMeterChain.maxRepeaterCapacity : simpleMeterChain.maxMeterCapacity) - children[p];
+                List<Edgez> lu;
+                if (!links.TryGetValue(u, out lu)) continue;
+                foreach (Edgez e in lu.OrderByDescending(x => x.getPower()))
+                {
+                    int v = other(e, u);
+                    if (room <= 0 || ServerLoading[tx] >= capacityRouting.routerLimit) break;
+                    if (v <= txCount || meterCNXTable[v].indexChainList != -1 || !usable(v)) continue;
+                    if (chain.hopValues[p] + 2 > hopFromRouter[v] + extra) continue;
+                    chain.meterIDS.Add(v);
+                    chain.parentIndices.Add((short)p);
+                    chain.hopValues.Add((short)(chain.hopValues[p] + 1));
+                    children.Add(0);
+                    meterCNXTable[v].indexChainList = chain.listID;
+                    chain.HasBaseRepeaters |= IsMeterABaseRepeater(v);
+                    ServerLoading[tx]++;
+                    room--;
+                }
+            }
         }
 
         /// <summary>
