@@ -203,6 +203,10 @@ namespace FrameHost
     private static void LinkStudyOnProject(string projectDir)
     {
       DataPath.SetProjectDir(projectDir);
+      // The folders the frame makes with every project: the cache, the link rays and the terrain paths.
+      Directory.CreateDirectory(Path.Combine(projectDir, "cache"));
+      Directory.CreateDirectory(Path.Combine(projectDir, "rays", "links"));
+      Directory.CreateDirectory(Path.Combine(projectDir, "trn"));
       ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable();
       ALLATIA.Core.Link.LinkInfoList links = new ALLATIA.Core.Link.LinkInfoList();
       Console.WriteLine("links read " + links.ReadXML() + ": " + links.Count);

@@ -35,43 +35,14 @@ namespace Allatia.Tests.Wrappers
         /// <summary>FrameHost.exe started with the arguments; the steps run on its dialog of type T once it is up. Returns what it printed, with the message boxes it showed.</summary>
         static string FrameHost<T>(Action<T> steps, params string[] args) where T : Form
         {
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                // A message box is noted among what the command printed and closed, so the command ends.
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    Console.WriteLine("message box: " + box.Text);
-                    box.Close();
-                }
-                T dlg = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (dlg != null)
-                {
-                    timer.Stop();
-                    steps(dlg);
-                }
-            };
-            TextWriter console = Console.Out;
-            StringWriter output = new StringWriter();
-            Console.SetOut(output);
-            timer.Start();
-            try
-            {
-                Assembly.Load("FrameHost").GetType("FrameHost.FrameHost").GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
-            }
-            finally
-            {
-                timer.Stop();
-                Console.SetOut(console);
-            }
-            return output.ToString();
+            List<string> messages = new List<string>();
+            string output = Grids.DialogRunner.RunCommand(args, messages, steps == null ? new Action<T>[0] : new[] { steps });
+            return output + string.Concat(messages.Select(m => "message box: " + m + "\n"));
         }
 
         /// <summary>The project: two sites and a 5.8 GHz free-space link between them (project.lnx.xml).</summary>
         string LinkProject()
         {
-            foreach (string sub in new[] { "trn", "cache", "rays/links" })
-                Directory.CreateDirectory(Path.Combine(_Dir, sub));
             DataPath.SetProjectDir(_Dir);
             ALLATIA.Core.Link.LinkInfo link = new ALLATIA.Core.Link.LinkInfo();
             link.First.ID = "TXA"; link.First.Latitude = 40.00; link.First.Longitude = -105.00;
@@ -117,6 +88,7 @@ namespace Allatia.Tests.Wrappers
             string output = FrameHost<global::BraleVio.Studies.Link.LinkStudyDialog>(dlg => dlg.Close(), "link-study", LinkProject());
             Assert.Contains("set up True", output);
             Assert.Contains("kmz True", output);
+            Assert.DoesNotContain("message box", output);
         }
 
         [Fact]
