@@ -335,6 +335,9 @@ namespace SyleRa
         /// </param>
         private void m_GridViewType_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
+            // Cleared for a row entered without the row before being validated (Mono's Rows.Add
+            // moves the current cell off the new row so); FillDataGrid sets it for the new row.
+            this.m_bOnNewRow = false;
             this.FillDataGrid(e.RowIndex);
         }
         #endregion
@@ -667,11 +670,10 @@ namespace SyleRa
         /// </param>
         private void m_GridViewTypeData_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
-            // The flag is only set here. m_GridViewTypeData_RowValidated clears it.
-            if (e.RowIndex == this.m_GridViewTypeData.NewRowIndex)
-            {
-                this._bOnNewDataTypeRow = true;
-            }
+            // The flag is set here, and cleared here too for a row entered without the row before
+            // being validated (Mono's Rows.Add moves the current cell off the new row so).
+            // m_GridViewTypeData_RowValidated clears it.
+            this._bOnNewDataTypeRow = e.RowIndex == this.m_GridViewTypeData.NewRowIndex;
         }
         #endregion
         #region private void m_GridViewTypeData_RowValidating ( object sender, DataGridViewCellCancelEventArgs e )
@@ -802,7 +804,7 @@ namespace SyleRa
 
         private System.Windows.Forms.GroupBox m_GBMaterialType;
         private System.Windows.Forms.Button m_BtnDelType;
-        private System.Windows.Forms.DataGridView m_GridViewType;
+        private Grid_Stuff.RowValidatingDataGridView m_GridViewType;
         private DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn m_dgcRoughness;
         private DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn m_dgcThickness;
         private DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn m_dgcFrequency;
@@ -812,7 +814,7 @@ namespace SyleRa
         private System.Windows.Forms.DataGridViewTextBoxColumn m_dgcTypeName;
         private System.Windows.Forms.GroupBox m_GBMaterialData;
         private System.Windows.Forms.Button m_BtnDelData;
-        private System.Windows.Forms.DataGridView m_GridViewTypeData;
+        private Grid_Stuff.RowValidatingDataGridView m_GridViewTypeData;
         private System.ComponentModel.IContainer components;
         #endregion
 
@@ -848,11 +850,11 @@ namespace SyleRa
             System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle6 = new System.Windows.Forms.DataGridViewCellStyle();
             this.m_GBMaterialType = new System.Windows.Forms.GroupBox();
             this.m_BtnDelType = new System.Windows.Forms.Button();
-            this.m_GridViewType = new System.Windows.Forms.DataGridView();
+            this.m_GridViewType = new Grid_Stuff.RowValidatingDataGridView();
             this.m_dgcTypeName = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.m_dgcRoughness = new DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn();
             this.m_dgcThickness = new DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn();
-            this.m_GridViewTypeData = new System.Windows.Forms.DataGridView();
+            this.m_GridViewTypeData = new Grid_Stuff.RowValidatingDataGridView();
             this.m_dgcFrequency = new DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn();
             this.m_dgcConductivity = new DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn();
             this.m_dgcPermittivity = new DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn();

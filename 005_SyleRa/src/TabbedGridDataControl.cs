@@ -89,7 +89,7 @@ namespace SyleRa
 			m_GridInfos.Add(gridInfo);
 
             TabPage page = new TabPage(tabName);
-			System.Windows.Forms.DataGridView grid = new System.Windows.Forms.DataGridView();
+			System.Windows.Forms.DataGridView grid = new Grid_Stuff.RowValidatingDataGridView();
 
 			// Default the sizes to those of the first tab, if there is one.
 			System.Drawing.Size firstPageSize = new System.Drawing.Size();

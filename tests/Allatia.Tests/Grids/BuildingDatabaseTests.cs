@@ -51,6 +51,38 @@ namespace Allatia.Tests.Grids
             Assert.Equal(new[] { "MATERIAL,Wall,Concrete,0.01,0.35", "DATA,900,10,6,12" }, File.ReadAllLines(walls));
         }
 
+        private static void TypeRow(DataGridView grid, params string[] texts)
+        {
+            int row = grid.NewRowIndex;
+            for (int col = 0; col < texts.Length; col++)
+            {
+                grid.CurrentCell = grid.Rows[row].Cells[col];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = texts[col];
+            }
+        }
+
+        [Fact]
+        public void AWallTypeAndItsDataRowTypedIntoTheGridsAreSaved()
+        {
+            string walls = MaterialFile(DialogRunner.TempDir(), "MATERIAL,Wall,Concrete,0.01,0.2", "DATA,900,10,6,12");
+            ObstacleMaterialTypeDlg materials = new ObstacleMaterialTypeDlg(walls);
+            DialogRunner.Run(materials, () =>
+            {
+                DataGridView types = DialogRunner.Find<DataGridView>(materials, "m_GridViewType");
+                DataGridView data = DialogRunner.Find<DataGridView>(materials, "m_GridViewTypeData");
+                types.Focus();
+                TypeRow(types, "Brick", "0.05", "0.3");
+                data.Focus();
+                TypeRow(data, "2400", "20", "4.5", "9");
+                Button ok = DialogRunner.Find<Button>(materials, "m_BtnOK");
+                ok.Focus();
+                ok.PerformClick();
+            });
+
+            Assert.Equal(new[] { "MATERIAL,Wall,Concrete,0.01,0.2", "DATA,900,10,6,12", "MATERIAL,Wall,Brick,0.05,0.3", "DATA,2400,20,4.5,9" }, File.ReadAllLines(walls));
+        }
+
         [Fact]
         public void AWallTypeWithoutDataIsReportedAndTheFileIsNotWritten()
         {

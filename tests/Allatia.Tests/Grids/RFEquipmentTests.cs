@@ -35,5 +35,48 @@ namespace Allatia.Tests.Grids
 
             Assert.Equal(new[] { "'TX-100','A',40,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
         }
+
+        [Fact]
+        public void AnEditedAndATypedTransmitterAreSaved()
+        {
+            string dir = DialogRunner.TempDir();
+            string tx = Path.Combine(dir, "tx.lst");
+            File.WriteAllLines(tx, new[] { "'TX-100','A',40,10,0" });
+            foreach (string name in new[] { "rx.lst", "mobile.lst", "antenna.lst" })
+            {
+                File.WriteAllText(Path.Combine(dir, name), "");
+            }
+            RFEquipmentDlg dlg = new RFEquipmentDlg();
+            dlg.TransmitterFile = tx;
+            dlg.ReceiverFile = Path.Combine(dir, "rx.lst");
+            dlg.MobileFile = Path.Combine(dir, "mobile.lst");
+            dlg.AntennaFile = Path.Combine(dir, "antenna.lst");
+
+            DialogRunner.Run(dlg, () =>
+            {
+                DataGridView grid = DialogRunner.Find<DataGridView>(dlg, "dataGridTransmitters");
+                grid.Focus();
+                int row = 0;
+                foreach (string[] texts in new[] { new[] { null, null, "45" }, new[] { "TX-200", "B", "43.5", "13", "7" } })
+                {
+                    for (int col = 0; col < texts.Length; col++)
+                    {
+                        if (texts[col] != null)
+                        {
+                            grid.CurrentCell = grid.Rows[row].Cells[col];
+                            grid.BeginEdit(true);
+                            grid.EditingControl.Text = texts[col];
+                        }
+                    }
+                    row = grid.NewRowIndex;
+                }
+                Button save = DialogRunner.Find<Button>(dlg, "m_BtnSave");
+                save.Focus();
+                save.PerformClick();
+                dlg.Close();
+            });
+
+            Assert.Equal(new[] { "'TX-100','A',45,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
+        }
     }
 }
