@@ -69,6 +69,7 @@ namespace BraleVio
 		private List<string> readOnlyString2 = new List<string>();
 		private System.Windows.Forms.DataGridView dataGridView1;
 		private string fileName = null;
+		private bool updating = false;
 		/// <summary>
 		/// Required designer variable.
 		/// </summary>
@@ -130,9 +131,21 @@ namespace BraleVio
 		private void dataGridView1_CellValueChanged(object sender, DataGridViewCellEventArgs e)
 		{
             Console.WriteLine(e);
+			// The cells the recomputation sets raise this again; Mono raises it for every value
+			// set, equal or not, so only the edit itself recomputes.
+			if (updating)
+				return;
+			updating = true;
 			// Recomputes only the edited column; updateAll is what refreshes all five area types.
-			updateStaticVariable();
-			updateDynamicVariable(e.ColumnIndex, e.RowIndex);
+			try
+			{
+				updateStaticVariable();
+				updateDynamicVariable(e.ColumnIndex, e.RowIndex);
+			}
+			finally
+			{
+				updating = false;
+			}
 		}
 
         public double log10(double v)
@@ -635,6 +648,10 @@ namespace BraleVio
 				dataRow0[1] = varDic[key];
 				dataTable.Rows.Add(dataRow0);
 			}
+			// Mono's grid takes the columns and rows added to its table since it was bound only
+			// once it is shown; bound again, it has them now, as on .NET.
+			dataGridView1.DataSource = null;
+			dataGridView1.DataSource = dataTable;
 			// Sorting a column would reorder the grid rows, and every row constant would then
 			// point at the wrong quantity.
 			for(int index = 0; index < dataGridView1.Columns.Count; index ++)
