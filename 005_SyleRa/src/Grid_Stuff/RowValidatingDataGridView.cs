@@ -49,7 +49,7 @@ namespace SyleRa.Grid_Stuff
 		{
 			// Mono's EndEdit of a typed-into new row moves the current cell itself, so the edit is
 			// ended before the row left is known.
-			if (s_OnMono && IsCurrentCellInEditMode && !EndEdit())
+			if (s_OnMono && rowIndex >= 0 && IsCurrentCellInEditMode && !EndEdit())
 				return false;
 			if (s_OnMono && rowIndex >= 0 && CurrentCellAddress.Y >= 0 && rowIndex != CurrentCellAddress.Y && !ValidateCurrentRow())
 				return false;
