@@ -12,7 +12,7 @@ using ALLATIA.Core.Traffic;
 
 namespace BraleVio.Network_Design_Analysis.Traffic
 {
-  public class TrafficDefinitionsDataGrid : DataGridView
+  public class TrafficDefinitionsDataGrid : SyleRa.Grid_Stuff.RowValidatingDataGridView
   {
     #region Constructors
 
