@@ -8,11 +8,11 @@ namespace Allatia.Tests.Grids
 
     public class RFEquipmentTests
     {
-        [Fact]
-        public void AnAddedTransmitterIsSavedToTheTransmitterList()
+        /// <summary>The equipment dialog on a transmitter list holding TX-100 and empty other lists.</summary>
+        static RFEquipmentDlg Dialog(out string tx)
         {
             string dir = DialogRunner.TempDir();
-            string tx = Path.Combine(dir, "tx.lst");
+            tx = Path.Combine(dir, "tx.lst");
             File.WriteAllLines(tx, new[] { "'TX-100','A',40,10,0" });
             foreach (string name in new[] { "rx.lst", "mobile.lst", "antenna.lst" })
             {
@@ -23,6 +23,14 @@ namespace Allatia.Tests.Grids
             dlg.ReceiverFile = Path.Combine(dir, "rx.lst");
             dlg.MobileFile = Path.Combine(dir, "mobile.lst");
             dlg.AntennaFile = Path.Combine(dir, "antenna.lst");
+            return dlg;
+        }
+
+        [Fact]
+        public void AnAddedTransmitterIsSavedToTheTransmitterList()
+        {
+            string tx;
+            RFEquipmentDlg dlg = Dialog(out tx);
 
             DialogRunner.Run(dlg, () =>
             {
@@ -39,18 +47,8 @@ namespace Allatia.Tests.Grids
         [Fact]
         public void AnEditedAndATypedTransmitterAreSaved()
         {
-            string dir = DialogRunner.TempDir();
-            string tx = Path.Combine(dir, "tx.lst");
-            File.WriteAllLines(tx, new[] { "'TX-100','A',40,10,0" });
-            foreach (string name in new[] { "rx.lst", "mobile.lst", "antenna.lst" })
-            {
-                File.WriteAllText(Path.Combine(dir, name), "");
-            }
-            RFEquipmentDlg dlg = new RFEquipmentDlg();
-            dlg.TransmitterFile = tx;
-            dlg.ReceiverFile = Path.Combine(dir, "rx.lst");
-            dlg.MobileFile = Path.Combine(dir, "mobile.lst");
-            dlg.AntennaFile = Path.Combine(dir, "antenna.lst");
+            string tx;
+            RFEquipmentDlg dlg = Dialog(out tx);
 
             DialogRunner.Run(dlg, () =>
             {
