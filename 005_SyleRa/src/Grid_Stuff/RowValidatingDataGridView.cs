@@ -47,6 +47,11 @@ namespace SyleRa.Grid_Stuff
 
 		protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
 		{
+			// Mono's EndEdit makes the new row a row even when nothing was typed in it; .NET leaves
+			// it the new row, so here such an edit is cancelled.
+			if (s_OnMono && IsCurrentCellInEditMode && CurrentCellAddress.Y == NewRowIndex && !IsCurrentRowDirty
+				&& Equals(CurrentCell.EditedFormattedValue, CurrentCell.FormattedValue))
+				CancelEdit();
 			// Mono's EndEdit of a typed-into new row moves the current cell itself, so the edit is
 			// ended before the row left is known.
 			if (s_OnMono && rowIndex >= 0 && IsCurrentCellInEditMode && !EndEdit())
@@ -67,8 +72,9 @@ namespace SyleRa.Grid_Stuff
 
 		protected override void OnRowEnter(DataGridViewCellEventArgs e)
 		{
-			// Mono raises RowEnter on every move of the current cell; .NET only when the row changes.
-			if (s_OnMono && e.RowIndex == m_iRowBefore)
+			// Mono raises RowEnter on every move of the current cell, and on those its rebinding makes
+			// in an unfocused unbound grid; .NET only when the row changes.
+			if (s_OnMono && (e.RowIndex == m_iRowBefore || !ContainsFocus))
 				return;
 			base.OnRowEnter(e);
 		}

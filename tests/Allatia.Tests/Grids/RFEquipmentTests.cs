@@ -1,4 +1,5 @@
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -75,6 +76,60 @@ namespace Allatia.Tests.Grids
             });
 
             Assert.Equal(new[] { "'TX-100','A',45,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
+        }
+
+        [Fact]
+        public void DirectoryBrowseRowsOnAnEmptyAntennaTabAreSavedAsTyped()
+        {
+            string tx;
+            RFEquipmentDlg dlg = Dialog(out tx);
+            string patterns = DialogRunner.TempDir();
+            File.WriteAllText(Path.Combine(patterns, "a.pat"), "");
+            File.WriteAllText(Path.Combine(patterns, "b.pat"), "");
+
+            DialogRunner.Run(dlg, () =>
+            {
+                TabbedGridDataControl tabs = DialogRunner.Find<TabbedGridDataControl>(dlg, "m_TabbedGridControl");
+                DataGridView grid = DialogRunner.Find<DataGridView>(dlg, "dataGridAntenna");
+                tabs.SetCurTab(3);
+                grid.Focus();
+                // The folder dialog opens on the pattern folder and is accepted as the user would.
+                ((FolderBrowserDialog)typeof(RFEquipmentDlg).GetField("m_DlgFolderBrowse", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).SelectedPath = patterns;
+                Timer accept = new Timer();
+                accept.Interval = 200;
+                accept.Tick += (s, e) =>
+                {
+                    foreach (Form form in Application.OpenForms)
+                    {
+                        if (form != dlg && form.AcceptButton != null)
+                        {
+                            accept.Stop();
+                            form.AcceptButton.PerformClick();
+                            return;
+                        }
+                    }
+                };
+                accept.Start();
+                Button browse = DialogRunner.Find<Button>(dlg, "m_BtnBrowseForDir");
+                browse.Focus();
+                browse.PerformClick();
+                for (int row = 0; row < 2; row++)
+                {
+                    for (int col = 2; col < 4; col++)
+                    {
+                        grid.CurrentCell = grid.Rows[row].Cells[col];
+                        grid.BeginEdit(true);
+                        grid.EditingControl.Text = col + "" + row;
+                    }
+                }
+                Button save = DialogRunner.Find<Button>(dlg, "m_BtnSave");
+                save.Focus();
+                save.PerformClick();
+                dlg.Close();
+            });
+
+            Assert.Equal(new[] { "'','" + Path.Combine(patterns, "a.pat") + "',20,30", "'','" + Path.Combine(patterns, "b.pat") + "',21,31" },
+                File.ReadAllLines(Path.Combine(Path.GetDirectoryName(tx), "antenna.lst")));
         }
     }
 }
