@@ -272,8 +272,9 @@ namespace SyleRa
 			if ( grid == null )
 				return;
 
-            // Skip the "new" row that appears in the data grid view in edit mode.
-            if (grid.CurrentRow != null && grid.CurrentRow.IsNewRow)
+            // Skip the "new" row that appears in the data grid view in edit mode; a row AddNewRow
+            // added is taken even while the "new" row is current.
+            if (e != null && grid.CurrentRow != null && grid.CurrentRow.IsNewRow)
 			{
 				m_bOnNewRow = false;
 				return;

@@ -47,11 +47,7 @@ namespace SyleRa.Grid_Stuff
 
 		protected override bool SetCurrentCellAddressCore(int columnIndex, int rowIndex, bool setAnchorCellAddress, bool validateCurrentCell, bool throughMouseClick)
 		{
-			// Mono's EndEdit makes the new row a row even when nothing was typed in it; .NET leaves
-			// it the new row, so here such an edit is cancelled.
-			if (s_OnMono && IsCurrentCellInEditMode && CurrentCellAddress.Y == NewRowIndex && !IsCurrentRowDirty
-				&& Equals(CurrentCell.EditedFormattedValue, CurrentCell.FormattedValue))
-				CancelEdit();
+			CancelUntypedNewRowEdit();
 			// Mono's EndEdit of a typed-into new row moves the current cell itself, so the edit is
 			// ended before the row left is known.
 			if (s_OnMono && rowIndex >= 0 && IsCurrentCellInEditMode && !EndEdit())
@@ -79,6 +75,12 @@ namespace SyleRa.Grid_Stuff
 			base.OnRowEnter(e);
 		}
 
+		protected override void OnLeave(EventArgs e)
+		{
+			CancelUntypedNewRowEdit();
+			base.OnLeave(e);
+		}
+
 		protected override void OnValidating(CancelEventArgs e)
 		{
 			if (s_OnMono && CurrentCellAddress.Y >= 0 && !ValidateCurrentRow())
@@ -87,6 +89,17 @@ namespace SyleRa.Grid_Stuff
 				return;
 			}
 			base.OnValidating(e);
+		}
+
+		/// <summary>
+		/// Cancels an edit of the new row in which nothing was typed: Mono's EndEdit makes the new
+		/// row a row even then; .NET leaves it the new row.
+		/// </summary>
+		private void CancelUntypedNewRowEdit()
+		{
+			if (s_OnMono && IsCurrentCellInEditMode && CurrentCellAddress.Y == NewRowIndex && !IsCurrentRowDirty
+				&& Equals(CurrentCell.EditedFormattedValue, CurrentCell.FormattedValue))
+				CancelEdit();
 		}
 
 		/// <summary>

@@ -93,6 +93,8 @@ namespace Allatia.Tests.Grids
                 DataGridView grid = DialogRunner.Find<DataGridView>(dlg, "dataGridAntenna");
                 tabs.SetCurTab(3);
                 grid.Focus();
+                grid.CurrentCell = grid.Rows[0].Cells[0];
+                grid.BeginEdit(true);
                 // The folder dialog opens on the pattern folder and is accepted as the user would.
                 ((FolderBrowserDialog)typeof(RFEquipmentDlg).GetField("m_DlgFolderBrowse", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg)).SelectedPath = patterns;
                 Timer accept = new Timer();
