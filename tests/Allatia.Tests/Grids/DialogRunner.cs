@@ -35,6 +35,8 @@ namespace Allatia.Tests.Grids
         {
             int next = 0;
             bool running = false;
+            // Only a form the command opens is its dialog (another test's window may still be open).
+            List<Form> before = new List<Form>(Application.OpenForms.Cast());
             Timer closer = new Timer();
             closer.Interval = 100;
             closer.Tick += (s, e) =>
@@ -42,7 +44,7 @@ namespace Allatia.Tests.Grids
                 CloseMessageBoxes(messages);
                 foreach (Form form in new List<Form>(Application.OpenForms.Cast()))
                 {
-                    if (!running && next < steps.Length && form is T && form.Visible)
+                    if (!running && next < steps.Length && form is T && form.Visible && !before.Contains(form))
                     {
                         running = true;
                         Action<T> step = steps[next++];
