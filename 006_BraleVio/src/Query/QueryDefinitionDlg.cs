@@ -411,6 +411,9 @@ namespace BraleVio.Query
             _TerrainResultsCtl.TxDataList = null;
             _TerrainResultsCtl.UpdateComponentsSizePos();
             Controls.Add(_TerrainResultsCtl);
+            // Area is checked at start, so the other four start hidden: under Mono the form's font scaling
+            // moves the designer's area control down but not these, whose tops showed above it.
+            _MptStudyResultsCtl.Visible = _RouteStudyResultsCtl.Visible = _ClutterResultsCtl.Visible = _TerrainResultsCtl.Visible = false;
 
             if (_hasDPIChange)
             {
@@ -541,6 +544,12 @@ namespace BraleVio.Query
             {
                 _gbPrint.Text = "Print: " + _PrintDocument.DefaultPageSettings.PrinterSettings.PrinterName;
             }
+
+            // Mono stacks the results controls above the Run Query, Save Text and Print buttons before
+            // them in Controls; bringing the last control to the front once per control restacks them
+            // all in the order of Controls, as on .NET.
+            for (int i = 0; i < Controls.Count; i++)
+                Controls[Controls.Count - 1].BringToFront();
         }
         #endregion
 

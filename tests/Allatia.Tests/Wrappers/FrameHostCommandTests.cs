@@ -132,5 +132,36 @@ namespace Allatia.Tests.Wrappers
             Assert.Contains("Total query area: 3.750 km^2", text);
             Assert.Contains(" >= -65.00            :    80.000%      3.000 km^2", text);
         }
+
+        [Fact]
+        public void B1_QueryShowsItsRunButtonAboveTheResults()
+        {
+            string a = Hybrid.MxxFiles.Write(_Dir, "a.mxx", "SiteA", c => -60 - c);
+            string levels = Path.Combine(_Dir, "levels.xml");
+            File.WriteAllText(levels, "<ColorMapData><ColorMap><ColorMapEntry val='-65' r='0' g='255' b='0' symbol='SOLID'/><ColorMapEntry val='-75' r='255' g='0' b='0' symbol='SOLID'/></ColorMap></ColorMapData>");
+
+            // The dark pixels (caption and edges) of Run Query on the screen and as the button paints itself.
+            int[] dark = new int[2];
+            Grids.DialogRunner.RunCommand<global::BraleVio.Query.QueryDefinitionDlg>(new[] { "query", _Dir, "0", levels, "1", a }, null,
+                dlg => dlg.Refresh(), dlg => dlg.Refresh(), dlg => dlg.Refresh(), dlg =>
+            {
+                Button run = (Button)typeof(global::BraleVio.Query.QueryDefinitionDlg).GetField("_btnRun", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+                System.Drawing.Rectangle onScreen = run.RectangleToScreen(run.ClientRectangle);
+                System.Drawing.Bitmap[] images = { new System.Drawing.Bitmap(onScreen.Width, onScreen.Height), new System.Drawing.Bitmap(onScreen.Width, onScreen.Height) };
+                using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(images[0]))
+                {
+                    g.CopyFromScreen(onScreen.Location, System.Drawing.Point.Empty, onScreen.Size);
+                }
+                run.DrawToBitmap(images[1], new System.Drawing.Rectangle(System.Drawing.Point.Empty, onScreen.Size));
+                for (int i = 0; i < 2; i++)
+                    for (int x = 0; x < onScreen.Width; x++)
+                        for (int y = 0; y < onScreen.Height; y++)
+                            if (images[i].GetPixel(x, y).GetBrightness() < 0.5f)
+                                dark[i]++;
+                dlg.DialogResult = DialogResult.Cancel;
+            });
+            // No results control covers the button (text drawn on screen and on a bitmap differs in its edges only).
+            Assert.InRange(dark[0], dark[1] * 9 / 10, dark[1] * 11 / 10);
+        }
     }
 }
