@@ -27,6 +27,23 @@ namespace Allatia.Tests.Grids
             return dlg;
         }
 
+        /// <summary>Types the text into the cell as the user would: the cell made current, then its editor.</summary>
+        static void TypeInto(DataGridView grid, int row, int col, string text)
+        {
+            grid.CurrentCell = grid.Rows[row].Cells[col];
+            grid.BeginEdit(true);
+            grid.EditingControl.Text = text;
+        }
+
+        /// <summary>Save, with the focus on it as after a click, then the dialog closed.</summary>
+        static void SaveAndClose(RFEquipmentDlg dlg)
+        {
+            Button save = DialogRunner.Find<Button>(dlg, "m_BtnSave");
+            save.Focus();
+            save.PerformClick();
+            dlg.Close();
+        }
+
         [Fact]
         public void AnAddedTransmitterIsSavedToTheTransmitterList()
         {
@@ -62,17 +79,12 @@ namespace Allatia.Tests.Grids
                     {
                         if (texts[col] != null)
                         {
-                            grid.CurrentCell = grid.Rows[row].Cells[col];
-                            grid.BeginEdit(true);
-                            grid.EditingControl.Text = texts[col];
+                            TypeInto(grid, row, col, texts[col]);
                         }
                     }
                     row = grid.NewRowIndex;
                 }
-                Button save = DialogRunner.Find<Button>(dlg, "m_BtnSave");
-                save.Focus();
-                save.PerformClick();
-                dlg.Close();
+                SaveAndClose(dlg);
             });
 
             Assert.Equal(new[] { "'TX-100','A',45,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
@@ -119,15 +131,10 @@ namespace Allatia.Tests.Grids
                 {
                     for (int col = 2; col < 4; col++)
                     {
-                        grid.CurrentCell = grid.Rows[row].Cells[col];
-                        grid.BeginEdit(true);
-                        grid.EditingControl.Text = col + "" + row;
+                        TypeInto(grid, row, col, col + "" + row);
                     }
                 }
-                Button save = DialogRunner.Find<Button>(dlg, "m_BtnSave");
-                save.Focus();
-                save.PerformClick();
-                dlg.Close();
+                SaveAndClose(dlg);
             });
 
             Assert.Equal(new[] { "'','" + Path.Combine(patterns, "a.pat") + "',20,30", "'','" + Path.Combine(patterns, "b.pat") + "',21,31" },
