@@ -42,6 +42,9 @@ namespace Allatia.Tests.BraleVio
             Assert.Equal("-122.680000,45.500000,30.00", first[0]);
             Assert.Equal("1", placemarks[0].Descendants(ns + "extrude").Single().Value);
             Assert.EndsWith(",12.00", placemarks[1].Descendants(ns + "coordinates").Single().Value.Trim());
+            string lowerStyle = placemarks[1].Element(ns + "styleUrl").Value.TrimStart('#');
+            XElement blue = doc.Descendants(ns + "Style").Single(s => (string)s.Attribute("id") == lowerStyle);
+            Assert.Equal("FFFF0000", blue.Element(ns + "PolyStyle").Element(ns + "color").Value);
             Directory.Delete(dir, true);
         }
     }

@@ -388,9 +388,9 @@ namespace BraleVio.Buildings.MCSToKML
             for (int i = 0; i < colorMap.Count(); i++)
             {
                 ALLATIAColorMapEntry colorMapEntry = colorMap.get(i);
-                // The last entry gets a fixed id only when there are at least three entries.
-                // Otherwise it is named by its value like the rest.
-                if (i > 1 && i == lastPos)
+                // The last entry gets the fixed id that WriteKMLStyleBasedOnHeight gives every
+                // height below the next-to-last value, whatever the number of entries.
+                if (i == lastPos)
                 {
                     sw.WriteLine("<Style id=\"LastColorMapStyle\">");
                 }
