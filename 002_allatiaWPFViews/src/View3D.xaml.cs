@@ -323,7 +323,7 @@ namespace allatia.WPFViews
                             double x2 = (wallData.Point2.X - modelCtrX) * xMult;
                             double y2 = (wallData.Point2.Y - modelCtrY) * yMult;
                             myModel3DGroup.Children.Add(Wall(new Point3D(x1 - zTrans, -baseHt, -y1 + horizontalOffset), new Point3D(x2 - zTrans, -baseHt, -y2 + horizontalOffset), wallData.BaseHt, wallData.TopHt, "Wall test", 1, 0.0, 0.02, alpha));
-                            myModel3DGroup.Children.Add(Line(new Point3D(x1 - zTrans, -wallData.TopHt, -y1 + horizontalOffset), new Point3D(x2 - zTrans, -wallData.TopHt, -y2 + horizontalOffset), 0.03, alpha));
+                            myModel3DGroup.Children.Add(Line(new Point3D(x1 - zTrans, -(baseHt + wallData.TopHt), -y1 + horizontalOffset), new Point3D(x2 - zTrans, -(baseHt + wallData.TopHt), -y2 + horizontalOffset), 0.03, alpha));
                         }
                     }
                 }
