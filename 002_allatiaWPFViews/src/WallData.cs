@@ -78,14 +78,14 @@ namespace allatia.WPFViews
             // baseHt, 6 is topHt and 7 is ordNum.
             string[] splitJsonLines = jsonString.Split(',');
 
-            if (jsonString.Length < 8)
+            if (splitJsonLines.Length < 8)
                 return null;
 
-            // The X value follows "(" in one piece, and the Y value comes before ")" in the next.
+            // The X value follows "(" or the opening quote in one piece, and the Y value comes before ")" or the closing quote in the next.
             // For example, "(1492" and " 1327)" give the point (1492, 1327).
-            int ndx = splitJsonLines[1].IndexOf("(");
+            int ndx = splitJsonLines[1].LastIndexOfAny(new[] { '(', '"' });
             string leftChars = splitJsonLines[1].Substring(ndx+1);
-            ndx = splitJsonLines[2].IndexOf(")");
+            ndx = splitJsonLines[2].IndexOfAny(new[] { ')', '"' });
             string rightChars = splitJsonLines[2].Substring(0, ndx);
 
             double sidePt1 = 0.0;
@@ -97,9 +97,9 @@ namespace allatia.WPFViews
 
             Point pt1 = new Point(sidePt1, sidePt2);
 
-            ndx = splitJsonLines[3].IndexOf("(");
+            ndx = splitJsonLines[3].LastIndexOfAny(new[] { '(', '"' });
             leftChars = splitJsonLines[3].Substring(ndx + 1);
-            ndx = splitJsonLines[4].IndexOf(")");
+            ndx = splitJsonLines[4].IndexOfAny(new[] { ')', '"' });
             rightChars = splitJsonLines[4].Substring(0, ndx);
 
             double.TryParse(leftChars, out sidePt1);
@@ -111,7 +111,7 @@ namespace allatia.WPFViews
             // Adding 2 skips the colon and the space that follows it.
             string valStr = splitJsonLines[5].Substring (ndx + 2);
             double baseHt = 0.0;
-            double.TryParse(valStr, out baseHt);
+            double.TryParse(valStr.Trim('"'), out baseHt);
 
             ndx = splitJsonLines[6].IndexOf(":");
             valStr = splitJsonLines[6].Substring(ndx + 2);
