@@ -179,9 +179,9 @@ namespace ALLATIA.Core
                     string orientAngleStr = node.ChildNodes[0].Attributes[2].Value.ToString();
                     double orientAngle = -1;
                     double.TryParse(orientAngleStr, out orientAngle);
-                    // Negative angles are rejected, so for example -45 fails the whole read; after
-                    // that the style flag and colour are not read.
-                    if (orientAngle > -1)
+                    // Negative angles such as -45 are accepted; only NaN fails the whole read, and
+                    // after that the style flag and colour are not read.
+                    if (!double.IsNaN(orientAngle))
                     {
                         OrientationAngle = orientAngle;
                     }
