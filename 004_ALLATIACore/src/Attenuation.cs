@@ -79,9 +79,9 @@ namespace ALLATIA.Core
                 return false;
             }
 
-            okay &= double.TryParse(nums[0], out height);
-            okay &= double.TryParse(nums[1], out traffic_density);
-            okay &= double.TryParse(nums[2], out fade_std_dev);
+            okay &= double.TryParse(nums[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out height);
+            okay &= double.TryParse(nums[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out traffic_density);
+            okay &= double.TryParse(nums[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out fade_std_dev);
             if (nums.Length > 3)
             {
                 okay &= int.TryParse(nums[3], out multipath_lambda);
@@ -93,7 +93,7 @@ namespace ALLATIA.Core
 		public override string ToString()
 		{
 			// Numbers are written with invariant culture so the decimal point is never a comma
-			// that would break the split; Read parses them with the current culture.
+			// that would break the split; Read parses them with invariant culture as well.
 			var output = code.ToString() + ", '" + label + "', " + height.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + traffic_density.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + fade_std_dev.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + multipath_lambda;
 			return output;
 		}
