@@ -120,8 +120,8 @@ namespace AutoRouterPlacement
         }
 
         /// <summary>
-        /// Copy constructor. It does not copy targetType, useOnlyActiveForInstalled or
-        /// installedTxGroup, so those keep their defaults in the copy.
+        /// Copy constructor. It also copies targetType, useOnlyActiveForInstalled and
+        /// installedTxGroup, so the copy reports the same target group.
         /// </summary>
         public AutoPlacement(AutoPlacement rhs)
         {
@@ -141,6 +141,9 @@ namespace AutoRouterPlacement
             includeInstalledInCreatedGroup = rhs.includeInstalledInCreatedGroup;
             includeUnselected = rhs.includeUnselected;
             useInstalled = rhs.useInstalled;
+            targetType = rhs.targetType;
+            installedTxGroup = rhs.installedTxGroup;
+            useOnlyActiveForInstalled = rhs.useOnlyActiveForInstalled;
             // Nested settings get fresh objects so edits to the copy do not change rhs.
             snap  = new SnapStuff(rhs.snap);
             defaultCPE = new DefaultCPE(rhs.defaultCPE);
