@@ -2,6 +2,7 @@ using System;
 using ALLATIA.Util;
 using System.Collections.Generic;
 using System.IO;
+using System.Globalization;
 
 namespace ALLATIA.Core.CPE
 {
@@ -170,16 +171,16 @@ namespace ALLATIA.Core.CPE
             // Each precision band forces one decimal and allows up to digs-1 extra. For example
             // toD(2.5, 7, 3) gives "  2.5," since "0.0##" drops trailing zeros.
             if (digs == 1)
-                os = string.Format("{0:0.0}", d);
+                os = string.Format(CultureInfo.InvariantCulture, "{0:0.0}", d);
             if (digs == 2)
-                os = string.Format("{0:0.0#}", d);
+                os = string.Format(CultureInfo.InvariantCulture, "{0:0.0#}", d);
             if (digs == 3)
-                os = string.Format("{0:0.0##}", d);
+                os = string.Format(CultureInfo.InvariantCulture, "{0:0.0##}", d);
             if (digs == 4)
-                os = string.Format("{0:0.0###}", d);
+                os = string.Format(CultureInfo.InvariantCulture, "{0:0.0###}", d);
             // Any digs value of 0 or below matches no band and leaves the field as blanks only.
             if (digs > 4)
-                os = string.Format("{0:0.0######}", d);
+                os = string.Format(CultureInfo.InvariantCulture, "{0:0.0######}", d);
 
             // PadLeft only widens; a value longer than wide keeps its full length, so columns
             // align only while values fit.
@@ -330,8 +331,8 @@ namespace ALLATIA.Core.CPE
             CustomerTerminalData ct = new CustomerTerminalData();            
             {
                 int err = 0;
-                // Rows with fewer than 20 columns are skipped and come back with ok false.
-                if (s.Length >= 20)
+                // Rows with fewer than 30 columns are skipped and come back with ok false.
+                if (s.Length >= 30)
                 {
                     ct.TerminalSerialNo_ = s[0];
                     ct.LockStatus_ = ParseLockStatus(s[1]);
@@ -359,8 +360,7 @@ namespace ALLATIA.Core.CPE
                     // Column 19 is not read here; it holds the polarisation text, which is never
                     // parsed.
                     ct.Type = getIntVal(18, s, ref err); // TypeIndex
-                    // Index 20 is read although the length check only guarantees 20 columns, so
-                    // this needs at least 21.
+                    // Indexes 20 to 29 are covered by the length check above.
                     getDoubleVal(20, s, ref err);                    
                     ct.TransmitChannel_ = (uint)getIntVal(21, s, ref err);
                     ct.ReceiveChannel_ = (uint)getIntVal(22, s, ref err);
@@ -439,8 +439,8 @@ namespace ALLATIA.Core.CPE
         private static double getDoubleVal(int index, string[] splits, ref int err)
         {
             double retVal = 0.0;
-            // Parses with the current culture, so the file's decimal separator must match it.
-            bool ok = Double.TryParse(splits[index], out retVal);
+            // Parses with the invariant culture, so the file's decimal separator is always a point.
+            bool ok = Double.TryParse(splits[index], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out retVal);
             if (!ok)
                 err++;
             return retVal;
