@@ -338,10 +338,19 @@ namespace ALLATIA.Core.CPE.Group
 		public override bool UpdateXML(XmlNode node)
 		{
 			bool retVal = base.UpdateXML(node);
-			// The group node is emptied after the base update, so the CPE_ID children are rebuilt
-			// from m_Inner each time.
-			node.RemoveAll();
-			retVal = retVal ? AddCPEGroupInfos(node) : retVal;
+			// The group node's children are removed after the base update, so the CPE_ID children
+			// are rebuilt from m_Inner each time.
+			while (node.HasChildNodes)
+				node.RemoveChild(node.FirstChild);
+			if (retVal)
+			{
+				foreach (CPEGroupInfo info in m_Inner)
+				{
+					XmlNode stationNode = node.OwnerDocument.CreateNode(XmlNodeType.Element, "CPE_ID", null);
+					AddXMLAttribute(stationNode, "id", info.ID);
+					node.AppendChild(stationNode);
+				}
+			}
 
 			return retVal;
 		}
