@@ -290,9 +290,11 @@ namespace ALLATIA.Core.CPE.Group
 			    return false;
             string szSize = groupAttribute.Value.ToString();
             int iSize = int.Parse(szSize);
-			// The size is only checked for presence, then the node is emptied and all groups are
-			// written again.
+			// The size is only checked for presence, then the node is emptied, the size is set to
+			// the number of groups and all groups are written again.
 			cpeGroupsNode.RemoveAll();
+			groupAttribute.Value = this.Count.ToString();
+			cpeGroupsNode.Attributes.Append(groupAttribute);
 
 			foreach (CPEGroup cpeGroup in this)
 				retVal = retVal ? cpeGroup.WriteXML(cpeGroupsNode) : retVal;
