@@ -259,10 +259,10 @@ namespace ALLATIA.Core.Cache
         }
         new public string ToCRCString()
         {
-            // Every vertical transmitter gives the same string, "v", and therefore the same CRC
-            // whatever its position or frequency.
+            // Vertical transmitters start with "v" and horizontal ones with "h", followed by the
+            // same model, frequency, spacing and position fields.
             if (polisV)
-                return "v";
+                return "v" + propNoCRC.ToString() + this.frequency.ToString("f6") + this.spacing.ToString("f3") + base.ToCRCString();
             return "h" + propNoCRC.ToString() + this.frequency.ToString("f6") + this.spacing.ToString("f3") + base.ToCRCString();
         }
         new public uint getCRC()
@@ -857,9 +857,9 @@ namespace ALLATIA.Core.Cache
                 propIndex = _propIndex;
                 spaceKM = _spaceKM;
                 maxKM = _maxKM;
+                use_building_db_for_height_lookup = useBuildingHeight;
 
-                // The elevation uses the old building flag. The new useBuildingHeight is never
-                // stored, so this condition stays true on every later call.
+                // The elevation uses the building flag just stored from useBuildingHeight.
                 double elevation = CacheHolder.GetTerrainElevation(p1.latitude, p1.longitude, use_building_db_for_height_lookup);
                 PolarizationAxisType polaxistype = PolarizationAxisType.Vertical;
                 txSpec = new allatia.propModel.TxSpec(p1.latitude, p1.longitude, elevation, height1, maxKM, freq, polaxistype);
