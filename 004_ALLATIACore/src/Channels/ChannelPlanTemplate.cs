@@ -126,9 +126,8 @@ namespace ALLATIA.Core.Channels
                 throw new CPTException(CPTExceptionEnum.VersionLinesCorrupt, "cpt file: " + fileName + " incorrect value, number of groups must be divisible by the frequency reuse.");
             }
 
-            // This parses the first field of line 2 again, so the row count equals the group
-            // count.
-            ll1 = tlist[0].Trim();
+            // This parses the third field of line 2, which is the row count.
+            ll1 = tlist[2].Trim();
             int reclist = -1;
             bresult = Int32.TryParse(ll1, out reclist);
             if (!bresult)
@@ -355,7 +354,7 @@ namespace ALLATIA.Core.Channels
         // properties
         public int Version
         {
-            get { return 1; }
+            get { return 3; }
         }
         // methods
         public IChannelPlanTemplateHeader GetFileHeader(String fileName)
@@ -427,7 +426,7 @@ namespace ALLATIA.Core.Channels
                     }
                     else if (coltype.Equals("double"))
                     {
-                        string dubNumber = row.GetValue(col).ToString();
+                        string dubNumber = Convert.ToString(row.GetValue(col), System.Globalization.CultureInfo.InvariantCulture);
                         // Whole doubles get ".0" appended so they keep reading as doubles, e.g. 5
                         // becomes "5.0".
                         if (dubNumber.IndexOf(".") == -1)
