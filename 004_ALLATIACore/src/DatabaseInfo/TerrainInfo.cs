@@ -174,10 +174,9 @@ namespace ALLATIA.Core.DatabaseInfo
 		 **/
 		public bool IsAnyValid() 
 		{
-			// File.GetAttributes throws if an active source's path does not exist, so this can
-			// throw rather than return false.
+			// A missing or empty path of an active source counts as not valid.
 			foreach (TerrainDataSource ds in _Sources)
-                if ( ds.Active && File.GetAttributes(ds.Path).HasFlag(FileAttributes.Directory) )
+                if ( ds.Active && Directory.Exists(ds.Path) )
                     return true;
 			return false;
 		}
