@@ -276,18 +276,18 @@ namespace ALLATIA.Core.EquipmentList
                     int noData = 0;
                     // A count that fails to parse becomes 0, which gives an entry with no points.
                     int.TryParse(strNoData, out noData);
+                    noData = Math.Min(noData, data.Count() - 1 - i);
                     string[] dataComplete = new string[noData];
                     // This reuses the outer counter, so after the copy i points at the last data
                     // line and the outer i++ moves on to the next header. If the count is larger
-                    // than the lines left, the copy throws an IndexOutOfRangeException, which the
-                    // catch below does not handle.
+                    // than the lines left, only the lines left are copied.
                     for(i = tmpI; i < tmpI + noData; i++)
                        dataComplete[i - tmpI] = data[i + 1];
                    
                     TransmissionLineData tld = new TransmissionLineData(tokens[0], dataComplete);
-                    // The key is the trimmed name; a repeated name makes Add throw an
-                    // ArgumentException.
-                    _Entries.Add(tld.Name, tld);
+                    // The key is the trimmed name; a repeated name keeps the first block.
+                    if (!_Entries.ContainsKey(tld.Name))
+                        _Entries.Add(tld.Name, tld);
                 }
             }
             catch (EquipmentDataException ex)
