@@ -78,8 +78,7 @@ namespace ALLATIA.Core.FileIO.Color
                     break;
                 }
 				// The file is rewritten even when no study type matched; any exception, including
-				// a missing root or AreaStudyDefs element, is swallowed and the file is left as it
-				// was.
+				// a missing root or AreaStudyDefs element, is reported to the user.
 				StreamWriter outFile = new StreamWriter( libsFile );
 				XmlTextWriter tw = new XmlTextWriter( outFile );
 				tw.Formatting = Formatting.Indented;
@@ -87,8 +86,9 @@ namespace ALLATIA.Core.FileIO.Color
 				tw.Close();
 				outFile.Close();
 			}
-			catch ( Exception )
+			catch ( Exception ex )
 			{
+				MessageBox.Show("Could not save the default color scheme: " + ex.Message, "Set Default Color Scheme");
 			}
 		}
 
