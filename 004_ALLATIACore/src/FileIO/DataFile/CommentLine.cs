@@ -43,8 +43,8 @@ namespace ALLATIA.Core.FileIO.DataFile
 
             string[] data = File.ReadAllLines(_Filename);
 
-            // At least three lines are needed: comment, count and one data line.
-            if (data.Count() <= 2)
+            // At least two lines are needed: comment and count.
+            if (data.Count() < 2)
                 throw new Exception("No data in the file");
 
             _Comment = data[0];
