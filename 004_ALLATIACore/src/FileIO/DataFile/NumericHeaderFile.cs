@@ -92,9 +92,9 @@ namespace ALLATIA.Core.FileIO.DataFile
 
             string[] data = File.ReadAllLines(_Filename);
 
-            // A file with only the count line is rejected too. The count itself is checked to be
+            // A file with only the count line loads with no rows. The count itself is checked to be
             // numeric but never compared with the real number of lines.
-            if (data.Count() <= 1)
+            if (data.Count() < 1)
                 throw new Exception("No data in the file");
 
             string l = data[0].Trim();
