@@ -148,7 +148,7 @@ namespace ALLATIA.Core.FileIO.Export
                         z = xyzDbl.y + yOrigin;
                         theProjection.xy2LatDLngD(r, z, ref lat, ref lon);
                         // KML wants longitude first, then latitude, then altitude.
-                        outfile.WriteLine(lon.ToString("F8") + "," + lat.ToString("F8") + "," + xyzDbl.z.ToString("F2"));
+                        outfile.WriteLine(lon.ToString("F8", System.Globalization.CultureInfo.InvariantCulture) + "," + lat.ToString("F8", System.Globalization.CultureInfo.InvariantCulture) + "," + xyzDbl.z.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                     }
                     outfile.WriteLine("</coordinates>");
                     outfile.WriteLine("</LineString>");
