@@ -19,7 +19,7 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
         }
         double GetGainFromV(double volt1, double volt2)
         {
-            return 20.0 * Math.Log10(volt1 * volt2);
+            return 20.0 * Math.Log10(Math.Max(volt1 * volt2, double.Epsilon));
         }
         /// <summary>
         /// Samples the pattern every degree and writes it as a gain table for the ray tracer.
