@@ -211,9 +211,9 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             }
             bool McsIsAMSLDB = mcs.header.elevationType == McsElevationType.amsl;
 
-            // Terrain lookups happen only when the database datum matches the requested one;
+            // Terrain lookups happen only when the database datum differs from the requested one;
             // shouldElevate is true only for an AGL database asked to go to AMSL.
-            bool useTerrain = CanLookupTerrain && (McsIsAMSLDB == useAMSL);
+            bool useTerrain = CanLookupTerrain && (McsIsAMSLDB != useAMSL);
             bool shouldElevate = !McsIsAMSLDB ? useAMSL : false;
 
 
@@ -226,8 +226,8 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             {
                 hd.AddRange(getHead(siteCenter.latitude, siteCenter.longitude, "cityfile", shortMcsFileName, useAMSL));
                 hd.AddRange(RemMaterial.getMaterialStrings(this.matCharFile, this._Frequency));
+                hd.Add(begin_structure_group());
             }
-            hd.Add(begin_structure_group());
 
             List<double> xxx = new List<double>();
 
