@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using allatia.mcs;
 
@@ -131,7 +132,7 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
         /// </summary>
         private string getLine(double a, double b, double c)
         {
-            return (a.ToString(f) + " " + b.ToString(f) + " " + c.ToString(f));
+            return (a.ToString(f, CultureInfo.InvariantCulture) + " " + b.ToString(f, CultureInfo.InvariantCulture) + " " + c.ToString(f, CultureInfo.InvariantCulture));
         }
 
         #endregion
