@@ -74,8 +74,9 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
                 this.openRemComFile(remcomPathsSourceFile);
                 this.SaveToKMLFile(kmlOutputFile, originx, originy, bUseAbsolute);
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                MessageBox.Show("Conversion failed: " + ex.Message, "Error: Conversion");
             }
         }
 
@@ -106,6 +107,7 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             }
             catch (Exception)
             {
+                return false;
             }
             return true;
         }
@@ -416,7 +418,7 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
                         // KML coordinates must be in longitude, latitude, altitude order, so ang
                         // (the longitude) goes first. The z value is written unchanged and read
                         // according to the altitudeMode above.
-                        sw.WriteLine(ang.ToString("F8") + "," + lat.ToString("F8") + "," + cpt.z.ToString("F2"));
+                        sw.WriteLine(ang.ToString("F8", System.Globalization.CultureInfo.InvariantCulture) + "," + lat.ToString("F8", System.Globalization.CultureInfo.InvariantCulture) + "," + cpt.z.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                     }
                     sw.WriteLine("</coordinates>");
                     sw.WriteLine("</LineString>");
