@@ -299,7 +299,7 @@ namespace ALLATIA.Core.FileIO.Export
         /// </summary>
         public virtual string ToMIF()
         {
-            string fieldVals = res1.ToString();
+            string fieldVals = "\"\"," + res1.ToString();
             return fieldVals;
         }
     }
