@@ -36,7 +36,7 @@ namespace ALLATIA.Core.FileIO.KML
                 sb.AppendLine("\"*ALLATIA_Polygon*\",\"\"," + ptsCnt);
                 for (int i = 0; i < ptsCnt; ++i)
                 {
-                    sb.AppendLine(outerPtsList[polygonIdx][i].longitude.ToString("F15") + ", " + outerPtsList[polygonIdx][i].latitude.ToString("F15"));
+                    sb.AppendLine(outerPtsList[polygonIdx][i].longitude.ToString("F15", System.Globalization.CultureInfo.InvariantCulture) + ", " + outerPtsList[polygonIdx][i].latitude.ToString("F15", System.Globalization.CultureInfo.InvariantCulture));
                 }
             }
 
