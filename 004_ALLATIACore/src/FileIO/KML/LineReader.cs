@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Globalization;
 using System.Xml.Linq;
 using System.Windows.Forms;
 using ALLATIA.Geo.LatLng;
@@ -39,14 +40,14 @@ namespace ALLATIA.Core.FileIO.KML
                 {
                     LatLngHeightLabelPt pt = new LatLngHeightLabelPt();
                     // Unparsable numbers become 0, since the TryParse results are ignored.
-                    Double.TryParse(vals[0], out dtemp);
+                    Double.TryParse(vals[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dtemp);
                     pt.longitude = dtemp;
-                    Double.TryParse(vals[1], out dtemp);
+                    Double.TryParse(vals[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dtemp);
                     pt.latitude = dtemp;
                     pt.height = 0.0;
                     if (nvals > 2)
                     {
-                        Double.TryParse(vals[2], out dtemp);
+                        Double.TryParse(vals[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out dtemp);
                         pt.height = dtemp;
                     }
                     coords.Add(pt);
