@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data;
+using System.Globalization;
 using System.Xml.Linq;
 
 namespace ALLATIA.Core.FileIO.KML
@@ -75,23 +76,24 @@ namespace ALLATIA.Core.FileIO.KML
 
                             if (pair.Key == this.Key)
                             {
-                                r[i++] = name;
+                                r[i] = name;
                             }
                             if ((tokens.Length >= 1) && (pair.Key.Contains("Latitude")))
                             {
                                 // Latitude is the second token and longitude the first, following
                                 // KML's lon,lat order.
-                                r[i++] = tokens[1];
+                                r[i] = Convert.ChangeType(tokens[1], pair.Value, CultureInfo.InvariantCulture);
                             }
                             if ((tokens.Length >= 2) && (pair.Key.Contains("Longitude")))
                             {
-                                r[i++] = tokens[0];
+                                r[i] = Convert.ChangeType(tokens[0], pair.Value, CultureInfo.InvariantCulture);
                             }
                             // Elevation is read only for relativeToGround points.
                             if ((tokens.Length >= 3) && (pair.Key.Contains("Elevation")) && ((altmod == "relativeToGround")))
                             {
-                                r[i++] = tokens[2];
+                                r[i] = Convert.ChangeType(tokens[2], pair.Value, CultureInfo.InvariantCulture);
                             }
+                            i++;
                         }
                         dt.Rows.Add(r);
                     }
