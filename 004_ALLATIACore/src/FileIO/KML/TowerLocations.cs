@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.IO;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 using ALLATIA.Core.Meters;
 
@@ -67,7 +68,7 @@ namespace ALLATIA.Core.FileIO.KML
                 string sId = ALLATIA.Util.CSV.ToCsvString(tl.Id);
                 // Writes longitude before latitude, then the two default heights and the
                 // CSV-escaped id.
-                string sLine = tl.Lon + "," + tl.Lat + "," + defaultOverallHeight + "," + defaultMountingHeight + ", " + sId;
+                string sLine = tl.Lon.ToString(CultureInfo.InvariantCulture) + "," + tl.Lat.ToString(CultureInfo.InvariantCulture) + "," + defaultOverallHeight.ToString(CultureInfo.InvariantCulture) + "," + defaultMountingHeight.ToString(CultureInfo.InvariantCulture) + ", " + sId;
                 sb.Append(sLine);
             }
             File.WriteAllText(csvFilename, sb.ToString());
