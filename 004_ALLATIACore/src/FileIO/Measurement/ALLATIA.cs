@@ -88,15 +88,14 @@ namespace ALLATIA.Core.FileIO.Measurement
 					string[] toks = line.Split(delim);
 
 					double latitude = 0.0;
-					// Fields that fail to parse stay 0.0 and are still added, so a bad number
-					// becomes a point at 0 and not a skipped line.
-					double.TryParse(toks[1], out latitude);
+					// A line with a field that fails to parse is skipped and adds no point.
+					if (!double.TryParse(toks[1], out latitude)) continue;
 
 					double longitude = 0.0;
-					double.TryParse(toks[0], out longitude);
+					if (!double.TryParse(toks[0], out longitude)) continue;
 
 					double measurement = 0.0;
-					double.TryParse(toks[2], out measurement);
+					if (!double.TryParse(toks[2], out measurement)) continue;
 					val.Add(measurement);
 					lng.Add(longitude);
 					lat.Add(latitude);
