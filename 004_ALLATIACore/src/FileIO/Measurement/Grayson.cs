@@ -51,7 +51,7 @@ namespace ALLATIA.Core.FileIO.Measurement
 				{
 					string line = results[i];
 
-					// An empty line throws here, and the catch below swallows it silently, so
+					// An empty line throws here, and the catch below reports it, so
 					// parsing stops at the first empty line. Points gathered up to that line are
 					// kept.
 					if (line[0] == 'R')
@@ -111,8 +111,9 @@ namespace ALLATIA.Core.FileIO.Measurement
 					}
 				}
 			}
-			catch (Exception)
+			catch (Exception ex)
 			{
+				MessageBox.Show("Error while reading input file \"" + _Filename + "\"!\n" + ex.Message, "Measurement File Read Error");
 			}
 
 			// copy lists to arrays
