@@ -44,7 +44,14 @@ namespace ALLATIA.Core.FileIO.Measurement
         /// </summary>
         public void Load()
         {
-            List<string> lines = Read(_Filename);
+            List<string> lines = null;
+            try
+            {
+                lines = Read(_Filename);
+            }
+            catch (Exception)
+            {
+            }
             if (lines == null)
             {
                 MessageBox.Show("Can't open \"" + _Filename + "\" for reading!", "Measurement File Read Error");
@@ -90,8 +97,8 @@ namespace ALLATIA.Core.FileIO.Measurement
                     double mx = (double)(lon - ix) * 5.0 / 3.0;
                     double my = (double)(lat - iy) * 5.0 / 3.0;
 
-                    latitudes.Add(ix + mx);
-                    longitudes.Add(iy + my);
+                    latitudes.Add(iy + my);
+                    longitudes.Add(ix + mx);
                     values.Add(rssi);
                 }
             }
@@ -199,6 +206,8 @@ namespace ALLATIA.Core.FileIO.Measurement
             // Get the RSSI or BER values
             List<double> rssiList = new List<double>();
             List<double> berList = new List<double>();
+            bool rssiFound = false;
+            bool berFound = false;
 
             try
             {
@@ -206,6 +215,8 @@ namespace ALLATIA.Core.FileIO.Measurement
                 for (int i = 0; i < descriptionList.Count; i++)
                 {
                     string[] strs = descriptionList[i].Split(seperators, StringSplitOptions.RemoveEmptyEntries);
+                    int nRssi = rssiList.Count;
+                    int nBer = berList.Count;
                     foreach (string s in strs)
                     {
                         string ex = s.Trim();
@@ -240,6 +251,15 @@ namespace ALLATIA.Core.FileIO.Measurement
                             }
                         }
                     }
+                    // A description without a value gets 0, so each value stays paired with its coordinate.
+                    if (rssiList.Count == nRssi)
+                        rssiList.Add(0.0);
+                    else
+                        rssiFound = true;
+                    if (berList.Count == nBer)
+                        berList.Add(0.0);
+                    else
+                        berFound = true;
                 }
             }
             catch (Exception)
@@ -280,7 +300,7 @@ namespace ALLATIA.Core.FileIO.Measurement
 
             // Transfer to member fields
             bool bIsBer = (_SignalOption.IndexOf("BER") > -1) ? true : false;
-            if (bIsBer && berList.Count > 0)
+            if (bIsBer && berFound)
             {
                 NumOfPoints = berList.Count;
                 Latitudes = new double[NumOfPoints];
@@ -293,7 +313,7 @@ namespace ALLATIA.Core.FileIO.Measurement
                     Values[i] = berList[i];
                 }
             }
-            else if ( !bIsBer && rssiList.Count > 0)
+            else if ( !bIsBer && rssiFound)
             {
                 NumOfPoints = rssiList.Count;
                 Latitudes = new double[NumOfPoints];
