@@ -20,11 +20,13 @@ namespace ALLATIA.Core.FileIO.Measurement
 		}
 
 		/// <summary>
-		/// The signalDataColumn argument is not stored, so column 8 is always used.
+		/// The signalDataColumn argument is the data column counted after the nine leading fields,
+		/// as MeasurementData.GetNumOfDataFieldsForSTI counts them, so column 1 is token 9.
 		/// </summary>
 		public STI(string filename, int signalDataColumn)
 			: base()
 		{
+			_SignalDataColumn = 8 + signalDataColumn;
 			AreaStudyType = 5;
 			NumOfPoints = 0;
 			this._Filename = filename;
@@ -35,7 +37,15 @@ namespace ALLATIA.Core.FileIO.Measurement
 		/// </summary>
 		public void Load()
 		{
-			List<string> results = Read(_Filename);
+			List<string> results = null;
+			try
+			{
+				results = Read(_Filename);
+			}
+			catch (Exception)
+			{
+				results = null;
+			}
 
 			if (results == null)
 			{
@@ -57,8 +67,12 @@ namespace ALLATIA.Core.FileIO.Measurement
 					line = line.Replace(',',' ');	// replace comma w/ space
 					line = System.Text.RegularExpressions.Regex.Replace(line, @"\s+", " ");	// remove multidoubel spaces
 					line = line.Trim();				// remove leading and trailing whitespace
-					// Any line left with no separator stops the load at once with nothing stored,
-					// and this includes a blank line.
+					// Blank lines are skipped. Any other line left with no separator stops the load
+					// at once with nothing stored.
+					if (line.Length == 0)
+					{
+						continue;
+					}
 					if (line.Contains(' ') == false)
 					{
 						return;	// no spaces, something really is wrong; it could be the wrong file type, because we're expecting spaces
