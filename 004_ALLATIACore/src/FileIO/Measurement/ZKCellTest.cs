@@ -98,8 +98,8 @@ namespace ALLATIA.Core.FileIO.Measurement
 
 
 					// The condition Length > 12 guarantees that toks[7] and toks[8] exist. The
-					// server and RSSI indexes can go up to 37, and an index past the end throws
-					// and ends the whole load.
+					// server and RSSI indexes can go up to 37, and both are checked against the
+					// number of fields before use.
 					if (toks.Length > 12)
 					{
 						double rssi   = 0.0;
@@ -114,7 +114,7 @@ namespace ALLATIA.Core.FileIO.Measurement
 							if (msgType[mIdx] == toks[0])
 							{
 								int serverBytePosition = msgCell[mIdx] - 1;
-								if (toks.Length > serverBytePosition)
+								if (toks.Length > serverBytePosition && toks.Length > rssiCell[mIdx] - 1)
 								{
 									if (toks[serverBytePosition] == _ServerFilter || filterOnAll)
 									{
