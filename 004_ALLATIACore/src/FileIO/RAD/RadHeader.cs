@@ -156,9 +156,9 @@ namespace ALLATIA.Core.FileIO.RAD
                     _IndependentUplinkCalc = br.ReadBoolean();        // 1
 
                     // BinaryReader.ReadChars uses UTF-8 by default, so multi-byte characters would
-                    // consume more than 256 bytes. Unused trailing characters are kept in the
-                    // string.
-                    _AntennaPatternFile = new string(br.ReadChars(256)); // 256
+                    // consume more than 256 bytes. Trailing null padding is removed from the
+                    // file name.
+                    _AntennaPatternFile = new string(br.ReadChars(256)).TrimEnd('\0'); // 256
                     _AntennaPolarization = new string(br.ReadChars(2));  // 2
                 }
             }
