@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Numerics;
+using System.Globalization;
 using System.Xml.Linq;
 using System.Linq;
 
@@ -94,8 +95,8 @@ namespace ALLATIA.Core.FileIO.Rays
                     new XElement("ArrivalElevationAngle", _ArrivalElevationAngle),
                     new XElement("DepartureAzimuthAngle", _DepartureAzimuthAngle),
                     new XElement("DepartureElevationAngle", _DepartureElevationAngle),
-                    new XElement("HorzPolarizedVoltage", _HorzPolarizedVoltage),
-                    new XElement("VertPolarizedVoltage", _VertPolarizedVoltage),
+                    new XElement("HorzPolarizedVoltage", _HorzPolarizedVoltage.ToString(CultureInfo.InvariantCulture)),
+                    new XElement("VertPolarizedVoltage", _VertPolarizedVoltage.ToString(CultureInfo.InvariantCulture)),
                     new XElement("HorzDBmW_m2", _HorzDBmW_m2),
                     new XElement("VertDBmW_m2", _VertDBmW_m2)
                 );
@@ -114,8 +115,8 @@ namespace ALLATIA.Core.FileIO.Rays
             string[] sections = nodeList.First().ToString().Split(new char[] { ',', '(', ')' });
             double realPart, imagPart;
             // A part that fails to parse is left at 0 rather than raising an error.
-            Double.TryParse(sections[1], out realPart);
-            Double.TryParse(sections[2], out imagPart);
+            Double.TryParse(sections[1], NumberStyles.Float, CultureInfo.InvariantCulture, out realPart);
+            Double.TryParse(sections[2], NumberStyles.Float, CultureInfo.InvariantCulture, out imagPart);
 
             return new Complex(realPart, imagPart);
         }
