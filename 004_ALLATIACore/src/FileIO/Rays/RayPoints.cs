@@ -135,11 +135,13 @@ namespace ALLATIA.Core.FileIO.Rays
                 // make sure the file version is OK.  If it is not, just return empty points
                 if (string.Compare(_FileVersion, RayPoints.LATEST_FILE_VERSION, true) == 0)
                 {
-                    LoadUsingCurrentVersion(fileLines);
+                    if (!LoadUsingCurrentVersion(fileLines))
+                        return false;
                 }
                 else if (string.Compare(_FileVersion, RayPoints.PREVIOUS_FILE_VERSION, true) == 0)
                 {
-                    LoadUsingPreviousVersion(fileLines);
+                    if (!LoadUsingPreviousVersion(fileLines))
+                        return false;
                 }
                 else
                 {
@@ -532,6 +534,15 @@ namespace ALLATIA.Core.FileIO.Rays
                     // check for the actual 17 elements
                     if (lineSplit.Length >= 17)
                     {
+                        // close the pending ray path of the previous site before saving it
+                        if (impulsePoint != null && rayList != null)
+                        {
+                            if (rayPathList == null)
+                            {
+                                rayPathList = new List<RayPath>();
+                            }
+                            rayPathList.Add(new RayPath(impulsePoint, rayList));
+                        }
                         // if we already have a complete site, then we need to save this site information to the list of site paths
                         if (siteInfo != null
                             && refCoords != null
@@ -545,6 +556,7 @@ namespace ALLATIA.Core.FileIO.Rays
                         refCoords = null;
                         impulsePoint = null;
                         rayPathList = null;
+                        rayList = null;
                         // obtain the file name string
                         string fileName = lineSplit[0];
 
