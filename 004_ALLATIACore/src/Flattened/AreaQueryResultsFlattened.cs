@@ -63,7 +63,7 @@ namespace ALLATIA.Core.Flattened
                 // Text that does not parse stores 0. The factors undo those in the getter: mi² to
                 // km², ft² to m².
                 double newVal = 0.0 ;
-                Double.TryParse(value, out newVal);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out newVal);
                 if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                 {
                     if (_bAreaIsKM)
@@ -85,7 +85,7 @@ namespace ALLATIA.Core.Flattened
             set 
             {
                 double atVal = 0.0;
-                Double.TryParse(value, out atVal);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out atVal);
                 _resultData.AreaPercent = atVal;
             }
         }
@@ -103,7 +103,7 @@ namespace ALLATIA.Core.Flattened
             set 
             { 
                 double powPfVal = 0.0;
-                Double.TryParse(value, out powPfVal);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out powPfVal);
                 _TxData.MaxEiRP = powPfVal;
             }
         }
@@ -121,7 +121,7 @@ namespace ALLATIA.Core.Flattened
             set 
             { 
                 double htRxm = 0.0;
-                Double.TryParse(value, out htRxm);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out htRxm);
                 htRxm *= MapPrefInfo.CALC_FT_M;
                 _TxData.AntennaHeight = htRxm;
             }
@@ -133,7 +133,7 @@ namespace ALLATIA.Core.Flattened
             set 
             { 
                 double azimuth = 0.0;
-                Double.TryParse(value, out azimuth);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out azimuth);
                 _TxData.AntennaAzimuth = azimuth;
             }
         }
@@ -144,7 +144,7 @@ namespace ALLATIA.Core.Flattened
             set 
             { 
                 double freqMhz = 0.0;
-                Double.TryParse(value, out freqMhz);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out freqMhz);
                 _TxData.Frequency = freqMhz;
             }
         }
