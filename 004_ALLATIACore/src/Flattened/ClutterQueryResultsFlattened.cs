@@ -52,7 +52,7 @@ namespace ALLATIA.Core.Flattened
             {
                 // Unparsable text stores 0. Metric input is stored as entered.
                 double newVal = 0.0;
-                Double.TryParse(value, out newVal);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out newVal);
                 if (MapPrefInfo.MeasurementSystem == MeasurementSystem.ENGLISH)
                 {
                     if (_bAreaIsKM)
@@ -74,7 +74,7 @@ namespace ALLATIA.Core.Flattened
             set 
             { 
                 double atPct = 0.0;
-                Double.TryParse(value, out atPct);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out atPct);
                 _resultData.AreaPercent = atPct;
             }
         }
