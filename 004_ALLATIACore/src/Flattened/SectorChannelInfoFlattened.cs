@@ -734,12 +734,12 @@ namespace ALLATIA.Core.Flattened
             }
 
             // An empty value, or text that does not parse as a short, leaves -1, which removes the
-            // channel. TryParse also writes 0 on failure, so text that fails to parse ends up as
-            // channel 0 rather than -1.
+            // channel. TryParse writes 0 on failure, so the value is set back to -1 in that case.
             short setVal = -1;
             if (value != null && value.Length >0)
             {
-               short.TryParse(value, out setVal); 
+               if (!short.TryParse(value, out setVal))
+                   setVal = -1;
             }
             chanSet[loc] = setVal;
             // All -1 placeholders are dropped before writing back, so the remaining channels shift
@@ -777,7 +777,8 @@ namespace ALLATIA.Core.Flattened
             short setVal = -1;
             if (value != null && value.Length > 0)
             {
-                short.TryParse(value, out setVal);
+                if (!short.TryParse(value, out setVal))
+                    setVal = -1;
             }
             chanSet[loc] = setVal;
             chanSet.RemoveAll(p => p == -1);
