@@ -46,7 +46,7 @@ namespace ALLATIA.Core.Flattened
             {
                 double area = 0.0;
                 // Text that fails to parse becomes 0.
-                Double.TryParse(value, out area);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out area);
 
                 // See if area needs to be converted
                 // Return results that is converted due to user preference for Unit of measurement
@@ -73,7 +73,7 @@ namespace ALLATIA.Core.Flattened
             set
             {
                 double areaPer = 0.0;
-                Double.TryParse(value, out areaPer);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out areaPer);
                 _resultData.AreaPercent = areaPer;
             }
         }
@@ -86,7 +86,7 @@ namespace ALLATIA.Core.Flattened
             set
             {
                 double avg = 0.0;
-                Double.TryParse(value, out avg);
+                Double.TryParse(value, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out avg);
                 _resultData.AverageValue = avg;
             }
         }
