@@ -129,9 +129,9 @@ namespace ALLATIA.Core.GeoMap {
                 var xMin = startXSec / 60;
                 var yMin = startYSec / 60;
                 strings.Add("Latitude: ".PadRight(outputPadding) + latDir + " " +
-                    Math.Abs(startXDeg) + separator + Math.Abs(startXMin) + Math.Abs(xMin).ToString(".000"));
+                    Math.Abs(startXDeg) + separator + (Math.Abs(startXMin) + Math.Abs(xMin)).ToString("0.000"));
                 strings.Add("Longitude: ".PadRight(outputPadding) + lngDir + " " +
-                    Math.Abs(startYDeg) + separator + Math.Abs(startYMin) + Math.Abs(yMin).ToString(".000"));
+                    Math.Abs(startYDeg) + separator + (Math.Abs(startYMin) + Math.Abs(yMin)).ToString("0.000"));
             }
             else if (DataEntryDisplayType == DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
             {
