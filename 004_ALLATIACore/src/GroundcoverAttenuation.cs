@@ -130,7 +130,7 @@ namespace ALLATIA.Core
                     for (int frqcnt = 0; frqcnt < no_of_frequencies; frqcnt++)
                     {
                         double d = 0.0;
-                        double.TryParse(cut_list[frqcnt + 1], out d);
+                        double.TryParse(cut_list[frqcnt + 1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out d);
                         storage_ptr[frqcnt].theDictionary.Add(code_no, d);
                     }
                 }
