@@ -350,8 +350,8 @@ namespace ALLATIA.Core.Link.Group
         }
 
         /// <summary>
-        /// The existing "size" attribute must be present; the node is then emptied, so the
-        /// attribute is not rewritten here.
+        /// The existing "size" attribute must be present; the node is then emptied and the
+        /// attribute is rewritten with the current group count.
         /// </summary>
         public virtual bool UpdateXML(XmlNode linkGroupsNode)
         {
@@ -362,6 +362,8 @@ namespace ALLATIA.Core.Link.Group
             int size = Int32.Parse(att.Value.ToString());
 
             linkGroupsNode.RemoveAll();
+            att.Value = Count.ToString();
+            linkGroupsNode.Attributes.Append(att);
 
             bool bSuccess = _LinksFromSites.WriteXML(linkGroupsNode);
             bSuccess = bSuccess ? _LinksFromCPEs.WriteXML(linkGroupsNode) : bSuccess;
