@@ -339,9 +339,13 @@ namespace ALLATIA.Core.Link
                 // list order.
                 Parallel.For(0, Count, po, childNum =>
                 {
-                    XmlNode linkNode = linkListNode.OwnerDocument.CreateNode(XmlNodeType.Element, "Link", null);
-                    LinkInfo linkInfo = this[childNum];
-                    linkInfo.WriteXML(linkNode);
+                    XmlNode linkNode;
+                    lock (linkListNode.OwnerDocument)
+                    {
+                        linkNode = linkListNode.OwnerDocument.CreateNode(XmlNodeType.Element, "Link", null);
+                        LinkInfo linkInfo = this[childNum];
+                        linkInfo.WriteXML(linkNode);
+                    }
                     lock (linkXmlNodes)
                     {
                         linkXmlNodes.Add(childNum, linkNode.FirstChild);
