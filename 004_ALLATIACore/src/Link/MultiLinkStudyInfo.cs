@@ -329,8 +329,7 @@ namespace ALLATIA.Core.Link
             XmlNode subjectNode = xmlDoc.CreateNode(XmlNodeType.Element, "MultiLinkStudy", null);
             // The name must be set before base.WriteXML, which uses it.
             m_XMLName = "MultiLinkStudy";
-            // Elements are written in this order. IncludeGraphHiRes is not in the list, so this
-            // method never writes it.
+            // Elements are written in this order.
             String[] OrderedElements = new String[] { 
                                                     "LinkGroup",
                                                     "ReportType",
@@ -345,6 +344,7 @@ namespace ALLATIA.Core.Link
                                                     "CIN_DB",
                                                     "LOS_Clearance",
                                                     "IncludeGraph",
+                                                    "IncludeGraphHiRes",
                                                     "CrossLinkInterference",
                                                     "EndpointEquipment",
                                                     "LinkPerformance",
