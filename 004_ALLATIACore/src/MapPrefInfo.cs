@@ -109,10 +109,10 @@ namespace ALLATIA.Core
         private bool m_bUseDirectionalLight;
         public bool UseDirectionalLight { get { return m_bUseDirectionalLight; } set { m_bUseDirectionalLight = value; ObjectState = ObjectStateType.Updated; } }
 
-        private double m_LightElevationAngle = 15.0;
+        private double m_LightElevationAngle = 15.0 * Math.PI / 180.0;
         public double LightElevationAngle { get { return m_LightElevationAngle * RADIAN_TO_DEG; } set { m_LightElevationAngle = value * DEG_TO_RADIAN; ObjectState = ObjectStateType.Updated; } }
 
-        private double m_LightAzimuth = 315.0;
+        private double m_LightAzimuth = 315.0 * Math.PI / 180.0;
         public double LightAzimuth { get { return m_LightAzimuth * RADIAN_TO_DEG; } set { m_LightAzimuth = value * DEG_TO_RADIAN; ObjectState = ObjectStateType.Updated; } }
         #endregion
 
