@@ -284,11 +284,11 @@ namespace ALLATIA.Core
                         break;
                     }
 
-                    // When every word from index 9 onward is numeric, the result is the last index
-                    // i, not i - 8. So a 12-word line gives 11.
+                    // When every word from index 9 onward is numeric, all of them are counted,
+                    // i - 8 in total. So a 12-word line gives 3.
                     if (i + 1 == words.Length)
                     {
-                        data_fields = i;
+                        data_fields = i - 8;
                         break;
                     }
                 }
