@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Xml;
@@ -12,8 +13,8 @@ namespace ALLATIA.Core.Meters
     public static class Export
     {
         /// <summary>
-        /// Builds one column per public property of T, typed by the declared property type, in
-        /// TypeDescriptor order.
+        /// Builds one column per public property of T, typed by the declared property type (the
+        /// underlying type for nullable value types), in TypeDescriptor order.
         /// </summary>
         public static DataTable ConvertToDataTable<T>(this IList<T> data)
         {
@@ -23,7 +24,7 @@ namespace ALLATIA.Core.Meters
             for (int i = 0; i < properties.Count; i++)
             {
                 PropertyDescriptor prop = properties[i];
-                table.Columns.Add(prop.Name, prop.PropertyType);
+                table.Columns.Add(prop.Name, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
             }
             // One buffer is reused for every row; Rows.Add copies the values, so overwriting it
             // for the next item is fine.
@@ -149,7 +150,7 @@ namespace ALLATIA.Core.Meters
                     {
                         // Doubles always show at least one decimal digit and at most seven, so 3
                         // is written as 3.0 and 1.23456789 as 1.2345679.
-                        preBuilder.Append(string.Format("{0:0.0######}", row[i]));
+                        preBuilder.Append(string.Format(CultureInfo.InvariantCulture, "{0:0.0######}", row[i]));
                     }
                     else
                     {
@@ -352,9 +353,10 @@ namespace ALLATIA.Core.Meters
             {
                 this.ColumnMappingParams.Add(item.Clone());
             }
-            // Events are switched back on without ResetBindings, so bound controls are not told
-            // the list was refilled.
+            // Events are switched back on and one reset tells bound controls the list was
+            // refilled.
             this.ColumnMappingParams.RaiseListChangedEvents = true;
+            this.ColumnMappingParams.ResetBindings();
 
             this.HasHeader = fcmp.HasHeader;
         }
