@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Globalization;
 
 using System.IO;
 
@@ -51,12 +52,12 @@ namespace ALLATIA.Core.Meters
             bool success = true;
 
 
-            success &= double.TryParse(line[0], out x);
+            success &= double.TryParse(line[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out x);
             Lon = x;
-            success &= double.TryParse(line[1], out y);
+            success &= double.TryParse(line[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out y);
             Lat = y;
 
-            success &= double.TryParse(line[2], out z);
+            success &= double.TryParse(line[2], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out z);
             OverallHeight = z;
             // Mounting height defaults to the overall height when the row gives none.
             MountingHeight = z;
@@ -66,7 +67,7 @@ namespace ALLATIA.Core.Meters
                 double mh;
                 // A non-numeric fourth column is taken as the id of a four-column row with no
                 // mounting height; cost is then never read.
-                if (double.TryParse(line[3], out mh))
+                if (double.TryParse(line[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out mh))
                 {
                     MountingHeight = mh;
                 }
