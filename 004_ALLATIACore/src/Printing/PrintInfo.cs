@@ -20,9 +20,9 @@ namespace ALLATIA.Core.Printing
         /// </summary>
         private int _Orientation = 2;
         private int _LeftMargin = _MinMargins.Left;
-        private int _RightMargin = _MinMargins.Right;
+        private int _RightMargin = _MinMargins.Width;
         private int _TopMargin = _MinMargins.Top;
-        private int _BottomMargin = _MinMargins.Bottom;
+        private int _BottomMargin = _MinMargins.Height;
         private String _Driver = "";
         private String _Device = "";
         private String _Output = "";
