@@ -146,13 +146,17 @@ namespace ALLATIA.Core.PropModel
             }
 
             int index = 0;
-            // Only size is reduced, and the arrays are not shifted. Callers still read from index
-            // 0, so leading points below the bound stay in the data while the same number of
-            // points is dropped from the end.
+            // Leading points below the bound are removed by shifting both arrays down, so callers
+            // can keep reading from index 0.
             while (radius[index] < lower_bound)
             {
                 index++;
                 size = size - 1;
+            }
+            if (index > 0)
+            {
+                Array.Copy(radius, index, radius, 0, size);
+                Array.Copy(intense, index, intense, 0, size);
             }
             index = size - 1;
             lastdist = radius[index];
@@ -519,6 +523,14 @@ namespace ALLATIA.Core.PropModel
                 NumericUtil.Golden(hy2, hy1, hy0, func_y, MIN_PRECISION, ref dy);
 
                 y_breakpoint_[n] += dy;
+            }
+            else if (err2 < err0)
+            {
+                y_breakpoint_[n] += hy2;
+            }
+            else
+            {
+                y_breakpoint_[n] += hy0;
             }
 
             return dy;
