@@ -879,9 +879,8 @@ namespace ALLATIA.Core.PropModel
             _Margin = propModel._Margin;
             _PropMethodIndex = propModel._PropMethodIndex;
 
-            // Copies into this object's own default ten-element array, so a source with more than
-            // ten coefficients throws IndexOutOfRangeException and one with fewer keeps the
-            // trailing defaults.
+            // Copies into a new array sized to the source's coefficients.
+            _Coeffs = new double[propModel._Coeffs.Length];
             for (int i = 0; i < propModel._Coeffs.Length; i++)
             {
                 _Coeffs[i] = propModel._Coeffs[i];
