@@ -116,6 +116,7 @@ namespace ALLATIA.Core.Query
             _DataPoints = new List<DataPoint>();
 
             bool isTopoStudy = def.isRangeDataType();
+            bool lastCellKept = false;
 
             double a = 0, b = 0, h = 0, k = 0;
             // Ellipse parameters come from the ';'-split polygon string. They stay at 0 when the
@@ -186,6 +187,7 @@ namespace ALLATIA.Core.Query
                         // so iind=2.
                         int iind = latInd * (2 * Nx + 1) + lngInd;
                         values[iind] = codec.decode(signalArray[iind]);
+                        lastCellKept = iind == signalArray.Length - 1;
 
                         // Negative owner codes are shifted up by 0xFFFE (65534) so that they
                         // become positive ids. For example, -1 becomes 65533. Non-negative codes
@@ -205,14 +207,14 @@ namespace ALLATIA.Core.Query
             if (isTopoStudy)
             {
                 // For range studies, a last raw cell holding -32768 is replaced with its
-                // neighbour's value and owner. This assumes no cell was skipped by the query clip,
-                // because _DataPoints is indexed here by raw grid position.
-                if (signalArray.Length > 1 && signalArray[signalArray.Length - 1] == -32768) //special case for topo data
+                // neighbour's value and owner. This only applies when the query clip kept that
+                // cell, in which case it is the last entry of _DataPoints.
+                if (lastCellKept && signalArray.Length > 1 && signalArray[signalArray.Length - 1] == -32768) //special case for topo data
                 {
-                    values[signalArray.Length - 1] = values[signalArray.Length - 2];
-                    _DataPoints[signalArray.Length - 1].result = values[signalArray.Length - 2];
+                    values[signalArray.Length - 1] = codec.decode(signalArray[signalArray.Length - 2]);
+                    _DataPoints[_DataPoints.Count - 1].result = values[signalArray.Length - 1];
                     int ownerValue = ownerArray[ownerArray.Length - 2] >= 0 ? ownerArray[ownerArray.Length - 2] : ownerArray[ownerArray.Length - 2] + 0xFFFE;
-                    _DataPoints[signalArray.Length - 1].bestServer = ownerValue;
+                    _DataPoints[_DataPoints.Count - 1].bestServer = ownerValue;
                 }
             }
         }
@@ -272,7 +274,7 @@ namespace ALLATIA.Core.Query
             // The thresholds are read as descending values. Row 0 counts values >= t0, middle rows
             // count values in [ti, ti-1), and the last row counts values < tlast that are not NaN.
             // With only one threshold, only the ">=" row is written.
-            for (int i = 0; i < thresholds.Count; i++)
+            for (int i = 0; i < thresholds.Count || (i == thresholds.Count && i > 1); i++)
             {
                 double numPx = 0;
                 if (i == 0)
@@ -288,15 +290,15 @@ namespace ALLATIA.Core.Query
 
                     areaStats += "\r\n >= " + thresholds[i].ToString("F2", System.Globalization.CultureInfo.InvariantCulture).PadRight(17) + " : " + percentArea.ToString("F3", System.Globalization.CultureInfo.InvariantCulture).PadLeft(9) + "%  " + convertedArea.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture).PadLeft(padAmt) + postfixStr;
                 }
-                else if (i == thresholds.Count - 1)
+                else if (i == thresholds.Count)
                 {
                     numPx = (from p in _DataPoints
-                             where p.result < thresholds[i] && !Double.IsNaN(p.result)
+                             where p.result < thresholds[i - 1] && !Double.IsNaN(p.result)
                              select p.result).Count();
                     double area = pxArea * numPx;
                     double percentArea = area / areaForTotal * 100;
                     double convertedArea = ConvertSquareArea(area);
-                    areaStats += "\r\n <  " + thresholds[i].ToString("F2", System.Globalization.CultureInfo.InvariantCulture).PadRight(17) + " : " + percentArea.ToString("F3", System.Globalization.CultureInfo.InvariantCulture).PadLeft(9) + "%  " + convertedArea.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture).PadLeft(padAmt) + postfixStr;
+                    areaStats += "\r\n <  " + thresholds[i - 1].ToString("F2", System.Globalization.CultureInfo.InvariantCulture).PadRight(17) + " : " + percentArea.ToString("F3", System.Globalization.CultureInfo.InvariantCulture).PadLeft(9) + "%  " + convertedArea.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture).PadLeft(padAmt) + postfixStr;
 
                 }
                 else
