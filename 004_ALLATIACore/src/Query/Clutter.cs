@@ -234,7 +234,9 @@ namespace ALLATIA.Core.Query
                 String strClutterType = "";
                 // Descriptions are fetched by position in codes, so they must follow threshold
                 // order, including after the last code is removed.
-                String t = strClutterType = _ColorMap.getAnnoatedDescription(curr++);
+                String t = strClutterType = (_ColorMap != null)
+                    ? _ColorMap.getAnnoatedDescription(curr++)
+                    : code.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 // The name is cut to 16 characters so it fits the 17-wide name column.
                 if (t.Length > 16)
                 {
@@ -323,7 +325,7 @@ namespace ALLATIA.Core.Query
                 contents.Add("\r\n    Total valid clutter area: "
                      + value.ToString(formatString, System.Globalization.CultureInfo.InvariantCulture)
                      + gridAreaUnit);
-                value = ConvertSquareArea(_StudyResult.AreaCoverageData.PercentValidArea);
+                value = _StudyResult.AreaCoverageData.PercentValidArea;
                 contents.Add("\r\n    Percent valid area: "
                     + value.ToString("F2", System.Globalization.CultureInfo.InvariantCulture)
                     + "% of total query area");
@@ -400,7 +402,7 @@ namespace ALLATIA.Core.Query
                 tempRow.Add("Total valid clutter area: "
                      + value.ToString(formatString, System.Globalization.CultureInfo.InvariantCulture)
                      + gridAreaUnit);
-                value = ConvertSquareArea(_StudyResult.AreaCoverageData.PercentValidArea);
+                value = _StudyResult.AreaCoverageData.PercentValidArea;
                 tempRow.Add("Percent valid area: "
                     + value.ToString("F2", System.Globalization.CultureInfo.InvariantCulture)
                     + "% of total query area");
