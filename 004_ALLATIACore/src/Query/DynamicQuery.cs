@@ -95,13 +95,20 @@ namespace ALLATIA.Core.Query
                 // Spaces inside the property name are removed, so "grid name = x" becomes
                 // "gridname = x". Matching is case-sensitive apart from the first letter, which is
                 // upper-cased below.
-                string query = property + " " + qry.Substring(ich);
+                // An operator written with no space before the value, as in "height>10", gets
+                // one here.
+                string rest = qry.Substring(ich);
+                int opLen = rest.Length - rest.TrimStart(separators).Length;
+                if (opLen > 0 && opLen < rest.Length && rest[opLen] != ' ')
+                    rest = rest.Insert(opLen, " ");
+                string query = property + " " + rest;
 
                 // separate 'query' into token strings. In most cases, 3 tokens, i.e, (1) Property, (2) Operator, (3) Value
                 string[] tokens = query.Split(spacesep);
+                if (tokens.Length < 3)
+                    continue;
                 // Any tokens after the third are joined back into the value, so a value with
-                // spaces like "North Ridge" stays one token. An operator written with no space
-                // before the value leaves too few tokens.
+                // spaces like "North Ridge" stays one token. A query with no value is skipped.
                 if (tokens.Length > 3)
                 {
                     for (int k = 3; k < tokens.Length; k++)
@@ -109,13 +116,10 @@ namespace ALLATIA.Core.Query
                 }
 
                 string curProperty = tokens[0][0].ToString().ToUpper() + tokens[0].Substring(1);
-                // The property type is looked up only when the property changes from the previous
-                // query. A skipped lookup keeps propType from an earlier query, or null on the
-                // first.
+                // The property type is looked up only when the property changes from the last
+                // one found. A failed lookup skips the query and is tried again by the next query.
                 if (curProperty != prevProperty)
                 {
-                    prevProperty = curProperty;
-
                     // The type comes from the first item alone, so a null or empty list, or a null
                     // first item, skips the lookup.
                     if (null == theItemList || theItemList.Count() == 0 || null == theItemList[0])
@@ -126,6 +130,7 @@ namespace ALLATIA.Core.Query
                         continue;
 
                     propType = pi.PropertyType;
+                    prevProperty = curProperty;
                 }
 
                 bool bContains = string.Compare(tokens[1], "contains", true) == 0;
@@ -175,6 +180,24 @@ namespace ALLATIA.Core.Query
 
                     sb.Clear();
                 }
+            }
+
+            if (sb.Length > 0)
+            {
+                var query2 = DynamicQueryableExtensions.Where(qbase, sb.ToString());
+
+                if (foundList.Count == 0)
+                    foundList.AddRange(query2);
+                else
+                {
+                    foreach (T item in query2)
+                    {
+                        if (!foundList.Contains(item))
+                            foundList.Add(item);
+                    }
+                }
+
+                sb.Clear();
             }
 
             // Items is refilled in place rather than replaced, so anything already holding that
