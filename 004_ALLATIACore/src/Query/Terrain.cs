@@ -204,10 +204,11 @@ namespace ALLATIA.Core.Query
                         dAlt2 = _DataPoints[iy2 * numX + ix];
                         // This is a central difference across two steps. Spacing is in km, so
                         // ×1000 gives metres. A 10 m rise over a 0.5 km spacing gives 10 / 1000 =
-                        // 0.01. Edge points add no slope in the direction they cannot span. A NaN
-                        // neighbour makes the slope NaN, which then carries into the averages.
+                        // 0.01. Edge points add no slope in the direction they cannot span. A
+                        // slope with a NaN neighbour is left out of the list.
                         dSlope = Math.Abs(dAlt2 - dAlt) / ((_GridSpacingOrig * 1000) * 2);
-                        aSlopes.Add(dSlope);
+                        if (!double.IsNaN(dSlope))
+                            aSlopes.Add(dSlope);
                     }
 
                     // E/W
@@ -219,7 +220,8 @@ namespace ALLATIA.Core.Query
                         dAlt = _DataPoints[iy * numX + ix1];
                         dAlt2 = _DataPoints[iy * numX + ix2];
                         dSlope = Math.Abs(dAlt2 - dAlt) / ((_GridSpacingOrig * 1000) * 2);
-                        aSlopes.Add(dSlope);
+                        if (!double.IsNaN(dSlope))
+                            aSlopes.Add(dSlope);
                     }
 
                 }   // next iX1
@@ -399,13 +401,15 @@ namespace ALLATIA.Core.Query
                 }
             }
 
-            // Min() and Max() throw if every point is NaN, for example when the whole grid falls
-            // outside the boundary.
-            _GridData.MinElevInM = _DataPoints.Where(p => !double.IsNaN(p)).Min();
-            _GridData.MaxElevInM = _DataPoints.Where(p => !double.IsNaN(p)).Max();
+            // If every point is NaN, for example when the whole grid falls outside the boundary,
+            // both are set to 0.
+            _GridData.MinElevInM = _DataPoints.Where(p => !double.IsNaN(p)).DefaultIfEmpty(0).Min();
+            _GridData.MaxElevInM = _DataPoints.Where(p => !double.IsNaN(p)).DefaultIfEmpty(0).Max();
 
             // Get List of normalized vertical and horizontal slope values for each point 
             List<double> slopes = CalcSlopes();
+            if (slopes.Count == 0)
+                slopes.Add(0);
 
             // The roughness figure reported is the mean slope, the same value as avgSlope, and not
             // the CalcTRI or CalcSpecialTRI output.
