@@ -47,8 +47,8 @@ namespace ALLATIA.Core.Query
             {
                 if (((double)halfHeight * halfWidth) > 25000000)
                 {
-                    double sqr = Math.Sqrt(25000000.0 / ((double)halfHeight * halfWidth));
-                    gridSpaceKM *= sqr;
+                    double sqr = Math.Sqrt(25000000.0 / ((bds.HeightKm / gridSpaceKM) * (bds.WidthKm / gridSpaceKM)));
+                    gridSpaceKM /= sqr;
                 }
             }
             halfHeight = (int)(bds.HeightKm / gridSpaceKM);
