@@ -16,6 +16,10 @@ namespace ALLATIA.Core.Query
         private static readonly TerrainMaxCacheSingleton instance = new TerrainMaxCacheSingleton();
         private List<LatLngHeightPt> cache = new List<LatLngHeightPt>();
         private LatLngBounds theBounds = new LatLngBounds();
+        private double lastGridSpaceKM;
+        private int lastMaxNumberNeeded;
+        private double lastMinSeperationKM;
+        private bool lastHiOrLow;
 
         private TerrainMaxCacheSingleton()
         {
@@ -67,16 +71,20 @@ namespace ALLATIA.Core.Query
         /// <returns>true if cache is available. false if not</returns>
         public bool setupTerrainMaxPoints(LatLngBounds newLLBounds, double gridSpaceKM, int maxNumberNeeded, double minSeperationKM, bool HiOrLow)
         {
-            // A request inside the bounds already held reuses the cache. Grid spacing, count,
-            // separation and high/low flag are not compared, so a different request inside those
-            // bounds gets the old points.
-            if (theBounds.Contains(newLLBounds))
+            // A request inside the bounds already held reuses the cache when grid spacing, count,
+            // separation and high/low flag match the request that filled it.
+            if (theBounds.Contains(newLLBounds) && gridSpaceKM == lastGridSpaceKM && maxNumberNeeded == lastMaxNumberNeeded
+                && minSeperationKM == lastMinSeperationKM && HiOrLow == lastHiOrLow)
                 return isCacheAvailable();
 
             // The bounds are replaced before the points are generated. If generation fails or
             // returns nothing, later requests inside these bounds report no cache without
             // retrying.
             theBounds = newLLBounds;
+            lastGridSpaceKM = gridSpaceKM;
+            lastMaxNumberNeeded = maxNumberNeeded;
+            lastMinSeperationKM = minSeperationKM;
+            lastHiOrLow = HiOrLow;
             // The corners go in NE, SE, SW, NW order and the ring is closed, forming the rectangle
             // polygon that TerrainMax searches.
             LatLongPt[] pts = { newLLBounds.NE, newLLBounds.SE, 
