@@ -208,7 +208,7 @@ namespace ALLATIA.Core
                 // After the first failed write the remaining templates get only their label
                 // attributes, with no body.
                 if (bsucces)
-                    bsucces = _LinkTemplates[iTemplate].WriteXML(link_template_node);
+                    bsucces = (iTemplate < _LinkTemplates.Count ? _LinkTemplates[iTemplate] : new LinkInfo()).WriteXML(link_template_node);
 
 
             }
@@ -230,7 +230,7 @@ namespace ALLATIA.Core
                 att.Value = _TxStudyInfoTemplateLabels[iTemplate];
                 tx_template_node.Attributes.Append(att);
                 if (bsucces)
-                    bsucces = _SiteTemplates[iTemplate].WriteXML(siteNode);
+                    bsucces = (iTemplate < _SiteTemplates.Count ? _SiteTemplates[iTemplate] : new ALLATIA.Core.Tx.TxStudyInfo()).WriteXML(siteNode);
 
 
             }
