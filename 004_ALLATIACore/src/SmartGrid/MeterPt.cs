@@ -181,25 +181,22 @@ namespace ALLATIA.Core.SmartGrid
             //count them
             int j = 0;
             int i;
-            for (i = 0; i < end; i++)
+            for (i = 0; i <= end; i++)
             {
                 if (s[i] == '"') j++;
             }
 
             if (j == 0) return s;
-            var s1 = new string(s[0], 1);
+            var s1 = string.Empty;
 
-            // Removes every quote except the last character, which is always kept as is. The first
-            // character is also kept and is checked again inside the loop, so a leading character
-            // that is not a quote appears twice.
-            for (int k = 0; k < end; k++)
+            // Removes every quote, keeping all other characters in order.
+            for (int k = 0; k <= end; k++)
             {
                 if (s[k] != '"')
                 {
                     s1 += s[k];
                 }
             }
-            s1 += s[end];
             return s1;
         }
 
