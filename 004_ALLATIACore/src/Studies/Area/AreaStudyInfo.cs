@@ -597,10 +597,11 @@ namespace ALLATIA.Core.Studies
 			attribute.Value = _Studies.Count.ToString();
 			node.LastChild.Attributes.Append(attribute);
 
-			// Each study is written under the same parent node as the collection element. Once one
+			// Each study is written as a child of the collection element. Once one
 			// write fails, the remaining studies are skipped.
+			XmlNode collectionNode = node.LastChild;
 			foreach(ALLATIA.Core.Studies.Area.AreaStudyInfo st in _Studies)
-				b = b ? st.WriteXML(node) : b;
+				b = b ? st.WriteXML(collectionNode) : b;
 
 			return b;
 		}
