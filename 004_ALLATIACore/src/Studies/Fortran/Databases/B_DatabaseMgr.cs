@@ -311,10 +311,10 @@ namespace ALLATIA.Core.Studies.Fortran.Databases
             {
                 Double bldg = 0.0;
 
-                // If the building lookup fails, the whole call returns false even though the
-                // terrain elevation was found, and elevM stays 0.
+                // If the building lookup fails, no building height is added and elevM is the
+                // terrain elevation.
                 if (allatia.features.Singleton.Get_building_height(latD, lngD, out bldg, out buildingId) == false)
-                    return false;
+                    bldg = 0.0;
 
                 elevM = terrainElevM + bldg;
             }
