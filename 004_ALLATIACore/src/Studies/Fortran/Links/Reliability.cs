@@ -205,7 +205,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
             }
 
             // Reliability indexes passed to the engine are one-based. Roughness is not
-            // recalculated here. A failed entry stops the loop, but the method still returns true.
+            // recalculated here. A failed entry stops the loop and the method returns false.
             for (int linkIndex = 0; linkIndex < numArray; ++linkIndex)
             {
                 LinkReliabilityInfo linkReliabilityInfo = lri[linkIndex];
@@ -213,7 +213,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
 
                 if (!ok)
                 {
-                    break;
+                    return false;
                 }
             }
 
