@@ -120,7 +120,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
             {
                 miny = -TestDistanceM;
                 maxy = TestDistanceM;
-                return TestDistanceM * TestDistanceM;
+                return 4 * TestDistanceM * TestDistanceM;
             }
             else
             {
