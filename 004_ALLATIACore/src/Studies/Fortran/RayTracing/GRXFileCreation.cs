@@ -105,6 +105,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
                 int rowsize = getRowSize();
                 // When a row is shorter than 342 bytes, each row is zero-padded to the record
                 // length; otherwise the points are written back to back.
+                // A point missing from pts is written as a default point, which marks no data.
                 int thepad = a342 - 12 * rowsize;
                 if (thepad <= 0)
                 {
@@ -116,8 +117,13 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
                     int count = 0;
                     for (int row = 0; row < getRowCount(); row++)
                     {
-                        for (int col = 0; col < rowsize; col++)
-                            pts[count++].WritePoint(ref bw);
+                        for (int col = 0; col < rowsize; col++, count++)
+                        {
+                            if (count < pts.Count)
+                                pts[count].WritePoint(ref bw);
+                            else
+                                new IndividualGridPoint().WritePoint(ref bw);
+                        }
                         PadRecord(ref bw, thepad);
                     }
                 }
