@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 using ALLATIA.Core.Studies;
 
@@ -47,10 +48,10 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
 
             // Each line begins with a fixed "0 " column, then fields joined by two spaces; the
             // coordinates use up to two decimals with no leading zero, so 0.5 prints as .5.
-            return throw_away + waID + my2Spaces + this.x.ToString(MySimpleFormat) + my2Spaces +
-                          this.y.ToString(MySimpleFormat) + my2Spaces +
-                          this.z.ToString(MySimpleFormat) + my2Spaces +
-                          this.total_ray_length.ToString(MySimpleFormat) + my2Spaces +
+            return throw_away + waID + my2Spaces + this.x.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + my2Spaces +
+                          this.y.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + my2Spaces +
+                          this.z.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + my2Spaces +
+                          this.total_ray_length.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + my2Spaces +
                           this.trajectory_id.ToString();
 
         }
