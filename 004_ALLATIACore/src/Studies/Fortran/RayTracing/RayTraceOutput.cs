@@ -154,7 +154,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         public string WriteBinary(string theDir)
         {
             // The empty string is the only "not written" signal. When an exception is caught, the
-            // path is still returned.
+            // empty string is returned as well.
             if (!Directory.Exists(theDir)) return (""); // can't write out to non-existent directory;
 
             string fname;
@@ -192,9 +192,10 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
             }
             catch (Exception ee)
             {
-                // Errors are shown to the user rather than thrown, so callers cannot tell a failed
-                // write from a good one by the return value.
+                // Errors are shown to the user rather than thrown, and the empty string is
+                // returned so callers can tell a failed write from a good one.
                 MessageBox.Show(ee.ToString());
+                return "";
             }
             return fname;
         }
@@ -234,7 +235,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         public static List<string> WriteOutRTEfiles(string projDir, List<RTEFileCreator> rteFilePile, int remoteid, bool useRemote)
         {
             // One returned path per input file, in the same order. An entry is "" when its
-            // directory did not exist.
+            // directory did not exist or the write failed.
             List<string> possFilenames = new List<string>();
             string rtedir;
             if (useRemote)
@@ -253,6 +254,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
             for (int i = 0; i < rteFilePile.Count; i++)
             {
                 possFilenames.Add(rteFilePile[i].WriteBinary(projDir + rtedir));
+                if (possFilenames[i] == "") continue;
 
                 if (useRemote)
                 {
