@@ -41,9 +41,9 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         /// </summary>
         private string getDelayTimeNanoseconds()
         {
-            // Multiplies by 1e-9 although the name says nanoseconds; the output keeps one or two
-            // decimals, so a value of 5e9 prints as 5.0.
-            return (this.delayTime * 1e-9).ToString("#########.0#");
+            // Converts seconds to nanoseconds; the output keeps one or two
+            // decimals, so a value of 5e-9 prints as 5.0.
+            return (this.delayTime * 1e9).ToString("#########.0#");
 
         }
        
@@ -63,10 +63,10 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
                           this.arrivalElevAng.ToString(MySimpleFormat) + mySpace +
                           this.departAzAng.ToString(MySimpleFormat) + mySpace +
                           this.departElevAng.ToString(MySimpleFormat) + mySpace +
-                          this.horzPolarizedRealPart.ToString(myVector2Format) + mySpace +
-                          this.horzPolarizedImagPart.ToString(myVector2Format) + mySpace +
-                          this.vertPolarizedRealPart.ToString(myVector2Format) + mySpace +
-                          this.vertPolarizedImagPart.ToString(myVector2Format) + mySpace +
+                          "(" + this.horzPolarizedRealPart.ToString(myVector2Format) + "," +
+                          this.horzPolarizedImagPart.ToString(myVector2Format) + ")" + mySpace +
+                          "(" + this.vertPolarizedRealPart.ToString(myVector2Format) + "," +
+                          this.vertPolarizedImagPart.ToString(myVector2Format) + ")" + mySpace +
                           this.horzDBmW_m2.ToString(MySimpleFormat) + mySpace +
                           this.vertDBmW_m2.ToString(MySimpleFormat);
 
