@@ -574,8 +574,8 @@ namespace ALLATIA.Core.Studies.Fortran
                 //DSTR  Parameters
                 tx_antenna.CoaxRoutingName,
                 (float)tx_antenna.CoaxCableLoss,
-                (float)tx_antenna.CouplingLoss,
                 (float)tx_antenna.CouplingLossSpecDistance,
+                (float)tx_antenna.CouplingLoss,
                 (int)(tx_info.CdmaChannelsInfo.NumTcesEnabled),
                 (int)tx_info.AdaptiveAntenna, 
                 tx_info.HasRepeater ? 1 : 0,
@@ -668,8 +668,8 @@ namespace ALLATIA.Core.Studies.Fortran
         }
 
         /// <summary>
-        /// Sends one receive unit to the engine at f_index. A DAS unit is converted to AMSL first,
-        /// and this conversion changes rui itself.
+        /// Sends one receive unit to the engine at f_index. A DAS unit is sent converted to AMSL;
+        /// rui itself is not changed.
         /// </summary>
         private static void InitReceiveUnit(ReceiveUnitInfo rui, int f_index, bool bUseStandardTempForNoiseCalc, double dasFloorBaseElevation)
         {
@@ -684,6 +684,7 @@ namespace ALLATIA.Core.Studies.Fortran
             }
 
             double hRx = rui.AntennaHeight;
+            var heightRefType = rui.HeightReferenceType;
 
 
             if (rui.HeightReferenceType == ReceiveUnitInfo.HeightReferenceTypes.DAS)
@@ -695,9 +696,9 @@ namespace ALLATIA.Core.Studies.Fortran
                 //being set to the fortran engine.  This is the only place the fortran engine uses it;  the fortran engine
                 //assumes that if the type is DAS then the site must be the transmitter.
                 hRx += dasFloorBaseElevation;
-                // The reference type is switched on the shared object, so calling this again does
-                // not add the DAS floor elevation a second time.
-                rui.HeightReferenceType = ReceiveUnitInfo.HeightReferenceTypes.AMSL;
+                // The reference type is switched on a local copy only, so the shared unit keeps
+                // its DAS setting for later calls.
+                heightRefType = ReceiveUnitInfo.HeightReferenceTypes.AMSL;
             }
 
             // The arguments from traffic type through mobile_number are fixed values, not settings
@@ -716,7 +717,7 @@ namespace ALLATIA.Core.Studies.Fortran
                 (float)rui.MakeSafeNoise(rui.SystemNoiseFigure),
                 (float)rui.EffNoiseBandwidth,
                 (float)rui.SimulcastCaptureRatioRange,
-                (int)rui.HeightReferenceType,
+                (int)heightRefType,
                 (float)rui.AdjacentChannelRejection,
                 (float)rui.MinRemoteTxERP,
                 (float)rui.RakeRxGain,
