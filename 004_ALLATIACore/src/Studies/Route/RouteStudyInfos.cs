@@ -89,16 +89,11 @@ namespace ALLATIA.Core.Studies.Route
             // just appended. This relies on that element being the node's last child.
             XmlAttribute sizeAttrib = node.OwnerDocument.CreateAttribute("size");
             sizeAttrib.Value = _Studies.Count.ToString();
-            node.LastChild.Attributes.Append(sizeAttrib);
+            XmlNode collection = node.LastChild;
+            collection.Attributes.Append(sizeAttrib);
 
-            foreach (AreaStudyInfo ai in _Studies)
-            {
-                // Studies are written as siblings after the collection element, not inside it.
-                // Writing stops once one study fails.
-                ok = ok ? ai.WriteXML(node) : false;
-            }
-            
-            ok = ok ? _Info.WriteXML(node) : false;
+            // The base writer has already written the studies inside the collection element.
+            ok = ok ? _Info.WriteXML(collection) : false;
 
             return ok;
         }
