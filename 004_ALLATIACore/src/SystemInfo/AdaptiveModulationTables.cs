@@ -212,13 +212,13 @@ namespace ALLATIA.Core.SystemInfo
         }
 
         /// <summary>
-        /// Reads every file in the folder, not only *.amod ones. When two files carry the same
+        /// Reads only the *.amod files in the folder. When two files carry the same
         /// table name, the first one read wins.
         /// </summary>
         private void LoadTables()
         {
             string directory = DataPath.GetALLATIAConfigDir() + @"Library Data\Equipment\Adaptive Modulation Tables";
-            string[] filenames = Directory.GetFiles(directory);
+            string[] filenames = Directory.GetFiles(directory, "*.amod");
             if (filenames.Length == 0)
                 return;
 
