@@ -294,9 +294,8 @@ namespace ALLATIA.Core.Tx
 
         public override bool IsEdited()
         {
-            // Changes in BackhaulInfo and InfoDAS are not checked here, only the base state and
-            // OtherInfo.
-            return (base.IsEdited() || m_OtherInfo.IsEdited());
+            // The base state, OtherInfo, BackhaulInfo and InfoDAS are all checked here.
+            return (base.IsEdited() || m_OtherInfo.IsEdited() || m_BackhaulInfo.IsEdited() || _TxInfoDAS.IsEdited());
         }
 
         public bool IsDAS()
