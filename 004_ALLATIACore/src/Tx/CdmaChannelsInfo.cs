@@ -139,6 +139,8 @@ namespace ALLATIA.Core.Tx
     /// </summary>
     public static bool operator ==(CdmaChannelsInfo lhs, CdmaChannelsInfo rhs)
     {
+      if (object.ReferenceEquals(lhs, rhs)) return true;
+      if (object.ReferenceEquals(lhs, null) || object.ReferenceEquals(rhs, null)) return false;
       return (lhs.m_TrafficChannelsPerCarrier == rhs.m_TrafficChannelsPerCarrier &&
               lhs.m_UseSystemTypeDefaults == rhs.m_UseSystemTypeDefaults &&
               lhs.m_NumTcesEnabled == rhs.m_NumTcesEnabled &&
