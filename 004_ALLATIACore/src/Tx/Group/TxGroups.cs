@@ -342,6 +342,7 @@ namespace ALLATIA.Core.Tx.Group
                groupIDs[rowCount] = gID;
                activityKeys[rowCount] = (int)RFGroupActivity.ACTIVE;
                rowCount++;
+               gID = gID + 1;
             }
             else
             {
@@ -546,6 +547,8 @@ namespace ALLATIA.Core.Tx.Group
          // left intact.
          int.Parse(sizeAttrib.Value.ToString());
          txGroupsNode.RemoveAll();
+         sizeAttrib.Value = Count.ToString();
+         txGroupsNode.Attributes.Append(sizeAttrib);
          foreach (TxGroup txGroup in this)
          {
             rval = (rval ? txGroup.WriteXML(txGroupsNode) : rval);
