@@ -316,10 +316,18 @@ namespace ALLATIA.Core.Tx
 
         /// <summary>
         /// Equality compares only the stored data file name and file type, so two instances with
-        /// different limits are equal. A null operand throws NullReferenceException.
+        /// different limits are equal. Two null operands are equal; null and an instance are not.
         /// </summary>
         public static bool operator ==(MeasAnalysisInfo lhs, MeasAnalysisInfo rhs)
         {
+            if (ReferenceEquals(lhs, rhs))
+            {
+                return true;
+            }
+            if ((object)lhs == null || (object)rhs == null)
+            {
+                return false;
+            }
             return (lhs.m_DataFileName == rhs.m_DataFileName) && (lhs.m_MeasDataFileType == rhs.m_MeasDataFileType);
         }
         public static bool operator !=(MeasAnalysisInfo lhs, MeasAnalysisInfo rhs)
