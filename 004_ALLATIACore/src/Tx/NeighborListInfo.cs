@@ -54,7 +54,14 @@ namespace ALLATIA.Core.Tx
 		public bool UpdateXML( XmlNode neighborListNode )
 		{
 			int numberOfNeighbors = this.Count;
-			// Existing Neighbor children are not removed here; new ones are appended after them.
+			// Existing Neighbor children are removed here; new ones are then appended.
+			for ( int i = neighborListNode.ChildNodes.Count - 1; i >= 0; i-- )
+			{
+				if ( neighborListNode.ChildNodes[i].Name == "Neighbor" )
+				{
+					neighborListNode.RemoveChild( neighborListNode.ChildNodes[i] );
+				}
+			}
 			neighborListNode.Attributes["number_entries"].Value = numberOfNeighbors.ToString();
 			for ( int i=0; i<numberOfNeighbors; i++ )
 			{
