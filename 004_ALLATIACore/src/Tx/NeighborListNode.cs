@@ -39,11 +39,11 @@ namespace ALLATIA.Core.Tx
 
         /// <summary>
         /// Nodes are equal when their sector ids match, regardless of which list they belong to. A
-        /// null operand throws NullReferenceException.
+        /// null operand equals only another null.
         /// </summary>
         public static bool operator ==(NeighborListNode lhs, NeighborListNode rhs)
         {
-            return (lhs.m_SectorId == rhs.m_SectorId);
+            return object.ReferenceEquals(lhs, rhs) || (!object.ReferenceEquals(lhs, null) && !object.ReferenceEquals(rhs, null) && lhs.m_SectorId == rhs.m_SectorId);
         }
         public static bool operator !=(NeighborListNode lhs, NeighborListNode rhs)
         {
