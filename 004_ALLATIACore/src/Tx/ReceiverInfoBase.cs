@@ -20,9 +20,10 @@ namespace ALLATIA.Core.Tx
            }
            set
            {
-               // Unknown text gives IndexOf -1, which stores 0. That is not a defined enum value,
-               // and the getter then throws.
-               m_DiversityType = (RecvDiversityType)(Array.IndexOf(DiversityTypeStrings, value) + 1);
+               // Matching ignores case. Unknown text is not stored, so the current value is kept.
+               int index = Array.FindIndex(DiversityTypeStrings, s => string.Equals(s, value, StringComparison.OrdinalIgnoreCase));
+               if (index >= 0)
+                   m_DiversityType = (RecvDiversityType)(index + 1);
                ObjectState = ObjectStateType.Updated;
            }
        }
