@@ -294,11 +294,16 @@ namespace ALLATIA.Core.Tx
             bRet = bRet && m_LTEChannelsInfo.UpdateXML(txNode.ChildNodes[6]);
             bRet = bRet && m_MeasAnalysisInfo.UpdateXML(txNode.ChildNodes[7]);
             bRet = bRet && m_ReceiverInfo.UpdateXML(txNode.ChildNodes[8]);
-            // Unlike ReadXML, this expects Optimization to always be at index 9, with the neighbor
-            // lists at 10 and 11.
-            bRet = bRet && m_Optimization.UpdateXML(txNode.ChildNodes[9]);
-            bRet = bRet && m_PredictedNeighborListInfo.UpdateXML(txNode.ChildNodes[10].FirstChild);
-            bRet = bRet && m_ActualNeighborListInfo.UpdateXML(txNode.ChildNodes[11].FirstChild);
+            // As in ReadXML, older files may not have an Optimization element. When it is missing,
+            // the neighbor lists are one position earlier.
+            int optimizationStepDisplacement = 0;
+            if (txNode.ChildNodes[9].Name == m_Optimization.GetXmlName())
+            {
+                bRet = bRet && m_Optimization.UpdateXML(txNode.ChildNodes[9]);
+                optimizationStepDisplacement = 1;
+            }
+            bRet = bRet && m_PredictedNeighborListInfo.UpdateXML(txNode.ChildNodes[9 + optimizationStepDisplacement].FirstChild);
+            bRet = bRet && m_ActualNeighborListInfo.UpdateXML(txNode.ChildNodes[10 + optimizationStepDisplacement].FirstChild);
             
             return bRet;
         }
