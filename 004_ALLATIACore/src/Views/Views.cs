@@ -278,12 +278,13 @@ namespace ALLATIA.Core.Views
 
             Int32 childCount = node.ChildNodes.Count;
 
-            // Every view that is read is discarded, so _Views never changes here. Reading stops
+            // Every view that is read successfully is added to _Views. Reading stops
             // after the first failure.
             for (Int32 p = 0; p < childCount; p++)
             {
                 View view = new View();
                 success = success ? view.ReadXML(node.ChildNodes[p]) : success;
+                if (success) _Views.Add(view);
             }
 
             return success;
