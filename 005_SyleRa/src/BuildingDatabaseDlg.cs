@@ -244,7 +244,10 @@ namespace SyleRa
                 }
             }
 
-            this.controlsToInfo();
+            if (this.DialogResult != DialogResult.None)
+            {
+                this.controlsToInfo();
+            }
         }
 
         private void buttonHelp_Click(object sender, System.EventArgs e)
