@@ -307,10 +307,10 @@ namespace SyleRa
 
             if (m_Type == ALLATIA_GridColumnDefType.NUMERIC)
             {
-                // Relies on m_Type being NUMERIC only after InitNumericColumn, which always stores
-                // a spinner column here.
+                // m_Type can be NUMERIC while the stored column is not a spinner, so the cast may
+                // give null; such a column keeps a precision of 0.
                 DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn nCol = m_Column as DataGridViewNumericUpDownElements.DataGridViewNumericUpDownColumn;
-                n = nCol.DecimalPlaces;
+                if (nCol != null) n = nCol.DecimalPlaces;
 
             }
 
