@@ -47,6 +47,8 @@ namespace SyleRa.Grid_Stuff
 		private List<DataSet> m_DataSets = new List<DataSet>();
 		public ConfigurationDeletedDelegate ConfigurationDeleted;
 		private DataTable defaultConfiguration;
+		// true when the last WriteXMLInfo call did not finish writing the file
+		private bool m_WriteFailed;
 
 		/// <summary>
 		/// Returns the layout table of that name, adding it to the DataSet if it is absent. Tables
@@ -215,6 +217,7 @@ namespace SyleRa.Grid_Stuff
 		{
 			try
 			{
+				m_WriteFailed = true;
 				string filePath = DataPath.GetALLATIAConfigDir();
 				filePath += @"project.gridcols.xml";
 				StreamWriter writer = new System.IO.StreamWriter(filePath);
@@ -229,6 +232,7 @@ namespace SyleRa.Grid_Stuff
 
 				writer.Write("</COLUMN_TEMPLATES>");
 				writer.Close();
+				m_WriteFailed = false;
 
 				// Grants Everyone full control so other Windows accounts on the machine can
 				// rewrite the shared file.
@@ -483,7 +487,7 @@ namespace SyleRa.Grid_Stuff
 				dgv.Update();
 
 				// set the frozen one here...
-				if ( name != "") {
+				if ( name != "" && dgv.Columns[name] != null) {
 					dgv.Columns[name].Frozen = true;
 				}
 			}
@@ -693,6 +697,10 @@ namespace SyleRa.Grid_Stuff
 				}
 
 				WriteXMLInfo();
+				if (m_WriteFailed)
+				{
+					return false;
+				}
 
 				// The project file is deleted only after the merged result has been written, so an
 				// exception before this point leaves it for the next attempt.
