@@ -234,8 +234,9 @@ namespace SyleRa.Grid_Stuff
                 foreach (ALLATIA.Geo.LatLng.LatLngHeightPt coord in coords)
                 {
                     // Height is passed as 0 here, so only the horizontal position matters. A
-                    // negative value keeps its sign only in the degrees field; minutes and seconds
-                    // are stored as absolute values and the sign is re-applied on read.
+                    // negative value keeps its sign in the degrees field, or in the minutes and
+                    // seconds when degrees is 0; otherwise minutes and seconds are stored as
+                    // absolute values and the sign is re-applied on read.
                     datum.convertFromWGS84(coord.latitude, coord.longitude, 0.0,
                         ref latDec, ref lngDec, ref wgs84Height);
 
@@ -244,14 +245,16 @@ namespace SyleRa.Grid_Stuff
                     LatDegs.Add(latDeg);
                     LngDegs.Add(lngDeg);
 
-                    LatMins.Add(Math.Abs(latMin));
-                    LatSecsList.Add(Math.Abs(latSec));
-                    LngMins.Add(Math.Abs(lngMin));
-                    LngSecsList.Add(Math.Abs(lngSec));
+                    int latSign = (latDeg == 0 && latDec < 0) ? -1 : 1;
+                    int lngSign = (lngDeg == 0 && lngDec < 0) ? -1 : 1;
+                    LatMins.Add(latSign * Math.Abs(latMin));
+                    LatSecsList.Add(latSign * Math.Abs(latSec));
+                    LngMins.Add(lngSign * Math.Abs(lngMin));
+                    LngSecsList.Add(lngSign * Math.Abs(lngSec));
                     // Decimal minutes combine minutes and seconds. For example, 12' 30" gives 12 +
                     // 30/60 = 12.5.
-                    LatMinThous.Add(Math.Abs(latMin + latSec / 60.0));
-                    LngMinThous.Add(Math.Abs(lngMin + lngSec / 60.0));
+                    LatMinThous.Add(latSign * Math.Abs(latMin + latSec / 60.0));
+                    LngMinThous.Add(lngSign * Math.Abs(lngMin + lngSec / 60.0));
                 }
             }
             else  if (projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
@@ -400,6 +403,14 @@ namespace SyleRa.Grid_Stuff
             }
 
 
+            if (!bMetric)
+            {
+                MIN_COORD_EAST *= 3.280839895013123M;
+                MAX_COORD_EAST *= 3.280839895013123M;
+                MIN_COORD_NORTH *= 3.280839895013123M;
+                MAX_COORD_NORTH *= 3.280839895013123M;
+            }
+
             // The update path assumes the rows already exist from an earlier call with bUpdate
             // false. Lists left empty for this display type write nothing, so those rows keep
             // their previous values.
@@ -483,19 +494,19 @@ namespace SyleRa.Grid_Stuff
 
                 Rows.Add(LatMins.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Latitude Minutes";
                 foreach (int d in LatMins) decimalValues.Add(d);
-                CreateCellNumeric(0, 59, 0, decimalValues);
+                CreateCellNumeric(-59, 59, 0, decimalValues);
                 Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
                 decimalValues.Clear();
 
                 Rows.Add(LatSecsList.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Latitude Seconds";
                 foreach (double d in LatSecsList) { double tmp = d; decimalValues.Add((decimal)tmp); }
-                CreateCellNumeric(0, 59.99M, 2, decimalValues);
+                CreateCellNumeric(-59.99M, 59.99M, 2, decimalValues);
                 Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
                 decimalValues.Clear();
 
                 Rows.Add(LatMinThous.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Latitude MinThousands";
                 foreach (double d in LatMinThous) { double tmp = d; decimalValues.Add((decimal)tmp); }
-                CreateCellNumeric(0, 59.999M, 3, decimalValues);
+                CreateCellNumeric(-59.999M, 59.999M, 3, decimalValues);
                 Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS;
                 decimalValues.Clear();
 
@@ -507,19 +518,19 @@ namespace SyleRa.Grid_Stuff
 
                 Rows.Add(LngMins.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Longitude Minutes";
                 foreach (int d in LngMins) decimalValues.Add(d);
-                CreateCellNumeric(0, 59, 0, decimalValues);
+                CreateCellNumeric(-59, 59, 0, decimalValues);
                 Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
                 decimalValues.Clear();
 
                 Rows.Add(LngSecsList.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Longitude Seconds";
                 foreach (double d in LngSecsList) { double tmp = d; decimalValues.Add((decimal)tmp); }
-                CreateCellNumeric(0, 59.99M, 2, decimalValues);
+                CreateCellNumeric(-59.99M, 59.99M, 2, decimalValues);
                 Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC;
                 decimalValues.Clear();
 
                 Rows.Add(LngMinThous.ToArray()); Rows[Rows.Count - 1].HeaderCell.Value = "Longitude MinThousands";
                 foreach (double d in LngMinThous) { double tmp = d; decimalValues.Add((decimal)tmp); }
-                CreateCellNumeric(0, 59.999M, 3, decimalValues);
+                CreateCellNumeric(-59.999M, 59.999M, 3, decimalValues);
                 Rows[Rows.Count - 1].Visible = projCoordSys.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_THOUSANDS;
                 decimalValues.Clear();
 
@@ -649,13 +660,13 @@ namespace SyleRa.Grid_Stuff
                     displayValue = Rows[ROW_LONGITUDE_SECONDS].Cells[row].Value;
                     double.TryParse(displayValue.ToString(), out lonSec);
 
-                    // The sign comes only from the degrees field, with minutes and seconds added
-                    // to its magnitude. For example, -33° 30' 0" gives -(33 + 0.5) = -33.5. A
-                    // degrees value of 0 cannot carry a negative sign.
-                    lats[row] = Math.Abs(latDeg) + latMin / 60.0 + latSec / 3600.0;
-                    if (latDeg < 0) lats[row] *= -1.0;
-                    lngs[row] = Math.Abs(lonDeg) + lonMin / 60.0 + lonSec / 3600.0;
-                    if (lonDeg < 0) lngs[row] *= -1.0;
+                    // The sign comes from the degrees field, or from the minutes or seconds when
+                    // degrees is 0, with minutes and seconds added to its magnitude. For example,
+                    // -33° 30' 0" gives -(33 + 0.5) = -33.5.
+                    lats[row] = Math.Abs(latDeg) + Math.Abs(latMin) / 60.0 + Math.Abs(latSec) / 3600.0;
+                    if (latDeg < 0 || latMin < 0 || latSec < 0) lats[row] *= -1.0;
+                    lngs[row] = Math.Abs(lonDeg) + Math.Abs(lonMin) / 60.0 + Math.Abs(lonSec) / 3600.0;
+                    if (lonDeg < 0 || lonMin < 0 || lonSec < 0) lngs[row] *= -1.0;
 
                 }
             }
@@ -675,10 +686,10 @@ namespace SyleRa.Grid_Stuff
                     displayValue = Rows[ROW_LONGITUDE_MIN_THOUS].Cells[row].Value;
                     double.TryParse(displayValue.ToString(), out lonMin);
 
-                    lats[row] = Math.Abs(latDeg) + latMin / 60.0;
-                    if (latDeg < 0) lats[row] *= -1.0;
-                    lngs[row] = Math.Abs(lonDeg) + lonMin / 60.0;
-                    if (lonDeg < 0) lngs[row] *= -1.0;
+                    lats[row] = Math.Abs(latDeg) + Math.Abs(latMin) / 60.0;
+                    if (latDeg < 0 || latMin < 0) lats[row] *= -1.0;
+                    lngs[row] = Math.Abs(lonDeg) + Math.Abs(lonMin) / 60.0;
+                    if (lonDeg < 0 || lonMin < 0) lngs[row] *= -1.0;
                 }
             }
             else if (projCoordSys.DataEntryDisplayType ==
@@ -735,6 +746,8 @@ namespace SyleRa.Grid_Stuff
                         string square = displayValue.ToString();
                         allatia.geoMap.blockProjections.UK_NationalGrid.TryUKToLatLng(square, east, north,
                                     ref rLat, ref rLng);
+                        allatia.geoMap.blockProjections.UK_NationalGrid.Datum_OSGS36.convertToWGS84
+                            (rLat, rLng, ref rLat, ref rLng);
                         lats[row] = rLat;
                         lngs[row] = rLng;
                     }
@@ -747,10 +760,13 @@ namespace SyleRa.Grid_Stuff
             for (int row = 0; row < baseStationInfos.Count(); row++)
             {
                 BaseStationInfo item = baseStationInfos[row];
-                // A null datum means the values are already WGS84 and are stored as they are. Only
+                // A null datum, or the map-centre and UK grid modes, mean the values are already
+                // WGS84 and are stored as they are. Only
                 // latitude and longitude are written back; elevation was already set in the first
                 // loop.
-                if (datum != null)
+                if (datum != null
+                    && projCoordSys.DataEntryDisplayType != ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY
+                    && projCoordSys.DataEntryDisplayType != ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS)
                 {
                         datum.convertToWGS84(lats[row], lngs[row], 0.0,
                             out latTemp, out lngTemp, out heightTemp);                    
