@@ -151,7 +151,7 @@ namespace SyleRa.Grid_Stuff
                 Rows[Rows.Count - 1].Cells[index] = cellCombo;
                 if (Rows[Rows.Count - 1].Cells.Count > ColumnCount) Rows[Rows.Count - 1].Cells.RemoveAt(index + 1);
 
-                Rows[Rows.Count - 1].Cells[index].Value = vals[index];
+                Rows[Rows.Count - 1].Cells[index].Value = vals[index].ToString();
                 // The comparison uses the string form, so an enum value matches the item of the
                 // same name.
                 string cellColIndexVal = Rows[Rows.Count - 1].Cells[index].Value.ToString();
@@ -191,7 +191,7 @@ namespace SyleRa.Grid_Stuff
                 Rows[row].Cells[index] = cellCombo;
                 if (Rows[row].Cells.Count > ColumnCount) Rows[row].Cells.RemoveAt(index + 1);
 
-                Rows[row].Cells[index].Value = vals[index];
+                Rows[row].Cells[index].Value = vals[index].ToString();
                 string cellColIndexVal = Rows[row].Cells[index].Value.ToString();
 
                 if ((cellColIndexVal == "") || stringifiedNames.Contains(cellColIndexVal) == false)
