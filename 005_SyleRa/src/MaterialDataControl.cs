@@ -94,6 +94,7 @@ namespace SyleRa
         {
             // This call is required by the Windows Form Designer.
             this.InitializeComponent();
+            this.m_GridViewTypeData.Sorted += this.m_GridViewTypeData_Sorted;
 
             // Set the min/max values for the Thickness data grid column.
             this.m_dgcThickness.ValueType = typeof(decimal); // Must have this to set the Minimum and Maximum values.
@@ -242,8 +243,8 @@ namespace SyleRa
         /// </param>
         public void Sort(DataGridViewColumn column, ListSortDirection sortDirection)
         {
-            // Sorting goes through m_GridViewTypeData_SortCompare, so the order is numeric. Only
-            // the grid is reordered; the DataRows list keeps its own order.
+            // Sorting goes through m_GridViewTypeData_SortCompare, so the order is numeric. The
+            // Sorted handler then puts the DataRows list in the same order as the grid.
             this.m_GridViewTypeData.Sort(column, sortDirection);
         }
         #endregion
@@ -279,7 +280,8 @@ namespace SyleRa
                 foreach (var data in this._Materials[typeIndex].DataRows)
                 {
                     object[] rowItems = { data.Frequency, data.Conductivity, data.Permittivity, data.Attenuation };
-                    this.m_GridViewTypeData.Rows.Add(rowItems);
+                    int rowIndex = this.m_GridViewTypeData.Rows.Add(rowItems);
+                    this.m_GridViewTypeData.Rows[rowIndex].Tag = data;
                 }
             }
             
@@ -319,6 +321,37 @@ namespace SyleRa
 
             // Handle sorting by Double type.
             e.Handled = true;
+        }
+        #endregion
+        #region private void m_GridViewTypeData_Sorted ( object sender, EventArgs e )
+
+        /// <summary>
+        /// Handles the Sorted event of the m_GridViewTypeData control.  Keeps the data list in grid order.
+        /// </summary>
+        /// <param name="sender">
+        /// The source of the event.
+        /// </param>
+        /// <param name="e">
+        /// The <see cref="EventArgs"/> instance containing the event data.
+        /// </param>
+        private void m_GridViewTypeData_Sorted(object sender, EventArgs e)
+        {
+            if (this.m_GridViewType.CurrentRow == null || this._Materials == null || this.m_GridViewType.CurrentRow.Index >= this._Materials.Count)
+            {
+                return;
+            }
+
+            var dataRows = this._Materials[this.m_GridViewType.CurrentRow.Index].DataRows;
+            var ordered = this.m_GridViewTypeData.Rows.Cast<DataGridViewRow>().Select(row => row.Tag as Material.Data).Where(data => data != null).ToList();
+            if (ordered.Count != dataRows.Count)
+            {
+                return;
+            }
+
+            for (int i = 0; i < ordered.Count; i++)
+            {
+                dataRows[i] = ordered[i];
+            }
         }
         #endregion
 
@@ -363,7 +396,7 @@ namespace SyleRa
 
             // The button has CausesValidation off, so clicking it does not validate the grid. The
             // current row may still hold unvalidated edits.
-            if (this.m_GridViewType.CurrentRow == null)
+            if (this.m_GridViewType.CurrentRow == null || this.m_GridViewType.CurrentRow.IsNewRow)
             {
                 return;
             }
@@ -418,7 +451,7 @@ namespace SyleRa
                 return;
             }
 
-            if (this.m_GridViewTypeData.CurrentRow == null)
+            if (this.m_GridViewTypeData.CurrentRow == null || this.m_GridViewTypeData.CurrentRow.IsNewRow)
             {
                 return;
             }
@@ -739,6 +772,7 @@ namespace SyleRa
                 Material.Data newData = new Material.Data();
                 this.UpdateMaterialTypeData(newData);
                 this._Materials[this.m_GridViewType.CurrentCell.RowIndex].DataRows.Add(newData);
+                this.m_GridViewTypeData.Rows[e.RowIndex].Tag = newData;
             }
 
             // These flags are cleared on every validated row, so a stale flag cannot carry over to
