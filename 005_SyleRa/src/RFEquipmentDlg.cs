@@ -303,6 +303,7 @@ namespace SyleRa
             {
                 // Update i/f.
                 m_TabbedGridControl.SetPrependTokenInfo(tokenInfo);
+                return;
             }
 
             // Column 1 is "Pattern File" in the Antenna tab's layout, the same index that
