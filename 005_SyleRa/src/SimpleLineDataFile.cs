@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 
@@ -140,7 +141,7 @@ namespace SyleRa
 
 		private void WriteFile()
 		{
-			using (StreamWriter file = new StreamWriter(this.m_Filename))
+			using (StringWriter file = new StringWriter())
 			{
 				int columnCount = this.m_ColumnDefs.Count;
 				foreach (List<string> aLine in this.m_Rows)
@@ -161,16 +162,19 @@ namespace SyleRa
 						}
 						else
 						{
-							// These fields must parse as numbers under the current culture.
+							// These fields must parse as numbers, in file form or under the current culture.
 							// Math.Round accepts only 0 to 15 digits.
-							double temp = Double.Parse(aLine[i].ToString());
+							double temp;
+							if (!Double.TryParse(aLine[i].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out temp))
+								temp = Double.Parse(aLine[i].ToString());
 							int precision = this.m_ColumnDefs[i].GetPrecision();
 							temp = Math.Round(temp, precision);
-							line += temp;
+							line += temp.ToString(CultureInfo.InvariantCulture);
 						}
 					}
 					file.WriteLine(line);
 				}
+				File.WriteAllText(this.m_Filename, file.ToString());
 				file.Close();
 			}
 		}
