@@ -100,7 +100,7 @@ namespace SyleRa
 			if (m_Tabber.TabCount > 0)
 			{
 				firstPageSize = m_Tabber.TabPages[0].Size;
-				Control[] firstgridControls = m_Tabber.TabPages[0].Controls.Find("dataGridTransmitters", true);
+				Control[] firstgridControls = m_Tabber.TabPages[0].Controls.Find("dataGrid" + m_Tabber.TabPages[0].Text, true);
 				firstGridSize = firstgridControls[0].Size;
 				isFirstTab = true;
 			}
@@ -242,6 +242,8 @@ namespace SyleRa
         private DataGridView FindDataGrid()
         {
             TabPage shownPage = m_Tabber.SelectedTab;
+            if (shownPage == null)
+                return null;
             // Relies on each grid being named "dataGrid" plus its tab text when the tab was
             // created; returns null if no such grid is found.
             string gridName = "dataGrid" + shownPage.Text;
@@ -331,7 +333,7 @@ namespace SyleRa
 		private void m_BtnDelRow_Click( object sender, EventArgs e )
 		{
 			DataGridView grid = FindDataGrid();
-			if ( grid.CurrentRow.IsNewRow )
+			if ( grid == null || grid.CurrentRow.IsNewRow )
 				return;
 
 			DialogResult result =
