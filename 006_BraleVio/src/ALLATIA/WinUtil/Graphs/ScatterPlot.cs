@@ -204,13 +204,13 @@ namespace ALLATIA.WinUtil.Graphs
 
                 // Distance...
                 double val = 0.0;
-                // TryParse uses the current culture and leaves 0 on failure, so an unparsable
+                // TryParse uses the invariant culture and leaves 0 on failure, so an unparsable
                 // field becomes 0 instead of rejecting the line.
-                Double.TryParse(strArr2[0], out val);
+                Double.TryParse(strArr2[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out val);
                 dp.Distance = val * MapPrefInfo.KM_TO_MI;
 
                 // Measured...
-                Double.TryParse(strArr2[1], out val);
+                Double.TryParse(strArr2[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out val);
                 dp.Measured = val;
                 // A row with a measured value of exactly -3200.0 is skipped before any counting or
                 // range tracking.
@@ -218,7 +218,7 @@ namespace ALLATIA.WinUtil.Graphs
                     continue;
 
                 // Predicted...
-                Double.TryParse(strArr2[2], out val);
+                Double.TryParse(strArr2[2], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out val);
                 dp.Predicted = val;
 
                 // ClutterCode...
@@ -723,9 +723,10 @@ namespace ALLATIA.WinUtil.Graphs
             {
                 chartArea.AxisX.MinorGrid.Interval = 1;
 
-                // The character count of the current maximum's text is used as a power of ten: 25
-                // gives 2, so the maximum becomes 100.
-                int tempVal = chartArea.AxisX.Maximum.ToString().Length;
+                // The digit count of the current maximum, rounded up to a whole number, is used as
+                // a power of ten: 25 gives 2, so the maximum becomes 100.
+                double axisMax = Double.IsNaN(chartArea.AxisX.Maximum) ? _MaxDistance : chartArea.AxisX.Maximum;
+                int tempVal = ((long)Math.Ceiling(axisMax)).ToString(System.Globalization.CultureInfo.InvariantCulture).Length;
                 chartArea.AxisX.Maximum = Math.Pow(10.0, tempVal);
                 chartArea.AxisX.IsStartedFromZero = false;
                 // On a logarithmic axis the interval counts powers of ten, so 1 puts a major line
