@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -59,7 +60,11 @@ namespace BraleVio
             if (File.Exists(_tbNameInput.Text))
             {
                 List<BNAPolygon> polygons;
-                ReadItemsFromBna(_tbNameInput.Text, out polygons);
+                if (!ReadItemsFromBna(_tbNameInput.Text, out polygons) || (polygons.Count == 0) || (polygons[0].pts.Count == 0))
+                {
+                    MessageBox.Show("Could not read file named:" + _tbNameInput.Text);
+                    return;
+                }
                 polygons = ProcessBnaFile(polygons, _cxUseOriginal.Checked, innerd, Outline, space);
 
                 string outfilen = _tbNameOutput.Text;
@@ -355,9 +360,9 @@ namespace BraleVio
                         LatLongPt pt = new LatLongPt();
                         // Unparsable point lines are skipped, but off still advances by the
                         // declared count, so the next header is found.
-                        if (double.TryParse(sa[0], out pt.longitude))
+                        if (double.TryParse(sa[0], NumberStyles.Float, CultureInfo.InvariantCulture, out pt.longitude))
                         {
-                            if (double.TryParse(sa[1], out pt.latitude))
+                            if (double.TryParse(sa[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pt.latitude))
                             {
                                 items.Add(pt);
                             }
