@@ -100,6 +100,11 @@ public class BNAWrappers {
             writer.Close();
             writer = null;
 		}catch {
+			if (writer != null) {
+				writer.Close();
+				writer = null;
+			}
+			throw;
 		}
         
 	}
@@ -124,6 +129,8 @@ public class BNAWrappers {
 						if(str != null && !str.StartsWith("done")) {
 							LatLong l = new LatLong(str);
 							temp.latLongList.Add(l);
+						} else {
+							break;
 						}
 					}
 					String tempString = temp.head[0].Replace("\"","");
