@@ -111,16 +111,16 @@ public class BrowseChooser {
     		fileDialog.AddExtension = true;
     		// The native window handle from the message parents the dialog so it stays modal to
     		// the caller.
-    		fileDialog.ShowDialog(new HWNDWrap(new IntPtr((int)handle)));
+    		DialogResult result = fileDialog.ShowDialog(new HWNDWrap(new IntPtr((int)handle)));
     		StringBuilder xmlSB = new StringBuilder();
     		XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
     		xmlWriterSettings.OmitXmlDeclaration = true;
     		XmlWriter xmlWriter = XmlWriter.Create(xmlSB, xmlWriterSettings);
     		xmlWriter.WriteStartDocument();
     		xmlWriter.WriteStartElement("SendCommand");
-    		// Cancel is detected from an empty file name, not the dialog result, so a preset
-    		// FileName is reported as OK even if the user cancels.
-    		if (fileDialog.FileName.Length == 0)
+    		// Cancel is detected from the dialog result, so a preset FileName is not reported
+    		// as OK when the user cancels.
+    		if (result != DialogResult.OK)
     		{
         			xmlWriter.WriteAttributeString("command", "cancel");
     		}
