@@ -239,6 +239,7 @@ namespace BraleVio.Databases
 				PointSnapper snapper = new PointSnapper(snap, false );
 				if ( snapper.ShowDialog() == DialogResult.OK )
 				{
+					answer = new List<PolePt>();
 					StreetDir = snapper.getSnap().streetDir;
 					BoundingFile = snap.boundaryFile;
 
@@ -259,12 +260,16 @@ namespace BraleVio.Databases
 						}
 					}
 				}
+				else
+					return;
 
 
 			}
 
 			// The result is copied into the working list and the scratch list is emptied, so
 			// polePtList is the only holder.
+			if ( !rbCreateRand.Checked && !rbCreateGrid.Checked && !rbStreetCreate.Checked )
+				return;
 			polePtList = new List<PolePt>( answer ) ;
             answer.Clear();
 
