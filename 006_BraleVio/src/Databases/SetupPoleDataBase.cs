@@ -274,6 +274,7 @@ namespace BraleVio.Databases
 					this.BoundingFile = snap.boundaryFile;
 					if (psnap.CandidateList != null)
 					{
+						answer = new List<PolePt>();
 						int num = 0;
 						foreach (LatLngHeightLabelPt c in psnap.CandidateList)
 						{
