@@ -438,8 +438,8 @@ namespace BraleVio
 
 
                     font_elm.Attributes["fontHeight"].Value = editBMPdlg.M_font.Height.ToString();
-                    font_elm.Attributes["fontName"].Value = editBMPdlg.M_font.FontFamily.ToString();
-                    font_elm.Attributes["style"].Value = editBMPdlg.M_font.Style.ToString();
+                    font_elm.Attributes["fontName"].Value = editBMPdlg.M_font.FontFamily.Name;
+                    font_elm.Attributes["style"].Value = ((int)editBMPdlg.M_font.Style).ToString();
                     font_elm.Attributes["r"].Value = editBMPdlg.ColorFore.R.ToString();
                     font_elm.Attributes["g"].Value = editBMPdlg.ColorFore.G.ToString();
                     font_elm.Attributes["b"].Value = editBMPdlg.ColorFore.B.ToString();
@@ -560,9 +560,9 @@ namespace BraleVio
 
 
 
-                    font_elm.Attributes["fontHeight"].Value = editBMPdlg.M_font.Height.ToString();
-                    font_elm.Attributes["fontName"].Value = editBMPdlg.M_font.FontFamily.ToString();
-                    font_elm.Attributes["style"].Value = editBMPdlg.M_font.Style.ToString();
+                    font_elm.Attributes["fontHeight"].Value = editBMPdlg.M_font.Size.ToString();
+                    font_elm.Attributes["fontName"].Value = editBMPdlg.M_font.FontFamily.Name;
+                    font_elm.Attributes["style"].Value = ((int)editBMPdlg.M_font.Style).ToString();
                     font_elm.Attributes["r"].Value = editBMPdlg.ColorFore.R.ToString();
                     font_elm.Attributes["g"].Value = editBMPdlg.ColorFore.G.ToString();
                     font_elm.Attributes["b"].Value = editBMPdlg.ColorFore.B.ToString();
