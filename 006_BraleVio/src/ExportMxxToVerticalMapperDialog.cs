@@ -357,7 +357,7 @@ namespace BraleVio
                                             vmDataArray[((r * this.mxxHeader.NumInRow) + c)]
                                                     = (Int32)(((int)row[c].t1 % 11) + 1);
                                         }
-                                        else if (isRangeDataType)
+                                        else if (isRangeDataType && !isTwoLevel)
                                         {
                                             double val = row[c].v1;
                                             for (int rngIdx = 0; rngIdx < this.colorValArrayDbl.Length; rngIdx++)
