@@ -79,7 +79,7 @@ namespace BraleVio
 
         private static void processImport(XmlTextWriter xmlWriter, string line, bool hasHeader, List<object> aColumnOrderList)
         {
-            System.Data.DataTable table = CsvParser.Parse(line, true);
+            System.Data.DataTable table = CsvParser.Parse(line, hasHeader);
             if (table != null)
             {
                 for (int wiRow = 0; wiRow < table.Rows.Count; wiRow++)
@@ -164,6 +164,7 @@ namespace BraleVio
                 }
                 catch
                 {
+                    throw;
                 }
                 finally
                 {
@@ -188,6 +189,7 @@ namespace BraleVio
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -285,6 +287,7 @@ namespace BraleVio
             }
             catch
             {
+                throw;
             }
             finally
             {
@@ -535,15 +538,37 @@ namespace BraleVio
             if (preXmlElement != null)
             {
                 string strWork = processedTableID[iX];
-                if (strWork.Contains("@"))
+                string lastSeg = strWork.Substring(strWork.LastIndexOf("/") + 1);
+                if (lastSeg.StartsWith("@"))
                 {
-                    int indCh = strWork.IndexOf("@");
+                    int indCh = strWork.LastIndexOf("@");
                     int wkLength = strWork.Length - (indCh + 1);
                     string aAttrib = strWork.Substring(indCh + 1, wkLength);
                     XmlAttribute attribVal = doc.CreateAttribute(aAttrib);
                     attribVal.Value = aString.ToString();
                     preXmlElement.Attributes.Append(attribVal);
                     return;
+                }
+                else
+                {
+                    XmlElement lastElem = null;
+                    if (aDic.ContainsKey(strWork))
+                    {
+                        lastElem = (XmlElement)aDic[strWork];
+                    }
+                    else
+                    {
+                        string lastName = lastSeg;
+                        int brank = lastName.IndexOf("[");
+                        if (brank >= 0)
+                        {
+                            lastName = lastName.Substring(0, brank);
+                        }
+                        lastElem = doc.CreateElement(lastName);
+                        preXmlElement.AppendChild(lastElem);
+                        aDic.Add(strWork, lastElem);
+                    }
+                    lastElem.InnerText = aString.ToString();
                 }
             }
         }
