@@ -95,6 +95,11 @@ namespace BraleVio
 
         private void m_BtnCancel_Click(object sender, System.EventArgs e)
         {
+            if (doc == null)
+            {
+                Close();
+                return;
+            }
             // Only the command is changed; edited values are not written back.
             XmlElement sendCommand = doc["SendCommand"];                
             sendCommand.Attributes["command"].Value = "cancel";
@@ -359,6 +364,11 @@ namespace BraleVio
         /// </summary>
         private void m_BtnOK_Click(object sender, System.EventArgs e)
         {
+            if (doc == null)
+            {
+                Close();
+                return;
+            }
             XmlElement sendCommand = doc["SendCommand"];
             
             sendCommand.Attributes["command"].Value = "ok";
