@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Globalization;
 
 namespace BraleVio
 {
@@ -81,10 +82,10 @@ namespace BraleVio
             // coordinates unchanged.
             if (!(a.Length == 0 || b.Length == 0))
             {
-                // double.Parse uses the current culture and throws on a non-numeric token, so "abc
+                // double.Parse uses the invariant culture and throws on a non-numeric token, so "abc
                 // 31.45" raises an exception instead of returning false.
-                longitude_ = double.Parse(a.Trim());
-                latitude_ = double.Parse(b.Trim());
+                longitude_ = double.Parse(a.Trim(), CultureInfo.InvariantCulture);
+                latitude_ = double.Parse(b.Trim(), CultureInfo.InvariantCulture);
                 return true;
             }
             else
@@ -100,7 +101,7 @@ namespace BraleVio
         }
         public String Double2Str()
         {
-            return (longitude_ + ", " + latitude_);
+            return (longitude_.ToString(CultureInfo.InvariantCulture) + ", " + latitude_.ToString(CultureInfo.InvariantCulture));
         }
         public void setInt(double xx, double yy)
         {
