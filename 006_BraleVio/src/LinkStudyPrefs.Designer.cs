@@ -206,7 +206,7 @@ namespace BraleVio
 		}
 
 		public bool Metric { set { m_bMetric = value; if ( m_bMetric ) m_LblUnits.Text = "m"; else m_LblUnits.Text = "ft"; } }
-		public double TopScale { set { m_TopScale = value; } }
+		public double TopScale { set { m_TopScale = value; this.m_VerticalScale.Maximum = (decimal) m_TopScale; } }
 
 		/// <summary>
 		/// General stuff overrides TItemCommon::ShowTitleOnChart
