@@ -378,6 +378,7 @@ namespace BraleVio
                         uint buildingID = GetCurrentBuildingID();
 
                         LatLong buildingCenter = GetLatLongForBuildingID(buildingID);
+                        if (buildingCenter == null && m_BuildingInfo.Count > 0) return false;
 
                         loc.SetAttribute("type", "building");
                         // An empty building dictionary gives a null centre, and lat and lon are
@@ -505,12 +506,13 @@ namespace BraleVio
         private uint GetCurrentBuildingID()
         {
             // Returns 0 when nothing is selected. The combo is Simple style, so Text can be typed,
-            // and uint.Parse throws on text that is not a number.
+            // and text that is not a number also returns 0.
             if (this.combo_building.SelectedIndex < 0) return 0;
 
             string val = this.combo_building.Text;
 
-            uint currentSelection = uint.Parse(val);
+            uint currentSelection;
+            if (!uint.TryParse(val, out currentSelection)) return 0;
 
             return currentSelection;
         }
@@ -518,11 +520,11 @@ namespace BraleVio
         private LatLong GetLatLongForBuildingID(uint buildingID)
         {
             LatLong p = null;
-            // An empty dictionary yields null. Otherwise an ID that is not a key throws
-            // KeyNotFoundException.
+            // An empty dictionary yields null. Otherwise an ID that is not a key also yields
+            // null.
             if (m_BuildingInfo.Count > 0)
             {
-                p = m_BuildingInfo[buildingID];
+                m_BuildingInfo.TryGetValue(buildingID, out p);
             }
             return p;
         }
