@@ -11,8 +11,8 @@ namespace BraleVio
     public class MCSChopper
     {
         /// <summary>
-        /// Static and never reset to false, so once one Run call sees a positive tilesize, every
-        /// later call in the process also uses tile mode.
+        /// Static, and reset by each Run call before it reads tilesize, so a run uses tile mode
+        /// only when its own tilesize is positive.
         /// </summary>
         public static bool isTile = false;
 
@@ -303,6 +303,7 @@ namespace BraleVio
 
                 // A positive tilesize switches to fixed-size tiles and overrides nx and ny.
                 double tilesize = -1;
+                isTile = false;
                 try
                 {
                     string tileSizeStr = chopElem.Attributes["tilesize"].Value;
@@ -365,6 +366,13 @@ namespace BraleVio
                 {
                     return "";
                 }
+                // The tiles' own headers put the smaller y first, so either order is taken.
+                if (maxY < minY)
+                {
+                    double t = maxY;
+                    maxY = minY;
+                    minY = t;
+                }
 
                 // create the grids
                 // calculate the deltaX, deltaY
@@ -386,11 +394,10 @@ namespace BraleVio
                     double end_x = minX + (i + 1) * deltaX;
                     for (int j = 0; j < ny; j++)
                     {
-                        // Rows start at maxY and step by deltaY, which is minY minus maxY in count
-                        // mode and so negative. That makes start_y the larger bound and end_y the
-                        // smaller one.
-                        double start_y = maxY + j * deltaY;
-                        double end_y = maxY + (j + 1) * deltaY;
+                        // Rows start at maxY and step down by deltaY, so start_y is the smaller
+                        // bound and end_y the larger one.
+                        double start_y = maxY - (j + 1) * deltaY;
+                        double end_y = maxY - j * deltaY;
 
                         // create file
                         string comp_name = outputDir + "\\" + prefix + "_" +
@@ -609,13 +616,13 @@ namespace BraleVio
             string[] structDesc = tokenList[0];
             count = tokenList.Count;
             string[] xyStr = null;
-            // The y test uses y_min and y_max as given. When those are reversed, as with the
-            // negative deltaY from count mode, no point can satisfy both checks.
+            // The y test uses y_min and y_max as given; Run always passes the smaller y first.
             if (!MCSChopper.isTile)
             {
+                if (tokenList.Count < 2) return;
                 xyStr = tokenList[1];
-                // A record with no second line, or a coordinate that does not parse, throws here
-                // outside the try block and ends the whole Run with "".
+                // A coordinate that does not parse throws here outside the try block and ends the
+                // whole Run with "".
                 x = double.Parse(xyStr[0]);
                 y = double.Parse(xyStr[1]);
                 if (x < x_min) return;
@@ -648,11 +655,10 @@ namespace BraleVio
                 hasStructures = true;
 
                 writeParam(structDesc);
-                writeParam(xyStr);
+                writeParam(tokenList[1]);
                 int j = 2;
                 // Writes the remaining count minus 2 lines, tokenList[2] to the end, after the
-                // head line and the matching coordinate line. In tile mode, xyStr may be a later
-                // vertex, so the second line written is not always tokenList[1].
+                // head line and the first coordinate line, so the record is copied in order.
                 for (int i = count - 2; i > 0; i--)
                 {
                     writeParam(tokenList[j]);
