@@ -20,6 +20,9 @@ namespace BraleVio.MapMode
         [DllImport("user32.dll")]
         public static extern int SendMessage(int hwnd, uint Msg, long wParam, long lParam);
 
+        [DllImport("user32.dll", EntryPoint = "SendMessage")]
+        private static extern IntPtr SendMessageNative(IntPtr hwnd, uint Msg, IntPtr wParam, IntPtr lParam);
+
         /// <summary>
         /// Shared instance. It is replaced once hidden or closed, because a closed form reports
         /// Visible as false.
@@ -77,7 +80,7 @@ namespace BraleVio.MapMode
                     // 273 is WM_COMMAND, and SendMessage blocks until the owner's window procedure
                     // handles it. Only site mode sends a message; normal mode just updates the
                     // buttons.
-                    SendMessage(_owner.Handle.ToInt32(), Convert.ToUInt32(273), 32811, 0);
+                    SendMessageNative(_owner.Handle, Convert.ToUInt32(273), new IntPtr(32811), IntPtr.Zero);
                 }
             }
         }
