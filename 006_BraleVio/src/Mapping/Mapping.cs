@@ -95,6 +95,7 @@ namespace Mapping
                 assignments.Add(assignment.Clone());
             }
             assignments.RaiseListChangedEvents = true;
+            assignments.ResetBindings();
         }
 
         public void AllToDefault()
