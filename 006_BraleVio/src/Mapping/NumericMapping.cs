@@ -143,6 +143,7 @@ namespace Mapping
                 assignments.Add(new NumericAssignment<S>(mapping));
             }
             assignments.RaiseListChangedEvents = true;
+            assignments.ResetBindings();
         }
 
         public void AllToZero()
