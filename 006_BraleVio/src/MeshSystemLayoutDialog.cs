@@ -31,8 +31,8 @@ namespace BraleVio
         private string _CPETypeIndex;
         private string nodes_sharing_backhaul;
         /// <summary>
-        /// Starts as ok, the enum's first member, and keeps that value until one of the button
-        /// handlers assigns it.
+        /// Starts as ok, the enum's first member. Run sets it to cancel before showing the
+        /// dialog, and only the OK and create buttons assign another state.
         /// </summary>
         private RETURN_STATE returnState;
 
@@ -619,6 +619,7 @@ namespace BraleVio
                 d.CPECreationGroup = CPECreationGroup;
                 d.CPETypeIndex = cpe_type_index;
                 d.Nodes_sharing_backhaul= nodes_sharing_backhaul;
+                d.ReturnState = RETURN_STATE.cancel;
 
                 // The form is only hidden by Close after ShowDialog, so its controls can still be
                 // read through the property getters below. A Retry result skips writing and falls
