@@ -55,30 +55,30 @@ namespace BraleVio.Network_Design_Analysis.LTE
             if ( !m_bOKClicked )
                 return;
 
-            m_UECats.Clear();
+            List<double> lstPercentages = new List<double>();
             double dTemp = 0;
             double dTotalPercentage = 0;
 
             // When parsing fails, TryParse sets dTemp to 0, so that row counts as 0 % both in the
             // category and in the total.
             double.TryParse( m_dgvUECats.Rows[0].Cells[1].Value.ToString(), out dTemp );
-            m_UECats.AddUE_Category( new ALLATIA.Core.SystemInfo.LTE.UE_Category( dTemp ) );
+            lstPercentages.Add( dTemp );
             dTotalPercentage += dTemp;
 
             double.TryParse( m_dgvUECats.Rows[1].Cells[1].Value.ToString(), out dTemp );
-            m_UECats.AddUE_Category( new ALLATIA.Core.SystemInfo.LTE.UE_Category( dTemp ) );
+            lstPercentages.Add( dTemp );
             dTotalPercentage += dTemp;
 
             double.TryParse( m_dgvUECats.Rows[2].Cells[1].Value.ToString(), out dTemp );
-            m_UECats.AddUE_Category( new ALLATIA.Core.SystemInfo.LTE.UE_Category( dTemp ) );
+            lstPercentages.Add( dTemp );
             dTotalPercentage += dTemp;
 
             double.TryParse( m_dgvUECats.Rows[3].Cells[1].Value.ToString(), out dTemp );
-            m_UECats.AddUE_Category( new ALLATIA.Core.SystemInfo.LTE.UE_Category( dTemp ) );
+            lstPercentages.Add( dTemp );
             dTotalPercentage += dTemp;
 
             double.TryParse( m_dgvUECats.Rows[4].Cells[1].Value.ToString(), out dTemp );
-            m_UECats.AddUE_Category( new ALLATIA.Core.SystemInfo.LTE.UE_Category( dTemp ) );
+            lstPercentages.Add( dTemp );
             dTotalPercentage += dTemp;
 
             // Summed doubles can miss 100 by a tiny fraction even when the entries add up on
@@ -89,6 +89,12 @@ namespace BraleVio.Network_Design_Analysis.LTE
                 e.Cancel = true;
                 // Reset so that a later Cancel or title-bar close is not validated again.
                 m_bOKClicked = false;
+            }
+            else
+            {
+                m_UECats.Clear();
+                foreach ( double dPercentage in lstPercentages )
+                    m_UECats.AddUE_Category( new ALLATIA.Core.SystemInfo.LTE.UE_Category( dPercentage ) );
             }
         }
 
