@@ -107,7 +107,7 @@ namespace BraleVio.Network_Design_Analysis.Traffic
     private void SetDataEditable()
     {
       //clear all the rows
-      int numRows = Rows.Count-1;
+      int numRows = AllowUserToAddRows ? Rows.Count-1 : Rows.Count;
       foreach (PsTrafficDefinitionInfo defn in m_DefsInfo)
       {
         PsTrafficDefinitionInfoLTE pLte = defn as PsTrafficDefinitionInfoLTE;
@@ -296,14 +296,20 @@ namespace BraleVio.Network_Design_Analysis.Traffic
       string serviceFlow = objValue == null ? "UM" : objValue.ToString();
 
       objValue = Rows[rowIndex].Cells[2].Value;
-      // double.Parse uses the current culture, so the cell text must parse under it.
-      double dlDataRate = objValue == null ? 0 : double.Parse(objValue.ToString());
+      // double.TryParse uses the current culture; text that does not parse under it takes the default.
+      double dlDataRate;
+      if (objValue == null || !double.TryParse(objValue.ToString(), out dlDataRate))
+        dlDataRate = 0;
 
       objValue = Rows[rowIndex].Cells[3].Value;
-      double ulDataRate = objValue == null ? 0 : double.Parse(objValue.ToString());
+      double ulDataRate;
+      if (objValue == null || !double.TryParse(objValue.ToString(), out ulDataRate))
+        ulDataRate = 0;
 
       objValue = Rows[rowIndex].Cells[4].Value;
-      double activityPercent = objValue == null ? 100 : double.Parse(objValue.ToString());
+      double activityPercent;
+      if (objValue == null || !double.TryParse(objValue.ToString(), out activityPercent))
+        activityPercent = 100;
 
       PsTrafficDefinitionInfoLTE pLte = new PsTrafficDefinitionInfoLTE(serviceName, dlDataRate, ulDataRate, activityPercent, serviceFlow, true);
 
