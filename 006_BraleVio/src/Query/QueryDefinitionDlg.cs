@@ -1434,8 +1434,8 @@ namespace BraleVio.Query
                 section.Headers.Primary.Format.Font.Bold = true;
                 section.Headers.Primary.Format.Alignment = ParagraphAlignment.Center;
 
-                // In this pass tableNum counts only the tables actually built and indexes
-                // reportList.
+                // In this pass tableNum counts every table given a settings slot in the first
+                // pass, built or skipped, and indexes reportList.
                 tableNum = 0;
                 foreach (List<string> q in queryContents)
                 {
@@ -1457,13 +1457,19 @@ namespace BraleVio.Query
                     {
                         // Tables with no data rows, or with a single column name, are skipped.
                         if (q.Count <= 2)
+                        {
+                            tableNum++;
                             continue;
+                        }
 
                         var qCurList = q.GetRange(2, q.Count - 2); // Skip first two, which are table title and column names
 
                         var columnNames = q[1].Split(':');
                         if (columnNames.Length <= 1) 
+                        {
+                            tableNum++;
                             continue;
+                        }
 
                         List<Table> createdTables = createTable(tableNum, q[0], columnNames, qCurList, reportList[tableNum], numColsToCreate, landscape);
                         foreach (var createdTable in createdTables)
@@ -1483,7 +1489,7 @@ namespace BraleVio.Query
                     if (maxCols >= maxRowsPerTable)
                     {
                         // With dynamic columns - may be a better way of doing this - going with single column for now
-                        tableContainer.AddColumn(Unit.FromCentimeter(width - 2));
+                        tableContainer.AddColumn(Unit.FromCentimeter(width.Centimeter - 2));
                     }
                     else if (landscape && (_rbAreaStudy.Checked || _rbRouteStudy.Checked))
                     {
