@@ -325,8 +325,8 @@ namespace BraleVio.Query
             {
                 // CheckedItems also holds Indeterminate items, and those map to false. Unchecked
                 // items are left out, not stored as false. If a second checked item trims to the
-                // same text as an earlier key, Dictionary.Add throws ArgumentException.
-                resultList.Add(item.ToString().Trim(), checkListBox.GetItemCheckState(checkListBox.Items.IndexOf(item)) == CheckState.Checked);
+                // same text as an earlier key, it replaces the earlier entry.
+                resultList[item.ToString().Trim()] = checkListBox.GetItemCheckState(checkListBox.Items.IndexOf(item)) == CheckState.Checked;
             }
 
             return resultList;
