@@ -476,8 +476,8 @@ namespace BraleVio.RF_Systems.Links
 				_dgvLinkDetails.Rows[_dgvLinkDetails.Rows.Count - 1].HeaderCell.Value = "RX Transmission Line Type";
 				CreateCellCombo(_TransmitLineTypeNames.ToArray(), tl0, tl1);
 
-				d0 = curLinkInfo.First.RXLinkAntennaInfo.TransLineLength;
-				d1 = curLinkInfo.Second.RXLinkAntennaInfo.TransLineLength;
+				d0 = curLinkInfo.First.RXLinkAntennaInfo.TransLineLength * MapPrefInfo.CALC_M_FT;
+				d1 = curLinkInfo.Second.RXLinkAntennaInfo.TransLineLength * MapPrefInfo.CALC_M_FT;
 				_dgvLinkDetails.Rows.Add(new object[] { d0, d1 });
 				_dgvLinkDetails.Rows[_dgvLinkDetails.Rows.Count - 1].HeaderCell.Value = "RX Transmission Line Length (" + ts1 + ")";
 				dMin = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC ? (decimal)(0.1) : (decimal)(0.1 * 3.280839895013123);
