@@ -123,9 +123,10 @@ namespace BraleVio.RF_Systems.Links
         {
             bool bResult = LinkGridToData();
 
-            // This result overwrites the result of LinkGridToData, so only the ID, elevation and
-            // row-23 checks decide whether the dialog closes.
-            bResult = ValidateIDs(_dgvLinkDetails.Rows[0].Cells[0]);
+            // The ID, elevation and row-23 checks run only when LinkGridToData succeeded, and any
+            // failure keeps the dialog open.
+            if (bResult)
+                bResult = ValidateIDs(_dgvLinkDetails.Rows[0].Cells[0]);
             if (bResult)
                 bResult = ValidateIDs(_dgvLinkDetails.Rows[0].Cells[1]);
 
