@@ -93,7 +93,16 @@ namespace BraleVio.RF_Systems
             _lvImageNames.Items.Add(fileDialog.FileName);
             // The newly added image is previewed at once, even though it is not selected in the
             // list.
-            Image img = Image.FromFile(fileDialog.FileName);
+            Image img;
+            try
+            {
+                img = Image.FromFile(fileDialog.FileName);
+            }
+            catch (Exception)
+            {
+                _pbxPreview.Image = null;
+                return;
+            }
             _pbxPreview.Image = img;
         }
 
@@ -107,7 +116,16 @@ namespace BraleVio.RF_Systems
                 return;
             }
             string filename = _lvImageNames.SelectedItems[0].Text;
-            Image img = Image.FromFile(filename);
+            Image img;
+            try
+            {
+                img = Image.FromFile(filename);
+            }
+            catch (Exception)
+            {
+                _pbxPreview.Image = null;
+                return;
+            }
             _pbxPreview.Image = img;
         }
 
@@ -175,14 +193,14 @@ namespace BraleVio.RF_Systems
                 lstr.Add(lvi.Text);
             }
             _OtherInfo.NoteFile = lstr;
-            lstr.Clear();
+            lstr = new List<string>();
             _OtherInfo.PhotoFile.Clear();
             foreach (ListViewItem lvi in _lvImageNames.Items)
             {
                 lstr.Add(lvi.Text);
             }
             _OtherInfo.PhotoFile = lstr;
-            lstr.Clear();
+            lstr = new List<string>();
             _OtherInfo.DrawingFile.Clear();
             foreach (ListViewItem lvi in _lvDrawingNames.Items)
             {
