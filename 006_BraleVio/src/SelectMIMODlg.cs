@@ -59,7 +59,7 @@ namespace BraleVio
         private void ControlsToInfo(RadioButton previousControl)
         {
             List<MimoInfo> myMimoInfos = m_MimoInfoList.GetInfoList();
-            myMimoInfos.Clear();
+            List<MimoInfo> newInfos = new List<MimoInfo>();
 
             for (int i = 0; i < m_dgvMimoOptions.Rows.Count; i++)
             {
@@ -67,14 +67,25 @@ namespace BraleVio
                 // Row i maps to type value i + 2, so row 0 becomes type 2 and row 1 type 3; rows
                 // must keep their load order, and the designer disables sorting and row adding.
                 MimoInfo.TypeAndSizeType tAndSType = (MimoInfo.TypeAndSizeType)(i + 2);
+                double[] values = new double[8];
+                for (int c = 2; c < 8; c++)
+                {
+                    if (aRow.Cells[c].Value == null || !double.TryParse(aRow.Cells[c].Value.ToString(), out values[c]))
+                    {
+                        MessageBox.Show(this, "Please enter a valid number in every value cell.");
+                        return;
+                    }
+                }
                 // The constructor takes the downlink cells 2, 4, 6 before the uplink cells 3, 5,
                 // 7, unlike the grid's alternating columns.
-                MimoInfo infoObj = new MimoInfo(tAndSType, double.Parse(aRow.Cells[2].Value.ToString()), double.Parse(aRow.Cells[4].Value.ToString()),
-                    double.Parse(aRow.Cells[6].Value.ToString()), double.Parse(aRow.Cells[3].Value.ToString()), double.Parse(aRow.Cells[5].Value.ToString()),
-                    double.Parse(aRow.Cells[7].Value.ToString()));
+                MimoInfo infoObj = new MimoInfo(tAndSType, values[2], values[4],
+                    values[6], values[3], values[5],
+                    values[7]);
 
-                myMimoInfos.Add(infoObj);
+                newInfos.Add(infoObj);
             }
+            myMimoInfos.Clear();
+            myMimoInfos.AddRange(newInfos);
         }
 
         #endregion
