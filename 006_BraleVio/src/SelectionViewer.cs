@@ -41,9 +41,15 @@ namespace BraleVio
                 }
                 else
                 {
-                    // A null assignment gets an empty list that is neither bound to the grid nor
-                    // hooked to listChanged.
+                    // A null assignment gets an empty list that is bound to the grid and hooked to
+                    // listChanged in place of the old one.
+                    selectedList.ListChanged -= listChanged;
                     selectedList = new BindingList<SO>();
+                    System.Windows.Forms.BindingSource emptySource =
+                      new System.Windows.Forms.BindingSource();
+                    emptySource.DataSource = selectedList;
+                    multipleGridView.DataSource = emptySource;
+                    selectedList.ListChanged += listChanged;
                 }
             }
         }
