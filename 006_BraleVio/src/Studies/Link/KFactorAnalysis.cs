@@ -75,7 +75,16 @@ namespace BraleVio.Studies.Link
             linkInfoList.Add(_LinkInfo);
             ALLATIA.Core.RFGroupsContainer linkGroups = new ALLATIA.Core.RFGroupsContainer();
             linkGroups.Add("LINKS", _LinkGroups);
-            LinkStudyUtils.ExternalPathLossToPoint(linkInfoList, _CommonBlocksInfo, linkGroups, pathLossInfo, _LteAmodList, false);
+            try
+            {
+                LinkStudyUtils.ExternalPathLossToPoint(linkInfoList, _CommonBlocksInfo, linkGroups, pathLossInfo, _LteAmodList, false);
+            }
+            catch
+            {
+                propModel.KFactor = save_kfactor;
+                ALLATIA.Core.Studies.Fortran.PropModel.F_InitPropModels(propModels, _CommonBlocksInfo.BuildingDbInfo, _CommonBlocksInfo.GcvrDbInfo);
+                throw;
+            }
 
             string title = "Calculating Link for Fade Analysis";
             if (diversity == 1)
@@ -103,13 +112,15 @@ namespace BraleVio.Studies.Link
             ALLATIA.Core.PropModel.PropModel propModel = propModels.GetOneBasedPropModel(prop_group);
             ALLATIA.Core.Link.LinkReceiverInfo linkReceiverInfo = GetRxSite(_LinkInfo).LinkReceiverInfo;
             double diversity_spacing = linkReceiverInfo.DiversitySpacing;
-            double save_antenna_center_height = 0;
+            double save_antenna_center_height = GetRxSite(_LinkInfo).RXLinkAntennaInfo.AntennaHeight;
             double save_kfactor = propModel.KFactor;
             // A non-zero spacing with any type other than "unprotected" adds a second pass with
             // the receive antenna lowered by the spacing.
             int diversity = (diversity_spacing == 0) ? 0 : 1;
             if (linkReceiverInfo.DiversityType == "unprotected")
                 diversity = 0;
+            try
+            {
             for (int d = 0; d <= diversity; d++)
             {
                 if (d == 1)
@@ -181,11 +192,15 @@ namespace BraleVio.Studies.Link
                 }
             }
             System.IO.File.WriteAllText(kfile, strbuilder.ToString());
-            // The antenna height is restored only after both passes, because the second pass
+            }
+            finally
+            {
+            // The antenna height is restored after both passes or on failure, because the second pass
             // relies on the lowered height.
             if (diversity == 1)
             {
                 GetRxSite(_LinkInfo).RXLinkAntennaInfo.AntennaHeight = save_antenna_center_height;
+            }
             }
             CalculateSingleK(save_kfactor, 0);
         }
