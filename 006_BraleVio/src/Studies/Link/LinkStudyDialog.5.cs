@@ -502,7 +502,7 @@ namespace BraleVio.Studies.Link {
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Pointing elev. to link end 1:",
                           newTxt, ref printStringList);
 
-            Float64 gain = secondSite.TXLinkAntennaInfo.AntennaGain;
+            Float64 gain = secondSite.RXLinkAntennaInfo.AntennaGain;
             strAntenna = " dBi";
             if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd) {
                 gain -= MapPrefInfo.DBI_TO_DBD;
@@ -842,7 +842,7 @@ namespace BraleVio.Studies.Link {
             // which ends the job.
             _CurPrintLine = 0;
             _CurPrintColNum = 0; // restart the drawing of the bottom panel data
-            _CurPrintGroup = PrintEnum.Image;
+            _CurPrintGroup = PrintEnum.Title;
         }
 
         #endregion Private Methods
@@ -858,8 +858,8 @@ namespace BraleVio.Studies.Link {
         /// </summary>
         private enum PrintEnum {
             /// <summary>
-            /// The printing code sets and tests Title, Boxes and Notes. It sets Image only as the
-            /// reset value at the end of a page, and never tests it.
+            /// The printing code sets and tests Title, Boxes and Notes. It neither sets nor tests
+            /// Image.
             /// </summary>
             Title,
             Image,
