@@ -305,9 +305,9 @@ namespace BraleVio.Studies.Link
 
             foreach (string src in tableListStr)
             {
-                // Splitting on every colon means only the text between the first and second colon
-                // is shown. For example, "Time: 12:30" shows "12".
-                string[] splitData = src.Split(new Char[] { ':' }, StringSplitOptions.RemoveEmptyEntries);
+                // Splitting on the first colon only keeps the whole value. For example,
+                // "Time: 12:30" shows "12:30".
+                string[] splitData = src.Split(new Char[] { ':' }, 2, StringSplitOptions.RemoveEmptyEntries);
                 string cat = splitData[0].Trim();
                 // A row appears only if its trimmed name is in the setup result and is checked.
                 if (reportDict.Keys.Contains(cat) && reportDict[cat] == true) 
