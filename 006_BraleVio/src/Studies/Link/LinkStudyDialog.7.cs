@@ -60,8 +60,7 @@ namespace BraleVio.Studies.Link
         protected override void OnRenderItemImage(ToolStripItemImageRenderEventArgs e)
         {
             ToolStripButton button = e.Item as ToolStripButton;
-            // Items that are not ToolStripButton get no image drawn at all here, because the base
-            // call is only inside this branch.
+            // Items that are not ToolStripButton keep the base image drawing.
             if (button != null)
             {
                 if (button.Checked)
@@ -75,6 +74,10 @@ namespace BraleVio.Studies.Link
                 {
                     base.OnRenderItemImage(e);
                 }
+            }
+            else
+            {
+                base.OnRenderItemImage(e);
             }
         }
         protected override void OnRenderSplitButtonBackground(ToolStripItemRenderEventArgs e)
