@@ -487,9 +487,10 @@ namespace BraleVio.Studies.Link {
             // With no focused link, the first link is set forward focused. Only an empty list
             // stops the study.
             if (linkInfo0 == null) {
-                if (_LinkInfoList.Count > 0)
+                if (_LinkInfoList.Count > 0) {
                     _LinkInfoList[0].SetForwardFocused(true);
-                else {
+                    linkInfo0 = _LinkInfoList[0];
+                } else {
                     MessageBox.Show("No Links defined - No study done!");
                     return false;
                 }
@@ -589,7 +590,8 @@ namespace BraleVio.Studies.Link {
         /// </summary>
         private static void RunARaytraceLink(string remcomDataDir, LinkInfoList _LinkInfoList, CommonBlocksInfo _CommonBlocksInfo, bool CPELookup) {
             // Image up a Link to pass to runARaytraceLink
-            LinkInfo linkInfo = _LinkInfoList.GetFocusLink();
+            LinkInfo linkInfo = _LinkInfoList.GetFocusLink() ?? (_LinkInfoList.Count > 0 ? _LinkInfoList[0] : null);
+            if (linkInfo == null) return;
             ALLATIA.Core.PropModel.PropModel propModel =
                 _CommonBlocksInfo.PropModels.GetOneBasedPropModel((int)linkInfo.First.PropagationGroup);
             if (propModel.ModelType != ALLATIA.Core.PropModel.PropModel.PropModelType.PMT_REMCOM_X3D_RAY_TRACING) return;
