@@ -705,9 +705,10 @@ namespace BraleVio.Studies.Link
             
             LineSegment txRxSegment = new LineSegment(0, txElev, rxDistInMeters, rxElev);
             SideType sideType = txRxSegment.SideOf(txDistInMeters, ptElev);
+            double lineElev = txElev + (rxElev - txElev) * txDistInMeters / rxDistInMeters;
             // The sign comes from which side of the Tx-Rx line the point lies on. A point on the
-            // segment boundary counts as blocking and gives a negative result.
-            if (sideType == SideType.onSegmentBoundary)
+            // segment boundary or above it counts as blocking and gives a negative result.
+            if ((sideType == SideType.onSegmentBoundary) || (ptElev > lineElev))
             {
                 deltaDist1 = -2.0 * fresnelZoneDist;
             }
@@ -752,7 +753,7 @@ namespace BraleVio.Studies.Link
                 ALLATIA.Core.Studies.Fortran.PropModel.F_InitPropModels(commonBlocksInfo.PropModels, commonBlocksInfo.BuildingDbInfo, commonBlocksInfo.GcvrDbInfo);
             }
 
-            LinkGroups linkGroups = new LinkGroups();
+            LinkGroups linkGroups = rfGroups.ContainsKey("LINKS") ? rfGroups["LINKS"] as LinkGroups : null;
             {
                 printStringList = new List<List<string>>();
                 // The four inner lists are the four panels filled below, A to D, in that order.
@@ -864,11 +865,9 @@ namespace BraleVio.Studies.Link
                             break;
                         }
 
-                        // The same pathLossInfo object is reused for every link, so each added
-                        // list is the one it holds at that moment. Whether later links overwrite
-                        // earlier entries depends on ClutterPathLossData being replaced rather
-                        // than cleared.
-                        obstructionDistHtList.Add(pathLossInfo.ClutterPathLossData);
+                        // The same pathLossInfo object is reused for every link, so a copy of
+                        // the list it holds at that moment is added.
+                        obstructionDistHtList.Add(new List<PathLossInfo.ClutterPathInfo>(pathLossInfo.ClutterPathLossData));
                         int propGroup = (int)(li.IsForwardFocused() ? li.First.PropagationGroup : li.Second.PropagationGroup);
                         PropModel propModel = commonBlocksInfo.PropModels.GetOneBasedPropModel(propGroup);
                         kFactorList.Add(propModel.KFactor);
@@ -1744,7 +1743,7 @@ namespace BraleVio.Studies.Link
         /// <summary>
         /// Fills pathLossInfo either through the managed propagation engine, when the group's model
         /// is supported, or through the native GetPathLossToPoint. On success it writes the link
-        /// CRC file. Exceptions are shown in a message box and do not change success.
+        /// CRC file. Exceptions are shown in a message box and make the result false.
         /// </summary>
         public static bool CalculateSignalPathLoss(  LinkInfo focusLink,
                                                     string txRxLinkFileName,
@@ -1921,7 +1920,7 @@ namespace BraleVio.Studies.Link
 
                     int error_code_int = 0;
                     float frequency = (float)txSite.Frequency;
-                    int groupNo = (int)rxSite.PropagationGroup;
+                    int groupNo = (int)txSite.PropagationGroup;
                     // PolarizationAxisType_OverGround = 1,
                     // PolarizationAxisType_OverNormal = 2
                     int polarization = (int)txSite.TXLinkAntennaInfo.GetPolarizationType();
@@ -1996,6 +1995,7 @@ namespace BraleVio.Studies.Link
             catch (System.Exception ex)
             {
                 System.Windows.Forms.MessageBox.Show("Failed to Calculate Signal Path Loss\n\r" + ex.ToString(), "Link Study");
+                success = false;
             }
 
             return success;
