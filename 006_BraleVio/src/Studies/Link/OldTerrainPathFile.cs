@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
+using System.Globalization;
 using ALLATIA.Core;
 using ALLATIA.Core.Link;
 using ALLATIA.Geo;
@@ -72,10 +73,10 @@ namespace BraleVio.Studies.Link
                     // The header must have at least five comma-separated fields; coordinates are
                     // at positions 1 through 4.
                     string[] headerItems = headerLine.Split(',');
-                    double.TryParse(headerItems[1].Trim(), out this.txLat);
-                    double.TryParse(headerItems[2].Trim(), out this.txLng);
-                    double.TryParse(headerItems[3].Trim(), out this.rxLat);
-                    double.TryParse(headerItems[4].Trim(), out this.rxLng);
+                    double.TryParse(headerItems[1].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.txLat);
+                    double.TryParse(headerItems[2].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.txLng);
+                    double.TryParse(headerItems[3].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.rxLat);
+                    double.TryParse(headerItems[4].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out this.rxLng);
 
                     // read string until there are no more strings to read
                     int count = 0;
@@ -93,7 +94,7 @@ namespace BraleVio.Studies.Link
                             double itemDouble = 0.0;
                             // A field that does not parse becomes 0.0, so a short or malformed row
                             // fails on a later index rather than here.
-                            double.TryParse(item.Trim(), out itemDouble);
+                            double.TryParse(item.Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out itemDouble);
                             aStringList.Add(itemDouble);
                         }
 
