@@ -174,15 +174,22 @@ namespace BraleVio.Studies.Link
                 if (!ignoreUserObstruction && i + 1 < curPathProfile.Count)
                 {
                     // the user obstructions have precedent
+                    double lastDist = curPathProfile.LastPoint.Distance_Km;
+                    double gapStart = curPathProfile[i].Distance_Km + .0001;
+                    double gapEnd = curPathProfile[i + 1].Distance_Km - .0001;
                     LinkObstacle aUserObstacle = FindUserObstacleAt2Dist(
-                                                    curPathProfile[i].Distance_Km + .0001,
-                                                    curPathProfile[i + 1].Distance_Km - .0001,
-                                                    curPathProfile.LastPoint.Distance_Km,
+                                                    forwardLink ? gapStart : lastDist - gapEnd,
+                                                    forwardLink ? gapEnd : lastDist - gapStart,
+                                                    lastDist,
                                                     forwardLink,
                                                     curPathProfile);
 
                     if (aUserObstacle != null)
                     {
+                        if (!forwardLink) // reverse distances to match the profile
+                        {
+                            aUserObstacle.ObstacleDistance = lastDist - aUserObstacle.ObstacleDistance;
+                        }
                         double userObstacleDist = aUserObstacle.ObstacleDistance;
 
                         // The obstacle distance is converted from km into display units because
