@@ -48,12 +48,15 @@ namespace BraleVio.Studies.PropagationModels
 			// Stored values are scaled by CALC_M_FT for display, and OK scales them back by
 			// CALC_FT_M. The two constants must stay inverses, or every open/OK cycle shifts the
 			// value. A value outside the control's Minimum..Maximum makes this assignment throw.
-			// That range is 1..1000 here and 0..100 for the lookup spacing, whose limits are never
-			// set.
+			// That range is 1..1000 here and 0..100 for the lookup spacing, whose maximum is raised
+			// to fit a larger stored value.
 			_nudFreespaceCrossoverDistance.Value = (decimal)(_PropModel.ModifiedShortRangeHata.FreespaceCrossoverDistance * MapPrefInfo.CALC_M_FT);
 
 			// Clutter data
-			_nudLanduseLookupSpacing.Value = (decimal)(_PropModel.ModifiedShortRangeHata.LanduseLookupSpacing * MapPrefInfo.CALC_M_FT);
+			decimal landuseLookupSpacing = (decimal)(_PropModel.ModifiedShortRangeHata.LanduseLookupSpacing * MapPrefInfo.CALC_M_FT);
+			if (landuseLookupSpacing > _nudLanduseLookupSpacing.Maximum)
+				_nudLanduseLookupSpacing.Maximum = landuseLookupSpacing;
+			_nudLanduseLookupSpacing.Value = landuseLookupSpacing;
 			// No unit scaling is applied to this value. The control accepts 0..1000.
 			_nudConstantPassThruLoss.Value = (decimal)_PropModel.ModifiedShortRangeHata.ConstantPassThruLoss;
 
@@ -304,7 +307,7 @@ namespace BraleVio.Studies.PropagationModels
 			// _nudLanduseLookupSpacing
 			// 
 			this._nudLanduseLookupSpacing.DecimalPlaces = 2;
-			this._nudLanduseLookupSpacing.Location = new System.Drawing.Point(244, 128);
+			this._nudLanduseLookupSpacing.Location = new System.Drawing.Point(244, 42);
 			this._nudLanduseLookupSpacing.Name = "_nudLanduseLookupSpacing";
 			this._nudLanduseLookupSpacing.Size = new System.Drawing.Size(120, 20);
 			this._nudLanduseLookupSpacing.TabIndex = 12;
@@ -317,7 +320,7 @@ namespace BraleVio.Studies.PropagationModels
             0,
             0,
             0});
-			this._nudConstantPassThruLoss.Location = new System.Drawing.Point(244, 42);
+			this._nudConstantPassThruLoss.Location = new System.Drawing.Point(244, 128);
 			this._nudConstantPassThruLoss.Maximum = new decimal(new int[] {
             1000,
             0,
