@@ -190,6 +190,20 @@ namespace BraleVio.Studies.PropagationModels
             _PropModelIndex = propModelIndex;
 
             _cbMeasFileType.SelectedIndex = _PropModels.MeasAnalysisInfo.GetMeasDataFileTypeIndex();
+
+            // Rebind the check boxes and sector, and reload the hand-copied controls from the new set.
+            measAnalysisInfoBindingSource.Clear();
+            measAnalysisInfoBindingSource.Add(_PropModels.MeasAnalysisInfo);
+            _nudLimitDistanceMin.Value = (decimal)(_PropModels.MeasAnalysisInfo.DistanceMin * MapPrefInfo.KM_TO_MI);
+            _nudLimitDistanceMax.Value = (decimal)(_PropModels.MeasAnalysisInfo.DistanceMax * MapPrefInfo.KM_TO_MI);
+            _nudLimitArcStart.Value = (decimal)_PropModels.MeasAnalysisInfo.AzimuthStart;
+            _nudLimitArcEnd.Value = (decimal)_PropModels.MeasAnalysisInfo.AzimuthEnd;
+            _nudLimitValMin.Value = (decimal)_PropModels.MeasAnalysisInfo.MeasurementMin;
+            _nudLimitValMax.Value = (decimal)_PropModels.MeasAnalysisInfo.MeasurementMax;
+            _nudAvgData.Value = (decimal)(_PropModels.MeasAnalysisInfo.AverageData * MapPrefInfo.KM_TO_MI);
+            _tbBoundaryFile.Text = _PropModels.MeasAnalysisInfo.BoundaryFile;
+            _tbMeasurementDataFile.Text = _PropModels.MeasAnalysisInfo.DataFileName;
+            UpdateControlsForChecks();
         }
 
         /// <summary>
