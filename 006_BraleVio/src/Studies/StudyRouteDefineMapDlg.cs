@@ -12,10 +12,10 @@ namespace BraleVio.Studies
       {
           get
           {
-              // Never returns NONE: with neither button checked, as on a fresh dialog, this
-              // reports LINE_GROUPS.
+              // Returns NONE when neither button is checked, as on a fresh dialog.
               if (m_rbLine.Checked) return RouteStudyFromMapType.LINE_SEGMENT;
-              return RouteStudyFromMapType.LINE_GROUPS;
+              if (m_rbLineGroups.Checked) return RouteStudyFromMapType.LINE_GROUPS;
+              return RouteStudyFromMapType.NONE;
           }
       }
       public StudyRouteDefineMapDlg()
