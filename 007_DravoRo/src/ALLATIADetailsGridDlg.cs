@@ -1013,7 +1013,7 @@ namespace DravoRo
                 }
                 else
                 {
-                    m_BtnTabReveal.Location = new Point(dpiScaleX(10), dpiScaleY(m_BtnTabReveal.Location.Y));
+                    m_BtnTabReveal.Location = new Point(dpiScaleX(10), m_BtnTabReveal.Location.Y);
                 }
             }
             else
