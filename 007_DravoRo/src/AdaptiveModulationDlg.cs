@@ -134,8 +134,8 @@ namespace DravoRo
         private void _btnSave_Click(object sender, EventArgs e)
         {
             string amodTableName = _cmbAmodNames.Text;
-            bool bValid = ValidateName(amodTableName);
-            if (!bValid)
+            bool bValid = _cmbAmodNames.Items.Contains(amodTableName) || ValidateName(amodTableName);
+            if (!bValid || amodTableName == "")
                 return;
             _AmodTables.UpdateTable(amodTableName, downLink, upLink);
             _AmodTables.SaveTable(amodTableName);
