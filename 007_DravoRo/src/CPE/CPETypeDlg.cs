@@ -226,6 +226,7 @@ namespace DravoRo.CPE
             _txtAntennaPatternFilename.Text = _CPETypes[_tbCPETypes.SelectedIndex].GetAntennaFilename();
             UpdateElevationRefTypeSelection();
             UpdatePatternSelection();
+            CalcNoiseLevel();
             DataToControls();
         }
 
