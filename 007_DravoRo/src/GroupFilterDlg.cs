@@ -215,7 +215,10 @@ public GroupFilterDlg()
                 {
                     m_FilterHelper.SaveConditions( null, file );
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    MessageBox.Show(ex.Message, "Save Filter");
+                }
             }
             return;
         }
@@ -227,7 +230,10 @@ public GroupFilterDlg()
                 m_FilterHelper.SaveConditions( null, file );
             }
         }
-        catch { }
+        catch (Exception ex)
+        {
+            MessageBox.Show(ex.Message, "Save Filter");
+        }
     }
 
     /// <summary>
@@ -348,7 +354,8 @@ public GroupFilterDlg()
                             // These are the existing result rows, not copies. They are re-added
                             // after the grid is cleared below, so the result order follows the
                             // group grid rows that matched.
-                            andResult.Add(m_ALLATIAGridResults.Rows[k]);
+                            if (!andResult.Contains(m_ALLATIAGridResults.Rows[k]))
+                                andResult.Add(m_ALLATIAGridResults.Rows[k]);
                             break;
                         }
                     }
