@@ -1366,7 +1366,8 @@ namespace DravoRo
 
                             if (isIncludeColumn(curCell) == true)
                             {
-                                newValues = new List<string>((List<string>)updateCell.DataSource);
+                                newValues.Add(@""); // blanks shouldn't matter
+                                channelsChanged = true;
 
                                 // if new value is added then show one more column
                                 if ((cellVal != string.Empty) && ((curCell - includeColStart + 1) == numIncludeColToDisplay))
