@@ -42,9 +42,8 @@ namespace DravoRo
 			List<string> strXMLTemplates = new List<string>();
 			XmlDocument xmlDoc = new XmlDocument();
 
-			// Only the first five site templates are turned into XML; fewer than five would throw.
-			for (int ii = 0; ii < 5; ii++) {
-				TxStudyInfo studyTemp = rfTemp.SiteTemplates[ii];
+			// Every site template is turned into XML.
+			foreach (TxStudyInfo studyTemp in rfTemp.SiteTemplates) {
 				XmlNode node = xmlDoc.CreateNode(System.Xml.XmlNodeType.Element, "Outer", null);
 
 				studyTemp.WriteXML(node);
@@ -322,8 +321,11 @@ namespace DravoRo
 				}
 
 				// The first grandchild of each site node is taken as the TxStudy element; a node
-				// already emptied by RemoveAll has no FirstChild, so this line dereferences null
-				// for it.
+				// already emptied by RemoveAll has no FirstChild, so it is skipped.
+				if(aSiteNode.FirstChild == null)
+				{
+					continue;
+				}
 				XmlNode txStudyNode = aSiteNode.FirstChild.FirstChild;	// This should be TxStudy
 				XmlAttribute guidAttribute = txStudyNode.Attributes.GetNamedItem("guid") as XmlAttribute;
 				string siteGUID = guidAttribute.Value;
