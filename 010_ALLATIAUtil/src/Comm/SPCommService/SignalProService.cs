@@ -569,18 +569,18 @@ namespace ALLATIA.Util.Comm.SPCommService
             result1 = result2 = result3 = 0;
 
             StringBuilder view = new StringBuilder(viewName);
-            StringBuilder unit = new StringBuilder(units);
-            StringBuilder tn1 = new StringBuilder();
-            StringBuilder tn2 = new StringBuilder();
-            StringBuilder tn3 = new StringBuilder();
-            DisplayStudyResults(view, studyIndex, lat, lng, out kmap, unit, tn1, out result1, tn2, out result2, tn3, out result3);
+            StringBuilder unit = new StringBuilder(500);
+            StringBuilder tn1 = new StringBuilder(500);
+            StringBuilder tn2 = new StringBuilder(500);
+            StringBuilder tn3 = new StringBuilder(500);
+            bool ret = DisplayStudyResults(view, studyIndex, lat, lng, out kmap, unit, tn1, out result1, tn2, out result2, tn3, out result3);
 
            units = unit.ToString();
             txName1 = tn1.ToString();
             txName2 = tn2.ToString();
             txName3 = tn3.ToString();
 
-            return true;
+            return ret;
         }
 
         public bool EDXSP_DisplaySiteInfo(StringBuilder siteName, out double elevation)
