@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Text;
 
@@ -21,7 +22,7 @@ namespace ALLATIA.WinUtil.CSV
             for (int i = 0; i < props.Count; i++)
             {
                 PropertyDescriptor prop = props[i];
-                table.Columns.Add(prop.Name, prop.PropertyType);
+                table.Columns.Add(prop.Name, Nullable.GetUnderlyingType(prop.PropertyType) ?? prop.PropertyType);
             }
             object[] values = new object[props.Count];
             foreach (T item in data)
@@ -119,22 +120,21 @@ namespace ALLATIA.WinUtil.CSV
                     Type nt = table.Columns[i].DataType;
                     if (nt.Equals(typeString))
                     {
-                        // Only string columns are quoted, and embedded quotes or commas are
-                        // written unchanged.
+                        // Only string columns are quoted, and embedded quotes are doubled.
                         sb.Append("\"");
                     }
                     if (nt.Equals(typeDouble))
                     {
                         // The format keeps at least one decimal and at most seven, so 2 prints as
-                        // 2.0 and 1.23456789 as 1.2345679. The current culture's decimal separator
+                        // 2.0 and 1.23456789 as 1.2345679. The invariant culture's decimal separator
                         // is used.
-                        sb.Append(string.Format("{0:0.0######}", row[i]));
+                        sb.Append(string.Format(CultureInfo.InvariantCulture, "{0:0.0######}", row[i]));
                     }
                     else
                     {
                         // A DBNull value prints as an empty field. Nullable properties also land
                         // here, because their column type is the underlying type.
-                        sb.Append(row[i].ToString());
+                        sb.Append(nt.Equals(typeString) ? row[i].ToString().Replace("\"", "\"\"") : row[i].ToString());
                     }
                     if (nt.Equals(typeString))
                     {
