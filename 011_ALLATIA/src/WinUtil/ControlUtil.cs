@@ -20,10 +20,10 @@ namespace ALLATIA.WinUtil
             // Always keep the window's upper left corner on screen and show as much of
             // it as possible.
             Rectangle adjustedBounds = new Rectangle();
-            // The shift makes up the right and bottom overhang; clamping at 0 assumes the working
-            // area begins at the origin, which is not so on secondary monitors.
-            adjustedBounds.Location = new Point(Math.Max(requestedBounds.Left - rightCorrection, 0),
-                Math.Max(requestedBounds.Top - bottomCorrection, 0));
+            // The shift makes up the right and bottom overhang; clamping at the working area's
+            // left and top edges keeps the corner on the same screen, including secondary monitors.
+            adjustedBounds.Location = new Point(Math.Max(requestedBounds.Left - rightCorrection, workingArea.Left),
+                Math.Max(requestedBounds.Top - bottomCorrection, workingArea.Top));
             // When larger than the working area, the size is cut down to fit.
             adjustedBounds.Size = new Size(Math.Min(requestedBounds.Width, workingArea.Width),
                 Math.Min(requestedBounds.Height, workingArea.Height));
