@@ -448,12 +448,12 @@ namespace ALLATIA.WinUtil
 
             if (condition == EQUAL_SYMBOL)
             {
-                // Only * and ? are turned into regex text; every other character reaches Regex as
-                // it is. The pattern is not anchored, so "A*" also matches "BA".
+                // Only * and ? are turned into regex text; every other character is matched
+                // literally. The pattern is not anchored, so "A*" also matches "BA".
                 if (bVal.Contains(QUESTION_CONSTANT) || bVal.Contains(STAR_COSTANT))
                 {
-                    bVal = bVal.Replace(ESCAPESTAR, ESCAPESTAR_CONVERT);
-                    bVal = bVal.Replace(ESCAPE_QUESTION, ESCAPE_QUESTION_CONVERT);
+                    bVal = Regex.Escape(bVal).Replace("\\" + ESCAPESTAR, ESCAPESTAR_CONVERT);
+                    bVal = bVal.Replace("\\" + ESCAPE_QUESTION, ESCAPE_QUESTION_CONVERT);
                     Regex r1 = new Regex(bVal);
                     bRtnVal = r1.IsMatch(aVal);
                 }
@@ -589,8 +589,8 @@ namespace ALLATIA.WinUtil
             {
                 if (bVal.Contains(QUESTION_CONSTANT) || bVal.Contains(STAR_COSTANT))
                 {
-                    bVal = bVal.Replace(ESCAPESTAR, ESCAPESTAR_CONVERT);
-                    bVal = bVal.Replace(ESCAPE_QUESTION, ESCAPE_QUESTION_CONVERT);
+                    bVal = Regex.Escape(bVal).Replace("\\" + ESCAPESTAR, ESCAPESTAR_CONVERT);
+                    bVal = bVal.Replace("\\" + ESCAPE_QUESTION, ESCAPE_QUESTION_CONVERT);
                     Regex r1 = new Regex(bVal);
                     bool bMatch = r1.IsMatch(aVal);
                     if (!bMatch)
