@@ -174,9 +174,9 @@ namespace ALLATIA.WinUtil
                     d = d / FEET_FACTOR;
                 }
 
-                // The box is rewritten with the converted value to one decimal, using the
-                // invariant culture.
-                _tbFromVal.Text = d.ToString("F1", CultureInfo.InvariantCulture);
+                // The box is rewritten with the value in the shown unit to one decimal, using the
+                // current culture that parses it.
+                _tbFromVal.Text = (unit == FT ? d * FEET_FACTOR : d).ToString("F1");
 
                 // With only two entries, the last entry takes the same value as the first, so both
                 // rows share one threshold.
@@ -224,16 +224,16 @@ namespace ALLATIA.WinUtil
                     MessageBox.Show(this, "Please specify within the valid range for value", "Validation Error");
                     // On rejection the box shows the stored value again and the entry is left
                     // unchanged.
-                    _tbFromVal.Text = String.Format(doubleFormat, entry.Value);
+                    _tbFromVal.Text = String.Format(doubleFormat, unit == FT ? entry.Value * FEET_FACTOR : entry.Value);
                     return;
                 }
                 entry.Value = d;
-                // The next row's "to" shows this value. In feet mode it takes this box's text as
-                // rewritten above rather than formatting with doubleFormat.
+                // The next row's "to" shows this value. In feet mode it is converted back to feet
+                // before formatting with doubleFormat.
                 RowRangeQueryThreshold nextRow = (RowRangeQueryThreshold)colorRows[currentIndex + 1];
                 if (unit == FT)
                 {
-                    nextRow.ToVal = "" + Double.Parse(_tbFromVal.Text.Trim());
+                    nextRow.ToVal = string.Format(doubleFormat, d * FEET_FACTOR);
                 }
                 else
                 {
