@@ -52,9 +52,9 @@ namespace ALLATIA.WinUtil
 
         private void WaitDlg_Load(object sender, EventArgs e)
         {
-            // Work starts only when a non-null callback object was given. Otherwise the dialog
-            // just shows and starts nothing.
-            if (m_ObjectTypeForCallback == null)
+            // Work starts only when a work callback or a background thread was given. Otherwise
+            // the dialog just shows and starts nothing.
+            if (m_DoWorkDelegate == null && m_BackgroundThread == null)
                 return;
 
             if (m_BackgroundThread == null)
