@@ -122,9 +122,9 @@ N address of upper left corner of box
                 s2 = "";
                 return false;
             }
-            // Only the part after the second name up to the trimmed commas is parsed, so a
-            // trailing ",1" after the count makes TryParse fail here.
-            string last = spls[4].Trim(trimc);
+            // Only the first comma field after the second name is parsed, so a
+            // trailing ",1" after the count is ignored here.
+            string last = spls[4].Trim(trimc).Split(',')[0].Trim();
             if (!Int32.TryParse(last,out num))
             {
                 return false;
