@@ -88,12 +88,11 @@ namespace ALLATIA.Geo.LatLng
             bounds = new LatLngBounds(bounds.latMin, bounds.latMax + fudge, bounds.lngMin, bounds.lngMax + fudge);
 
             GetKeysForBounds(bounds, out MinLatKey, out MaxLatKey, out MinLngKey, out MaxLngKey);
-            // Largest key span on either axis; GetClosestPoint never searches rings wider than
-            // this.
+            // Largest key span on either axis.
             keyDiameter = Math.Max(MaxLngKey - MinLngKey, MaxLatKey - MinLatKey);
 
-            // Capacity sized for a fully occupied key rectangle.
-            buckets = new Dictionary<LatLngKey, LatLngBucket<T>>((MaxLatKey - MinLatKey + 1) * (MaxLngKey - MinLngKey + 1));
+            // Capacity sized for the point count; each point fills at most one bucket.
+            buckets = new Dictionary<LatLngKey, LatLngBucket<T>>(currentPoints.Count);
 
             foreach (var llp in currentPoints)
             {
@@ -269,7 +268,11 @@ namespace ALLATIA.Geo.LatLng
             T closestPt = default(T);
 
             LatLngKey key = GetKey(llp);
-            for (int n = 0; n <= keyDiameter; ++n)
+            int latOut = Math.Max(0, Math.Max(MinLatKey - key.latKey, key.latKey - MaxLatKey));
+            int lngOut = Math.Max(0, Math.Max(MinLngKey - key.lngKey, key.lngKey - MaxLngKey));
+            int reach = Math.Max(Math.Max(Math.Abs(key.latKey - MinLatKey), Math.Abs(key.latKey - MaxLatKey)),
+                Math.Max(Math.Abs(key.lngKey - MinLngKey), Math.Abs(key.lngKey - MaxLngKey)));
+            for (int n = Math.Max(latOut, lngOut); n <= reach; ++n)
             {
 
                 // Get bucket ring
