@@ -50,6 +50,7 @@ namespace ALLATIA.Geo.LatLng
 				alloK = (Double.TryParse(parse[0], out longitude) && Double.TryParse(parse[1], out latitude));
 			if (!alloK)
 				return false;
+			if (parse.Length == 1) { Label = parse[0]; return true; }
 			if (parse.Length == 2) return alloK;
 			Label = parse[2];
 			for (var n = 3; n < parse.Length; n++)
