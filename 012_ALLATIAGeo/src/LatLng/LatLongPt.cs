@@ -52,8 +52,8 @@ namespace ALLATIA.Geo.LatLng
             DegreeFormat.DecimalDegToDMS(dec, ref deg, ref min, ref secd);
             min = Math.Abs(min);
             sec = (int)Math.Abs(secd);
-            // A zero degree part reports positive, so a value such as -0.5 loses its sign here.
-            positive = deg < 0 ? false : true;
+            // The sign comes from the input value, so a value such as -0.5 keeps its sign here.
+            positive = dec < 0.0 ? false : true;
             deg = Math.Abs(deg);
         }
 
