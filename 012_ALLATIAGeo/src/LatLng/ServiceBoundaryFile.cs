@@ -56,10 +56,11 @@ namespace ALLATIA.Geo.LatLng {
         }
 
         /// <summary>
-        /// Builds a single chain from the given point lists; Valid is never set true here, so it
-        /// stays false.
+        /// Builds a single chain from the given point lists; Valid starts true and is cleared if
+        /// any polygon is empty.
         /// </summary>
         public ServiceBoundaryFile(List<LatLongPts> bna) {
+            Valid = true;
             BoundaryChain c = new BoundaryChain();
             foreach (LatLongPts j in bna) {
                 BoundaryPolygon d = new BoundaryPolygon(j);
