@@ -123,8 +123,9 @@ namespace ALLATIA.Core.Meters
         private bool DoExportData( string path, out string message)
         {
             message = "";
-            Export.ExportFile(path, mappingParameters, this.exportData, out message);
-            return true;   
+            // ExportFile drops and reorders the columns of the table it is given, so it gets a
+            // copy: after a failed save the dialog stays open and a retry starts from all columns.
+            return Export.ExportFile(path, mappingParameters, this.exportData.Copy(), out message);
         }
 
         private void checkBoxIncludeHeader_CheckedChanged(object sender, EventArgs e)
