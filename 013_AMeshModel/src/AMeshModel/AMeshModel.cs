@@ -721,7 +721,7 @@ namespace AMeshModel
         {
             string s = this.latLong.ToFixedString() + this.frequency.ToString("#######") +
                                this.height.ToString("#####.###") + this.power_dBm.ToString("#####.###");
-            s += this.beam_tilt_azimuth.ToString("#####.###");
+            s += this.beam_tilt.ToString("#####.###");
 
             s += this.azimuth.ToString("#####.###");
             s += this.beam_tilt_azimuth.ToString("#####.###");
