@@ -150,9 +150,9 @@ namespace AMeshModel
             if (ground_values.Length < 3)
                 return false;
 
-            success &= double.TryParse(ground_values[0], out height);
-            success &= double.TryParse(ground_values[1], out traffic_density);
-            success &= double.TryParse(ground_values[2], out fade_std_dev);
+            success &= double.TryParse(ground_values[0], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out height);
+            success &= double.TryParse(ground_values[1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out traffic_density);
+            success &= double.TryParse(ground_values[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out fade_std_dev);
 
             if (ground_values.Length > 3)
                 success &= int.TryParse(ground_values[3], out multipath_lambda);
