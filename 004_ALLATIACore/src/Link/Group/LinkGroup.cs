@@ -313,11 +313,21 @@ namespace ALLATIA.Core.Link.Group
         {
             bool bUpdateXml = base.UpdateXML(node);
 
-            // Clears the node, including what the base update wrote, before re-adding the entries;
-            // with no children left afterwards, AddLinkGroupInfos appends nothing.
-            node.RemoveAll();
-
-            bUpdateXml = bUpdateXml ? AddLinkGroupInfos(node) : bUpdateXml;
+            // The group node's children are removed after the base update, so the LinkID children
+            // are rebuilt from m_Inner each time.
+            while (node.HasChildNodes)
+                node.RemoveChild(node.FirstChild);
+            if (bUpdateXml)
+            {
+                foreach (LinkGroupInfo lgd in m_Inner)
+                {
+                    XmlNode n2 = node.OwnerDocument.CreateNode(XmlNodeType.Element, "LinkID", null);
+                    AddXMLAttribute(n2, "id", lgd.Id);
+                    AddXMLAttribute(n2, "f", lgd.F.ToString());
+                    AddXMLAttribute(n2, "r", lgd.R.ToString());
+                    node.AppendChild(n2);
+                }
+            }
 
             return bUpdateXml;
         }
