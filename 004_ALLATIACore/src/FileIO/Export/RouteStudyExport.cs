@@ -299,7 +299,7 @@ namespace ALLATIA.Core.FileIO.Export
         /// </summary>
         public virtual string ToMIF()
         {
-            string fieldVals = "\"\"," + res1.ToString();
+            string fieldVals = "\"\"," + res1.ToString(System.Globalization.CultureInfo.InvariantCulture);
             return fieldVals;
         }
     }
@@ -354,7 +354,7 @@ namespace ALLATIA.Core.FileIO.Export
         {
             // Matches the SerialNumber character column, which is quoted, followed by the Result
             // column.
-            string fieldVals = "\"" + serialNumber + "\"," + res1.ToString();
+            string fieldVals = "\"" + serialNumber + "\"," + res1.ToString(System.Globalization.CultureInfo.InvariantCulture);
             return fieldVals;
         }
 
