@@ -283,11 +283,11 @@ namespace BraleVio.Buildings.MCSToKML
                                     // The ring goes top, base at the first point, base, top at the
                                     // second point, then repeats the first corner, because a
                                     // LinearRing must end where it starts.
-                                    sw.WriteLine(lng1.ToString("F6") + "," + lat1.ToString("F6") + "," + floor.floorTopHt.ToString("F2"));
-                                    sw.WriteLine(lng1.ToString("F6") + "," + lat1.ToString("F6") + "," + floor.floorBaseHt.ToString("F2"));
-                                    sw.WriteLine(lng2.ToString("F6") + "," + lat2.ToString("F6") + "," + floor.floorBaseHt.ToString("F2"));
-                                    sw.WriteLine(lng2.ToString("F6") + "," + lat2.ToString("F6") + "," + floor.floorTopHt.ToString("F2"));
-                                    sw.WriteLine(lng1.ToString("F6") + "," + lat1.ToString("F6") + "," + floor.floorTopHt.ToString("F2"));
+                                    sw.WriteLine(lng1.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + lat1.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + floor.floorTopHt.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+                                    sw.WriteLine(lng1.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + lat1.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + floor.floorBaseHt.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+                                    sw.WriteLine(lng2.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + lat2.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + floor.floorBaseHt.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+                                    sw.WriteLine(lng2.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + lat2.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + floor.floorTopHt.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
+                                    sw.WriteLine(lng1.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + lat1.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + floor.floorTopHt.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                                     sw.WriteLine("</coordinates>");
                                     sw.WriteLine("</LinearRing>");
                                     sw.WriteLine("</outerBoundaryIs>");
@@ -335,7 +335,7 @@ namespace BraleVio.Buildings.MCSToKML
                                 double lat = 0.0;
                                 double lng = 0.0;
                                 buildingData.theProjection.xy2LatDLngD(x, y, ref lat, ref lng);
-                                sw.WriteLine(lng.ToString("F6") + "," + lat.ToString("F6") + "," + buildingData.topHt.ToString("F2"));
+                                sw.WriteLine(lng.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + lat.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + buildingData.topHt.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                             }
                             sw.WriteLine("</coordinates>");
                             sw.WriteLine("</LinearRing>");
@@ -366,7 +366,7 @@ namespace BraleVio.Buildings.MCSToKML
                                 double lat = 0.0;
                                 double lng = 0.0;
                                 buildingData.theProjection.xy2LatDLngD(x, y, ref lat, ref lng);
-                                sw.WriteLine(lng.ToString("F6") + "," + lat.ToString("F6") + "," + buildingData.topHt.ToString("F2"));
+                                sw.WriteLine(lng.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + lat.ToString("F6", System.Globalization.CultureInfo.InvariantCulture) + "," + buildingData.topHt.ToString("F2", System.Globalization.CultureInfo.InvariantCulture));
                             }
                             sw.WriteLine("</coordinates>");
                             sw.WriteLine("</LineString>");
