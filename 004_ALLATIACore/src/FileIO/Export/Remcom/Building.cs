@@ -376,8 +376,8 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             head.Add(@"description " + mcsfile + " Converted " + dt.ToString(format));
             head.Add("begin_<reference> ");
             head.Add("cartesian");
-            head.Add("longitude " + lng.ToString(latlnFormat));
-            head.Add("latitude " + lat.ToString(latlnFormat));
+            head.Add("longitude " + lng.ToString(latlnFormat, System.Globalization.CultureInfo.InvariantCulture));
+            head.Add("latitude " + lat.ToString(latlnFormat, System.Globalization.CultureInfo.InvariantCulture));
             head.Add("visible no");
             // Note the inverted naming: true writes "sea level", false writes "terrain".
             string setting = UseAGL ? "sea level" : "terrain";
