@@ -56,10 +56,10 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
 
             sL.Add("nLayers 1");
             sL.Add("begin_<DielectricLayer> ");
-            sL.Add("conductivity " + conductivity.ToString(format));
-            sL.Add("permittivity " + permittivity.ToString(format));
-            sL.Add("roughness " + roughness.ToString(format));
-            sL.Add("thickness " + thickness.ToString(format));
+            sL.Add("conductivity " + conductivity.ToString(format, System.Globalization.CultureInfo.InvariantCulture));
+            sL.Add("permittivity " + permittivity.ToString(format, System.Globalization.CultureInfo.InvariantCulture));
+            sL.Add("roughness " + roughness.ToString(format, System.Globalization.CultureInfo.InvariantCulture));
+            sL.Add("thickness " + thickness.ToString(format, System.Globalization.CultureInfo.InvariantCulture));
             sL.Add("end_<DielectricLayer>");
             sL.Add("end_<Material>");
             return sL;
