@@ -53,9 +53,9 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
                     double vMag = 0.0, vDir = 0.0;
                     antPat.getPatternValue(phi, theta, 0.0, 0.0, 0.0, out vMag, out vDir);
                     // The gain is 20·log10 of the product of the two returned values.
-                    string values = "  " + GetGainFromV(vDir, vMag).ToString(format); 
-                    patternData.Add(itheta.ToString(format) + 
-                        "  " + iphi.ToString(format) + 
+                    string values = "  " + GetGainFromV(vDir, vMag).ToString(format, System.Globalization.CultureInfo.InvariantCulture); 
+                    patternData.Add(itheta.ToString(format, System.Globalization.CultureInfo.InvariantCulture) + 
+                        "  " + iphi.ToString(format, System.Globalization.CultureInfo.InvariantCulture) + 
                         "  " + values); 
                 }
             }
