@@ -25,10 +25,10 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             public bool equals(xyz a) { if (this.x != a.x) return false; return this.y == a.y; }
             static string f = "#####0.00000000";
             /// <summary>
-            /// ToString uses the current culture, with eight decimals for x and y and two for the
+            /// ToString uses the invariant culture, with eight decimals for x and y and two for the
             /// elevation.
             /// </summary>
-            public override string ToString() { return x.ToString(f) + " " + y.ToString(f) + " " + z.ToString("###0.00"); }
+            public override string ToString() { return x.ToString(f, System.Globalization.CultureInfo.InvariantCulture) + " " + y.ToString(f, System.Globalization.CultureInfo.InvariantCulture) + " " + z.ToString("###0.00", System.Globalization.CultureInfo.InvariantCulture); }
         }
         /// <summary>
         /// Indexed [col, row]. Each call to MakeTerrainGrid replaces it.
@@ -68,8 +68,8 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
                 ,"begin_<terrain> Flat Terrain"
                 ,"begin_<reference>"
                 ,"cartesian"
-                ,"longitude "+lng.ToString(format)
-                ,"latitude " +lat.ToString(format)
+                ,"longitude "+lng.ToString(format, System.Globalization.CultureInfo.InvariantCulture)
+                ,"latitude " +lat.ToString(format, System.Globalization.CultureInfo.InvariantCulture)
                 ,"visible no"
                 ,"sealevel"
                 ,"end_<reference>"
@@ -84,8 +84,8 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
                 ,"shininess 50.000000"
                 ,"end_<Color>"
                 ,"begin_<DielectricLayer>"
-                ,"conductivity "+ConductivityS.ToString("f3")
-                ,"permittivity "+permittivity.ToString("f3")
+                ,"conductivity "+ConductivityS.ToString("f3", System.Globalization.CultureInfo.InvariantCulture)
+                ,"permittivity "+permittivity.ToString("f3", System.Globalization.CultureInfo.InvariantCulture)
                 ,"roughness 0.000e+000"
                 ,"thickness 0.000e+000"
                 ,"end_<DielectricLayer>"
