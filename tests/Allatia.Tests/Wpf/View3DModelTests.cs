@@ -28,5 +28,19 @@ namespace Allatia.Tests.Wpf
             Assert.All(walls, w => Assert.Equal(11.5, w.TopHt));
             Assert.Equal(new[] { 1, 2 }, walls.Select(w => w.OrdNum));
         }
+
+        [Fact]
+        public void WallTextWrittenByToStringReadsBack()
+        {
+            WallData wall = new WallData(0, new Point(1492, 1327), new Point(1598.5, 1400.25), 8.5, 11.5, 4);
+
+            WallData back = WallData.FromJson(wall.ToString());
+
+            Assert.Equal(wall.Point1, back.Point1);
+            Assert.Equal(wall.Point2, back.Point2);
+            Assert.Equal(8.5, back.BaseHt);
+            Assert.Equal(11.5, back.TopHt);
+            Assert.Equal(4, back.OrdNum);
+        }
     }
 }
