@@ -105,6 +105,20 @@ namespace Allatia.Tests.Core
         }
 
         [Fact]
+        public void MeasurementLineWithAFieldThatIsNotANumberAddsNoPoint()
+        {
+            string dir = NewProjectDir();
+            string meas = Path.Combine(dir, "drive.csv");
+            File.WriteAllLines(meas, new[] { "7", "-123.25,44.5,-60.5", "-123.24,44.51,no signal", "-123.23,44.52,-72.25" });
+            string bumped = Path.Combine(dir, "cache", "meas_1.txt");
+
+            Assert.True(MeasurementData.BumpMeasurementFile(MeasAnalysisInfo.DataFileType.ALLATIA, meas, bumped));
+            string[] bumpedLines = File.ReadAllLines(bumped);
+            Assert.Equal(3, bumpedLines.Length);
+            Assert.Equal("-123.230000 44.520000   -72.250000", bumpedLines[2].TrimEnd());
+        }
+
+        [Fact]
         public void RayFileOfAnotherVersionLoadsNothing()
         {
             string rays = Path.Combine(NewProjectDir(), "cache", "rays.dat");
