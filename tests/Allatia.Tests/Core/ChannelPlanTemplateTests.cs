@@ -51,6 +51,29 @@ namespace Allatia.Tests.Core
             Assert.Equal(-1, ((ChannelPlanTemplateRowVersion3)again[1]).PairedUplink);
         }
 
+        [Fact]
+        public void Version3RowsWrittenUnderACommaDecimalCultureReadBack()
+        {
+            string file = WriteCpt(Header, "total number of channels listed = 1",
+                "101, D, 870.5, 0.2, 1, 2, 9.6, 12.0, 201, north sector");
+            IChannelPlanTemplate template = new ChannelPlanTemplateFactory().ChannelMaker(file);
+            string copy = file + ".copy.cpt";
+            System.Globalization.CultureInfo saved = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                template.WriteFile(copy, template.GetFileHeader(file), ReadRows(file));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = saved;
+            }
+
+            ChannelPlanTemplateRowVersion3 row = (ChannelPlanTemplateRowVersion3)ReadRows(copy)[0];
+            Assert.Equal(870.5, row.CenterFrequency);
+            Assert.Equal(12.0, row.CINRatio);
+        }
+
         [Theory]
         [InlineData("total number of channels listed = 2", "101, D, 870.5, 0.2, 1, 2, 9.6, 12.0, 201, a")] // a row missing
         [InlineData("total number of channels listed = 1", "101, X, 870.5, 0.2, 1, 2, 9.6, 12.0, 201, a")] // unknown channel use
