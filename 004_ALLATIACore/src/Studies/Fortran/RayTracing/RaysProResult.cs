@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace ALLATIA.Core.Studies.Fortran.RayTracing
 {
@@ -43,7 +44,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         {
             // Converts seconds to nanoseconds; the output keeps one or two
             // decimals, so a value of 5e-9 prints as 5.0.
-            return (this.delayTime * 1e9).ToString("#########.0#");
+            return (this.delayTime * 1e9).ToString("#########.0#", CultureInfo.InvariantCulture);
 
         }
        
@@ -59,16 +60,16 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
             // Field order here fixes the column order of the first report line; the angles and
             // power values use up to four decimals with no leading zero before the point.
             string mychunk1 = this.getDelayTimeNanoseconds() + mySpace +
-                          this.arrivalAzAng.ToString(MySimpleFormat) + mySpace +
-                          this.arrivalElevAng.ToString(MySimpleFormat) + mySpace +
-                          this.departAzAng.ToString(MySimpleFormat) + mySpace +
-                          this.departElevAng.ToString(MySimpleFormat) + mySpace +
-                          "(" + this.horzPolarizedRealPart.ToString(myVector2Format) + "," +
-                          this.horzPolarizedImagPart.ToString(myVector2Format) + ")" + mySpace +
-                          "(" + this.vertPolarizedRealPart.ToString(myVector2Format) + "," +
-                          this.vertPolarizedImagPart.ToString(myVector2Format) + ")" + mySpace +
-                          this.horzDBmW_m2.ToString(MySimpleFormat) + mySpace +
-                          this.vertDBmW_m2.ToString(MySimpleFormat);
+                          this.arrivalAzAng.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + mySpace +
+                          this.arrivalElevAng.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + mySpace +
+                          this.departAzAng.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + mySpace +
+                          this.departElevAng.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + mySpace +
+                          "(" + this.horzPolarizedRealPart.ToString(myVector2Format, CultureInfo.InvariantCulture) + "," +
+                          this.horzPolarizedImagPart.ToString(myVector2Format, CultureInfo.InvariantCulture) + ")" + mySpace +
+                          "(" + this.vertPolarizedRealPart.ToString(myVector2Format, CultureInfo.InvariantCulture) + "," +
+                          this.vertPolarizedImagPart.ToString(myVector2Format, CultureInfo.InvariantCulture) + ")" + mySpace +
+                          this.horzDBmW_m2.ToString(MySimpleFormat, CultureInfo.InvariantCulture) + mySpace +
+                          this.vertDBmW_m2.ToString(MySimpleFormat, CultureInfo.InvariantCulture);
 
             List<string> alllines = new List<string>();
             alllines.Add(mychunk1);
