@@ -84,8 +84,8 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         }
 
         /// <summary>
-        /// Returns the path it meant to write even when writing failed, and an empty string when
-        /// the directory does not exist.
+        /// Returns the path written, and an empty string when the directory does not exist or
+        /// writing failed.
         /// </summary>
         public String WriteBinary(string theDir)
         {
@@ -132,6 +132,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
             catch (Exception ee)
             {
                 MessageBox.Show(ee.ToString());
+                return "";
             }
             return fname;
         }
