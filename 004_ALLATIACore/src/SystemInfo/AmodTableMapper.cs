@@ -24,7 +24,7 @@ namespace ALLATIA.Core.SystemInfo
             string folder = DataPath.GetALLATIAConfigDir() + "Library Data\\Equipment\\Adaptive Modulation Tables";
             string[] fileNamesAbs;
 
-            fileNamesAbs = Directory.GetFiles(folder);
+            fileNamesAbs = Directory.GetFiles(folder, "*.amod");
             if (fileNamesAbs.Length == 0) return;     // no table file found.
 
             foreach (string nameAbs in fileNamesAbs)
