@@ -53,5 +53,30 @@ namespace Allatia.Tests.BraleVio
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void WithoutAColorMapCodesAreNamedByValueAndEnglishUnitsLeaveThePercentAlone()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "bv_gxx_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "gxx"));
+            MeasurementSystem units = ALLATIA.Core.MapPrefInfo.MeasurementSystem;
+            try
+            {
+                DataPath.SetProjectDir(dir);
+                ALLATIA.Core.MapPrefInfo.MeasurementSystem = MeasurementSystem.ENGLISH;
+                File.WriteAllText(Path.Combine(dir, "gxx", "view.0.gxx"), "GXX 1\nCENTER 45 -122\nSPACING 0.1\nSIZE 1 1\n1 2 2\n1 3 2\n1 2 2\n");
+
+                var clutter = new Clutter(0, "", null);
+                var result = clutter.RunQuery();
+                Assert.Equal(new[] { "1", "2", "3" }, result.ResultData.Cast<ResultDataClutter>().Select(r => r.ClutterType));
+                Assert.Contains("\r\n    Percent valid area: 100.00% of total query area", clutter.ToStringList());
+            }
+            finally
+            {
+                ALLATIA.Core.MapPrefInfo.MeasurementSystem = units;
+                DataPath.SetProjectDir("");
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
