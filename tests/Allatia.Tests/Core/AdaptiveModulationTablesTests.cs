@@ -50,6 +50,17 @@ namespace Allatia.Tests.Core
         }
 
         [Fact]
+        public void OtherFilesInTheTablesFolderAreNotReadAsTables()
+        {
+            DataPath.CommonDir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            SampleTable(DataPath.GetALLATIAConfigDir()).SaveTable();
+            File.WriteAllText(Path.Combine(DataPath.GetALLATIAConfigDir(), "Library Data", "Equipment", "Adaptive Modulation Tables", "Sample.amod.bak"), "");
+
+            Assert.Equal(new[] { "Sample" }, new AdaptiveModulationTables().TableNames());
+            Assert.Equal(0, AmodTableMapper.AmodTableIndex("Sample"));
+        }
+
+        [Fact]
         public void SortingPutsDownlinkFirstByRequiredCin()
         {
             OFDMInfoVector sorted = SampleTable("").GetDataSorted();
