@@ -53,6 +53,10 @@ namespace BraleVio.Studies.Link
             _StyleDialog.ShowKFactorNo3 = _LinkStudyPrefs.ShowKFactorNo3;
             _StyleDialog.KFactorPenNo2 = ALLATIAPenToNETPen(_LinkStudyPrefs.KFactorPenNo2);
             _StyleDialog.KFactorPenNo3 = ALLATIAPenToNETPen(_LinkStudyPrefs.KFactorPenNo3);
+            // Upper limit for the scale field in display units: 999.999 when metric, about 3280.84
+            // otherwise. It is set before the scale, so a scale above 999.999 fits. This test
+            // reads isMetric, while the scale conversion below reads MapPrefInfo.MeasurementSystem.
+            _StyleDialog.TopScale = 999.999 * (isMetric == true ? 1.0 : 3.280839895013123);
             // Vertical scale is stored in metric and shown in the user's unit; 3.280839895013123
             // is feet per metre, so a stored 10 shows as about 32.81 when the map is not metric.
             // UpdateDataFromStyleDialog divides by the same factor, so both sides must test the
@@ -60,10 +64,6 @@ namespace BraleVio.Studies.Link
             _StyleDialog.VerticalScale = (float)(_LinkStudyPrefs.VerticalScale * (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC ? 1.0 : 3.280839895013123));
             _StyleDialog.UseVerticalScale = _LinkStudyPrefs.UseVerticalScale;
             _StyleDialog.Metric = isMetric;
-            // Upper limit for the scale field in display units: 999.999 when metric, about 3280.84
-            // otherwise. This test reads isMetric, while the scale conversion above reads
-            // MapPrefInfo.MeasurementSystem.
-            _StyleDialog.TopScale = 999.999 * (isMetric == true ? 1.0 : 3.280839895013123);
 
             linkChart1.FresnelZoneRadius1 = _StyleDialog.FresnelZoneRadiusNo1;
             linkChart1.FresnelZoneRadius2 = _StyleDialog.FresnelZoneRadiusNo2;
