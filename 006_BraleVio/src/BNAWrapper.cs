@@ -256,7 +256,7 @@ namespace BraleVio
 				for (int j = 0; j < latLongList.Count; j++)
 				{
 					LatLong latLong = latLongList[j];
-					swriter.WriteLine(" " + latLong.longitude_.ToString("#.#####0") + ",    " + latLong.latitude_.ToString("#.#####0"));
+					swriter.WriteLine(" " + latLong.longitude_.ToString("#.#####0", System.Globalization.CultureInfo.InvariantCulture) + ",    " + latLong.latitude_.ToString("#.#####0", System.Globalization.CultureInfo.InvariantCulture));
 				}
 			}
 		}
