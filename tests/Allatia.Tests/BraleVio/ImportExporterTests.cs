@@ -52,6 +52,28 @@ namespace Allatia.Tests.BraleVio
         }
 
         [Fact]
+        public void ImportOfMoreThanAHundredRowsKeepsEveryRow()
+        {
+            // The import reads the file in chunks of 100 lines; only the first has the header.
+            string csv = Path.Combine(_dir, "many.csv");
+            var lines = new System.Collections.Generic.List<string> { "Site Name,Latitude" };
+            for (int i = 0; i < 250; i++)
+            {
+                lines.Add("S" + i + ",45." + i);
+            }
+            File.WriteAllLines(csv, lines);
+
+            string imported = Path.Combine(_dir, "many.xml");
+            Assert.Contains("command=\"ok\"", ImportExporter.Run(Command("CsvImport", csv, imported)));
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(imported);
+            System.Xml.XmlNodeList sites = doc.SelectNodes("/data/Site");
+            Assert.Equal(250, sites.Count);
+            Assert.Equal("S100", ((System.Xml.XmlElement)sites[100]).GetAttribute("name"));
+            Assert.Equal("S249", ((System.Xml.XmlElement)sites[249]).GetAttribute("name"));
+        }
+
+        [Fact]
         public void MissingTemplateAnswersEmpty()
         {
             Assert.Equal("", ImportExporter.Run(Command("CsvExport", Path.Combine(_dir, "x.csv"), Path.Combine(_dir, "cache"), "missing.xml")));
