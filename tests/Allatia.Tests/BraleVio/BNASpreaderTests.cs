@@ -38,6 +38,28 @@ namespace Allatia.Tests.BraleVio
         }
 
         [Fact]
+        public void DottedCoordinatesAreReadUnderACommaDecimalCulture()
+        {
+            string file = Path.GetTempFileName();
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                File.WriteAllLines(file, new[] { "\"Area\", \"1\", 3", "-122.7, 45.5", "-122.7, 45.6", "-122.6, 45.6" });
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                List<BNAPolygon> read;
+                Assert.True(BNASpreader.ReadItemsFromBna(file, out read));
+                Assert.Equal(3, read[0].pts.Count);
+                Assert.Equal(45.6, read[0].pts[2].latitude, 6);
+                Assert.Equal(-122.6, read[0].pts[2].longitude, 6);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
         public void MissingFileIsRefused()
         {
             List<BNAPolygon> read;
