@@ -74,6 +74,23 @@ namespace Allatia.Tests.BraleVio
         }
 
         [Fact]
+        public void ImportFillsAnElementColumn()
+        {
+            File.WriteAllText(Path.Combine(_dir, "element.xml"),
+                "<ReportColumnModels>" +
+                "<Column ColumnID=\"/Site/@name\" ColumnName=\"name\" OutputColumnName=\"Site Name\" rootID=\"Site\" xpath=\"/Site/@name\"/>" +
+                "<Column ColumnID=\"/Site/Owner\" ColumnName=\"owner\" OutputColumnName=\"Owner\" rootID=\"Site\" xpath=\"/Site/Owner\"/>" +
+                "</ReportColumnModels>");
+            string csv = Path.Combine(_dir, "owners.csv");
+            File.WriteAllLines(csv, new[] { "Site Name,Owner", "North,City" });
+
+            string imported = Path.Combine(_dir, "owners.xml");
+            Assert.Contains("command=\"ok\"", ImportExporter.Run(Command("CsvImport", csv, imported, "element.xml")));
+            Assert.Equal("<data>\n<Site name=\"North\"><Owner>City</Owner></Site></data>",
+                File.ReadAllText(imported).Replace("\r\n", "\n").TrimEnd());
+        }
+
+        [Fact]
         public void MissingTemplateAnswersEmpty()
         {
             Assert.Equal("", ImportExporter.Run(Command("CsvExport", Path.Combine(_dir, "x.csv"), Path.Combine(_dir, "cache"), "missing.xml")));
