@@ -102,5 +102,36 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void AFailedExportIsReportedAndCanBeRetried()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM2_" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                var dt = new System.Data.DataTable();
+                dt.Columns.Add("id", typeof(string));
+                dt.Columns.Add("note", typeof(string));
+                dt.Rows.Add("A1", "dropped");
+                var fcmp = new FileColumnMappingParameters();
+                fcmp.ColumnMappingParams.Add(new ColumnMapping(1, "id", ColumnMapping.Column(1), "string", "id", false, null));
+                fcmp.ColumnMappingParams.Add(new ColumnMapping(2, "note", ColumnMapping.NoColumn, "string", "note", true, null));
+                using (var ex = new ExportDlg(fcmp, dt, "Export Meters"))
+                {
+                    MethodInfo doExport = typeof(ExportDlg).GetMethod("DoExportData", bf);
+                    // a folder that does not exist: the save fails and says so
+                    Assert.False((bool)doExport.Invoke(ex, new object[] { Path.Combine(dir, "missing", "out.csv"), null }));
+                    // the user picks another file: the export is done again from the same data
+                    string outCsv = Path.Combine(dir, "out.csv");
+                    Assert.True((bool)doExport.Invoke(ex, new object[] { outCsv, null }));
+                    Assert.Equal(new[] { "\"A1\"" }, File.ReadAllLines(outCsv));
+                }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
