@@ -148,6 +148,28 @@ namespace Allatia.Tests.Link
         }
 
         [Fact]
+        public void AnOldPathFileReadsItsDotDecimalsInACommaCulture()
+        {
+            string file = _Dir + "old.pth";
+            File.WriteAllLines(file, new[] { "Old path, 32.75, -97.33, 32.8, -97.25",
+                "0.0, 180.5, 180.5, 0.0, 0.0, 0, 0, 1, 0, -70.25",
+                "8.79, 190.25, 190.25, 0.0, 0.0, 0, 0, 1, 0, -71.5" });
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                OldTerrainPathFile old = new OldTerrainPathFile(file, new LinkObstacleList());
+                Assert.Equal(new[] { 32.75, -97.33, 32.8, -97.25 }, new[] { old.TxLat, old.TxLng, old.RxLat, old.RxLng });
+                Assert.Equal(8.79, old[1].DistanceOrig);
+                Assert.Equal(190.25, old[1].ElevationOrig);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void PathLossForStatsIsFreeSpacePlusExcessLoss()
         {
             LinkInfo link = TwoSiteLink();
