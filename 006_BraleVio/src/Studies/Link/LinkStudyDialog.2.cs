@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
+using System.Globalization;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Threading;
@@ -269,13 +270,13 @@ namespace BraleVio.Studies.Link
                         if (splitArray.Length == 5)
                         {
                             double distKm = 0.0;
-                            double.TryParse(splitArray[0].Trim(), out distKm);
+                            double.TryParse(splitArray[0].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out distKm);
                             // The first column is divided by 1000, so 2500 becomes 2.5 km.
                             distKm = distKm / 1000.0; //Convert to Km
                             double elevM = 0.0;
-                            double.TryParse(splitArray[1].Trim(), out elevM);
+                            double.TryParse(splitArray[1].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out elevM);
                             double aglM = 0.0;
-                            double.TryParse(splitArray[3].Trim(), out aglM);
+                            double.TryParse(splitArray[3].Trim(), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out aglM);
                             // Each building starts at INITIAL and is stored only on TERMINAL. Each
                             // point adds three values (distance, elevation, AGL), so a full
                             // five-point building holds 15 values.
