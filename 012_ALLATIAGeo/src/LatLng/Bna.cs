@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using ALLATIA.Util;
 using System.IO;
+using System.Globalization;
 
 namespace ALLATIA.Geo.LatLng
 {
@@ -56,9 +57,9 @@ N address of upper left corner of box
                     LatLongPt p = new LatLongPt();
                     // Each point line is longitude first, then latitude. Lines that do not parse
                     // are skipped silently, so lis can hold fewer than cnt points.
-                    if (!Double.TryParse(pnts[0], out p.longitude))
+                    if (!Double.TryParse(pnts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out p.longitude))
                         continue;
-                    if (!Double.TryParse(pnts[1], out p.latitude) )
+                    if (!Double.TryParse(pnts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out p.latitude) )
                         continue;
                     lis.Add(p);
                 }
@@ -198,9 +199,9 @@ N address of upper left corner of box
                     if (pnts.Length <= 1)
                         continue;
                     LatLongPt llp = new LatLongPt();
-                    if (!Double.TryParse(pnts[0], out llp.longitude))
+                    if (!Double.TryParse(pnts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out llp.longitude))
                         continue;
-                    if (!Double.TryParse(pnts[1], out llp.latitude))
+                    if (!Double.TryParse(pnts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out llp.latitude))
                         continue;
                     frag.Add(llp);
                 }
@@ -269,9 +270,9 @@ N address of upper left corner of box
                     if (pnts.Length <= 1)
                         continue;
                     LatLongPt llp = new LatLongPt();
-                    if (!Double.TryParse(pnts[0], out llp.longitude))
+                    if (!Double.TryParse(pnts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out llp.longitude))
                         continue;
-                    if (!Double.TryParse(pnts[1], out llp.latitude))
+                    if (!Double.TryParse(pnts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out llp.latitude))
                         continue;
                     frag.Add(llp);
                 }
