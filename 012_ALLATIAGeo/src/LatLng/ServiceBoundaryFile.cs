@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using ALLATIA.Geo.Coords;
 using System.IO;
+using System.Globalization;
 using ALLATIA.Util;
 
 namespace ALLATIA.Geo.LatLng {
@@ -177,8 +178,8 @@ namespace ALLATIA.Geo.LatLng {
                     LatLongPt pt = new LatLongPt();
                     // Rows are longitude first, then latitude; rows that do not parse are skipped,
                     // so the polygon can hold fewer points.
-                    if (Double.TryParse(x[0], out pt.longitude)
-                        && Double.TryParse(x[1], out pt.latitude)) {
+                    if (Double.TryParse(x[0], NumberStyles.Float, CultureInfo.InvariantCulture, out pt.longitude)
+                        && Double.TryParse(x[1], NumberStyles.Float, CultureInfo.InvariantCulture, out pt.latitude)) {
                         polygon.Add(pt);
                     }
                 }
