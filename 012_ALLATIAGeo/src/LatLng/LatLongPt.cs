@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using allatia.geoMap;
 
 namespace ALLATIA.Geo.LatLng
@@ -116,7 +117,7 @@ namespace ALLATIA.Geo.LatLng
         }
 
         public string ToBnaString()
-        { return String.Format("{0:0.#######}", longitude) + ", " + String.Format("{0:0.#######}", latitude); }
+        { return String.Format(CultureInfo.InvariantCulture, "{0:0.#######}", longitude) + ", " + String.Format(CultureInfo.InvariantCulture, "{0:0.#######}", latitude); }
 
         public string ToLatLngString()
         { return String.Format("Lng: {0:0.0000000}", longitude) + ", Lat: " + String.Format("{0:0.0000000}", latitude); }
