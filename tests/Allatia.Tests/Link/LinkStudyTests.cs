@@ -222,7 +222,7 @@ namespace Allatia.Tests.Link
         }
 
         /// <summary>The link study dialog set up on the link as the frame sets it up.</summary>
-        LinkStudyDialog SetUpDialog(LinkInfo link)
+        LinkStudyDialog SetUpDialog(LinkInfo link, ProjectedCoordinateSystem.DataEntryDisplayTypes display = ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC)
         {
             LinkInfoList links = new LinkInfoList { link };
             LinkGroups linkGroups = new LinkGroups();
@@ -235,6 +235,7 @@ namespace Allatia.Tests.Link
             blocks.DigSysInfo = new ALLATIA.Core.SystemInfo.DigitalSystemParametersInfo();
             ProjectedCoordinateSystem pcs = new ProjectedCoordinateSystem();
             pcs.Datum = "WGS84";
+            pcs.DataEntryDisplayType = display;
             LinkStudyPrefs prefs = new LinkStudyPrefs();
             prefs.ShowSignalPath = prefs.ShowTerrainProfile = true;
             prefs.SignalPathPen = new PenDesc(PenDesc.DashStyleType.SOLID, 2, new Color(System.Drawing.Color.Red));
@@ -291,6 +292,42 @@ namespace Allatia.Tests.Link
             Assert.Null(error);
             Assert.Equal(5900, link.First.Frequency);
             Assert.Equal(5800, link.Second.Frequency);
+        }
+
+        [Theory]
+        [InlineData(ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC, -0.5, -0.25)]
+        [InlineData(ProjectedCoordinateSystem.DataEntryDisplayTypes.UK_COORDS, 51.5, -0.75)]
+        public void LinkDetailsClosedWithOkKeepTheSitePositions(ProjectedCoordinateSystem.DataEntryDisplayTypes display, double lat, double lng)
+        {
+            LinkInfo link = TwoSiteLink();
+            link.First.Latitude = lat; link.First.Longitude = lng;
+            link.Second.Latitude = lat + 0.05; link.Second.Longitude = lng + 0.08;
+            LinkStudyDialog dlg = SetUpDialog(link, display);
+
+            // The link details grid shows the sites in the display's coordinates and is closed with OK, nothing typed.
+            Timer ok = new Timer { Interval = 200 };
+            ok.Tick += (s, e) =>
+            {
+                Form details = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::BraleVio.RF_Systems.Links.LinkDetailsDlg);
+                if (details == null)
+                {
+                    return;
+                }
+                ok.Stop();
+                DialogRunner.Find<Button>(details, "_btnOK").PerformClick();
+            };
+            DialogRunner.Run(dlg, () =>
+            {
+                ok.Start();
+                DialogRunner.Find<Button>(dlg, "_btnLinkDetails").PerformClick();
+                ok.Stop();
+                dlg.Close();
+            });
+
+            Assert.Equal(lat, link.First.Latitude, 5);
+            Assert.Equal(lng, link.First.Longitude, 5);
+            Assert.Equal(lat + 0.05, link.Second.Latitude, 5);
+            Assert.Equal(lng + 0.08, link.Second.Longitude, 5);
         }
 
         [Fact]
