@@ -63,6 +63,33 @@ namespace Allatia.Tests.Grids
         }
 
         [Fact]
+        public void AnAddedTransmitterIsSavedWithAPointUnderACommaCulture()
+        {
+            string tx;
+            RFEquipmentDlg dlg = Dialog(out tx);
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                DialogRunner.Run(dlg, () =>
+                {
+                    TabbedGridDataControl tabs = DialogRunner.Find<TabbedGridDataControl>(dlg, "m_TabbedGridControl");
+                    tabs.SetCurTab(0);
+                    tabs.AddNewRow(new object[] { "TX-200", "B", 43.5, 13, 7 });
+                    DialogRunner.Find<Button>(dlg, "m_BtnSave").PerformClick();
+                    dlg.Close();
+                });
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            // The comma separates the fields, so the decimal point stays a point.
+            Assert.Equal(new[] { "'TX-100','A',40,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
+        }
+
+        [Fact]
         public void AnEditedAndATypedTransmitterAreSaved()
         {
             string tx;
