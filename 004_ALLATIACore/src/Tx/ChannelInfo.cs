@@ -478,16 +478,18 @@ namespace ALLATIA.Core.Tx
             return lhs;
         }
         /// <summary>
-        /// Fields are compared directly, so a null operand throws instead of comparing as unequal,
-        /// and Equals and GetHashCode are left as inherited.
+        /// Fields are compared directly; a null operand equals only another null. Equals and
+        /// GetHashCode are left as inherited.
         /// </summary>
         public static bool operator ==(TrafficStat lhs, TrafficStat rhs)
         {
+            if (object.ReferenceEquals(lhs, rhs)) return true;
+            if (object.ReferenceEquals(lhs, null) || object.ReferenceEquals(rhs, null)) return false;
             return (lhs.m_AverageData == rhs.m_AverageData && lhs.m_AverageVoice == rhs.m_AverageVoice && lhs.m_AverageUplinkData == rhs.m_AverageUplinkData);
         }
         public static bool operator !=(TrafficStat lhs, TrafficStat rhs)
         {
-            return (lhs.m_AverageData != rhs.m_AverageData || lhs.m_AverageVoice != rhs.m_AverageVoice || lhs.m_AverageUplinkData != rhs.m_AverageUplinkData);
+            return !(lhs == rhs);
         }
         public override bool WriteXML(XmlNode node)
         {
