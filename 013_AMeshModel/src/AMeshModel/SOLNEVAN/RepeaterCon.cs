@@ -94,7 +94,10 @@ namespace AMeshModel.SOLNEVAN
 		public static bool operator ==(RepeaterCon a, RepeaterCon b)
 		{
 			// Equality looks only at the uro, repeater and server IDs, so two connections over the
-			// same path with different hop or margin values count as equal.
+			// same path with different hop or margin values count as equal. A null operand equals
+			// only another null.
+			if (object.ReferenceEquals(a, b)) return true;
+			if (object.ReferenceEquals(a, null) || object.ReferenceEquals(b, null)) return false;
 			return (a.uroID == b.uroID && a.repID == b.repID && a.serverID == b.serverID);
 		}
 
