@@ -30,5 +30,24 @@ namespace Allatia.Tests.BraleVio
             Assert.Equal("OK\n<UE_Categories><UE_Category percentage=\"40\" /><UE_Category percentage=\"50\" /><UE_Category percentage=\"10\" />"
                 + "<UE_Category percentage=\"0\" /><UE_Category percentage=\"0\" /></UE_Categories>\n", output.Replace("\r", ""));
         }
+
+        [Fact]
+        public void CancelAfterARefusedOKKeepsTheProjectsPercentages()
+        {
+            string dir = Core.ProjectFilesTests.UseSampleProject();
+            string before = DialogRunner.RunCommand<UECategoriesDlg>(new[] { "ue-categories", dir }, null, dlg =>
+                DialogRunner.Find<Button>(dlg, "m_BtnCancel").PerformClick());
+            List<string> messages = new List<string>();
+            string output = DialogRunner.RunCommand<UECategoriesDlg>(new[] { "ue-categories", dir }, messages, dlg =>
+            {
+                DialogRunner.Find<DataGridView>(dlg, "m_dgvUECats").Rows[2].Cells[1].Value = 10;
+                DialogRunner.Find<Button>(dlg, "m_BtnOK").PerformClick();
+                DialogRunner.Find<Button>(dlg, "m_BtnCancel").PerformClick();
+            });
+
+            Assert.Equal(new[] { "The total percentage must add up to 100.0%" }, messages);
+            Assert.StartsWith("Cancel\n<UE_Categories>", before.Replace("\r", ""));
+            Assert.Equal(before, output);
+        }
     }
 }
