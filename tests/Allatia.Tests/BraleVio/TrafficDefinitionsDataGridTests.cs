@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -51,6 +52,32 @@ namespace Allatia.Tests.BraleVio
             Assert.Equal(new[] { "This Service Name is already being used.  Please use a different name." }, messages);
             Assert.StartsWith("OK", output);
             Assert.Contains("servicename=\"Video HD\" downlinkdatarate=\"512\"", File.ReadAllText(file));
+        }
+
+        [Fact]
+        public void TextThatIsNoNumberInARateTakesTheDefaultWhenTheRowIsLeft()
+        {
+            string file = DefinitionsFile();
+            Exception error = null;
+            string output = DialogRunner.RunCommand<Form>(new[] { "traffic-definitions", "edit", file }, null, dlg =>
+            {
+                TrafficDefinitionsDataGrid grid = dlg.Controls.OfType<TrafficDefinitionsDataGrid>().Single();
+                grid.CurrentCell = grid.Rows[0].Cells[2];
+                grid.Rows[0].Cells[2].Value = "fast";
+                try
+                {
+                    grid.CurrentCell = grid.Rows[1].Cells[0];
+                }
+                catch (Exception ex)
+                {
+                    error = ex;
+                }
+                dlg.Controls.OfType<Button>().Single().PerformClick();
+            });
+
+            Assert.Null(error);
+            Assert.StartsWith("OK", output);
+            Assert.Contains("servicename=\"Voice\" downlinkdatarate=\"0\" uplinkdatarate=\"12.2\"", File.ReadAllText(file));
         }
 
         static string DefinitionsFile()
