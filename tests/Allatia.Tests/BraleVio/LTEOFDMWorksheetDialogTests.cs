@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Allatia.Tests.Grids;
 using Xunit;
 
 namespace Allatia.Tests.BraleVio
@@ -27,6 +30,36 @@ namespace Allatia.Tests.BraleVio
                 dlg.Controls.OfType<ComboBox>().Single().SelectedIndex = 3;
                 Assert.Contains("Peak downlink rate: 53.865 Mbps", results.Text);
             }
+        }
+
+        [Fact]
+        public void AnEmptiedMimoValueIsRefusedAndTheListKept()
+        {
+            ALLATIA.Core.MimoInfoList list = new ALLATIA.Core.MimoInfoList();
+            list.SetDefaults();
+            Exception error = null;
+            List<string> messages = new List<string>();
+            using (SelectMIMODlg dlg = new SelectMIMODlg(list))
+            {
+                DialogRunner.Run(dlg, () =>
+                {
+                    DialogRunner.Find<DataGridView>(dlg, "m_dgvMimoOptions").Rows[2].Cells[6].Value = null;
+                    try
+                    {
+                        DialogRunner.Find<Button>(dlg, "m_btnOK").PerformClick();
+                    }
+                    catch (Exception ex)
+                    {
+                        error = ex;
+                        dlg.Close();
+                    }
+                }, messages);
+            }
+
+            Assert.Null(error);
+            Assert.Equal(new[] { "Please enter a valid number in every value cell." }, messages);
+            Assert.Equal(16, list.GetInfoList().Count);
+            Assert.Equal(1.9, list.GetInfoList()[2].DownlinkSmDataThroughputMultiplier);
         }
     }
 }
