@@ -254,6 +254,23 @@ namespace Allatia.Tests.Link
         }
 
         [Fact]
+        public void SetUpWithNoFocusedLinkStudiesTheFirstLink()
+        {
+            LinkInfo link = TwoSiteLink();
+            link.SetForwardFocused(false);
+            LinkStudyDialog dlg = SetUpDialog(link);
+            double rxDist = 0;
+            DialogRunner.Run(dlg, () =>
+            {
+                rxDist = DialogRunner.Find<LinkChart>(dlg, "linkChart1").RxDist;
+                dlg.Close();
+            });
+
+            Assert.True(link.IsForwardFocused());
+            Assert.Equal(LinkStudyUtils.PathLengthInKM(link), rxDist, 6);
+        }
+
+        [Fact]
         public void LinkDetailsEditOfTheTxFrequencyReachesTheLinkBudget()
         {
             LinkInfo link = TwoSiteLink();
