@@ -351,7 +351,7 @@ namespace BraleVio.Studies.Link
                 DegreeFormat.DecimalDegToDMS(lon, ref lonDegreesInt, ref lonMinInt, ref lonMinDouble);
 
                 char degreeChar = '\u00B0';
-                char hemisphereLat = latDegreesInt < 0 ? 'S' : 'N';
+                char hemisphereLat = startLatWGS84 < 0 ? 'S' : 'N';
                 char hemisphereLon = startLngWGS84 < 0 ? 'W' : 'E';
 
                 // Seconds divided by 60 give a fraction of a minute. Example: 30.0 seconds becomes
@@ -359,8 +359,8 @@ namespace BraleVio.Studies.Link
                 double lonMinDecimal = lonMinDouble / 60.0;
                 double latMinDecimal = latMinDouble / 60.0;
 
-                strList.Add(hemisphereLat + Math.Abs(latDegreesInt).ToString() + degreeChar + Math.Abs(latMinInt).ToString() + Math.Abs(latMinDecimal).ToString(".000"));
-                strList.Add(hemisphereLon + Math.Abs(lonDegreesInt).ToString() + degreeChar + Math.Abs(lonMinInt).ToString() + Math.Abs(lonMinDecimal).ToString(".000"));
+                strList.Add(hemisphereLat + Math.Abs(latDegreesInt).ToString() + degreeChar + (Math.Abs(latMinInt) + Math.Abs(latMinDecimal)).ToString("0.000"));
+                strList.Add(hemisphereLon + Math.Abs(lonDegreesInt).ToString() + degreeChar + (Math.Abs(lonMinInt) + Math.Abs(lonMinDecimal)).ToString("0.000"));
             }
 
             else if (projectedCoordSystem.DataEntryDisplayType == ProjectedCoordinateSystem.DataEntryDisplayTypes.COORDINATE_SYSTEM_XY)
