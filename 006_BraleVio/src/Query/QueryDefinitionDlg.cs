@@ -650,6 +650,9 @@ namespace BraleVio.Query
         /// </summary>
         private void UpdateUserThresholds()
         {
+            // Range rows show feet when the study's unit is feet; the colour map holds metres.
+            var areaStudyDef = AreaStudyDefs.getInstance()[CurStudyInfo.StudyKMap];
+            bool feet = areaStudyDef != null && areaStudyDef.Units[0] == "ft";
             for (int i = 0; i < thresholdRows.Count; i++)
             {
                 var row = thresholdRows[i] as RowRangeQueryThreshold;
@@ -659,7 +662,7 @@ namespace BraleVio.Query
                 var textValue = row.FromVal;
                 double value;
                 double.TryParse(textValue, out value);
-                CurStudyInfo.ColorMap.get(i).Value = value;
+                CurStudyInfo.ColorMap.get(i).Value = feet ? value / 3.2808399 : value;
             }
         }
         #endregion
