@@ -73,10 +73,17 @@ namespace ALLATIA.Core.FileIO.Measurement
 			bool filterOnAll = (_ServerFilter == "(all)");
 
 			// slurp in the entire file
-			string[] results = File.ReadAllLines(this._Filename);
+			string[] results = null;
+			try
+			{
+				results = File.ReadAllLines(this._Filename);
+			}
+			catch (Exception)
+			{
+				results = null;
+			}
 
-			// ReadAllLines throws rather than returning null, so in practice only the empty-file
-			// case reaches this message.
+			// A file that can't be read, or an empty one, reaches this message.
 			if (results == null || results.Length == 0)
 			{
 				MessageBox.Show("Can't open \"" + _Filename + "\" for reading!", "Measurement File Read Error");
