@@ -45,13 +45,13 @@ namespace ALLATIA.Core.Query
             string stats = "Point Percentage Results";
             stats += "\r\nThreshold Ranges" + "Percent".PadLeft(19) + "Points".PadLeft(11);
             stats += "\r\n---------------------------------------------------";
-            for (int i = 0; i < thresholds.Count; i++)
+            for (int i = 0; i < thresholds.Count || (i == thresholds.Count && i > 1); i++)
             {
                 string range = i == 0 ? " >= " + Format(thresholds[i], "F2").PadRight(17)
-                    : i == thresholds.Count - 1 ? " <  " + Format(thresholds[i], "F2").PadRight(17)
+                    : i == thresholds.Count ? " <  " + Format(thresholds[i - 1], "F2").PadRight(17)
                     : " >= " + Format(thresholds[i], "F2").PadRight(7) + " < " + Format(thresholds[i - 1], "F2").PadRight(7);
                 int count = _DataPoints.Count(p => i == 0 ? p.result >= thresholds[i]
-                    : i == thresholds.Count - 1 ? p.result < thresholds[i]
+                    : i == thresholds.Count ? p.result < thresholds[i - 1]
                     : p.result >= thresholds[i] && p.result < thresholds[i - 1]);
                 stats += "\r\n" + range + " : " + Format(count / areaForTotal * 100, "F3").PadLeft(9) + "%  " + count.ToString().PadLeft(9);
             }
