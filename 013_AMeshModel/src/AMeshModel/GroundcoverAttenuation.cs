@@ -303,7 +303,7 @@ namespace AMeshModel
                     for (int k = 0; k < no_of_frequencies; ++k)
                     {
                         double q; //q is the loss at frequency k
-                        double.TryParse(nums[k + 1], out q);
+                        double.TryParse(nums[k + 1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out q);
                         clutter[k].theDictionary.Add(j, q);
                     }
                 }
@@ -322,7 +322,7 @@ namespace AMeshModel
                     for (int k = 0; k < no_of_frequencies; ++k)
                     {
                         double q; //q is the loss at frequency k
-                        double.TryParse(nums[k + 1], out q);
+                        double.TryParse(nums[k + 1], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out q);
                         pass_thru_clutter[k].theDictionary.Add(j, q);
                     }
                 }
