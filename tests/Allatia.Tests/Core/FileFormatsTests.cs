@@ -138,6 +138,53 @@ namespace Allatia.Tests.Core
             Assert.Throws<EndOfStreamException>(() => new RadFile(rad));
         }
 
+        [Fact]
+        public void StiDataColumnAndAirMagnetCoordinatesReachTheEngineFile()
+        {
+            string dir = NewProjectDir();
+
+            // STI: nine leading fields, then seven data columns; column 2 is token 10.
+            string sti = Path.Combine(dir, "drive.sti");
+            File.WriteAllLines(sti, new[] { "1 44500000 -123250000 0 0 0 0 0 -50 -61.5 -72.5 -83.5 0 0 0 0" });
+            Assert.Equal(7, MeasurementData.GetNumOfDataFieldsForSTI(sti));
+            string bumped = Path.Combine(dir, "cache", "meas_2.txt");
+            Assert.True(MeasurementData.BumpMeasurementFile(MeasAnalysisInfo.DataFileType.STI, sti, bumped, 2));
+            Assert.Equal("-123.250000 44.500000   -72.500000", File.ReadAllLines(bumped)[1].TrimEnd());
+
+            // AirMagnet: a seven-line header, then field 19 latitude and 20 longitude in ddmm.mmmm.
+            string am = Path.Combine(dir, "drive.am");
+            File.WriteAllLines(am, new[] { "#", "#", "#Version: 1.0", "#", "#", "#", "#",
+                "p,1,2,3,4,5,-60,7,8,9,10,11,12,13,14,15,16,17,18,4530.00,12315.00" });
+            bumped = Path.Combine(dir, "cache", "meas_5.txt");
+            Assert.True(MeasurementData.BumpMeasurementFile(MeasAnalysisInfo.DataFileType.AIRMAGNET, am, bumped));
+            Assert.Equal("123.250000  45.500000   -60.000000", File.ReadAllLines(bumped)[1].TrimEnd());
+        }
+
+        [Fact]
+        public void PreviousVersionRayFileKeepsEachSitesLastRayPath()
+        {
+            string rays = Path.Combine(NewProjectDir(), "cache", "rays.dat");
+            File.WriteAllLines(rays, new[]
+            {
+                "rays_v1.1",
+                "site1.txt 0 0 44.51 -123.24 1.5 0 0 44.5 -123.25 30 2 90 2 0 0 V",
+                "44.5 -123.25",
+                "1 10 20 30 40 0.001 0.002 0.003 0.004 0 0",
+                "0 1 100 20 30 -50 0 -60 -61",
+                "0 2 200 20 30 -50 0 -60 -61",
+                "site2.txt 0 0 44.61 -123.34 1.5 0 0 44.6 -123.35 30 2 90 2 0 0 V",
+                "44.6 -123.35",
+                "1 10 20 30 40 0.001 0.002 0.003 0.004 0 0",
+                "0 1 100 20 30 -50 0 -60 -61",
+            });
+            RayPoints rayPoints = new RayPoints(rays);
+            Assert.True(rayPoints.Load());
+            Assert.Equal(2, rayPoints.SitePaths.Count);
+            Assert.Equal(2, rayPoints.SitePaths[0].RayPathList.Single().RayList.Count);
+            Assert.NotNull(rayPoints.SitePaths[1].RayPathList.Single().ImpulsePoint);
+            Assert.Single(rayPoints.SitePaths[1].RayPathList[0].RayList);
+        }
+
         /// <summary>
         /// A RAD file as RadHeader/RadFile read it: the 516-byte header, then per radial its
         /// azimuth and six ints per point.
