@@ -52,5 +52,37 @@ namespace Allatia.Tests.BraleVio
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void EveryBandBetweenThresholdsHasItsRow()
+        {
+            string dir = Hybrid.MxxFiles.NewDir();
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                ALLATIA.Core.MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.METRIC;
+                // 15 cells of 0.25 km^2 from -105 dBm up in steps of 3: three of them in [-100, -90).
+                string mxx = Hybrid.MxxFiles.Write(dir, "view.0.1.mxx", "Site 1", c => -105 + 3 * c);
+                var levels = new ALLATIAColorMap();
+                levels.load("<ColorMapData><ColorMap><ColorMapEntry val='-80' r='0' g='255' b='0' symbol='SOLID'/>"
+                    + "<ColorMapEntry val='-90' r='255' g='255' b='0' symbol='SOLID'/><ColorMapEntry val='-100' r='255' g='0' b='0' symbol='SOLID'/></ColorMap></ColorMapData>");
+                using (var dlg = new QueryDefinitionDlg(0, ""))
+                {
+                    dlg.StudyInfosArea = new StudyInfos { new StudyInfo(1, "", levels, mxx) };
+                    dlg.Show();
+                    Func<string, object> field = name => typeof(QueryDefinitionDlg).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
+                    ((Button)field("_btnRun")).PerformClick();
+
+                    string text = string.Concat(((ALLATIA.Core.Query.Area)field("_AreaQuery")).ToStringList());
+                    Assert.Contains(" >= -100.00 < -90.00  :    20.000%      0.750 km^2", text);
+                    Assert.Contains(" <  -100.00           :    13.333%      0.500 km^2", text);
+                }
+            }
+            finally
+            {
+                ALLATIA.Util.DataPath.SetProjectDir("");
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
