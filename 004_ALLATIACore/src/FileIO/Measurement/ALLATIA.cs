@@ -41,7 +41,15 @@ namespace ALLATIA.Core.FileIO.Measurement
 			int line_index = 0;
 
 			// slurp in the entire file
-			string[] results = File.ReadAllLines(this._Filename);
+			string[] results = null;
+			try
+			{
+				results = File.ReadAllLines(this._Filename);
+			}
+			catch (Exception)
+			{
+				results = null;
+			}
 
 			if (results == null)
 			{
