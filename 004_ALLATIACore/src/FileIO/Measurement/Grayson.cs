@@ -26,7 +26,15 @@ namespace ALLATIA.Core.FileIO.Measurement
 		public void Load()
 		{
 			// slurp in the entire file
-			string[] results = File.ReadAllLines(this._Filename);
+			string[] results = null;
+			try
+			{
+				results = File.ReadAllLines(this._Filename);
+			}
+			catch (Exception)
+			{
+				results = null;
+			}
 
 			if (results == null)
 			{
