@@ -18,16 +18,18 @@ namespace Allatia.Tests.BraleVio
     /// </summary>
     public class QueryDefinitionTests
     {
-        [Fact]
-        public void TypedThresholdIsQueriedAndSavedForTheFrame()
+        /// <summary>
+        /// Opens the query definition on a grid of 15 cells of 0.25 km^2 (cell c from the given
+        /// value) with levels -80, -90 and -100 dBm, and hands it and its field reader to query.
+        /// </summary>
+        static void WithQuery(Func<int, double?> cell, Action<QueryDefinitionDlg, Func<string, object>> query)
         {
             string dir = Hybrid.MxxFiles.NewDir();
             try
             {
                 ALLATIA.Util.DataPath.SetProjectDir(dir);
                 ALLATIA.Core.MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.METRIC;
-                // 15 cells of 0.25 km^2 from -105 dBm up in steps of 3, the middle one empty.
-                string mxx = Hybrid.MxxFiles.Write(dir, "view.0.1.mxx", "Site 1", c => c == 7 ? (double?)null : -105 + 3 * c);
+                string mxx = Hybrid.MxxFiles.Write(dir, "view.0.1.mxx", "Site 1", cell);
                 var levels = new ALLATIAColorMap();
                 levels.load("<ColorMapData><ColorMap><ColorMapEntry val='-80' r='0' g='255' b='0' symbol='SOLID'/>"
                     + "<ColorMapEntry val='-90' r='255' g='255' b='0' symbol='SOLID'/><ColorMapEntry val='-100' r='255' g='0' b='0' symbol='SOLID'/></ColorMap></ColorMapData>");
@@ -35,15 +37,7 @@ namespace Allatia.Tests.BraleVio
                 {
                     dlg.StudyInfosArea = new StudyInfos { new StudyInfo(1, "", levels, mxx) };
                     dlg.Show();
-                    Func<string, object> field = name => typeof(QueryDefinitionDlg).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
-                    ((RowRangeQueryThreshold)((List<Control>)field("thresholdRows"))[0]).FromVal = "-85";
-                    ((Button)field("_btnRun")).PerformClick();
-                    ((Button)field("_btnSaveThresholds")).PerformClick();
-
-                    string text = string.Concat(((ALLATIA.Core.Query.Area)field("_AreaQuery")).ToStringList());
-                    Assert.Contains("Total query area: 3.750 km^2", text);
-                    Assert.Contains(" >= -85.00            :    46.667%      1.750 km^2", text);
-                    Assert.Equal(-85, dlg.UpdatedColorMapsArea[0].get(0).Value);
+                    query(dlg, name => typeof(QueryDefinitionDlg).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg));
                 }
             }
             finally
@@ -54,35 +48,34 @@ namespace Allatia.Tests.BraleVio
         }
 
         [Fact]
+        public void TypedThresholdIsQueriedAndSavedForTheFrame()
+        {
+            // From -105 dBm up in steps of 3, the middle cell empty.
+            WithQuery(c => c == 7 ? (double?)null : -105 + 3 * c, (dlg, field) =>
+            {
+                ((RowRangeQueryThreshold)((List<Control>)field("thresholdRows"))[0]).FromVal = "-85";
+                ((Button)field("_btnRun")).PerformClick();
+                ((Button)field("_btnSaveThresholds")).PerformClick();
+
+                string text = string.Concat(((ALLATIA.Core.Query.Area)field("_AreaQuery")).ToStringList());
+                Assert.Contains("Total query area: 3.750 km^2", text);
+                Assert.Contains(" >= -85.00            :    46.667%      1.750 km^2", text);
+                Assert.Equal(-85, dlg.UpdatedColorMapsArea[0].get(0).Value);
+            });
+        }
+
+        [Fact]
         public void EveryBandBetweenThresholdsHasItsRow()
         {
-            string dir = Hybrid.MxxFiles.NewDir();
-            try
+            // From -105 dBm up in steps of 3: three cells in [-100, -90).
+            WithQuery(c => -105 + 3 * c, (dlg, field) =>
             {
-                ALLATIA.Util.DataPath.SetProjectDir(dir);
-                ALLATIA.Core.MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.METRIC;
-                // 15 cells of 0.25 km^2 from -105 dBm up in steps of 3: three of them in [-100, -90).
-                string mxx = Hybrid.MxxFiles.Write(dir, "view.0.1.mxx", "Site 1", c => -105 + 3 * c);
-                var levels = new ALLATIAColorMap();
-                levels.load("<ColorMapData><ColorMap><ColorMapEntry val='-80' r='0' g='255' b='0' symbol='SOLID'/>"
-                    + "<ColorMapEntry val='-90' r='255' g='255' b='0' symbol='SOLID'/><ColorMapEntry val='-100' r='255' g='0' b='0' symbol='SOLID'/></ColorMap></ColorMapData>");
-                using (var dlg = new QueryDefinitionDlg(0, ""))
-                {
-                    dlg.StudyInfosArea = new StudyInfos { new StudyInfo(1, "", levels, mxx) };
-                    dlg.Show();
-                    Func<string, object> field = name => typeof(QueryDefinitionDlg).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(dlg);
-                    ((Button)field("_btnRun")).PerformClick();
+                ((Button)field("_btnRun")).PerformClick();
 
-                    string text = string.Concat(((ALLATIA.Core.Query.Area)field("_AreaQuery")).ToStringList());
-                    Assert.Contains(" >= -100.00 < -90.00  :    20.000%      0.750 km^2", text);
-                    Assert.Contains(" <  -100.00           :    13.333%      0.500 km^2", text);
-                }
-            }
-            finally
-            {
-                ALLATIA.Util.DataPath.SetProjectDir("");
-                Directory.Delete(dir, true);
-            }
+                string text = string.Concat(((ALLATIA.Core.Query.Area)field("_AreaQuery")).ToStringList());
+                Assert.Contains(" >= -100.00 < -90.00  :    20.000%      0.750 km^2", text);
+                Assert.Contains(" <  -100.00           :    13.333%      0.500 km^2", text);
+            });
         }
     }
 }

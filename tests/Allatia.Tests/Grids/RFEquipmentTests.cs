@@ -44,12 +44,9 @@ namespace Allatia.Tests.Grids
             dlg.Close();
         }
 
-        [Fact]
-        public void AnAddedTransmitterIsSavedToTheTransmitterList()
+        /// <summary>Adds transmitter TX-200 on the first tab through the tabbed grid, saves and closes.</summary>
+        static void AddTransmitterAndSave(RFEquipmentDlg dlg)
         {
-            string tx;
-            RFEquipmentDlg dlg = Dialog(out tx);
-
             DialogRunner.Run(dlg, () =>
             {
                 TabbedGridDataControl tabs = DialogRunner.Find<TabbedGridDataControl>(dlg, "m_TabbedGridControl");
@@ -58,6 +55,15 @@ namespace Allatia.Tests.Grids
                 DialogRunner.Find<Button>(dlg, "m_BtnSave").PerformClick();
                 dlg.Close();
             });
+        }
+
+        [Fact]
+        public void AnAddedTransmitterIsSavedToTheTransmitterList()
+        {
+            string tx;
+            RFEquipmentDlg dlg = Dialog(out tx);
+
+            AddTransmitterAndSave(dlg);
 
             Assert.Equal(new[] { "'TX-100','A',40,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
         }
@@ -71,14 +77,7 @@ namespace Allatia.Tests.Grids
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             try
             {
-                DialogRunner.Run(dlg, () =>
-                {
-                    TabbedGridDataControl tabs = DialogRunner.Find<TabbedGridDataControl>(dlg, "m_TabbedGridControl");
-                    tabs.SetCurTab(0);
-                    tabs.AddNewRow(new object[] { "TX-200", "B", 43.5, 13, 7 });
-                    DialogRunner.Find<Button>(dlg, "m_BtnSave").PerformClick();
-                    dlg.Close();
-                });
+                AddTransmitterAndSave(dlg);
             }
             finally
             {

@@ -270,30 +270,28 @@ namespace Allatia.Tests.Link
             Assert.Equal(LinkStudyUtils.PathLengthInKM(link), rxDist, 6);
         }
 
-        [Fact]
-        public void LinkDetailsEditOfTheTxFrequencyReachesTheLinkBudget()
+        /// <summary>
+        /// Opens the link details from the study window, does edit in them once they show and
+        /// closes them with OK; returns what the study window's button threw, if anything.
+        /// </summary>
+        static Exception InLinkDetails(LinkStudyDialog dlg, Action<Form> edit)
         {
-            LinkInfo link = TwoSiteLink();
-            LinkStudyDialog dlg = SetUpDialog(link);
-
-            // The frequency of the first site is typed into the link details grid and confirmed.
-            Timer edit = new Timer { Interval = 200 };
-            edit.Tick += (s, e) =>
+            Timer ok = new Timer { Interval = 200 };
+            ok.Tick += (s, e) =>
             {
                 Form details = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::BraleVio.RF_Systems.Links.LinkDetailsDlg);
                 if (details == null)
                 {
                     return;
                 }
-                edit.Stop();
-                DataGridView grid = DialogRunner.Find<DataGridView>(details, "_dgvLinkDetails");
-                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.HeaderCell.Value == "Frequency (MHz)").Cells[0].Value = "5900";
+                ok.Stop();
+                edit(details);
                 DialogRunner.Find<Button>(details, "_btnOK").PerformClick();
             };
             Exception error = null;
             DialogRunner.Run(dlg, () =>
             {
-                edit.Start();
+                ok.Start();
                 try
                 {
                     DialogRunner.Find<Button>(dlg, "_btnLinkDetails").PerformClick();
@@ -302,8 +300,23 @@ namespace Allatia.Tests.Link
                 {
                     error = x;
                 }
-                edit.Stop();
+                ok.Stop();
                 dlg.Close();
+            });
+            return error;
+        }
+
+        [Fact]
+        public void LinkDetailsEditOfTheTxFrequencyReachesTheLinkBudget()
+        {
+            LinkInfo link = TwoSiteLink();
+            LinkStudyDialog dlg = SetUpDialog(link);
+
+            // The frequency of the first site is typed into the link details grid and confirmed.
+            Exception error = InLinkDetails(dlg, details =>
+            {
+                DataGridView grid = DialogRunner.Find<DataGridView>(details, "_dgvLinkDetails");
+                grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.HeaderCell.Value == "Frequency (MHz)").Cells[0].Value = "5900";
             });
 
             Assert.Null(error);
@@ -322,24 +335,7 @@ namespace Allatia.Tests.Link
             LinkStudyDialog dlg = SetUpDialog(link, display);
 
             // The link details grid shows the sites in the display's coordinates and is closed with OK, nothing typed.
-            Timer ok = new Timer { Interval = 200 };
-            ok.Tick += (s, e) =>
-            {
-                Form details = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::BraleVio.RF_Systems.Links.LinkDetailsDlg);
-                if (details == null)
-                {
-                    return;
-                }
-                ok.Stop();
-                DialogRunner.Find<Button>(details, "_btnOK").PerformClick();
-            };
-            DialogRunner.Run(dlg, () =>
-            {
-                ok.Start();
-                DialogRunner.Find<Button>(dlg, "_btnLinkDetails").PerformClick();
-                ok.Stop();
-                dlg.Close();
-            });
+            Assert.Null(InLinkDetails(dlg, details => { }));
 
             Assert.Equal(lat, link.First.Latitude, 5);
             Assert.Equal(lng, link.First.Longitude, 5);
