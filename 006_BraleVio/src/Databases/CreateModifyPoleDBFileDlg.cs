@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -927,10 +928,10 @@ namespace BraleVio.Databases
 
             foreach (PolePt pole in polePtList)
 			{
-				string lineIn = pole.Longitude.ToString( "#####.0########" ) + ", "
-								+ pole.Latitude.ToString( "#####.0########" ) + ", "
-								+ pole.OverallHeight.ToString( "f2" ) + ", "
-								+ pole.MountingHeight.ToString( "f2" ) + ", "
+				string lineIn = pole.Longitude.ToString( "#####.0########", CultureInfo.InvariantCulture ) + ", "
+								+ pole.Latitude.ToString( "#####.0########", CultureInfo.InvariantCulture ) + ", "
+								+ pole.OverallHeight.ToString( "f2", CultureInfo.InvariantCulture ) + ", "
+								+ pole.MountingHeight.ToString( "f2", CultureInfo.InvariantCulture ) + ", "
 								+ CSV.ToCsvStringEvenIfNull( pole.PoleID );
 				outlist.Add( lineIn );
 			}
