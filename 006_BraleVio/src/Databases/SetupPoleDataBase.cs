@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Windows.Forms;
 using System.IO;
 using ALLATIA.Geo.LatLng;
@@ -510,12 +511,12 @@ namespace BraleVio.Databases
 			outputlist.Add("ALLATIA ASCII towers/utility poles file v1.00");
 			foreach (PolePt pt in polePtList)
 			{
-				// The values are written in the current culture. "#####.0########" keeps 1 to 9
-				// decimals and drops a leading zero, so 0.5 becomes ".5" and -122.4194 stays
-				// "-122.4194".
-				string outLine = pt.Longitude.ToString("#####.0########") + ", " + pt.Latitude.ToString("#####.0########") + ", "
-					+ pt.OverallHeight.ToString("f2") + ", " + pt.MountingHeight.ToString("f2") + ", ";
-				outLine += CSV.ToCsvStringEvenIfNull(pt.PoleID) + ", " + pt.Cost.ToString("f2");
+				// The values are written in the invariant culture that TowerLocation reads.
+				// "#####.0########" keeps 1 to 9 decimals and drops a leading zero, so 0.5 becomes
+				// ".5" and -122.4194 stays "-122.4194".
+				string outLine = pt.Longitude.ToString("#####.0########", CultureInfo.InvariantCulture) + ", " + pt.Latitude.ToString("#####.0########", CultureInfo.InvariantCulture) + ", "
+					+ pt.OverallHeight.ToString("f2", CultureInfo.InvariantCulture) + ", " + pt.MountingHeight.ToString("f2", CultureInfo.InvariantCulture) + ", ";
+				outLine += CSV.ToCsvStringEvenIfNull(pt.PoleID) + ", " + pt.Cost.ToString("f2", CultureInfo.InvariantCulture);
 
 				outputlist.Add(outLine);
 			}
