@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -284,13 +285,13 @@ namespace ALLATIA.Core.FileIO.Export
         }
 
         /// <summary>
-        /// Writes longitude before latitude. Numbers use the current culture and text fields are
+        /// Writes longitude before latitude. Numbers use the invariant culture and text fields are
         /// written as they are.
         /// </summary>
         public virtual string ToCSV()
         {
-            string csv = lngD.ToString() + ", " + latD.ToString() + ", " + elevation.ToString() + ", " + distance.ToString()
-            + ", " + serv1 + ", " + res1.ToString() + ", " + serv2 + ", " + res2.ToString() + ", " + serv3 + ", " + res3.ToString();
+            string csv = lngD.ToString(CultureInfo.InvariantCulture) + ", " + latD.ToString(CultureInfo.InvariantCulture) + ", " + elevation.ToString(CultureInfo.InvariantCulture) + ", " + distance.ToString(CultureInfo.InvariantCulture)
+            + ", " + serv1 + ", " + res1.ToString(CultureInfo.InvariantCulture) + ", " + serv2 + ", " + res2.ToString(CultureInfo.InvariantCulture) + ", " + serv3 + ", " + res3.ToString(CultureInfo.InvariantCulture);
             return csv;
         }
 
@@ -343,11 +344,11 @@ namespace ALLATIA.Core.FileIO.Export
         /// </summary>
         public override string ToCSV()
         {
-            string csv = serialNumber + ", " + lngD.ToString() + ", " + latD.ToString() + ", " + elevation.ToString() + ", " + distance.ToString()
-                    + ", " + serv1 + ", " + res1.ToString() + ", " + serv2 + ", " + res2.ToString() + ", " + serv3 + ", " + res3.ToString()
-                    + ", " + fresnel1.ToString() + ", " + fresnel2.ToString() + ", " + fresnel3.ToString()
-                    + ", " + azAngle1.ToString() + ", " + azAngle2.ToString() + ", " + azAngle3.ToString()
-                    + ", " + elAngle1.ToString() + ", " + elAngle2.ToString() + ", " + elAngle3.ToString();
+            string csv = serialNumber + ", " + lngD.ToString(CultureInfo.InvariantCulture) + ", " + latD.ToString(CultureInfo.InvariantCulture) + ", " + elevation.ToString(CultureInfo.InvariantCulture) + ", " + distance.ToString(CultureInfo.InvariantCulture)
+                    + ", " + serv1 + ", " + res1.ToString(CultureInfo.InvariantCulture) + ", " + serv2 + ", " + res2.ToString(CultureInfo.InvariantCulture) + ", " + serv3 + ", " + res3.ToString(CultureInfo.InvariantCulture)
+                    + ", " + fresnel1.ToString(CultureInfo.InvariantCulture) + ", " + fresnel2.ToString(CultureInfo.InvariantCulture) + ", " + fresnel3.ToString(CultureInfo.InvariantCulture)
+                    + ", " + azAngle1.ToString(CultureInfo.InvariantCulture) + ", " + azAngle2.ToString(CultureInfo.InvariantCulture) + ", " + azAngle3.ToString(CultureInfo.InvariantCulture)
+                    + ", " + elAngle1.ToString(CultureInfo.InvariantCulture) + ", " + elAngle2.ToString(CultureInfo.InvariantCulture) + ", " + elAngle3.ToString(CultureInfo.InvariantCulture);
             return csv;
         }
         public override string ToMIF()
