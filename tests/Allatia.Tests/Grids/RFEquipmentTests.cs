@@ -44,32 +44,8 @@ namespace Allatia.Tests.Grids
             dlg.Close();
         }
 
-        /// <summary>Adds transmitter TX-200 on the first tab through the tabbed grid, saves and closes.</summary>
-        static void AddTransmitterAndSave(RFEquipmentDlg dlg)
-        {
-            DialogRunner.Run(dlg, () =>
-            {
-                TabbedGridDataControl tabs = DialogRunner.Find<TabbedGridDataControl>(dlg, "m_TabbedGridControl");
-                tabs.SetCurTab(0);
-                tabs.AddNewRow(new object[] { "TX-200", "B", 43.5, 13, 7 });
-                DialogRunner.Find<Button>(dlg, "m_BtnSave").PerformClick();
-                dlg.Close();
-            });
-        }
-
         [Fact]
         public void AnAddedTransmitterIsSavedToTheTransmitterList()
-        {
-            string tx;
-            RFEquipmentDlg dlg = Dialog(out tx);
-
-            AddTransmitterAndSave(dlg);
-
-            Assert.Equal(new[] { "'TX-100','A',40,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
-        }
-
-        [Fact]
-        public void AnAddedTransmitterIsSavedWithAPointUnderACommaCulture()
         {
             string tx;
             RFEquipmentDlg dlg = Dialog(out tx);
@@ -77,14 +53,21 @@ namespace Allatia.Tests.Grids
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             try
             {
-                AddTransmitterAndSave(dlg);
+                DialogRunner.Run(dlg, () =>
+                {
+                    TabbedGridDataControl tabs = DialogRunner.Find<TabbedGridDataControl>(dlg, "m_TabbedGridControl");
+                    tabs.SetCurTab(0);
+                    tabs.AddNewRow(new object[] { "TX-200", "B", 43.5, 13, 7 });
+                    DialogRunner.Find<Button>(dlg, "m_BtnSave").PerformClick();
+                    dlg.Close();
+                });
             }
             finally
             {
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
 
-            // The comma separates the fields, so the decimal point stays a point.
+            // Saved under a comma-decimal culture: the comma separates the fields, so the decimal point stays a point.
             Assert.Equal(new[] { "'TX-100','A',40,10,0", "'TX-200','B',43.5,13,7" }, File.ReadAllLines(tx));
         }
 
