@@ -1928,9 +1928,9 @@ namespace AMeshModel
             {
               int z = 0;
               if (rep2TX.TryGetValue(rp.meterIndex, out z))
-                rp.meterIndex = z;
+                rp.TxIndex = z;
               else
-                rp.meterIndex = 1;
+                rp.TxIndex = 1;
             }
           }
       
@@ -2098,7 +2098,7 @@ namespace AMeshModel
             {
               if ((VETO > 0) && (VETO < raw_results.Count))
               {
-                this.repeaterCanVeto.Add(raw_results[VETO]);
+                this.repeaterCanVeto.Add(raw_results[dictm[VETO]]);
               }
             }
           }
@@ -2664,6 +2664,10 @@ private void butSaveAndClose_Click(object sender, EventArgs e)
   {
     index = -1;
     isActive = false;
+    if (this.capacityCalculation == null)
+    {
+      return "no candidate repeaters";
+    }
     double dist1;
     double dist2;
     Boolean hasbase = false;
