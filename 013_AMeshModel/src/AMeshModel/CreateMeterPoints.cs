@@ -57,6 +57,11 @@ namespace AMeshModel
         private string theBakupFileName = "";
 
         /// <summary>
+        /// Set when the last RunPointCreation wrote a new raw points file.
+        /// </summary>
+        private bool pointsCreated = false;
+
+        /// <summary>
         /// Paired with spareDouble; see getMarsagliaPolarMethodGaussian. Static state is shared by
         /// all dialogs and all generators.
         /// </summary>
@@ -1151,6 +1156,7 @@ namespace AMeshModel
 
 
             model.InitializeRawPoints(mtrpts, null);
+            pointsCreated = true;
         }
 
         /// <summary>
@@ -1233,6 +1239,7 @@ namespace AMeshModel
             }
 
             model.InitializeRawPoints(pts, null);
+            pointsCreated = true;
         }
 
         #endregion
@@ -1276,6 +1283,10 @@ namespace AMeshModel
             }
             /// overwrite meter file with new points instead
             RunPointCreation(929);
+            if (!pointsCreated)
+            {
+                return;
+            }
 
 
             List<MeterPt> newmtppts;
@@ -1439,6 +1450,7 @@ namespace AMeshModel
         {
             // Must run first; the branches below read cpp, not the controls.
             ControlsToInfo();
+            pointsCreated = false;
 
             // Ensure a valid meter file name.
             if (!AutoRouterPlacement.AutoCollectorPlacement.CanCreate(model.getRawPointsFilePath()))
