@@ -163,6 +163,7 @@ namespace AMeshModel
             buildingsSetbackMean = cpp.buildingsSetbackMean;
             buildingsSetbackStdDev = cpp.buildingsSetbackStdDev;
             buildingsSpacing = cpp.buildingsSpacing;
+            DensityMapping = cpp.DensityMapping;
         }
     }
 }
