@@ -204,12 +204,11 @@ namespace AMeshModel
             {
                 for (var iCol = 0; iCol < ncellsLon; iCol++)
                 {
-                    // Each window is one GridDeg wide and starts half a cell past the bounds
-                    // minimum.
-                    double theLat = llbProjection.latMin + (iRow + 0.5) * GridDeg;
-                    double theLng = llbProjection.lngMin + (iCol + 0.5) * GridDeg;
-                    double latCeiling = llbProjection.latMin + (iRow + 1 + 0.5) * GridDeg;
-                    double lonCeiling = llbProjection.lngMin + (iCol + 1 + 0.5) * GridDeg;
+                    // Each window is one GridDeg wide and starts at the bounds minimum.
+                    double theLat = llbProjection.latMin + iRow * GridDeg;
+                    double theLng = llbProjection.lngMin + iCol * GridDeg;
+                    double latCeiling = llbProjection.latMin + (iRow + 1) * GridDeg;
+                    double lonCeiling = llbProjection.lngMin + (iCol + 1) * GridDeg;
 
                     Func<TowerLocation, TowerLocation, TowerLocation> evalFun;
                     if(strategy == SnapTypes.SnapOnHeight)
@@ -218,10 +217,10 @@ namespace AMeshModel
                     {
                         double centerLat = (theLat + latCeiling) / 2;
                         double centerLon = (theLng + lonCeiling) / 2;
-                        // This is Manhattan distance in degrees. The test is strict, so on a tie
+                        // This is Manhattan distance in scaled degrees. The test is strict, so on a tie
                         // the tower met first is kept.
-                        evalFun = (TowerLocation acc, TowerLocation next) => (Math.Abs(next.Lat - centerLat) + Math.Abs(next.Lon - centerLon)
-                                                                            < Math.Abs(acc.Lat - centerLat) + Math.Abs(acc.Lon - centerLon)) ? next : acc;
+                        evalFun = (TowerLocation acc, TowerLocation next) => (Math.Abs(next.Lat - centerLat) + Math.Abs(next.Lon / invFac - centerLon)
+                                                                            < Math.Abs(acc.Lat - centerLat) + Math.Abs(acc.Lon / invFac - centerLon)) ? next : acc;
 
                     }
 
