@@ -130,8 +130,8 @@ namespace AMeshModel
             List<ReportPt> retList = new List<ReportPt>();
             if (unassigned == null)
             {
-                // This loop runs only when unassigned is null, so entering it throws.
-                foreach (PtResult pt in unassigned)
+                // With no unassigned points there is nothing to convert, so an empty list is returned.
+                foreach (PtResult pt in unassigned ?? Enumerable.Empty<PtResult>())
                 {
                     retList.Add(new ReportPt(pt));
                 }
