@@ -29,9 +29,12 @@ namespace AMeshModel {
                 return;
             }
             string[] lines = System.IO.File.ReadAllLines(input);
+            if (lines.Length == 0) {
+                return;
+            }
             this.rtb_report.Clear();
-            // The first line holds space-separated router ids. An empty file has no first line and
-            // throws here.
+            // The first line holds space-separated router ids. An empty file returns above before
+            // reaching here.
             rtb_report.AppendText("routers=" + lines[0] + "\n");
             List<int> master_list = new List<int>();
             string[] tmp_list = lines[0].Split(new char[] { ' ' });
@@ -100,7 +103,7 @@ namespace AMeshModel {
                     break;
                 }
             }
-            for (int i = 0; i < cutIndx; i++) {
+            for (int i = 0; i <= cutIndx; i++) {
                 if (limitArray[i] > 0) {
                     rtb_report.AppendText("connected " + i.ToString() + "  count is " + limitArray[i].ToString() + "\n");
                 }
