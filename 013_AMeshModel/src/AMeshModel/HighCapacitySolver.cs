@@ -544,8 +544,11 @@ out Dictionary<int, List<CpeWeight>> txIndexToCpeWeight, out string message)
             bool is_something_wrong = true;
             message = "solveAll";
             waitOwner.SetProgressAndText(1, "starting mesh-aware calculations");
-            SetupSolver(_crtd, preSelectedTx, inCpeWeight,
-                out installedTxIndexToCpeWeight, out newtxIndexToCpeWeight, out message, ref waitOwner);
+            if (!SetupSolver(_crtd, preSelectedTx, inCpeWeight,
+                out installedTxIndexToCpeWeight, out newtxIndexToCpeWeight, out message, ref waitOwner))
+            {
+                return false;
+            }
             waitOwner.SetProgressAndText(5, "setup finished mesh-aware calculations");
             Dictionary<int, List<CpeWeight>> phaseTxIndexToCpeWeight = new Dictionary<int, List<CpeWeight>>();
 
@@ -1122,6 +1125,7 @@ out Dictionary<int, List<CpeWeight>> txIndexToCpeWeight, out string message)
                                 txAssignedValues[currentTx] -= cpeLoad[c2];
                                 if (summed >= CapacityGoal)
                                     altTxList.Add(alt);
+                                break;
                             }
                         }
                     }
@@ -2753,14 +2757,16 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
         private void SortByRandom(ref List<PtResultIWG> pts, int RndSeed)
         {
             Random r = new Random(RndSeed);
-            foreach (PtResultIWG pt in pts)
+            int[] keys = new int[pts.Count];
+            for (int i = 0; i < keys.Length; i++)
             {
-                pt.scratch = r.Next(999);
+                keys[i] = r.Next(999);
             }
-            pts.Sort(delegate(PtResultIWG x, PtResultIWG y)
-            {
-                return (int)y.scratch - (int)(x.scratch);
-            });
+            PtResultIWG[] arr = pts.ToArray();
+            Array.Sort(keys, arr);
+            Array.Reverse(arr);
+            pts.Clear();
+            pts.AddRange(arr);
         }
 
         private void swappo(List<PtResultIWG> pts, int i, int j)
