@@ -70,11 +70,11 @@ namespace AMeshModel
             short currentH;
             if (dict.TryGetValue(tx, out currentH))
             {
-                // Adding an entry at the same hop counts as success, so merges that repeat a route
-                // still report a change.
+                // Adding an entry at the same hop changes nothing, so merges that repeat a route
+                // report no change.
                 if (currentH == h)
                 {
-                    return true;
+                    return false;
                 }
                 else if (currentH < h)
                 {
