@@ -138,9 +138,9 @@ namespace AMeshModel
                 case ErrorCode.ParseError:
                     break;
                 case ErrorCode.DuplicateIDs:
-                    break;
+                    return false;
                 case ErrorCode.MissingType:
-                    break;
+                    return false;
                 case ErrorCode.OwnGrandpa:
                     break;
                 case ErrorCode.TxIDNotFoundFromMapping:
@@ -148,7 +148,7 @@ namespace AMeshModel
                 case ErrorCode.TxIDNotFoundFromFile:
                     break;
                 case ErrorCode.TxIndexError:
-                    break;
+                    return false;
                 
             }
             return true;
@@ -210,27 +210,27 @@ namespace AMeshModel
                     else { meterType = defaultMeterType; }
                     if (getAntennaHeightFromMeterType)
                     {
-                        // The meter type is used as a position in Types. A lookup failure is
+                        // The meter type is looked up by its ID in Types. A lookup failure is
                         // treated as a parse failure, and the fallback height is never kept.
-                        try { antennaHeight = (float)meterTypeList.Types[meterType].antenna_height; }
-                        catch (Exception) { antennaHeight = 1.41421356237; parseSuccess = false; }
+                        try { antennaHeight = (float)meterTypeList.Types[meterTypeList.Types.FindIndex(item => item.meterTypeID == meterType)].antenna_height; }
+                        catch (Exception) { antennaHeight = 1.41421356237; parseSuccess = false; parseErrorFieldIndex = indexMap[4]; }
                     }
                     else
                     {
                         if (!Double.TryParse(row[indexMap[3]], out antennaHeight)) { parseSuccess = false; parseErrorFieldIndex = indexMap[3]; }
                     }
-                    parentId = row[indexMap[4]];
-                    if (txIdIsInParentIdColumn) { txName = row[indexMap[4]]; }
-                    else { txName = row[indexMap[5]]; }
-                    if (indexMap[6] != -1)
+                    parentId = row[indexMap[5]];
+                    if (txIdIsInParentIdColumn) { txName = row[indexMap[5]]; }
+                    else { txName = row[indexMap[6]]; }
+                    if (indexMap[7] != -1)
                     {
-                        if (!Double.TryParse(row[indexMap[6]], out measuredRssi)) { parseSuccess = false; parseErrorFieldIndex = indexMap[6]; }
+                        if (!Double.TryParse(row[indexMap[7]], out measuredRssi)) { parseSuccess = false; parseErrorFieldIndex = indexMap[7]; }
                     }
                     else { measuredRssi = -3333.33; }
 
                     if (!parseSuccess)
                     {
-                        installedPts = new List<InstalledMeterPt>();
+                        installedPts.Clear();
                         message = "Row: " + i + " column: " + (parseErrorFieldIndex + 1) + " is not a decimal value or cannot be read.";
                         return false;
                     }
@@ -252,7 +252,7 @@ namespace AMeshModel
             }
             catch (Exception) 
             {
-                installedPts = new List<InstalledMeterPt>();
+                installedPts.Clear();
                 message = "Internal parse error.";
                 return false;
             }
@@ -375,6 +375,7 @@ namespace AMeshModel
                 // A nonzero ParentIndex means the parent is another imported meter.
                 if (parentIndex != 0) // one of our meters
                 {
+                    pt.TxIndex = 0;
                     List<int> children;
                     if (parentsToChildren.TryGetValue(parentIndex, out children))
                         children.Add(ptIndex);
