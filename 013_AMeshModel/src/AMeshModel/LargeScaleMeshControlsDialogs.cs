@@ -144,6 +144,7 @@ namespace AMeshModel
         BindingList<ALLATIA.Core.Meters.ColumnMapping> errorMapping = new BindingList<ALLATIA.Core.Meters.ColumnMapping>();
         bool mappingControlShowing;
         int initialConnectionGroupBoxHeight;
+        bool connectionBoxHidden;
 
         private IContainer components;
         private ComboBox txComboBox;
@@ -265,14 +266,18 @@ namespace AMeshModel
             int newHeight = currentErrorListBoxHeight + preferredErrorListBoxHeight;
 
             connectionsGroupBox.Visible = true;
+            connectionBoxHidden = false;
             handleHeightChange(newHeight - currentHeight);
         }
 
         private void hideConnectionExceptionBox()
         {
+            if (connectionBoxHidden)
+                return;
             int currentHeight = connectionsGroupBox.Height;
 
             connectionsGroupBox.Visible = false;
+            connectionBoxHidden = true;
             // Hiding shrinks the form by the box's full current height.
             handleHeightChange(-1 * currentHeight);
         }
