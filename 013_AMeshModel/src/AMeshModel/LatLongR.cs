@@ -21,7 +21,7 @@ namespace AMeshModel
 			return delx*delx+dely*dely<max_long_squared;
 	    }
 		internal bool ReadPair(string line)
-		{ bool okay=true;
+		{ bool okay=false;
 		  // Input order is longitude, latitude, then label; extra fields join the label with
 		  // underscores.
 		  string[] s12=line.Split(new char[]{','});
