@@ -47,7 +47,7 @@ namespace AMeshModel{
             double latencyDevices = pt.hops * latencyDevice;
             latency = latencyDevices + latencyTime;
             string fVar = "######.0#";
-            rep = "meterid =" + pt.meterIndex + " hops = " + pt.hops + " total path(km)=" + dist.ToString(fVar) + " lat due to device(ms)=" + latencyDevices.ToString(fVar) +" lat due to distance(ms)=" + latencyTime.ToString(fVar) + " total latency(ms)=" + latency.ToString(fVar);
+            rep = "meterid =" + pt.meterIndex + " hops = " + pt.hops + " total path(km)=" + dist.ToString(fVar) + " lat due to device(us)=" + latencyDevices.ToString(fVar) +" lat due to distance(us)=" + latencyTime.ToString(fVar) + " total latency(us)=" + latency.ToString(fVar);
             return rep;
         }
     }
