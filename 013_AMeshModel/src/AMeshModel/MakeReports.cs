@@ -108,7 +108,8 @@ namespace AMeshModel
 
             {
                 {
-                    // Slot 0 is not filled here.
+                    // Slot 0 holds no meter; it only collects traffic passed to a parent of index 0.
+                    tfxs[0] = new Traffix(0, 0, 0);
                     for (int i = 1; i < max_meter_index + 1; i++)
                     {
                         double traffic = 0;
