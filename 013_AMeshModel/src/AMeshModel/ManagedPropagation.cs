@@ -220,9 +220,11 @@ namespace AMeshModel
 
 		internal bool getMarginAndSignalWithAPU(TransmitterData td, MeterBase meterPt, out double signal,AntennaPatternUser apu)
 		{
-	        // The signal from the cache is overwritten by the calculation on the next line, so
-	        // only the calculated value is returned.
-	        model.pathManager.getMarginAndSignalFromCache(td,  meterPt, out signal);
+	        // With the external model the cached signal is taken as is, like the sibling methods.
+	        if (useCacheAndExternal)
+	        {
+	            return model.pathManager.IsMarginGoodAndReturnSignalFromCache(td, meterPt, out signal);
+	        }
             double margin = innerProp.getMarginAndSignal(td, meterPt, model, out signal);
             double b = Bearing.getBearing(meterPt, td.latLong);
             // The antenna pattern correction, in dB, is added to the margin. For example, a margin
