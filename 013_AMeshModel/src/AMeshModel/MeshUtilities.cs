@@ -29,14 +29,15 @@ namespace AMeshModel
             // share a cache entry, e.g. 0.0025 becomes 250.
             Tuple<int, int> itup = new Tuple<int, int>(pi,(int)(100000.0 * space));
             uint iCRC;
+            uint tcCRC = getCRCForPropGroupTerrainAndClutter(pi);
             if (this.dictOfPropIndexToCRC.TryGetValue(itup, out iCRC))
             {
-                return iCRC;
+                return iCRC ^ tcCRC;
             }
             iCRC = SetupCRCForPropNo(pi, space);
             // TryAdd ignores a concurrent insert of the same key; both threads computed the same
             // value, so either result is kept.
-            this.dictOfPropIndexToCRC.TryAdd(itup, iCRC);
+            this.dictOfPropIndexToCRC.TryAdd(itup, iCRC ^ tcCRC);
             return iCRC;
         }//getCRCforPropIndexDictionary
         //*************************************************
