@@ -181,7 +181,7 @@ namespace AMeshModel
             int column = cb_meterType.SelectedIndex;
 
             int meterType = -1;
-            if (column > 0)
+            if (column >= 0)
                 meterType = model.meterTypes.Types[column].meterTypeID;
 
 
@@ -200,7 +200,7 @@ namespace AMeshModel
                     m.Antenna_height = (float)antennaHeight;
                 }
 
-                if (meterType > 0)
+                if (meterType >= 0)
                 {
                     m.meterTypeID = meterType;
                 }
