@@ -194,8 +194,8 @@ namespace AMeshModel
         }
 
         /// <summary>
-        /// The file is rebuilt from the list box text, so it holds exactly the rows on screen when
-        /// OK is pressed.
+        /// The file is rebuilt from the cached lock list, so it holds every entry not deleted,
+        /// whatever the filter shows when OK is pressed.
         /// </summary>
         private void butOK_Click(object sender, EventArgs e)
         {
@@ -210,9 +210,9 @@ namespace AMeshModel
                     System.IO.File.Delete(lockFile);
                 }
                 List<string> lines = new List<string>();
-                foreach (var anItem in lb_locks.Items)
+                foreach (var anItem in thelockList)
                 {
-                    lines.Add((string)anItem);
+                    lines.Add(anItem.ToString());
                 }
                 System.IO.File.WriteAllLines(lockFile, lines.ToArray());
             }
