@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.IO;
+using System.Globalization;
 using ALLATIA.Core.SmartGrid;
 using ALLATIA.Util;
 using System.Windows.Forms;
@@ -93,13 +94,13 @@ namespace AMeshModel
 
         static internal string Print2(double d)
         {
-            string s = String.Format("{0:0.00}", d);
+            string s = String.Format(CultureInfo.InvariantCulture, "{0:0.00}", d);
             return s;
         }
 
         /// <summary>
         /// The column order here must match ReadCSVLine. The description is quoted, so a comma
-        /// inside it would shift every later column when the line is read back.
+        /// inside it stays in one column when the line is read back.
         /// </summary>
         internal string WriteToCSV()
         {
@@ -127,7 +128,7 @@ namespace AMeshModel
         /// </summary>
         internal bool ReadCSVLine(string line)
         {
-            string[] ss = (line.Split(','));
+            string[] ss = SplitCSV(line);
 
             if (ss.Length >= 10)
             {
@@ -137,24 +138,43 @@ namespace AMeshModel
                 double fq; 
                 // The value goes through the Frequency setter so that the cached logs stay in step
                 // with it.
-                double.TryParse(ss[2], out fq);  Frequency = fq;
-                double.TryParse(ss[3], out tx_power); 
-                double.TryParse(ss[4], out rx_threshold); 
-                double.TryParse(ss[5], out antenna_height); 
+                double.TryParse(ss[2], NumberStyles.Float, CultureInfo.InvariantCulture, out fq);  Frequency = fq;
+                double.TryParse(ss[3], NumberStyles.Float, CultureInfo.InvariantCulture, out tx_power); 
+                double.TryParse(ss[4], NumberStyles.Float, CultureInfo.InvariantCulture, out rx_threshold); 
+                double.TryParse(ss[5], NumberStyles.Float, CultureInfo.InvariantCulture, out antenna_height); 
 
-                double.TryParse(ss[6], out antenna_gain); 
-                double.TryParse(ss[7], out antenna_location_loss); 
-                double.TryParse(ss[8], out nominal_data_rate); 
-                double.TryParse(ss[9], out maximum_data_rate); 
+                double.TryParse(ss[6], NumberStyles.Float, CultureInfo.InvariantCulture, out antenna_gain); 
+                double.TryParse(ss[7], NumberStyles.Float, CultureInfo.InvariantCulture, out antenna_location_loss); 
+                double.TryParse(ss[8], NumberStyles.Float, CultureInfo.InvariantCulture, out nominal_data_rate); 
+                double.TryParse(ss[9], NumberStyles.Float, CultureInfo.InvariantCulture, out maximum_data_rate); 
 
                 if (ss.Length >= 11)
-                    double.TryParse(ss[10], out creationPercentage); 
+                    double.TryParse(ss[10], NumberStyles.Float, CultureInfo.InvariantCulture, out creationPercentage); 
                 if (ss.Length >= 12)
                     int.TryParse(ss[11], out fan_out);
                 return true;
             }
             return false;
 
+        }
+
+        private static string[] SplitCSV(string line)
+        {
+            System.Collections.Generic.List<string> parts = new System.Collections.Generic.List<string>();
+            bool inQuotes = false;
+            int start = 0;
+            for (int i = 0; i < line.Length; i++)
+            {
+                if (line[i] == '"' && (i == start || (inQuotes && (i + 1 == line.Length || line[i + 1] == ','))))
+                    inQuotes = !inQuotes;
+                else if (line[i] == ',' && !inQuotes)
+                {
+                    parts.Add(line.Substring(start, i - start));
+                    start = i + 1;
+                }
+            }
+            parts.Add(line.Substring(start));
+            return parts.ToArray();
         }
 
         /// <summary>
