@@ -48,8 +48,8 @@ namespace AMeshModel
 				m_NumericMeterHeight.Maximum = 100;
 				m_NumericMeterFreq.Maximum = 2500;
 
-				// Must run after the ranges are set: a Value outside Minimum..Maximum throws, and
-				// the first failure skips every later field.
+				// Must run after the ranges are set: a range is widened to take in a stored value
+				// outside it, so the value is shown and kept.
 				toNumericComponents();
 			}
 			catch (Exception ex)
@@ -84,18 +84,26 @@ namespace AMeshModel
 		{
 			try
 			{
-				m_NumericRxSensitivity.Value = (decimal)this.MeterTypeDefault.rx_threshold;
-				m_NumericAntennaGain.Value = (decimal)this.MeterTypeDefault.antenna_gain;
-				m_NumericMeterLoss.Value = (decimal)this.MeterTypeDefault.antenna_location_loss;
-				m_NumericMeterPower.Value = (decimal)this.MeterTypeDefault.tx_power;
-				m_NumericMeterHeight.Value = (decimal)this.MeterTypeDefault.antenna_height;
-				m_NumericMeterFreq.Value = (decimal)this.MeterTypeDefault.Frequency;
+				m_NumericRxSensitivity.Value = inRange(m_NumericRxSensitivity, this.MeterTypeDefault.rx_threshold);
+				m_NumericAntennaGain.Value = inRange(m_NumericAntennaGain, this.MeterTypeDefault.antenna_gain);
+				m_NumericMeterLoss.Value = inRange(m_NumericMeterLoss, this.MeterTypeDefault.antenna_location_loss);
+				m_NumericMeterPower.Value = inRange(m_NumericMeterPower, this.MeterTypeDefault.tx_power);
+				m_NumericMeterHeight.Value = inRange(m_NumericMeterHeight, this.MeterTypeDefault.antenna_height);
+				m_NumericMeterFreq.Value = inRange(m_NumericMeterFreq, this.MeterTypeDefault.Frequency);
                 // Fan-out gets no range here, so the control's default 0..100 applies.
-                m_numeric_FanOut.Value = (decimal)(this.MeterTypeDefault.fan_out);
+                m_numeric_FanOut.Value = inRange(m_numeric_FanOut, this.MeterTypeDefault.fan_out);
 			}
 			catch (Exception)
 			{
 			}
+		}
+
+		private static decimal inRange(NumericUpDown control, double value)
+		{
+			decimal d = (decimal)value;
+			if (d < control.Minimum) control.Minimum = d;
+			if (d > control.Maximum) control.Maximum = d;
+			return d;
 		}
 
 		// writes the edited values back to the meter type defaults
