@@ -204,17 +204,17 @@ namespace AMeshModel
             // maxval still return the list as read.
             if (maxval == ss.Length - 1) return mt;
 
-            // The defaults built here are all replaced by copies of the first line, with their IDs
-            // renumbered, so every missing ID is filled with the first line's profile.
-            MeterTypeList mt2 = new MeterTypeList(maxval + 1, mp); // extend list with normal 
+            // Every slot is filled with a copy of the first line, with its ID renumbered, so every
+            // missing ID is filled with the first line's profile.
+            MeterTypeList mt2 = new MeterTypeList(); // extend list with normal 
             MeterType mtx = new MeterType();
             mtx.ReadCSVLine(ss[0]);
-            for (int i = 0; i < mt2.Types.Count; i++)
+            for (int i = 0; i < maxval + 1; i++)
             {
                 mtx.meterTypeID = i;
                 // A clone is needed for each slot. Storing mtx itself would make every slot share
                 // one object, and all of them would end up with the last ID.
-                mt2.Types[i] = mtx.CloneMeterType();
+                mt2.Types.Add(mtx.CloneMeterType());
             }
             for (int i = 0; i < ss.Length; i++)
             {
