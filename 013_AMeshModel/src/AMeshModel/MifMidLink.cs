@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using ALLATIA.Geo.LatLng;
 using System.IO;
 using ALLATIA.Core.SmartGrid;
@@ -67,9 +68,9 @@ namespace AMeshModel
             {
                 LatLongPt pt1 = plt.pt1;
                 LatLongPt pt2 = plt.pt2;
-                // The coordinates are formatted with the current culture. MapInfo expects '.' as
+                // The coordinates are formatted with the invariant culture. MapInfo expects '.' as
                 // the decimal separator.
-                String s = String.Format("LINE  {0} {1} {2} {3}", pt1.longitude, pt1.latitude, pt2.longitude, pt2.latitude);
+                String s = String.Format(CultureInfo.InvariantCulture, "LINE  {0} {1} {2} {3}", pt1.longitude, pt1.latitude, pt2.longitude, pt2.latitude);
                 theMIF.Add(s);
                 theMID.Add(plt.ToCSVForMIF(mp));
             }
@@ -166,7 +167,7 @@ namespace AMeshModel
             {
                 LatLongPt pt1 = plt.pt1;
                 LatLongPt pt2 = plt.pt2;
-                String s = String.Format("LINE  {0} {1} {2} {3}", pt1.longitude, pt1.latitude, pt2.longitude, pt2.latitude);
+                String s = String.Format(CultureInfo.InvariantCulture, "LINE  {0} {1} {2} {3}", pt1.longitude, pt1.latitude, pt2.longitude, pt2.latitude);
                 theMIF.Add(s);
                 // A negative type ID marks a transmitter end. Its name is looked up by the
                 // absolute value of meterIndex, so txNames must cover that index.
@@ -256,7 +257,7 @@ namespace AMeshModel
             {
                 LatLongPt pt1 = plt.p1;
                 LatLongPt pt2 = plt.p2;
-                String s = String.Format("LINE  {0} {1} {2} {3}", pt1.longitude, pt1.latitude, pt2.longitude, pt2.latitude);
+                String s = String.Format(CultureInfo.InvariantCulture, "LINE  {0} {1} {2} {3}", pt1.longitude, pt1.latitude, pt2.longitude, pt2.latitude);
                 linkFields.Add(s);
 
                 int r1 = style.rssi_colormap.getMIFColorForValue(plt.power);
