@@ -730,6 +730,7 @@ namespace AMeshModel
                 PassivePts.Add(p);
             }
             stillIsolated.Sort();
+            IsolatedPts = stillIsolated;
 
             foreach (PtResult p in newlyConnected)
             {
@@ -1546,6 +1547,7 @@ namespace AMeshModel
             if (pcm.DoingRepeaterPass())
             {
                 maxRadiusForThisCalc = pcm.getMaxRangeRR();
+                distanceThreshold = new DistanceThreshold(cosCenterLat, maxRadiusForThisCalc);
             }
             // No 1.01 widening here. The band is exactly the radius in degrees, and the finer
             // check is left to DistanceThreshold.
@@ -2834,7 +2836,7 @@ namespace AMeshModel
             var allLines = new List<string>();
             for (int i = 0; i < NUMSLICE; i++)
             {
-                allLines.AddRange(lines[i]);
+                if (lines[i] != null) allLines.AddRange(lines[i]);
             }
             fileLines = allLines.ToArray();
         }
@@ -2842,11 +2844,14 @@ namespace AMeshModel
         internal List<Patch> PealFromPatchWithReps(Patch p, int hop_count, int max_meter_count, int reptype, double maxRange)
         {
             var peeled = new List<Patch>();
-            updatePriorCalc();
             double maxDist2 = maxRange * maxRange;
-            // Overwrites the shared MAX_DELTA_LAT, which patching reads. Parallel callers all use
-            // the same range, and later code sees this value until updatePriorCalc runs again.
-            MAX_DELTA_LAT = maxRange / KM_PER_DEGREE;
+            lock (deltaLatLock)
+            {
+                updatePriorCalc();
+                // Overwrites the shared MAX_DELTA_LAT, which patching reads. Parallel callers all use
+                // the same range, and later code sees this value until updatePriorCalc runs again.
+                MAX_DELTA_LAT = maxRange / KM_PER_DEGREE;
+            }
             var nodes = new LinkedList<PtResult>();
             p.Sort();
             var repeaters = new List<PtResult>();
@@ -2879,9 +2884,13 @@ namespace AMeshModel
             return peeled;
         }
 
+        private static readonly object deltaLatLock = new object();
+
         internal Patch patching(int hop_count, int max_meter_count, PtResult fValue, double MAX_DIST_2, LinkedList<PtResult> nodes)
         {
             double hedgeValue = getHedge();
+            double maxDeltaLat;
+            lock (deltaLatLock) { maxDeltaLat = MAX_DELTA_LAT; }
             var frontier = new Patch();
             frontier.Add(fValue);
             var patch = new Patch();
@@ -2897,9 +2906,9 @@ namespace AMeshModel
                     {
                         next = node.Next;
                         PtResult candidate = node.Value;
-                        if (candidate.latitude > lat - MAX_DELTA_LAT)
+                        if (candidate.latitude > lat - maxDeltaLat)
                         {
-                            if (candidate.latitude > lat + MAX_DELTA_LAT) break;
+                            if (candidate.latitude > lat + maxDeltaLat) break;
                             double dist2 = kmDist2Approx(source, candidate);
                             if (dist2 < MAX_DIST_2 && propagate.getMargin(candidate, source, this) > hedgeValue)
                             {
