@@ -63,6 +63,11 @@ namespace AMeshModel
               meterTypeIDList.Add(mType.meterTypeID);
             }
             // At least one type must be read from the file; with none, setting index 0 throws.
+            if (comboBox1.Items.Count == 0)
+            {
+                MessageBox.Show("There are no Meter Types yet created.\nBefore continuing please create your Meter Types.", "No Meter Types");
+                return false;
+            }
             comboBox1.SelectedIndex = 0;
             //keep last meter type selected
             if (lastChoice.Length > 0)
@@ -208,7 +213,7 @@ namespace AMeshModel
             {
                 string[] values = input.Split(',');
                 PtResult p= new PtResult(); 
-                if (p.ReadCSVLine(lines)) 
+                if (p.ReadCSVLine(values)) 
                 {
                     results.Add(p);
                     if (p.meterIndex > maxMeterIndex)
