@@ -86,7 +86,7 @@ namespace AMeshModel
             }
 
             // load up cache
-            if (saveVersion > 0)
+            if (saveVersion >= 0)
             {
                 // Cache files are only loaded for the external propagation model; the fixup still
                 // runs either way to clear stale markers.
@@ -212,7 +212,7 @@ namespace AMeshModel
             try
             {
                 // Each iteration writes a different theCache slot, but the cacheSizePer
-                // dictionaries are shared across iterations and are written without _CACHE_LOCK.
+                // dictionaries are shared across iterations and are written under _CACHE_REPORT_LOCK.
                 Parallel.For(source, endTask, txIndex =>
                 {
                     TransmitterData td = tdList[txIndex];
@@ -952,7 +952,7 @@ namespace AMeshModel
                 ta.Frequency, 
                 fromModelpropagate.propGroup, fromModelpropagate.GetPassThruSpacingKM(), 
                 maxKM,
-                mbb, mbb.Antenna_height, needsRounding);
+                mbb, heightCorrectionForTallb, needsRounding);
 
             // Margin uses the receiving type's tx_power plus both antenna gains minus both
             // location losses, less the path loss.
@@ -1368,20 +1368,29 @@ namespace AMeshModel
         internal void ReadFromFile(txCache theCache, string sector, int txx, uint crc)
         {
             ReadingTMCacheDictionary(sector, theCache.tranyMeterResults, txx, crc);
-            cacheSizePerTxM[txx] = theCache.tranyMeterResults.Count;
+            lock (_CACHE_REPORT_LOCK)
+            {
+                cacheSizePerTxM[txx] = theCache.tranyMeterResults.Count;
+            }
             if (!StreamingSideways)
             {
                 ReadingMMCacheDictionary(sector, cacheType.METER_FORWARD, theCache.meterMeterResults);
-                cacheSizePerMM[txx] = theCache.meterMeterResults.Count;
-                // Forward and side caches are mutually exclusive in memory; -1 marks the one that
-                // is not loaded so WriteToFile leaves its file alone.
-                cacheSizePerMMSide[txx] = -1;
+                lock (_CACHE_REPORT_LOCK)
+                {
+                    cacheSizePerMM[txx] = theCache.meterMeterResults.Count;
+                    // Forward and side caches are mutually exclusive in memory; -1 marks the one that
+                    // is not loaded so WriteToFile leaves its file alone.
+                    cacheSizePerMMSide[txx] = -1;
+                }
             }
             else
             {
                 ReadingMMCacheDictionary(sector, cacheType.METER_SIDE, theCache.sideMeterMeterResults);
-                cacheSizePerMMSide[txx] = theCache.sideMeterMeterResults.Count;
-                cacheSizePerMM[txx] = -1;
+                lock (_CACHE_REPORT_LOCK)
+                {
+                    cacheSizePerMMSide[txx] = theCache.sideMeterMeterResults.Count;
+                    cacheSizePerMM[txx] = -1;
+                }
             }
 
         }
@@ -1438,7 +1447,10 @@ namespace AMeshModel
                     }
                 }
             }
-            cacheSizePerTxM[txx] = tranyMeterResult.Count;
+            lock (_CACHE_REPORT_LOCK)
+            {
+                cacheSizePerTxM[txx] = tranyMeterResult.Count;
+            }
         }
         internal void ReadingMMCacheDictionary(string sector,
             cacheType ct, mmPairDict mpDict)
