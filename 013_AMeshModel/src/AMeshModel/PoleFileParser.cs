@@ -179,11 +179,13 @@ namespace AMeshModel
                 if (spl.Length > minSplit)
                 {
                     LatLngHeightLabelPt thept = new LatLngHeightLabelPt();
-                    // When parsing fails, TryParse writes 0, and the point is still added.
-                    Double.TryParse (spl[latCol], out thept.latitude);
-                    Double.TryParse(spl[lngCol], out thept.longitude);
-                    if (hasnames) thept.label = spl[nameCol];
-                    listPts.Add(thept);
+                    // When parsing fails, the line is skipped and no point is added.
+                    if (Double.TryParse (spl[latCol], out thept.latitude)
+                        && Double.TryParse(spl[lngCol], out thept.longitude))
+                    {
+                        if (hasnames) thept.label = spl[nameCol];
+                        listPts.Add(thept);
+                    }
                 }
  
                 butReadPoles.Text = "Read pole file has found" + listPts.Count.ToString() + " entries";
