@@ -60,7 +60,7 @@ namespace AMeshModel {
 				this.propNameComboBox.Items.AddRange(propNames.ToArray());
 				// propGroup is 1-based and the combo index 0-based: group 3 selects index 2, and
 				// anything below 1 selects the first entry.
-				int indexUse = Math.Max(1, propagate.propGroup);
+				int indexUse = Math.Min(propNames.Count, Math.Max(1, propagate.propGroup));
 				this.propNameComboBox.SelectedIndex = indexUse - 1;
 			} else {
 				MessageBox.Show("Error loading propagation models.");
