@@ -45,7 +45,7 @@ namespace AMeshModel {
                 propNameComboBox.Items.AddRange(names.ToArray());
                 // propGroup is 1-based and the combo index is 0-based. Example: group 3 selects
                 // index 2, and a group of 0 or less falls back to the first item.
-                int indx = Math.Max(1, propagate.propGroup);
+                int indx = Math.Min(Math.Max(1, propagate.propGroup), propNameComboBox.Items.Count);
                 propNameComboBox.SelectedIndex = indx - 1;
             } else {
                 MessageBox.Show("Error loading propagation models.");
