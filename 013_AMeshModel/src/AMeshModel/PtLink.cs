@@ -161,7 +161,7 @@ namespace AMeshModel
         /// <summary>
         /// Needs at least 15 columns; extra columns are ignored.
         /// </summary>
-        internal bool ReadCSVLine(string[] a)
+        public bool ReadCSVLine(string[] a)
         {
             if (a.Length < 15) return false;
 
@@ -187,9 +187,9 @@ namespace AMeshModel
             // Only the low seven bits of the stored status are kept.
             Status = (MeterStatus)(s & 0x7F);
             ok &= int.TryParse(a[14], out Hops);
-            // Returns true even when a field failed to parse, so callers cannot detect a bad line
+            // Returns false when any numeric field failed to parse, so callers can detect a bad line
             // from this result.
-            return true;
+            return ok;
         }
 
         public override string ToString()
