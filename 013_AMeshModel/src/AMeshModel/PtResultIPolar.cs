@@ -301,7 +301,7 @@ namespace AMeshModel
                     #endregion try to add another point
                     result.Add(lastP);
                     lastTheta = p.theta;
-                    lastP = null;
+                    lastP = p;
                     continue;
                 }
                 if (p.radius > lastP.radius)
