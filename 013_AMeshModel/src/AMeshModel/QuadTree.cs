@@ -110,13 +110,14 @@ namespace AMeshModel
             double km2 = pair.Key;
             T pt = pair.Value;
 
-            QuadTreeNode<T> conatinerBall = container.SmallestAncestorNodeContainingBall(pt, km2);
+            QuadTreeNode<T> conatinerBall = container.SmallestAncestorNodeContainingBall(point, km2);
             if (conatinerBall != container)
             {
                 List<T> pts = conatinerBall.AllPoints;
+                all = pts;
             }
-            // Only the points of the first container are returned, not the wider ball's points.
-            return all;
+            // The n nearest points of the smallest node holding the ball are returned, nearest first.
+            return all.OrderBy(k => LatLngUtil.GetDistanceKmSquaredApprox(point, k)).Take(n).ToList();
         }
 
         /// <summary>
