@@ -575,7 +575,7 @@ namespace AMeshModel
             // switches repeaters off at random, including required ones, until the count fits.
             for (;repToTurnOn < 0; ) // after we have done our best to turn them on, turn random ones back off until the count fits
             {
-                int rr = aThreadSafeRandom.Next(cc - 1);
+                int rr = aThreadSafeRandom.Next(cc);
                 int mi = optionalRepeaters[rr].meterIndex;
                 if (repeater_MI_ToRun[mi] )
                 {
