@@ -1095,10 +1095,11 @@ namespace AMeshModel
                 double maxD = qCalc.settings.Repeater2MeterHopMaxKM;
                 double maxD2 = maxD * maxD;
                 int[] scoreild = new int[routes.Count];
+                List<int> routeList = routes.ToList();
 
                 for (int j = 0; j < routes.Count; j++)
                 {
-                    if (PtResultI.getD2km(qCalc.pointList[j], tp) < maxD2)
+                    if (PtResultI.getD2km(qCalc.pointList[routeList[j]], tp) < maxD2)
                     {
                         scoreild[j]++;
                     }
