@@ -72,6 +72,8 @@ namespace AMeshModel
 			// The OK button's DialogResult closes the form after this handler runs. The flag tells
 			// FormClosing to validate.
 			onOK = true;
+			if ((int)numBridgeMeterType.Value == (int)numBaseMeterType.Value || (int)numBridgeMeterType.Value > maxMeterTypeId || (int)numBaseMeterType.Value > maxMeterTypeId)
+				return;
 
             qc.RespectBaseRepeaterLogic = cx_useBaseLogic.Checked;
             cr.repeaterBaseID = (int)numBaseMeterType.Value;
