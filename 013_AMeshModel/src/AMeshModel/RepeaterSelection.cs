@@ -207,7 +207,7 @@ namespace AMeshModel
             {
                 if (!this.doesListContainitem(this.theRepeaterDataList, li))
                 {
-                    RepeaterData rd = new RepeaterData(li, true);
+                    RepeaterData rd = new RepeaterData(li, false);
                     this.theRepeaterDataList.Add(rd);
                 }
 
