@@ -272,10 +272,9 @@ namespace AMeshModel
                 second = lines[2].Split(new char[] { ',' });
                 int hopmax = getInt(second, 0, out rBool);
                 int meterTypeMax = getInt(second, 1, out rBool);
-                // The file stores the already-expanded maxHop and maxMT, and the constructor
-                // expands them again. The loaded tables are therefore one row and two columns
-                // larger than the saved ones.
-                q.uhReport = new UnAssignedAndHoppingReport(meterTypeMax, hopmax);
+                // The file stores the already-expanded maxHop and maxMT, so they are reduced
+                // before the constructor expands them again.
+                q.uhReport = new UnAssignedAndHoppingReport(meterTypeMax - 1, hopmax - 2);
                 int i, stas;
 
 
@@ -352,8 +351,7 @@ namespace AMeshModel
 
         /// <summary>
         /// Layout: the sector name; the scalar totals; maxHop,maxMT; the typeStats line; one line
-        /// per type row; the pair count; the pairs on one line. This throws when uhReport is null
-        /// or connected_unconnected is empty.
+        /// per type row; the pair count; the pairs on one line. This throws when uhReport is null.
         /// </summary>
         public bool SaveAsCSV(string fileName)
         {
@@ -390,7 +388,7 @@ namespace AMeshModel
             {
                 conuncon += pi.ToCSVString() + sep;
             }
-            lines.Add(conuncon.Remove(conuncon.Length - 1));
+            lines.Add(conuncon.Length > 0 ? conuncon.Remove(conuncon.Length - 1) : "");
             File.WriteAllLines(fileName, lines);
             return true;
         }
@@ -616,9 +614,8 @@ namespace AMeshModel
                 }
 
             }
-            // This loop runs to this report's maxMT, not the smaller one, so it throws if q has
-            // fewer meter types.
-            for (int x4 = 0; x4 < uhReport.maxMT; x4++)
+            // This loop runs to the smaller maxMT of the two reports.
+            for (int x4 = 0; x4 < c4; x4++)
             {
                 uhReport.typeStats[x4] += q.uhReport.typeStats[x4];
             }
