@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using ALLATIA.Geo.LatLng;
 using ALLATIA.Core.SmartGrid;
 
@@ -44,7 +45,7 @@ namespace AMeshModel
 
         public string ToReportString (ModelParameters mp)
         {
-            string rssi_str = string.Format ("{0:00.0}", RSSI).PadRight (8);
+            string rssi_str = string.Format (CultureInfo.InvariantCulture, "{0:00.0}", RSSI).PadRight (8);
             // Same columns as the obsolete form, but the router index is turned into its ID
             // through the model parameters and the meter ID is appended as an eighth column.
             return pt1.ToFixedString () + "," + pt2.ToFixedString () + "," + rssi_str + "," + hops.ToString ().PadRight (2) + "," + mp.getTxIDFromIndex (TXID).PadRight (8) + "," + this.meter_id;
