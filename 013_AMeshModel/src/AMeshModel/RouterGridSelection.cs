@@ -74,11 +74,11 @@ namespace AMeshModel
                     }
                 }
             }
-            // The cast truncates the difference, e.g. 2.3 and 2.9 give -0.6, which becomes 0 and
-            // compares equal; List.Sort is not stable, so their order is not fixed.
+            // Sorted by ascending distance; List.Sort is not stable, so the order of equal
+            // distances is not fixed.
             mdsList.Sort(delegate(MeterDistSector a, MeterDistSector b)
             {
-                return (int)(a.dist - b.dist);
+                return a.dist.CompareTo(b.dist);
             });
         }
 
