@@ -90,6 +90,8 @@ namespace AMeshModel
                 // if the dialog is opened inside the meter page, 
                 // we must change the active tab to the Meter Page,
                 // because the dialog is not initiated nor defaulted to the Meter page.
+                this.theStyle = (this.tabControl.SelectedIndex == 0) ? theStylePair.nodeStyle : theStylePair.linkStyle;
+                StyleToControls();
                 this.tabControl.SelectTab(1 - this.tabControl.SelectedIndex);
             }
           
@@ -538,8 +540,8 @@ namespace AMeshModel
                 // for the newly added colors, reset the colors given the range
                 // 'first' means the new color mapping, 'last' is the color maaping set before color map expansion
                 int maxID = colorMap.Count();
-                // Example: 3 colours and 5 rows gives maxID 5, first 2 and last 4.
-                int first = maxID - colorMapSize;
+                // Example: 3 colours and 5 rows gives maxID 5, first 3 and last 4.
+                int first = colorMapSize;
                 int last = maxID - 1;
                 colorMap.ResetColors(first, last);
 
