@@ -394,10 +394,10 @@ namespace AMeshModel.SOLNEVAN
                 if (basePopulation.TryGetValue(altServer, out popOfAltServ))
                 {   //its in the list of servers
                     // A group moves only if the source base would still be over maxCap after
-                    // counting the group and the alternate base stays below topOff minus the group
+                    // removing the group and the alternate base stays below topOff minus the group
                     // size. With topOff 100 and 4 meters in the group, the alternate base must
                     // hold fewer than 96.
-                    bool CanMove = popOfSrcServer + tmpList.Count > maxCap && popOfAltServ < (topOff - tmpList.Count);
+                    bool CanMove = popOfSrcServer - tmpList.Count > maxCap && popOfAltServ < (topOff - tmpList.Count);
                     //now we have to select that alt major in the source list for all the assoc down meters
 
                     if (CanMove)
@@ -422,7 +422,7 @@ namespace AMeshModel.SOLNEVAN
                             if (maxHop <= maxHopLevel)
                             {
                                 int set;
-                                if (SetAltServer(lrc, altServer, out set))
+                                if (SetAltServer(new ListRepeaterCon(lrc), altServer, out set) && (set <= 0 || AltChainExists(set, altServer)) && SetAltServer(lrc, altServer, out set))
                                 {
                                     //update the lists
                                     basePopulation[altServer] = popOfAltServ + tmpList.Count;
@@ -444,11 +444,11 @@ namespace AMeshModel.SOLNEVAN
                                     }
                                 }
                             }
-                            if (FanExists)
+                            if (FanExists && ShouldProceed)
                             {
 
-                                // The fan's repeaters are switched even when the checks above
-                                // failed and the parent repeater itself was not moved.
+                                // The fan's repeaters are switched only when the parent repeater
+                                // itself was moved.
                                 foreach (IDHop rep2Move in Fan)
                                 {
                                     ListRepeaterCon rrlc;
@@ -480,6 +480,22 @@ namespace AMeshModel.SOLNEVAN
                 }
 
             }
+        }
+
+        private bool AltChainExists(int repID, int altServer)
+        {
+            ListRepeaterCon rall;
+            if (!dictRepCnx.TryGetValue(repID, out rall))
+            {
+                return false;
+            }
+            int nextRep;
+            SetAltServer(new ListRepeaterCon(rall), altServer, out nextRep);
+            if (nextRep < -1)
+            {
+                return false;
+            }
+            return nextRep == -1 || AltChainExists(nextRep, altServer);
         }
 
         private bool SetAltServerForRepChain(int repID, int altServer)
@@ -756,16 +772,21 @@ namespace AMeshModel.SOLNEVAN
                         }
                     }
             }
-            // Nothing is removed from others inside this loop, so it never ends once others is
-            // non-empty.
+            // Each pass requires the first repeater of the least flexible meter and drops every
+            // meter that the required repeaters now serve.
             while (others.Count > 0)
             {
                 int currentLowest = -1;
-                foreach (KeyValuePair<int, ListRepeaterCon> entry in others.AsEnumerable().OrderBy(key => key.Value.inner.Count))
+                foreach (KeyValuePair<int, ListRepeaterCon> entry in others.AsEnumerable().OrderBy(key => key.Value.inner.Count).ToList())
                 {
                     if (currentLowest == -1)
                     {
                         currentLowest = entry.Value.inner.Count;
+                        required.Add(entry.Value.inner[0].repID);
+                    }
+                    if (DoRepsWorkforMeter(required, entry.Value))
+                    {
+                        others.Remove(entry.Key);
                     }
 
                 }
