@@ -155,7 +155,7 @@ namespace AMeshModel.SOLNEVAN
         }
        /// <summary>
        /// Returns null for an id not in the map, and AddRange would then throw on a child missing
-       /// from the map. The list is only ever filled from recursive calls, so it comes back empty.
+       /// from the map. Each descendant is listed with its hop, direct children at orignalHop plus one.
        /// </summary>
        internal List<IDHop> getChildFan(int origalRep,int orignalHop)
        {
@@ -169,6 +169,7 @@ namespace AMeshModel.SOLNEVAN
            int newHop=orignalHop+1;
            foreach( int child in rc.children)
            {
+               buildingChildList.Add(new IDHop(child, newHop));
                buildingChildList.AddRange(getChildFan(child, newHop));
            }
            return buildingChildList;
