@@ -290,6 +290,10 @@ namespace AMeshModel.SOLNEVAN
             // Assigning Text replaces the per-gateway reports written by RunGraph.
             rtb.Text = "BestFiber for candidate Routers \n";
             List<uro> candidateRoutersList = createRouterList(true, false);
+            if (candidateRoutersList == null)
+            {
+                return;
+            }
             double CostSlop = 5.0;  // allow paths with cost bigger than best..this allows for better diversity
             cp.finalFiberPaths = new List<FiberPath>();
             foreach (uro u in candidateRoutersList)
@@ -459,7 +463,8 @@ namespace AMeshModel.SOLNEVAN
             {
                 // Runs even when saving failed, so the label shows the in-memory counts, not what
                 // was written.
-                butLoadUros.Text = "uro # " + cp.theUros.uros.Count + " gw # " + cp.gateways.uros.Count;
+                if (cp.theUros != null && cp.gateways != null)
+                    butLoadUros.Text = "uro # " + cp.theUros.uros.Count + " gw # " + cp.gateways.uros.Count;
             }
         }
 
