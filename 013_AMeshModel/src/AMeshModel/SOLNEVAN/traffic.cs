@@ -362,21 +362,22 @@ namespace AMeshModel.SOLNEVAN
                                   bestMargin = tmp;
                                 }
                               }
-                            // This runs for every candidate in the loop, not only those linked to
+                          }
+                            // This runs once per generation, for the strongest candidate linked to
                             // the meter, once a positive best margin has been seen.
                             if (bestMargin > 0)
-                            { if (cnxManager.addRepCNX(it.UroID, _rep.UroID, SrvID, gen, bestMargin, backtrack_allowed))
+                            { if (cnxManager.addRepCNX(it.UroID, bestRepeater.UroID, SrvID, gen, bestMargin, backtrack_allowed))
                                 { return true; }
                               else
                                 { repChain.Add(bestRepeater);
                                   // Generation 0 ends the chain. It registers a direct server link
                                   // if one exists, and it returns true either way.
                                   if (gen <= 0)
-                                    { if (connectR[SrvID].Contains(_rep.UroID))
+                                    { if (connectR[SrvID].Contains(bestRepeater.UroID))
                                         { double val = -1.0;
-                                          tm_pair tmp = new tm_pair(SrvID, _rep.UroID);
+                                          tm_pair tmp = new tm_pair(SrvID, bestRepeater.UroID);
                                           dictBaseUroMargin.TryGetValue(tmp, out val);
-                                          cnxManager.addDirectConnectionToServer(_rep.UroID, SrvID, val, false);
+                                          cnxManager.addDirectConnectionToServer(bestRepeater.UroID, SrvID, val, false);
                                           return true;
                                         }
                                       else { return true; }
@@ -384,9 +385,8 @@ namespace AMeshModel.SOLNEVAN
                                   else { return getStrongestParentChain(SrvID, uroCache, bestRepeater, repGen, ref repChain, gen - 1, cnxManager); }
                                 }
                             }
-                          }
                       }
-                    return (repChain.Count > 0);
+                    return false;
                 }
       }
 }
