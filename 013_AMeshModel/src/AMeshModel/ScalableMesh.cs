@@ -23,6 +23,7 @@ namespace AMeshModel
         #region SCALABLE MEMBER VARIABLES
         internal bool InitializaionIsValid;
         internal ModelParameters model;
+        private readonly object hopSetLock = new object();
 
         internal ManagedPropagation propManSC;
         internal int txCount;
@@ -587,6 +588,7 @@ namespace AMeshModel
                     }
                     catch (Exception ex)
                     {
+                        MessageBox.Show("setup loop2" + ex.Message);
                     }
                     try
                     {
@@ -688,7 +690,11 @@ namespace AMeshModel
                     {
                         continue;
                     }
-                    bool isNew = DoesPtHaveNewKey(keys, pt);
+                    bool isNew;
+                    lock (hopSetLock)
+                    {
+                        isNew = DoesPtHaveNewKey(keys, pt);
+                    }
                     if (!isNew)
                     {
                         continue;
@@ -702,7 +708,11 @@ namespace AMeshModel
                             // This merges pt's routers into the candidate at this hop. The keys
                             // are refreshed after a successful merge so the next new-key test sees
                             // the added routers.
-                            bool connected = can.txhopdist.mergePlusHopConstrained(pt.txhopdist, (short)hop);
+                            bool connected;
+                            lock (hopSetLock)
+                            {
+                                connected = can.txhopdist.mergePlusHopConstrained(pt.txhopdist, (short)hop);
+                            }
                             if (connected)
                             {
                                 newfound = true;
@@ -720,7 +730,10 @@ namespace AMeshModel
                 {
                     newConnections.Add(can);
                     // After a new link, a locked meter keeps only its locked transmitter.
-                    can.StripExtraTxIfLocked();
+                    lock (hopSetLock)
+                    {
+                        can.StripExtraTxIfLocked();
+                    }
                 }
             }//end loop candidate
             return true;
@@ -813,6 +826,13 @@ namespace AMeshModel
 
             List<PtHopResult> actualCandidateList = allPoints;
 
+            // Installed meters recorded at hop 0 act as relays from the first step.
+            List<PtHopResult> preInstalledHop0;
+            if (hopToInstalled.TryGetValue(0, out preInstalledHop0))
+            {
+                connectionsFromPreviousStep.AddRange(preInstalledHop0);
+            }
+
             for (int hop = 1; hop <= maxGen; hop++) //hop starts at 1 
             {
                 List<PtHopResult> temp1 = connectionsFromPreviousStep;
@@ -866,8 +886,13 @@ namespace AMeshModel
             int numbHookedup = 0;
             try
             {
-                // The error code from Init is ignored; hopping runs even when Init fails early.
-                Init(out numbHookedup);
+                // Hopping runs only when Init succeeds.
+                ErrorCode initError = Init(out numbHookedup);
+                if (initError != ErrorCode.NoError)
+                {
+                    msg = "Initialization failed: " + initError;
+                    return false;
+                }
                 theWaitOwner.SetProgressAndText(10, "finished initial router assignment");
                 RunHoppingPhase1(scalable_setup, theWaitOwner, scalable_setup.hop_1, scalable_setup.maxTracking, scalable_setup.hopLag);
             }
