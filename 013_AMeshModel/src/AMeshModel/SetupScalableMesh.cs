@@ -295,6 +295,10 @@ namespace AMeshModel
                 stats = "Transmitter count is " + (transmitters.Count - 1) + "\n";
                 stats += RunHoppingPhase1(scalable_setup.hop_1, scalable_setup.maxTracking, scalable_setup.hopLag, numberWithConnection);
             }
+            else
+            {
+                return false;
+            }
             study_return = stats;
             if (theWaitOwner.IsCancelled())
             {
@@ -339,9 +343,9 @@ namespace AMeshModel
                 }
 
                 // Progress uses hop_2 as the denominator, so phase 1 fills only part of the bar.
-                // For example, hop_1 3 and hop_2 10 reach 30% at step 3. hop_2 must be nonzero
-                // whenever the loop runs, or the integer division throws.
-                int go = 100 * hopping / lastHop;
+                // For example, hop_1 3 and hop_2 10 reach 30% at step 3. If hop_2 is below hop_1,
+                // hop_1 is the denominator instead.
+                int go = 100 * hopping / Math.Max(lastHop, maxGen);
                 string txt = "Phase 1, step " + hopping + " of " + lastHop;
                 theWaitOwner.SetProgressAndText(go, txt);
 
