@@ -84,6 +84,7 @@ namespace AMeshModel
             string notes = (updateServerCounts ? " Updating " : "  Not updating") + " server counts for results," +
                 (runEntire ? " using entre network" : " only using routers indepdently") + " to set reports for cut and vulnerable points and number of servers available.\n";
             var sortEssentials = updateServerCounts ? ScalableMesh.GetSortEssentialsAsDictinaryofMI() : new Dictionary<int, SortEssentials>();
+            this.cutNodesMI.Clear();
 
 
             int numberofRoutes = LLPI.Count;
@@ -166,8 +167,8 @@ namespace AMeshModel
                             vulnerableCount++;
                             vulNodesByRouter[ii].Add(mrp.meterIndex);
                             // Vulnerable meters (cutCount > 0) are recorded here. The link report
-                            // uses this list to flag hop links. The list is not cleared between
-                            // runs.
+                            // uses this list to flag hop links. The list is cleared at the start
+                            // of each run.
                             this.cutNodesMI.Add(mrp.meterIndex);
                         }
                     } else
@@ -724,6 +725,7 @@ namespace AMeshModel
             // The sentinel after the last head closes that head's range, so the array needs
             // numberOfMeters + 2 slots.
             firstBigIndex[biglistEndHead + 1] = bigList.Count;
+            for (int ii = biglistEndHead + 2; ii < firstBigIndex.Length; ii++) firstBigIndex[ii] = bigList.Count;
             // Fill backwards so that a node with no outgoing edges gets the next node's start and
             // so an empty range. Example: with heads [1, 1, 3], firstBigIndex[1] = 0, [3] = 2 and
             // the sentinel [4] = 3, so [2] takes 2 and the range 2..2 is empty. Index 1 and lower
