@@ -1576,6 +1576,8 @@ namespace AMeshModel
                         Ptlist.latitude = ploc.latitude;
                         Ptlist.longitude = ploc.longitude;
                         var rip = new ReportPt();
+                        lock (meterIndexToReportDictionary)
+                        {
                         // For a meter already seen from another router, a locked meter keeps the
                         // stored copy when it came from its locked router. An unlocked meter keeps
                         // whichever copy IsFirstPtBetter ranks higher.
@@ -1634,6 +1636,7 @@ namespace AMeshModel
 
                         dictmeterIndexandPtResultNeedsSorting[Ptlist.meterIndex] = ploc;
                         meterIndexToReportDictionary[Ptlist.meterIndex] = Ptlist;
+                        }
                     }
                 }
             });
@@ -2530,7 +2533,7 @@ namespace AMeshModel
                                 alteredTx.Add(metePt.meterIndex);
                             }
                         }
-                        excess -= alteredTx.Count;
+                        excess -= eachTxLevelSwaps.Count;
                     }
                     if (eachTxLevelSwaps.Count > 0)
                     {
@@ -2724,6 +2727,7 @@ namespace AMeshModel
                                     localChildList.Add(over.Local_index);
                                     var children 
                                         = getAllchildrenLocal(ptsoverChildren, over.Local_index);
+                                    children.Insert(0, over.Local_index);
                                     var numberToAdd = 0;
                                     foreach (var local in children)
                                     {
