@@ -51,9 +51,9 @@ namespace AMeshModel
         public int getMinChainCount(double ForwardFudge)
         {
             double kmNeeded = fociD - kmConRep;
-            // Repeaters needed to cover the remaining gap, with each hop stretched by
-            // ForwardFudge, capped by the hops left after HopAtConnect.
-            int res = (int)Math.Ceiling(kmNeeded / (kmRepRep * ForwardFudge));
+            // Repeaters needed: the first one plus those covering the remaining gap, with each hop
+            // stretched by ForwardFudge, capped by the hops left after HopAtConnect.
+            int res = (int)Math.Ceiling(kmNeeded / (kmRepRep * ForwardFudge)) + 1;
             int reverseFudge = MaxHop - HopAtConnect;
             return Math.Min(res, reverseFudge);
         }
