@@ -604,10 +604,10 @@ namespace AMeshModel
             {
 
 
-                // The nearest candidate is tested without the maxRad2 limit; later ones must lie
-                // within the search radius of the cell centre.
+                // Every candidate, the nearest included, must lie within the search radius of
+                // the cell centre.
                 int count0 = 1 + candidates[0].interiorCount;
-                if (count0 >= km) // highest count of two directions
+                if (count0 >= km && candidates[0].dist_Cell < maxRad2) // highest count of two directions
                 {
                     return candidates[0].pt;
                 }
