@@ -26,12 +26,12 @@ namespace AMeshModel
 		public bool WorthTrying() { return indexChainList != -99 && mhb.Count > 0; }
 
 		/// <summary>
-		/// An empty table sorts first, even against another empty one. Otherwise the deeper first
+		/// An empty table sorts first, and two empty tables compare equal. Otherwise the deeper first
 		/// entry sorts first, and on equal hop the weaker bars sort first.
 		/// </summary>
 		public int CompareTo(meterConnectingTable mct)
 		{
-			if (mhb.Count == 0) return -1;
+			if (mhb.Count == 0) return mct.mhb.Count == 0 ? 0 : -1;
 			if (mct.mhb.Count == 0) return 1;
 
 			MeterHopBars m1 = mhb[0];
