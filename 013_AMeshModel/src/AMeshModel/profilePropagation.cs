@@ -92,9 +92,8 @@ namespace AMeshModel
 
         private void addPathByDistance(double d)
         {
-            // No range check: d above dmax plus one bin width, or a negative d below -space,
-            // indexes outside binstat and throws.
-            int idx=(int)(d/space);
+            // d beyond the last bin is counted in bin sz, and a negative d in bin 0.
+            int idx=(int)Math.Max(0.0, Math.Min((double)sz, d/space));
             binstat[idx]+=1;
 
             totalDistance += d;
