@@ -444,7 +444,7 @@ namespace AMeshModel
                             var d = new PairInt(foundp.Local_index, lost.Local_index);
                             lost.SetParent(foundp, lost.measuredRSSI);
                             lost.parentNodes.Add(foundp.Local_index);
-                            graphEdges[d] = (float)lost.measuredRSSI;
+                            graphEdgesX[d] = (float)lost.measuredRSSI;
                             nuConnected.Add(lost);
                             LonelyPt = false;
                             countFound++;
@@ -717,7 +717,7 @@ namespace AMeshModel
 
         /// <summary>
         /// For each point, at most numEdgesToKeep sideways edges to earlier points are kept, trying
-        /// candidates in descending order of the closeness value d.
+        /// candidates in ascending order of the closeness value d.
         /// </summary>
         internal void AddBestSidewaysEdgesToGraphEdges(int txforcache, List<PtResultI> results, LargeScaleMeshControls lsmcontrol, int numEdgesToKeep)
         {
@@ -736,10 +736,10 @@ namespace AMeshModel
                         cands[j] = d;
                     }
                 }
-                // OrderByDescending then ToDictionary relies on Dictionary keeping insertion order
+                // OrderBy then ToDictionary relies on Dictionary keeping insertion order
                 // when nothing has been removed; this holds in practice but the type does not
                 // promise it.
-                cands = cands.OrderByDescending(x => x.Value).ToDictionary(x => x.Key, x => x.Value);
+                cands = cands.OrderBy(x => x.Value).ToDictionary(x => x.Key, x => x.Value);
                 int keepers = 0;
                 foreach (var kvp in cands)
                 {
@@ -1103,9 +1103,9 @@ namespace AMeshModel
                     loadAtRoot[i] = load[i];
                 }
             }
-            // The bound is gen < maxHop, so points at the deepest hop get no childNodes entry and
-            // no loadAtRoot.
-            for (int gen = 1; gen < maxHop; gen++)
+            // The bound is gen <= maxHop, so points at the deepest hop also get a childNodes entry
+            // and a loadAtRoot.
+            for (int gen = 1; gen <= maxHop; gen++)
             {
                 for (int i = 1; i < pointList.Count; i++)
                 {
@@ -1126,8 +1126,8 @@ namespace AMeshModel
         }
         /// <summary>
         /// Proposes moving each point under an overloaded root to the listed parent with the lowest
-        /// root load. improvement is the drop in total excess: excess before (old root plus this
-        /// load, target root) minus excess after (old root, target root plus this load).
+        /// root load. improvement is the drop in total excess: excess before (old root, target
+        /// root) minus excess after (old root less this load, target root plus this load).
         /// </summary>
         internal List<parentSwap> FindParentSwaps(int maxCap,HashSet<int> pfull)
         {
@@ -1155,8 +1155,8 @@ namespace AMeshModel
 
                         }
                     }
-                    int improvement = Math.Max(0, loadAtRoot[i] + load[i] - maxCap) + Math.Max(0, minloadAtRoot - maxCap)
-                                         - Math.Max(0, loadAtRoot[i] - maxCap) - Math.Max(0, minloadAtRoot + load[i] - maxCap);
+                    int improvement = Math.Max(0, loadAtRoot[i] - maxCap) + Math.Max(0, minloadAtRoot - maxCap)
+                                         - Math.Max(0, loadAtRoot[i] - load[i] - maxCap) - Math.Max(0, minloadAtRoot + load[i] - maxCap);
                     // parI > 0 keeps the transmitter from being offered as an alternative parent.
                     if (parI > 0 && improvement > 0)
                     {
@@ -1539,6 +1539,7 @@ namespace AMeshModel
                             if (theUsageDictionary.TryGetValue(parentIndex, out bool outuse))
                             {
                                 if (!outuse) continue;
+                                unused = true;
                                 chosenParentIndex[i] = parentIndex;
                                 break;
                             }
@@ -1606,6 +1607,7 @@ namespace AMeshModel
                             if (theUsageDictionary.TryGetValue(parentIndex, out bool outuse) && !outuse)
                             {
                                 var parentID = pointList[parentIndex].meterIndex;
+                                unused = true;
                                 chosenParentIndex[i] = parentIndex;
                                 theUsageDictionary[parentIndex] = true;
                                 break;
