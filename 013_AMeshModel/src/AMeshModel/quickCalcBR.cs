@@ -154,9 +154,9 @@ namespace AMeshModel
                                 PairInt pei = new PairInt(r.Local_index, lost.Local_index);
                                 lost.SetParent(r, lost.measuredRSSI);
                                 lost.parentNodes.Add(r.Local_index);
-                                // Writes into the shared non-concurrent dictionary from inside
-                                // Parallel.For.
-                                graphEdges[pei] = (float)lost.measuredRSSI;
+                                // Collected in the concurrent dictionary and merged into graphEdges
+                                // after Parallel.For.
+                                graphEdgesX[pei] = (float)lost.measuredRSSI;
                                 nuConnected.Add(lost);
                                 bIsLost = false;
                                 countFound++;
@@ -265,7 +265,10 @@ namespace AMeshModel
                 }
                 catch (Exception er)
                 {
+                    PathLossException ple = (er as AggregateException)?.Flatten().InnerExceptions.OfType<PathLossException>().FirstOrDefault();
+                    if (ple != null) throw ple;
                     MessageBox.Show("The error was encountered in hopStep:\n" + er.Message);
+                    taskOwner.SetCancellation();//signal to stop
                     return false;
                 }
                 connected = getConnectableLfromB(nuConnected);//iteration to next step
