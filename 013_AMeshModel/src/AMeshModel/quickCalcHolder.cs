@@ -625,7 +625,7 @@ namespace AMeshModel
                 int createCount = createCandidates.Count;
                 // The final pass switches back to the candidates found in pass one, so the
                 // repeaters chosen match the first pass.
-                createCandidates = new List<PtResultI>(calcList_pass1);
+                createCandidates = new List<PtResultI>(calcList_pass1 ?? createCandidates);
                 if (autoCreationRepeatersOn.Count > 0)
                 {
 
@@ -764,8 +764,11 @@ namespace AMeshModel
                     if (!waitOwner.IsCancelled())
                     {
                         RunStudyGuts(pointList);
-                        List<int> unassignedList = pureMeterQCalc.GetUnassignedIndexList();
-                        MakeACRCFILE(txIndex, unassignedList);
+                        if (!waitOwner.IsCancelled())
+                        {
+                            List<int> unassignedList = pureMeterQCalc.GetUnassignedIndexList();
+                            MakeACRCFILE(txIndex, unassignedList);
+                        }
                     }
                     else
                     {
