@@ -400,7 +400,7 @@ namespace AMeshModel
                 // that tempI marks as appearing in some edge.
                 if (cuts == int.MaxValue)
                 {
-                    if (tempI[(int)indx] > 0)
+                    if (tempI[node] > 0)
                         noservice.Add("Node " + indx.ToString() + " coverage " + coverage.ToString() + " no coverage/no cuts");
                 }
                 else if (cuts > 0)
