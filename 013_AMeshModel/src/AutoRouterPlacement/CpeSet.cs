@@ -60,7 +60,7 @@ namespace AutoRouterPlacement {
                 foreach (var assign in this.assigns) {
                     // The added 1 rounds each share up, so demand is used up before later routers;
                     // for example, a demand of 10 over capacities 20 and 30 gives 1+4=5, then 5.
-                    var del = Math.Min(1 + (int)(factor * assign.theTXserviceAvailable), this.weight);
+                    var del = Math.Min(Math.Min(1 + (int)(factor * assign.theTXserviceAvailable), assign.theTXserviceAvailable), this.weight);
                     ss += del;
                     this.weight -= del;
                     RemainingCapactiy[assign.localTxIndex] -= del;
