@@ -147,12 +147,12 @@ namespace AutoRouterPlacement
             //sort cadidates and make a reduced list
             List<TXU> CandUtilSum = new List<TXU>();
             int i, sum;
-            // This scores every transmitter, not only the filtered candidates, so the reduced list
-            // may include sites that failed the minimum service check.
-            for (i = 0; i < numTX; i++)
+            // This scores only the filtered candidates, so the reduced list holds sites that
+            // passed the minimum service check.
+            for (i = 0; i < candidateTx.Count; i++)
             {
-                sum = getMaxUtilforTX(i, inCpeWeights);
-                CandUtilSum.Add( new TXU( i,sum));
+                sum = getMaxUtilforTX(candidateTx[i], inCpeWeights);
+                CandUtilSum.Add( new TXU( candidateTx[i],sum));
             }
             List<int> enrichedCandidate = new List<int>();
             // The reduced pool is the requested count plus a margin; for 8 routers the margin is 6
@@ -199,9 +199,9 @@ namespace AutoRouterPlacement
                     break;
                 }
                 // T runs from tempSteps down to 2, so the percentage goes from 0 to 100 over
-                // tempSteps - 1 steps; tempSteps of 2 or less would divide by zero or skip the
+                // tempSteps - 1 steps; tempSteps of 2 reports 0, and less skips the
                 // loop.
-                int percentage = 100 * (tempSteps - T) / (tempSteps - 2);
+                int percentage = tempSteps > 2 ? 100 * (tempSteps - T) / (tempSteps - 2) : 0;
                 taskOwner.SetProgressAndText(percentage, "Temp step: " + T + " Temp: " + temp.ToString("##.0####") + " Fitness: " + fitness + " Coverage service:" + remainingService);
 
                 for (int attempts = 0; attempts < numAttempts; attempts++)
