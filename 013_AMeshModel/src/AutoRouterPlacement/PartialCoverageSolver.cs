@@ -105,6 +105,7 @@ namespace AutoRouterPlacement
                 // might want to remove from consideration for SIMA 
                 foreach (int remain in hardCpesToForceExternal)
                 {
+                    weightServed += TxUtilization[remain];
                     processATX(crtd, ref weightServed, remain, remainCPEs, cpeWeight, ref txIndexToCpeWeight, remainTXs, TxUtilization);
                 }
             }
