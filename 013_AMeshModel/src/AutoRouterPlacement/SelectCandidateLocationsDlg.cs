@@ -309,6 +309,7 @@ namespace AutoRouterPlacement
             if (success)
             {
                 the_auto_placement.snap.boundaryFile = DataPath.Tokenize(theBboundingPoly);
+                boundingPoly = theBboundingPoly;
                 textCollectorCandidates.Text = outputFilename;
             }
         }
