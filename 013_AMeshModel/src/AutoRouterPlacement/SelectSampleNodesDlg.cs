@@ -73,8 +73,8 @@ namespace AutoRouterPlacement
         }
 
         /// <summary>
-        /// meterType is stored as the combo box position but read back in InfoToControls by
-        /// matching meterTypeID. The two agree only while IDs equal list positions.
+        /// meterType is stored as the meterTypeID of the selected type and read back in
+        /// InfoToControls by matching meterTypeID. With no selection the stored value is kept.
         /// </summary>
         private void ControlsToInfo()
         {
@@ -82,7 +82,8 @@ namespace AutoRouterPlacement
            defaultCPE. max_hops             = (int)num_max_hops.Value;
            defaultCPE. max_meters_per_sample= (int)numMaxMetersPerSample.Value;
            defaultCPE.setRepresentativeMeterPath(textsampleMeter.Text);
-           defaultCPE .meterType            = cb_MeterType.SelectedIndex;
+           if (cb_MeterType.SelectedIndex >= 0)
+               defaultCPE .meterType        = MeterTypeList.GetMeterTypes(model).Types[cb_MeterType.SelectedIndex].meterTypeID;
            fabricHop                        = (int)numMeshHop.Value;
            defaultCPE.max_radius_for_sampling = (double) NumMaxRadiusKM.Value;
            defaultCPE.cluster_boundary_widthKM = (double)numClusterRange.Value;
@@ -479,10 +480,13 @@ namespace AutoRouterPlacement
             model.FillIsolatedfromRead();
             int fileCount = model.getIsolatedPts().Count;
             if (fileCount < 1)
+            {
                 MessageBox.Show("Please setup a meters file before making a sample file");
+                return;
+            }
 
             num_max_hops.Value            = 3;
-           this.numFastCount.Value        = (int)(fileCount*.05);
+           this.numFastCount.Value        = Math.Max(numFastCount.Minimum, Math.Min(numFastCount.Maximum, (int)(fileCount*.05)));
             numMaxMetersPerSample. Value  = (int)(fileCount*0.005) ;
             this.numClusterRange.Value    = (decimal)model.scaleableMeshControl.Repeater2RouterHopMaxKM;
             numSamMetsPerCluster.Value  = this.model.scalableMeshData.routerLoading *6;
@@ -573,7 +577,7 @@ namespace AutoRouterPlacement
 
             int hopLimit = csmp.hopLimit;
             MeterTypeList meterTypes = MeterTypeList.GetMeterTypes(model);
-            MeterType chosenOne = meterTypes.Types[meterType];
+            MeterType chosenOne = meterTypes.Types.Find(item => item.meterTypeID == meterType);
             double sampFreq = chosenOne.Frequency;
             CPEForLeveling defaultCPE = new CPEForLeveling(chosenOne);
                                     
@@ -941,6 +945,11 @@ namespace AutoRouterPlacement
             List<BraleVio.BNAPolygon> pPls = new List<BNAPolygon>();
       
             ListPatchPolar petz = PealFromPatchNoProp(aCollection, 99, clusterWidthKM);
+            if (petz.Count == 0)
+            {
+                MessageBox.Show("No useful lines in path: " + pathIn);
+                return "no readable lines in file: ";
+            }
             // Sorts by point count, largest first. The load shown in the message is the load of
             // the patch with the most points, which need not be the largest load.
             petz.Sort(delegate (PatchPolar a, PatchPolar b) { return b.Count - a.Count; });
@@ -1131,6 +1140,11 @@ namespace AutoRouterPlacement
             PatchPolar.SetupPtResults(aCollection, false);
             List<BraleVio.BNAPolygon> pPls = new List<BNAPolygon>();
            petz = PealFromPatchNoProp(aCollection, 99, clusterWidthKM);
+            if (petz.Count == 0)
+            {
+                MessageBox.Show("No useful lines in path: " + pathIn);
+                return "no readable lines in file: ";
+            }
             petz.Sort(delegate (PatchPolar a, PatchPolar b) { return b.TheLoad - a.TheLoad; });
             #region boundaryShrink
             ListPatchPolar pkjA = new ListPatchPolar();
