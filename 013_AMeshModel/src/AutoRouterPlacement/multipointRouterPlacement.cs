@@ -266,6 +266,8 @@ namespace AutoRouterPlacement
                     r = receiveUnits[0];
                 }
             }
+            else if (receiveUnits != null)
+                r = receiveUnits[idx];
 
             // Population, served and traffic are placeholders of 1. SetupTargetPoints overwrites
             // traffic and population for signal grids.
@@ -618,6 +620,11 @@ namespace AutoRouterPlacement
                 else
                 {
                     string strSampleFile = tbSampleFile.Text;
+                    if (!File.Exists(strSampleFile))
+                    {
+                        MessageBox.Show("sample file not found");
+                        return;
+                    }
                     bool do_filtering = rb_sampleFile.Checked;
                     ConvertFile(strSampleFile, do_filtering, servicefile, exclusionfile);   
                 }
