@@ -110,7 +110,7 @@ namespace AutoRouterPlacement
                 bool worked = double.TryParse(parts[0], out longitude) && double.TryParse(parts[1], out latitude);
 
                 if (worked && parts.Length > 2)
-                { double.TryParse(parts[2], out height); }
+                { double h3; if (double.TryParse(parts[2], out h3)) { height = h3; } }
                 if (worked && parts.Length > 3) { double.TryParse(parts[3], out Atype); }
                 // The fifth column sets both code and label, and code is the key used by
                 // GetCostDictionary.
