@@ -48,12 +48,12 @@ namespace SyleRa.Grid_Stuff
         {
             if (menuItemText.Equals("Go to ID"))
             {
-                int colIndx = FindIndexFromDisplayIndex(rowColCellContextMenu.X);
+                int colIndx = rowColCellContextMenu.X;
                 if (m_DataGridView.Columns[colIndx].Visible)
                 {
-                    object objValue = m_DataGridView.Rows[rowColCellContextMenu.Y].Cells[rowColCellContextMenu.X].Value;
+                    object objValue = m_DataGridView.Rows[rowColCellContextMenu.Y].Cells[colIndx].Value;
 
-                    string idVal = objValue.ToString();
+                    string idVal = objValue == null ? string.Empty : objValue.ToString();
 
                     bool bFound = false;
                     // The search uses row index i for both the binding list and the grid, so it
