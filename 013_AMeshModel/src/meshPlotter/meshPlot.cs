@@ -556,8 +556,8 @@ namespace meshPlotter
                 y = ScaleY(p.latitude);
                 txIndx = p.txIndex;
                 // Wraps txIndex onto the palette; two transmitters differing by brushesCount share
-                // a color. A negative txIndex gives a negative remainder and throws.
-                g.FillRectangle(brushes[txIndx % brushesCount], x - r, y - r, iconSz, iconSz);
+                // a color. A negative txIndex is wrapped onto the palette as well.
+                g.FillRectangle(brushes[((txIndx % brushesCount) + brushesCount) % brushesCount], x - r, y - r, iconSz, iconSz);
             }
         }//end DoPlotPaint.
 
