@@ -217,15 +217,19 @@ namespace ALLATIA.NetworkUtil
                                 // if we successfully unpack the update, delete the zip file
                                 // if we do not, that means a file failed to checksum and we want to TRY to download the file again
                                 File.Delete(UpdateManager.ZipArchivePath);
+
+                                // install update files on close or restart if download was successful...
+                                UpdateManager.InstallUpdatesOnApplicationClose = true;
+
+                                // now download is not in progress...
+                                UpdateManager.DownloadInProgress = false;
+
+                                UpdateManager.OnRaiseDownloadCompleted(null);
                             }
-
-                            // install update files on close or restart if download was successful...
-                            UpdateManager.InstallUpdatesOnApplicationClose = true;
-
-                            // now download is not in progress...
-                            UpdateManager.DownloadInProgress = false;
-
-                            UpdateManager.OnRaiseDownloadCompleted(null);
+                            else
+                            {
+                                UpdateManager.ResetProcessingOptions("The downloaded update could not be verified. Please try again later.");
+                            }
                         }
                         catch (Exception e)
                         {
