@@ -447,6 +447,10 @@ internal partial class Module1
             string fileLocationStr = new string(fileLocation, 0, strLength);
             tmpVal = 1;
             bool isValid = allatia.antenna.Singleton.get_ant_pattern2 (npat,fileLocationStr,ref kyant_siteAsEnum);
+            if (!isValid)
+            {
+                throw new ApplicationException ("get_ant_pattern2 reported an invalid antenna pattern.");
+            }
             kyant_site = (int)kyant_siteAsEnum;
         }
         catch (Exception ex)
