@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using ALLATIA.Core.Meters;
+using Allatia.Tests.Grids;
 using AMeshModel;
 using AMeshModel.Meters;
 using SyleRa.Grid_Stuff;
@@ -127,6 +128,33 @@ namespace Allatia.Tests.Mesh
                     Assert.True((bool)doExport.Invoke(ex, new object[] { outCsv, null }));
                     Assert.Equal(new[] { "\"A1\"" }, File.ReadAllLines(outCsv));
                 }
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void AppendingPointsWhenTheBoundaryFileIsMissingLeavesTheMeterFileAsItWas()
+        {
+            string dir = MeshProject.WriteMeters("meshM2c");
+            try
+            {
+                ModelParameters m = MeshProject.Open(dir).Model_params;
+                var cpp = new CreatePointsParameters { useSAB = true, PolygonFilepath = dir + "missing.bna" };
+                var cmp = new CreateMeterPoints(cpp, m, new ALLATIA.Core.StudyGridInfo(), "");
+                var messages = new List<string>();
+                DialogRunner.Run(cmp, () =>
+                {
+                    typeof(CreateMeterPoints).GetMethod("butAddPoints_Click", bf).Invoke(cmp, new object[] { null, EventArgs.Empty });
+                    cmp.Close();
+                }, messages);
+                Assert.Contains("Boundary file not found.", messages);
+
+                object[] read = { null };
+                Assert.True((bool)typeof(ModelParameters).GetMethod("getRawPtsFromFile", bf).Invoke(m, read));
+                Assert.Equal(12, ((List<ALLATIA.Core.SmartGrid.MeterPt>)read[0]).Count);
             }
             finally
             {
