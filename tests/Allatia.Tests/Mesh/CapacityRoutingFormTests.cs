@@ -116,6 +116,9 @@ namespace Allatia.Tests.Mesh
                     new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo()).Model_params);
                 object[] args = { new ALLATIA.Geo.LatLng.LatLongPt(32.7, -97.09), 0, false };
                 Assert.Equal("no candidate repeaters", typeof(CapacityLimitedRouting).GetMethod("getRepFromLatLngPt", bf).Invoke(clr, args));
+                // nor after "Reset repeaters", which empties the repeater lists
+                click(clr, "butResetRepeaters_Click");
+                Assert.Equal("no candidate repeaters", typeof(CapacityLimitedRouting).GetMethod("getRepFromLatLngPt", bf).Invoke(clr, args));
             }
             finally
             {
