@@ -123,10 +123,10 @@ namespace ALLATIA.Geo.LatLng
         { return String.Format("Lng: {0:0.0000000}", longitude) + ", Lat: " + String.Format("{0:0.0000000}", latitude); }
 
         public string ToMIDString()
-        { return String.Format("{0:0.#######}", longitude) + "," + String.Format("{0:0.#######}", latitude); }
+        { return String.Format(CultureInfo.InvariantCulture, "{0:0.#######}", longitude) + "," + String.Format(CultureInfo.InvariantCulture, "{0:0.#######}", latitude); }
 
         public string MakeMIFPoint()
-        { return String.Format("POINT {0:0.#######} ", longitude) + String.Format("{0:0.#######}", latitude); }
+        { return String.Format(CultureInfo.InvariantCulture, "POINT {0:0.#######} ", longitude) + String.Format(CultureInfo.InvariantCulture, "{0:0.#######}", latitude); }
 
         public string ToFixedString()
         { return String.Format("{0:0.#######}", longitude).PadRight(12) + "," + String.Format("{0:0.#######}", latitude).PadRight(12); }
