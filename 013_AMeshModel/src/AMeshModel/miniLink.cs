@@ -34,7 +34,7 @@ namespace AMeshModel
             // The field order must match the COLUMNS header in the MifMidLink constructor that
             // takes miniLinks: id, lon/lat, second id, lon/lat, rssi. The ids are quoted so that
             // commas inside them stay in one field.
-            return AddQ(id1) + AddC(p1.ToMIDString()) + AddCQ(id2) + AddC(p2.ToMIDString()) + AddC(String.Format("{0:00.0}",power)) ;
+            return AddQ(id1) + AddC(p1.ToMIDString()) + AddCQ(id2) + AddC(p2.ToMIDString()) + AddC(String.Format(System.Globalization.CultureInfo.InvariantCulture, "{0:00.0}",power)) ;
 
         }
 
