@@ -115,6 +115,30 @@ namespace Allatia.Tests.Mesh
         }
 
         /// <summary>
+        /// The backbone rebuild connects the isolated meter whose signal from a selected router
+        /// now meets its threshold; only the other one is left isolated.
+        /// </summary>
+        [Fact]
+        public void BackboneLeavesOnlyTheUnservedMeterIsolated()
+        {
+            var m = new ModelParameters();
+            var types = new MeterTypeList();
+            types.Types.Add(new MeterType { meterTypeID = 0, description = "meter", Frequency = 900, rx_threshold = -85 });
+            m.meterTypes = types;
+            m.meters_per_router = new int[2];
+            var served = new PtResult { txIndex = 1 };
+            var unserved = new PtResult { txIndex = 1 };
+            typeof(PtResult).GetMethod("SetRSSI", bf).Invoke(served, new object[] { -60.0 });
+            typeof(PtResult).GetMethod("SetRSSI", bf).Invoke(unserved, new object[] { -100.0 });
+            typeof(ModelParameters).GetField("IsolatedPts", bf).SetValue(m, new List<PtResult> { served, unserved });
+            var report = new List<ReportPt>();
+            typeof(ModelParameters).GetMethod("BackboneReInit", bf).Invoke(m, new object[] { new[] { false, true }, report });
+            Assert.Equal(new List<PtResult> { unserved }, (List<PtResult>)typeof(ModelParameters).GetMethod("getIsolatedPts", bf).Invoke(m, null));
+            Assert.Single(report);
+            Assert.Equal(1, m.meters_per_router[1]);
+        }
+
+        /// <summary>
         /// With an area study in the project the window offers it for RSSI, and "Area Lookup"
         /// lists its routers and serves each meter from its best server.
         /// </summary>

@@ -104,6 +104,38 @@ namespace Allatia.Tests.Mesh
             }
         }
 
+        /// <summary>
+        /// The meter types file saved under a locale with a decimal comma, one description holding
+        /// a comma and a gap in the type IDs, is read back (without model parameters, as the
+        /// style dialog reads it) with every value as saved.
+        /// </summary>
+        [Fact]
+        public void MeterTypesAreReadBackAsSaved()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "meshM2types_" + Guid.NewGuid().ToString("N") + ".csv");
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                var types = new MeterTypeList();
+                types.Types.Add(new MeterType { meterTypeID = 0, description = "pole, north", Frequency = 900, tx_power = 20, rx_threshold = -85, antenna_height = 3.5 });
+                types.Types.Add(new MeterType { meterTypeID = 2, description = "roof", Frequency = 2400, tx_power = 27, rx_threshold = -90, antenna_height = 10.5 });
+                typeof(MeterTypeList).GetMethod("WriteToFile", bf).Invoke(types, new object[] { file });
+
+                var read = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypesFromFileInner", bf).Invoke(null, new object[] { file, null });
+                Assert.Equal(new[] { 0, 1, 2 }, read.Types.Select(t => t.meterTypeID).ToArray());
+                Assert.Equal("pole, north", read.Types[0].description);
+                Assert.Equal(new[] { 900.0, 900.0, 2400.0 }, read.Types.Select(t => t.Frequency).ToArray());
+                Assert.Equal(new[] { 20.0, 20.0, 27.0 }, read.Types.Select(t => t.tx_power).ToArray());
+                Assert.Equal(new[] { 3.5, 3.5, 10.5 }, read.Types.Select(t => t.antenna_height).ToArray());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+                File.Delete(file);
+            }
+        }
+
         [Fact]
         public void AFailedExportIsReportedAndCanBeRetried()
         {
