@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using Allatia.Tests.Grids;
 using AMeshModel;
@@ -119,6 +120,40 @@ namespace Allatia.Tests.Mesh
             // the custom solver dialog was not opened
             Assert.True(placementWindowRun("RPMA", (ap, m) => RPMAModel.theRPMAModel = null, out chosen, out report));
             Assert.NotEmpty(chosen);
+        }
+
+        [Fact]
+        public void PartialCoverageSolverCountsTheDevicesOnlyOneRouterReaches()
+        {
+            Dictionary<int, List<CpeWeight>> chosen;
+            string report;
+            // full coverage: the devices at either end are reached by one pole only
+            Assert.True(placementWindowRun("PARTIAL_COVERAGE", (ap, m) => ap.required_coverage_percent = 100, out chosen, out report));
+            Assert.Contains("served=12  percentServed=1", report);
+        }
+
+        [Fact]
+        public void ExactNumberSolverKeepsEachRouterWithinItsCapacity()
+        {
+            Dictionary<int, List<CpeWeight>> chosen;
+            string report;
+            Assert.True(placementWindowRun("EXACT_NUMBER", (ap, m) =>
+            {
+                var samples = new List<string>();
+                for (int i = 1; i <= 7; i++)
+                    samples.Add((-97.1 + 0.002 * i).ToString("0.######") + ", 32.7, x, 3.0, 8.0, 10.0, 2, 1");
+                File.WriteAllLines(ap.defaultCPE.getRepresentativeMeterPath(), samples.ToArray());
+                ap.max_router_range_km = 5;
+                ap.fixedNumberCalc.number_of_tx = 2;
+                ap.fixedNumberCalc.min_tx_service = 1;
+                ap.fixedNumberCalc.max_tx_service = 7;
+                ap.fixedNumberCalc.number_of_attempted_solutions = 0;
+                ap.fixedNumberCalc.tempSteps = 2;
+            }, out chosen, out report), report);
+            // seven devices of weight 2 fill the two routers of capacity 7 exactly
+            Assert.Equal(2, chosen.Count);
+            foreach (List<CpeWeight> served in chosen.Values)
+                Assert.Equal(7, served.Sum(cw => cw.Weight));
         }
 
         /// <summary>A CLUSTER run in a new session of the program; planner, when given, is first
