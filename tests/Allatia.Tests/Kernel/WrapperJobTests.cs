@@ -113,5 +113,27 @@ namespace Allatia.Tests.Kernel
                 Assert.Contains("ITF_NEW_INIT_TERRAIN_DB", File.ReadAllText(allatia.projectUtils.NotifyAndLog.LogFileLocation));
             }
         }
+
+        [Fact]
+        public void F11_PatternLookupOfAFileNotLoadedAsThatPatternComesBackAsAnException()
+        {
+            allatia.projectUtils.NotifyAndLog.UseGUI = false;
+            using (var data = new KernelData())
+            {
+                allatia.projectUtils.NotifyAndLog.LogFileLocation = Path.Combine(data.Dir, "log.txt");
+                var msi = new StringBuilder("NAME omni\nGAIN 2.15\nHORIZONTAL 360\n");
+                for (int a = 0; a < 360; a++) msi.Append(a).Append(" 0\n");
+                byte[] pattern = Ansi(data.Write("omni.msi", msi.Append("VERTICAL 360\n").ToString() + string.Concat(Enumerable.Range(0, 360).Select(a => a + " 0\n"))));
+                byte[] other = Ansi(Path.Combine(data.Dir, "other.msi"));
+                int npat = 0, kyant = 0, exc = -1;
+                fixed (byte* p = pattern, o = other)
+                {
+                    Module1.ALLATIA_ANTENNA_LOAD_ANTENNA_PATTERN((sbyte*)p, pattern.Length, ref npat, ref exc);
+                    Module1.ALLATIA_ANTENNA_GET_ANT_PATTERN2(ref npat, (sbyte*)o, other.Length, ref kyant, ref exc);
+                }
+                Assert.Equal(1, exc);
+                Assert.Equal(1, kyant);
+            }
+        }
     }
 }
