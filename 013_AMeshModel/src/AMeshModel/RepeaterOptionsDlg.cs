@@ -257,8 +257,8 @@ namespace AMeshModel
         }
 
         /// <summary>
-        /// A missing file gives an empty list, not an error. Every line, blank ones included, adds
-        /// one entry.
+        /// A missing file gives an empty list, not an error. Lines that do not read as a point are
+        /// skipped.
         /// </summary>
         internal static List<LatLongR> ReadFile(string filen)
         {
@@ -272,8 +272,8 @@ namespace AMeshModel
             foreach (string line in lines)
             {
                 tmp = new LatLongR();
-                tmp.ReadPair(line);
-                ans.Add(tmp);
+                if (tmp.ReadPair(line))
+                    ans.Add(tmp);
             }
             return ans;
         }
