@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -55,6 +56,65 @@ namespace Allatia.Tests.Mesh
             finally
             {
                 answer.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// An installed-devices file read with the default field order (Meter ID, Latitude,
+        /// Longitude, Antenna Height, Meter Type ID, Parent ID, Tx ID; no RSSI column): each
+        /// field comes from its own column, and two meters that name each other as parents are
+        /// counted as a cycle although their Tx ID names an installed router.
+        /// </summary>
+        [Fact]
+        public void ImportReadsDefaultColumnsAndFindsCycles()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM3c_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
+                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, -97.101, 15, "I1"), new TowerProxy(32.7, -97.075, 15, "I2") }, 0, null };
+                lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
+                lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "Installed", create[2], false, true, true });
+
+                am.Model_params.installedNetworkParameters.UsingPreexistingPts = true;
+                InstalledNetwork net = new InstalledNetwork(am.Model_params);
+                net.parameters.GroupName = "Installed";
+                var mapping = (ALLATIA.Core.Meters.FileColumnMappingParameters)typeof(InstalledNetwork).GetMethod("GetFileMappingParameters", bf).Invoke(net, null);
+                int column = 1;
+                foreach (ALLATIA.Core.Meters.ColumnMapping c in mapping.ColumnMappingParams)
+                    c.MappedColumnName = c.NotMappedColumnName == "MeasuredRSSI" ? ALLATIA.Core.Meters.ColumnMapping.NoColumn : ALLATIA.Core.Meters.ColumnMapping.Column(column++);
+
+                DataTable dt = new DataTable();
+                for (int i = 0; i < 7; i++)
+                    dt.Columns.Add("c" + i);
+                dt.Rows.Add("M1", "32.7", "-97.098", "3", "1", "I1", "I1");
+                dt.Rows.Add("M2", "32.7", "-97.096", "4", "2", "M1", "I1");
+                dt.Rows.Add("M3", "32.7", "-97.094", "3", "1", "M4", "I1");
+                dt.Rows.Add("M4", "32.7", "-97.092", "3", "1", "M3", "I1");
+                object[] args = { dt, mapping, null, null };
+                Assert.True((bool)typeof(InstalledNetwork).GetMethod("TryParseInstalledPts", bf).Invoke(net, args), (string)args[3]);
+                List<InstalledMeterPt> pts = net.ImportedPts;
+                Assert.Equal(4, pts.Count);
+                Assert.Equal("M1", pts[1].ParentID);
+                Assert.Equal("I1", pts[1].TxName);
+                Assert.Equal(2, pts[1].meterTypeID);
+
+                object[] validate = { null };
+                Assert.True((bool)typeof(InstalledNetwork).GetMethod("Validate", bf).Invoke(net, validate), (string)validate[0]);
+                object[] stats = { 0, 0, 0 };
+                typeof(InstalledNetwork).GetMethod("getConnectionStats", bf).Invoke(net, stats);
+                Assert.Equal(0, (int)stats[0]);
+                Assert.Equal(2, (int)stats[2]);
+                Assert.Equal(1, pts[1].Hops);
+            }
+            finally
+            {
                 Directory.Delete(dir, true);
             }
         }
