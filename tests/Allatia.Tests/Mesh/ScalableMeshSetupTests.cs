@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
+using Allatia.Tests.Grids;
 using AMeshModel;
 using Xunit;
 
@@ -50,6 +52,42 @@ namespace Allatia.Tests.Mesh
             finally
             {
                 ALLATIA.Util.TaskOwner.RunDirect = false;
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// The set-up's locking editor: with the view filtered to one router, OK keeps the locks
+        /// of the other routers in Locking.txt.
+        /// </summary>
+        [Fact]
+        public void LockEditorOkWithFilterKeepsAllLocks()
+        {
+            string dir = MeshProject.WriteMeters("meshM5l");
+            try
+            {
+                AdvancedMesh am = MeshProject.Open(dir);
+                ModelParameters m = am.Model_params;
+                MeshProject.Routers("M5Locks", -97.101, -97.075);
+                m.UsingMxxFiles = false;
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M5Locks" });
+                m.GetType().GetMethod("InitTxDataList", bf).Invoke(m, new object[] { true });
+
+                string lockFile = (string)typeof(MeterLockEditor).GetMethod("getLockFilename", bf).Invoke(null, null);
+                Directory.CreateDirectory(Path.GetDirectoryName(lockFile.Replace('\\', '/')));
+                File.WriteAllLines(lockFile, new[] { "1, R1, locked", "2, R2, locked" });
+
+                MeterLockEditor dlg = new MeterLockEditor(m);
+                DialogRunner.Run(dlg, () =>
+                {
+                    DialogRunner.Find<ComboBox>(dlg, "cb_tx_view").SelectedItem = "R2";
+                    DialogRunner.Find<Button>(dlg, "butOK").PerformClick();
+                });
+
+                Assert.Equal(new[] { "1, R1, locked", "2, R2, locked" }, File.ReadAllLines(lockFile));
+            }
+            finally
+            {
                 Directory.Delete(dir, true);
             }
         }
