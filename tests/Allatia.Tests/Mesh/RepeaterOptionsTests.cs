@@ -57,5 +57,34 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// The capacity routing's repeater options: removing the candidates that stand at a router
+        /// rewrites the candidates file with the others only; a blank line is no candidate (no
+        /// point at 0, 0 counted as removed).
+        /// </summary>
+        [Fact]
+        public void CandidatesAtARouterAreRemovedFromTheFile()
+        {
+            string dir = MeshProject.WriteMeters("meshM3r");
+            try
+            {
+                ModelParameters m = MeshProject.Open(dir).Model_params;
+                MeshProject.Routers("M3Repeaters", -97.101, -97.075);
+                m.UsingMxxFiles = false;
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M3Repeaters" });
+                File.WriteAllLines(dir + "candidates.csv", new[] { "-97.09,32.7,A", "-97.1009,32.7,B", "" });
+
+                RepeaterOptionsDlg dlg = new RepeaterOptionsDlg(ref m, m.scaleableMeshControl.theCapacityRouting, new List<int>(), 0, 0, new List<int>(), 4);
+                int removed = (int)typeof(RepeaterOptionsDlg).GetMethod("CompareFileAgainstTxListAndRemoveDuplicates", bf).Invoke(dlg, new object[] { dir + "candidates.csv", 0.3 });
+
+                Assert.Equal(1, removed);
+                Assert.Equal(new[] { "-97.09, 32.7,A" }, File.ReadAllLines(dir + "candidates.csv"));
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
