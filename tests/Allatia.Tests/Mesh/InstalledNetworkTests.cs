@@ -118,5 +118,39 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// The dialog opened with installed devices off hides its connection exceptions once: the
+        /// window is shorter by that box alone, however often it is validated.
+        /// </summary>
+        [Fact]
+        public void DialogWithoutInstalledDevicesHidesTheExceptionBoxOnce()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM3h_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                InstalledNetworkDlg dlg = new InstalledNetworkDlg(new InstalledNetwork(am.Model_params));
+                int designed = dlg.ClientSize.Height;
+                int box = DialogRunner.Find<GroupBox>(dlg, "connectionsGroupBox").Height;
+                int shown = 0;
+                DialogRunner.Run(dlg, () =>
+                {
+                    CheckBox use = DialogRunner.Find<CheckBox>(dlg, "usingCheckBox");
+                    use.Checked = true;
+                    use.Checked = false;
+                    shown = dlg.ClientSize.Height;
+                    dlg.Close();
+                });
+                Assert.Equal(designed - box, shown);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
