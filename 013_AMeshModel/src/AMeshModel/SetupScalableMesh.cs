@@ -328,6 +328,9 @@ namespace AMeshModel
             List<PtHopResult> initialPoints = sm.allPoints;
 
             int lastHop = scalable_setup.hop_2;
+            // Installed meters recorded at hop 0 act as relays from the first step.
+            List<PtHopResult> installedAtHop0;
+            if (sm.hopToInstalled.TryGetValue(0, out installedAtHop0)) { sm.connectionsFromPreviousStep.AddRange(installedAtHop0); }
             for (int hopping = 1; hopping <= maxGen; hopping++)
             {
                 List<PtHopResult> previousInstalled = sm.connectionsFromPreviousStep;
