@@ -81,5 +81,40 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void CalculateAllAndSaveBeforeAnyMetersDoNotCrash()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM9e_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir + "SmartGrid");
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+                ModelParameters m = am.Model_params;
+                m.service_area_polygon = dir + "area.bna";
+                m.createMetersParameters.BNAStreetsDirectory = dir + "streets";
+
+                var form = new SOLNEVANForm(m);
+                var errors = new List<Exception>();
+                DialogRunner.Run(form, () =>
+                {
+                    // no meter list set up or loaded yet
+                    foreach (string button in new[] { "butCalcAll", "saveUros" })
+                    {
+                        try { DialogRunner.Find<Button>(form, button).PerformClick(); }
+                        catch (Exception ex) { errors.Add(ex); }
+                    }
+                    form.Close();
+                }, new List<string>());
+
+                Assert.Empty(errors);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
