@@ -91,5 +91,34 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        [Fact]
+        public void ExpressSetupFailsWithoutTheInstalledMeterFile()
+        {
+            string dir = MeshProject.WriteMeters("meshM5i");
+            try
+            {
+                AdvancedMesh am = MeshProject.Open(dir);
+                ModelParameters m = am.Model_params;
+                MeshProject.Routers("M5iRouters", -97.101, -97.075);
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M5iRouters" });
+                m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
+                // installed meters are to be used, but no installed meter file was imported
+                m.installedNetworkParameters.UsingPreexistingPts = true;
+
+                ALLATIA.Util.TaskOwner.RunDirect = true;
+                var dlg = new DoMeshStudiesDlg(m);
+                bool ok = (bool)typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(dlg, new object[] { m, true, "M5iRouters" });
+
+                Assert.False(ok);
+                Assert.StartsWith("Initialization failed", ((System.Windows.Forms.Label)typeof(DoMeshStudiesDlg).GetField("label_Feedback", bf).GetValue(dlg)).Text);
+                Assert.False(File.Exists(dir + "SmartGrid/Sorting.txt"));
+            }
+            finally
+            {
+                ALLATIA.Util.TaskOwner.RunDirect = false;
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
