@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -88,6 +89,60 @@ namespace Allatia.Tests.Mesh
             }
             finally
             {
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void GuidedSetupRunsWithNoPhase2Hops()
+        {
+            string dir = MeshProject.WriteMeters("meshM5g");
+            var messages = new List<string>();
+            var answer = new System.Windows.Forms.Timer { Interval = 100 };
+            try
+            {
+                AdvancedMesh am = MeshProject.Open(dir);
+                ModelParameters m = am.Model_params;
+                MeshProject.Routers("M5gRouters", -97.101, -97.075);
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M5gRouters" });
+                m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
+
+                ALLATIA.Util.TaskOwner.RunDirect = true;
+                bool clicked = false;
+                answer.Tick += (o, e) =>
+                {
+                    foreach (Form f in new List<Form>(Application.OpenForms.Cast<Form>()))
+                    {
+                        if (f.GetType().Name == "MessageBoxForm")
+                        {
+                            messages.Add((string)f.GetType().GetField("msgbox_text", bf).GetValue(f));
+                            f.Close();
+                        }
+                        else if (f is SetupScalableMesh && f.Visible && !clicked)
+                        {
+                            clicked = true;
+                            f.BeginInvoke(new Action(() =>
+                            {
+                                // phase 1 up to 3 hops, no phase 2
+                                DialogRunner.Find<NumericUpDown>(f, "numPhase1MaxHop").Value = 3;
+                                DialogRunner.Find<NumericUpDown>(f, "numPhase2MaxHop").Value = 0;
+                                DialogRunner.Find<Button>(f, "butRunAll").PerformClick();
+                                f.Close();
+                            }));
+                        }
+                    }
+                };
+                answer.Start();
+                typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(new DoMeshStudiesDlg(m), new object[] { m, false, "M5gRouters" });
+
+                Assert.True(clicked);
+                Assert.Empty(messages);
+                Assert.Equal(12, File.ReadAllLines(dir + "SmartGrid/Sorting.txt").Length);
+            }
+            finally
+            {
+                answer.Stop();
+                ALLATIA.Util.TaskOwner.RunDirect = false;
                 Directory.Delete(dir, true);
             }
         }
