@@ -86,5 +86,40 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// OK with equal bridge and base meter types is refused (Cancel then closes the dialog if
+        /// it stayed open): the routing settings are left as they were.
+        /// </summary>
+        [Fact]
+        public void RefusedOptionsAreNotKept()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "meshM3_" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dir);
+            Timer cancel = new Timer { Interval = 500 };
+            try
+            {
+                ALLATIA.Util.DataPath.SetProjectDir(dir);
+                AdvancedMesh am = open();
+                CapacityRouting cr = am.Model_params.scaleableMeshControl.theCapacityRouting;
+                int baseID = cr.repeaterBaseID, bridgeID = cr.repeaterBridgeID;
+                RepeaterFileSetup rfs = new RepeaterFileSetup(am.Model_params, am.Model_params.scaleableMeshControl);
+                cancel.Tick += (s, e) => DialogRunner.Find<Button>(rfs, "butCancel").PerformClick();
+                DialogRunner.Run(rfs, () =>
+                {
+                    DialogRunner.Find<NumericUpDown>(rfs, "numBaseMeterType").Value = 1;
+                    DialogRunner.Find<NumericUpDown>(rfs, "numBridgeMeterType").Value = 1;
+                    DialogRunner.Find<Button>(rfs, "butOK").PerformClick();
+                    cancel.Start();
+                });
+                Assert.Equal(baseID, cr.repeaterBaseID);
+                Assert.Equal(bridgeID, cr.repeaterBridgeID);
+            }
+            finally
+            {
+                cancel.Stop();
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
