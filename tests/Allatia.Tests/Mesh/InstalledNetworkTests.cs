@@ -112,6 +112,14 @@ namespace Allatia.Tests.Mesh
                 Assert.Equal(0, (int)stats[0]);
                 Assert.Equal(2, (int)stats[2]);
                 Assert.Equal(1, pts[1].Hops);
+
+                // saved, and read back from the file as the next run does
+                const BindingFlags sf = BindingFlags.NonPublic | BindingFlags.Static;
+                Assert.True((bool)typeof(ModelParameters).GetMethod("SaveInstalledPtsToFile", sf).Invoke(null, new object[] { pts }));
+                object[] read = { null };
+                Assert.True((bool)typeof(ModelParameters).GetMethod("GetInstalledPtsFromFile", sf).Invoke(null, read));
+                InstalledMeterPt m2 = ((List<InstalledMeterPt>)read[0])[1];
+                Assert.Equal(new object[] { "M1", "I1", 1 }, new object[] { m2.ParentID, m2.TxName, m2.Hops });
             }
             finally
             {
