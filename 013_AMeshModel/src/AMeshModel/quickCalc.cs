@@ -558,7 +558,10 @@ namespace AMeshModel
             }
             catch (Exception ee)
             {
+                PathLossException ple = (ee as AggregateException)?.Flatten().InnerExceptions.OfType<PathLossException>().FirstOrDefault();
+                if (ple != null) throw ple;
                 System.Windows.Forms.MessageBox.Show("The error was encountered in hopStep:\n"+ee.Message);
+                taskOwner.SetCancellation();//signal to stop
                 return false;
             }
 
