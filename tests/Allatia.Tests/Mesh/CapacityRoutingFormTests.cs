@@ -25,8 +25,9 @@ namespace Allatia.Tests.Mesh
 
         /// <summary>The report after "Run and Assign All Routers" with routers R1 and R2 at
         /// these longitudes, Cancel pressed in its progress window first when cancel is set;
-        /// progressOpen tells whether the progress window's thread still runs.</summary>
-        static string runAll(double r1, double r2, out bool progressOpen, bool cancel = false)
+        /// progressOpen tells whether the progress window's thread still runs; with after set,
+        /// what it returns from the window instead.</summary>
+        static string runAll(double r1, double r2, out bool progressOpen, bool cancel = false, Func<CapacityLimitedRouting, string> after = null)
         {
             string report = null;
             progressOpen = true;
@@ -60,7 +61,7 @@ namespace Allatia.Tests.Mesh
                         dlg.Invoke(new Action(() => ((Button)dlg.GetType().GetField("buttonCancel", bf).GetValue(dlg)).PerformClick()));
                     }
                     click(clr, "butRunAllClk");
-                    report = DialogRunner.Find<RichTextBox>(clr, "tb_report").Text;
+                    report = after != null ? after(clr) : DialogRunner.Find<RichTextBox>(clr, "tb_report").Text;
                     global::BraleVio.ProgressBarDlg progress = clr.capacityCalculation.m_ProgressBarDlg;
                     open = typeof(global::BraleVio.ProgressBarDlg).GetField("m_ProgressAndCancelDlgThread", bf).GetValue(progress) != null;
                     progress.SetUserProgressDone();
@@ -102,6 +103,23 @@ namespace Allatia.Tests.Mesh
             string report = runAll(-96.5, -96.4, out progressOpen);
             Assert.False(progressOpen);
             Assert.Contains("router 1: 0\n router 2: 0", report);
+        }
+
+        /// <summary>
+        /// "Analysis" of the report window (Create Reports) lists every meter that no router
+        /// reaches but that has links to other meters as having no service.
+        /// </summary>
+        [Fact]
+        public void AnalysisListsEveryLinkedMeterOutOfReachAsWithoutService()
+        {
+            bool progressOpen;
+            string analysis = runAll(-96.5, -96.4, out progressOpen, false, clr =>
+            {
+                ReportForm rf = new ReportForm(clr, new List<PtResult>());
+                typeof(ReportForm).GetMethod("butAnalysis_Click", bf).Invoke(rf, new object[] { null, EventArgs.Empty });
+                return DialogRunner.Find<RichTextBox>(rf, "rt_text").Text;
+            });
+            Assert.Contains("\nNodes with no service: 12", analysis);
         }
 
         [Fact]
