@@ -387,6 +387,14 @@ namespace AMeshModel
             ModelParameters.BumpResultsFile(points_file, height_list);
             SetupScalableMesh.BumpAllSmartgridFiles(model_params, height_list);
          }
+
+         // Mono sizes an auto-sized form without its top-docked panels' width or its minimum
+         // size, so it opens 0 wide: size it as .NET does, to that width and to its panels.
+         if (Type.GetType("Mono.Runtime") != null)
+         {
+            AutoSize = false;
+            Size = new Size(MinimumSize.Width, Height - ClientSize.Height + panel4.Bottom);
+         }
       }
 
 

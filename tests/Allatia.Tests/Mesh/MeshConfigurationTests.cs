@@ -46,6 +46,10 @@ namespace Allatia.Tests.Mesh
                 Assert.False(xmlMissingAtStartup());
                 Assert.Equal(first.CurrentConfigurationName, again.CurrentConfigurationName);
                 Assert.Equal(915, again.Model_params.frequency);
+                again.Show();
+                int width = again.Width;
+                again.Close();
+                Assert.Equal(again.MinimumSize.Width, width);
             }
             finally
             {
