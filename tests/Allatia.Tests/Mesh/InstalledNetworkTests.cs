@@ -18,6 +18,19 @@ namespace Allatia.Tests.Mesh
     /// </summary>
     public class InstalledNetworkTests
     {
+        /// <summary>The planner on the folder, with the routers I1 and I2 as sites of the frame in the group "Installed".</summary>
+        static AdvancedMesh openWithInstalledRouters(string dir)
+        {
+            ALLATIA.Util.DataPath.SetProjectDir(dir);
+            AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
+                new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
+            Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
+            object[] create = { new List<TowerProxy> { new TowerProxy(32.7, -97.101, 15, "I1"), new TowerProxy(32.7, -97.075, 15, "I2") }, 0, null };
+            lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
+            lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "Installed", create[2], false, true, true });
+            return am;
+        }
+
         [Fact]
         public void InstalledRouterGroupIsKept()
         {
@@ -26,13 +39,7 @@ namespace Allatia.Tests.Mesh
             Timer answer = new Timer { Interval = 100 };
             try
             {
-                ALLATIA.Util.DataPath.SetProjectDir(dir);
-                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
-                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
-                Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
-                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, -97.101, 15, "I1"), new TowerProxy(32.7, -97.075, 15, "I2") }, 0, null };
-                lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
-                lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "Installed", create[2], false, true, true });
+                AdvancedMesh am = openWithInstalledRouters(dir);
                 answer.Tick += (s, e) =>
                 {
                     foreach (Form f in Application.OpenForms)
@@ -74,13 +81,7 @@ namespace Allatia.Tests.Mesh
             const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
             try
             {
-                ALLATIA.Util.DataPath.SetProjectDir(dir);
-                AdvancedMesh am = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
-                    new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo());
-                Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
-                object[] create = { new List<TowerProxy> { new TowerProxy(32.7, -97.101, 15, "I1"), new TowerProxy(32.7, -97.075, 15, "I2") }, 0, null };
-                lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
-                lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { "Installed", create[2], false, true, true });
+                AdvancedMesh am = openWithInstalledRouters(dir);
 
                 am.Model_params.installedNetworkParameters.UsingPreexistingPts = true;
                 InstalledNetwork net = new InstalledNetwork(am.Model_params);

@@ -54,15 +54,9 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void DefaultValuesForADozenMetersKeepTheFastCountAtItsMinimum()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM3r_" + Guid.NewGuid().ToString("N")) + "/";
-            Directory.CreateDirectory(dir);
+            string dir = MeshProject.WriteMeters("meshM3r");
             try
             {
-                ALLATIA.Util.DataPath.SetProjectDir(dir);
-                var meters = new List<string>();
-                for (int i = 1; i <= 12; i++)
-                    meters.Add(i + ", " + (-97.1 + 0.002 * i).ToString("0.#######") + ", 32.7, \"M" + i + "\", 0, -70.00, \"\", \"\", \"\", 3.0");
-                File.WriteAllLines(dir + "Meters.csv", meters.ToArray());
                 ModelParameters m = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],
                     new Dictionary<AdvancedMesh.DatabaseTypes, string>(), new ALLATIA.Core.StudyGridInfo()).Model_params;
                 m.GetType().GetMethod("setRawPointsFilePath", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(m, new object[] { dir + "Meters.csv" });

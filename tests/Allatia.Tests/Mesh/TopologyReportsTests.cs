@@ -106,15 +106,11 @@ namespace Allatia.Tests.Mesh
             Directory.CreateDirectory(dir);
             try
             {
-                ALLATIA.Util.DataPath.SetProjectDir(dir + "/");
-                ModelParameters mp = new ModelParameters();
-                const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
-                typeof(ModelParameters).GetMethod("setopen_data_path", bf).Invoke(mp, new object[] { dir });
-                typeof(ModelParameters).GetMethod("WriteReportFiles", bf).Invoke(mp, new object[] { new List<ReportPt>
-                    { pt(-97.101, 32.70, -71.5, 1, 1), pt(-97.102, 32.71, -88.5, 3, 2), pt(-97.25, 32.72, -80, 2, 3) } });
+                writeReports(dir);
                 Assert.Equal(2, Directory.GetFiles(dir + "/nodes").Length);
 
                 SGStyleDlg dlg = new SGStyleDlg(dir);
+                const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
                 Assert.Equal(3, (int)typeof(SGStyleDlg).GetField("maxHop", bf).GetValue(dlg));
                 Assert.Equal("(-88.5)", ((System.Windows.Forms.Label)typeof(SGStyleDlg).GetField("labMinSig", bf).GetValue(dlg)).Text);
                 Assert.Equal("(-71.5)", ((System.Windows.Forms.Label)typeof(SGStyleDlg).GetField("labMaxSig", bf).GetValue(dlg)).Text);
