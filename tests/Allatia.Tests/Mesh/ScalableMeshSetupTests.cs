@@ -19,19 +19,24 @@ namespace Allatia.Tests.Mesh
     {
         const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static;
 
+        /// <summary>The planner on the folder's meters, the routers R1 (west end) and R2 (east end)
+        /// as sites of the frame in the group it uses, and its meter types.</summary>
+        static ModelParameters openWithRouters(string dir, string group)
+        {
+            ModelParameters m = MeshProject.Open(dir).Model_params;
+            MeshProject.Routers(group, -97.101, -97.075);
+            m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { group });
+            m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
+            return m;
+        }
+
         [Fact]
         public void ExpressSortAssignsEachMeterToItsNearerRouter()
         {
             string dir = MeshProject.WriteMeters("meshM5");
             try
             {
-                AdvancedMesh am = MeshProject.Open(dir);
-                ModelParameters m = am.Model_params;
-
-                // the routers R1 (west end) and R2 (east end) as sites of the frame, in one group
-                MeshProject.Routers("M5Routers", -97.101, -97.075);
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M5Routers" });
-                m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
+                ModelParameters m = openWithRouters(dir, "M5Routers");
 
                 ALLATIA.Util.TaskOwner.RunDirect = true;
                 bool ok = (bool)typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(new DoMeshStudiesDlg(m), new object[] { m, true, "M5Routers" });
@@ -101,11 +106,7 @@ namespace Allatia.Tests.Mesh
             var answer = new System.Windows.Forms.Timer { Interval = 100 };
             try
             {
-                AdvancedMesh am = MeshProject.Open(dir);
-                ModelParameters m = am.Model_params;
-                MeshProject.Routers("M5gRouters", -97.101, -97.075);
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M5gRouters" });
-                m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
+                ModelParameters m = openWithRouters(dir, "M5gRouters");
 
                 ALLATIA.Util.TaskOwner.RunDirect = true;
                 bool clicked = false;
@@ -153,11 +154,7 @@ namespace Allatia.Tests.Mesh
             string dir = MeshProject.WriteMeters("meshM5i");
             try
             {
-                AdvancedMesh am = MeshProject.Open(dir);
-                ModelParameters m = am.Model_params;
-                MeshProject.Routers("M5iRouters", -97.101, -97.075);
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M5iRouters" });
-                m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
+                ModelParameters m = openWithRouters(dir, "M5iRouters");
                 // installed meters are to be used, but no installed meter file was imported
                 m.installedNetworkParameters.UsingPreexistingPts = true;
 
