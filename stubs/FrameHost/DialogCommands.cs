@@ -40,7 +40,7 @@ namespace FrameHost
     internal static void DetailsGrid(string[] a)
     {
       DataPath.SetProjectDir(a[2]);
-      // The frame has checked its AMOD tables (F2) before it opens a dialog that reads them.
+      // The frame has checked its AMOD tables before it opens a dialog that reads them.
       ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable();
       // The frame passes its five Tx or link templates (the project's RF templates): names and XML.
       ALLATIA.Core.Standard standard = new ALLATIA.Core.Standard();
@@ -448,7 +448,7 @@ namespace FrameHost
       Console.WriteLine(display);
     }
 
-    // B2, B3, B7: the pole database, buildings-to-KML, map-mode and geographic layer dialogs of the frame's menus
+    // The pole database, buildings-to-KML, map-mode and geographic layer dialogs of the frame's menus
 
     /// <summary>pole-db|pole-db-edit &lt;poleFile&gt; [&lt;boundary.bna&gt; [&lt;streetDir&gt;]]: the pole database set-up (or its
     /// create/modify dialog); the frame keeps the files it names</summary>

@@ -1,5 +1,5 @@
-// Commands of the frame stand-in for the jobs F6 (maintenance and news check), U1 (the Earth-viewer
-// link) and W1 (the 3-D building view), called from FrameHost's Commands table.
+// Commands of the frame stand-in for the maintenance and news check, the Earth-viewer link and the
+// 3-D building view, called from FrameHost's Commands table.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -16,7 +16,7 @@ namespace FrameHost
   internal static class WpfCommands
   {
     /// <summary>
-    /// F6: maintenance &lt;commonDir&gt; &lt;serial&gt; &lt;userAsked&gt;. The update server's address is
+    /// maintenance &lt;commonDir&gt; &lt;serial&gt; &lt;userAsked&gt;. The update server's address is
     /// [Updater] serverAddress of commonDir\config\allatia.ini. The frame's message loop runs on;
     /// here the host waits for the answer.
     /// </summary>
@@ -29,7 +29,7 @@ namespace FrameHost
     }
 
     /// <summary>
-    /// U1: earth-viewer &lt;projectDir&gt; &lt;tx&gt; &lt;txLat&gt; &lt;txLng&gt; &lt;rx&gt; &lt;rxLat&gt; &lt;rxLng&gt;: the project gets
+    /// earth-viewer &lt;projectDir&gt; &lt;tx&gt; &lt;txLat&gt; &lt;txLng&gt; &lt;rx&gt; &lt;rxLat&gt; &lt;rxLng&gt;: the project gets
     /// a link between two new sites; the link study starts the viewer on that link as its
     /// "show in Earth viewer" button does, and the host prints what the viewer recorded.
     /// </summary>
@@ -48,7 +48,7 @@ namespace FrameHost
     }
 
     /// <summary>
-    /// W1: view3d &lt;floorPlan.png&gt;: opens the 3-D view of a two-floor building with walls, one
+    /// view3d &lt;floorPlan.png&gt;: opens the 3-D view of a two-floor building with walls, one
     /// riser and no stairs or voids, and prints the clicks it reports.
     /// </summary>
     internal static void View3D(string[] a)

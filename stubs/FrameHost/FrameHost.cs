@@ -14,27 +14,27 @@ namespace FrameHost
 
     private static readonly SortedDictionary<string, Command> Commands = new SortedDictionary<string, Command>
     {
-      // F1 start-up: preload, program options, KML culture, ground-cover continuation; the frame
+      // start-up: preload, program options, KML culture, ground-cover continuation; the frame
       // applies the modules its licence grants, and the licence engine's stand-in grants none
       { "startup", a => { Module1.PreloadDotNetRuntime(); Module1.ApplyProgramOptions(0); Module1.ActivateKmlInvariantCulture(); Module1.SetGroundCoverSuppressFileContinuation(a.Length > 1 && bool.Parse(a[1])); Console.WriteLine("options " + ALLATIA.Util.ProgTypeAndOptions.GetProgOptions() + ", culture " + CultureInfo.CurrentCulture.Name + ", suppress " + allatia.groundCover.Config.SUPPRESS_FILE_CONTINUATION); } },
-      // F1 MFC values: color <COLORREF>, font <weight> <italic> <underline> <strikeout>
+      // MFC values: color <COLORREF>, font <weight> <italic> <underline> <strikeout>
       { "color", a => Console.WriteLine(Module1.ConvertMfcColorToColor((a[1].StartsWith("0x") ? uint.Parse(a[1].Substring(2), NumberStyles.HexNumber) : uint.Parse(a[1])))) },
       { "font", a => { Font font = new Font { lfWeight = int.Parse(a[1]), lfItalic = byte.Parse(a[2]), lfUnderline = byte.Parse(a[3]), lfStrikeOut = byte.Parse(a[4]) }; Console.WriteLine((System.Drawing.FontStyle)Module1.GetFontStyleFlags(&font)); } },
-      // F2 project: project-load <projectDir> <major> <minor> <patch> <build> (saves a loaded or a new project), project-save <projectDir>
+      // project: project-load <projectDir> <major> <minor> <patch> <build> (saves a loaded or a new project), project-save <projectDir>
       { "project-load", a => { ALLATIA.Util.DataPath.SetProjectDir(a[1]); bool loaded = ALLATIA.StudyUtil.StudyUtilModule.LoadProject(MapFileFor(a[1]), int.Parse(a[2]), int.Parse(a[3]), int.Parse(a[4]), int.Parse(a[5])); Console.WriteLine("loaded " + loaded + ", version " + ALLATIA.Core.Project.Instance.version + ", saved " + ((loaded || !System.IO.File.Exists(System.IO.Path.Combine(a[1], "Project.json"))) && ALLATIA.StudyUtil.StudyUtilModule.SaveProject())); } },
       { "project-save", a => { ALLATIA.Util.DataPath.SetProjectDir(a[1]); ALLATIA.Core.Project.Instance = ALLATIA.Core.Project.Instance ?? new ALLATIA.Core.Project(); Console.WriteLine("saved " + ALLATIA.StudyUtil.StudyUtilModule.SaveProject()); } },
       { "amod-check", a => { ALLATIA.Util.DataPath.SetProjectDir(a[1]); ALLATIA.StudyUtil.StudyUtilModule.CheckAdaptiveModulationTable(); Console.WriteLine("checked"); } },
       { "cancel-task", a => { ALLATIA.StudyUtil.StudyUtilModule.CancelTask(); Console.WriteLine("cancel pressed " + allatia.taskUtils.Singleton.CancelPressed); } },
-      // F7 licence, lease and expiry checks
+      // licence, lease and expiry checks
       { "leases", a => Console.WriteLine("no leased terrain " + Module1.HasNoLeasedTerrainFiles() + ", no leased ground cover " + Module1.HasNoLeasedGroundCoverFiles() + ", anything expiring " + Module1.IsAnythingExpiring2()) },
       { "expiration", a => Module1.ShowExpirationDialog() },
-      // F9 quick study of a building the MDL module has cached: quick-study <buildingId> <displayQuickStudy>
+      // quick study of a building the MDL module has cached: quick-study <buildingId> <displayQuickStudy>
       { "quick-study", a => { ALLATIA.ZalraRix.MDLCache.mdlDict[int.Parse(a[1])] = new ALLATIA.ZalraRix.MDLCacheEntry(); ALLATIA.ZalraRix.MDLCache.mdlDict[int.Parse(a[1])].mdl.studyData.studyRun.DisplayQuickStudy = int.Parse(a[2]); NetWrapper4MDL wrapper = new NetWrapper4MDL(); Console.WriteLine(ALLATIA.ZalraRix.Module1.GetQuickStudyType(&wrapper, int.Parse(a[1]))); } },
-      // F12 map tiles: zoom <metersPerPixel> <lat>, tile <zoom> <latId> <lngId>, close-tiles
+      // map tiles: zoom <metersPerPixel> <lat>, tile <zoom> <latId> <lngId>, close-tiles
       { "zoom", a => Console.WriteLine(Module1.GetZoomLevelForResolution(double.Parse(a[1], CultureInfo.InvariantCulture), double.Parse(a[2], CultureInfo.InvariantCulture))) },
       { "tile", a => { double latMin, lngMin, latMax, lngMax; Module1.GetTileLatLngBounds(int.Parse(a[1]), int.Parse(a[2]), int.Parse(a[3]), &latMin, &lngMin, &latMax, &lngMax); Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0} {1} {2} {3}", latMin, lngMin, latMax, lngMax)); } },
       { "close-tiles", a => { Module1.CloseTileCache(); Console.WriteLine("closed"); } },
-      // F10 signal wrappers, F11 utility wrappers
+      // signal wrappers, utility wrappers
       { "terrain", KernelCommands.PathProfile },
       { "field-strength", KernelCommands.FieldStrength },
       { "paths", KernelCommands.Paths },
@@ -45,11 +45,11 @@ namespace FrameHost
       { "demographics", KernelCommands.Database },
       { "traffic", KernelCommands.Database },
       { "structures", KernelCommands.Structures },
-      // F6 maintenance and news check, U1 the Earth-viewer link, W1 the 3-D building view
+      // maintenance and news check, the Earth-viewer link, the 3-D building view
       { "maintenance", WpfCommands.Maintenance },
       { "earth-viewer", WpfCommands.EarthViewer },
       { "view3d", WpfCommands.View3D },
-      // the dialogs the frame opens: F3 details grids, F4 link study, F5 worksheets, F8 results, Y1, Y2, D1-D3, M10
+      // the dialogs the frame opens: details grids, link study, worksheets, results, building database, RF equipment lists, adaptive modulation tables, CPE types, distributed antennas, mesh link spy
       { "details-grid", DialogCommands.DetailsGrid },
       { "link-study", DialogCommands.LinkStudy },
       { "ofdm", DialogCommands.Worksheet },
@@ -62,7 +62,7 @@ namespace FrameHost
       { "cpe-types", DialogCommands.CpeTypes },
       { "distributed-antenna", DialogCommands.DistributedAntenna },
       { "mesh-spy", DialogCommands.MeshSpy },
-      // B6 study, LTE and traffic dialogs, B1 query result details and the frame's question with a drop list
+      // study, LTE and traffic dialogs, query result details and the frame's question with a drop list
       { "server-selection", DialogCommands.ServerSelection },
       { "study-route", DialogCommands.StudyRoute },
       { "uplink-ix", DialogCommands.UplinkInterference },
@@ -70,17 +70,17 @@ namespace FrameHost
       { "traffic-definitions", DialogCommands.TrafficDefinitions },
       { "query-results", DialogCommands.QueryResults },
       { "user-selection", DialogCommands.UserSelection },
-      // B1 query definition, B7 locate, and the area study layer's Vertical Mapper export, from the frame's menus
+      // query definition, locate, and the area study layer's Vertical Mapper export, from the frame's menus
       { "query", DialogCommands.Query },
       { "locate", DialogCommands.Locate },
       { "export-vm", DialogCommands.ExportVerticalMapper },
-      // B2 pole database, B3 buildings to KML, B7 map mode and geographic layer
+      // pole database, buildings to KML, map mode and geographic layer
       { "pole-db", DialogCommands.PoleDatabase },
       { "pole-db-edit", DialogCommands.PoleDatabase },
       { "mcs-kml", DialogCommands.McsToKml },
       { "map-mode", DialogCommands.MapMode },
       { "geo-layer", DialogCommands.GeographicLayer },
-      // B1-B7: the entries the frame drives with XML, and the KML layers
+      // the entries the frame drives with XML, and the KML layers
       { "run", DialogCommands.Run },
       { "kml", DialogCommands.Kml },
     };
