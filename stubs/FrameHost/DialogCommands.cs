@@ -48,9 +48,9 @@ namespace FrameHost
       ALLATIA.Core.RF_Templates rf = standard.RF_Templates;
       std.StringLayout names = new std.StringLayout(), templates = new std.StringLayout();
       names.Count = templates.Count = 5;
-      names.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
-      templates.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(5 * IntPtr.Size);
-      for (int i = 0; i < 5; i++)
+      names.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(names.Count * IntPtr.Size);
+      templates.Items = (IntPtr*)System.Runtime.InteropServices.Marshal.AllocHGlobal(templates.Count * IntPtr.Size);
+      for (int i = 0; i < names.Count; i++)
       {
         System.Xml.XmlDocument doc = new System.Xml.XmlDocument();
         System.Xml.XmlNode template = doc.AppendChild(doc.CreateElement("Template"));

@@ -173,7 +173,7 @@ namespace allatia.propModel
     /// </summary>
     public class PropModel
     {
-        private const double EarthRadius_Km = 6370.0;
+        private const double EarthRadius_Km = geoMap.SphereUtils.ALLATIA_Radius_Km;
         public readonly PropGroup propGroup;
         public readonly TxSpec txSpec;
         public readonly double spacing_Km;
