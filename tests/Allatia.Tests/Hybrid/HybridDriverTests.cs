@@ -14,7 +14,7 @@ namespace Allatia.Tests.Hybrid
     public class HybridDriverTests
     {
         [Fact]
-        public void H1_BestSignalOfTwoStudies()
+        public void BestSignalOfTwoStudies()
         {
             string dir = MxxFiles.NewDir();
             string a = MxxFiles.Write(dir, "a.mxx", "SiteA", c => c == 14 ? (double?)null : -60 - c);
@@ -41,7 +41,7 @@ namespace Allatia.Tests.Hybrid
         [InlineData("missing", "Missing mxxInFileNames[1]")]
         [InlineData("one", "mxxInFileNames.Length bad: 1")]
         [InlineData("usage", "Bad command line args")]
-        public void H1_RefusesBadCommandLines(string bad, string message)
+        public void RefusesBadCommandLines(string bad, string message)
         {
             string dir = MxxFiles.NewDir();
             string a = MxxFiles.Write(dir, "a.mxx", "SiteA", c => -60);
@@ -56,7 +56,7 @@ namespace Allatia.Tests.Hybrid
         }
 
         [Fact]
-        public void H2_ViewerOpensWithoutArguments()
+        public void ViewerOpensWithoutArguments()
         {
             Task<int> run = Task.Run(() => MainWrapper.proxyMain(new string[0]));
             Form viewer = null;

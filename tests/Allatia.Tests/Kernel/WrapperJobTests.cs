@@ -15,7 +15,7 @@ namespace Allatia.Tests.Kernel
         }
 
         [Fact]
-        public void F10_PathProfileAndFieldStrength_ThroughTheSignalWrapper()
+        public void PathProfileAndFieldStrength_ThroughTheSignalWrapper()
         {
             allatia.projectUtils.NotifyAndLog.UseGUI = false;
             using (var data = new KernelData())
@@ -57,7 +57,7 @@ namespace Allatia.Tests.Kernel
         }
 
         [Fact]
-        public void F11_UtilityEntries_ThroughTheUtilsWrapper()
+        public void UtilityEntries_ThroughTheUtilsWrapper()
         {
             allatia.projectUtils.NotifyAndLog.UseGUI = false;
             using (var data = new KernelData())
@@ -115,7 +115,7 @@ namespace Allatia.Tests.Kernel
         }
 
         [Fact]
-        public void F11_PatternLookupOfAFileNotLoadedAsThatPatternComesBackAsAnException()
+        public void PatternLookupOfAFileNotLoadedAsThatPatternComesBackAsAnException()
         {
             allatia.projectUtils.NotifyAndLog.UseGUI = false;
             using (var data = new KernelData())

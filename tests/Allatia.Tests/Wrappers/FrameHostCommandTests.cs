@@ -60,21 +60,21 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
-        public void F2_AmodCheckWritesTheGlobalTableOnItsFirstRun()
+        public void AmodCheckWritesTheGlobalTableOnItsFirstRun()
         {
             Assert.Equal("checked", FrameHost<Form>(null, "amod-check", _Dir).Trim());
             Assert.StartsWith("\"Global Table\",16,16", File.ReadAllText(DataPath.GetALLATIAConfigDir() + "Library Data/Equipment/Adaptive Modulation Tables/Global Table.amod"));
         }
 
         [Fact]
-        public void F2_ANewProjectIsLoadedWithTheRunningVersionAndSaved()
+        public void ANewProjectIsLoadedWithTheRunningVersionAndSaved()
         {
             Assert.Equal("loaded False, version 9.0.0.0, saved True", FrameHost<Form>(null, "project-load", _Dir, "9", "0", "0", "0").Trim());
             Assert.Contains("\"Major\":9", File.ReadAllText(Path.Combine(_Dir, "Project.json")));
         }
 
         [Fact]
-        public void F2_AProjectFileThatFailsToLoadIsNotWrittenOver()
+        public void AProjectFileThatFailsToLoadIsNotWrittenOver()
         {
             string json = Path.Combine(_Dir, "Project.json");
             File.WriteAllText(json, "{\"version\":\"bogus\"}");
@@ -83,7 +83,7 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
-        public void F4_LinkStudyOfTwoSitesOpensOnAFreshCommonFolder()
+        public void LinkStudyOfTwoSitesOpensOnAFreshCommonFolder()
         {
             string output = FrameHost<global::BraleVio.Studies.Link.LinkStudyDialog>(dlg => dlg.Close(), "link-study", LinkProject());
             Assert.Contains("set up True", output);
@@ -92,14 +92,14 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
-        public void F3_LinkDetailsGridOpensOnAFreshCommonFolder()
+        public void LinkDetailsGridOpensOnAFreshCommonFolder()
         {
             string output = FrameHost<DravoRo.LinkDetailsGridDlg>(dlg => dlg.DialogResult = DialogResult.Cancel, "details-grid", "link", LinkProject());
             Assert.Equal("Cancel", output.Trim());
         }
 
         [Fact]
-        public void D1_AdaptiveModulationTablesOpenOnAFreshCommonFolder()
+        public void AdaptiveModulationTablesOpenOnAFreshCommonFolder()
         {
             List<string> tables = null;
             FrameHost<DravoRo.AdaptiveModulationDlg>(dlg =>
@@ -111,7 +111,7 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
-        public void B1_QueryOfAHybridStudyMadeWithS1()
+        public void QueryOfAHybridStudyMadeWithS1()
         {
             string a = Hybrid.MxxFiles.Write(_Dir, "a.mxx", "SiteA", c => -60 - c);
             string b = Hybrid.MxxFiles.Write(_Dir, "b.mxx", "SiteB", c => -74 + c);
@@ -134,7 +134,7 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
-        public void B1_QueryShowsItsRunButtonAboveTheResults()
+        public void QueryShowsItsRunButtonAboveTheResults()
         {
             string a = Hybrid.MxxFiles.Write(_Dir, "a.mxx", "SiteA", c => -60 - c);
             string levels = Path.Combine(_Dir, "levels.xml");

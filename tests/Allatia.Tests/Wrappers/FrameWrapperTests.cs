@@ -9,7 +9,7 @@ namespace Allatia.Tests.Wrappers
     public unsafe class FrameWrapperTests
     {
         [Fact]
-        public void F1_MfcColourAndFont()
+        public void MfcColourAndFont()
         {
             System.Drawing.Color colour = Module1.ConvertMfcColorToColor(0x00FF8000);
             Assert.Equal(new[] { 255, 0, 0x80, 0xFF }, new int[] { colour.A, colour.R, colour.G, colour.B });
@@ -23,7 +23,7 @@ namespace Allatia.Tests.Wrappers
         [Theory]
         [InlineData(8, 1, 0)]
         [InlineData(8, 3, 77)]
-        public void F2_LoadStampsTheRunningVersionAndUpgradesOnlyProjectsBefore821(int major, int minor, int candidatesAfterLoad)
+        public void LoadStampsTheRunningVersionAndUpgradesOnlyProjectsBefore821(int major, int minor, int candidatesAfterLoad)
         {
             string dir = Path.Combine(Path.GetTempPath(), "F2-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
@@ -42,7 +42,7 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
-        public void F7_LicenceChecksStayRefused()
+        public void LicenceChecksStayRefused()
         {
             Assert.False(Module1.IsAnythingExpiring2());
             Assert.Throws<UnauthorizedAccessException>(() => new ALLATIA.Core.Cirrus.ExpirationChecker().IsAnythingExpiring());
@@ -51,7 +51,7 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
-        public void F9_QuickStudyTypeOfACachedBuilding()
+        public void QuickStudyTypeOfACachedBuilding()
         {
             NetWrapper4MDL wrapper = new NetWrapper4MDL();
             foreach (KeyValuePair<int, NetWrapper4MDL.QSTUDYTYPES> expected in new Dictionary<int, NetWrapper4MDL.QSTUDYTYPES> { { 0, NetWrapper4MDL.QSTUDYTYPES.None }, { 1, NetWrapper4MDL.QSTUDYTYPES.WiFi }, { 2, NetWrapper4MDL.QSTUDYTYPES.Fire } })
@@ -66,7 +66,7 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
-        public void F12_TileBoundsAndZoomLevel()
+        public void TileBoundsAndZoomLevel()
         {
             double latMin, lngMin, latMax, lngMax;
             Module1.GetTileLatLngBounds(1, 0, 1, &latMin, &lngMin, &latMax, &lngMax);
