@@ -6,7 +6,7 @@ using Xunit;
 namespace Allatia.Tests.Kernel
 {
     /// <summary>F10 and F11 through the wrapper entry points, called the way the native frame calls them.</summary>
-    public unsafe class WrapperJobTests
+    public unsafe class KernelWrapperTests
     {
         /// <summary>A blank-padded native string buffer, as Fortran passes it.</summary>
         private static byte[] Ansi(string s)
