@@ -9,7 +9,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The frame's area-study results window (job F8): one window, its rows from the study result,
+    /// The frame's area-study results window: one window, its rows from the study result,
     /// closed by the frame.
     /// </summary>
     public class AreaStudyResultsWndTests

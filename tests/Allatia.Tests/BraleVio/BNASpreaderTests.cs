@@ -7,7 +7,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The BNA tools' file I/O (job B7): polygons and open polylines written and read back.
+    /// The BNA tools' file I/O: polygons and open polylines written and read back.
     /// </summary>
     public class BNASpreaderTests
     {

@@ -11,7 +11,7 @@ namespace Allatia.Tests.BraleVio
 {
     /// <summary>
     /// The clutter query that the query definition dialog runs over a map view's gxx grid and
-    /// shows in its histogram (job B1; the dialog's chart does not run under Mono).
+    /// shows in its histogram (the dialog's chart does not run under Mono).
     /// </summary>
     public class ClutterQueryTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The geographic layer dialog as S3 opens it on two area boundary files (job B7).
+    /// The geographic layer dialog as S3 opens it on two area boundary files.
     /// </summary>
     public class GeographicLayerDlgTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// Sites and a study exported to KML as the frame sends them, then read back (job B4).
+    /// Sites and a study exported to KML as the frame sends them, then read back.
     /// </summary>
     [Collection("AreaStudyDefs")]
     public class KmlExportTests

@@ -11,7 +11,7 @@ namespace Allatia.Tests.BraleVio
     using global::BraleVio;
 
     /// <summary>
-    /// The LTE OFDM worksheet the frame opens with its MIMO list (job F5).
+    /// The LTE OFDM worksheet the frame opens with its MIMO list.
     /// </summary>
     public class LTEOFDMWorksheetDialogTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The link budget calculator (job B6) on a state file of five area types: the results
+    /// The link budget calculator on a state file of five area types: the results
     /// computed from the file's inputs, an edit recomputed and written back, a non-number refused.
     /// </summary>
     public class LinkBudgetCalculatorTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// Locating a building by its ID, the IDs read from the building folder's .mcs files (job B7).
+    /// Locating a building by its ID, the IDs read from the building folder's .mcs files.
     /// </summary>
     public class LocateDialogTests
     {

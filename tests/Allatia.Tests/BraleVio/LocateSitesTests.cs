@@ -10,7 +10,7 @@ namespace Allatia.Tests.BraleVio
     using global::BraleVio;
 
     /// <summary>
-    /// Locating a site from the list the frame passes, sorted by its distance to the map point (job B7).
+    /// Locating a site from the list the frame passes, sorted by its distance to the map point.
     /// </summary>
     public class LocateSitesTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// Building files (.mcs) to KML as S3 opens the dialog, with the frame's two height colour levels (job B3).
+    /// Building files (.mcs) to KML as S3 opens the dialog, with the frame's two height colour levels.
     /// </summary>
     public class MCSToKMLDlgTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The map-mode tool window as S3 opens it over the frame's window (job B7): its two mode buttons
+    /// The map-mode tool window as S3 opens it over the frame's window: its two mode buttons
     /// exclude each other, and site mode sends the frame its command.
     /// </summary>
     public class MapModeSelectorTests

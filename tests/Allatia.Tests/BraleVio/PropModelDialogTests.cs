@@ -4,7 +4,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The propagation-model suggestion rules of PropModelDialog (job B5).
+    /// The propagation-model suggestion rules of PropModelDialog.
     /// </summary>
     public class PropModelDialogTests
     {

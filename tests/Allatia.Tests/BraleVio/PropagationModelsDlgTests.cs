@@ -14,7 +14,7 @@ namespace Allatia.Tests.BraleVio
     using global::BraleVio.Studies.PropagationModels;
 
     /// <summary>
-    /// The project's propagation models and the model at each link end (job B5).
+    /// The project's propagation models and the model at each link end.
     /// </summary>
     public class PropagationModelsDlgTests
     {

@@ -13,7 +13,7 @@ namespace Allatia.Tests.BraleVio
     using global::BraleVio.Query;
 
     /// <summary>
-    /// The map view's query definition over an area study (job B1): the thresholds typed in the
+    /// The map view's query definition over an area study: the thresholds typed in the
     /// rows are queried and handed back to the frame.
     /// </summary>
     public class QueryDefinitionTests

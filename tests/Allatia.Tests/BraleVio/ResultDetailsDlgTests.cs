@@ -8,7 +8,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The area query's result details (job B1), opened by the frame's stand-in (query-results) with the
+    /// The area query's result details, opened by the frame's stand-in (query-results) with the
     /// project's sectors: its grid written to CSV with headers.
     /// </summary>
     public class ResultDetailsDlgTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The server selection criteria (job B6), opened by the frame's stand-in (server-selection) on the
+    /// The server selection criteria, opened by the frame's stand-in (server-selection) on the
     /// project's common file: the saved criterion shown, the chosen one taken back on OK.
     /// </summary>
     public class ServerSelectionCriteriaDlgTests

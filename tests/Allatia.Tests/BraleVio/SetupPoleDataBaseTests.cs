@@ -9,7 +9,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The pole database set-up as S3 opens it on a pole file, and the statistics of its poles (job B2).
+    /// The pole database set-up as S3 opens it on a pole file, and the statistics of its poles.
     /// </summary>
     public class SetupPoleDataBaseTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The LTE static Monte-Carlo set-up (job B6): the project's settings shown in the bound
+    /// The LTE static Monte-Carlo set-up: the project's settings shown in the bound
     /// controls, the edits written back into them.
     /// </summary>
     public class StaticMonteCarloDlgTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The study histogram of the query definition dialog over a study's values (job B1).
+    /// The study histogram of the query definition dialog over a study's values.
     /// </summary>
     public class StudyHistogramTests
     {

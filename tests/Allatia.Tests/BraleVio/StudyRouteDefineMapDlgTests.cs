@@ -6,7 +6,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// How a route study's route is taken from the map (job B6), opened by the frame's stand-in (study-route).
+    /// How a route study's route is taken from the map, opened by the frame's stand-in (study-route).
     /// </summary>
     public class StudyRouteDefineMapDlgTests
     {

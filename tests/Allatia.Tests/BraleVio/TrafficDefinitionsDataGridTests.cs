@@ -10,7 +10,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The traffic definitions grid (job B6), hosted by the frame's stand-in (traffic-definitions) on a
+    /// The traffic definitions grid, hosted by the frame's stand-in (traffic-definitions) on a
     /// definitions file: a row for each service in use, filled from its definition; on OK the file gets the
     /// definitions back.
     /// </summary>

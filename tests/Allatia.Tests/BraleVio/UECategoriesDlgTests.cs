@@ -7,7 +7,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The LTE UE categories (job B6), opened by the frame's stand-in (ue-categories) on the project's
+    /// The LTE UE categories, opened by the frame's stand-in (ue-categories) on the project's
     /// Monte-Carlo set-up: percentages that don't add up to 100 are refused, the mended ones taken back.
     /// </summary>
     public class UECategoriesDlgTests

@@ -7,7 +7,7 @@ using Xunit;
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The uplink interference settings of a study (job B6), opened by the frame's stand-in
+    /// The uplink interference settings of a study, opened by the frame's stand-in
     /// (uplink-ix) on the project's standard file and Tx groups: written back on OK.
     /// </summary>
     public class UplinkInterferenceDlgTests

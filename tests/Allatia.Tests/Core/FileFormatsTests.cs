@@ -18,7 +18,7 @@ namespace Allatia.Tests.Core
     using ALLATIA.Core.Tx;
 
     /// <summary>
-    /// Job C2: KML, MIF/MID, a measurement file, a RAD file and a ray file made for the run,
+    /// KML, MIF/MID, a measurement file, a RAD file and a ray file made for the run,
     /// written and read through the suite's readers and writers.
     /// </summary>
     public class FileFormatsTests

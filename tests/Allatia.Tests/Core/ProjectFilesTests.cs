@@ -9,7 +9,7 @@ using Xunit;
 namespace Allatia.Tests.Core
 {
     /// <summary>
-    /// Job C1: a project's XML files and Project.json read, one Tx site changed, saved and read back.
+    /// A project's XML files and Project.json read, one Tx site changed, saved and read back.
     /// </summary>
     public class ProjectFilesTests
     {

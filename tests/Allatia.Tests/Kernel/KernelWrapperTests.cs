@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Allatia.Tests.Kernel
 {
-    /// <summary>F10 and F11 through the wrapper entry points, called the way the native frame calls them.</summary>
+    /// <summary>The signal and utils kernels through the wrapper entry points, called the way the native frame calls them.</summary>
     public unsafe class KernelWrapperTests
     {
         /// <summary>A blank-padded native string buffer, as Fortran passes it.</summary>

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Allatia.Tests.Kernel
 {
-    /// <summary>Rules of F10's kernel: path profiles from the terrain grid and the propagation models.</summary>
+    /// <summary>Rules of the signal kernel: path profiles from the terrain grid and the propagation models.</summary>
     public class PathProfileAndPropagationTests
     {
         [Fact]

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Allatia.Tests.Kernel
 {
-    /// <summary>Rules of F11's kernel: antenna patterns, US territory, random numbers, ground-cover attenuation, demographics.</summary>
+    /// <summary>Rules of the utils kernel: antenna patterns, US territory, random numbers, ground-cover attenuation, demographics.</summary>
     public class UtilsKernelTests
     {
         private static string MsiPattern(KernelData data, string name, string gainLine)

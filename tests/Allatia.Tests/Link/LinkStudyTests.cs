@@ -23,7 +23,7 @@ namespace Allatia.Tests.Link
     using global::BraleVio.Studies.Link;
 
     /// <summary>
-    /// F4, the link study, on a project of two sites and one 5.8 GHz free-space link of 8.79 km
+    /// The link study on a project of two sites and one 5.8 GHz free-space link of 8.79 km
     /// made in a temporary folder.
     /// </summary>
     public class LinkStudyTests : IDisposable

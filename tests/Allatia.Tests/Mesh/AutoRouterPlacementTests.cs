@@ -11,7 +11,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M6: automatic router placement over candidate poles from a file and a dozen sample
+    /// Automatic router placement over candidate poles from a file and a dozen sample
     /// devices, the chosen router created in the frame as a new Tx group.
     /// </summary>
     public class AutoRouterPlacementTests

@@ -11,7 +11,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M3, candidate router locations: the main window's button opens the candidate dialog
+    /// Candidate router locations: the main window's button opens the candidate dialog
     /// (with the sector templates the frame passes; S2 passes none, and the dialog can't select
     /// one), a candidate pole file is chosen and OK keeps it for automatic placement.
     /// </summary>

@@ -10,7 +10,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M7 through the capacity-limited routing window: an area study of two routers over a
+    /// Capacity-limited routing through its window: an area study of two routers over a
     /// dozen meters on a line, propagation elements computed and saved, then "Read saved
     /// propagation files" and "Run and Assign All Routers" (behind the progress window).
     /// </summary>

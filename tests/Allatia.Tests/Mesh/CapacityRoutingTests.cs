@@ -6,7 +6,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// The capacity limits of capacity-limited routing (job M7), run in the order the routing
+    /// The capacity limits of capacity-limited routing, run in the order the routing
     /// form's forward calculation uses: router 1; meters 2..5 in a line from it, meter 6 with no
     /// link at all, meters 7 and 8 linked only to each other.
     /// </summary>

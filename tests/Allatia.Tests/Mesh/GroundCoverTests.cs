@@ -11,7 +11,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Jobs M2 and M4 with ground cover: start S2 hands the planner the project's land use database
+    /// The meters and the mesh study with ground cover: start S2 hands the planner the project's land use database
     /// (attenuation file, folder and type of project.prj.xml), as the host does.
     /// </summary>
     public class GroundCoverTests

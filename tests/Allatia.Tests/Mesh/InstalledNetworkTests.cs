@@ -12,7 +12,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M3, installed network: the main window's handler (its panel is taken off the window
+    /// Installed network: the main window's handler (its panel is taken off the window
     /// on load) opens the installed-network dialog; a group of installed routers is chosen and
     /// OK keeps it in the model.
     /// </summary>

@@ -8,7 +8,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M1 from start S2: the main window opens on a project folder with no mesh
+    /// The mesh configuration from start S2: the main window opens on a project folder with no mesh
     /// configuration, Save writes the configuration, and opening again reads it back.
     /// </summary>
     public class MeshConfigurationTests

@@ -8,7 +8,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M10: the frame asks for the link between two map points; the spy snaps each point to
+    /// The frame asks for the link between two map points; the spy snaps each point to
     /// the nearest meter of the current configuration and returns the link as LinkInfoList XML.
     /// </summary>
     public class MeshLinkSpyTests

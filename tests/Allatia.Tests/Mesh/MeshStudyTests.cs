@@ -10,7 +10,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M4: the mesh study window without a study file, a dozen meters on a line between two
+    /// The mesh study window without a study file, a dozen meters on a line between two
     /// routers of a Tx group. "Prepare propagation matrix" builds the links behind the progress
     /// window (ProgressBarDlg), then Start/Run links meters generation by generation.
     /// </summary>

@@ -15,7 +15,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M2: meters imported from a CSV through the import dialog become the raw meter file;
+    /// Meters imported from a CSV through the import dialog become the raw meter file;
     /// one is edited in the spreadsheet and all are exported through the export dialog. A file
     /// with a latitude that is not a number is refused with its row and column.
     /// </summary>

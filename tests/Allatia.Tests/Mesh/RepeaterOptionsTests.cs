@@ -10,7 +10,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M3, repeater options: in the dialog of the main window's button a base repeater file is
+    /// Repeater options: in the dialog of the main window's button a base repeater file is
     /// tested (good and bad lines counted) and the options are kept with the saved configuration.
     /// </summary>
     public class RepeaterOptionsTests

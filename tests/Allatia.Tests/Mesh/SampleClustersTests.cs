@@ -10,7 +10,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M3, sample clusters: the random sampler of the cluster-node dialog writes a sample
+    /// Sample clusters: the random sampler of the cluster-node dialog writes a sample
     /// file from a dozen meters, and the dialog's file test reads every line of it back.
     /// </summary>
     public class SampleClustersTests

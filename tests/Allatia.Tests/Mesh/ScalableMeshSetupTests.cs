@@ -11,7 +11,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M5: MegaMesh express set-up and sort of a dozen meters on a line between two routers
+    /// MegaMesh express set-up and sort of a dozen meters on a line between two routers
     /// of a Tx group; every meter goes to its nearer router, written to Sorting.txt and to each
     /// router's folder.
     /// </summary>

@@ -9,7 +9,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M5, the MegaMesh viewer: its router studies key their caches by the project's
+    /// The MegaMesh viewer: its router studies key their caches by the project's
     /// propagation group, which start S2 defines as the host does; Save and Close gathers the
     /// routers' node files into the configuration's, each line naming its router.
     /// </summary>

@@ -12,7 +12,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M9: the SOLNEVAN tool turns the meters into radios, places gateways on the streets of
+    /// The SOLNEVAN tool turns the meters into radios, places gateways on the streets of
     /// the service area and finds the best fiber path from a gateway to each candidate router.
     /// Without the streets folder it says so and places none.
     /// </summary>

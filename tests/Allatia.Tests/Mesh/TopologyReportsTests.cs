@@ -14,7 +14,7 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// Job M8: the meter report files are written to the nodes folder and read back by the style
+    /// The meter report files are written to the nodes folder and read back by the style
     /// dialog, which takes the hop count and signal range from them.
     /// </summary>
     public class TopologyReportsTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace Allatia.Tests.WinUtil
 {
     /// <summary>
-    /// The frame's question with a drop list (job B1), opened by the frame's stand-in (user-selection).
+    /// The frame's question with a drop list, opened by the frame's stand-in (user-selection).
     /// </summary>
     public class UserSelectionDlgTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Allatia.Tests.Wpf
 {
-    /// <summary>U1: the link study's Earth-viewer link, with the viewer stand-in beside the tests.</summary>
+    /// <summary>The link study's Earth-viewer link, with the viewer stand-in beside the tests.</summary>
     public class EarthViewerLinkTests
     {
         [Fact]

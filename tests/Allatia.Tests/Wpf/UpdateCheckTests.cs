@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Allatia.Tests.Wpf
 {
-    /// <summary>F6: the frame's maintenance check against the update server stand-in.</summary>
+    /// <summary>The frame's maintenance check against the update server stand-in.</summary>
     public class UpdateCheckTests : IDisposable
     {
         private readonly ServiceHost host;

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Allatia.Tests.Wpf
 {
-    /// <summary>W1: the walls View3D draws for each floor of the frame's dictionary.</summary>
+    /// <summary>The walls View3D draws for each floor of the frame's dictionary.</summary>
     public class View3DModelTests
     {
         [Fact]

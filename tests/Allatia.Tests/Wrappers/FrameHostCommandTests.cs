@@ -11,7 +11,7 @@ namespace Allatia.Tests.Wrappers
     using ALLATIA.Util;
 
     /// <summary>
-    /// S3 as a new user starts it: FrameHost.exe's commands (F2, F3, F4, D1, B1) on a common folder
+    /// S3 as a new user starts it: FrameHost.exe's commands on a common folder
     /// that is still empty, with a project made for the test.
     /// </summary>
     [Collection("AreaStudyDefs")]

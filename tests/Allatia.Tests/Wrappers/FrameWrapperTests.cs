@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Allatia.Tests.Wrappers
 {
-    /// <summary>The frame's wrapper entry points (jobs F1, F2, F7, F9, F12), called as the frame calls them.</summary>
+    /// <summary>The frame's wrapper entry points, called as the frame calls them.</summary>
     public unsafe class FrameWrapperTests
     {
         [Fact]
