@@ -81,7 +81,7 @@ namespace Allatia.Tests.BraleVio
                 Assert.Equal(new[] { 4, 3 }, bands.Select(b => b.Descendants(Kml + "Polygon").Count()));
                 double[][] corners = bands[0].Descendants(Kml + "coordinates").First().Value.Split(' ')
                     .Select(p => p.Split(',').Select(double.Parse).ToArray()).ToArray();
-                double dLat = 0.5 / 111.18, dLng = dLat / Math.Cos((40 - dLat) * Math.PI / 180);
+                double dLat = 0.5 / allatia.mxxHeader.MxxHeader.KM_PER_DEGREE, dLng = dLat / Math.Cos((40 - dLat) * Math.PI / 180);
                 Assert.Equal(-75 - 2.5 * dLng, corners[0][0], 9);
                 Assert.Equal(40 - 1.5 * dLat, corners[0][1], 9);
                 Assert.Equal(-75 - 1.5 * dLng, corners[2][0], 9);

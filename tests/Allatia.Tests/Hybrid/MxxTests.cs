@@ -42,9 +42,9 @@ namespace Allatia.Tests.Hybrid
         public void LookupFindsTheCellUnderEachPoint()
         {
             var h = new MxxHeader(MxxFiles.Write(MxxFiles.NewDir(), "a.mxx", "SiteA", c => c == 7 ? (double?)null : -50 - c));
-            double dLat = 0.5 / 111.180;
+            double dLat = 0.5 / MxxHeader.KM_PER_DEGREE;
             MxxValueDecodedOut[] found = h.getMxxValueDecodedOut(new[] {
-                new LatLngD(40.0 - dLat, -75.0 - 2 * 0.5 / (111.180 * System.Math.Cos((40.0 - dLat) * System.Math.PI / 180))), // row 0, cell 0
+                new LatLngD(40.0 - dLat, -75.0 - 2 * 0.5 / (MxxHeader.KM_PER_DEGREE * System.Math.Cos((40.0 - dLat) * System.Math.PI / 180))), // row 0, cell 0
                 new LatLngD(40.0 + dLat * 1.2, -75.0),  // row 2, middle: cell 12
                 new LatLngD(40.0, -75.0),               // centre, no result
                 new LatLngD(40.0 + 3 * dLat, -75.0) }); // outside

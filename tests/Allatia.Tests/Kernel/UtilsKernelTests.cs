@@ -160,7 +160,7 @@ namespace Allatia.Tests.Kernel
                 for (int c = 0; c < 9; c++)
                     cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c / 3 == 1 ? 2 : 1), v1 = -90 + 20 * (c / 3) };
                 string mxx = Path.Combine(data.Dir, "study.mxx");
-                new allatia.mxxHeader.MxxHeader(1, "level", 0.015, 0.015, (float)(0.01 * 111.180), 1, 1, new System.Collections.Generic.List<string> { "A", "B" }).write(mxx, cells);
+                new allatia.mxxHeader.MxxHeader(1, "level", 0.015, 0.015, (float)(0.01 * allatia.mxxHeader.MxxHeader.KM_PER_DEGREE), 1, 1, new System.Collections.Generic.List<string> { "A", "B" }).write(mxx, cells);
 
                 int[] pop = null;
                 string[] lines = null;
