@@ -18,7 +18,7 @@ partial class Module1
     {
         try
         {
-            gg(getCompilerInfo(), aString, strLength);
+            CopyToFortranString(getCompilerInfo(), aString, strLength);
         }
         catch (global::System.Exception ex)
         {

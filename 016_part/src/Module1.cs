@@ -15,10 +15,10 @@ internal partial class Module1
     internal static unsafe void WRAPCSUTILS_GET_COMPILE_INFO_STR(sbyte* aString, int strLength)
     {
         // A failure here is shown in a message box rather than through NotifyAndLog. The caller
-        // gets no flag, so a failed copy leaves the buffer in whatever state jg left it.
+        // gets no flag, so a failed copy leaves the buffer in whatever state CopyToFortranString left it.
         try
         {
-            jg (GetCompileInfoString (), aString, strLength);
+            CopyToFortranString (GetCompileInfoString (), aString, strLength);
         }
         catch (Exception ex)
         {
@@ -158,7 +158,7 @@ internal partial class Module1
             // This returns a fixed text so the native side can check that string passing back
             // across the boundary works.
             string testString = "This is a test";
-            jg (testString, aString, strLength);
+            CopyToFortranString (testString, aString, strLength);
         }     
         catch (Exception ex)
         {
@@ -171,8 +171,8 @@ internal partial class Module1
     {
         try
         {
-            // A null is passed on purpose to exercise how jg handles a missing value.
-            jg (null, aString, strLength);
+            // A null is passed on purpose to exercise how CopyToFortranString handles a missing value.
+            CopyToFortranString (null, aString, strLength);
         }     
         catch (Exception ex)
         {

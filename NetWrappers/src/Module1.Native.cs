@@ -19,16 +19,6 @@ partial class Module1
         }
     }
 
-    internal static unsafe void gg(string s, sbyte* buf, int len)
-    {
-        CopyToFortranString(s, buf, len);
-    }
-
-    internal static unsafe void jg(string s, sbyte* buf, int len)
-    {
-        CopyToFortranString(s, buf, len);
-    }
-
     internal static unsafe int OpenMapFile(CWnd* parent, MapFile* mapFile)
     {
         // The map window itself is the frame's; the managed side only needs the document's path.
