@@ -201,13 +201,11 @@ internal static class LoadAssemblyAndRun
     System.Console.WriteLine("Note: Have hybridFunction constructor: " + ctor);
 
     object[] parms = new object[1];
-    Args args1 = new Args(sp.OutMxxHeader, HYBRID_DIR, projectDir);
-    parms[0] = args1;
+    parms[0] = new Args(sp.OutMxxHeader, HYBRID_DIR, projectDir);
 
-    object o1 = ctor.Invoke(parms);
     // The loaded class must derive from HybridFunction, otherwise this cast throws
     // InvalidCastException.
-    HybridFunction hybridFunction = (HybridFunction)o1;
+    HybridFunction hybridFunction = (HybridFunction)ctor.Invoke(parms);
     System.Console.WriteLine("Note: Constructed hybridFunction: " + hybridFunction);
 
     sp.run(hybridFunction);

@@ -376,7 +376,6 @@ partial class Module1
     {
         var m1 = "WrapCsSignal: " + "Created " + "Jul 26 2017" + " @ " + "12:24:23" + ", " + "CLR_VER: " + 40601055 + ",  ";
         var m3 = "Config: Release" + ", " + "BitMode: Win64";
-        var result = m1 + m3;;
-        return result;
+        return m1 + m3;
     }
 } // --- Module1

@@ -278,7 +278,6 @@ internal partial class Module1
                     break;                
             }
             bool useFilter = (useFilter_ZeroIsFalse != 0);
-            bool b1 = useFilter;
             allatia.demographics.Pop_data_params pop_data_params = new allatia.demographics.Pop_data_params (filterTypeEnum, popSourceFileStr, popAttributeNum, mxxLowerBound, mxxUpperBound,useFilter,filterFileStr);
             tmpVal = 2;
             float popHi_float = 0.0F;

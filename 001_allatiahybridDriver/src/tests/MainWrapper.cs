@@ -8,8 +8,7 @@ namespace allatia.hybridDriver.tests
     {
     static public int proxyMain(String[] args)
       {
-      int returncode = LoadAssemblyAndRun.Main(args);
-      return returncode;
+      return LoadAssemblyAndRun.Main(args);
       }
     }
   }
