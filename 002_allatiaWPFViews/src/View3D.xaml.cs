@@ -173,20 +173,20 @@ namespace allatia.WPFViews
             // component. Integer division means 100/60 gives 1.
             if (sliderAngle.Value >= sliderAngle.Maximum)
             {
-                pt3D.X = (int)(xRotate / 60);
+                pt3D.X = xRotate / 60;
                 pt3D.Y = 1000;
-                pt3D.Z = (int)(zRotate / 60);
+                pt3D.Z = zRotate / 60;
             }
             // The look-at point is multiplied by the zoom because the whole model group is scaled
             // by the same factor in ShowScene.
-            double floorHeight = ((double)sliderFloorHeight.Value) * sliderScale.Value;
+            double floorHeight = sliderFloorHeight.Value * sliderScale.Value;
             // The rotation slider is in radians; only the label shows degrees.
-            double xTrans2D = ((double)sliderRotation.Value) * 180 / Math.PI;
+            double xTrans2D = sliderRotation.Value * 180 / Math.PI;
             labelRot.Content = "Rotation: " + ((int)xTrans2D).ToString();
-            labelAngle.Content = "Tilt: " + ((int)angle).ToString();
-            labelScale.Content = "Zoom Scale: " + ((double)sliderScale.Value).ToString("F1");
-            labelFloorHt.Content = "Floor Ht: " + ((double)sliderFloorHeight.Value).ToString("F1");
-            labelHorz.Content = "Horizontal: " + ((double)sliderHorz.Value).ToString("F1");
+            labelAngle.Content = "Tilt: " + angle.ToString();
+            labelScale.Content = "Zoom Scale: " + sliderScale.Value.ToString("F1");
+            labelFloorHt.Content = "Floor Ht: " + sliderFloorHeight.Value.ToString("F1");
+            labelHorz.Content = "Horizontal: " + sliderHorz.Value.ToString("F1");
             ShowScene(pt3D, new Point3D(0, floorHeight, 0));
         }
 
@@ -222,8 +222,8 @@ namespace allatia.WPFViews
 
             // The pan offset is split along the rotation direction. It is divided by the zoom so
             // that, after the group is scaled, the on-screen pan stays the same at any zoom level.
-            double horizontalOffset = (double)(Math.Cos(sliderRotation.Value) * (double)sliderHorz.Value / (double)sliderScale.Value);
-            double zTrans = (double)(Math.Sin(sliderRotation.Value) * (double)sliderHorz.Value / (double)sliderScale.Value);
+            double horizontalOffset = Math.Cos(sliderRotation.Value) * sliderHorz.Value / sliderScale.Value;
+            double zTrans = Math.Sin(sliderRotation.Value) * sliderHorz.Value / sliderScale.Value;
             // Only the first floor's image sets the scale factors shared by risers, stairs and
             // walls. Each floor's own ratio is used only for its slab and voids.
             Dictionary<string, object> floorAttribDict = floorList[0];

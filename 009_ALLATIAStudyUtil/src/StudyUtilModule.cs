@@ -8,7 +8,7 @@ namespace ALLATIA.StudyUtil
         {
             Project project = Project.Instance;
             // Without an open project there is nothing to save, so report failure.
-            if ((object)project == null)
+            if (project == null)
             {
                 return false;
             }

@@ -1098,6 +1098,6 @@ internal partial class Module1
         // Since this file is reused on variety of projects
         // just want to make sure we are getting the correct string
         // from the correct project
-        return String.Concat((object) ("WrapCsUtils: Created " + "Dec  6 2016" + " @ " + "12:35:11" + ", " + "CLR_VER: " + 40601055 + ",  " + "Config: " + configNameStr + ", " + "BitMode: " + osNameStr));
+        return "WrapCsUtils: Created " + "Dec  6 2016" + " @ " + "12:35:11" + ", " + "CLR_VER: " + 40601055 + ",  " + "Config: " + configNameStr + ", " + "BitMode: " + osNameStr;
     }
 }
