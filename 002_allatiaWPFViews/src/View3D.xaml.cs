@@ -26,7 +26,7 @@ namespace allatia.WPFViews
         /// Every model built here stores its description string under this property, and HitTest
         /// reads it back, so the description formats below double as the picking protocol.
         /// </summary>
-        private static DependencyProperty floorDP = DependencyProperty.Register("EntityType", typeof(string), typeof(View3D));
+        private static DependencyProperty entityTypeDP = DependencyProperty.Register("EntityType", typeof(string), typeof(View3D));
         /// <summary>
         /// Keyed by distance from the ray origin, so the ascending SortedList puts the nearest hit
         /// first; at an equal distance only the first model reported is kept.
@@ -191,11 +191,11 @@ namespace allatia.WPFViews
         }
 
         /// <summary>
-        /// The floorHeight argument is the point the camera looks at, not a height value. Builds
+        /// The camera at cameraPos looks at lookAtPoint. Builds
         /// lights, risers, inner stairs, floors with their voids and walls, then outer stairs, all
         /// in one group scaled by the zoom slider.
         /// </summary>
-        private void ShowScene(Point3D cameraPos, Point3D floorHeight)
+        private void ShowScene(Point3D cameraPos, Point3D lookAtPoint)
         {
             Model3DGroup myModel3DGroup = new Model3DGroup();
 
@@ -206,7 +206,7 @@ namespace allatia.WPFViews
             var camera = new OrthographicCamera
             {
                 Position = cameraPos,
-                LookDirection = floorHeight - cameraPos,
+                LookDirection = lookAtPoint - cameraPos,
                 Width = 10.0,
             };
             myViewport3D.Camera = camera;
@@ -479,7 +479,7 @@ namespace allatia.WPFViews
             GeometryModel3D model = new GeometryModel3D();
             MeshGeometry3D cube = new MeshGeometry3D();
             Point3DCollection tmpCorners = new Point3DCollection();
-            model.SetValue(floorDP, name);
+            model.SetValue(entityTypeDP, name);
             if (!isHorizontal)
             {
                 tmpCorners.Add(new Point3D(-0.5 * width, 0 * yOffSet, -0.5 * width) - (Vector3D)position);
@@ -652,19 +652,19 @@ namespace allatia.WPFViews
                         // The two flights are offset sideways by a quarter of the stair width. The
                         // sign follows the direction so the flights stay on the correct side after
                         // the 180-degree turn.
-                        double heightDiff = width2D / 4;
+                        double sideOffset = width2D / 4;
                         if (stairDirectionIsUp)
-                            heightDiff = -heightDiff;
-                        Point3D ctrPos1 = new Point3D(pos.X - height2D / 6, ptList[i].Y + yLen / 4, pos.Z + heightDiff);
+                            sideOffset = -sideOffset;
+                        Point3D ctrPos1 = new Point3D(pos.X - height2D / 6, ptList[i].Y + yLen / 4, pos.Z + sideOffset);
                         modelGroup.Children.Add(Stair(ctrPos1, ctrPos, description + ", curHt:" + (-pos.Y), rotYAngle - 180, width2D / 2, height2D - (4 * height2D / 16), yLen / 2, stairThick, false, hightLight));
 
-                        double abc = stairThick / 2;
-                        ctrPos1 = new Point3D(pos.X - height2D / 3, ptList[i].Y + yLen / 2 + abc, pos.Z);
+                        double halfStairThick = stairThick / 2;
+                        ctrPos1 = new Point3D(pos.X - height2D / 3, ptList[i].Y + yLen / 2 + halfStairThick, pos.Z);
                         // Passing height2D 0 makes Stair lay this piece flat, forming the landing,
                         // and the slab length is height2D/3.
                         modelGroup.Children.Add(Stair(ctrPos1, ctrPos, description + ", curHt:" + (-pos.Y), rotYAngle, width2D, 0, height2D / 3, stairThick, false, hightLight));
 
-                        ctrPos1 = new Point3D(pos.X + height2D / 6, ptList[i].Y + 3 * yLen / 4, pos.Z + heightDiff);
+                        ctrPos1 = new Point3D(pos.X + height2D / 6, ptList[i].Y + 3 * yLen / 4, pos.Z + sideOffset);
                         modelGroup.Children.Add(Stair(ctrPos1, ctrPos, description + ", curHt:" + (-pos.Y), rotYAngle, width2D / 2, height2D - (4 * height2D / 16), yLen / 2, stairThick, true, hightLight));
                     }
                 }
@@ -681,8 +681,8 @@ namespace allatia.WPFViews
                     Point3D ctrPos1 = new Point3D(pos.X - width2D / 4, ptList[i].Y + yLen / 4, pos.Z + 3 * height2D / 16);
                     modelGroup.Children.Add(Stair(ctrPos1, ctrPos, description + ", curHt:" + (-pos.Y), angle - 180, width2D / 2, height2D - (4 * height2D / 16), yLen / 2, stairThick, false, hightLight));
 
-                    double abc = stairThick / 2;
-                    ctrPos1 = new Point3D(pos.X - height2D / 3, ptList[i].Y + yLen / 2 + abc, pos.Z);
+                    double halfStairThick = stairThick / 2;
+                    ctrPos1 = new Point3D(pos.X - height2D / 3, ptList[i].Y + yLen / 2 + halfStairThick, pos.Z);
                     modelGroup.Children.Add(Stair(ctrPos1, ctrPos, description + ", curHt:" + (-pos.Y), angle, width2D, 0, height2D / 3, stairThick, false, hightLight));
 
                     ctrPos1 = new Point3D(pos.X + width2D / 4, ptList[i].Y + 3 * yLen / 4, pos.Z + 3 * height2D / 16);
@@ -759,7 +759,7 @@ namespace allatia.WPFViews
                 brush2.Opacity = 0.1;
                 DiffuseMaterial insideMaterial2 = new DiffuseMaterial(brush2);
                 GeometryModel3D model3d = new GeometryModel3D(myMeshGeometry3D, insideMaterial2);
-                model3d.SetValue(floorDP, description);
+                model3d.SetValue(entityTypeDP, description);
 
                 Rotation3D rotation = new AxisAngleRotation3D(new Vector3D(0, 1, 0), angle);
                 RotateTransform3D transform = new RotateTransform3D(rotation);
@@ -796,7 +796,7 @@ namespace allatia.WPFViews
                 brush2.Opacity = 0.1;
                 DiffuseMaterial insideMaterial2 = new DiffuseMaterial(brush2);
                 GeometryModel3D model3d = new GeometryModel3D(myMeshGeometry3D, insideMaterial2);
-                model3d.SetValue(floorDP, description);
+                model3d.SetValue(entityTypeDP, description);
 
                 // A 180-degree Y rotation negates X and Z, bringing these unsubtracted points into
                 // the same frame as the subtracting builders.
@@ -827,7 +827,7 @@ namespace allatia.WPFViews
                 brush2.Opacity = 0.1;
                 DiffuseMaterial insideMaterial2 = new DiffuseMaterial(brush2);
                 GeometryModel3D model3d = new GeometryModel3D(myMeshGeometry3D, insideMaterial2);
-                model3d.SetValue(floorDP, description);
+                model3d.SetValue(entityTypeDP, description);
 
                 Rotation3D rotation = new AxisAngleRotation3D(new Vector3D(0, 1, 0), angle);
                 RotateTransform3D transform = new RotateTransform3D(rotation);
@@ -846,7 +846,7 @@ namespace allatia.WPFViews
             MeshGeometry3D model = new MeshGeometry3D();
             GeometryModel3D model3d = new GeometryModel3D();
             Point3DCollection myPositionCollection = new Point3DCollection();
-            model3d.SetValue(floorDP, description);
+            model3d.SetValue(entityTypeDP, description);
             myPositionCollection.Add(new Point3D(-4.7, ptList[0].Y + 0.1, 1.6));
             myPositionCollection.Add(new Point3D(-4.7, ptList[0].Y + 0.1, -1.6));
             myPositionCollection.Add(new Point3D(0, ptList[0].Y + 0.1, -1.6));
@@ -935,7 +935,7 @@ namespace allatia.WPFViews
             GeometryModel3D model = new GeometryModel3D();
             MeshGeometry3D cube = new MeshGeometry3D();
             Point3DCollection tmpCorners = new Point3DCollection();
-            model.SetValue(floorDP, name);
+            model.SetValue(entityTypeDP, name);
 
             tmpCorners.Add(new Point3D(-0.5 * width2D, 0 * yOffSet, -0.5 * height2D) - (Vector3D)position);
             tmpCorners.Add(new Point3D(0.5 * width2D, 0 * yOffSet, -0.5 * height2D) - (Vector3D)position);
@@ -1027,7 +1027,7 @@ namespace allatia.WPFViews
             GeometryModel3D model = new GeometryModel3D();
             MeshGeometry3D cube = new MeshGeometry3D();
             Point3DCollection tmpCorners = new Point3DCollection();
-            model.SetValue(floorDP, name);
+            model.SetValue(entityTypeDP, name);
             tmpCorners.Add(new Point3D(-0.5 * yOffSet, 0 * stairThick, -0.5 * width2D) - (Vector3D)position);
             tmpCorners.Add(new Point3D(-0.5 * yOffSet, 0 * stairThick, 0.5 * width2D) - (Vector3D)position);
             tmpCorners.Add(new Point3D(-0.5 * yOffSet, 1 * stairThick, -0.5 * width2D) - (Vector3D)position);
@@ -1095,7 +1095,7 @@ namespace allatia.WPFViews
             MeshGeometry3D model = new MeshGeometry3D();
             GeometryModel3D model3d = new GeometryModel3D();
             Point3DCollection myPositionCollection = new Point3DCollection();
-            model3d.SetValue(floorDP, floorDescription);
+            model3d.SetValue(entityTypeDP, floorDescription);
 
             myPositionCollection.Add(new Point3D(-0.5 * length, 0, 0.5 * width) - (Vector3D)position);
             myPositionCollection.Add(new Point3D(-0.5 * length, 0, -0.5 * width) - (Vector3D)position);
@@ -1198,7 +1198,7 @@ namespace allatia.WPFViews
             MeshGeometry3D model = new MeshGeometry3D();
             GeometryModel3D model3d = new GeometryModel3D();
             Point3DCollection myPositionCollection = new Point3DCollection();
-            model3d.SetValue(floorDP, floorDescription);
+            model3d.SetValue(entityTypeDP, floorDescription);
             double voidFloorWidth = -0.3;
 
             myPositionCollection.Add(new Point3D(-0.5 * length, 0.1, 0.5 * width) - (Vector3D)position);
@@ -1295,7 +1295,7 @@ namespace allatia.WPFViews
             MeshGeometry3D model = new MeshGeometry3D();
             GeometryModel3D model3d = new GeometryModel3D();
             Point3DCollection myPositionCollection = new Point3DCollection();
-            model3d.SetValue(floorDP, wallDescription);
+            model3d.SetValue(entityTypeDP, wallDescription);
 
             myPositionCollection.Add(new Point3D(-width, topHt, 0) - (Vector3D)position1);
             myPositionCollection.Add(new Point3D(-width, topHt, 0) - (Vector3D)position2);
@@ -1392,7 +1392,7 @@ namespace allatia.WPFViews
             MeshGeometry3D model = new MeshGeometry3D();
             GeometryModel3D model3d = new GeometryModel3D();
             Point3DCollection myPositionCollection = new Point3DCollection();
-            model3d.SetValue(floorDP, "A Line");
+            model3d.SetValue(entityTypeDP, "A Line");
 
             myPositionCollection.Add(new Point3D(-width, width, 0) - (Vector3D)position1);
             myPositionCollection.Add(new Point3D(-width, width, 0) - (Vector3D)position2);
@@ -1503,7 +1503,7 @@ namespace allatia.WPFViews
             if (lastHitList.Count > 0)
             {
                 GeometryModel3D hitgeo = lastHitList.First().Value;
-                string description = (string)hitgeo.GetValue(floorDP);
+                string description = (string)hitgeo.GetValue(entityTypeDP);
                 if (description != null)
                 {
                     textBoxTmp.Text = description;
@@ -1532,11 +1532,11 @@ namespace allatia.WPFViews
                             {
                                 // The eight characters skipped are ", curHt:", so the rest is the
                                 // real height that CreateRiser wrote.
-                                string floorFileName = description.Substring(idx + 8);
+                                string pickedHtStr = description.Substring(idx + 8);
                                 // -10000 is a sentinel; the floor search runs only when the parsed
                                 // height is above it.
                                 double pickedHt = -10000;
-                                double.TryParse(floorFileName, out pickedHt);
+                                double.TryParse(pickedHtStr, out pickedHt);
                                 if (pickedHt > -10000)
                                 {
                                     for (int idx2 = 0; idx2 < floorList.Count; idx2++)
@@ -1573,9 +1573,9 @@ namespace allatia.WPFViews
                             idx = description.IndexOf(", curHt:");
                             if (idx > -1)
                             {
-                                string floorFileName = description.Substring(idx + 8);
+                                string pickedHtStr = description.Substring(idx + 8);
                                 double pickedHt = -10000;
-                                double.TryParse(floorFileName, out pickedHt);
+                                double.TryParse(pickedHtStr, out pickedHt);
                                 if (pickedHt > -10000)
                                 {
                                     for (int idx2 = 0; idx2 < floorList.Count; idx2++)
@@ -1642,7 +1642,7 @@ namespace allatia.WPFViews
                 {
                     GeometryModel3D hitgeo = rayMeshResult.ModelHit as GeometryModel3D;
 
-                    Console.WriteLine("hitgeo: " + hitgeo.GetValue(floorDP).ToString() + " " + rayMeshResult.DistanceToRayOrigin);
+                    Console.WriteLine("hitgeo: " + hitgeo.GetValue(entityTypeDP).ToString() + " " + rayMeshResult.DistanceToRayOrigin);
 
                     double distKey = rayMeshResult.DistanceToRayOrigin;
                     // Equal distances would make SortedList.Add throw, so later models at the same
