@@ -84,7 +84,7 @@ partial class Module1
         try
         {
             // Native callers pass flags as ints; any nonzero value is taken as true.
-            var x = *includeFractionalTerminalPoint_ZeroIsFalse != 0;
+            var includeFractionalTerminalPoint = *includeFractionalTerminalPoint_ZeroIsFalse != 0;
             var ky_use_tern_2 = *ky_use_tern != 0;
             var l_use_gcvr_2 = *l_use_gcvr != 0;
             var ky_use_strt_2 = *ky_use_strt != 0;
@@ -92,7 +92,7 @@ partial class Module1
 
             blockPosition = 1;
 
-            allatia.pathProfile.Singleton.New_PathProfile(*xlat_from, *xlon_from, *xpath_bear, *xpath_len_km, *dx_increment_km, x, ky_use_tern_2, l_use_gcvr_2, ky_use_strt_2, ky_use_margins_2);
+            allatia.pathProfile.Singleton.New_PathProfile(*xlat_from, *xlon_from, *xpath_bear, *xpath_len_km, *dx_increment_km, includeFractionalTerminalPoint, ky_use_tern_2, l_use_gcvr_2, ky_use_strt_2, ky_use_margins_2);
             blockPosition = 2;
 
             // More than 10000 points sets nerr to 1, but count is still written so the caller can
@@ -161,13 +161,13 @@ partial class Module1
     {
         *exceptionWasThrown = 0;
         allatia.pathProfile.ProfilePoint pp;
-		var x = 0;
+		var blockPosition = 0;
     	try
     	{
     		pp = allatia.pathProfile.Singleton.GetItem(*index);
-			// x becomes 1 only after GetItem returns, so a report ending in 0 means the index
+			// blockPosition becomes 1 only after GetItem returns, so a report ending in 0 means the index
 			// lookup failed and 1 means copying a field failed.
-			x = 1;
+			blockPosition = 1;
     		*dxx = pp.Dst_2Tx_Km;
 			*kel = pp.kel;
 			*ky_trn = pp.Trn_db_type;
@@ -188,7 +188,7 @@ partial class Module1
     	{
     		*exceptionWasThrown = 1;
     		*nerr = 1;
-    		allatia.projectUtils.NotifyAndLog.ReportException("NetWrapped4AllatiaCsSignal::ALLATIA_PATHPROFILE_GET_ITEM: " + x, exception, getCompilerInfo());
+    		allatia.projectUtils.NotifyAndLog.ReportException("NetWrapped4AllatiaCsSignal::ALLATIA_PATHPROFILE_GET_ITEM: " + blockPosition, exception, getCompilerInfo());
     	}
     }
 
@@ -304,38 +304,38 @@ partial class Module1
     unsafe internal static void ALLATIA_PROPMODEL_INIT_PROP_WALFISCH_IKEGAMI_EXTRAPARAMS(double* wi_ht_buildings, double* wi_road_width, double* wi_building_sep, double* wi_road_orientation, int* ky_wi_environ, int* exceptionWasThrown)
     {
 		*exceptionWasThrown = 0;
-		var x = 0;
+		var blockPosition = 0;
         try
         {
 			// The environment int is cast straight to EnvironType with no range check, so a value
 			// outside the enum passes through unchanged.
 			allatia.propModel.Singleton.Init_Walfisch_Ikegami_Extras(*wi_ht_buildings, *wi_road_width, *wi_building_sep, *wi_road_orientation, (allatia.propModel.modelers.Walfisch_Ikegami.EnvironType)(*ky_wi_environ));
-			// The error report always shows 0 here, because x is set only after the call that
+			// The error report always shows 0 here, because blockPosition is set only after the call that
 			// could throw.
-			x = 1;
+			blockPosition = 1;
         }
         catch (Exception exception)
         {
             *exceptionWasThrown = 1;
-			allatia.projectUtils.NotifyAndLog.ReportException("NetWrapped4AllatiaCsSignal::ALLATIA_PROPMODEL_INIT_PROP_WALFISCH_IKEGAMI_EXTRAPARAMS: " + x, exception, getCompilerInfo());
+			allatia.projectUtils.NotifyAndLog.ReportException("NetWrapped4AllatiaCsSignal::ALLATIA_PROPMODEL_INIT_PROP_WALFISCH_IKEGAMI_EXTRAPARAMS: " + blockPosition, exception, getCompilerInfo());
         }
     }
 
 	unsafe internal static void ALLATIA_PROPMODEL_INIT_PROP_PATHLOSS_SURFACE_MODEL(sbyte* siteidx_in, int strLength, int* exceptionWasThrown)
     {
 		*exceptionWasThrown = 0;
-		var x = 0;
+		var blockPosition = 0;
         try
         {
 			// As with the crossing file name, exactly strLength bytes are read from siteidx_in.
 			var siteidx_inStr = new string(siteidx_in, 0, strLength);
-			x = 1;
+			blockPosition = 1;
 			allatia.propModel.Singleton.Init_Prop_PathlossSurfaceModel(siteidx_inStr);
         }
         catch (Exception exception)
         {
             *exceptionWasThrown = 1;
-			allatia.projectUtils.NotifyAndLog.ReportException("NetWrapped4AllatiaCsSignal::ALLATIA_PROPMODEL_INIT_PROP_PATHLOSS_SURFACE_MODEL: " + x, exception, getCompilerInfo());
+			allatia.projectUtils.NotifyAndLog.ReportException("NetWrapped4AllatiaCsSignal::ALLATIA_PROPMODEL_INIT_PROP_PATHLOSS_SURFACE_MODEL: " + blockPosition, exception, getCompilerInfo());
         }
     }
 
@@ -343,8 +343,8 @@ partial class Module1
     unsafe internal static void ALLATIA_PROPMODEL_DSTC(int* propModelType, int* dstcType, double* freqMhz, int* icrv, double* haatTx, double* erp, double* fs, double* dst_Km, int* icrv2, double* delta_h, int* hataEnvironmentType, double* rxHt, int* ky_itur_curve, double* sdc, double* rcvr_height_db, int* ky_r6602_table, int* exceptionWasThrown)
     {
 		*exceptionWasThrown = 0;
-		// x is never changed, so error reports from this method always end in 0.
-		var x = 0;
+		// blockPosition is never changed, so error reports from this method always end in 0.
+		var blockPosition = 0;
         // The outputs start from the caller's values because dstc takes them by ref and may read
         // them as inputs as well as write them.
         double erpOut, fsOut, dst_KmOut;
@@ -364,7 +364,7 @@ partial class Module1
         catch (Exception exception)
         {
             *exceptionWasThrown = 1;
-			allatia.projectUtils.NotifyAndLog.ReportException("NetWrapped4AllatiaCsSignal::ALLATIA_PROPMODEL_DSTC: " + x, exception, getCompilerInfo());
+			allatia.projectUtils.NotifyAndLog.ReportException("NetWrapped4AllatiaCsSignal::ALLATIA_PROPMODEL_DSTC: " + blockPosition, exception, getCompilerInfo());
         }
     }
 
