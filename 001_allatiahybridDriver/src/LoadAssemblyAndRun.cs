@@ -78,19 +78,19 @@ internal static class LoadAssemblyAndRun
       nameToLoad = "allatia.hybridStudies." + hybridClassName;
       }
 
-    Type hBang = HybridAsdFunctionsAssembly.GetType(nameToLoad);
-    if (hBang == null)
+    Type hybridFunctionType = HybridAsdFunctionsAssembly.GetType(nameToLoad);
+    if (hybridFunctionType == null)
       {
       throw new ApplicationException("Missing hybridFunction class: " + nameToLoad);
       }
-    System.Console.WriteLine("Note: LoadedType: " + hBang);
+    System.Console.WriteLine("Note: LoadedType: " + hybridFunctionType);
     Type[] ctorParamSignature = { typeof (Args) };
     // Only a public constructor taking exactly one Args is accepted; on failure the constructors
     // that do exist are listed to help match the signature.
-    ConstructorInfo ctor = hBang.GetConstructor(ctorParamSignature); // e.g. hybridFunction10(Args args)
+    ConstructorInfo ctor = hybridFunctionType.GetConstructor(ctorParamSignature); // e.g. hybridFunction10(Args args)
     if (ctor == null)
       {
-      ConstructorInfo[] ctors = hBang.GetConstructors();
+      ConstructorInfo[] ctors = hybridFunctionType.GetConstructors();
       System.Console.WriteLine("Can not find proper constructor: Listing ctors found:");
       foreach (ConstructorInfo ctorChk in ctors)
         {
