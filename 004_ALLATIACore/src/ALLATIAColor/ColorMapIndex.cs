@@ -78,7 +78,7 @@ namespace ALLATIA.Core.ALLATIAColor
             myColorMapNode.AppendChild(colorMapIndexNode);
 
             // Add the "index" attribute to the output XML
-            XmlAttribute attr = (XmlAttribute)xDoc.CreateAttribute("index");
+            XmlAttribute attr = xDoc.CreateAttribute("index");
             attr.Value = Value.ToString();
             colorMapIndexNode.Attributes.Append(attr);
 

@@ -473,7 +473,7 @@ namespace ALLATIA.Core.Flattened
         {
             get
             {
-                return (uint)m_TxInfo.ChannelInfo.NumberOfAssignableDownlinkChannels;
+                return m_TxInfo.ChannelInfo.NumberOfAssignableDownlinkChannels;
             }
             set
             {
@@ -489,7 +489,7 @@ namespace ALLATIA.Core.Flattened
         {
             get
             {
-                return (uint)m_TxInfo.ChannelInfo.NumberOfAssignableUplinkChannels;
+                return m_TxInfo.ChannelInfo.NumberOfAssignableUplinkChannels;
             }
             set
             {
@@ -507,7 +507,7 @@ namespace ALLATIA.Core.Flattened
             {
                 // This is read-only because the count is derived from the channel data and has no
                 // setter.
-                return (uint)m_TxInfo.ChannelInfo.GetNumberOfAssignedChannels();
+                return m_TxInfo.ChannelInfo.GetNumberOfAssignedChannels();
             }
         }
 

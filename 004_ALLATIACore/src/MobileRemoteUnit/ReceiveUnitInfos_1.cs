@@ -493,7 +493,7 @@ namespace ALLATIA.Core.MobileRemoteUnit
 
             for (int nodeInd = 0; nodeInd < AnnoNodeList.Count; nodeInd++)
             {
-                XmlNode rcvUnitNode = (XmlNode)AnnoNodeList[nodeInd];
+                XmlNode rcvUnitNode = AnnoNodeList[nodeInd];
                 ReceiveUnitInfo rcvUnit = new ReceiveUnitInfo();
                 rcvUnit.ReadXML(rcvUnitNode);
                 // Unnamed units get a name from their position, for example ReceiveUnit0.

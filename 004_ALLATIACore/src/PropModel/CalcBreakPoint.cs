@@ -291,9 +291,9 @@ namespace ALLATIA.Core.PropModel
                     for (in_idx = 0; in_idx < chunk_size; ++in_idx)
                     {
                         x_data_bound_reduced[chunk_idx] +=
-                            x_data_bound[(int)(chunk_idx * chunk_size + in_idx)];
+                            x_data_bound[chunk_idx * chunk_size + in_idx];
                         y_data_bound_reduced[chunk_idx] +=
-                            y_data_bound[(int)(chunk_idx * chunk_size + in_idx)];
+                            y_data_bound[chunk_idx * chunk_size + in_idx];
                     }
                     x_data_bound_reduced[chunk_idx] =
                         x_data_bound_reduced[chunk_idx] / chunk_size;
@@ -399,7 +399,7 @@ namespace ALLATIA.Core.PropModel
             {
                 // Uses integer division first, so with 10 points and 4 breakpoints the indices are
                 // 0, 2, 4 and 6.
-                int ind = (int)(num_data_ / num_breakpoint_ * i);
+                int ind = num_data_ / num_breakpoint_ * i;
                 y_breakpoint_[i] = y_meas_data_[ind];
                 x_breakpoint_[i] = x_meas_data_[ind];
             }

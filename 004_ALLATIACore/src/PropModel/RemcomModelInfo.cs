@@ -135,7 +135,7 @@ namespace ALLATIA.Core.PropModel
             // The name and the field order are set at write time, so the order written is this
             // list and not the declaration order.
             m_XMLName = "RemcomModelInfo";
-            m_XMLWriteOrder = (String[]) new string[] {   "NoOfReflectionGenerations"
+            m_XMLWriteOrder = new string[] {   "NoOfReflectionGenerations"
                                                         , "NoOfDiffractionGenerations"
                                                         , "NoOfRaysPerRx"
                                                         , "NumberWallTransmissions"

@@ -119,7 +119,7 @@ namespace ALLATIA.Core.PropModel
         public override bool WriteXML(System.Xml.XmlNode theNode)
         {
             m_XMLName = "SlopeIntercept";
-            m_XMLWriteOrder = (String[])new string[] {
+            m_XMLWriteOrder = new string[] {
                                                               "BreakPoints"
                                                           };
             bool success = base.WriteXML(theNode);

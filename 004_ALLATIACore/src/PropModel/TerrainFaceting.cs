@@ -61,7 +61,7 @@ namespace ALLATIA.Core.PropModel
         public override bool WriteXML(XmlNode theNode)
         {
             m_XMLName = "TerrainFaceting";
-            m_XMLWriteOrder = (String[])new string[] { "MaxNumTriangles",
+            m_XMLWriteOrder = new string[] { "MaxNumTriangles",
                                                       "MinGridSpacing",
                                                       "BorderWidth" };
             bool success = base.WriteXML(theNode);

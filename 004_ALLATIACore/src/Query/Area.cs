@@ -126,7 +126,7 @@ namespace ALLATIA.Core.Query
                 ShapeHelper.EllipseData(mifpolyFileListSplit, ref a, ref b, ref h, ref k);
             }
 
-            CodecBaseDouble codec = (CodecBaseDouble)def.CodecDouble;
+            CodecBaseDouble codec = def.CodecDouble;
             for (int i = -Ny; i <= Ny; i++)
             {
                 // Converts the spacing to degrees of latitude at 111.180 units per degree, using
@@ -554,7 +554,7 @@ namespace ALLATIA.Core.Query
 
                 string percentAreaStr = serverResult.AreaPercent.ToString("F2", System.Globalization.CultureInfo.InvariantCulture);
                 curResult.Append(percentAreaStr.PadLeft(8) + "%");
-                string value = serverResult.AverageValue as string;
+                string value = serverResult.AverageValue;
                 // Only the first unit of the study definition is used for the average value.
                 curResult.Append("  Ave. value: " + value.PadLeft(8) + " " + def.Units[0]);
                 header.Add(curResult.ToString());
@@ -748,7 +748,7 @@ namespace ALLATIA.Core.Query
                         areaStr = area.ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
                     }
                     string AreaPercent = serverResult.AreaPercent.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + "%";
-                    string av = serverResult.AverageValue as string;
+                    string av = serverResult.AverageValue;
 
                     temp.Add(serverResult.ServerID + ":" + areaStr + ":" + AreaPercent + ":" + av);
                 }

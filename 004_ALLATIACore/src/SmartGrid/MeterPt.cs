@@ -89,7 +89,7 @@ namespace ALLATIA.Core.SmartGrid
             Antenna_height = (float)height;
         }
 
-        public MeterPt(MeterPt m) : base((MeterBase)m)
+        public MeterPt(MeterPt m) : base(m)
         {
             meterID = m.meterID;
             meterLabel = m.meterLabel;
@@ -101,7 +101,7 @@ namespace ALLATIA.Core.SmartGrid
         public LatLngHeightLabelPt ToLatLngHeightLabelPt()
         {
             LatLngHeightLabelPt lll = new LatLngHeightLabelPt(latitude, longitude);
-            ((LatLngHeightPt)lll).height = Antenna_height;
+            lll.height = Antenna_height;
             lll.label = MeterLabel;
             return lll;
         }

@@ -99,7 +99,7 @@ namespace ALLATIA.Core.FileIO.Color
 		private void CreateNewStudyEntry( XmlNode asdColorNode, ALLATIAColorMap newColorMap )
 		{
 			XmlDocument xDoc = asdColorNode.OwnerDocument;
-			XmlAttribute nsize_attr  = (XmlAttribute)xDoc.CreateAttribute("size");
+			XmlAttribute nsize_attr  = xDoc.CreateAttribute("size");
 			int n_color_levs = newColorMap.Count();
 			nsize_attr.Value = n_color_levs.ToString();
 			XmlNode schemeNode = asdColorNode.ChildNodes[0];
@@ -116,15 +116,15 @@ namespace ALLATIA.Core.FileIO.Color
 				ALLATIAColorMapEntry colorMapEntry = newColorMap.ColorMapEntry[i];
 				string valueString = colorMapEntry.Value.ToString();
 
-				XmlAttribute val_attr   = (XmlAttribute)xDoc.CreateAttribute("val");
+				XmlAttribute val_attr   = xDoc.CreateAttribute("val");
 				val_attr.Value = valueString;
-				XmlAttribute r_attr   = (XmlAttribute)xDoc.CreateAttribute("r");
+				XmlAttribute r_attr   = xDoc.CreateAttribute("r");
 				r_attr.Value = colorMapEntry.Color.R.ToString();
-				XmlAttribute g_attr   = (XmlAttribute)xDoc.CreateAttribute("g");
+				XmlAttribute g_attr   = xDoc.CreateAttribute("g");
 				g_attr.Value = colorMapEntry.Color.G.ToString();
-				XmlAttribute b_attr   = (XmlAttribute)xDoc.CreateAttribute("b");
+				XmlAttribute b_attr   = xDoc.CreateAttribute("b");
 				b_attr.Value = colorMapEntry.Color.B.ToString();
-				XmlAttribute symbol_attr   = (XmlAttribute)xDoc.CreateAttribute("symbol");
+				XmlAttribute symbol_attr   = xDoc.CreateAttribute("symbol");
 				symbol_attr.Value = colorMapEntry.SymbolEntry.ToString();
 				
 				entry.Attributes.Append(val_attr);
@@ -132,7 +132,7 @@ namespace ALLATIA.Core.FileIO.Color
 				entry.Attributes.Append(g_attr);
 				entry.Attributes.Append(b_attr);
 				entry.Attributes.Append(symbol_attr);
-				schemeNode.AppendChild( (XmlNode)entry );
+				schemeNode.AppendChild( entry );
 			}
 		}
 	}

@@ -577,7 +577,7 @@ namespace ALLATIA.Core.Studies.Fortran
                 (float)tx_antenna.CouplingLossSpecDistance,
                 (float)tx_antenna.CouplingLoss,
                 (int)(tx_info.CdmaChannelsInfo.NumTcesEnabled),
-                (int)tx_info.AdaptiveAntenna, 
+                tx_info.AdaptiveAntenna, 
                 tx_info.HasRepeater ? 1 : 0,
                 tx_info.RepeaterOwner, 
                 (int)(tx_info.RptType), 

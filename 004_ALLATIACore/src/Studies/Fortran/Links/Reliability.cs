@@ -173,7 +173,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
                 linkReliabilityInfo.UseAlternateDistribution ? 1 : 0,
                 (int)linkReliabilityInfo.AltFadeDistribution,
                 (Single)linkReliabilityInfo.FixedStdDev,
-                (Int32)linkReliabilityInfo.IturIturMethod + 1,
+                linkReliabilityInfo.IturIturMethod + 1,
                 (Single)linkReliabilityInfo.IturRoughness,
                 out errorCode);
 
