@@ -94,8 +94,7 @@ namespace ALLATIA.Core
 		{
 			// Numbers are written with invariant culture so the decimal point is never a comma
 			// that would break the split; Read parses them with invariant culture as well.
-			var output = code.ToString() + ", '" + label + "', " + height.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + traffic_density.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + fade_std_dev.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + multipath_lambda;
-			return output;
+			return code.ToString() + ", '" + label + "', " + height.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + traffic_density.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + fade_std_dev.ToString("F1", System.Globalization.CultureInfo.InvariantCulture) + " , " + multipath_lambda;
 		}
 	}
 

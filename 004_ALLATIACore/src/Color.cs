@@ -89,8 +89,7 @@ namespace ALLATIA.Core
             allatia.colorSelections.HslColor adjustedHSL = new allatia.colorSelections.HslColor(
                 initHSL.hue, initHSL.saturation, initHSL.lightness + brightnessAdjustment);
             byte[] rgbBytes = adjustedHSL.RGBbytes();
-            System.Drawing.Color newColor = System.Drawing.Color.FromArgb(baseColor.A, rgbBytes[0], rgbBytes[1], rgbBytes[2]);
-            return newColor;
+            return System.Drawing.Color.FromArgb(baseColor.A, rgbBytes[0], rgbBytes[1], rgbBytes[2]);
         }
 
         /// <summary>

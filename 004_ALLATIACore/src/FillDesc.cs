@@ -108,9 +108,7 @@ namespace ALLATIA.Core
 
 			cpNode.AppendChild( cp ) ;
 
-			bool	bV = _Color.WriteXML( cpNode.FirstChild, "" );
-
-			return bV;
+			return _Color.WriteXML( cpNode.FirstChild, "" );
 		}
         #endregion
     }//FillDesc

@@ -59,9 +59,7 @@ namespace ALLATIA.Core
 
         public override bool ReadXML(XmlNode node)
         {
-            bool ret = base.ReadXML(node);
-
-            return ret;
+            return base.ReadXML(node);
         }
 
         /// <summary>
@@ -75,9 +73,7 @@ namespace ALLATIA.Core
                 "ColorMap"
             };
 
-            bool ret = base.WriteXML(groundCoverInfoNode);
-
-            return ret;
+            return base.WriteXML(groundCoverInfoNode);
         }
 
     }

@@ -345,16 +345,12 @@ namespace ALLATIA.Core
             if ((node == null) || (node.Name != "MimoInfo"))
                 return false;
 
-            bool rc = base.ReadXML(node);
-
-            return rc;
+            return base.ReadXML(node);
         }
 
         public override bool UpdateXML(XmlNode node)
         {
-            bool rc = base.UpdateXML(node);
-
-            return rc;
+            return base.UpdateXML(node);
         }
 
         public override bool WriteXML(XmlNode node)
@@ -367,9 +363,7 @@ namespace ALLATIA.Core
                                              "UplinkSmDataThroughputMultiplier" };
 
             m_XMLWriteOrder = writeOrder;
-            bool rc = base.WriteXML(node);
-
-            return rc;
+            return base.WriteXML(node);
         }
     }
 }

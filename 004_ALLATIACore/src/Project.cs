@@ -11,8 +11,7 @@ namespace ALLATIA.Core
         static string GetProjectFilepath()
         {
             string projectDir = ALLATIA.Util.DataPath.GetProjectDirNoSlash();
-            string file = projectDir + @"\" + "Project.json";
-            return file;
+            return projectDir + @"\" + "Project.json";
         }
         public Project()
         {
@@ -29,16 +28,14 @@ namespace ALLATIA.Core
         {
             string file = GetProjectFilepath();
             List<string> errors;
-            bool saved = ALLATIA.Util.JSON.WriteToFile(file, this, out errors);
-            return saved;
+            return ALLATIA.Util.JSON.WriteToFile(file, this, out errors);
         }
         public static bool Load()
         {
             string file = GetProjectFilepath();
             List<string> errors;
             // Replaces the shared Instance with the copy read from the file.
-            bool loaded = ALLATIA.Util.JSON.ReadFromFile<Project>(file, out Instance, out errors);
-            return loaded;
+            return ALLATIA.Util.JSON.ReadFromFile<Project>(file, out Instance, out errors);
         }
 
         /// <summary>

@@ -167,8 +167,7 @@ namespace AutoRouterPlacement
 
         public static string GetAutoPlacementForMultipointPath()
         {
-            string path = DataPath.GetProjectDirNoSlash() + "\\AutoPlacementForMultipoint.xml";
-            return path;
+            return DataPath.GetProjectDirNoSlash() + "\\AutoPlacementForMultipoint.xml";
         }
     }
 
@@ -184,8 +183,7 @@ namespace AutoRouterPlacement
             string meterPath = DataPath.Detoken(representative_meter_file);
             // Replaces the last 4 characters, for example "a.csv" becomes "abounds.bna". This
             // assumes a 4-character extension and throws on paths shorter than 4 characters.
-            string boundsBNA = meterPath.Remove(meterPath.Length - 4) + "bounds.bna";
-            return boundsBNA;
+            return meterPath.Remove(meterPath.Length - 4) + "bounds.bna";
         }
         public void setRepresentativeMeterPath(string value)
         {

@@ -19,8 +19,7 @@ namespace ALLATIA.Core.CPE
             m_XMLName = "Server";
             m_XMLWriteOrder = new string[] { "ServerCellID_" };
 
-            bool retVal = base.WriteXML(txNode);
-            return retVal;
+            return base.WriteXML(txNode);
         }
 
         private string m_ServerCellID = "";

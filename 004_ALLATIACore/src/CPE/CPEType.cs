@@ -93,8 +93,7 @@ namespace ALLATIA.Core.CPE
                 // With UseAntennaFile off the getter returns an empty string even when a filename
                 // is held.
                 if (!UseAntennaFile) return "";
-				string noRooted = GetAntennaFilename();
-				return noRooted;
+				return GetAntennaFilename();
 			}
 			set 
 			{
@@ -288,8 +287,7 @@ namespace ALLATIA.Core.CPE
 
 		public string GetAntennaFilename()
 		{
-            string filepath = ALLATIA.Util.PathTokenizer.UntokenizePath(_AntennaPatternFilename, false);
-            return filepath;
+            return ALLATIA.Util.PathTokenizer.UntokenizePath(_AntennaPatternFilename, false);
 		}
 
         public bool UseAntennaFile { get; set; }
@@ -304,9 +302,7 @@ namespace ALLATIA.Core.CPE
                 "TrafficAvgDownlinkRate", "TrafficAvgUplinkRate", "TrafficActivityPercent", 
                 "LinkTemplateId", "UseAntennaFile", "RequiredServiceCIN_Ratio", "EffNoiseBandwidth", "ReceiveFilterFileCode", "AdjacentChannelRejection","SimulcastCaptureRatioRange"};
 
-            bool success = base.WriteXML(cpeTypesNode);
-
-            return success;
+            return base.WriteXML(cpeTypesNode);
         }
 	}
 }

@@ -194,8 +194,7 @@ namespace ALLATIA.Core.CPE
         {
             // Quotes are removed because the text field is written wrapped in double quotes with
             // no escaping.
-            string r = t.Replace("\"", string.Empty);
-            return r;
+            return t.Replace("\"", string.Empty);
         }
 
         /// <summary>

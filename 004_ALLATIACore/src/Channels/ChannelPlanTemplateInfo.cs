@@ -82,8 +82,7 @@ namespace ALLATIA.Core.Channels
                 // While XML is read or written the tokenized path is kept as is; otherwise paths
                 // are untokenized on read and tokenized on write.
                 if (ReadingXML || WritingXML) return _ChannelPlanTemplateFilename;
-                string txt = ALLATIA.Util.PathTokenizer.UntokenizePath(_ChannelPlanTemplateFilename, false);
-                return txt;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_ChannelPlanTemplateFilename, false);
             }
             set
             {

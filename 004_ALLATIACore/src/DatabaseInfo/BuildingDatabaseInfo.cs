@@ -50,8 +50,7 @@ namespace ALLATIA.Core.DatabaseInfo
                 // expanded twice on load.
                 if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
                     return _BuildingFloorplanDatabasePath;
-                string expanded = ALLATIA.Util.PathTokenizer.UntokenizePath(_BuildingFloorplanDatabasePath, false);
-                return expanded;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_BuildingFloorplanDatabasePath, false);
             }
             set
             {
@@ -71,8 +70,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
                     return _WallMaterialTypeDataFilename;
-                string expanded = ALLATIA.Util.PathTokenizer.UntokenizePath(_WallMaterialTypeDataFilename, false);
-                return expanded;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_WallMaterialTypeDataFilename, false);
             }
             set
             {
@@ -98,8 +96,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
                     return _BuildingAttributeFilename;
-                string expanded = ALLATIA.Util.PathTokenizer.UntokenizePath(_BuildingAttributeFilename, false);
-                return expanded;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_BuildingAttributeFilename, false);
             }
             set
             {
@@ -126,8 +123,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
                     return _BuildingDasDatabasePath;
-                string expanded = ALLATIA.Util.PathTokenizer.UntokenizePath(_BuildingDasDatabasePath, false);
-                return expanded;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_BuildingDasDatabasePath, false);
             }
             set
             {
@@ -219,8 +215,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
                     return _AttenuationFile;
-                string expanded = ALLATIA.Util.PathTokenizer.UntokenizePath(_AttenuationFile, false);
-                return expanded;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_AttenuationFile, false);
             }
             set
             {
@@ -240,8 +235,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
                     return _BnaClutterRegion;
-                string expanded = ALLATIA.Util.PathTokenizer.UntokenizePath(_BnaClutterRegion, false);
-                return expanded;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_BnaClutterRegion, false);
             }
             set
             {
@@ -261,8 +255,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
                     return _BnaNewClutterDatafile;
-                string expanded = ALLATIA.Util.PathTokenizer.UntokenizePath(_BnaNewClutterDatafile, false);
-                return expanded;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_BnaNewClutterDatafile, false);
             }
             set
             {
@@ -376,8 +369,7 @@ namespace ALLATIA.Core.DatabaseInfo
                 {
                     if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
                         return _Path;
-                    string expanded = ALLATIA.Util.PathTokenizer.UntokenizePath(_Path, false);
-                    return expanded;
+                    return ALLATIA.Util.PathTokenizer.UntokenizePath(_Path, false);
                 }
                 set
                 {

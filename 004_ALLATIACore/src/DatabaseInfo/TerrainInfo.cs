@@ -67,8 +67,7 @@ namespace ALLATIA.Core.DatabaseInfo
 				{
 					if ( ReadingXML || WritingXML )
 						return _Path;
-					string ret = ALLATIA.Util.PathTokenizer.UntokenizePath(_Path);
-					return ret;
+					return ALLATIA.Util.PathTokenizer.UntokenizePath(_Path);
 				}
 			}
 			public bool Active 

@@ -33,8 +33,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if ( ReadingXML || WritingXML )
                     return _TowerPolesDatabasePath;
-                string ret = PathTokenizer.UntokenizePath(_TowerPolesDatabasePath);
-                return ret;
+                return PathTokenizer.UntokenizePath(_TowerPolesDatabasePath);
             }
         }
 
@@ -53,8 +52,7 @@ namespace ALLATIA.Core.DatabaseInfo
 			{
 				if ( ReadingXML || WritingXML )
 					return _StreetDir; 
-				string ret = PathTokenizer.UntokenizePath(_StreetDir);
-				return ret;
+				return PathTokenizer.UntokenizePath(_StreetDir);
 			}
 		}
 
@@ -74,8 +72,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if ( ReadingXML || WritingXML )
                     return _BoundingFile;
-                string ret = PathTokenizer.UntokenizePath(_BoundingFile);
-                return ret;
+                return PathTokenizer.UntokenizePath(_BoundingFile);
             }
         }
 

@@ -79,8 +79,7 @@ namespace ALLATIA.Core.DatabaseInfo
 			{ 
 				if (ReadingXML || WritingXML)
 					return _Path;
-				string ret = PathTokenizer.UntokenizePath(_Path);
-				return ret;
+				return PathTokenizer.UntokenizePath(_Path);
 			}
 		}
 
@@ -100,8 +99,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if (ReadingXML || WritingXML)
                     return _RegionBnaFile;
-                string ret = PathTokenizer.UntokenizePath(_RegionBnaFile);
-                return ret;
+                return PathTokenizer.UntokenizePath(_RegionBnaFile);
             }
         }
 
@@ -121,8 +119,7 @@ namespace ALLATIA.Core.DatabaseInfo
             {
                 if (ReadingXML || WritingXML)
                     return _ServiceBnaFile;
-                string ret = PathTokenizer.UntokenizePath(_ServiceBnaFile);
-                return ret;
+                return PathTokenizer.UntokenizePath(_ServiceBnaFile);
             }
         }
         
@@ -142,8 +139,7 @@ namespace ALLATIA.Core.DatabaseInfo
 			{ 
 				if (ReadingXML || WritingXML)
 					return _TrfDatafile;
-				string ret = PathTokenizer.UntokenizePath(_TrfDatafile);
-				return ret;
+				return PathTokenizer.UntokenizePath(_TrfDatafile);
 			}
 		}
 

@@ -96,8 +96,7 @@ namespace ALLATIA.Core.Flattened
                 {
                     // In imperial mode the stored kilometre value is shown in miles, rounded to
                     // two places; for example 10 km is shown as 6.21.
-                    double rd = System.Math.Round((_resultData.DistanceToServer * 0.621371192237334), 2);
-                    return rd;
+                    return System.Math.Round((_resultData.DistanceToServer * 0.621371192237334), 2);
                 }
             }
             set

@@ -159,9 +159,7 @@ namespace ALLATIA.Core.Flattened
 		{
 			try
 			{
-				bool success = m_TxStudyInfo.Copy(baseNode);
-				
-				return success;
+				return m_TxStudyInfo.Copy(baseNode);
 			}
 			catch (Exception e)
 			{

@@ -38,8 +38,7 @@ namespace ALLATIA.Core.Link
         public bool ShowTitleOnChart { get { return _ShowTitleOnChart; } set { _ShowTitleOnChart = value; ObjectState = ObjectStateType.Updated; } }
         public override bool ReadXML(XmlNode node)
         {
-            bool rc = base.ReadXML(node);
-            return rc;
+            return base.ReadXML(node);
         }
         public override bool WriteXML(XmlNode linkLabelsNode)
         {
@@ -62,8 +61,7 @@ namespace ALLATIA.Core.Link
             };
             m_XMLWriteOrder = m_Order;
 
-            bool rc = base.WriteXML(linkLabelsNode);
-            return rc;
+            return base.WriteXML(linkLabelsNode);
         }
     }
 }

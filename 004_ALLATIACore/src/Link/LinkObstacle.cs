@@ -97,8 +97,7 @@ namespace ALLATIA.Core.Link
 
         public override bool ReadXML(XmlNode node)
         {
-			bool bRetVal = base.ReadXML(node);
-            return bRetVal;
+			return base.ReadXML(node);
         }
 
         public override bool WriteXML(XmlNode obstacleNode)
@@ -111,8 +110,7 @@ namespace ALLATIA.Core.Link
                                                      };
             m_XMLWriteOrder = OrderedElements;
 
-			bool bRetVal = base.WriteXML(obstacleNode);
-            return bRetVal;
+			return base.WriteXML(obstacleNode);
         }
     }
 

@@ -277,8 +277,7 @@ namespace ALLATIA.Core.Link
             };
             m_XMLWriteOrder = m_Order;
 
-            bool rc = base.WriteXML(linkRelsNode);
-            return rc;
+            return base.WriteXML(linkRelsNode);
         }
     }
 }

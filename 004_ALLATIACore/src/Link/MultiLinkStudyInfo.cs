@@ -313,9 +313,7 @@ namespace ALLATIA.Core.Link
         /// </summary>
         public override bool ReadXML(XmlNode node)
         {
-            bool bRetVal = base.ReadXML(node);
-
-            return bRetVal;
+            return base.ReadXML(node);
         }
 
         /// <summary>

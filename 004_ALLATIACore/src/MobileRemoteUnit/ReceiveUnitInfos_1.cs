@@ -23,8 +23,7 @@ namespace ALLATIA.Core.MobileRemoteUnit
                 // During XML reading or writing the stored tokenized path passes through
                 // unchanged, so files keep the token form rather than a machine-specific path.
                 if (ReadingXML || WritingXML) return _CoPolarizedAntennaPatternFile;
-                string path = ALLATIA.Util.PathTokenizer.UntokenizePath(_CoPolarizedAntennaPatternFile, false);
-                return path;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_CoPolarizedAntennaPatternFile, false);
             }
             set
             {
@@ -342,8 +341,7 @@ namespace ALLATIA.Core.MobileRemoteUnit
             double Fn = 10 * Math.Log10(Math.Pow(10.0, MakeSafeNoise(_SystemNoiseFigure) / 10.0) - kT);
             // With the default bandwidth of 0.05 and a 6 dB figure at standard temperature: -13.01
             // - 113.975 + 6 ≈ -120.99.
-            double NoiseLev = 10 * Math.Log10(_EffNoiseBandwidth) - 113.975 + Fn;
-            return NoiseLev;
+            return 10 * Math.Log10(_EffNoiseBandwidth) - 113.975 + Fn;
         }
 
         private const double MIN_NOISE = 0.1;
@@ -367,8 +365,7 @@ namespace ALLATIA.Core.MobileRemoteUnit
         public override bool ReadXML(XmlNode xmlNode)
         {
             if (xmlNode == null || xmlNode.Name != "ReceiveUnit") return false;
-            bool rc = base.ReadXML(xmlNode);
-            return rc;
+            return base.ReadXML(xmlNode);
         }
 
         /// <summary>
@@ -412,9 +409,7 @@ namespace ALLATIA.Core.MobileRemoteUnit
             };
             m_XMLWriteOrder = order;
 
-            bool rc = base.WriteXML(theNode);
-            
-            return rc;
+            return base.WriteXML(theNode);
         }
 
         #endregion ReadWrite XML Settings

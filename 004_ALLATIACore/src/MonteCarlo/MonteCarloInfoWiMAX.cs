@@ -164,14 +164,12 @@ namespace ALLATIA.Core.MonteCarlo
         /// </summary>
         public new bool ReadXML(System.Xml.XmlNode node)
         {
-            bool result = base.ReadXML(node);
-            return result;
+            return base.ReadXML(node);
         }
 
         public new bool UpdateXML(System.Xml.XmlNode node)
         {
-            bool result = base.UpdateXML(node);
-            return result;
+            return base.UpdateXML(node);
         }
 
         /// <summary>

@@ -145,8 +145,7 @@ namespace ALLATIA.Core.Printing
 	};
             m_XMLWriteOrder = order;
 
-            bool bPass = base.WriteXML(txNode);
-            return bPass;
+            return base.WriteXML(txNode);
         }
     }
 }

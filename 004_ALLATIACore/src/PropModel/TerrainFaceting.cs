@@ -64,8 +64,7 @@ namespace ALLATIA.Core.PropModel
             m_XMLWriteOrder = new string[] { "MaxNumTriangles",
                                                       "MinGridSpacing",
                                                       "BorderWidth" };
-            bool success = base.WriteXML(theNode);
-            return success;
+            return base.WriteXML(theNode);
         }
     }
 }

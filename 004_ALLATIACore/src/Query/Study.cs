@@ -109,8 +109,7 @@ namespace ALLATIA.Core.Query
             // The raw file has to be read before the statistics, because reading fills the data
             // points and the grid spacing that the statistics depend on.
             PrepareData();
-            StudyResult studyResult = CalculateStats(thresholds, true);
-            return studyResult;
+            return CalculateStats(thresholds, true);
         }
 
         public abstract void ReadRawData(string filename);
@@ -149,11 +148,9 @@ namespace ALLATIA.Core.Query
 
             allatia.areaStudy.AreaStudyDef asd = GetAreaStudyDef();
 
-            List<string> lines = new List<string>() {
+            return new List<string>() {
                 "'" + asd.Label + "'"
             };
-
-            return lines;
         }
 
         /// <summary>

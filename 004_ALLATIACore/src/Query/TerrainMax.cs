@@ -148,9 +148,7 @@ namespace ALLATIA.Core.Query
             
             }
             // now limit the sites for diversity
-            List<LatLngHeightPt> red = getReducedListWithSortingHeights(foundC, maxNumberNeeded, minSeperationKM);
-
-            return red;
+            return getReducedListWithSortingHeights(foundC, maxNumberNeeded, minSeperationKM);
         }
 
         private static List<LatLngHeightPt> getReducedListWithSortingHeights(List<TerrainHeightsPt> pts,

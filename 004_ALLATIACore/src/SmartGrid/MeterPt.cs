@@ -114,11 +114,10 @@ namespace ALLATIA.Core.SmartGrid
         internal string WriteSimple()
         {
             var sep = ", ";
-            var output = "ID: " + meterID + sep
+            return "ID: " + meterID + sep
                 + string.Format("{0:0.#######}", longitude) + sep
                 + string.Format("{0:0.#######}", latitude) + sep
                 + "Meter Type: " + meterTypeID;
-            return output;
         }
 
         // External CSVReadable Implementation!
@@ -154,7 +153,7 @@ namespace ALLATIA.Core.SmartGrid
             var sep = ",";
             // The column order must match ReadCSVLine. Height is written with one decimal, so
             // reading the row back rounds it.
-            var output = meterIndex.ToString()
+            return meterIndex.ToString()
                 + sep + string.Format("{0:0.#######}", longitude)
                 + sep + string.Format("{0:0.#######}", latitude)
                 + sep + CSV.ToCsvString(meterID)
@@ -164,7 +163,6 @@ namespace ALLATIA.Core.SmartGrid
                 + sep + CSV.ToCsvString(userKey)
                 + sep + CSV.ToCsvString(meterLabel)
                 + sep + Antenna_height.ToString("###0.0");
-            return output;
         }
 
         internal static string Print2(double d) { return string.Format("{0:0.00}", d); }

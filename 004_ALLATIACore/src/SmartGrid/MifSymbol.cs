@@ -57,8 +57,7 @@ namespace ALLATIA.Core.SmartGrid
         /// </summary>
         public int getMIFColorAsInt()
         {
-            int val = ((colour.B) + 256 * ((colour.G) + 256 * (colour.R)));
-            return val;
+            return ((colour.B) + 256 * ((colour.G) + 256 * (colour.R)));
         }
     }
 }

@@ -94,8 +94,7 @@ namespace ALLATIA.Core.SmartGrid
         /// </summary>
         public static string getStyleFilename()
         {
-            string fn = "styledlg.xml";
-            return fn;
+            return "styledlg.xml";
         }
 
         /// <summary>

@@ -111,9 +111,7 @@ namespace ALLATIA.Core.Studies
 
             this.m_XMLWriteOrder = orderArray;
 
-            bool success = base.WriteXML(txNode);
-
-            return success;
+            return base.WriteXML(txNode);
         }
     }
 }

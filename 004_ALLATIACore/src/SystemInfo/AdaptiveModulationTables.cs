@@ -334,8 +334,7 @@ namespace ALLATIA.Core.SystemInfo
                 return null;
             }
 
-            OFDMInfoVector info = GetInfoVectorFromFile(filename);
-            return info;
+            return GetInfoVectorFromFile(filename);
         }
 
         /// <summary>

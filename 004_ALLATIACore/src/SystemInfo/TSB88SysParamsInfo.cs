@@ -44,8 +44,7 @@ namespace ALLATIA.Core.SystemInfo
                 }
                 else
                 {
-                    string temp = PathTokenizer.UntokenizePath(_Filename);
-                    return temp;
+                    return PathTokenizer.UntokenizePath(_Filename);
                 }
             }
             set
@@ -78,8 +77,7 @@ namespace ALLATIA.Core.SystemInfo
                 }
                 else
                 {
-                    string temp = PathTokenizer.UntokenizePath(_SimulcastFilename);
-                    return temp;
+                    return PathTokenizer.UntokenizePath(_SimulcastFilename);
                 }
             }
             set

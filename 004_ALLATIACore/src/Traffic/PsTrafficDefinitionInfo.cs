@@ -123,9 +123,7 @@ namespace ALLATIA.Core.Traffic
         /// <returns>Success of operation</returns>
         public override bool ReadXML(XmlNode node)
         {
-            bool ok = base.ReadXML(node);
-
-            return ok;
+            return base.ReadXML(node);
         }
 
         /// <summary>
@@ -134,9 +132,7 @@ namespace ALLATIA.Core.Traffic
         /// <returns>Success of operation</returns>
         public override bool UpdateXML(XmlNode node)
         {
-            bool ok = base.UpdateXML(node);
-
-            return ok;
+            return base.UpdateXML(node);
         }
 
         /// <summary>
@@ -150,8 +146,7 @@ namespace ALLATIA.Core.Traffic
             // the WiMAX and LTE subclasses.
             m_XMLWriteOrder = new string[] { "InUse", "ServiceName", "DownlinkDataRate", "UplinkDataRate", "ActivityPercent", "ServiceFlow" };
 
-            bool ok = base.WriteXML(node);
-            return ok;
+            return base.WriteXML(node);
         }
 
         #endregion

@@ -134,10 +134,7 @@ namespace ALLATIA.Core.Tx
                                     + (losses * N_MC - 1) / G_TTA
                                     + (N_BTS - 1) / (G_TTA * G_MC * losses_recip);
 
-            double noise = 10 * Math.Log10(intermediate);
-
-
-            return noise;
+            return 10 * Math.Log10(intermediate);
         }
 
         /// <summary>

@@ -33,8 +33,7 @@ namespace ALLATIA.Core.Tx
          String[] liste = { "CellId", "CellIdGroup" };
          m_XMLWriteOrder = liste;
 
-         bool rval = base.WriteXML(txNode);
-         return rval;
+         return base.WriteXML(txNode);
       }
    }
 }

@@ -22,8 +22,7 @@ namespace ALLATIA.Core.Tx
                 {
                     return m_DataFileName;
                 }
-                string str = ALLATIA.Util.PathTokenizer.UntokenizePath(m_DataFileName, false);
-                return str;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(m_DataFileName, false);
             }
             set
             {
@@ -125,8 +124,7 @@ namespace ALLATIA.Core.Tx
                 {
                     return _BoundaryFile;
                 }
-                string str = ALLATIA.Util.PathTokenizer.UntokenizePath(_BoundaryFile, false);
-                return str;
+                return ALLATIA.Util.PathTokenizer.UntokenizePath(_BoundaryFile, false);
             }
             set
             {

@@ -204,8 +204,7 @@ namespace ALLATIA.Core.Tx
             // A figure of 0.1 gives a factor of about 1.023. Subtracting 1 leaves a small positive
             // number, so the log stays finite.
             double NFg = 10*Math.Log10(Math.Pow(10, (MakeSafeNoise(m_SystemNoiseFigure)/10))-Tg);
-            double noiseLevel = 10*Math.Log10(m_EffNoiseBandwidth)+N1_OFFSET+NFg;
-            return noiseLevel;
+            return 10*Math.Log10(m_EffNoiseBandwidth)+N1_OFFSET+NFg;
         }
 
         // true, use Tgdefault(290K)

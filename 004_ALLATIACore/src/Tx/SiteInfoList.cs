@@ -27,8 +27,7 @@ namespace ALLATIA.Core.Tx
         public static string CreateSectorID(string prefix, UInt32 suffixNum)
         {
             string strSuffix = suffixNum.ToString("D" + BaseTxInfo.NO_OF_SUFFIX_CHARS);
-            string newSectorID = prefix + strSuffix;
-            return newSectorID;
+            return prefix + strSuffix;
         }
 
         #endregion
@@ -533,8 +532,7 @@ namespace ALLATIA.Core.Tx
                 writer.Close();
             }
 
-            string xml = txsListNode.InnerXml;
-            return xml;
+            return txsListNode.InnerXml;
         }
 
         #endregion

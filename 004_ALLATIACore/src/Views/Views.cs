@@ -209,8 +209,7 @@ namespace ALLATIA.Core.Views
         /// </summary>
         public override bool UpdateXML(XmlNode node)
         {
-            Boolean success = base.UpdateXML(node.FirstChild);
-            return success;
+            return base.UpdateXML(node.FirstChild);
         }
 
         /// <summary>

@@ -42,8 +42,7 @@ namespace ALLATIA.Core.FileIO.Export
             {
                 // The text values are written in quotes without escaping, so a quote inside a
                 // serial number or server would break the row.
-                string result = "\"" + serialNumber + "\",\"" + assignedServer + "\"," + this.result.ToString();
-                return result;
+                return "\"" + serialNumber + "\",\"" + assignedServer + "\"," + this.result.ToString();
             }
         }
 

@@ -38,8 +38,7 @@ namespace ALLATIA.Core.FileIO.Export
             {
                 // The text values are written in quotes without escaping, so a quote inside a name
                 // or ID would break the row.
-                string result = "\"" + name + "\",\"" + id + "\"," + frequency.ToString(System.Globalization.CultureInfo.InvariantCulture);
-                return result;
+                return "\"" + name + "\",\"" + id + "\"," + frequency.ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
         }
 

@@ -311,10 +311,9 @@ namespace ALLATIA.Core.FileIO.Export
             double poleRotationAngle = 0.0;
             // 0.9996 is the standard UTM central-meridian scale factor.
             double kfac = 0.9996;
-            TransverseMercator TMp = new TransverseMercator(riso, rpol, kfac,
+            return new TransverseMercator(riso, rpol, kfac,
                 allatia.math.AngleUnitType.angleInDegrees, originLngAng, originLatAng,
                 latAng, poleRotationAngle);
-            return TMp;
         }
 
         public static allatia.geoMap.Projection getSinusoidalProjection(double originLngAng, double originLatAng)
@@ -322,9 +321,8 @@ namespace ALLATIA.Core.FileIO.Export
             double r = 6377830.272;
             double lat0 = 0.0;
             double swingRotAngle = 0.0;
-            Sinusoidal sinusoidalProjection = new Sinusoidal(r, allatia.math.AngleUnitType.angleInDegrees,
+            return new Sinusoidal(r, allatia.math.AngleUnitType.angleInDegrees,
                 originLngAng, lat0, swingRotAngle);
-            return sinusoidalProjection;
         }
 
         #endregion

@@ -290,9 +290,8 @@ namespace ALLATIA.Core.FileIO.Export
         /// </summary>
         public virtual string ToCSV()
         {
-            string csv = lngD.ToString(CultureInfo.InvariantCulture) + ", " + latD.ToString(CultureInfo.InvariantCulture) + ", " + elevation.ToString(CultureInfo.InvariantCulture) + ", " + distance.ToString(CultureInfo.InvariantCulture)
+            return lngD.ToString(CultureInfo.InvariantCulture) + ", " + latD.ToString(CultureInfo.InvariantCulture) + ", " + elevation.ToString(CultureInfo.InvariantCulture) + ", " + distance.ToString(CultureInfo.InvariantCulture)
             + ", " + serv1 + ", " + res1.ToString(CultureInfo.InvariantCulture) + ", " + serv2 + ", " + res2.ToString(CultureInfo.InvariantCulture) + ", " + serv3 + ", " + res3.ToString(CultureInfo.InvariantCulture);
-            return csv;
         }
 
         /// <summary>
@@ -300,8 +299,7 @@ namespace ALLATIA.Core.FileIO.Export
         /// </summary>
         public virtual string ToMIF()
         {
-            string fieldVals = "\"\"," + res1.ToString(System.Globalization.CultureInfo.InvariantCulture);
-            return fieldVals;
+            return "\"\"," + res1.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 
@@ -344,19 +342,17 @@ namespace ALLATIA.Core.FileIO.Export
         /// </summary>
         public override string ToCSV()
         {
-            string csv = serialNumber + ", " + lngD.ToString(CultureInfo.InvariantCulture) + ", " + latD.ToString(CultureInfo.InvariantCulture) + ", " + elevation.ToString(CultureInfo.InvariantCulture) + ", " + distance.ToString(CultureInfo.InvariantCulture)
+            return serialNumber + ", " + lngD.ToString(CultureInfo.InvariantCulture) + ", " + latD.ToString(CultureInfo.InvariantCulture) + ", " + elevation.ToString(CultureInfo.InvariantCulture) + ", " + distance.ToString(CultureInfo.InvariantCulture)
                     + ", " + serv1 + ", " + res1.ToString(CultureInfo.InvariantCulture) + ", " + serv2 + ", " + res2.ToString(CultureInfo.InvariantCulture) + ", " + serv3 + ", " + res3.ToString(CultureInfo.InvariantCulture)
                     + ", " + fresnel1.ToString(CultureInfo.InvariantCulture) + ", " + fresnel2.ToString(CultureInfo.InvariantCulture) + ", " + fresnel3.ToString(CultureInfo.InvariantCulture)
                     + ", " + azAngle1.ToString(CultureInfo.InvariantCulture) + ", " + azAngle2.ToString(CultureInfo.InvariantCulture) + ", " + azAngle3.ToString(CultureInfo.InvariantCulture)
                     + ", " + elAngle1.ToString(CultureInfo.InvariantCulture) + ", " + elAngle2.ToString(CultureInfo.InvariantCulture) + ", " + elAngle3.ToString(CultureInfo.InvariantCulture);
-            return csv;
         }
         public override string ToMIF()
         {
             // Matches the SerialNumber character column, which is quoted, followed by the Result
             // column.
-            string fieldVals = "\"" + serialNumber + "\"," + res1.ToString(System.Globalization.CultureInfo.InvariantCulture);
-            return fieldVals;
+            return "\"" + serialNumber + "\"," + res1.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
     }

@@ -89,7 +89,7 @@ namespace ALLATIA.Core.FileIO.Rays
 
         public XElement WriteXML()
         {
-            XElement newElem = new XElement("ImpulsePoint",
+            return new XElement("ImpulsePoint",
                     new XElement("DelayTime", _DelayTime),
                     new XElement("ArrivalAzimuthAngle", _ArrivalAzimuthAngle),
                     new XElement("ArrivalElevationAngle", _ArrivalElevationAngle),
@@ -100,8 +100,6 @@ namespace ALLATIA.Core.FileIO.Rays
                     new XElement("HorzDBmW_m2", _HorzDBmW_m2),
                     new XElement("VertDBmW_m2", _VertDBmW_m2)
                 );
-
-            return newElem;
         }
 
         #region utility

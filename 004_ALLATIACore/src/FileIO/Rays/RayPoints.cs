@@ -889,12 +889,11 @@ namespace ALLATIA.Core.FileIO.Rays
 
         public System.Xml.Linq.XElement WriteXML()
         {
-            System.Xml.Linq.XElement rootElem = new System.Xml.Linq.XElement("RayPoint",
+            return new System.Xml.Linq.XElement("RayPoint",
                 new System.Xml.Linq.XElement("X", _X),
                 new System.Xml.Linq.XElement("Y", _Y),
                 new System.Xml.Linq.XElement("Z", _Z)
             );
-            return rootElem;
         }
     }
 
@@ -953,11 +952,10 @@ namespace ALLATIA.Core.FileIO.Rays
             System.Xml.Linq.XElement rayPathElem = new System.Xml.Linq.XElement("RayPathList",
                 from rayPath in _RayPathList select rayPath.WriteXML());
             rayPathElem.SetAttributeValue("count", _RayPathList.Count);
-            System.Xml.Linq.XElement rootElem = new System.Xml.Linq.XElement("SitePath",
+            return new System.Xml.Linq.XElement("SitePath",
                 _SiteInfo.WriteXML(),
                 _ReferenceCoordinates.WriteXML(),
                 rayPathElem);
-            return rootElem;
         }
     }
 
@@ -1004,10 +1002,9 @@ namespace ALLATIA.Core.FileIO.Rays
             System.Xml.Linq.XElement rayListElem = new System.Xml.Linq.XElement("RayList",
                 from rayPoint in _RayList select rayPoint.WriteXML());
             rayListElem.SetAttributeValue("count", _RayList.Count);
-            System.Xml.Linq.XElement rootElem = new System.Xml.Linq.XElement("RayPath",
+            return new System.Xml.Linq.XElement("RayPath",
                 _impulsePoint.WriteXML(),
                 rayListElem);
-            return rootElem;
         }
     }
 }

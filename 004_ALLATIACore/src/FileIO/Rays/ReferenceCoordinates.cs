@@ -34,12 +34,10 @@ namespace ALLATIA.Core.FileIO.Rays
 
         public XElement WriteXML()
         {
-            XElement newElem = new XElement("ReferenceCoordinates",
+            return new XElement("ReferenceCoordinates",
                 new XElement("Latitude", _Latitude),
                 new XElement("Longitude", _Longitude)
                 );
-            
-            return newElem;
         }
     }
 }

@@ -143,7 +143,7 @@ namespace ALLATIA.Core.FileIO.Rays
         /// </summary>
         public XElement WriteXML()
         {
-            XElement newElem = new XElement("SiteInfo",
+            return new XElement("SiteInfo",
                 new XElement("SiteId", _SiteId),
                 new XElement("TxLat", _TxLat),
                 new XElement("TxLng", _TxLng),
@@ -156,8 +156,6 @@ namespace ALLATIA.Core.FileIO.Rays
                 new XElement("TxERPdBW", _TxERPdBW),
                 new XElement("UseHorzPower", _UseHorzPower)
                 );
-
-            return newElem;
         }
     }//Siteinfo
 

@@ -98,9 +98,7 @@ namespace ALLATIA.Core.Link.Group
                 "LimitDistanceMax"
             };
 
-            bool bWriteXML = base.WriteXML(linkGroupsNode);
-
-            return bWriteXML;
+            return base.WriteXML(linkGroupsNode);
         }
 
     }

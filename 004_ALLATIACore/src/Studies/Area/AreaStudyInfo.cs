@@ -576,8 +576,7 @@ namespace ALLATIA.Core.Studies
 		public override bool UpdateXML(XmlNode node)
 		{
 			// Only the first child of the given node is passed to the base update.
-			bool b = base.UpdateXML(node.FirstChild);
-			return b;
+			return base.UpdateXML(node.FirstChild);
 		}
 
 		public override bool WriteXML(XmlNode node)
@@ -687,8 +686,7 @@ namespace ALLATIA.Core.Studies.Count
 				if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
 					return _PolygonFilename;
 
-				string path = Util.PathTokenizer.UntokenizePath(_PolygonFilename, false);
-				return path;
+				return Util.PathTokenizer.UntokenizePath(_PolygonFilename, false);
 			}
 
 			set
@@ -715,8 +713,7 @@ namespace ALLATIA.Core.Studies.Count
 				if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
 					return _FilterFilename;
 
-				string path = Util.PathTokenizer.UntokenizePath(_FilterFilename, false);
-				return path;
+				return Util.PathTokenizer.UntokenizePath(_FilterFilename, false);
 			}
 
 			set
@@ -750,8 +747,7 @@ namespace ALLATIA.Core.Studies.Count
 				if (ALLATIABaseObject.ReadingXML || ALLATIABaseObject.WritingXML)
 					return _DetailedFilename;
 
-				string path = Util.PathTokenizer.UntokenizePath(_DetailedFilename, false);
-				return path;
+				return Util.PathTokenizer.UntokenizePath(_DetailedFilename, false);
 			}
 
 			set

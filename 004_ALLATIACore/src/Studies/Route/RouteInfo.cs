@@ -18,8 +18,7 @@ namespace ALLATIA.Core.Studies.Route
                 // else, callers see the untokenized path.
                 if (ReadingXML || WritingXML)
                     return _StudyRouteFilename;
-                string s = PathTokenizer.UntokenizePath(_StudyRouteFilename, false);
-                return s;
+                return PathTokenizer.UntokenizePath(_StudyRouteFilename, false);
             }
             set 
             {
@@ -132,8 +131,7 @@ namespace ALLATIA.Core.Studies.Route
             // This array fixes the order of the elements in the saved XML.
             string[] strings = {"StudyRouteFilename", "RoutePointSpacing", "InterpolatePointsAlongRoute", "UseRemote", "UseStudyLimit" };
             m_XMLWriteOrder = strings;
-            bool retStatus = base.WriteXML(theNode);
-            return retStatus;
+            return base.WriteXML(theNode);
         }
     }
 }

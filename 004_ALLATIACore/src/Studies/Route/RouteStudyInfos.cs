@@ -72,8 +72,7 @@ namespace ALLATIA.Core.Studies.Route
         public override bool UpdateXML(XmlNode node)
         {
             // Only the first child is passed on; a node without children gives null.
-            bool ok = base.UpdateXML(node.FirstChild);
-            return ok;
+            return base.UpdateXML(node.FirstChild);
         }
 
         /// <summary>

@@ -117,9 +117,7 @@ namespace ALLATIA.Core.SystemInfo._1G2G3G
             if (node == null || node.Name != "OtherSystemParameters")
                 return false;
             
-            bool success = base.ReadXML(node);
-
-            return success;
+            return base.ReadXML(node);
         }
 
         public override bool WriteXML(XmlNode node)
@@ -140,9 +138,7 @@ namespace ALLATIA.Core.SystemInfo._1G2G3G
             
             this.m_XMLWriteOrder = orderArray;
             
-            bool success = base.WriteXML(node);
-
-            return success;
+            return base.WriteXML(node);
         }
     }
 }

@@ -571,11 +571,9 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             double falseNorthing = 0.0;
             double falseEasting = 0.0;
             double scaling = 0.9996;
-            TransverseMercator tm = new TransverseMercator(
+            return new TransverseMercator(
                 maj, smi, scaling, allatia.math.AngleUnitType.Deg, originLngAng, originLatAng,
                 falseNorthing, falseEasting);
-
-            return tm;
         }
 
         /// <summary>
@@ -591,9 +589,8 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             const double aRadius = 6.377830272E+6; // From coordconv, this is in meters
             const double falseNorthing = 0.0;
             const double falseEasting = 0.0;
-            Sinusoidal tm = new Sinusoidal(
+            return new Sinusoidal(
                 aRadius, allatia.math.AngleUnitType.Deg, originLngAng, falseNorthing, falseEasting);
-            return tm;
         }
 
         #endregion

@@ -62,8 +62,7 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
                     sb.AppendLine(v.ToString());
                 }
 
-                var result = CRC_32.getCRCforString(sb.ToString());
-                return result;
+                return CRC_32.getCRCforString(sb.ToString());
             }
         }
     }

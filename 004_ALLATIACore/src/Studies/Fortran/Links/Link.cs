@@ -417,8 +417,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
                 rxAz = rx.RXLinkAntennaInfo.RotateAntenna ? rx.RXLinkAntennaInfo.BeamTiltAz : rxOrient;
             }
 
-            var linkAntennaAzTiltOrient = new LinkAntennaAzTiltOrient(txAz, txTilt, txOrient, rxAz, rxTilt, rxOrient);
-            return linkAntennaAzTiltOrient;
+            return new LinkAntennaAzTiltOrient(txAz, txTilt, txOrient, rxAz, rxTilt, rxOrient);
         }
 
         /// <summary>
@@ -709,9 +708,7 @@ namespace ALLATIA.Core.Studies.Fortran.Links
             var forwardRxId = focusLink.IsForwardFocused() ? focusLink.Second.ID : focusLink.First.ID;
             linkName = forwardTxId + "-" + forwardRxId + extensionStr;
 
-            string fileNameDetermined = DataPath.PrependProjectDir("trn\\" + linkName);
-
-            return fileNameDetermined;
+            return DataPath.PrependProjectDir("trn\\" + linkName);
         }
     } // end class link
 

@@ -56,14 +56,13 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         /// </summary>
         public List<uint> getCRCListforTerrain(EllipseManager em, int maxTriangleNo, double minCellmeter, double extraBoundaryKM)
         {
-            List<uint> res = new List<uint>(){
+            return new List<uint>(){
                 ALLATIA.Util.CRC_32.getCRCforString(em.toCRCString()),
                 (uint)maxTriangleNo.GetHashCode(),
                 (uint)minCellmeter.GetHashCode(),
                 (uint)extraBoundaryKM.GetHashCode(),
                 ALLATIA.Util.CRC_32.getCRCforString(em.TheProjection.Json)
             };
-            return res;
         }
 
         public string GetCRCStringForTerrainCreate(EllipseManager em, int maxTriangleNo, double minCellmeter, double extraBoundaryKM)

@@ -391,13 +391,12 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         /// </summary>
         public List<uint> getCRCListforTerrain(Projection theProjection, LatLngBounds runBounds, int maxTriangleNo, double minCellmeter)
         {
-            List<uint> res = new List<uint>(){
+            return new List<uint>(){
                 (uint)maxTriangleNo.GetHashCode(),
                 (uint)minCellmeter.GetHashCode(),
                 ALLATIA.Util.CRC_32.getCRCforString(theProjection.Json),
                 ALLATIA.Util.CRC_32.getCRCforString(runBounds.ToString())
             };
-            return res;
         }
 
         public string GetCRCStringForTerrainCreate(Projection theProjection, LatLngBounds runBounds, int maxTriangleNo, double minCellmeter)
@@ -729,8 +728,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         internal string getSpecialRemcomCopyName(string sector, string named, bool isVert, int ptid)
         {
             string suffix = isVert ? ".V" : ".H";
-            string retVal = GetDirectoryForStudyType() + "\\" + sector + "." + ptid + "." + named + suffix + ".p2m";
-            return retVal;
+            return GetDirectoryForStudyType() + "\\" + sector + "." + ptid + "." + named + suffix + ".p2m";
         }
 
         internal string getRemcomCopyName(string sector, string named, bool isVert)

@@ -798,8 +798,7 @@ namespace ALLATIA.Core.Studies.Fortran.RayTracing
         }
         public override string ToString()
         {
-            string res = "d=" + dxx_route.ToString("f3") + " lat=" + latitude.ToString("f3") + " lng=" + longitude.ToString("f3");
-            return res;
+            return "d=" + dxx_route.ToString("f3") + " lat=" + latitude.ToString("f3") + " lng=" + longitude.ToString("f3");
         }
     }
 }
