@@ -76,11 +76,9 @@ namespace ALLATIA.Core.Query
             FullMxxDataGrid gridDataOwner = null;
 
             //read the signal data
-            FullMxxDataGrid temp1 = hdr.getFullMxxDataGrid(DataRank.DR_SUPER_AUG_ORIG_ALL_SAT, DataType.MXX_TERR, OrderOfRows.LAT_ZERO_INDEX_FIRST);
-            gridDataSignal = temp1;
+            gridDataSignal = hdr.getFullMxxDataGrid(DataRank.DR_SUPER_AUG_ORIG_ALL_SAT, DataType.MXX_TERR, OrderOfRows.LAT_ZERO_INDEX_FIRST);
             //read the server id data
-            FullMxxDataGrid temp2 = hdr.getFullMxxDataGrid(DataRank.DR_SUPER_AUG_ORIG_ALL_SAT, DataType.MXX_OWNER, OrderOfRows.LAT_ZERO_INDEX_FIRST);
-            gridDataOwner = temp2;
+            gridDataOwner = hdr.getFullMxxDataGrid(DataRank.DR_SUPER_AUG_ORIG_ALL_SAT, DataType.MXX_OWNER, OrderOfRows.LAT_ZERO_INDEX_FIRST);
 
             // Transmitters
             _Transmitters = hdr.Transmitters;
@@ -628,8 +626,7 @@ namespace ALLATIA.Core.Query
                         writeString = "";
                         for (int i = 0; i < temp2.Length; i++)
                         {
-                            string temp3 = temp2[i];
-                            writeString += temp3;
+                            writeString += temp2[i];
                             if (i < temp2.Length - 1)
                             {
                                 writeString += ":";
@@ -661,8 +658,7 @@ namespace ALLATIA.Core.Query
                             writeString = "";
                             for (int i = 0; i < temp2.Length; i++)
                             {
-                                string temp3 = temp2[i];
-                                writeString += temp3;
+                                writeString += temp2[i];
                                 if (i < temp2.Length - 1)
                                 {
                                     writeString += ":";
@@ -691,8 +687,7 @@ namespace ALLATIA.Core.Query
                         writeString = "";
                         for (int i = 0; i < temp2.Length; i++)
                         {
-                            string temp3 = temp2[i];
-                            writeString += temp3;
+                            writeString += temp2[i];
                             if (i < temp2.Length - 1)
                             {
                                 writeString += ":";
@@ -718,8 +713,7 @@ namespace ALLATIA.Core.Query
                         writeString = "";
                         for (int i = 0; i < temp2.Length; i++)
                         {
-                            string temp3 = temp2[i];
-                            writeString += temp3;
+                            writeString += temp2[i];
                             if (i < temp2.Length - 1)
                             {
                                 writeString += ":";

@@ -229,7 +229,6 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
                 hd.Add(begin_structure_group());
             }
 
-            List<double> xxx = new List<double>();
 
 
             for (int istructure = 0; istructure < mcs.Count; istructure++)
