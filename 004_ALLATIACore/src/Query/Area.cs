@@ -622,12 +622,12 @@ namespace ALLATIA.Core.Query
                 {
                     if (count == 1)
                     {
-                        string[] temp2 = writeString.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] fields = writeString.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
                         writeString = "";
-                        for (int i = 0; i < temp2.Length; i++)
+                        for (int i = 0; i < fields.Length; i++)
                         {
-                            writeString += temp2[i];
-                            if (i < temp2.Length - 1)
+                            writeString += fields[i];
+                            if (i < fields.Length - 1)
                             {
                                 writeString += ":";
                             }
@@ -654,12 +654,12 @@ namespace ALLATIA.Core.Query
                     {
                         if (count == 1)
                         {
-                            string[] temp2 = writeString.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
+                            string[] fields = writeString.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
                             writeString = "";
-                            for (int i = 0; i < temp2.Length; i++)
+                            for (int i = 0; i < fields.Length; i++)
                             {
-                                writeString += temp2[i];
-                                if (i < temp2.Length - 1)
+                                writeString += fields[i];
+                                if (i < fields.Length - 1)
                                 {
                                     writeString += ":";
                                 }
@@ -683,12 +683,12 @@ namespace ALLATIA.Core.Query
                     // separator lines.
                     if (count == 1)
                     {
-                        string[] temp2 = writeString.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] fields = writeString.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
                         writeString = "";
-                        for (int i = 0; i < temp2.Length; i++)
+                        for (int i = 0; i < fields.Length; i++)
                         {
-                            writeString += temp2[i];
-                            if (i < temp2.Length - 1)
+                            writeString += fields[i];
+                            if (i < fields.Length - 1)
                             {
                                 writeString += ":";
                             }
@@ -709,12 +709,12 @@ namespace ALLATIA.Core.Query
                     writeString = writeString.Trim();
                     if (count == 1)
                     {
-                        string[] temp2 = writeString.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
+                        string[] fields = writeString.Split(new string[] { "  " }, StringSplitOptions.RemoveEmptyEntries);
                         writeString = "";
-                        for (int i = 0; i < temp2.Length; i++)
+                        for (int i = 0; i < fields.Length; i++)
                         {
-                            writeString += temp2[i];
-                            if (i < temp2.Length - 1)
+                            writeString += fields[i];
+                            if (i < fields.Length - 1)
                             {
                                 writeString += ":";
                             }
