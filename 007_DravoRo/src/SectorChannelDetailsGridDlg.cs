@@ -865,7 +865,7 @@ namespace DravoRo
                 // only show more columns if we have added some (lazy approach)
                 if (containsComboBoxCellWithNoEntries == true)
                 {
-                    // Issue 12812: The max value for numeric column count for IncludeChannel and ExcludeChannel is limited.
+                    // The max value for numeric column count for IncludeChannel and ExcludeChannel is limited.
                     int numIncludeColumns = includeColEnd - includeColStart + 1;
                     if (numIncludeColToDisplay < numIncludeColumns)
                     {
@@ -1703,7 +1703,7 @@ namespace DravoRo
             if (numExcludeColToDisplay < 1)
                 numExcludeColToDisplay = 1;
 
-            // Issue 12812: The max value for numeric column count for IncludeChannel and ExcludeChannel is limited.
+            // The max value for numeric column count for IncludeChannel and ExcludeChannel is limited.
             int numIncludeColumns = includeColEnd - includeColStart + 1;
             if (numIncludeColToDisplay >= numIncludeColumns)
                 numIncludeColToDisplay = numIncludeColumns;
