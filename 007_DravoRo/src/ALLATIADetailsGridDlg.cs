@@ -430,7 +430,7 @@ namespace DravoRo
                     if (m_dpiX != 96.0)
                     {
                         int extraHeightNeeded = 30 - (m_BtnOK.Size.Height * 2);
-                        int newCVX = ((int)m_BtnOK.Size.Height) < 29 ? 0 : (23 - m_BtnOK.Size.Height) * 14;
+                        int newCVX = m_BtnOK.Size.Height < 29 ? 0 : (23 - m_BtnOK.Size.Height) * 14;
                         m_DetailsGrid.Size = new System.Drawing.Size(dpiScaleX(m_DetailsGrid.Size.Width + newCVX),
                             dpiScaleY(m_DetailsGrid.Size.Height+extraHeightNeeded));
                     }
@@ -453,7 +453,7 @@ namespace DravoRo
                     {
                         m_DetailsGrid.Location = new Point(dpiScaleX(180), dpiScaleY(15));
                         int extraHeightNeeded = 64 - (m_BtnOK.Size.Height * 2);
-                        int newCVX = ((int)m_BtnOK.Size.Height) < 29 ? 0 : (23 - m_BtnOK.Size.Height) * 14;
+                        int newCVX = m_BtnOK.Size.Height < 29 ? 0 : (23 - m_BtnOK.Size.Height) * 14;
                         m_DetailsGrid.Size = new System.Drawing.Size(dpiScaleX(m_DetailsGrid.Size.Width + newCVX),
                             dpiScaleY(m_DetailsGrid.Size.Height + extraHeightNeeded));
                     }

@@ -401,7 +401,7 @@ public GroupFilterDlg()
         FilterCondition fc;
         for (int i = 0; i < m_FilterSet.Count; i++)
         {
-            fc = (FilterCondition) m_FilterSet[i];
+            fc = m_FilterSet[i];
             RunFilterQuery(fc);
         }
     }

@@ -412,7 +412,7 @@ namespace DravoRo
                     int antennaIndex = -1;
                     for (int antennaNumber = 0; antennaNumber < noOfAntennas; antennaNumber++)
                     {
-                        string guidValue = (string)topAntNode.ChildNodes[antennaNumber].FirstChild.Attributes["guid"].Value;
+                        string guidValue = topAntNode.ChildNodes[antennaNumber].FirstChild.Attributes["guid"].Value;
 
                         if (guidValue == flat.GetSectorGUID())
                         {
@@ -965,7 +965,7 @@ namespace DravoRo
 
                                 if (isIncludeColumn(curCell) == true)
                                 {
-                                    string valueBeforeCheck = (string)currValue;
+                                    string valueBeforeCheck = currValue;
                                     // verify that it's a legitimate choice
                                     if (currValue.Length > 0)
                                     {

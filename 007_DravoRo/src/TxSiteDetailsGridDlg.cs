@@ -401,7 +401,7 @@ namespace DravoRo
 					// are the transmitters.
 					XmlNode txStudyInfoNode = aSiteNode.FirstChild.FirstChild;
 					XmlNode baseStationInfoNode = txStudyInfoNode.ChildNodes[1];
-					XmlAttribute attribute = baseStationInfoNode.Attributes["no_of_antennas"] as XmlAttribute;
+					XmlAttribute attribute = baseStationInfoNode.Attributes["no_of_antennas"];
 
 					if(attribute != null){
 						int noOfAntennas = int.Parse(attribute.Value.ToString());
@@ -409,7 +409,7 @@ namespace DravoRo
 						for(int nant = 0; nant < noOfAntennas; nant++){
 							XmlNode aBaseTxNode = baseStationInfoNode.ChildNodes[nant];
 							XmlNode aTxAddendum = aBaseTxNode.FirstChild;
-							XmlAttribute aBaseTxGUIDAttrib = aTxAddendum.Attributes["guid"] as XmlAttribute;
+							XmlAttribute aBaseTxGUIDAttrib = aTxAddendum.Attributes["guid"];
 
 							if(aBaseTxGUIDAttrib != null) {
 								string strGuid = aBaseTxGUIDAttrib.Value;

@@ -161,9 +161,9 @@ namespace ALLATIA.WinUtil
         {
             try
             {
-                ALLATIAColorMapEntry entry = (ALLATIAColorMapEntry)colorMap.get(currentIndex);
-                ALLATIAColorMapEntry nextEntry = (ALLATIAColorMapEntry)colorMap.get(currentIndex + 1);
-                ALLATIAColorMapEntry lastEntry = (ALLATIAColorMapEntry)colorMap.get(colorMap.Count() - 1);
+                ALLATIAColorMapEntry entry = colorMap.get(currentIndex);
+                ALLATIAColorMapEntry nextEntry = colorMap.get(currentIndex + 1);
+                ALLATIAColorMapEntry lastEntry = colorMap.get(colorMap.Count() - 1);
                 bool invalidVal = false;
 
                 Double d = Double.Parse(_tbFromVal.Text.Trim());
@@ -198,7 +198,7 @@ namespace ALLATIA.WinUtil
                 {
                     // Rows strictly between the first and the second to last must lie between the
                     // next and previous entries.
-                    ALLATIAColorMapEntry prevEntry = (ALLATIAColorMapEntry)colorMap.get(currentIndex - 1);
+                    ALLATIAColorMapEntry prevEntry = colorMap.get(currentIndex - 1);
                     if (d > Double.Parse(String.Format(doubleFormat, prevEntry.Value)) || d < Double.Parse(String.Format(doubleFormat, nextEntry.Value)))
                     {
                         invalidVal = true;
@@ -208,7 +208,7 @@ namespace ALLATIA.WinUtil
                 {
                     // The remaining rows have only an upper bound. The last entry has no editable
                     // box, so it mirrors the accepted value.
-                    ALLATIAColorMapEntry prevEntry = (ALLATIAColorMapEntry)colorMap.get(currentIndex - 1);
+                    ALLATIAColorMapEntry prevEntry = colorMap.get(currentIndex - 1);
                     if (d > Double.Parse(String.Format(doubleFormat, prevEntry.Value)))
                     {
                         invalidVal = true;
@@ -260,13 +260,13 @@ namespace ALLATIA.WinUtil
         /// </summary>
         public void UpdateData()
         {
-            ALLATIAColorMapEntry entry = (ALLATIAColorMapEntry)colorMap.get(currentIndex);
+            ALLATIAColorMapEntry entry = colorMap.get(currentIndex);
             LabelDirection = "";
             LabelTo = "to";
             // Every row after the first shows the previous, larger entry as its upper bound.
             if (currentIndex > 0 && currentIndex < colorMap.Count())
             {
-                ALLATIAColorMapEntry prevEntry = (ALLATIAColorMapEntry)colorMap.get(currentIndex - 1);
+                ALLATIAColorMapEntry prevEntry = colorMap.get(currentIndex - 1);
                 Double d = 0.0;
                 if (unit == FT)
                 {

@@ -66,7 +66,7 @@ namespace ALLATIA.Core.ALLATIAColor
                 // them all.
                 if (value == null)
                     return;
-                ALLATIAColorMapEntry[] array = (ALLATIAColorMapEntry[])value;
+                ALLATIAColorMapEntry[] array = value;
                 colorMapList.Clear();
                 foreach (ALLATIAColorMapEntry o in array)
                     colorMapList.Add(o);
@@ -88,7 +88,7 @@ namespace ALLATIA.Core.ALLATIAColor
                 return null;
             try
             {
-                return (String)(annoatedDescirptions[i]);
+                return annoatedDescirptions[i];
             }
             catch
             {
@@ -124,7 +124,7 @@ namespace ALLATIA.Core.ALLATIAColor
                 return null;
             try
             {
-                return (String)(descriptions[i]);
+                return descriptions[i];
             }
             catch
             {
@@ -291,7 +291,7 @@ namespace ALLATIA.Core.ALLATIAColor
                     colorMap.Attributes.Append(attr);
                     for (int i = 0; i < colorMapList.Count; i++)
                     {
-                        ALLATIAColorMapEntry colorMapEntry = (ALLATIAColorMapEntry)(colorMapList[i]);
+                        ALLATIAColorMapEntry colorMapEntry = colorMapList[i];
                         XmlElement colorMapEntryXML = doc.CreateElement("ColorMapEntry");
                         XmlAttribute valueAttr = doc.CreateAttribute("val");
                         // Written with current-culture formatting; load parses it with the same
@@ -351,7 +351,7 @@ namespace ALLATIA.Core.ALLATIAColor
                     colorMap.Attributes.Append(attr);
                     for (int i = 0; i < colorMapList.Count; i++)
                     {
-                        ALLATIAColorMapEntry colorMapEntry = (ALLATIAColorMapEntry)(colorMapList[i]);
+                        ALLATIAColorMapEntry colorMapEntry = colorMapList[i];
                         XmlElement colorMapEntryXML = doc.CreateElement("ColorMapEntry");
                         XmlAttribute valueAttr = doc.CreateAttribute("val");
                         valueAttr.Value = "" + colorMapEntry.Value;
