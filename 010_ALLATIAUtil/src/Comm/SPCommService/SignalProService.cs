@@ -243,14 +243,12 @@ namespace ALLATIA.Util.Comm.SPCommService
 
         public bool EDXSP_AddNewSite(ref StringBuilder siteName, int siteTemplate, double latitude, double longitude, double elevation)
         {
-            bool ret = AddNewSite(siteName, siteTemplate, latitude, longitude, elevation);
-            return ret;
+            return AddNewSite(siteName, siteTemplate, latitude, longitude, elevation);
         }
 
         public bool EDXSP_AddNewCPE(ref StringBuilder cpeName, int cpeTypeIdx, double latitude, double longitude, double elevation)
         {
-            bool ret = AddNewCPE(cpeName, cpeTypeIdx, latitude, longitude, elevation);
-            return ret;
+            return AddNewCPE(cpeName, cpeTypeIdx, latitude, longitude, elevation);
         }
 
 
@@ -418,8 +416,7 @@ namespace ALLATIA.Util.Comm.SPCommService
             int linkTemplate, double txLatitude, double txLongitude, double txElevation, double rxLatitude, double rxLongitude, double rxElevation)
         {
 
-            bool ret = AddNewLink(txLinkName, rxLinkName, linkTemplate, txLatitude, txLongitude, txElevation, rxLatitude, rxLongitude, rxElevation);
-            return ret;
+            return AddNewLink(txLinkName, rxLinkName, linkTemplate, txLatitude, txLongitude, txElevation, rxLatitude, rxLongitude, rxElevation);
         }
 
         public List<string> EDXSP_GetLinkTemplates()
@@ -549,8 +546,7 @@ namespace ALLATIA.Util.Comm.SPCommService
 
         public int EDXSP_GetViewIndex(StringBuilder viewName)
         {
-            int viewIdx = GetViewIndex(viewName);
-            return viewIdx;
+            return GetViewIndex(viewName);
         }
 
         public string EDXSP_GetProjectDir()
@@ -585,8 +581,7 @@ namespace ALLATIA.Util.Comm.SPCommService
 
         public bool EDXSP_DisplaySiteInfo(StringBuilder siteName, out double elevation)
         {
-            bool ret = DisplaySiteInfo(siteName, out elevation);
-            return ret;
+            return DisplaySiteInfo(siteName, out elevation);
         }
 
   
