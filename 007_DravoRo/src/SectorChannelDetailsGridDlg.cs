@@ -299,9 +299,7 @@ namespace DravoRo
             doc.AppendChild(destNode);
             srcInfoList[0].WriteXML(destNode);
             XmlElement topElem = doc["TxSite"]; // This is dummy TxSite (different from Sector XML file), which is created for convenient writing of attributes
-            XmlElement rv = topElem["TxStudy"];
-
-            return rv;
+            return topElem["TxStudy"];
         }
 
         // create a New group, it doesn't add grp into DataSource

@@ -449,8 +449,7 @@ namespace ALLATIA.Core.ALLATIAColor
             List<Int32> listColors = new List<Int32>();
             for (int i = 0; i < colorMapList.Count; ++i)
             {
-                int tmp = colorMapList[i].Argb;
-                listColors.Add(tmp);
+                listColors.Add(colorMapList[i].Argb);
             }
             return listColors.ToArray();
         }
@@ -513,14 +512,12 @@ namespace ALLATIA.Core.ALLATIAColor
                 // thresholds 10, 5, 0, X = 7 picks index 1.
                 if (X >= colorMapList[i].Value )
                 {
-                    System.Drawing.Color color = colorMapList[i].Color;
-                    return color;
+                    return colorMapList[i].Color;
                 }
             }
             if (last_exclusive && colorMapList.Count - 1 >= 0 && X < colorMapList[colorMapList.Count - 1].Value)
             {
-                System.Drawing.Color color = colorMapList[colorMapList.Count - 1].Color;
-                return color;
+                return colorMapList[colorMapList.Count - 1].Color;
             }
             // Blue marks a value that matched no entry, including on an empty map.
             return System.Drawing.Color.Blue;
@@ -559,8 +556,7 @@ namespace ALLATIA.Core.ALLATIAColor
         {
             if (index < Count() && index >= 0)
             {
-                System.Drawing.Color color = colorMapList[index].Color;
-                return color;
+                return colorMapList[index].Color;
             }
             return System.Drawing.Color.Black;
         }
