@@ -24,8 +24,7 @@ namespace ALLATIA.Geo
             // over 1 km gives atan(0.1), about 5.71 degrees. A zero distance divides by zero and
             // gives +/-90 degrees, or NaN for equal heights.
             double angRad = Math.Atan((ht2 - ht1) / (dist_km * 1000.0));
-            double angDeg = toDeg(angRad);
-            return angDeg;
+            return toDeg(angRad);
         }
 
         /// <summary>

@@ -79,8 +79,7 @@ namespace ALLATIA.Geo.LatLng
 
         public override string ToString()
         {
-            string str = $"({key.latKey}, {key.lngKey}) {Bounds.ToString()}";
-            return str;
+            return $"({key.latKey}, {key.lngKey}) {Bounds.ToString()}";
         }
 
         public T this[int index] => ((IReadOnlyList<T>)data)[index];
@@ -118,8 +117,7 @@ namespace ALLATIA.Geo.LatLng
         public override int GetHashCode()
         {
             // Shifting lat by 16 keeps nearby cells from colliding when both keys are small.
-            int hash = (latKey << 16) ^ (lngKey);
-            return hash;
+            return (latKey << 16) ^ (lngKey);
         }
     }
 }

@@ -142,8 +142,7 @@ namespace ALLATIA.Geo.LatLng
         {
             int latKey = GetKey(p.LatD);
             int lngKey = GetKey(p.LngD);
-            LatLngKey ans = new LatLngKey(latKey, lngKey);
-            return ans;
+            return new LatLngKey(latKey, lngKey);
         }
 
         double KeyToLower(int key)
@@ -174,8 +173,7 @@ namespace ALLATIA.Geo.LatLng
             // Longitude span is the wider one away from the equator, so it bounds the cell count
             // on both axes.
             double dDegreesApprox = LatLngUtil.LngDiffApprox(latD, radiusKm);
-            int nBuckets = (int)Math.Ceiling(multiplier * dDegreesApprox);
-            return nBuckets;
+            return (int)Math.Ceiling(multiplier * dDegreesApprox);
         }
 
         public List<LatLngBucket<T>> GetBucketRing(ILatLng center, int n)
@@ -319,8 +317,7 @@ namespace ALLATIA.Geo.LatLng
         {
             double km = Math.Sqrt(km2);
             var bounds = LatLngBounds.SmallestBoundsContainingBall(p, km);
-            var list = GetAllBucketsIntersectingBounds(bounds);
-            return list;
+            return GetAllBucketsIntersectingBounds(bounds);
         }
 
         private List<LatLngBucket<T>> GetAllBucketsIntersectingBounds(LatLngBounds b)

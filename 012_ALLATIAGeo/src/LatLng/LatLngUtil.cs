@@ -17,8 +17,7 @@ namespace ALLATIA.Geo.LatLng
 
             // Divides by the cosine of the latitude, so the result grows without limit toward the
             // poles.
-            double ans = (latdDiff / Math.Cos(latR));
-            return ans;
+            return (latdDiff / Math.Cos(latR));
         }
 
         /// <summary>
@@ -34,8 +33,7 @@ namespace ALLATIA.Geo.LatLng
             double aveLatR = 0.017453292519943295 * (p1.LatD + p2.LatD) / 2.0;
             double latKm = (p1.LatD - p2.LatD) * 111.18;
             double lngKm = (p1.LngD - p2.LngD) * 111.18 * Math.Cos(aveLatR);
-            double d = latKm * latKm + lngKm * lngKm;
-            return d;
+            return latKm * latKm + lngKm * lngKm;
         }
 
         /// <summary>

@@ -180,8 +180,7 @@ namespace ALLATIA.Geo.LatLng
             double aveLatR = 0.017453292519943295 * (latitude + p.latitude) / 2.0;
             double latKm = (latitude - p.latitude) * 111.18;
             double lngKm = (longitude - p.longitude) * 111.18 * Math.Cos(aveLatR);
-            double d = latKm * latKm + lngKm * lngKm;
-            return d;
+            return latKm * latKm + lngKm * lngKm;
         }
 
         #region cs utils
