@@ -470,26 +470,26 @@ namespace ALLATIA.Core.ALLATIAColor
         /// </summary>
         public System.Drawing.Color GetClosestColor(double x)
         {
-            int num1 = colorMapList.Count - 1;
-            if (num1 < 0)
+            int lastIndex = colorMapList.Count - 1;
+            if (lastIndex < 0)
                 return System.Drawing.Color.Purple;
-            else if (colorMapList[0].Value >= colorMapList[num1].Value)
+            else if (colorMapList[0].Value >= colorMapList[lastIndex].Value)
             {
-                for (int i = 0; i < num1; ++i)
+                for (int i = 0; i < lastIndex; ++i)
                 {
                     if (x >= colorMapList[i].Value)
                         return colorMapList[i].Color;
                 }
-                return colorMapList[num1].Color;
+                return colorMapList[lastIndex].Color;
             }
             else
             {
-                for (int i = 0; i < num1; ++i)
+                for (int i = 0; i < lastIndex; ++i)
                 {
                     if (x <= colorMapList[i].Value)
                         return colorMapList[i].Color;
                 }
-                return colorMapList[num1].Color;
+                return colorMapList[lastIndex].Color;
             }
         }
 
