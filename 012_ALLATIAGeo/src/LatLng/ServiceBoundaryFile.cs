@@ -82,17 +82,17 @@ namespace ALLATIA.Geo.LatLng {
                 return;
             }
             this.Valid = true;
-            string[] temp = File.ReadAllLines(filen);
+            string[] lines = File.ReadAllLines(filen);
             string id;
             int items;
             int position=0;
             int inclusion_code = -1;
-            bool ok = ReadHeaderLine(temp,position,out items, out inclusion_code, out id);
+            bool ok = ReadHeaderLine(lines,position,out items, out inclusion_code, out id);
             // A first header with code 2 selects the chained layout; anything else is read as one
             // polygon starting at row 1.
             bool is_new_style = ok && (inclusion_code == 2);
             if (!is_new_style) { // version 1
-                BoundaryPolygon a = ReadNextPolygon(temp, 1, items, true);
+                BoundaryPolygon a = ReadNextPolygon(lines, 1, items, true);
                 if (a.Count == 0) {
                     this.Valid = false;
                 }
@@ -108,7 +108,7 @@ namespace ALLATIA.Geo.LatLng {
                 // Each header row is followed by its items rows; the loop stops at the first row
                 // that is not a valid header.
                 for (; ok; ) {
-                    ok = ReadHeaderLine(temp,rowOffset++,out items, out inclusion_code, out id);
+                    ok = ReadHeaderLine(lines,rowOffset++,out items, out inclusion_code, out id);
                     if (!ok) break;
                     // Codes 0 and 1 switch exclusion/inclusion for this polygon; code 2 closes the
                     // current chain and opens another.
@@ -123,7 +123,7 @@ namespace ALLATIA.Geo.LatLng {
                         c = new BoundaryChain(); // spawn new chain
                         c.Id = id;
                     }
-                    BoundaryPolygon a = ReadNextPolygon(temp, rowOffset, items, is_inclusion);
+                    BoundaryPolygon a = ReadNextPolygon(lines, rowOffset, items, is_inclusion);
                     c.Add(a);
                     // Combined with the header increment, this skips the header plus items point
                     // rows.
@@ -141,13 +141,13 @@ namespace ALLATIA.Geo.LatLng {
         /// Expects three CSV fields: marker, code field, point count. Returns false past the end or
         /// on other shapes; items and id stay 0 and empty.
         /// </summary>
-        public bool ReadHeaderLine(string[] temp, int position, out int items, out int inclusion_code, out string id) {
+        public bool ReadHeaderLine(string[] lines, int position, out int items, out int inclusion_code, out string id) {
             id = "";
             items = 0; 
             inclusion_code=0;
-            if (position>=temp.Length)
+            if (position>=lines.Length)
                 return false;
-            string[] row = CSV.ParseRow(temp[position]);
+            string[] row = CSV.ParseRow(lines[position]);
             if (row.Length == 3) {
                 bool ok = (row[0] == "*ALLATIA_SAB_Polygon*") ;
                 string inclusionbasestr = row[1].Replace(" ", "").Replace("\"", "");
@@ -167,13 +167,13 @@ namespace ALLATIA.Geo.LatLng {
             return false;
         }
 
-        public BoundaryPolygon ReadNextPolygon(string[] temp, int startposition, int firstItemLength, bool is_inclusion) {
+        public BoundaryPolygon ReadNextPolygon(string[] lines, int startposition, int firstItemLength, bool is_inclusion) {
             BoundaryPolygon polygon = new BoundaryPolygon();
             polygon.IsInclusion = is_inclusion;
             // The bound is inclusive, so up to firstItemLength + 1 rows are read, clipped at the
             // end of the file.
-            for (int i = startposition; i <= startposition + firstItemLength && i < temp.Length; i++) {
-                string[] x = temp[i].Split(',');
+            for (int i = startposition; i <= startposition + firstItemLength && i < lines.Length; i++) {
+                string[] x = lines[i].Split(',');
                 if (x.Length>1) {
                     LatLongPt pt = new LatLongPt();
                     // Rows are longitude first, then latitude; rows that do not parse are skipped,
