@@ -79,7 +79,7 @@ namespace ALLATIA.Geo.LatLng
             double deltaLat = halfHeightKm * 0.008994423457456376;
             latMin = center.LatD - deltaLat;
             latMax = center.LatD + deltaLat;
-            double latRad = 0.017453292519943295 * center.LatD;
+            double latRad = BnaLength.DEG_TO_RADIAN * center.LatD;
             // Longitude degrees shrink with cos(latitude), so the span widens toward the poles. At
             // 60 degrees it is twice the latitude span.
             double deltaLng = halfWidthKm * 0.008994423457456376 / Math.Cos(latRad);
@@ -173,7 +173,7 @@ namespace ALLATIA.Geo.LatLng
             {
                 // Uses the same 111.18 km per degree as BnaLength and the bounds-from-km
                 // constructor.
-                return (latMax - latMin) * 111.18;
+                return (latMax - latMin) * BnaLength.KM_PER_DEGREE;
             }
         }
 
@@ -184,11 +184,11 @@ namespace ALLATIA.Geo.LatLng
         {
             get
             {
-                double k = 0.017453292519943295 * CenterLat;// convert to radians
+                double k = BnaLength.DEG_TO_RADIAN * CenterLat;// convert to radians
                 // The width is measured at the center latitude, so for tall boxes it is larger
                 // than the true width along the northern edge and smaller than along the southern
                 // edge in the north.
-                double wl = (lngMax - lngMin) * 111.18 * Math.Cos(k);// center longitude
+                double wl = (lngMax - lngMin) * BnaLength.KM_PER_DEGREE * Math.Cos(k);// center longitude
                 return wl;
             }
         }
@@ -405,11 +405,11 @@ namespace ALLATIA.Geo.LatLng
         {
             // Example: 11.118 km gives a latDelta of 0.1 degrees. At latitude 60 the lngDelta is
             // 0.2 degrees.
-            double latDelta = km / 111.18;
+            double latDelta = km / BnaLength.KM_PER_DEGREE;
             double latMax = p.latitude + latDelta;
             double latMin = p.latitude - latDelta;
             // longitude
-            double latRad = 0.017453292519943295 * p.latitude;
+            double latRad = BnaLength.DEG_TO_RADIAN * p.latitude;
             double lngDelta = latDelta / Math.Cos(latRad);
             double lngMax = p.longitude + lngDelta;
             double lngMin = p.longitude - lngDelta;

@@ -11,7 +11,7 @@ namespace ALLATIA.Geo.LatLng
         /// <returns></returns>
         public static double LngDiffApprox(double lat, double distanceKm)
         {
-            double latR = 0.017453292519943295 * lat;
+            double latR = BnaLength.DEG_TO_RADIAN * lat;
             // 0.008994... degrees of latitude per km, which is 1/111.18.
             double latdDiff = 0.008994423457456376 * distanceKm;
 
@@ -30,9 +30,9 @@ namespace ALLATIA.Geo.LatLng
         /// <returns></returns>
         public static double GetDistanceKmSquaredApprox(ILatLng p1, ILatLng p2)
         {
-            double aveLatR = 0.017453292519943295 * (p1.LatD + p2.LatD) / 2.0;
-            double latKm = (p1.LatD - p2.LatD) * 111.18;
-            double lngKm = (p1.LngD - p2.LngD) * 111.18 * Math.Cos(aveLatR);
+            double aveLatR = BnaLength.DEG_TO_RADIAN * (p1.LatD + p2.LatD) / 2.0;
+            double latKm = (p1.LatD - p2.LatD) * BnaLength.KM_PER_DEGREE;
+            double lngKm = (p1.LngD - p2.LngD) * BnaLength.KM_PER_DEGREE * Math.Cos(aveLatR);
             return latKm * latKm + lngKm * lngKm;
         }
 
@@ -44,15 +44,15 @@ namespace ALLATIA.Geo.LatLng
         /// <returns></returns>
         public static double LatDistanceKMSquared(double lat1, double lat2)
         {
-            double latKm = (lat1 - lat2) * 111.18;
+            double latKm = (lat1 - lat2) * BnaLength.KM_PER_DEGREE;
             return latKm * latKm;
         }
 
         public static double LngDistanceKMSquaredApprox(double refLat, double lng1, double lng2)
         {
-            double aveLatR = 0.017453292519943295 * refLat;
+            double aveLatR = BnaLength.DEG_TO_RADIAN * refLat;
 
-            double lngKm = (lng1 - lng2) * 111.18 * Math.Cos(aveLatR);
+            double lngKm = (lng1 - lng2) * BnaLength.KM_PER_DEGREE * Math.Cos(aveLatR);
 
             return lngKm * lngKm;
         }
@@ -90,7 +90,7 @@ namespace ALLATIA.Geo.LatLng
         {
             var lat = p.LatD + metersOffsetY * .001 * 0.008994423457456376;
 
-            var latR = 0.017453292519943295 * p.LatD;
+            var latR = BnaLength.DEG_TO_RADIAN * p.LatD;
             var lng = p.LngD + metersOffsetX * .001 * 0.008994423457456376 / Math.Cos(latR);
             return new LatLongPt(lat, lng);
         }

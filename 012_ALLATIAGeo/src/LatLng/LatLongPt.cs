@@ -17,8 +17,8 @@ namespace ALLATIA.Geo.LatLng
         /// <summary>
         /// Degrees to radians, multiplied by pi/180.
         /// </summary>
-        public double LatR => latitude * 0.017453292519943295;
-        public double LngR => longitude * 0.017453292519943295;
+        public double LatR => latitude * BnaLength.DEG_TO_RADIAN;
+        public double LngR => longitude * BnaLength.DEG_TO_RADIAN;
 
         public LatLongPt(double lata, double longa)
         {
@@ -177,9 +177,9 @@ namespace ALLATIA.Geo.LatLng
         /// </summary>
         public double GetDistanceKmSquaredApprox(LatLongPt p)
         {
-            double aveLatR = 0.017453292519943295 * (latitude + p.latitude) / 2.0;
-            double latKm = (latitude - p.latitude) * 111.18;
-            double lngKm = (longitude - p.longitude) * 111.18 * Math.Cos(aveLatR);
+            double aveLatR = BnaLength.DEG_TO_RADIAN * (latitude + p.latitude) / 2.0;
+            double latKm = (latitude - p.latitude) * BnaLength.KM_PER_DEGREE;
+            double lngKm = (longitude - p.longitude) * BnaLength.KM_PER_DEGREE * Math.Cos(aveLatR);
             return latKm * latKm + lngKm * lngKm;
         }
 

@@ -94,9 +94,9 @@ namespace ALLATIA.Geo.LatLng
                 latDeg += thePoly[i].latitude;
             }
             area *= 0.5;
-            double latR = 0.017453292519943295 * latDeg / thePoly.Count;
+            double latR = BnaLength.DEG_TO_RADIAN * latDeg / thePoly.Count;
 
-            return Math.Abs(area * (Math.Cos(latR) * 111.18 * 111.18));
+            return Math.Abs(area * (Math.Cos(latR) * BnaLength.KM_PER_DEGREE * BnaLength.KM_PER_DEGREE));
         }
     }
 
