@@ -1,5 +1,5 @@
 /* Stand-in for the host's antenna pattern viewer (ALLATIADialogs.dll DisplayAntennaPatternDlg,
- * called from 005 RFEquipmentDlg and 007 CPETypeDlg): there is no viewer, so no new pattern file is
+ * called from SyleRa's RFEquipmentDlg and DravoRo's CPETypeDlg): there is no viewer, so no new pattern file is
  * chosen (0) and newFilename is left as it is. */
 int DisplayAntennaPatternDlg(int hWnd, char *filename, int bBrowseOK, char *newFilename)
 {

@@ -1,4 +1,4 @@
-/* Stand-in for the native frame ALLATIAFrame.dll: the entry points that the 006 query
+/* Stand-in for the native frame ALLATIAFrame.dll: the entry points that the BraleVio query
  * definition dialog and the LTE static Monte-Carlo dialog call back into. There is no map
  * window to draw on, so no shape is ever drawn, waiting for the query ends at once, and the
  * Monte-Carlo engine is not run. */

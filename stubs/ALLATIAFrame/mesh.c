@@ -1,5 +1,5 @@
 /* Stands in for the exports of the native MFC frame ALLATIAFrame.dll that the mesh planner
- * (part 013, AMeshModel) calls: transmitter lookups and creation, Tx groups, the area-study
+ * (AMeshModel) calls: transmitter lookups and creation, Tx groups, the area-study
  * run, map redraw, the simple propagation set-up and the terrain/building/prop-model queries.
  * The frame's project holds no transmitters here: sites the planner creates are kept in memory
  * (one sector each, named after the site) with a single plain template (900 MHz, 10 m, 30 dBm);

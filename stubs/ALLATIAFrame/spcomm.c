@@ -1,4 +1,4 @@
-/* Stand-in for the ALLATIAFrame.dll calls of the SignalPro service (010 Comm/SPCommService,
+/* Stand-in for the ALLATIAFrame.dll calls of the SignalPro service (ALLATIA.Util.Comm.SPCommService,
  * SignalProService.cs) on the Earth-viewer link: the frame's project holds sites and links in
  * memory; AddNewSite and AddNewLink (a link adds its two end sites) fill it, NumOfSites,
  * GetSiteList, GetNumLinks and GetLinkList read it back. Views are not modelled. */

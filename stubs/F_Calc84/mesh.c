@@ -1,4 +1,4 @@
-/* Stands in for the Fortran propagation engine F_Calc84.dll as the mesh planner (part 013)
+/* Stands in for the Fortran propagation engine F_Calc84.dll as the mesh planner (AMeshModel)
  * calls it: path loss is free space over the great-circle distance, and reliability is a
  * lognormal margin with 8 dB deviation; no terrain or rain is modelled. */
 #include <math.h>

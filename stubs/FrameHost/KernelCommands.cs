@@ -1,5 +1,5 @@
-// Part of the native frame's stand-in: the Fortran engine's calls into the signal (015) and
-// utility (016) wrappers, with strings passed as blank-padded buffers and their lengths.
+// Part of the native frame's stand-in: the Fortran engine's calls into the signal and
+// utility wrappers, with strings passed as blank-padded buffers and their lengths.
 using System;
 using System.Globalization;
 using System.Text;

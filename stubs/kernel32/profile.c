@@ -1,5 +1,5 @@
 /* Stand-in for the Windows kernel32.dll profile-string calls (GetPrivateProfileString,
- * WritePrivateProfileString) used by 005 ColumnPersist and 014 LocalOperations: reads and writes
+ * WritePrivateProfileString) used by SyleRa's ColumnPersist and ALLATIA.NetworkUtil's LocalOperations: reads and writes
  * an INI file ("[section]" lines, "key=value" lines). Backslashes in the file name are taken as
  * slashes. Write: a NULL key deletes the section, a NULL value deletes the key. Get: a missing key
  * gives the default; a NULL section or key is not supported here and gives the default. */
