@@ -481,7 +481,7 @@ namespace AMeshModel
                 coverageReport[i] = 0;
             }
             // for successive reports
-            List<String> tmp4 = new List<string>();
+            List<String> vulnerabilities = new List<string>();
             List<String> noCut = new List<string>();
 
             int noservice = 0;
@@ -533,7 +533,7 @@ namespace AMeshModel
                                     }
                                     else if (cnt1 > 0)
                                     {
-                                        tmp4.Add("Node " + modifedID.ToString() + " coverage " + count.ToString() + " cuts" + cnt1.ToString());
+                                        vulnerabilities.Add("Node " + modifedID.ToString() + " coverage " + count.ToString() + " cuts" + cnt1.ToString());
                                         if (meshstudyform.getAllReportPts()[modifedID] != null)
                                         {
                                             meshstudyform.getAllReportPts()[modifedID].num_of_cuts = cnt1;
@@ -583,7 +583,7 @@ namespace AMeshModel
                                         }
                                         reports.Add("Total connected count is " + tmp.ToString());
                                         reports.Add("Nodes with no service: " + noservice.ToString());
-                                        reports.Add("Nodes with vulnerabilities: " + tmp4.Count.ToString());
+                                        reports.Add("Nodes with vulnerabilities: " + vulnerabilities.Count.ToString());
                                         reports.Add("Nodes which are critical: " + cn.Count.ToString());
                                         foreach (int critpt in cn)
                                         {
@@ -600,10 +600,10 @@ namespace AMeshModel
                                                 reports.Add(s);
                                             }
                                         }
-                                        if (tmp4.Count > 0)
+                                        if (vulnerabilities.Count > 0)
                                         {
                                             reports.Add("\nNodes with vulnerabilities");
-                                            foreach (String s in tmp4)
+                                            foreach (String s in vulnerabilities)
                                             {
                                                 reports.Add(s);
                                             }

@@ -1653,9 +1653,9 @@ namespace AMeshModel
                                 managedPropagation.getCNXAndMarginAndSignal(test, candidate, out dist5, out margin5);
                                 if (margin5 + margin >= this.getHedge())
                                 {
-                                    var tmp1 = meterOffset + test.getMeterIndex();
-                                    var tmp2 = meterOffset + candidate.getMeterIndex();
-                                    meterEdges.Add(new Edgez(tmp1, tmp2, dist5 + margin, false));
+                                    var id1 = meterOffset + test.getMeterIndex();
+                                    var id2 = meterOffset + candidate.getMeterIndex();
+                                    meterEdges.Add(new Edgez(id1, id2, dist5 + margin, false));
                                     edgeCreationCount++;
                                 }
                             }

@@ -357,20 +357,20 @@ namespace AMeshModel
                 }
                 // The meter type adjustment is subtracted from the grid value, giving an RSSI for
                 // that meter type.
-                double test105 = pt.getAdjustment(mtl);
+                double adjustment = pt.getAdjustment(mtl);
                 int txindex = pt.getTxIndex();
                 double newRSSI = errval;
                 if (m2r217[i].t1 == txindex)
                 {
-                    newRSSI = m2r217[i].v1 - test105;
+                    newRSSI = m2r217[i].v1 - adjustment;
                 }
                 else if (m2r217[i].t2 == txindex)
                 {
-                    newRSSI = m2r217[i].v2 - test105;
+                    newRSSI = m2r217[i].v2 - adjustment;
                 }
                 else if (m2r217[i].t3 == txindex)
                 {
-                    newRSSI = m2r217[i].v3 - test105;
+                    newRSSI = m2r217[i].v3 - adjustment;
                 }
                 pt.SetRSSI(newRSSI);
                 fixcount++;
@@ -435,16 +435,16 @@ namespace AMeshModel
                     continue;
                 }
 
-                double test106 = pt.getAdjustment(mtl);
-                double test115 = pt.getThreshold(mtl);
+                double adjustment = pt.getAdjustment(mtl);
+                double threshold = pt.getThreshold(mtl);
 
                 //process all 3 servers in the lat lon grid square
                 if (m2r217[i] != null && m2r217[i].t1 > 0)
                 {
-                    double val = m2r217[i].v1 - test106;
+                    double val = m2r217[i].v1 - adjustment;
                     // A server is added only when its adjusted value reaches the meter type
                     // threshold.
-                    if (val >= test115)
+                    if (val >= threshold)
                     {
                         pt.txhopdist.AddHopper(new IHopAndDistance((int)m2r217[i].t1, 0));
                         // ok becomes true only when this add brings the count to exactly 1. A
@@ -453,15 +453,15 @@ namespace AMeshModel
                         ok |= (pt.txhopdist.getCount() == 1);
                     }
 
-                    val = m2r217[i].v2 - test106;
-                    if (val >= test115)
+                    val = m2r217[i].v2 - adjustment;
+                    if (val >= threshold)
                     {
                         pt.txhopdist.AddHopper(new IHopAndDistance((int)m2r217[i].t2, 0));
                         ok |= (pt.txhopdist.getCount() == 1);
                     }
 
-                    val = m2r217[i].v3 - test106;
-                    if (val >= test115)
+                    val = m2r217[i].v3 - adjustment;
+                    if (val >= threshold)
                     {
                         pt.txhopdist.AddHopper(new IHopAndDistance((int)m2r217[i].t3, 0));
                         ok |= (pt.txhopdist.getCount() == 1);
