@@ -831,8 +831,7 @@ namespace AMeshModel
 
             // horz and vert are multiplied as linear field ratios, so 20·log10 gives dB. horz 0.5
             // with vert 1 gives about -6.02 dB. A zero product gives negative infinity.
-            double ret = 20 * Math.Log10(patternValue);
-            return ret;
+            return 20 * Math.Log10(patternValue);
         }
     }
 

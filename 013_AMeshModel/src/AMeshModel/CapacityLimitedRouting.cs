@@ -2149,8 +2149,7 @@ namespace AMeshModel
       if (!cx_ShowBing.Checked) return (float)0.00;
       // The trackbar's 0..100 maps to opacity 0..1. An unticked box forces 0, and paint then skips
       // the map layer.
-      float f = (float)(0.01 * trackBarBing.Value);
-      return f;
+      return (float)(0.01 * trackBarBing.Value);
     }
 
     //  meat and potatoes paint handler

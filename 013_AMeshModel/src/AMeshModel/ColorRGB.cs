@@ -20,8 +20,7 @@ namespace AMeshModel
 
         public static implicit operator Color(ColorRGB rgb)
         {
-            Color c = Color.FromArgb((int)rgb.R, (int)rgb.G, (int)rgb.B);
-            return c;
+            return Color.FromArgb((int)rgb.R, (int)rgb.G, (int)rgb.B);
         }//Color
 
         public static explicit operator ColorRGB(Color c)
@@ -92,8 +91,7 @@ namespace AMeshModel
             }
             // Channels are truncated, not rounded, e.g. 0.5 gives 127; values outside 0..1 make
             // FromArgb throw.
-            Color crgb = Color.FromArgb((int)(r * 0xff), (int)(g * 0xff), (int)(b * 0xff));
-            return crgb;
+            return Color.FromArgb((int)(r * 0xff), (int)(g * 0xff), (int)(b * 0xff));
         }//HSL2RGB
     }//struct ColorRGB
 }//namespace

@@ -45,8 +45,7 @@ namespace AMeshModel
     public override string ToString()
     {
       // RSSI and DistanceKm here are never updated by AddResult.
-      var result = "RouterID: " + RouterID + ", RSSI: " + RSSI + ", MinRSSI: " + MinRSSI + ", MaxRSSI: " + MaxRSSI + ", DistanceKm: " + DistanceKm + ", MinDistanceKm: " + MinDistanceKm + ", MaxDistanceKm: " + MaxDistanceKm;
-      return result;
+      return "RouterID: " + RouterID + ", RSSI: " + RSSI + ", MinRSSI: " + MinRSSI + ", MaxRSSI: " + MaxRSSI + ", DistanceKm: " + DistanceKm + ", MinDistanceKm: " + MinDistanceKm + ", MaxDistanceKm: " + MaxDistanceKm;
     }
   }
 }

@@ -3141,8 +3141,7 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
             }
             double lat = lattotal / populationTotal;
             double lon = lontotal / populationTotal;
-            LatLongPt ret = new LatLongPt(lat, lon);
-            return ret;
+            return new LatLongPt(lat, lon);
         }
 
         internal Dictionary<int, int> getDictWeights(CalculateRouterToDevice crtd)

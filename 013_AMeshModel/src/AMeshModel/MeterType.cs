@@ -88,14 +88,12 @@ namespace AMeshModel
         public override string ToString() { return WriteToCSV(); }
 
         public string FullDescription() {
-            string s = "Type: " + meterTypeID.ToString() + ", " + description;
-            return s;
+            return "Type: " + meterTypeID.ToString() + ", " + description;
         }
 
         static internal string Print2(double d)
         {
-            string s = String.Format(CultureInfo.InvariantCulture, "{0:0.00}", d);
-            return s;
+            return String.Format(CultureInfo.InvariantCulture, "{0:0.00}", d);
         }
 
         /// <summary>

@@ -488,8 +488,7 @@ namespace AMeshModel
         }
       internal double getMarginSignalDistance(MeterPt a, MeterPt b, ModelParameters mp, out double signal, out double distance_km)
         {
-            var x = getMarginAndSignal(a, b, mp, out signal, out distance_km);
-            return x;
+            return getMarginAndSignal(a, b, mp, out signal, out distance_km);
         }
         /*
          * v7.4 implementation of transmitters on same layer that don't care about propagation

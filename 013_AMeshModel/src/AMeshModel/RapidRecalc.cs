@@ -719,8 +719,7 @@ namespace AMeshModel
             foreach (KeyValuePair<int, bool> kvp in dictNewRepeaterStateByPosition)
                 if (!kvp.Value)
                     repsToRemoveMI.Add(dictPositionToMeterIndex[kvp.Key]);
-            List<int> ret = theQCalc.GetNonOptionalUnassignedIndexesByPosition(PtResultByMeterIndex);
-            return ret;
+            return theQCalc.GetNonOptionalUnassignedIndexesByPosition(PtResultByMeterIndex);
         }
 
         private static string ReportOn(Dictionary<int,bool> dict)

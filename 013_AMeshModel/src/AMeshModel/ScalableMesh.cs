@@ -835,11 +835,10 @@ namespace AMeshModel
 
             for (int hop = 1; hop <= maxGen; hop++) //hop starts at 1 
             {
-                List<PtHopResult> temp1 = connectionsFromPreviousStep;
                 List<PtHopResult> newConnections;
                 // Every meter is a candidate at every step. The maxTracking limit and the
                 // new-router test are what stop a meter from being re-linked again and again.
-                ConnectNextStep(hop, temp1, actualCandidateList, out newConnections, scalable_setup.hopDistanceKM_1, maxTrack, localMaxTrack, theWaitOwner);
+                ConnectNextStep(hop, connectionsFromPreviousStep, actualCandidateList, out newConnections, scalable_setup.hopDistanceKM_1, maxTrack, localMaxTrack, theWaitOwner);
 
                 if (theWaitOwner.IsCancelled())
                 {

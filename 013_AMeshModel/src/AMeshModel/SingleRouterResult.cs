@@ -11,8 +11,7 @@ namespace AMeshModel
     public override string ToString()
     {
       // No separators between fields, so values run into the next label.
-      var result = "RouterID: " + RouterID + "RSSI: " + RSSI + "DistanceKm: " + DistanceKm;
-      return result;
+      return "RouterID: " + RouterID + "RSSI: " + RSSI + "DistanceKm: " + DistanceKm;
     }
   }
 }

@@ -238,8 +238,7 @@ namespace AMeshModel
             double LatMin = Math.Min(Math.Min(plat.latitude, plng.latitude), Math.Min(pnlng.latitude, pnlat.latitude));
             double LngMax = Math.Max(Math.Max(plat.longitude, plng.longitude), Math.Max(pnlng.longitude, pnlat.longitude));
             double LngMin = Math.Min(Math.Min(plat.longitude, plng.longitude), Math.Min(pnlng.longitude, pnlat.longitude));
-            LatLngBounds lb = new LatLngBounds(LatMin, LatMax, LngMin, LngMax);
-            return lb;
+            return new LatLngBounds(LatMin, LatMax, LngMin, LngMax);
         }
 
         public LatLngBounds GetapproxBounds(bool useRout)
@@ -300,8 +299,7 @@ namespace AMeshModel
 
             // Uses the power-of-two spacing that getRouterCentricGridPoints applies, so the
             // estimate follows the spacing actually generated.
-            int retVal = (int)(areaEst / iSpace2);
-            return retVal;
+            return (int)(areaEst / iSpace2);
         }
 
         public List<PtResultI> GetGRidPtResultsI(double gridKM, int firstIndex, int mt,

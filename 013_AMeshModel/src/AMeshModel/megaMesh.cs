@@ -759,8 +759,7 @@ namespace AMeshModel
 
                         // A copy is returned so the later in-place unprojection of the result does
                         // not change the pole list.
-                        LatLngHeightLabelPt ret = new LatLngHeightLabelPt((LatLngHeightLabelPt)P);
-                        return ret;
+                        return new LatLngHeightLabelPt((LatLngHeightLabelPt)P);
                     }
                 }
             }

@@ -494,8 +494,7 @@ namespace AMeshModel
 
         internal bool RunWait(string text, Action action)
         {
-            bool rv = waitOwner.RunWithWait(text, action, false, "Cancel");
-            return rv;
+            return waitOwner.RunWithWait(text, action, false, "Cancel");
         }
 
         private List<PtResult> getUnconnectedForSector(string sectorName, List<int> meterIndexes)

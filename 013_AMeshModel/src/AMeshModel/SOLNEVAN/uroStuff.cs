@@ -87,8 +87,7 @@ namespace AMeshModel.SOLNEVAN
           string s1 = string.Format("{0:0.#######}", longitude);
           string s2 = string.Format("{0:0.#######}", latitude);
           string s3 = string.Format("{0:0.#}", Height);
-          string s = s1 + s2 + s3;
-          return s;
+          return s1 + s2 + s3;
       }
       public UInt32 getCRC()
       {
