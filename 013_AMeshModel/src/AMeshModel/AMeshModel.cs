@@ -616,7 +616,7 @@ namespace AMeshModel
             // Flat approximation: the longitude difference is scaled by cosLat, then degrees are
             // multiplied by 111.1706 to give km. Example: a latitude difference of 0.01 degrees
             // gives 1.111706 km.
-            double d = Math.Sqrt(dlat * dlat + dlng * dlng) * 111.1706;
+            double d = Math.Sqrt(dlat * dlat + dlng * dlng) * MeshParams.KM_PER_DEGREE;
             return d;
         }
 

@@ -11,8 +11,7 @@ namespace AMeshModel
             llb = _llb;
 
             double avgLat = llb.getAverageLatitude();
-            // 0.017453292519943295 is pi/180, which turns degrees into radians for the cosine.
-            double cosLat = Math.Cos(avgLat * 0.017453292519943295);
+            double cosLat = Math.Cos(avgLat * Constants.DegreesToRadians);
             // One degree of latitude is taken as 111.18 km, and a degree of longitude shrinks by
             // cos(latitude). For example, 0.5 degrees wide at 45 degrees gives about 39.3 km.
             double wide = llb.LngWide() * 111.18 * cosLat;

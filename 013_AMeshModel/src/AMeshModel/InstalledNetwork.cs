@@ -226,7 +226,7 @@ namespace AMeshModel
                     {
                         if (!Double.TryParse(row[indexMap[7]], out measuredRssi)) { parseSuccess = false; parseErrorFieldIndex = indexMap[7]; }
                     }
-                    else { measuredRssi = -3333.33; }
+                    else { measuredRssi = ReportPt.no_result; }
 
                     if (!parseSuccess)
                     {

@@ -551,7 +551,7 @@ namespace AMeshModel
                 // Only a chosen router edge overwrites this.
                 for (int i = 0; i < theResults.Count; i++)
                 {
-                    theResults[i].SetRSSI(-3333.33);
+                    theResults[i].SetRSSI(ReportPt.no_result);
                     theResults[i].WorstSignal = Double.PositiveInfinity;
                     theResults[i].hops = -1;
                     // A meter's edge id is meterOffset plus its meter index, the same key used as
@@ -1051,7 +1051,7 @@ namespace AMeshModel
             }
             foreach (PtResult ptr in theResults)
             {
-                ptr.SetRSSI(-3333.33);
+                ptr.SetRSSI(ReportPt.no_result);
                 ptr.hops = -1;
             }
 

@@ -447,8 +447,8 @@ namespace AMeshModel
             // km.
             double avelat = 0.5 * (tx.latitude + rx.latitude);
             double clat = Math.Cos(avelat * Math.PI / 180);
-            double dLat = (tx.latitude - rx.latitude) * 111.1706;
-            double dLong = (tx.longitude - rx.longitude) * 111.1706 * clat;
+            double dLat = (tx.latitude - rx.latitude) * MeshParams.KM_PER_DEGREE;
+            double dLong = (tx.longitude - rx.longitude) * MeshParams.KM_PER_DEGREE * clat;
             return Math.Sqrt(dLat * dLat + dLong * dLong);
         }
         /// <summary>
@@ -459,8 +459,8 @@ namespace AMeshModel
         {
             double avelat = 0.5 * (tx.latitude + rx.latitude);
             double clat = Math.Cos(avelat * Math.PI / 180);
-            double dLat = (tx.latitude - rx.latitude) * 111.1706;
-            double dLong = (tx.longitude - rx.longitude) * 111.1706 * clat;
+            double dLat = (tx.latitude - rx.latitude) * MeshParams.KM_PER_DEGREE;
+            double dLong = (tx.longitude - rx.longitude) * MeshParams.KM_PER_DEGREE * clat;
             return Math.Sqrt(dLat * dLat + dLong * dLong);
         }
 
@@ -615,7 +615,7 @@ namespace AMeshModel
                 {
                     System.Windows.Forms.MessageBox.Show("bad index for meter type");
                 }
-                signal = -3333.33;
+                signal = ReportPt.no_result;
                 distance_km = 0;
                 return -9999.1;
             }
@@ -626,7 +626,7 @@ namespace AMeshModel
             if (m_a.Frequency != m_b.Frequency)
             {
                 // bad bad bad
-                signal = -3333.33;
+                signal = ReportPt.no_result;
                 distance_km = 0;
                 return -9119.2;
             }
@@ -683,7 +683,7 @@ namespace AMeshModel
                 {
                     System.Windows.Forms.MessageBox.Show("bad index for meter type");
                 }
-                signal = -3333.33;
+                signal = ReportPt.no_result;
                 return -9999.7;
             }
             MeterType m_pt = model.meterTypes.Types[pt_index];

@@ -12,7 +12,7 @@ namespace AMeshModel
     /// </summary>
     public class PtResultR : MeterBase
     {
-        new public double RSSI = -3333.33;
+        new public double RSSI = ReportPt.no_result;
         public double WorstSignal = double.PositiveInfinity;
 
         public int hops;

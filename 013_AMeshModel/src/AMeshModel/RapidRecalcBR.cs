@@ -1254,7 +1254,7 @@ namespace AMeshModel
                 if (qCalc.pointList[i].getTxIndex() == txid)
                 {
                     // if RSSI is > -3333 then this receiver has already been calculated as connected to this txid
-                    if (qCalc.pointList[i].RSSI > -3333)
+                    if (qCalc.pointList[i].RSSI > ReportPt.no_result_threshold)
                     {
                         qCalc.pointList[i].hops = 0;
                         qCalc.connected.Add(qCalc.pointList[i]);

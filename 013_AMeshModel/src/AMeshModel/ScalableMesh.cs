@@ -322,7 +322,7 @@ namespace AMeshModel
             int fixcount = 0;
             // Meters whose chosen server is none of the three grid servers get this value, and
             // they are still counted in fixcount.
-            double errval = -3333.33;
+            double errval = ReportPt.no_result;
 
             int n = allPoints.Count;
 
@@ -530,7 +530,7 @@ namespace AMeshModel
             int sliceSize = 1 + candidates.Count / ProcessorCount;
             // This converts the hop distance from km to degrees of longitude at the first
             // connection's latitude. For example, 1 km at 60° gives 1/(111.18*0.5), about 0.018°.
-            double longitudeFudge = M_DISTANCE / (111.18 * Math.Cos(previousConnections.First().latitude * 0.017453292519943295));
+            double longitudeFudge = M_DISTANCE / (111.18 * Math.Cos(previousConnections.First().latitude * Constants.DegreesToRadians));
             List<List<PtHopResult>> CanSlice = new List<List<PtHopResult>>(); //This is a list of lists where the order of the elements has meaning which is how we make nice vertical bars
             ConcurrentBag<ConcurrentBag<PtHopResult>> newConnect = new ConcurrentBag<ConcurrentBag<PtHopResult>>();
             for (int i = 0; i < ProcessorCount; i++)
@@ -647,7 +647,7 @@ namespace AMeshModel
             double M_DISTANCE020 = M_DISTANCE * M_DISTANCE;
             // This is the hop distance in degrees of latitude, about 111.17 km per degree. It
             // bounds the latitude band that is scanned.
-            double degFuzz = M_DISTANCE / 111.1706;
+            double degFuzz = M_DISTANCE / MeshParams.KM_PER_DEGREE;
 
             int pi = 0;
             foreach (KeyValuePair<int, PtHopResult> pair in candidates)

@@ -54,14 +54,14 @@ namespace AMeshModel
             for (i = 1; i < pointList.Count; i++)
             {
                 pointList[i].parentNodes = new List<int>();
-                if (pointList[i].getTxIndex() == txIndex && pointList[i].RSSI > -3333.0)
+                if (pointList[i].getTxIndex() == txIndex && pointList[i].RSSI > ReportPt.no_result_threshold)
                 {
                     pointList[i].hops = 0;
                     connected.Add(pointList[i]);
                 }
                 else
                 {
-                    pointList[i].SetRSSI(-3333.33);
+                    pointList[i].SetRSSI(ReportPt.no_result);
                     pointList[i].hops = -2;
                     unConnected.Add(pointList[i]);
                 }
@@ -128,7 +128,7 @@ namespace AMeshModel
             int countFound = 0;
             {
                 // Cheap latitude band that rejects far candidates before the exact closeness test.
-                double MAX_LAT_DIFF = (settings.MaxKMForAllRepeterMeterHops * 0.008995183978497913);
+                double MAX_LAT_DIFF = (settings.MaxKMForAllRepeterMeterHops * MeshParams.DEGREE_PER_KM);
                 ConcurrentDictionary<int, int> dictLocalIndexToFanout = CreateDictionaryLocalIndexToFanout(connected);
                 bool HasPartialCon = dictLocalIndexToFanout.Count > 0;
                 int threadCount = lsmcontrol.CPUThreadCount;

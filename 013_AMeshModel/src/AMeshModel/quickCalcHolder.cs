@@ -1557,7 +1557,7 @@ namespace AMeshModel
                 }
                 else
                 {
-                    if (rp.rssi < -3333.0 || rp.hops < 0)
+                    if (rp.rssi < ReportPt.no_result_threshold || rp.hops < 0)
                     {
                         ptsUnconnected.Add(pr);
                         theDetachedResultPts.addPoint(pr, txIndex);
@@ -2369,7 +2369,7 @@ namespace AMeshModel
             foreach (PtResult pr in inputIsolated)
             {
                 PtResult prr = GetResultPtwithMeterId(pr.meterIndex);
-                if (prr != null && prr.RSSI < -3333.0)
+                if (prr != null && prr.RSSI < ReportPt.no_result_threshold)
                 {
                     count++;
                 }
@@ -2401,7 +2401,7 @@ namespace AMeshModel
                 {
                     continue;
                 }
-                if (prr.RSSI > -3333.0)
+                if (prr.RSSI > ReportPt.no_result_threshold)
                 {
                     Connected.Add(pr);
                     continue;
@@ -2418,7 +2418,7 @@ namespace AMeshModel
                 PtResult prr = GetResultPtwithMeterId(pr.meterIndex);
                 if (prr != null)
                 {
-                    if (prr.RSSI > -3333.0)
+                    if (prr.RSSI > ReportPt.no_result_threshold)
                     {
                         ConnectedFromDetatchingList.Add(pr);
                     }
@@ -2434,7 +2434,7 @@ namespace AMeshModel
             }
             foreach (PtResult prr in results)
             {
-                if (prr.RSSI >= -3333.0)
+                if (prr.RSSI >= ReportPt.no_result_threshold)
                 {
                     continue;
                 }
