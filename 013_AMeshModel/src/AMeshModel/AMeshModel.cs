@@ -827,7 +827,7 @@ namespace AMeshModel
 
             double horz, vert;
             theAntennaPattern.getPatternValue(azimuth, elev, Azimuth, Beam_tilt, Beam_tilt_az, out horz, out vert);
-            double patternValue = (double)horz * (double)vert;
+            double patternValue = horz * vert;
 
             // horz and vert are multiplied as linear field ratios, so 20·log10 gives dB. horz 0.5
             // with vert 1 gives about -6.02 dB. A zero product gives negative infinity.
@@ -860,7 +860,7 @@ namespace AMeshModel
             {
                 double horz, vert;
                 sa.theAntennaPattern.getPatternValue(azimuth, elev, sa.Azimuth, sa.Beam_tilt, sa.Beam_tilt_az, out horz, out vert);
-                double patternValue = (double)horz * (double)vert;
+                double patternValue = horz * vert;
 
                 ret = 20 * Math.Log10(patternValue);
             }

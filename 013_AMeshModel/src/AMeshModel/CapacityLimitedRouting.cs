@@ -2784,7 +2784,7 @@ private void butSaveAndClose_Click(object sender, EventArgs e)
       int changeY = currentMouseLocation.Y - mouseDown.Y;
 
       double longitudeBeforePan = 60;
-      if (zoomValue > 0) longitudeBeforePan /= (double)zoomValue;
+      if (zoomValue > 0) longitudeBeforePan /= zoomValue;
 
 
       // Pan moves 60 units per panel width, divided by the zoom level when that level is positive.

@@ -330,7 +330,7 @@ namespace AMeshModel
             {
                 inner[pt.meterIndex] = pt;
             }
-            readfilecount = (int)inner.Count;
+            readfilecount = inner.Count;
             return true;
         }
 

@@ -386,7 +386,7 @@ namespace AMeshModel
             {
                 // Node ids are offset by servers. Ids that do not pass the server range give indx
                 // of zero or less and are skipped.
-                int indx = (int)node - servers;
+                int indx = node - servers;
                 if (indx <= 0)
                     continue;
                 int coverage = report[node].coverageCount;
