@@ -338,7 +338,6 @@ namespace AMeshModel
             if(missingMeters.Count > 0)
             {
                 newRepsAdded = GetRecomendedRepeatersFromServiceList(missingMeters);// send the problem here  -- do not send all problem values
-                int foo = getRepDictOnCount();
                 foreach (int r in newRepsAdded)
                     repeater_MI_ToRun[r] = true;
                 List<int> missingMeters2 = RunRapidCalc(ref qCalc, out repsToRemoveMI);
