@@ -48,8 +48,7 @@ namespace BraleVio
                 xw.Close();
                 sw.Close();
 
-                string retValue = sw.ToString();
-                return retValue;
+                return sw.ToString();
             }
             catch (Exception ex)
             {

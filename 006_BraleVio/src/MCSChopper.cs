@@ -231,15 +231,13 @@ namespace BraleVio
         {
             double dd = width/deltaWide;
             double cx = Math.Ceiling(dd);
-            int n = (int)(cx);
-            return n;
+            return (int)(cx);
         }
         private static int getTileHigh(double deltaHigh, double height)
         {
             double dd = height / deltaHigh;
             double cy = Math.Ceiling(dd);
-            int n = (int)(cy);
-            return n;
+            return (int)(cy);
         }
         /// <summary>
         /// Expects an XML root whose last child has a "handle" attribute and a Chopper element with

@@ -533,8 +533,7 @@ namespace BraleVio
         public string FindNameInRules(string rules, string conditions)
         {
             string xpath = "//rules[@name='" + rules + "']/rule" + "[" + conditions + "]" + "/@name";
-            string value = FindFirst(xpath);
-            return value;
+            return FindFirst(xpath);
         }
 
         /// <summary>

@@ -31,8 +31,7 @@ namespace SyleRa.Grid_Stuff
 		/// </summary>
 		public bool NewObjectValuesHandledByDelegate()
 		{
-			bool bOk = (null != GetDefaultValuesForNewObject);
-			return bOk;
+			return (null != GetDefaultValuesForNewObject);
 		}
 	
 		private List<T> m_OrigList = new List<T>();

@@ -187,8 +187,7 @@ namespace BraleVio.Databases
 				var ll = new LatLongPt( lat, lng );
 				if ( sabf.PointIsIn( ll ) )
 				{
-					var newOne = new PolePt( lat, lng, defaultOverallHeight, defaultMountingHeight, label, 0.0 );
-					return newOne;
+					return new PolePt( lat, lng, defaultOverallHeight, defaultMountingHeight, label, 0.0 );
 				}
 			}
 

@@ -93,8 +93,7 @@ namespace BraleVio.Databases
         {
             double lngOffset = lng - lngMin;
             // For example, a width of 459, lngWidth 0.1 and offset 0.05 give x = 229.5.
-            double x = clientRec.Width * lngOffset / lngWidth;
-            return x;
+            return clientRec.Width * lngOffset / lngWidth;
         }
 
         public double LatToClientD(double lat)
@@ -116,8 +115,7 @@ namespace BraleVio.Databases
             // Inverse of LatToClientD, so the label matches the plotted points.
             double clHt = clientRec.Height * yScale;  // compensate for vertical scaling
             double yDiff = latHeight * ((clHt - y) / clHt);
-            double lat = latMin + yDiff;
-            return lat;
+            return latMin + yDiff;
         }
         private void panelDraw_Paint(object sender, PaintEventArgs e)
         {

@@ -227,8 +227,7 @@ namespace BraleVio.Databases
 
 				if (sabf.PointIsIn(P))
 				{
-					PolePt ret = new PolePt(thisLat, thisLng, this.defaultOverallHeight, this.defaultMountingHeight, label, 0);
-					return ret;
+					return new PolePt(thisLat, thisLng, this.defaultOverallHeight, this.defaultMountingHeight, label, 0);
 				}
 			}
 			return new PolePt(llb.CenterLat, llb.CenterLng, this.defaultOverallHeight, this.defaultMountingHeight, "failed" + label, 0);

@@ -179,8 +179,7 @@ namespace Mapping
             }
             orderedList.AddRange(assignment.SpecialTargets);
             orderedList.AddRange(targets);
-            var combinedTargetList = new BindingList<T>(orderedList);
-            return combinedTargetList;
+            return new BindingList<T>(orderedList);
         }
 
 

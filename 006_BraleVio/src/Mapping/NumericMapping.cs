@@ -65,8 +65,7 @@ namespace Mapping
 
         public string ToString()
         {
-            string s = "Source: " + Source.ToString() + " Target: " + Target.ToString();
-            return s;
+            return "Source: " + Source.ToString() + " Target: " + Target.ToString();
         }
 
         public event PropertyChangedEventHandler PropertyChanged;

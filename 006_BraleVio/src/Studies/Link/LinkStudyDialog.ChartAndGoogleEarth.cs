@@ -660,8 +660,7 @@ namespace BraleVio.Studies.Link
         #region Utils
         public static double CalcFreeSpaceLoss(double frequency, double distInKm)
         {
-            double freeSpaceLoss = allatia.propBasics.Utils.FreeSpacePathloss_Mhz_Km(frequency, distInKm);
-            return freeSpaceLoss;
+            return allatia.propBasics.Utils.FreeSpacePathloss_Mhz_Km(frequency, distInKm);
         }
         #endregion
 

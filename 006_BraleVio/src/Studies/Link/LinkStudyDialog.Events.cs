@@ -35,8 +35,7 @@ namespace BraleVio.Studies.Link
             // Only the name and point size carry over; the font is always created in regular
             // style.
             System.Drawing.FontStyle drawingFontStyle = FontStyle.Regular;
-            System.Drawing.Font font = new Font(fontName, (float)allatiaFont.PointSize, drawingFontStyle);
-            return font;
+            return new Font(fontName, (float)allatiaFont.PointSize, drawingFontStyle);
         }
         
         private ALLATIA.Core.ALLATIAFont NETFontToALLATIAFont(System.Drawing.Font netFont, System.Drawing.Color netColor)

@@ -193,8 +193,7 @@ namespace BraleVio.Studies.Link {
                 XmlDocument xdoc = new XmlDocument();
                 XmlNode topNode = xdoc.CreateNode(XmlNodeType.Element, "LinkStudy", null);
                 _LinkStudyPrefs.WriteXML(topNode);
-                string xmlString = topNode.InnerXml;
-                return xmlString;
+                return topNode.InnerXml;
             }
         }
 
@@ -207,8 +206,7 @@ namespace BraleVio.Studies.Link {
                 XmlDocument xdoc = new XmlDocument();
                 XmlNode topNode = xdoc.CreateNode(XmlNodeType.Element, "TPathLabels", null);
                 _LinkLabels.WriteXML(topNode);
-                string xmlString = topNode.InnerXml;
-                return xmlString;
+                return topNode.InnerXml;
             }
         }
 
@@ -624,8 +622,7 @@ namespace BraleVio.Studies.Link {
         /// </summary>
         public Bitmap ChartBitmapHiResolution {
             get {
-                Bitmap bmp = linkChart1.GetGraphicBitMap(linkChart1.Width, linkChart1.Height, 4f);
-                return bmp;
+                return linkChart1.GetGraphicBitMap(linkChart1.Width, linkChart1.Height, 4f);
             }
         }
 

@@ -93,8 +93,7 @@ namespace BraleVio.Studies.Link
             // Earth bulge in metres at a point d1 km from one end of a d km path: 0.0785 * d1 * (d
             // - d1) / k. Example: d = 40, d1 = 20, k = 4/3 gives 0.0785 * 20 * 20 / 1.3333 = 23.55
             // m. k_factor must not be zero.
-            double earth_bulge = 0.0785 * tx_distanceInKm * (rxTxDistInKm - tx_distanceInKm) / k_factor;
-            return earth_bulge;
+            return 0.0785 * tx_distanceInKm * (rxTxDistInKm - tx_distanceInKm) / k_factor;
         }
 
         /// <summary>
@@ -134,8 +133,7 @@ namespace BraleVio.Studies.Link
             string firstIDWithName = focusLink.IsForwardFocused() ? focusLink.First.ID : focusLink.Second.ID;
             string secondIDWithName = focusLink.IsForwardFocused() ? focusLink.Second.ID : focusLink.First.ID;
             linkName = firstIDWithName + "-" + secondIDWithName + ".link";
-            string fullTerrainPathFileName = DataPath.PrependProjectDir("trn\\" + linkName);
-            return fullTerrainPathFileName;
+            return DataPath.PrependProjectDir("trn\\" + linkName);
         }
 
         /// <summary>

@@ -323,8 +323,7 @@ namespace BraleVio.Studies.Link
             get
             {
                 // -9999 means "not a building id" for edit-marker rows.
-                int retVal = this.attributeCode == AttributeEnum.BuildingId ? this.attributeCodeNum : -9999;
-                return retVal;
+                return this.attributeCode == AttributeEnum.BuildingId ? this.attributeCodeNum : -9999;
             }
         }
         public double DistanceInUnits

@@ -140,8 +140,7 @@ namespace ALLATIA.WinUtil.Graphs
             }
             else
             {
-                bool retval = UpdateChart(5);
-                return retval;
+                return UpdateChart(5);
             }
         }
 
