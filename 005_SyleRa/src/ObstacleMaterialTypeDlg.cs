@@ -108,7 +108,7 @@ namespace SyleRa
             }
 
             // save the material file
-            ObstacleMaterialFile tempMaterial = m_MaterialDataCtrl.MaterialFile as ObstacleMaterialFile;
+            ObstacleMaterialFile tempMaterial = m_MaterialDataCtrl.MaterialFile;
             tempMaterial.WriteMaterialFile();
 
             UpdateCaption();

@@ -161,12 +161,12 @@ namespace BraleVio
 		/// </summary>
 		public double X(double longitudex)
 		{
-			return (double)(canvasx * ((double)centerCoordinate + ((double)longitudex - aveLong) * pixels_per_deg * ylongscale));
+			return canvasx * (centerCoordinate + (longitudex - aveLong) * pixels_per_deg * ylongscale);
 		}
 
 		public double unX(double X)
 		{
-			return (X * 1.0 / (canvasx * 1.0) - (double)centerCoordinate * 1.0) / (pixels_per_deg * ylongscale * 1.0) + aveLong * 1.0;
+			return (X * 1.0 / (canvasx * 1.0) - centerCoordinate * 1.0) / (pixels_per_deg * ylongscale * 1.0) + aveLong * 1.0;
 		}
 
 		/// <summary>
@@ -174,12 +174,12 @@ namespace BraleVio
 		/// </summary>
 		public double Y(double latitude)
 		{
-			return (double)(canvasy * ((double)centerCoordinate - ((double)latitude - aveLat) * pixels_per_deg));
+			return canvasy * (centerCoordinate - (latitude - aveLat) * pixels_per_deg);
 		}
 
 		public double unY(double Y)
 		{
-			return -((double)((Y * 1.0 / (canvasy * 1.0) - (double)centerCoordinate * 1.0) / (pixels_per_deg * 1.0))) + aveLat * 1.0;
+			return -((Y * 1.0 / (canvasy * 1.0) - centerCoordinate * 1.0) / (pixels_per_deg * 1.0)) + aveLat * 1.0;
 		}
 
 		public void SyncLatLong(LatLong la)

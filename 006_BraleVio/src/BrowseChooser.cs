@@ -111,7 +111,7 @@ public class BrowseChooser {
     		fileDialog.AddExtension = true;
     		// The native window handle from the message parents the dialog so it stays modal to
     		// the caller.
-    		DialogResult result = fileDialog.ShowDialog(new HWNDWrap(new IntPtr((int)handle)));
+    		DialogResult result = fileDialog.ShowDialog(new HWNDWrap(new IntPtr(handle)));
     		StringBuilder xmlSB = new StringBuilder();
     		XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
     		xmlWriterSettings.OmitXmlDeclaration = true;
@@ -149,7 +149,7 @@ public class BrowseChooser {
         			// Throws when start_dir is missing.
         			folderDialog.SelectedPath = startDir.Replace('/', '\\');
         			folderDialog.Description = xmlReader["title"];
-        			DialogResult result = folderDialog.ShowDialog(new HWNDWrap(new IntPtr((int)handle)));
+        			DialogResult result = folderDialog.ShowDialog(new HWNDWrap(new IntPtr(handle)));
       				StringBuilder xmlSB = new StringBuilder();
         			XmlWriterSettings xmlWriterSettings = new XmlWriterSettings();
         			xmlWriterSettings.OmitXmlDeclaration = true;

@@ -212,7 +212,7 @@ namespace BraleVio
                                 Byte b = Byte.Parse(attrStr);
                                 // Packs the colour as 0x00BBGGRR, with red in the low byte. For
                                 // example, r=255, g=128, b=0 gives 0x0080FF, which is 33023.
-                                int rgb = (int)((b << 16) | (g << 8) | r);
+                                int rgb = (b << 16) | (g << 8) | r;
                                 this.colorArray[n] = rgb;
                                 n++;
                             } while (xr.ReadToNextSibling("ColorMapEntry"));
@@ -355,7 +355,7 @@ namespace BraleVio
                                             // The MLS class is t1 modulo 11, plus 1, so it is
                                             // always in 1..11. For example, t1=13 gives class 3.
                                             vmDataArray[((r * this.mxxHeader.NumInRow) + c)]
-                                                    = (Int32)(((int)row[c].t1 % 11) + 1);
+                                                    = ((int)row[c].t1 % 11) + 1;
                                         }
                                         else if (isRangeDataType && !isTwoLevel)
                                         {
@@ -370,7 +370,7 @@ namespace BraleVio
                                                 if (val >= colorValArrayDbl[rngIdx])
                                                 {
                                                     vmDataArray[((r * this.mxxHeader.NumInRow) + c)]
-                                                           = (Int32)(rngIdx + 1);
+                                                           = rngIdx + 1;
                                                     break;
                                                 }
                                             }
@@ -383,12 +383,12 @@ namespace BraleVio
                                             if (row[c].v1 < 0.0)
                                             {
                                                 vmDataArray[((r * this.mxxHeader.NumInRow) + c)]
-                                                        = (Int32)(1);
+                                                        = 1;
                                             }
                                             else
                                             {
                                                 vmDataArray[((r * this.mxxHeader.NumInRow) + c)]
-                                                        = (Int32)(2);
+                                                        = 2;
                                             }
                                         }
                                         else // Discrete Data Type.
@@ -396,7 +396,7 @@ namespace BraleVio
                                             // Discrete classes are t1 shifted by one, so that 0 is
                                             // left for cells without data.
                                             vmDataArray[((r * this.mxxHeader.NumInRow) + c)]
-                                                = (Int32)(row[c].t1 + 1);
+                                                = row[c].t1 + 1;
                                         }
                                     }
                                 }// end of c loop.

@@ -175,10 +175,10 @@ namespace BraleVio
 
         public static void calcHM(long timeInSeconds)
         {
-            long hh = (long)(timeInSeconds / 3600); // get hh
+            long hh = timeInSeconds / 3600; // get hh
             timeInSeconds -= (hh * 3600);           // recalc timeInSeconds
 
-            long mm = (long)(timeInSeconds / 60);   // get mm
+            long mm = timeInSeconds / 60;   // get mm
             return;
         }
 

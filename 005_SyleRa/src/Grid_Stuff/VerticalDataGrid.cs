@@ -145,7 +145,7 @@ namespace SyleRa.Grid_Stuff
                 DataGridViewComboBoxCell cellCombo = new DataGridViewComboBoxCell();
                 foreach (object item in itemList)
                 {
-                    (cellCombo as DataGridViewComboBoxCell).Items.Add(item.ToString());
+                    cellCombo.Items.Add(item.ToString());
                     stringifiedNames.Add(item.ToString());
                 }
                 Rows[Rows.Count - 1].Cells[index] = cellCombo;
@@ -158,7 +158,7 @@ namespace SyleRa.Grid_Stuff
 
                 if ((cellColIndexVal == "") || stringifiedNames.Contains(cellColIndexVal) == false)
                 {
-                    if (itemList.Length > 0) (cellCombo as DataGridViewComboBoxCell).Value = itemList.GetValue(0);
+                    if (itemList.Length > 0) cellCombo.Value = itemList.GetValue(0);
                 }
             }
         }
@@ -185,7 +185,7 @@ namespace SyleRa.Grid_Stuff
                 DataGridViewComboBoxCell cellCombo = new DataGridViewComboBoxCell();
                 foreach (object item in itemList)
                 {
-                    (cellCombo as DataGridViewComboBoxCell).Items.Add(item.ToString());
+                    cellCombo.Items.Add(item.ToString());
                     stringifiedNames.Add(item.ToString());
                 }
                 Rows[row].Cells[index] = cellCombo;
@@ -196,7 +196,7 @@ namespace SyleRa.Grid_Stuff
 
                 if ((cellColIndexVal == "") || stringifiedNames.Contains(cellColIndexVal) == false)
                 {
-                    if (itemList.Length > 0) (cellCombo as DataGridViewComboBoxCell).Value = itemList.GetValue(0);
+                    if (itemList.Length > 0) cellCombo.Value = itemList.GetValue(0);
                 }
             }
         }

@@ -780,7 +780,7 @@ namespace BraleVio.Databases
 
 			// map columns
 			int[] columnIndexMap;
-			if (!TryGetIndexMap(cmp as ColumnMapping, out columnIndexMap, out msg))
+			if (!TryGetIndexMap(cmp, out columnIndexMap, out msg))
 			{
 				return false;
 			}

@@ -552,7 +552,7 @@ namespace BraleVio.Buildings.MCSToKML
 		
 		public static ALLATIAColorMap DefaultColorMap() 
 		{
-			return DefaultColorMap(8, 10, (int) 0, (int) 60, 16324375);
+			return DefaultColorMap(8, 10, 0, 60, 16324375);
 		}
 		
 		/// <summary>
@@ -570,7 +570,7 @@ namespace BraleVio.Buildings.MCSToKML
 			while (theColorMap.Count() < colorCount) 
 			{
 				ALLATIAColorMapEntry entry=new ALLATIAColorMapEntry();
-				entry.Color = System.Drawing.Color.FromArgb(((int) colors[theColorMap.Count()]) | trans);
+				entry.Color = System.Drawing.Color.FromArgb(colors[theColorMap.Count()] | trans);
 				entry.Value = (double) (max - (theColorMap.Count() * incValue));
 				theColorMap.add(entry);
 			}
@@ -697,7 +697,7 @@ namespace BraleVio.Buildings.MCSToKML
             }
             if (checkBoxSpecifyHeightColors.Checked && colorMap.Count() < 2)
             {
-                colorMap = DefaultColorMap(8, 10, (int)0, (int)60, 16324375); 
+                colorMap = DefaultColorMap(8, 10, 0, 60, 16324375); 
                 int i = -1;
                 for(int j = colorMap.Count() - 1; j > -1; j--)
                 {

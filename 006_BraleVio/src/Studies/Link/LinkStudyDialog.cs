@@ -632,8 +632,8 @@ namespace BraleVio.Studies.Link {
         /// </summary>
         public Bitmap ChartBitmap {
             get {
-                Bitmap memoryImage = new Bitmap((int)linkChart1.Width, (int)linkChart1.Height);
-                linkChart1.DrawToBitmap(memoryImage, new System.Drawing.Rectangle(0, 0, (int)linkChart1.Width, (int)linkChart1.Height));
+                Bitmap memoryImage = new Bitmap(linkChart1.Width, linkChart1.Height);
+                linkChart1.DrawToBitmap(memoryImage, new System.Drawing.Rectangle(0, 0, linkChart1.Width, linkChart1.Height));
                 return memoryImage;
             }
         }

@@ -1578,7 +1578,7 @@ namespace BraleVio.Studies.Link
             if (linkInfoList.Count > 0)
             {
                 PropModels propModels = commonBlocksInfo.PropModels;
-                LinkInfo focusLink = (LinkInfo)linkInfoList[0];
+                LinkInfo focusLink = linkInfoList[0];
                 string nameTemp = focusLink.First.ID + "-" + focusLink.Second.ID;
                 if (focusLink.IsReverseFocused())
                 {

@@ -254,7 +254,7 @@ namespace BraleVio.Studies.Link
                     if (!forwardLink) // reverse distances
                     {
                         double startDist = (double)curObstacle.ObstacleDistance;
-                        double endDist = (double)tpathProfile.LastPoint.Dst_2Tx_Km;
+                        double endDist = tpathProfile.LastPoint.Dst_2Tx_Km;
                         curObstacle.ObstacleDistance = endDist - startDist;
                     }
 
