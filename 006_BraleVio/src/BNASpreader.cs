@@ -120,7 +120,7 @@ namespace BraleVio
             double cosTheta = Math.Cos((Math.PI / 180) * polygons[0].pts[0].latitude);
             // 111.18 km per degree of latitude. For example, 100 m gives 0.1 / 111.18 ≈ 0.000899
             // degrees per step.
-            double dispI = 0.001 * space / (111.18); // degrees
+            double dispI = 0.001 * space / LLPT.KM_PER_DEGREE; // degrees
             // Loops over the wider of the two counts on both sides, and ShouldWeAddThis trims the
             // extra. For example, inside 2 and outside 3 loops -3..3.
             int stidx = (numInsideRight > numOutsideLeft) ? -numInsideRight : -numOutsideLeft;
