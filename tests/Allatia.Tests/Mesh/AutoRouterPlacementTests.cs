@@ -19,7 +19,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void CapacityPlacementPicksOneRouterAndCreatesItsGroup()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM6_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshPlacement_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {
@@ -39,7 +39,7 @@ namespace Allatia.Tests.Mesh
                 ap.threshold = -100;
                 ap.max_router_range_km = 5;
                 ap.max_meters_per_router = 1000;
-                ap.newTxGroupName = "M6Routers";
+                ap.newTxGroupName = "PlacementRouters";
                 AutoCollectorPlacement acp = new AutoCollectorPlacement(ap, am.Model_params);
                 BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
                 MethodInfo calc = typeof(AutoCollectorPlacement).GetMethod("CalculateVersionII", bf);
@@ -60,7 +60,7 @@ namespace Allatia.Tests.Mesh
 
                 typeof(AutoCollectorPlacement).GetMethod("CalculateOut", bf).Invoke(acp, new object[] { args[0], args[1], args[2], true });
                 var group = (List<string>)typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup")
-                    .GetMethod("GetActiveSectorListForGroup").Invoke(null, new object[] { "M6Routers" });
+                    .GetMethod("GetActiveSectorListForGroup").Invoke(null, new object[] { "PlacementRouters" });
                 Assert.Equal(new List<string> { "P1" }, group);
             }
             finally
@@ -73,7 +73,7 @@ namespace Allatia.Tests.Mesh
         /// dozen sample devices on a line: whether it finished, the routers chosen and its report.</summary>
         static bool placementWindowRun(string solver, Action<AutoPlacement, ModelParameters> setup, out Dictionary<int, List<CpeWeight>> chosen, out string report)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM6c_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshPlacementC_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {

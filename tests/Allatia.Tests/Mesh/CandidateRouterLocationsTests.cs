@@ -21,7 +21,7 @@ namespace Allatia.Tests.Mesh
         /// window on a project holding poles.csv, was filled in by fill and closed with OK.</summary>
         static AutoPlacement candidates(Action<Form, string> fill)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM3c_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshNetworkC_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             Timer answer = new Timer { Interval = 100 };
             try
@@ -70,12 +70,12 @@ namespace Allatia.Tests.Mesh
         {
             AutoPlacement ap = candidates((f, d) =>
             {
-                DialogRunner.Find<TextBox>(f, "text_new_txgroup").Text = "M3Candidates";
+                DialogRunner.Find<TextBox>(f, "text_new_txgroup").Text = "NetworkCandidates";
                 DialogRunner.Find<Button>(f, "butCreateNewTxGroup").PerformClick();
             });
             Assert.Equal(CandidateType.Group, ap.candidateType);
             var members = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup").GetMethod("GetActiveSectorListForGroup")
-                .Invoke(null, new object[] { "M3Candidates" });
+                .Invoke(null, new object[] { "NetworkCandidates" });
             Assert.Equal(new List<string> { "P1", "P2" }, members);
         }
     }

@@ -31,17 +31,17 @@ namespace Allatia.Tests.Mesh
         {
             string report = null;
             progressOpen = true;
-            string dir = MeshProject.WriteMeters("meshM7");
+            string dir = MeshProject.WriteMeters("meshCapacity");
             try
             {
                 MeshProject.WriteStudy(dir);
 
                 AdvancedMesh am = MeshProject.Open(dir);
                 ModelParameters m = am.Model_params;
-                MeshProject.Routers("M7Routers", r1, r2);
+                MeshProject.Routers("CapacityRouters", r1, r2);
                 m.meterTypes = (MeterTypeList)typeof(MeterTypeList).GetMethod("GetMeterTypes", bf).Invoke(null, new object[] { m });
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M7Routers" });
-                m.propagate.selected_tx_group = "M7Routers";
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "CapacityRouters" });
+                m.propagate.selected_tx_group = "CapacityRouters";
                 m.propagate.getTMDirect = true;
                 // butCapLimitedStudy_Click up to its window
                 MeshProject.PrepareRun(am);
@@ -125,7 +125,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void HoveringThePlotBeforeACalculationNamesNoRepeater()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM7h_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshCapacityH_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {

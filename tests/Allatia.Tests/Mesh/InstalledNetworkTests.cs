@@ -34,7 +34,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void InstalledRouterGroupIsKept()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM3i_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshNetworkI_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             Timer answer = new Timer { Interval = 100 };
             try
@@ -76,7 +76,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void ImportReadsDefaultColumnsAndFindsCycles()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM3c_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshNetworkC_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             const BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
             try
@@ -135,7 +135,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void DialogWithoutInstalledDevicesHidesTheExceptionBoxOnce()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM3h_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshNetworkH_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {

@@ -28,7 +28,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void NewConfigurationIsSavedAndReopened()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM1_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshConfig_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {

@@ -25,7 +25,7 @@ namespace Allatia.Tests.Mesh
         /// </summary>
         static void study(string group, bool groupSetUp, out string status, out string report, out string loads)
         {
-            string dir = MeshProject.WriteMeters("meshM4");
+            string dir = MeshProject.WriteMeters("meshStudy");
             try
             {
                 AdvancedMesh am = MeshProject.Open(dir);
@@ -81,7 +81,7 @@ namespace Allatia.Tests.Mesh
         public void StudyWithoutMxxConnectsEveryMeter()
         {
             string status, report, loads;
-            study("M4Routers", true, out status, out report, out loads);
+            study("StudyRouters", true, out status, out report, out loads);
             Assert.Equal("PropCalc produced 9t-m edges & 50m-m edges ", status);
             Assert.StartsWith("Connected: 9\nIsolated: 3", report);
             Assert.Contains("\nConnected: 12\nIsolated: 0", report);
@@ -95,7 +95,7 @@ namespace Allatia.Tests.Mesh
         public void MeterLoadingCountsEveryRouterWithoutAStudyFile()
         {
             string status, report, loads;
-            study("M4Loads", true, out status, out report, out loads);
+            study("StudyLoads", true, out status, out report, out loads);
             Assert.StartsWith("Router R1 serves 6\nRouter R2 serves 6\n", loads);
             Assert.Contains("Total meters: 12", loads);
         }
@@ -108,7 +108,7 @@ namespace Allatia.Tests.Mesh
         public void PropagationMatrixUsesTheDialogsGroup()
         {
             string status, report, loads;
-            study("M4Group", false, out status, out report, out loads);
+            study("StudyGroup", false, out status, out report, out loads);
             // the frame's sites R1 and R2 of the other tests may stand first under these names
             Assert.StartsWith("PropCalc produced ", status);
             Assert.NotEqual("PropCalc produced 0t-m edges & 50m-m edges ", status);
@@ -145,16 +145,16 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void AreaLookupServesMetersFromTheStudyFile()
         {
-            string dir = MeshProject.WriteMeters("meshM4mxx");
+            string dir = MeshProject.WriteMeters("meshStudyMxx");
             try
             {
                 MeshProject.WriteStudy(dir);
                 AdvancedMesh am = MeshProject.Open(dir);
                 ModelParameters m = am.Model_params;
-                MeshProject.Routers("M4Study", -97.101, -97.075);
+                MeshProject.Routers("MeshStudy", -97.101, -97.075);
                 typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M4Study" });
-                m.propagate.selected_tx_group = "M4Study";
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "MeshStudy" });
+                m.propagate.selected_tx_group = "MeshStudy";
                 MeshProject.PrepareRun(am);
                 // the other tests' routers of the same names may leave the group's check in doubt:
                 // its message box is answered

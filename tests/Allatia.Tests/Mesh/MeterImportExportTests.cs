@@ -45,7 +45,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void ImportedMetersAreSavedEditedAndExported()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM2_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshMeters_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {
@@ -112,7 +112,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void MeterTypesAreReadBackAsSaved()
         {
-            string file = Path.Combine(Path.GetTempPath(), "meshM2types_" + Guid.NewGuid().ToString("N") + ".csv");
+            string file = Path.Combine(Path.GetTempPath(), "meshMeterTypes_" + Guid.NewGuid().ToString("N") + ".csv");
             var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
             try
             {
@@ -139,7 +139,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void AFailedExportIsReportedAndCanBeRetried()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM2_" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "meshMeters_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {
@@ -170,7 +170,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void AppendingPointsWhenTheBoundaryFileIsMissingLeavesTheMeterFileAsItWas()
         {
-            string dir = MeshProject.WriteMeters("meshM2c");
+            string dir = MeshProject.WriteMeters("meshMetersC");
             try
             {
                 ModelParameters m = MeshProject.Open(dir).Model_params;

@@ -26,7 +26,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void RepeaterOptionsAreCheckedAndSaved()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM3_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshNetwork_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {
@@ -66,13 +66,13 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void CandidatesAtARouterAreRemovedFromTheFile()
         {
-            string dir = MeshProject.WriteMeters("meshM3r");
+            string dir = MeshProject.WriteMeters("meshNetworkR");
             try
             {
                 ModelParameters m = MeshProject.Open(dir).Model_params;
-                MeshProject.Routers("M3Repeaters", -97.101, -97.075);
+                MeshProject.Routers("NetworkRepeaters", -97.101, -97.075);
                 m.UsingMxxFiles = false;
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M3Repeaters" });
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "NetworkRepeaters" });
                 File.WriteAllLines(dir + "candidates.csv", new[] { "-97.09,32.7,A", "-97.1009,32.7,B", "" });
 
                 RepeaterOptionsDlg dlg = new RepeaterOptionsDlg(ref m, m.scaleableMeshControl.theCapacityRouting, new List<int>(), 0, 0, new List<int>(), 4);
@@ -94,7 +94,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void RefusedOptionsAreNotKept()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM3_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshNetwork_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             Timer cancel = new Timer { Interval = 500 };
             try

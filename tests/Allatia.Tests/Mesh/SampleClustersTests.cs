@@ -18,7 +18,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void RandomSampleFileIsReadBack()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM3s_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshNetworkS_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {
@@ -54,7 +54,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void DefaultValuesForADozenMetersKeepTheFastCountAtItsMinimum()
         {
-            string dir = MeshProject.WriteMeters("meshM3r");
+            string dir = MeshProject.WriteMeters("meshNetworkR");
             try
             {
                 ModelParameters m = new AdvancedMesh(AdvancedMesh.AdvancedMeshType.MEGA, "", "", 0, new string[0], new string[0],

@@ -33,13 +33,13 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void ExpressSortAssignsEachMeterToItsNearerRouter()
         {
-            string dir = MeshProject.WriteMeters("meshM5");
+            string dir = MeshProject.WriteMeters("meshScalable");
             try
             {
-                ModelParameters m = openWithRouters(dir, "M5Routers");
+                ModelParameters m = openWithRouters(dir, "ScalableRouters");
 
                 ALLATIA.Util.TaskOwner.RunDirect = true;
-                bool ok = (bool)typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(new DoMeshStudiesDlg(m), new object[] { m, true, "M5Routers" });
+                bool ok = (bool)typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(new DoMeshStudiesDlg(m), new object[] { m, true, "ScalableRouters" });
                 Assert.True(ok);
 
                 // Sorting.txt: meter index, assigned router, routers reaching it
@@ -69,14 +69,14 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void LockEditorOkWithFilterKeepsAllLocks()
         {
-            string dir = MeshProject.WriteMeters("meshM5l");
+            string dir = MeshProject.WriteMeters("meshScalableL");
             try
             {
                 AdvancedMesh am = MeshProject.Open(dir);
                 ModelParameters m = am.Model_params;
-                MeshProject.Routers("M5Locks", -97.101, -97.075);
+                MeshProject.Routers("ScalableLocks", -97.101, -97.075);
                 m.UsingMxxFiles = false;
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "M5Locks" });
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "ScalableLocks" });
                 m.GetType().GetMethod("InitTxDataList", bf).Invoke(m, new object[] { true });
 
                 string lockFile = (string)typeof(MeterLockEditor).GetMethod("getLockFilename", bf).Invoke(null, null);
@@ -101,12 +101,12 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void GuidedSetupRunsWithNoPhase2Hops()
         {
-            string dir = MeshProject.WriteMeters("meshM5g");
+            string dir = MeshProject.WriteMeters("meshScalableG");
             var messages = new List<string>();
             var answer = new System.Windows.Forms.Timer { Interval = 100 };
             try
             {
-                ModelParameters m = openWithRouters(dir, "M5gRouters");
+                ModelParameters m = openWithRouters(dir, "GuidedRouters");
 
                 ALLATIA.Util.TaskOwner.RunDirect = true;
                 bool clicked = false;
@@ -134,7 +134,7 @@ namespace Allatia.Tests.Mesh
                     }
                 };
                 answer.Start();
-                typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(new DoMeshStudiesDlg(m), new object[] { m, false, "M5gRouters" });
+                typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(new DoMeshStudiesDlg(m), new object[] { m, false, "GuidedRouters" });
 
                 Assert.True(clicked);
                 Assert.Empty(messages);
@@ -151,16 +151,16 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void ExpressSetupFailsWithoutTheInstalledMeterFile()
         {
-            string dir = MeshProject.WriteMeters("meshM5i");
+            string dir = MeshProject.WriteMeters("meshScalableI");
             try
             {
-                ModelParameters m = openWithRouters(dir, "M5iRouters");
+                ModelParameters m = openWithRouters(dir, "ExpressRouters");
                 // installed meters are to be used, but no installed meter file was imported
                 m.installedNetworkParameters.UsingPreexistingPts = true;
 
                 ALLATIA.Util.TaskOwner.RunDirect = true;
                 var dlg = new DoMeshStudiesDlg(m);
-                bool ok = (bool)typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(dlg, new object[] { m, true, "M5iRouters" });
+                bool ok = (bool)typeof(DoMeshStudiesDlg).GetMethod("RunSetupScalableMesh", bf).Invoke(dlg, new object[] { m, true, "ExpressRouters" });
 
                 Assert.False(ok);
                 Assert.StartsWith("Initialization failed", ((System.Windows.Forms.Label)typeof(DoMeshStudiesDlg).GetField("label_Feedback", bf).GetValue(dlg)).Text);

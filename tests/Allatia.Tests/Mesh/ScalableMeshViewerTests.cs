@@ -49,7 +49,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void GatheredNodeFilesNameTheirRouter()
         {
-            string dir = MeshProject.WriteMeters("meshM5v");
+            string dir = MeshProject.WriteMeters("meshScalableV");
             try
             {
                 string r1 = (string)typeof(SetupScalableMesh).GetMethod("GetNodesDirectoryForTX", bf).Invoke(null, new object[] { "R1" });

@@ -23,7 +23,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void FiberPathsRunFromStreetGatewaysToCandidateRouters()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM9_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshSolnevan_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir);
             try
             {
@@ -85,7 +85,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void CalculateAllAndSaveBeforeAnyMetersDoNotCrash()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM9e_" + Guid.NewGuid().ToString("N")) + "/";
+            string dir = Path.Combine(Path.GetTempPath(), "meshSolnevanE_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(dir + "SmartGrid");
             try
             {

@@ -44,7 +44,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void StyleDialogKeepsTheMeterStyleAndItsHopColours()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM8_" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "meshTopology_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {
@@ -102,7 +102,7 @@ namespace Allatia.Tests.Mesh
         [Fact]
         public void ReportsAreWrittenAndReadBack()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "meshM8_" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "meshTopology_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             try
             {

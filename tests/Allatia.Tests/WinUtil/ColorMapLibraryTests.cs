@@ -37,7 +37,7 @@ namespace Allatia.Tests.WinUtil
         [Fact]
         public void LevelsSetOnALoadedSchemeAreSavedAndReloaded()
         {
-            string common = Path.Combine(Path.GetTempPath(), "allatia-c3-" + Guid.NewGuid().ToString("N"));
+            string common = Path.Combine(Path.GetTempPath(), "allatia-colormaps-" + Guid.NewGuid().ToString("N"));
             string saved = DataPath.CommonDir;
             Directory.CreateDirectory(Path.Combine(common, "config"));
             try

@@ -25,7 +25,7 @@ namespace Allatia.Tests.Wrappers
         [InlineData(8, 3, 77)]
         public void LoadStampsTheRunningVersionAndUpgradesOnlyProjectsBefore821(int major, int minor, int candidatesAfterLoad)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "F2-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Path.GetTempPath(), "projectload-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             ALLATIA.Util.DataPath.SetProjectDir(dir);
             ALLATIA.Core.Project.Instance = new ALLATIA.Core.Project();
