@@ -363,9 +363,9 @@ namespace AMeshModel
             double sinLat = (Math.PI / 180) * bounds.getAverageLatitude();
             // Spacing converted to degrees, using 111.18 km per degree of latitude. Longitude
             // degrees shrink by cos(latitude).
-            double oneKM_Lat = (spacingInMeters * 0.001) / 111.18;
+            double oneKM_Lat = (spacingInMeters * 0.001) / BnaLength.KM_PER_DEGREE;
             double oneKM_Lng = (spacingInMeters * 0.001) /
-            (111.18 * Math.Cos(sinLat));
+            (BnaLength.KM_PER_DEGREE * Math.Cos(sinLat));
             int numY = (int)(bounds.LatHi() / oneKM_Lat);
             int numX = (int)(bounds.LngWide() / oneKM_Lng);
             double shortCenterHeight = numY * oneKM_Lat;
@@ -1623,14 +1623,14 @@ namespace AMeshModel
         private LatLngBounds BoundsFromStudyGrid(StudyGridInfo studyGridInfo)
         {
             studyGridBounds = new LatLngBounds();
-            studyGridBounds.latMin = studyGridInfo.Latitude - studyGridInfo.Height / 2.0 / 111.18;
+            studyGridBounds.latMin = studyGridInfo.Latitude - studyGridInfo.Height / 2.0 / BnaLength.KM_PER_DEGREE;
             // Width and height are treated as km. 111.18 km per degree of latitude and
             // cos(latitude) for longitude convert them to degrees; 57.29577951308232 is degrees
             // per radian. For example, at latitude 40 a 10 km width spans about 5 / (111.18 *
             // 0.766) = 0.0587 degrees on each side.
-            studyGridBounds.lngMin = studyGridInfo.Longitude - studyGridInfo.Width / 2.0 / (111.18 * Math.Cos(studyGridInfo.Latitude / 57.29577951308232));
-            studyGridBounds.latMax = studyGridInfo.Latitude + studyGridInfo.Height / 2.0 / 111.18;
-            studyGridBounds.lngMax = studyGridInfo.Longitude + studyGridInfo.Width / 2.0 / (111.18 * Math.Cos(studyGridInfo.Latitude / 57.29577951308232));
+            studyGridBounds.lngMin = studyGridInfo.Longitude - studyGridInfo.Width / 2.0 / (BnaLength.KM_PER_DEGREE * Math.Cos(studyGridInfo.Latitude / 57.29577951308232));
+            studyGridBounds.latMax = studyGridInfo.Latitude + studyGridInfo.Height / 2.0 / BnaLength.KM_PER_DEGREE;
+            studyGridBounds.lngMax = studyGridInfo.Longitude + studyGridInfo.Width / 2.0 / (BnaLength.KM_PER_DEGREE * Math.Cos(studyGridInfo.Latitude / 57.29577951308232));
             return studyGridBounds;
         }
 

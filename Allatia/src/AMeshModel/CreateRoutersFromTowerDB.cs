@@ -179,7 +179,7 @@ namespace AMeshModel
 
             // This uses about 111.18 km per degree of latitude. For example, a 2 km grid becomes
             // about 0.018 degrees.
-            double GridDeg = grid_km / 111.18;
+            double GridDeg = grid_km / BnaLength.KM_PER_DEGREE;
 
             var llb = sabf.SetupBounds();
 

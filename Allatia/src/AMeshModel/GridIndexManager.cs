@@ -14,12 +14,12 @@ namespace AMeshModel
             double cosLat = Math.Cos(avgLat * Constants.DegreesToRadians);
             // One degree of latitude is taken as 111.18 km, and a degree of longitude shrinks by
             // cos(latitude). For example, 0.5 degrees wide at 45 degrees gives about 39.3 km.
-            double wide = llb.LngWide() * 111.18 * cosLat;
+            double wide = llb.LngWide() * BnaLength.KM_PER_DEGREE * cosLat;
             // The added 1 covers the partial column at the east edge, so 39.3 km with 10 km cells
             // gives 4 columns.
             numWide = 1 + (int)(wide / gridKM);
 
-            gridLatHI_inv = 111.18 / gridKM;
+            gridLatHI_inv = BnaLength.KM_PER_DEGREE / gridKM;
             gridLongWide_inv = gridLatHI_inv * cosLat;
         }
 

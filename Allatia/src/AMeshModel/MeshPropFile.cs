@@ -63,7 +63,7 @@ namespace AMeshModel
         {
             // Converts the range to degrees of latitude at 111.18 km per degree, e.g. 50 km gives
             // about 0.45 degrees.
-            double oneDeg = maxRangeKm / 111.18;
+            double oneDeg = maxRangeKm / BnaLength.KM_PER_DEGREE;
             List<PairInt> pList = new List<PairInt>();
 
             // sort for latitude

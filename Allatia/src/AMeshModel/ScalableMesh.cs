@@ -530,7 +530,7 @@ namespace AMeshModel
             int sliceSize = 1 + candidates.Count / ProcessorCount;
             // This converts the hop distance from km to degrees of longitude at the first
             // connection's latitude. For example, 1 km at 60° gives 1/(111.18*0.5), about 0.018°.
-            double longitudeFudge = M_DISTANCE / (111.18 * Math.Cos(previousConnections.First().latitude * Constants.DegreesToRadians));
+            double longitudeFudge = M_DISTANCE / (BnaLength.KM_PER_DEGREE * Math.Cos(previousConnections.First().latitude * Constants.DegreesToRadians));
             List<List<PtHopResult>> CanSlice = new List<List<PtHopResult>>(); //This is a list of lists where the order of the elements has meaning which is how we make nice vertical bars
             ConcurrentBag<ConcurrentBag<PtHopResult>> newConnect = new ConcurrentBag<ConcurrentBag<PtHopResult>>();
             for (int i = 0; i < ProcessorCount; i++)

@@ -128,8 +128,8 @@ namespace AMeshModel
             cosLatCenter = Math.Cos(CenterTR.LatR);
             // 111.18 km per degree of latitude converts the focal-sum limits into the same degree
             // units that getEstDist_LatUnits returns.
-            distT2M_LatUnits = dm / 111.18;
-            distT2Rout_LatUnits = dr / 111.18;
+            distT2M_LatUnits = dm / BnaLength.KM_PER_DEGREE;
+            distT2Rout_LatUnits = dr / BnaLength.KM_PER_DEGREE;
         }
 
         static List<LatLongPt> getPolygonRepresentation(int numPts, LatLongPt p, LatLongPt q, double distR)

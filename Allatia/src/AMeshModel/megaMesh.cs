@@ -185,9 +185,9 @@ namespace AMeshModel
         {
             // Snap distance arrives in metres; 0.001 turns it into km and 111.18 km per degree
             // into degrees.
-            double streetSnapDistance = (snapD * 0.001) / 111.18;
-            double radWindow = (rad_km) / 111.18;
-            double gridsizekm = grid_km / 111.18;
+            double streetSnapDistance = (snapD * 0.001) / BnaLength.KM_PER_DEGREE;
+            double radWindow = (rad_km) / BnaLength.KM_PER_DEGREE;
+            double gridsizekm = grid_km / BnaLength.KM_PER_DEGREE;
             List<LatLngHeightLabelPt> Snapped = new List<LatLngHeightLabelPt>();
 
           
@@ -371,8 +371,8 @@ namespace AMeshModel
         internal static bool getSnappedStreetPoints(out List<LatLongPt> outPoints, ServiceBoundaryFile sabf, string streetDir, double grid_km, double rad_km, bool snapZip, bool snapSt, bool snapX, out string message, TaskOwner taskOwner)
         {
             message = "";
-            double radWindow = (rad_km) / 111.18;
-            double gridsizekm = grid_km / 111.18;
+            double radWindow = (rad_km) / BnaLength.KM_PER_DEGREE;
+            double gridsizekm = grid_km / BnaLength.KM_PER_DEGREE;
 
             LatLngBounds boundsZip = sabf.SetupBounds();
             double avgLat = boundsZip.getAverageLatitude();

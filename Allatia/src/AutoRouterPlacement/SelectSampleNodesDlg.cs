@@ -1193,7 +1193,7 @@ namespace AutoRouterPlacement
             // This is a latitude window used to prune before the exact distance test. One degree
             // of latitude is about 111.18 km, so a 1.2 km range gives 1.2 / 111.18 ≈ 0.0108
             // degrees. Longitude is not pre-filtered.
-            double latDegreeLimit = maxRange / 111.18;   
+            double latDegreeLimit = maxRange / ALLATIA.Geo.LatLng.BnaLength.KM_PER_DEGREE;   
             LinkedList<PtResultIPolar> allPts = new LinkedList<PtResultIPolar>();
             // The early break below relies on allPts being in ascending latitude order. Anything
             // that changes this sort must keep that order, or neighbours past the window are

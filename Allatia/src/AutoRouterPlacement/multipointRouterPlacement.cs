@@ -397,7 +397,7 @@ namespace AutoRouterPlacement
 
             // Converts the grid spacing from km to degrees of latitude at about 111.18 km per
             // degree. For example, 0.03 km gives about 0.00027 degrees.
-            double lat_pointspacing = studygrid.PointSpacing / 111.18;
+            double lat_pointspacing = studygrid.PointSpacing / ALLATIA.Geo.LatLng.BnaLength.KM_PER_DEGREE;
             int sampleX = (int)numReductionX.Value;
             {  // we need to compute a density in kpbs per meter ^2
                 if (usingSignalGrid)

@@ -248,7 +248,7 @@ namespace AMeshModel.SOLNEVAN
         {
             implicitKM = km;
             if (km <= 0) return;
-            double degLat = km / 111.18;
+            double degLat = km / BnaLength.KM_PER_DEGREE;
             Dictionary<long, List<int>> cells = new Dictionary<long, List<int>>();
             for (int i = 0; i < points.Count; i++)
             {

@@ -82,7 +82,7 @@ namespace ALLATIA.Core.Query
             {
                 // 111.18 km per degree of latitude. With 0.1 km spacing, y = 10 lies 1 / 111.18 ≈
                 // 0.009 degrees from the centre.
-                double lat = gxx.centerLatD + y * _GridSpacing / 111.18;
+                double lat = gxx.centerLatD + y * _GridSpacing / BnaLength.KM_PER_DEGREE;
                 // y runs from -ny to ny, so rows are 0..2*ny and the buffer needs 2*ny+1 rows. The
                 // same holds for columns below.
                 int row = y + ny;
@@ -95,7 +95,7 @@ namespace ALLATIA.Core.Query
                     {
                         // A degree of longitude shrinks by cos(lat), so the same x step spans more
                         // degrees away from the equator.
-                        double lng = gxx.centerLngD + x * _GridSpacing / (111.18 * cosLat);
+                        double lng = gxx.centerLngD + x * _GridSpacing / (BnaLength.KM_PER_DEGREE * cosLat);
                         LatLongPt Pt = new LatLongPt(lat, lng);
                         // A null boundary skips this test, leaving only the ellipse test.
                         if (bna != null && !bna.PointIsIn(Pt))

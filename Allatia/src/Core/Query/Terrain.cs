@@ -372,10 +372,10 @@ namespace ALLATIA.Core.Query
                 // 111.18 km is one degree of latitude here. Longitude steps are widened by
                 // 1/cos(latitude), with 57.2957… converting degrees to radians, so the spacing in
                 // km stays even across each row.
-                dLat = _GridData.RefLatitude + (double)iLat * _GridSpacingOrig / 111.18;
+                dLat = _GridData.RefLatitude + (double)iLat * _GridSpacingOrig / BnaLength.KM_PER_DEGREE;
                 for (int iLong = -_GridData.nx2_; iLong <= _GridData.nx2_; iLong++)
                 {
-                    dLong = _GridData.RefLongitude + (double)iLong * _GridSpacingOrig / (111.18 * Math.Cos((double)dLat / 57.29577951308232));
+                    dLong = _GridData.RefLongitude + (double)iLong * _GridSpacingOrig / (BnaLength.KM_PER_DEGREE * Math.Cos((double)dLat / 57.29577951308232));
                     Singleton.GetElevation(dLat, dLong, ref dHeight, ref dbType);
 
                     // Clipping applies only when a polygon file name is set. When bna is given it

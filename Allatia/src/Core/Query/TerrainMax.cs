@@ -74,10 +74,10 @@ namespace ALLATIA.Core.Query
                 int offX = x - N;
                 // Latitude moves at 111.18 km per degree. The constant 0.01745... is pi/180, used
                 // to convert degrees to radians for Math.Cos.
-                double lat = bds.CenterLat + offX * gridSpaceKM / 111.18;
+                double lat = bds.CenterLat + offX * gridSpaceKM / BnaLength.KM_PER_DEGREE;
                 // Longitude degrees per km grow as 1/cos(lat). For example, at 60 degrees, cos is
                 // 0.5, so 1 km is about 0.018 degrees of longitude.
-                double fromkm2deglon = 1 / (111.18 * Math.Cos(lat * 0.017453292519943295));
+                double fromkm2deglon = 1 / (BnaLength.KM_PER_DEGREE * Math.Cos(lat * BnaLength.DEG_TO_RADIAN));
 
                 for (int y = 0; y < testHeight; y++)
                 {
@@ -98,8 +98,8 @@ namespace ALLATIA.Core.Query
             for (int x = 1; x < testWidth - 1; x++)
             {
                 int offX = x - N;
-                double lat = bds.CenterLat + offX * gridSpaceKM / 111.18;
-                double fromkm2deglon = 1 / (111.18 * Math.Cos(lat * 0.017453292519943295));
+                double lat = bds.CenterLat + offX * gridSpaceKM / BnaLength.KM_PER_DEGREE;
+                double fromkm2deglon = 1 / (BnaLength.KM_PER_DEGREE * Math.Cos(lat * BnaLength.DEG_TO_RADIAN));
                 for (int y = 1; y < testHeight - 1; y++)
                 {
                     int offY = y - M;
