@@ -606,21 +606,21 @@ namespace AutoRouterPlacement
                 //
                 foreach (PtResult pt in model.getIsolatedPts())
                 {
-                    PtResultI temp = new PtResultI(pt);
+                    PtResultI pti = new PtResultI(pt);
 
                     // Meters already of the chosen type act as cluster centres at hop 0.
                     // Everything else is a drop to be connected.
                     if (pt.meterTypeID == meterType)
                     {
-                        repeaterCenterPts[temp.meterIndex] = temp;
-                        temp.IsaRepeater = true;
-                        temp.isInstalled = true;
-                        temp.hops = 0;
-                        allMiniMeshes[temp.meterIndex] = new SampleCluster(temp);
-                        useRepeaters.Add(temp);
+                        repeaterCenterPts[pti.meterIndex] = pti;
+                        pti.IsaRepeater = true;
+                        pti.isInstalled = true;
+                        pti.hops = 0;
+                        allMiniMeshes[pti.meterIndex] = new SampleCluster(pti);
+                        useRepeaters.Add(pti);
                     }
                     else
-                        drops.Add(temp);
+                        drops.Add(pti);
                  
                 }
                 // get repeaters as PtResults, then convert to PtResultI
@@ -628,14 +628,14 @@ namespace AutoRouterPlacement
                 List<PtResultI> raps    = new List<PtResultI>();
                 foreach (PtResult pt in repeaters)
                 {
-                    PtResultI temp = new PtResultI(pt);
-                    temp.IsaRepeater = true;
-                    temp.meterTypeID = meterType;
-                    raps.Add(temp);
-                    useRepeaters.Add(temp);
+                    PtResultI pti = new PtResultI(pt);
+                    pti.IsaRepeater = true;
+                    pti.meterTypeID = meterType;
+                    raps.Add(pti);
+                    useRepeaters.Add(pti);
                     // Poles are keyed by their new index. Because of maxIso they never overwrite
                     // an entry added from the file.
-                    repeaterCenterPts[pt.meterIndex] = temp ;
+                    repeaterCenterPts[pt.meterIndex] = pti ;
 
                 }
                //
@@ -872,9 +872,9 @@ namespace AutoRouterPlacement
             foreach (TowerProxy tp in repeaters)
             {
                 ++startI;
-                PtResult temp = new PtResult(tp.latitude, tp.longitude, startI, meshType);
-                temp.Antenna_height = (float)tp.height;
-                ret.Add(temp);
+                PtResult pt = new PtResult(tp.latitude, tp.longitude, startI, meshType);
+                pt.Antenna_height = (float)tp.height;
+                ret.Add(pt);
             }
             return ret;
         }
@@ -1234,9 +1234,9 @@ namespace AutoRouterPlacement
                                     break;
                                 // getKM2 is compared with the squared range, so no square root is
                                 // needed per pair.
-                                double testme = PtResultIPolar.getKM2(p1, p2);
+                                double rangeSqrd = PtResultIPolar.getKM2(p1, p2);
 
-                                if (testme < maxRangeSqrd)
+                                if (rangeSqrd < maxRangeSqrd)
                                 {
                                     allPts.Remove(target);
                                     rv.Add(p2);
