@@ -323,7 +323,7 @@ namespace AutoRouterPlacement
                 bool happy;
                 // Every line, including the header, goes through the reader. Lines it rejects are
                 // skipped.
-                CPEForLeveling temp = GetNextLine(cpStat, s, out happy, useLatLongOrder);
+                CPEForLeveling cp = GetNextLine(cpStat, s, out happy, useLatLongOrder);
                 if (happy)
                 {
                     // The building height is looked up per point only when the remote's height is
@@ -331,12 +331,12 @@ namespace AutoRouterPlacement
                     if (buildings)
                     {
                         double h = 0; int toploc = 0;
-                        ALLATIA.Core.Studies.Fortran.Databases.Building.GetBuildingHeight(temp.latitude, temp.longitude, out h, out toploc);
-                        temp.AddToHeightForBuildings(h);
+                        ALLATIA.Core.Studies.Fortran.Databases.Building.GetBuildingHeight(cp.latitude, cp.longitude, out h, out toploc);
+                        cp.AddToHeightForBuildings(h);
                     }
                 }
 
-                if (happy) lis.Add(temp);
+                if (happy) lis.Add(cp);
             }
             // Without filtering, only the plain sample file is written. The filtered path also
             // writes an .allatia symbol file.
@@ -447,11 +447,11 @@ namespace AutoRouterPlacement
                     { 
                         if (buildings)
                         {
-                            CPEForLeveling temp = new CPEForLeveling(cpStat, countedTotal, y, x);
+                            CPEForLeveling cp = new CPEForLeveling(cpStat, countedTotal, y, x);
                             double h = 0; int toploc = 0; 
                             ALLATIA.Core.Studies.Fortran.Databases.Building.GetBuildingHeight(y, x, out h, out toploc);
-                            temp.AddToHeightForBuildings(h);
-                            lis.Add(temp);
+                            cp.AddToHeightForBuildings(h);
+                            lis.Add(cp);
                         }
                         else
                             lis.Add(new CPEForLeveling(cpStat, countedTotal, y, x));
