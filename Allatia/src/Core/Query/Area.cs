@@ -574,15 +574,15 @@ namespace ALLATIA.Core.Query
                 return base.ToTableList();
             }
             AreaStudyDef def = GetAreaStudyDef();
-            List<string> temp = new List<string>();
-            temp.Add(def.Label);
-            result.Add(temp);
-            temp = new List<string>();
-            temp.Add("Base Area Study Information");
-            temp.Add("Description:Data");
-            temp.Add("Minimum value:" + _StudyResult.AreaCoverageData.MinValue.ToString("F1", System.Globalization.CultureInfo.InvariantCulture).PadLeft(8));
-            temp.Add("Maximum value:" + _StudyResult.AreaCoverageData.MaxValue.ToString("F1", System.Globalization.CultureInfo.InvariantCulture).PadLeft(8));
-            temp.Add("All areas based on study grid cell counts in query area: ");
+            List<string> row = new List<string>();
+            row.Add(def.Label);
+            result.Add(row);
+            row = new List<string>();
+            row.Add("Base Area Study Information");
+            row.Add("Description:Data");
+            row.Add("Minimum value:" + _StudyResult.AreaCoverageData.MinValue.ToString("F1", System.Globalization.CultureInfo.InvariantCulture).PadLeft(8));
+            row.Add("Maximum value:" + _StudyResult.AreaCoverageData.MaxValue.ToString("F1", System.Globalization.CultureInfo.InvariantCulture).PadLeft(8));
+            row.Add("All areas based on study grid cell counts in query area: ");
 
             bool isMetric = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
             String unitStrKM = isMetric ? " km^2" : " mi^2";
@@ -593,21 +593,21 @@ namespace ALLATIA.Core.Query
 
             if (isMetric)
             {
-                temp.Add("Total query area: " + _StudyResult.AreaCoverageData.TotalArea.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture) + postfixStr);
-                temp.Add("Total valid signal area: " + _StudyResult.AreaCoverageData.ValidArea.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture) + postfixStr);
-                temp.Add("Percent valid area: " + _StudyResult.AreaCoverageData.PercentValidArea.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + "% of total query area");
+                row.Add("Total query area: " + _StudyResult.AreaCoverageData.TotalArea.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture) + postfixStr);
+                row.Add("Total valid signal area: " + _StudyResult.AreaCoverageData.ValidArea.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture) + postfixStr);
+                row.Add("Percent valid area: " + _StudyResult.AreaCoverageData.PercentValidArea.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + "% of total query area");
             }
             else
             {
                 double area = ConvertSquareArea(_StudyResult.AreaCoverageData.TotalArea);
-                temp.Add("Total query area: " + area.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture) + postfixStr);
+                row.Add("Total query area: " + area.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture) + postfixStr);
                 area = ConvertSquareArea(_StudyResult.AreaCoverageData.ValidArea);
-                temp.Add("Total valid signal area: " + area.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture) + postfixStr);
+                row.Add("Total valid signal area: " + area.ToString(formatType, System.Globalization.CultureInfo.InvariantCulture) + postfixStr);
                 area = _StudyResult.AreaCoverageData.PercentValidArea;
-                temp.Add("Percent valid area: " + area.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + "% of total query area");
+                row.Add("Percent valid area: " + area.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + "% of total query area");
             }
-            result.Add(temp);
-            temp = new List<string>();
+            result.Add(row);
+            row = new List<string>();
 
             // The text table is rebuilt into colon-separated fields. Dash separator lines are
             // dropped, line 1 is the column header and is split on double spaces, and later lines
@@ -637,14 +637,14 @@ namespace ALLATIA.Core.Query
                     {
                         writeString = writeString.Replace("%  ", "%:");
                     }
-                    temp.Add(writeString);
+                    row.Add(writeString);
                     count++;
                 }
             }
-            result.Add(temp);
+            result.Add(row);
             if (_StudyResult.DistributionCDF.Count > 0)
             {
-                temp = new List<string>();
+                row = new List<string>();
                 count = 0;
                 foreach (string line in _StudyResult.DistributionCDF)
                 {
@@ -665,15 +665,15 @@ namespace ALLATIA.Core.Query
                                 }
                             }
                         }
-                        temp.Add(writeString);
+                        row.Add(writeString);
                         count++;
                     }
                 }
-                result.Add(temp);
+                result.Add(row);
             }
             if (_StudyResult.ClutterText.Count > 0)
             {
-                temp = new List<string>();
+                row = new List<string>();
                 count = 0;
                 foreach (string line in _StudyResult.ClutterText)
                 {
@@ -694,14 +694,14 @@ namespace ALLATIA.Core.Query
                             }
                         }
                     }
-                    temp.Add(writeString);
+                    row.Add(writeString);
                     count++;
                 }
-                result.Add(temp);
+                result.Add(row);
             }
             if (_StudyResult.TerrainText.Count > 0)
             {
-                temp = new List<string>();
+                row = new List<string>();
                 count = 0;
                 foreach (string line in _StudyResult.TerrainText)
                 {
@@ -720,19 +720,19 @@ namespace ALLATIA.Core.Query
                             }
                         }
                     }
-                    temp.Add(writeString);
+                    row.Add(writeString);
                     count++;
                 }
-                result.Add(temp);
+                result.Add(row);
             }
 
-            temp = new List<string>();
+            row = new List<string>();
             if (_StudyResult.ResultData.Count > 0)
             {
                 string special = "Result Data";
-                temp.Add(special);
+                row.Add(special);
                 special = "Server ID:Area:Area Percent:Ave. value";
-                temp.Add(special);
+                row.Add(special);
                 foreach (ResultDataArea serverResult in _StudyResult.ResultData)
                 {
                     string areaStr = serverResult.Area.ToString("F3", System.Globalization.CultureInfo.InvariantCulture);
@@ -744,9 +744,9 @@ namespace ALLATIA.Core.Query
                     string AreaPercent = serverResult.AreaPercent.ToString("F2", System.Globalization.CultureInfo.InvariantCulture) + "%";
                     string av = serverResult.AverageValue;
 
-                    temp.Add(serverResult.ServerID + ":" + areaStr + ":" + AreaPercent + ":" + av);
+                    row.Add(serverResult.ServerID + ":" + areaStr + ":" + AreaPercent + ":" + av);
                 }
-                result.Add(temp);
+                result.Add(row);
             }
             return result;
         }
