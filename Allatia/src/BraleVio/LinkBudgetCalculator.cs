@@ -545,9 +545,9 @@ namespace BraleVio
 						{
 							// Only the text between the first and second ':' is kept. A duplicate
 							// key makes Add throw, so the first value stays.
-							string[] temp = inputData.Split(new char[] {':'});
-							string key = temp[0].Trim();
-							string value = temp[1].Trim();
+							string[] parts = inputData.Split(new char[] {':'});
+							string key = parts[0].Trim();
+							string value = parts[1].Trim();
 							try
 							{
 								varDic.Add(key, value);
@@ -562,9 +562,9 @@ namespace BraleVio
 					{
 						// The '~' line must come before any row. It creates the label column and
 						// one column per area type, and every row indexes those columns.
-						string[] temp = inputData.Split(new char[] {':'});
-						string key = temp[0].Trim();
-						string value = temp[1].Trim();
+						string[] parts = inputData.Split(new char[] {':'});
+						string key = parts[0].Trim();
+						string value = parts[1].Trim();
 							
 						string[] columns = value.Split(new char[] {','});
 
@@ -574,20 +574,20 @@ namespace BraleVio
 						dataTable.Columns.Add(varMap[key].getLabelString());
 						foreach(string col in columns)
 						{
-							string temp2 = col.Replace("~","");
+							string columnName = col.Replace("~","");
 							ch = new ColumnHeader();
 							ch.Width = 120;
-							ch.Text = temp2;
-							dataTable.Columns.Add(temp2);
+							ch.Text = columnName;
+							dataTable.Columns.Add(columnName);
 						}
 
 						continue;
 					}
 					// Instance Var After
-					string[] temp3 = inputData.Split(new char[] {':'});
+					string[] parts3 = inputData.Split(new char[] {':'});
 					DataRow dataRow = dataTable.NewRow();
-					string key3 = temp3[0].Trim();
-					string value3 = temp3[1].Trim();
+					string key3 = parts3[0].Trim();
+					string value3 = parts3[1].Trim();
 					string[] columns3 = value3.Split(new char[] {','});
 
 					System.Windows.Forms.ListViewItem item = new ListViewItem();
@@ -611,11 +611,11 @@ namespace BraleVio
 					if (isInstVar && !inputData.Contains("# The instance variables:"))
 					{
 						DataRow dataRow = dataTable.NewRow();
-						string[] temp = inputData.Split(new char[] {':'});
-						string key = temp[0].Trim();
+						string[] parts = inputData.Split(new char[] {':'});
+						string key = parts[0].Trim();
 						key = key.Replace("#","");
 						key = key.Trim();
-						string value = temp[1].Trim();
+						string value = parts[1].Trim();
 						string[] columns = value.Split(new char[] {','});
 	
 						System.Windows.Forms.ListViewItem item = new ListViewItem();
