@@ -333,16 +333,16 @@ namespace SyleRa.Grid_Stuff
                 {
                     datum.convertFromWGS84(coord.latitude, coord.longitude, out lat, out lng);
                     double easting = 0, northing = 0;
-                    int eye = 0;
+                    int zone = 0;
 
-                    allatia.geoMap.blockProjections.AustraliaMapGrid66.latDLngDToxy(lat, lng, ref eye, ref easting, ref northing);
-                    zoneNums.Add(eye);
+                    allatia.geoMap.blockProjections.AustraliaMapGrid66.latDLngDToxy(lat, lng, ref zone, ref easting, ref northing);
+                    zoneNums.Add(zone);
                     EastList.Add(easting * (bMetric ? 1.0 : 3.280839895013123));
                     NorthList.Add(northing * (bMetric ? 1.0 : 3.280839895013123));
                     // Only values from -31 to -60 pass this check. Returning here stops the whole
                     // conversion, so a single column outside that range blocks the grid for this
                     // display type.
-                    if (eye > -31 || eye < -60)
+                    if (zone > -31 || zone < -60)
                     {
                         return "Australian coordinates must be in the Southern hemisphere.  " +
                             "Please select different coordinate units to modify the coordinates.";
