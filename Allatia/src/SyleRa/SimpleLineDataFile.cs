@@ -82,8 +82,8 @@ namespace SyleRa
 		string ReadNext(ref int iEnd, string theLine)
 		{
 			int iStart = 0;
-			String test = theLine.Substring(iEnd, 1);
-			if (test == " ")
+			String firstChar = theLine.Substring(iEnd, 1);
+			if (firstChar == " ")
 				iEnd++;
 
 			iStart = iEnd;
@@ -164,12 +164,12 @@ namespace SyleRa
 						{
 							// These fields must parse as numbers, in file form or under the current culture.
 							// Math.Round accepts only 0 to 15 digits.
-							double temp;
-							if (!Double.TryParse(aLine[i].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out temp))
-								temp = Double.Parse(aLine[i].ToString());
+							double value;
+							if (!Double.TryParse(aLine[i].ToString(), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+								value = Double.Parse(aLine[i].ToString());
 							int precision = this.m_ColumnDefs[i].GetPrecision();
-							temp = Math.Round(temp, precision);
-							line += temp.ToString(CultureInfo.InvariantCulture);
+							value = Math.Round(value, precision);
+							line += value.ToString(CultureInfo.InvariantCulture);
 						}
 					}
 					file.WriteLine(line);
