@@ -188,23 +188,23 @@ namespace BraleVio.Databases
 			double NNumber = (maxX - minX) / DeltaM;
 			double ENumber = (maxY - minY) / DeltaM;
 
-			int num = 1;
+			int poleNumber = 1;
 			string label;
-			// The loop walks the projected box corner to corner. num only counts points inside the
+			// The loop walks the projected box corner to corner. poleNumber only counts points inside the
 			// boundary, so labels stay consecutive. A 10 km by 10 km box at 0.2 km spacing tests
 			// 50 x 50 = 2500 points.
 			for (double x = minX; x < maxX; x += DeltaM)
 			{
 				for (double y = minY; y < maxY; y += DeltaM)
 				{
-					label = prefix + num.ToString();
+					label = prefix + poleNumber.ToString();
 					double thisLat = 0, thisLng = 0;
 					pr.xy2LatDLngD(x, y, ref thisLat, ref thisLng);
 					PolePt P = new PolePt(thisLat, thisLng, this.defaultOverallHeight, this.defaultMountingHeight, label, double.NaN);
 					if (sabf.PointIsIn(P))
 					{
 						answer.Add(P);
-						num++;
+						poleNumber++;
 					}
 				}
 			}
@@ -275,15 +275,15 @@ namespace BraleVio.Databases
 					if (psnap.CandidateList != null)
 					{
 						answer = new List<PolePt>();
-						int num = 0;
+						int poleNumber = 0;
 						foreach (LatLngHeightLabelPt c in psnap.CandidateList)
 						{
 							PolePt pp = new PolePt(c);
 							pp.OverallHeight = this.defaultOverallHeight;
 							pp.MountingHeight = this.defaultMountingHeight;
-							pp.PoleID = this.tbLabelPrefix.Text + num.ToString();
+							pp.PoleID = this.tbLabelPrefix.Text + poleNumber.ToString();
 							answer.Add(pp);
-							num++;
+							poleNumber++;
 						}
 					}
 				}
@@ -387,7 +387,7 @@ namespace BraleVio.Databases
 				// and the others get prefix plus their position.
 				polePtList.Clear();
 				_lblNumPoles.Text = "0";
-				int num = 0;
+				int poleNumber = 0;
 				foreach (TowerLocation tower in kmlDlg.TowerLocations)
 				{
 					PolePt pt = new PolePt();
@@ -401,10 +401,10 @@ namespace BraleVio.Databases
 					}
 					else
 					{
-						pt.PoleID = tbLabelPrefix.Text + num.ToString();
+						pt.PoleID = tbLabelPrefix.Text + poleNumber.ToString();
 					}
 					polePtList.Add(pt);
-					num++;
+					poleNumber++;
 				}
 				_lblNumPoles.Text = polePtList.Count().ToString();
 				this.DataChanged = true;
@@ -735,7 +735,7 @@ namespace BraleVio.Databases
 				}
 
 				// note pols may have ids already associated with them.
-				int num = 0;
+				int poleNumber = 0;
 				polePtList = new List<PolePt>(selectForm.Results);
 				foreach (PolePt pt in polePtList)
 				{
@@ -743,7 +743,7 @@ namespace BraleVio.Databases
 					// have no id, they become xx0 and xx2.
 					if (pt.PoleID.Length == 0)
 					{
-						pt.PoleID = tbLabelPrefix.Text + num.ToString();
+						pt.PoleID = tbLabelPrefix.Text + poleNumber.ToString();
 					}
 					if (heightColMnt > -1)
 					{
@@ -753,7 +753,7 @@ namespace BraleVio.Databases
 					{
 						pt.OverallHeight = defaultOverallHeight;
 					}
-					num++;
+					poleNumber++;
 				}
 				_lblNumPoles.Text = polePtList.Count().ToString();
 				this.DataChanged = true;
