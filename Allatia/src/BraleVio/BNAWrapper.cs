@@ -65,8 +65,8 @@ namespace BraleVio
 
 		public string BoundsString()
 		{
-			string text2 = " ";
-			return minLong + text2 + maxLong + text2 + minLat + text2 + maxLat;
+			string separator = " ";
+			return minLong + separator + maxLong + separator + minLat + separator + maxLat;
 		}
 
 		public void SetOffsets(int x, int y)
@@ -80,9 +80,9 @@ namespace BraleVio
 			for (int i = 0; i < latLongList.Count; i++)
 			{
 				LatLong latLong = latLongList[i];
-				double num = this.X(latLong.longitude_);
-				double num2 = this.Y(latLong.latitude_);
-				latLong.setInt(num, num2);
+				double screenX = this.X(latLong.longitude_);
+				double screenY = this.Y(latLong.latitude_);
+				latLong.setInt(screenX, screenY);
 			}
 		}
 
@@ -126,21 +126,21 @@ namespace BraleVio
 			{
 				return 9999.0;
 			}
-			int num = 0;
+			int nearestIndex = 0;
 			LatLong latLong = latLongList[0];
-			double num2 = (double)((x - latLong.screen_x_) * (x - latLong.screen_x_) + (y - latLong.screen_y_) * (y - latLong.screen_y_));
+			double minDistSq = (double)((x - latLong.screen_x_) * (x - latLong.screen_x_) + (y - latLong.screen_y_) * (y - latLong.screen_y_));
 			for (int i = 1; i < latLongList.Count; i++)
 			{
 				latLong = latLongList[i];
-				double num3 = (double)((x - latLong.screen_x_) * (x - latLong.screen_x_) + (y - latLong.screen_y_) * (y - latLong.screen_y_));
-				if (num3 < num2)
+				double distSq = (double)((x - latLong.screen_x_) * (x - latLong.screen_x_) + (y - latLong.screen_y_) * (y - latLong.screen_y_));
+				if (distSq < minDistSq)
 				{
-					num = i;
-					num2 = num3;
+					nearestIndex = i;
+					minDistSq = distSq;
 				}
 			}
-			capture_index = num;
-			return num2;
+			capture_index = nearestIndex;
+			return minDistSq;
 		}
 
 		public LatLong UpdateCapture(int x, int y)
@@ -214,45 +214,45 @@ namespace BraleVio
 		public void WriteBNA(StreamWriter swriter)
 		{
 			SychAll();
-			string text = head[0];
-			bool flag = false;
+			string headerLine = head[0];
+			bool skipWrite = false;
 			int count = latLongList.Count;
 			if (count <= 1)
 			{
-				flag = true;
+				skipWrite = true;
 				return;
 			}
 			for (int i = 1; i < head.Length; i++)
 			{
-				text += ", ";
+				headerLine += ", ";
 				if (i != head.Length - 1)
 				{
-					text += head[i];
+					headerLine += head[i];
 				}
 				else
 				{
 					try
 					{
-						int num = int.Parse(head[i].Trim());
-						if (num < 0)
+						int lastField = int.Parse(head[i].Trim());
+						if (lastField < 0)
 						{
-							int num2 = count * -1;
-							text += num2;
+							int negativeCount = count * -1;
+							headerLine += negativeCount;
 						}
-						else if (num > 0)
+						else if (lastField > 0)
 						{
-							text += count;
+							headerLine += count;
 						}
 					}
 					catch (Exception)
 					{
-						flag = true;
+						skipWrite = true;
 					}
 				}
 			}
-			if (!flag)
+			if (!skipWrite)
 			{
-				swriter.WriteLine(text);
+				swriter.WriteLine(headerLine);
 				for (int j = 0; j < latLongList.Count; j++)
 				{
 					LatLong latLong = latLongList[j];
@@ -272,15 +272,15 @@ namespace BraleVio
 			try
 			{
 				StreamReader streamReader = new StreamReader(filename);
-				string text = streamReader.ReadLine();
-				head = text.Split(',');
-				int num = Math.Abs(int.Parse(head[2].Trim()));
-				for (int i = 0; i < num; i++)
+				string headerLine = streamReader.ReadLine();
+				head = headerLine.Split(',');
+				int pointCount = Math.Abs(int.Parse(head[2].Trim()));
+				for (int i = 0; i < pointCount; i++)
 				{
-					string text2 = streamReader.ReadLine();
-					if (text2 != null && !text2.StartsWith("done"))
+					string line = streamReader.ReadLine();
+					if (line != null && !line.StartsWith("done"))
 					{
-						LatLong item = new LatLong(text2);
+						LatLong item = new LatLong(line);
 						latLongList.Add(item);
 					}
 				}
@@ -308,17 +308,17 @@ namespace BraleVio
 			for (int i = 0; i < latLongList.Count; i++)
 			{
 				_ = latLongList[i];
-				double num = this.getX(i);
-				double num2 = this.getY(i);
+				double curX = this.getX(i);
+				double curY = this.getY(i);
 				Color color = Color.FromArgb(33, 44, 222);
 				Pen pen = new Pen(color);
-				gc.DrawEllipse(pen, (int)num, (int)num2, 2, 2);
+				gc.DrawEllipse(pen, (int)curX, (int)curY, 2, 2);
 				pen.Dispose();
 				Color color2 = Color.FromArgb(211, 22, 33);
 				Pen pen2 = new Pen(color2);
-				gc.DrawLine(pen2, (int)x, (int)y, (int)num, (int)num2);
-				x = num;
-				y = num2;
+				gc.DrawLine(pen2, (int)x, (int)y, (int)curX, (int)curY);
+				x = curX;
+				y = curY;
 				pen2.Dispose();
 			}
 		}
@@ -335,17 +335,17 @@ namespace BraleVio
 			for (int i = 0; i < latLongList.Count; i++)
 			{
 				_ = latLongList[i];
-				double num = this.getX(i);
-				double num2 = this.getY(i);
+				double curX = this.getX(i);
+				double curY = this.getY(i);
 				Color color = Color.FromArgb(33, 44, 222);
 				Pen pen = new Pen(color);
-				gc.DrawEllipse(pen, (int)num, (int)num2, 2, 2);
+				gc.DrawEllipse(pen, (int)curX, (int)curY, 2, 2);
 				pen.Dispose();
 				Pen pen2 = new Pen(Color.Green);
-				gc.DrawLine(pen2, (int)x, (int)y, (int)num, (int)num2);
+				gc.DrawLine(pen2, (int)x, (int)y, (int)curX, (int)curY);
 				pen2.Dispose();
-				x = num;
-				y = num2;
+				x = curX;
+				y = curY;
 			}
 		}
 
