@@ -42,19 +42,19 @@ namespace BraleVio
 		/// </summary>
 		public LLPT getOffsetPt(double displacement, double cosTheta)
 		{
-			double num = p2.lat - p1.lat;
-			double num2 = (p2.lng - p1.lng) * cosTheta;
-			double num3 = num * num + num2 * num2;
-			double num4 = 0.0;
+			double dLat = p2.lat - p1.lat;
+			double dLngScaled = (p2.lng - p1.lng) * cosTheta;
+			double lengthSq = dLat * dLat + dLngScaled * dLngScaled;
+			double step = 0.0;
 			// A zero-length segment gives a zero step, so the result equals p1 instead of dividing
 			// by zero.
-			if (num3 != 0.0)
+			if (lengthSq != 0.0)
 			{
-				num4 = displacement / Math.Sqrt(num3);
+				step = displacement / Math.Sqrt(lengthSq);
 			}
-			double num5 = p1.lng + num * num4 / cosTheta;
-			double num6 = p1.lat - num2 * num4;
-			return new LLPT(num6, num5);
+			double offsetLng = p1.lng + dLat * step / cosTheta;
+			double offsetLat = p1.lat - dLngScaled * step;
+			return new LLPT(offsetLat, offsetLng);
 		}
 	}
 
@@ -89,17 +89,17 @@ namespace BraleVio
 		/// </summary>
 		public LLPT getOffsetPt(double displacement, double cosTheta)
 		{
-			double num = p3.lat - p1.lat;
-			double num2 = (p3.lng - p1.lng) * cosTheta;
-			double num3 = num * num + num2 * num2;
-			double num4 = 0.0;
-			if (num3 != 0.0)
+			double dLat = p3.lat - p1.lat;
+			double dLngScaled = (p3.lng - p1.lng) * cosTheta;
+			double lengthSq = dLat * dLat + dLngScaled * dLngScaled;
+			double step = 0.0;
+			if (lengthSq != 0.0)
 			{
-				num4 = displacement / Math.Sqrt(num3);
+				step = displacement / Math.Sqrt(lengthSq);
 			}
-			double num5 = p2.lng + num * num4 / cosTheta;
-			double num6 = p2.lat - num2 * num4;
-			return new LLPT(num6, num5);
+			double offsetLng = p2.lng + dLat * step / cosTheta;
+			double offsetLat = p2.lat - dLngScaled * step;
+			return new LLPT(offsetLat, offsetLng);
 		}
 	}
 
