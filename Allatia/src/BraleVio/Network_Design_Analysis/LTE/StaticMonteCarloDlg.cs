@@ -121,34 +121,34 @@ namespace BraleVio.Network_Design_Analysis.LTE
         /// </summary>
         private void SimType_CheckedChanged(object sender, EventArgs e)
         {
-            bool flag = false;
-            bool flag2 = false;
+            bool multiplierEnabled = false;
+            bool increaseEnabled = false;
             if (this.m_RB_MultUEsNum.Checked)
             {
-                flag = true;
+                multiplierEnabled = true;
                 this.m_MonteCarloInfoLTE.SimulationMode = 2;
             }
             else if (this.m_RB_IncreaseTrafficPerIteration.Checked)
             {
-                flag2 = true;
+                increaseEnabled = true;
                 this.m_MonteCarloInfoLTE.SimulationMode = 3;
             }
             else
             {
                 this.m_MonteCarloInfoLTE.SimulationMode = 1;
             }
-            this.m_LblMultiplerValue.Enabled = flag;
-            this.m_TrackerMultiplier.Enabled = flag;
-            this.label1.Enabled = flag2;
-            this.label4.Enabled = flag2;
-            this.label5.Enabled = flag2;
-            this.m_UD_UE_IncreasePercent.Enabled = flag2;
-            this.m_CB_UM_Blocked.Enabled = flag2;
-            this.m_UD_PercentUM_Blocked.Enabled = flag2;
-            this.m_LblPercentUM_Blocked.Enabled = flag2;
-            this.m_CB_AM_Held.Enabled = flag2;
-            this.m_UD_PercentAM_Held.Enabled = flag2;
-            this.m_LblPercentAM_Held.Enabled = flag2;
+            this.m_LblMultiplerValue.Enabled = multiplierEnabled;
+            this.m_TrackerMultiplier.Enabled = multiplierEnabled;
+            this.label1.Enabled = increaseEnabled;
+            this.label4.Enabled = increaseEnabled;
+            this.label5.Enabled = increaseEnabled;
+            this.m_UD_UE_IncreasePercent.Enabled = increaseEnabled;
+            this.m_CB_UM_Blocked.Enabled = increaseEnabled;
+            this.m_UD_PercentUM_Blocked.Enabled = increaseEnabled;
+            this.m_LblPercentUM_Blocked.Enabled = increaseEnabled;
+            this.m_CB_AM_Held.Enabled = increaseEnabled;
+            this.m_UD_PercentAM_Held.Enabled = increaseEnabled;
+            this.m_LblPercentAM_Held.Enabled = increaseEnabled;
         }
 
         private void StaticMonteCarloDlg_FormClosing(object sender, FormClosingEventArgs e)
