@@ -290,9 +290,9 @@ namespace ALLATIA.Core.CPE
                 return retval;
 
             // Only the first character decides; any other letter means unlocked.
-            bool running_indexed_value = (s[0] == 'L') || (s[0] == 'l');
+            bool locked = (s[0] == 'L') || (s[0] == 'l');
 
-            if ( running_indexed_value )
+            if ( locked )
             {
                 return "locked";
             }
@@ -312,9 +312,9 @@ namespace ALLATIA.Core.CPE
                 return retval;
 
             // Only E or e gives exclusive; anything else, including empty, is shared.
-            bool running_indexed_value = (s[0] == 'E') || (s[0] == 'e');
+            bool exclusive = (s[0] == 'E') || (s[0] == 'e');
 
-            if (running_indexed_value)
+            if (exclusive)
             {
                 return "exclusive";
             }
@@ -341,11 +341,11 @@ namespace ALLATIA.Core.CPE
                     ct.Longitude_ = getDoubleVal(4, s, ref err);
                     ct.Latitude_ = getDoubleVal(5, s, ref err);
                     ct.SiteElevation_ = getDoubleVal(6, s, ref err);
-                    double wide = getDoubleVal(7, s, ref err);
+                    double elevationRefValue = getDoubleVal(7, s, ref err);
                     // The column holds the enum number written by WriteCpe, e.g. "1.0" becomes "1"
                     // and then is read as an elevation reference index.
-                    int digits = (int)wide;
-                    ct.ElevationReference = digits.ToString();
+                    int elevationRefIndex = (int)elevationRefValue;
+                    ct.ElevationReference = elevationRefIndex.ToString();
                     ct.AntennaHeight_ = getDoubleVal(8, s, ref err);                    
                     getDoubleVal(9, s, ref err);
                     getDoubleVal(10, s, ref err);
