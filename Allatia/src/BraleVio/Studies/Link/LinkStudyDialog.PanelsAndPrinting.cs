@@ -92,28 +92,28 @@ namespace BraleVio.Studies.Link {
                 BottomPanelPrintLine(e, panelOrder, ref curY, yInc, labels[2], projCoordStrings[4], ref printStringList);
             }
 
-            String oldTxt = "";
+            String newTxt = "";
 
-            Float64 val = firstSite.Frequency;
-            oldTxt = val.ToString("F0") + " MHz";
+            Float64 freqMHz = firstSite.Frequency;
+            newTxt = freqMHz.ToString("F0") + " MHz";
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Transmitter Frequency:",
-                          oldTxt, ref printStringList);
+                          newTxt, ref printStringList);
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Polarization:",
                           firstSite.TXLinkAntennaInfo.Polarization.ToString(), ref printStringList);
 
             if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) {
-                Float64 val2 = firstSite.TXLinkAntennaInfo.AntennaHeight;
-                oldTxt = val2.ToString("F2") + " m";
+                Float64 antennaHeight = firstSite.TXLinkAntennaInfo.AntennaHeight;
+                newTxt = antennaHeight.ToString("F2") + " m";
             } else {
                 // Metres to feet, e.g. 30 m × 3.2808 = 98.43 ft.
-                Float64 val2 = firstSite.TXLinkAntennaInfo.AntennaHeight * 3.280839895013123;
-                oldTxt = val2.ToString("F2") + " ft";
+                Float64 antennaHeight = firstSite.TXLinkAntennaInfo.AntennaHeight * 3.280839895013123;
+                newTxt = antennaHeight.ToString("F2") + " ft";
             }
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Antenna Height (AGL):",
-                          oldTxt, ref printStringList);
+                          newTxt, ref printStringList);
 
             // Height above mean sea level is the antenna's height above ground plus the site's
             // ground elevation. For example, 30 m on 120 m ground gives 150 m. The elevation angle
@@ -122,51 +122,51 @@ namespace BraleVio.Studies.Link {
             Float64 secondSiteAntennaHeightM = secondSite.TXLinkAntennaInfo.AntennaHeight + secondSite.Elevation;
 
             if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) {
-                oldTxt = firstSiteAntennaHeightM.ToString("F2") + " m";
+                newTxt = firstSiteAntennaHeightM.ToString("F2") + " m";
             } else {
-                oldTxt = (firstSiteAntennaHeightM * 3.280839895013123).ToString("F2") + " ft";
+                newTxt = (firstSiteAntennaHeightM * 3.280839895013123).ToString("F2") + " ft";
             }
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Antenna elevation (AMSL):",
-                          oldTxt, ref printStringList);
+                          newTxt, ref printStringList);
 
             Float64 angle = 0.0;
             // The bearing runs from this end toward link end 2, so the argument order sets the
             // direction.
             allatia.sphericalGeometry.SphereUtils.GetBearing(lat, lon, secondSiteLat, secondSiteLon, out angle);
 
-            oldTxt = angle.ToString("F2") + degree;
+            newTxt = angle.ToString("F2") + degree;
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Point az. to link end 2:",
-                          oldTxt, ref printStringList);
+                          newTxt, ref printStringList);
 
-            Float64 range = 12739.2166;
+            Float64 earthDiameterKm = 12739.2166;
 
             Float64 pathLength = LinkStudyUtils.PathLengthInKM(focusLink);
             Float64 elevation = Utils.GetAngleOfElevationInRads(firstSiteAntennaHeightM,
                                                                 secondSiteAntennaHeightM,
-                                                                pathLength, range);
+                                                                pathLength, earthDiameterKm);
             // Radians to degrees, e.g. 0.01 rad × 57.2958 = 0.57°.
             Float64 elevationInDeg = elevation * (180.0 / Math.PI);
 
-            oldTxt = elevationInDeg.ToString("F2") + degree;
+            newTxt = elevationInDeg.ToString("F2") + degree;
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Pointing elev. to link end 2:",
-                          oldTxt, ref printStringList);
+                          newTxt, ref printStringList);
 
             Float64 gain = firstSite.TXLinkAntennaInfo.AntennaGain;
-            String str = " dBi";
+            String strAntenna = " dBi";
             // With dipole-referenced display the stored dBi gain is lowered by DBI_TO_DBD and
             // labelled dBd.
             if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd) {
                 gain -= MapPrefInfo.DBI_TO_DBD;
-                str = " dBd";
+                strAntenna = " dBd";
             }
 
-            oldTxt = gain.ToString("F2") + str;
+            newTxt = gain.ToString("F2") + strAntenna;
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Antenna gain toward link end 2:",
-                          oldTxt, ref printStringList);
+                          newTxt, ref printStringList);
 
             // CalcMaxERP's result is lowered by DBI_TO_DBD on every path, whichever gain type is
             // chosen. Only the ERPi/ERPd label below follows the preference.
@@ -181,15 +181,15 @@ namespace BraleVio.Studies.Link {
             // Get display units
             String strPower = MapPrefInfo.GetDisplayUnits(MapPrefInfo.PowerDisplayUnits);
 
-            oldTxt = eirp2.ToString("F2") + " " + strPower;
+            newTxt = eirp2.ToString("F2") + " " + strPower;
 
-            String str2 = "ERPi";
+            String strErp = "ERPi";
             if (MapPrefInfo.AntennaGainType == MapPrefInfo.AntennaGainTypes.dBd) {
-                str2 = "ERPd";
+                strErp = "ERPd";
             }
 
-            BottomPanelPrintLine(e,panelOrder, ref curY, yInc, (str2 + " toward link end 2:"),
-                          oldTxt, ref printStringList);
+            BottomPanelPrintLine(e,panelOrder, ref curY, yInc, (strErp + " toward link end 2:"),
+                          newTxt, ref printStringList);
         }
 
         /// <summary>
@@ -229,8 +229,8 @@ namespace BraleVio.Studies.Link {
                 newTxt = pathLength.ToString("F4") + " km";
             } else {
                 // Kilometres to miles, e.g. 10 km × 0.62137 = 6.2137 mi.
-                Float64 val = pathLength * 0.621371192237334;
-                newTxt = val.ToString("F4") + " mi";
+                Float64 pathLengthMi = pathLength * 0.621371192237334;
+                newTxt = pathLengthMi.ToString("F4") + " mi";
             }
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Length:",
@@ -242,14 +242,14 @@ namespace BraleVio.Studies.Link {
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Number of obstacles:",
                           newTxt, ref printStringList);
 
-            Float64 val1 = pathLossInfo.ExcessPathLoss;
-            newTxt = val1.ToString("F2") + " dB";
+            Float64 excessPathLoss = pathLossInfo.ExcessPathLoss;
+            newTxt = excessPathLoss.ToString("F2") + " dB";
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Excess pathloss:",
                           newTxt, ref printStringList);
 
-            Float64 val2 = pathLossInfo.AtmosphericLoss;
-            newTxt = val2.ToString("F2") + " dB";
+            Float64 atmosphericLoss = pathLossInfo.AtmosphericLoss;
+            newTxt = atmosphericLoss.ToString("F2") + " dB";
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Atm. Absorption loss:",
                           newTxt, ref printStringList);
@@ -259,14 +259,14 @@ namespace BraleVio.Studies.Link {
             // km. The excess loss is then added, but the atmospheric loss shown above is not.
             Float64 fs_loss = CalcFreeSpaceLoss(freqMHz, pathLength);
 
-            Float64 val3 = fs_loss + pathLossInfo.ExcessPathLoss;
-            newTxt = val3.ToString("F2") + " dB";
+            Float64 statsPathLoss = fs_loss + pathLossInfo.ExcessPathLoss;
+            newTxt = statsPathLoss.ToString("F2") + " dB";
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Path loss for Stats:",
                           newTxt, ref printStringList);
 
-            Float64 val4 = pathLossInfo.FresnelZoneClearance;
-            newTxt = val4.ToString("F2");
+            Float64 fresnelClearance = pathLossInfo.FresnelZoneClearance;
+            newTxt = fresnelClearance.ToString("F2");
             // A clearance of 99.9 or more is shown as dashes instead of a number.
             if (pathLossInfo.FresnelZoneClearance >= 99.9) {
                 newTxt = "----";
@@ -442,9 +442,9 @@ namespace BraleVio.Studies.Link {
                 BottomPanelPrintLine(e,panelOrder, ref curY, yInc, labels[2], projCoordStrings[4], ref printStringList);
             }
 
-            Float64 val = pathLossInfo.RxSignalLevel;
-            String txt1 = val.ToString("F2") + " dBmW";
-            BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Received signal level:", txt1, ref printStringList);
+            Float64 rxSignalLevel = pathLossInfo.RxSignalLevel;
+            String strSignalLevel = rxSignalLevel.ToString("F2") + " dBmW";
+            BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Received signal level:", strSignalLevel, ref printStringList);
 
             // The receiver noise level depends on whether the uplink temperature setting is the
             // planning one.
@@ -453,11 +453,11 @@ namespace BraleVio.Studies.Link {
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Receiver noise level:", strNoiseLevel, ref printStringList);
 
             if (MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC) {
-                Float64 val1 = secondSite.RXLinkAntennaInfo.AntennaHeight;
-                newTxt = val1.ToString("F2") + " m";
+                Float64 antennaHeight = secondSite.RXLinkAntennaInfo.AntennaHeight;
+                newTxt = antennaHeight.ToString("F2") + " m";
             } else {
-                Float64 val2 = secondSite.RXLinkAntennaInfo.AntennaHeight * 3.280839895013123;
-                newTxt = val2.ToString("F2") + " ft";
+                Float64 antennaHeight = secondSite.RXLinkAntennaInfo.AntennaHeight * 3.280839895013123;
+                newTxt = antennaHeight.ToString("F2") + " ft";
             }
 
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Antenna Height (AGL):",
@@ -487,14 +487,14 @@ namespace BraleVio.Studies.Link {
             BottomPanelPrintLine(e,panelOrder, ref curY, yInc, "Point az. to link end 1:",
                           newTxt, ref printStringList);
 
-            Float64 range = 12739.2166;
+            Float64 earthDiameterKm = 12739.2166;
 
             Float64 pathLength = LinkStudyUtils.PathLengthInKM(focusLink);
             // The heights are passed in swapped order to get the pointing angle as seen from link
             // end 2.
             Float64 elevation = Utils.GetAngleOfElevationInRads(secondSiteAntennaHeightM,
                                                                 firstSiteAntennaHeightM,
-                                                                pathLength, range);
+                                                                pathLength, earthDiameterKm);
             Float64 elevationInDeg = elevation * (180.0 / Math.PI);
 
             newTxt = elevationInDeg.ToString("F2") + degree;
@@ -733,7 +733,7 @@ namespace BraleVio.Studies.Link {
 
             // When all columns plus some margin fit within pageHeight, the notes go to the right
             // of the grid instead of below it.
-            Boolean skipLoop = (numCols * (maxLine + 3) + 30) * courier8CharWidth < pageHeight;
+            Boolean notesBesideGrid = (numCols * (maxLine + 3) + 30) * courier8CharWidth < pageHeight;
 
             if (_CurPrintGroup == PrintEnum.Boxes) {
                 //Figure out if there is enough space on the page for the tables, labels, and first three lines of the notes
@@ -796,7 +796,7 @@ namespace BraleVio.Studies.Link {
                 _CurPrintGroup = PrintEnum.Notes;
 
                 // Notes placed below the grid that would not fit push to a new page.
-                if (curPrintHeightYInPts + 15 * courier8CharWidth > pageWidth && !skipLoop) {
+                if (curPrintHeightYInPts + 15 * courier8CharWidth > pageWidth && !notesBesideGrid) {
                     e.HasMorePages = true;
                     return;
                 }
@@ -807,7 +807,7 @@ namespace BraleVio.Studies.Link {
                 Single offsetX = 0.0f;
 
                 // Beside the grid, the notes start level with the column tops.
-                if (skipLoop) {
+                if (notesBesideGrid) {
                     offsetX = numCols * (maxLine + 3) * courier8CharWidth;
                     curPrintHeightYInPts = chartHeight + 10;
                 } else {
@@ -825,13 +825,13 @@ namespace BraleVio.Studies.Link {
 
                 // The loop starts at _CurPrintLine, which is always 0 at this point.
                 for (Int32 n = _CurPrintLine; n < titles.Length; n++) {
-                    String str1 = titles[n].PadRight(11) + data[n];
+                    String noteLine = titles[n].PadRight(11) + data[n];
 
-                    e.Graphics.DrawString(str1, courierNew8, new SolidBrush(System.Drawing.Color.Black),
+                    e.Graphics.DrawString(noteLine, courierNew8, new SolidBrush(System.Drawing.Color.Black),
                                           new PointF(pageRect.X + indent + offsetX,
                                               pageRect.Y + curPrintHeightYInPts));
 
-                    sizeF = e.Graphics.MeasureString(str1, courierNew8, new PointF(0f, 0f), StringFormat.GenericDefault);
+                    sizeF = e.Graphics.MeasureString(noteLine, courierNew8, new PointF(0f, 0f), StringFormat.GenericDefault);
                     PointF p = sizeF.ToPointF();
 
                     curPrintHeightYInPts += p.Y;
