@@ -117,10 +117,10 @@ public class BNAWrappers {
 				// A header line starts with a quote; its third comma field holds the point count,
 				// whose sign is dropped.
 				if(line.StartsWith("\"")) {
-					BNAWrapper temp = new BNAWrapper();
-					temp.head = line.Split(',');
+					BNAWrapper wrapper = new BNAWrapper();
+					wrapper.head = line.Split(',');
 
-					int nPoints =int.Parse(temp.head[2].Trim());
+					int nPoints =int.Parse(wrapper.head[2].Trim());
 					nPoints= Math.Abs(nPoints);
 					for ( int i = 0; i < nPoints; i++) {
 						String str = sr.ReadLine();
@@ -128,17 +128,17 @@ public class BNAWrappers {
 						// fewer points than the header states may be kept.
 						if(str != null && !str.StartsWith("done")) {
 							LatLong l = new LatLong(str);
-							temp.latLongList.Add(l);
+							wrapper.latLongList.Add(l);
 						} else {
 							break;
 						}
 					}
-					String tempString = temp.head[0].Replace("\"","");
+					String unquotedName = wrapper.head[0].Replace("\"","");
 
-					String nm = tempString.Trim();
+					String nm = unquotedName.Trim();
 					if(nm.Length == 0) nm = "no name";
-					temp.setName(nm );
-					bnaWrapperList.Add(temp);
+					wrapper.setName(nm );
+					bnaWrapperList.Add(wrapper);
 				}
 			}
 			sr.Close();
