@@ -1,6 +1,7 @@
 // Placeholders for native C++ classes of the frame (ALLATIAFrame.dll, not in this repository) that
-// the wrapper modules take by pointer or by value, in the manner of the frame's placeholder structs. They stay
-// internal to NetWrappers so they never shadow the managed ALLATIA.Core classes of the same names.
+// the wrapper modules take by pointer or by value, in the manner of the MDL wrapper's placeholders
+// (AmplifierData and the like). They stay internal to NetWrappers so they never shadow the managed
+// ALLATIA.Core classes of the same names.
 using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 

@@ -6,8 +6,8 @@ using ALLATIA.WinUtil;
 namespace DravoRo
 {
     /// <summary>
-    /// The managed half of the frame module NetWrapper4Frame's details-grid entries (the frame
-    /// Module1's Show*DetailsGridCore): each opens its grid dialog on the project's files and
+    /// The managed half of the frame module NetWrapper4Frame's details-grid entries (NetWrappers'
+    /// Module1.Show*DetailsGridCore): each opens its grid dialog on the project's files and
     /// returns the DialogResult as an int (1 = OK). The dialog comes back through dlg so the
     /// caller can read what it returns (UpdatedXML, AddedXML, DeletedXML, GroupsXML,
     /// GetCoordData, and for links DeletedLinks/RenamedLinks).
