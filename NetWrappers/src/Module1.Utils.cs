@@ -15,7 +15,8 @@ internal partial class Module1
     internal static unsafe void WRAPCSUTILS_GET_COMPILE_INFO_STR(sbyte* aString, int strLength)
     {
         // A failure here is shown in a message box rather than through NotifyAndLog. The caller
-        // gets no flag, so a failed copy leaves the buffer in whatever state CopyToFortranString left it.
+        // gets no flag, so a failed copy leaves the buffer in whatever state CopyToFortranString
+        // left it.
         try
         {
             CopyToFortranString (GetCompileInfoString (), aString, strLength);

@@ -1,6 +1,7 @@
-// Stand-in for the update server (edxservice.svc) that the update client (ALLATIA.NetworkUtil) calls: it self-hosts
-// the client's service contract on 127.0.0.1, refuses maintenance and updates to every serial (it
-// stands in for the server's entitlement check) and answers news from its own data file.
+// Stand-in for the update server (edxservice.svc) that the update client (ALLATIA.NetworkUtil)
+// calls: it self-hosts the client's service contract on 127.0.0.1, refuses maintenance and updates
+// to every serial (it stands in for the server's entitlement check) and answers news from its own
+// data file.
 // usage: UpdateServer <address, e.g. http://127.0.0.1:45008/edxservice.svc> [newsFile]
 using System;
 using System.Collections.Generic;

@@ -1,8 +1,9 @@
 /* Stand-in for the Windows kernel32.dll profile-string calls (GetPrivateProfileString,
- * WritePrivateProfileString) used by SyleRa's ColumnPersist and ALLATIA.NetworkUtil's LocalOperations: reads and writes
- * an INI file ("[section]" lines, "key=value" lines). Backslashes in the file name are taken as
- * slashes. Write: a NULL key deletes the section, a NULL value deletes the key. Get: a missing key
- * gives the default; a NULL section or key is not supported here and gives the default. */
+ * WritePrivateProfileString) used by SyleRa's ColumnPersist and ALLATIA.NetworkUtil's
+ * LocalOperations: reads and writes an INI file ("[section]" lines, "key=value" lines). Backslashes
+ * in the file name are taken as slashes. Write: a NULL key deletes the section, a NULL value
+ * deletes the key. Get: a missing key gives the default; a NULL section or key is not supported
+ * here and gives the default. */
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>

@@ -11,8 +11,8 @@ using Xunit;
 namespace Allatia.Tests.Mesh
 {
     /// <summary>
-    /// The meters and the mesh study with ground cover: start S2 hands the planner the project's land use database
-    /// (attenuation file, folder and type of project.prj.xml), as the host does.
+    /// The meters and the mesh study with ground cover: start S2 hands the planner the project's
+    /// land use database (attenuation file, folder and type of project.prj.xml), as the host does.
     /// </summary>
     public class GroundCoverTests
     {
