@@ -460,11 +460,11 @@ namespace AMeshModel
             foreach (string fullpath in dirList)
             {
                 string justname = Path.GetFileName(fullpath.TrimEnd(Path.DirectorySeparatorChar));
-                var tmpList = getPtResultsFromFileForTx(justname);
-                if (tmpList.Count > 0)
+                var txResults = getPtResultsFromFileForTx(justname);
+                if (txResults.Count > 0)
                 {
-                    tmpList.Sort((x, y) => { return x.meterIndex - y.meterIndex; });
-                    max_i = Math.Max(max_i, tmpList.LastOrDefault().meterIndex);
+                    txResults.Sort((x, y) => { return x.meterIndex - y.meterIndex; });
+                    max_i = Math.Max(max_i, txResults.LastOrDefault().meterIndex);
                 }
                 else
                 {
