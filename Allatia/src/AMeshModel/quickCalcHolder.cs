@@ -1586,13 +1586,13 @@ namespace AMeshModel
 
         internal void AddZeroHopLinksToReportFile(List<PtLink> reportLinks)
         {
-            LatLongLabelPt zz = txPoints[pureMeterQCalc.txIndex];
+            LatLongLabelPt txPoint = txPoints[pureMeterQCalc.txIndex];
             PtResult sectorpage = new PtResult();
-            sectorpage.latitude = zz.latitude;
-            sectorpage.longitude = zz.longitude;
+            sectorpage.latitude = txPoint.latitude;
+            sectorpage.longitude = txPoint.longitude;
             sectorpage.hops = 0;
             sectorpage.SetTxIndex(pureMeterQCalc.txIndex);
-            sectorpage.MeterLabel = zz.Label;
+            sectorpage.MeterLabel = txPoint.Label;
             sectorpage.meterTypeID = -1;
             sectorpage.meterIndex = 1;
             foreach (int child in pureMeterQCalc.directlyConnectedPoints)
@@ -2665,9 +2665,9 @@ namespace AMeshModel
             LatLngBounds[] bounds = new LatLngBounds[txPoints.Count];
             for (int i = 0; i < txPoints.Count; i++)
             {
-                LatLongLabelPt zz = txPoints[i];
-                double lat = zz.latitude;
-                double lng = zz.longitude;
+                LatLongLabelPt txPoint = txPoints[i];
+                double lat = txPoint.latitude;
+                double lng = txPoint.longitude;
 
                 // This is ten metres expressed in degrees of latitude (10 / 111,195 m ≈ 8.99e-5),
                 // so a transmitter without points still has a small box.
