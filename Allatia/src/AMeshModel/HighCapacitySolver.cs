@@ -2857,7 +2857,7 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
         private Dictionary<int, List<int>> GetCandidateSitesForGridCell(List<PtResultI> Towers, double radius,
             Dictionary<int, PtResultIWG> dictGridLoc, ref string result)
         {
-            int xx = 0;
+            int candidateCount = 0;
             Dictionary<int, List<int>> retValue = new Dictionary<int, List<int>>();
             float Radius2inKM = (float)(radius * radius);
             HashSet<int> scrathCount = new HashSet<int>();
@@ -2874,7 +2874,7 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
                         // Distances are compared as squares, which avoids a square root for each
                         // grid and tower pair.
                         candiSiInRad.Add(j);
-                        xx++;
+                        candidateCount++;
                         scrathCount.Add(j);
                     }
 
@@ -2882,7 +2882,7 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
                 retValue[kvp.Key] = candiSiInRad;
             }
             // Divides by zero when there are no grid cells.
-            int ave = xx / retValue.Count;
+            int ave = candidateCount / retValue.Count;
             result += "Unique routers used: " + scrathCount.Count + " For nominal radius =" + radius.ToString("f3") + "Ave txCandidates per gridCell= " + ave + "\n";
             return retValue;
         }
@@ -2997,43 +2997,43 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
         private System.Collections.Generic.Dictionary<int, double> SetupDictGridIDtoLoad(System.Collections.Generic.List<PtResultIWG> pts)
         {
             double tot = 0;
-            System.Collections.Generic.Dictionary<int, double> temp = new System.Collections.Generic.Dictionary<int, double>();
+            System.Collections.Generic.Dictionary<int, double> dictGridKeyToLoad = new System.Collections.Generic.Dictionary<int, double>();
             double val;
             foreach (PtResultIWG pt in pts)
             {
                 tot += pt.Weight;
-                if (temp.TryGetValue(pt.gridID, out val))
+                if (dictGridKeyToLoad.TryGetValue(pt.gridID, out val))
                 {
-                    temp[pt.gridID] = val + pt.Weight;
+                    dictGridKeyToLoad[pt.gridID] = val + pt.Weight;
                 }
                 else
                 {
                     if (pt.Weight > 0)
-                        temp[pt.gridID] = pt.Weight;
+                        dictGridKeyToLoad[pt.gridID] = pt.Weight;
 
                 }
 
             }
-            return temp;
+            return dictGridKeyToLoad;
 
         }
 
         private System.Collections.Generic.Dictionary<int, PtResultIWG> SetupDictGridIDtoCenter(System.Collections.Generic.List<PtResultIWG> pts)
         {
-            System.Collections.Generic.Dictionary<int, PtResultIWG> temp = new Dictionary<int,PtResultIWG>();
+            System.Collections.Generic.Dictionary<int, PtResultIWG> dictGridLoc = new Dictionary<int,PtResultIWG>();
           
             PtResultIWG val;
             foreach (PtResultIWG pt in pts)
             {
                 if (pt.Weight > 0)
                 {
-                    if (temp.TryGetValue(pt.gridID, out val))
+                    if (dictGridLoc.TryGetValue(pt.gridID, out val))
                     {
-                        temp[pt.gridID] = PtResultIWG.GetAveragePt(val, pt);
+                        dictGridLoc[pt.gridID] = PtResultIWG.GetAveragePt(val, pt);
                     }
                     else
                     {
-                        temp[pt.gridID] = new PtResultIWG(pt);
+                        dictGridLoc[pt.gridID] = new PtResultIWG(pt);
 
                     }
                 }
@@ -3041,20 +3041,20 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
 
 
 
-            return temp;
+            return dictGridLoc;
 
         }
 
         private Dictionary<int, List<int>> SetupDictGridIDtoList(List<PtResultIWG> pts)
         {
-            Dictionary<int, List<int>> temp = new Dictionary<int, List<int>>();
+            Dictionary<int, List<int>> dictGridPtsList = new Dictionary<int, List<int>>();
 
             List<int> val;
             foreach (PtResultIWG pt in pts)
             {
                 if (pt.Weight > 0)
                 {
-                    if (temp.TryGetValue(pt.gridID, out val))
+                    if (dictGridPtsList.TryGetValue(pt.gridID, out val))
                     {
                         val.Add(pt.Local_index);
 
@@ -3062,14 +3062,14 @@ ref Dictionary<int, List<CpeWeight>> newtxIndexToCpeWeight, out string message,
                     }
                     else
                     {
-                        List<int> tt = new List<int>();
-                        tt.Add(pt.Local_index);
-                        temp[pt.gridID] = tt;
+                        List<int> ptsList = new List<int>();
+                        ptsList.Add(pt.Local_index);
+                        dictGridPtsList[pt.gridID] = ptsList;
 
                     }
                 }
             }
-            return temp;
+            return dictGridPtsList;
 
         }
         private LatLngBounds SetupPtResults(LargeScaleMeshControls lsmc, List<PtResultIWG> zPts, LatLongPt center)
