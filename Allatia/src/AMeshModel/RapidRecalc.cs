@@ -87,10 +87,10 @@ namespace AMeshModel
 
         internal static string displayList(List<int> listx)
         {
-            string tmp = "";
+            string text = "";
             foreach (int val in listx)
-                tmp += " " + val;
-            return tmp;
+                text += " " + val;
+            return text;
         }
 
         /// <summary>
@@ -323,12 +323,12 @@ namespace AMeshModel
             List<int> missingMeters = RunRapidCalc(ref qCalc, out repsToRemoveMI);
             missingM = missingMeters.Count;
             int countRepsCut = 0;
-            bool test;
+            bool on;
             // Only repeaters currently on are counted as cut, so repeaters already off do not
             // inflate countRepsCut.
             foreach (int f in repsToRemoveMI)
-                if (repeater_MI_ToRun.TryGetValue(f, out test))
-                    if( test)
+                if (repeater_MI_ToRun.TryGetValue(f, out on))
+                    if( on)
                     {
                         ++countRepsCut;
                         repeater_MI_ToRun[f] = false;
