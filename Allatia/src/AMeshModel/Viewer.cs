@@ -2876,18 +2876,18 @@ namespace AMeshModel
         /// Adds each point to its parent's childrenListLocal. Points at hop 0, and points whose
         /// parent is not in the list, get no link.
         /// </summary>
-        private void SetupChildrenWithLocalIndex(List<PtResultIC> aa)
+        private void SetupChildrenWithLocalIndex(List<PtResultIC> pts)
         {
             var ptsunderDict = new Dictionary<int, int>();
-            foreach (var pt in aa)
+            foreach (var pt in pts)
                 ptsunderDict[pt.meterIndex] = pt.Local_index;
             var childPts = 0;
-            foreach (var bb in aa)
+            foreach (var child in pts)
             {
-                int otherChildred;
-                if (bb.hops > 0 && ptsunderDict.TryGetValue(bb.parentIndex, out otherChildred))
+                int parentLocalIndex;
+                if (child.hops > 0 && ptsunderDict.TryGetValue(child.parentIndex, out parentLocalIndex))
                 {
-                    aa[otherChildred].childrenListLocal.Add(bb.Local_index);
+                    pts[parentLocalIndex].childrenListLocal.Add(child.Local_index);
                     childPts++;
                 }
             }
@@ -2896,15 +2896,15 @@ namespace AMeshModel
         /// Returns all descendants of LI, level by level, not including LI itself. Parent links
         /// must form a tree; a cycle would make the recursion never end.
         /// </summary>
-        private List<int> getAllchildrenLocal(List<PtResultIC> aa, int LI)
+        private List<int> getAllchildrenLocal(List<PtResultIC> pts, int LI)
         {
             var children = new List<int>();
-            var immediateChildren = aa[LI].childrenListLocal;
+            var immediateChildren = pts[LI].childrenListLocal;
             if (immediateChildren.Count == 0) return children;
             children.AddRange(immediateChildren);
             foreach (var im in immediateChildren)
             {
-                var X = getAllchildrenLocal(aa, im);
+                var X = getAllchildrenLocal(pts, im);
                 if (X.Count > 0)
                 {
                     children.AddRange(X);
