@@ -60,10 +60,10 @@ namespace AMeshModel
         private void butTrafficRpt_Click(object sender, EventArgs e)
         {
             double val = (double)this.numMinTraf.Value;
-            List<string> tmp;
-            this.CreateTrafficReport(val, out tmp);
+            List<string> reportLines;
+            this.CreateTrafficReport(val, out reportLines);
             StringBuilder sb = new StringBuilder();
-            foreach (string s in tmp)
+            foreach (string s in reportLines)
             {
                 sb.AppendLine(s);
             }
@@ -569,19 +569,19 @@ namespace AMeshModel
                                         // Replaces the raw zero-coverage tally with the filtered
                                         // no-service count so both report lines agree.
                                         coverageReport[0] = noservice;
-                                        int tmp = 0;
+                                        int connectedCount = 0;
                                         for (int i = 0; i <= max; i++)
                                         {
                                             // The connected total leaves out the no-service slot
                                             // 0.
                                             if (i > 0)
-                                                tmp += coverageReport[i];
+                                                connectedCount += coverageReport[i];
                                             if (coverageReport[i] > 0)
                                             {
                                                 reports.Add("Nodes connected to " + i.ToString() + " Servers:  count is " + coverageReport[i].ToString());
                                             }
                                         }
-                                        reports.Add("Total connected count is " + tmp.ToString());
+                                        reports.Add("Total connected count is " + connectedCount.ToString());
                                         reports.Add("Nodes with no service: " + noservice.ToString());
                                         reports.Add("Nodes with vulnerabilities: " + vulnerabilities.Count.ToString());
                                         reports.Add("Nodes which are critical: " + cn.Count.ToString());
@@ -645,10 +645,10 @@ namespace AMeshModel
              * report number 1 is the traffic report (which does not yield any values, except meter number)
              */
             double val = (double)this.numMinTraf.Value;
-            List<string> tmp;
+            List<string> reportLines;
             // The returned lines are not shown; the network analysis clears the display
             // afterwards.
-            this.CreateTrafficReport(val, out tmp);
+            this.CreateTrafficReport(val, out reportLines);
             /*
              * report 2 sets connectivrty analysis
              */
