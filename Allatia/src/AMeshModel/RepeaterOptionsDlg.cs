@@ -268,12 +268,12 @@ namespace AMeshModel
                 return ans;
             }
             string[] lines = System.IO.File.ReadAllLines(filen);
-            LatLongR tmp;
+            LatLongR candidate;
             foreach (string line in lines)
             {
-                tmp = new LatLongR();
-                if (tmp.ReadPair(line))
-                    ans.Add(tmp);
+                candidate = new LatLongR();
+                if (candidate.ReadPair(line))
+                    ans.Add(candidate);
             }
             return ans;
         }
@@ -289,20 +289,20 @@ namespace AMeshModel
             // squared. For the default 0.3 km: 0.3 / 111.1706 ≈ 0.0027°, squared ≈ 7.28e-6.
             double max_degrees = max_km / 111.1706;
             double max_deg2 = max_degrees * max_degrees;
-            LatLongR tmp = new LatLongR(mp.latitude, mp.longitude);
+            LatLongR txPt = new LatLongR(mp.latitude, mp.longitude);
             foreach (LatLongR mesh in reps)
             {
-                if (tmp.AreAntennaOnTheSameTower(mesh, max_deg2))
+                if (txPt.AreAntennaOnTheSameTower(mesh, max_deg2))
                 {
                     dups.Add(mesh);
                 }
             }
             if (dups.Count > 0)
             {
-                string tmps = "";
+                string dupLabels = "";
                 foreach (LatLongR mesh in dups)
-                    tmps += mesh.ToBnaStringLabel() + " ";
-                return dups.Count + " items with close proximity found ..." + tmps;
+                    dupLabels += mesh.ToBnaStringLabel() + " ";
+                return dups.Count + " items with close proximity found ..." + dupLabels;
             }
 
             return "";
@@ -320,17 +320,17 @@ namespace AMeshModel
             foreach (LatLongR mesh in reps)
             {
                 // true means "keep", and it is cleared as soon as any transmitter is close.
-                bool dupp = true;
+                bool keep = true;
                 foreach (ALLATIA.Geo.LatLng.LatLongPt mp in txpts)
                 {
-                    LatLongR tmp = new LatLongR(mp.latitude, mp.longitude);
-                    if (tmp.AreAntennaOnTheSameTower(mesh, max_deg2))
+                    LatLongR txPt = new LatLongR(mp.latitude, mp.longitude);
+                    if (txPt.AreAntennaOnTheSameTower(mesh, max_deg2))
                     {
-                        dupp = false;
+                        keep = false;
                         break;
                     }
                 }
-                if (dupp)
+                if (keep)
                     ans.Add(mesh);
             }
             return ans;
