@@ -291,19 +291,19 @@ namespace AMeshModel
 
             foreach (PtResult site in resultSites)
             {
-                int tmp = site.meterTypeID;
+                int typeID = site.meterTypeID;
                 // IDs below zero, or at or above bestMaxType, cannot index typeCounts, so they go
                 // into flagHash instead. maxTypeChecked starts at 0, so negative IDs alone leave
                 // it at 0.
-                if (tmp >= 0 && tmp < bestMaxType)
+                if (typeID >= 0 && typeID < bestMaxType)
                 {
-                    typeCounts[tmp]++;
+                    typeCounts[typeID]++;
                 }
                 else
                 {
-                    flagHash[tmp] = true;
-                    if (maxTypeChecked < tmp)
-                        maxTypeChecked = tmp;
+                    flagHash[typeID] = true;
+                    if (maxTypeChecked < typeID)
+                        maxTypeChecked = typeID;
                 }
             }
             bool issuesWereFound = false;
@@ -625,11 +625,11 @@ namespace AMeshModel
             // Assigned up front so the out parameter holds an empty array on every early return.
             indexMap = new int[0];
             message = "";
-            var tmpList = new List<int>();
+            var columnIndexes = new List<int>();
             var possibleMaps = GridMeterPt.GetColumnMapping().ToList();
             foreach (var map in possibleMaps)
             {
-                tmpList.Add(-1);
+                columnIndexes.Add(-1);
             }
             foreach (var colMap in fcmp.ColumnMappingParams)
             {
@@ -663,13 +663,13 @@ namespace AMeshModel
                         {
                             --columnIndex;
                             // A column may feed only one field.
-                            int prevMapping = tmpList.FindIndex(item => item == columnIndex);
+                            int prevMapping = columnIndexes.FindIndex(item => item == columnIndex);
                             if (prevMapping != -1)
                             {
-                                message = "Two fields are mapped to column " + tmpList[prevMapping] + ".";
+                                message = "Two fields are mapped to column " + columnIndexes[prevMapping] + ".";
                                 return false;
                             }
-                            tmpList[index] = columnIndex;
+                            columnIndexes[index] = columnIndex;
                         }
                         else
                         {
@@ -684,7 +684,7 @@ namespace AMeshModel
                     }
                 }
             }
-            indexMap = tmpList.ToArray();
+            indexMap = columnIndexes.ToArray();
             return true;
         }
 
