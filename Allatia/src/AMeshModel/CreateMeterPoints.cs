@@ -410,19 +410,19 @@ namespace AMeshModel
                 return;
             }
             string[] allFiles = Directory.GetFiles(bnaDir, "*.bna");
-            List<LatLongPts> temp = new List<LatLongPts>();
+            List<LatLongPts> frags = new List<LatLongPts>();
 
 
             foreach (string file in allFiles)
             {
                 string whyBad;
-                bool goodRead = Bna.ReadItemsFromBna(file, out temp, out whyBad);
+                bool goodRead = Bna.ReadItemsFromBna(file, out frags, out whyBad);
                 if (!goodRead)
                 {
                     MessageBox.Show(whyBad);
                 }
 
-                foreach (LatLongPts l in temp)
+                foreach (LatLongPts l in frags)
                 {
                     foreach (LatLongPt pt in l)
                     {
@@ -674,8 +674,8 @@ namespace AMeshModel
                         case FigureType.FT_3D_POLYLINE:
                             break;
                         case FigureType.FT_2D_POLYGON:
-                            List<Point2d> holder = processAPolygonForTiling(mcs[i], spacing);
-                            foreach (Point2d pdw in holder)
+                            List<Point2d> tilePts = processAPolygonForTiling(mcs[i], spacing);
+                            foreach (Point2d pdw in tilePts)
                             {
                                 LatLongPt tempPt = new LatLongPt();
                                 proj.xy2LatDLngD(pdw.X, pdw.Y, ref tempPt.latitude, ref tempPt.longitude);
