@@ -358,7 +358,7 @@ namespace AMeshModel.SOLNEVAN
 
             //now  figure out the repeaters that can be moved over. gotta do it by repeater links 
             int lastRepID = -1;
-            List<RepeaterCon> tmp = null;
+            List<RepeaterCon> currentGroup = null;
             foreach (RepeaterCon rc in altRepCon)
             {
                 if (rc.hopLevel == 0)
@@ -372,24 +372,24 @@ namespace AMeshModel.SOLNEVAN
                 int thisRep = rc.repID;
                 if (thisRep != lastRepID)
                 {
-                    if (tmp != null)
+                    if (currentGroup != null)
                     {
-                        altRepIDGrouping.Add(tmp);
+                        altRepIDGrouping.Add(currentGroup);
                     }
-                    tmp = new List<RepeaterCon>();
+                    currentGroup = new List<RepeaterCon>();
                     lastRepID = thisRep;
                 }
-                tmp.Add(rc);
+                currentGroup.Add(rc);
 
             }
-            if (tmp != null)
+            if (currentGroup != null)
             {
-                altRepIDGrouping.Add(tmp);
+                altRepIDGrouping.Add(currentGroup);
             }
 
-            foreach (List<RepeaterCon> tmpList in altRepIDGrouping)
+            foreach (List<RepeaterCon> group in altRepIDGrouping)
             {
-                int altServer = tmpList[0].serverID;
+                int altServer = group[0].serverID;
                 int popOfAltServ;
                 if (basePopulation.TryGetValue(altServer, out popOfAltServ))
                 {   //its in the list of servers
@@ -397,13 +397,13 @@ namespace AMeshModel.SOLNEVAN
                     // removing the group and the alternate base stays below topOff minus the group
                     // size. With topOff 100 and 4 meters in the group, the alternate base must
                     // hold fewer than 96.
-                    bool CanMove = popOfSrcServer - tmpList.Count > maxCap && popOfAltServ < (topOff - tmpList.Count);
+                    bool CanMove = popOfSrcServer - group.Count > maxCap && popOfAltServ < (topOff - group.Count);
                     //now we have to select that alt major in the source list for all the assoc down meters
 
                     if (CanMove)
                     {
-                        int repID = tmpList[0].repID;
-                        int hopLevel = tmpList[0].hopLevel;
+                        int repID = group[0].repID;
+                        int hopLevel = group[0].hopLevel;
                         bool ShouldProceed = false;
                         ListRepeaterCon lrc;
                         if (dictRepCnx.TryGetValue(repID, out lrc))
@@ -425,8 +425,8 @@ namespace AMeshModel.SOLNEVAN
                                 if (SetAltServer(new ListRepeaterCon(lrc), altServer, out set) && (set <= 0 || AltChainExists(set, altServer)) && SetAltServer(lrc, altServer, out set))
                                 {
                                     //update the lists
-                                    basePopulation[altServer] = popOfAltServ + tmpList.Count;
-                                    popOfSrcServer = popOfSrcServer - tmpList.Count;
+                                    basePopulation[altServer] = popOfAltServ + group.Count;
+                                    popOfSrcServer = popOfSrcServer - group.Count;
 
                                     basePopulation[origSrv] = popOfSrcServer;
                                     // A selected link whose repID is above 0 goes through another
@@ -463,7 +463,7 @@ namespace AMeshModel.SOLNEVAN
                         }
                         if (ShouldProceed)
                         {
-                            foreach (RepeaterCon r in tmpList)
+                            foreach (RepeaterCon r in group)
                             {
                                 ListRepeaterCon lrcl;
                                 // The TryGetValue result is ignored. If a meter has no entry, lrcl

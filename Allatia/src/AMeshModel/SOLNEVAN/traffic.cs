@@ -356,10 +356,10 @@ namespace AMeshModel.SOLNEVAN
                       { double bestMargin = -999.0;
                         foreach (uro _rep in repGen[gen])
                           { if (connectR[it.UroID].Contains(_rep.UroID))
-                              { double tmp = uroCache.GetMarginForUros(it, _rep);
-                                if (tmp > bestMargin)
+                              { double margin = uroCache.GetMarginForUros(it, _rep);
+                                if (margin > bestMargin)
                                 { bestRepeater = _rep;
-                                  bestMargin = tmp;
+                                  bestMargin = margin;
                                 }
                               }
                           }
