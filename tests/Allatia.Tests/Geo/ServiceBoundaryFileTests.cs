@@ -38,5 +38,18 @@ namespace Allatia.Tests.Geo
                 File.Delete(file);
             }
         }
+
+        [Fact]
+        public void ASmallBallDeepInsideTheBoxIsContainedAndALargeOneContainsTheBox()
+        {
+            // about 111 km from the box's latitude edges and 93 km from its longitude edges
+            LatLngBounds box = new LatLngBounds(32.0, 34.0, -98.0, -96.0);
+            LatLongPt centre = new LatLongPt(33.0, -97.0);
+
+            Assert.True(box.ContainsBallHalfOpen(centre, 1.0 * 1.0));
+            Assert.False(box.ContainsBallHalfOpen(centre, 200.0 * 200.0));
+            Assert.False(box.ContainedInBallHalfOpen(centre, 1.0 * 1.0));
+            Assert.True(box.ContainedInBallHalfOpen(centre, 200.0 * 200.0));
+        }
     }
 }

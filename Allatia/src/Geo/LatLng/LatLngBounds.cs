@@ -355,15 +355,15 @@ namespace ALLATIA.Geo.LatLng
             // The comparisons are squared km against km2, so the caller passes the radius squared.
             // Each edge must be farther than the radius, with the max edges strict to match the
             // half-open box.
-            if (LatLngUtil.LatDistanceKMSquared(p.latitude, latMin) > km2) return false;
-            if (LatLngUtil.LatDistanceKMSquared(p.latitude, latMax) >= km2) return false;
-            if (LatLngUtil.LngDistanceKMSquaredApprox(p.LatD, p.longitude, lngMin) > km2) return false;
-            if (LatLngUtil.LngDistanceKMSquaredApprox(p.LatD, p.longitude, lngMax) >= km2) return false;
+            if (LatLngUtil.LatDistanceKMSquared(p.latitude, latMin) < km2) return false;
+            if (LatLngUtil.LatDistanceKMSquared(p.latitude, latMax) <= km2) return false;
+            if (LatLngUtil.LngDistanceKMSquaredApprox(p.LatD, p.longitude, lngMin) < km2) return false;
+            if (LatLngUtil.LngDistanceKMSquaredApprox(p.LatD, p.longitude, lngMax) <= km2) return false;
             return true;
         }
 
         /// <summary>
-        /// Is the ball centered at p contained within the square defined by this rectangle.
+        /// Is the square defined by this rectangle contained within the ball centered at p.
         /// The rectangle is regarded as the squared defined on the half-open interval
         /// lngMin <= x < lngMax X latMin <= y< latMax.
         /// </summary>
@@ -371,10 +371,10 @@ namespace ALLATIA.Geo.LatLng
         {
             // This is the reverse test: every edge must lie within the radius, with the max edges
             // again treated strictly.
-            if (LatLngUtil.LatDistanceKMSquared(p.latitude, latMin) < km2) return false;
-            if (LatLngUtil.LatDistanceKMSquared(p.latitude, latMax) <= km2) return false;
-            if (LatLngUtil.LngDistanceKMSquaredApprox(p.LatD, p.longitude, lngMin) < km2) return false;
-            if (LatLngUtil.LngDistanceKMSquaredApprox(p.LatD, p.longitude, lngMax) <= km2) return false;
+            if (LatLngUtil.LatDistanceKMSquared(p.latitude, latMin) > km2) return false;
+            if (LatLngUtil.LatDistanceKMSquared(p.latitude, latMax) >= km2) return false;
+            if (LatLngUtil.LngDistanceKMSquaredApprox(p.LatD, p.longitude, lngMin) > km2) return false;
+            if (LatLngUtil.LngDistanceKMSquaredApprox(p.LatD, p.longitude, lngMax) >= km2) return false;
             return true;
         }
 
