@@ -264,9 +264,9 @@ namespace ALLATIA.Core
                     return returnDic;
                 }
             }
-            // Frequencies below the first or at or above the last entry fall back to the last
-            // table; an empty list throws here.
-            return storage_ptr[storage_ptr.Count - 1];
+            // Frequencies below the first entry fall back to the first table, and those at or
+            // above the last entry to the last table; an empty list throws here.
+            return requestedFrequency < storage_ptr[0].frequency ? storage_ptr[0] : storage_ptr[storage_ptr.Count - 1];
         }
 
         /// <summary>

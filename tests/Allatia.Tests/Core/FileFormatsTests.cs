@@ -185,6 +185,18 @@ namespace Allatia.Tests.Core
             Assert.Single(rayPoints.SitePaths[1].RayPathList[0].RayList);
         }
 
+        [Fact]
+        public void GroundcoverLossesBelowTheLowestFrequencyAreTheLowestTable()
+        {
+            string file = Path.Combine(NewProjectDir(), "landuse.dat");
+            File.WriteAllText(file, "version 4 ALLATIA land use attribute file\n2 2\n2, 'Urban', 20.0 , 0.0 , 1.0 , 1\n7, 'Forest', 15.0 , 0.0 , 1.0 , 1\n"
+                + "       450    1350   \n2      10.0   20.0   \n7      6.0    8.0    \n2      1.0    4.0    \n7      2.0    3.0    \n" + new string('\n', 14));
+            GroundcoverAttenuation gc = new GroundcoverAttenuation(file);
+            Assert.True(gc.ReadGCAttenFile());
+            Assert.Equal(10.0, gc.GetAttenuationsForFreq(300, false).theDictionary[2]);
+            Assert.Equal(3.0, gc.GetAttenuationsForFreq(1900, true).theDictionary[7]);
+        }
+
         /// <summary>
         /// A RAD file as RadHeader/RadFile read it: the 516-byte header, then per radial its
         /// azimuth and six ints per point.
