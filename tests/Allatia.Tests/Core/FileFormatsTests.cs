@@ -186,6 +186,20 @@ namespace Allatia.Tests.Core
         }
 
         [Fact]
+        public void KmlPolygonWithAHoleBecomesOneBnaPolygon()
+        {
+            string dir = NewProjectDir();
+            string kml = Path.Combine(dir, "query.kml");
+            File.WriteAllText(kml, "<kml xmlns=\"http://www.opengis.net/kml/2.2\"><Document><Placemark><Polygon>"
+                + "<outerBoundaryIs><LinearRing><coordinates>-98,32 -96,32 -96,34 -98,34 -98,32</coordinates></LinearRing></outerBoundaryIs>"
+                + "<innerBoundaryIs><LinearRing><coordinates>-97.5,32.5 -96.5,32.5 -96.5,33.5 -97.5,33.5 -97.5,32.5</coordinates></LinearRing></innerBoundaryIs>"
+                + "</Polygon></Placemark></Document></kml>");
+            string bna = Path.Combine(dir, "query.bna");
+            ALLATIA.Core.FileIO.KML.FileConv.GimmeBNA(kml, bna);
+            Assert.Single(File.ReadAllLines(bna), l => l.StartsWith("\"*ALLATIA_Polygon*\""));
+        }
+
+        [Fact]
         public void GroundcoverLossesBelowTheLowestFrequencyAreTheLowestTable()
         {
             string file = Path.Combine(NewProjectDir(), "landuse.dat");

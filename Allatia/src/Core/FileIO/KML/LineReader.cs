@@ -154,9 +154,9 @@ namespace ALLATIA.Core.FileIO.KML
                                 List<LatLngHeightLabelPt> innerpts = SplitCoordinates(sb.ToString());
                                 if (innerpts != null)
                                 {
-                                    // An inner ring is added as a separate polygon after its outer
-                                    // ring; only the first inner ring is read.
-                                    polygons.Add(innerpts);
+                                    // An inner ring is added to the line list, so the polygon list
+                                    // keeps only outer rings; only the first inner ring is read.
+                                    lines.Add(innerpts);
                                 }
                             }
                         }
