@@ -186,6 +186,17 @@ namespace Allatia.Tests.Core
         }
 
         [Fact]
+        public void RemcomRayPathsWithTheSameLastVertexIndexKeepTheirOwnIds()
+        {
+            var first = new ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.RayPath(
+                new ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.rayData { pathNum = 1, rayPtNum = 2 }, null);
+            var second = new ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.RayPath(
+                new ALLATIA.Core.FileIO.Export.Remcom.PathsToKML.rayData { pathNum = 2, rayPtNum = 2 }, null);
+            Assert.Equal(1, first.GetID());
+            Assert.Equal(2, second.GetID());
+        }
+
+        [Fact]
         public void KmlPolygonWithAHoleBecomesOneBnaPolygon()
         {
             string dir = NewProjectDir();

@@ -45,7 +45,7 @@ namespace ALLATIA.Core.FileIO.Export.Remcom
             /// <returns></returns>
             public int GetID()
             {
-                return this.theRay.rayPtNum;
+                return this.theRay.pathNum;
             }
 
             /// <summary>
