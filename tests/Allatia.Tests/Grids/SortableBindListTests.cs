@@ -44,5 +44,19 @@ namespace Allatia.Tests.Grids
             rows.Filter = "Height > 15";
             Assert.Equal(new[] { 20.0, 30.0 }, rows.Select(r => r.Height));
         }
+
+        [Fact]
+        public void ASkippedLastClauseKeepsTheClausesBeforeIt()
+        {
+            // The last clause has no operator, then names no column twice: the rows the first
+            // clause matches still show.
+            SortableBindList<Row> rows = Rows();
+            rows.Filter = "Name Of Parent Site = A-B or Height";
+            Assert.Equal(new[] { "A-B" }, rows.Select(r => r.NameOfParentSite));
+
+            rows.RemoveFilter();
+            rows.Filter = "Height > 15 or Bogus = 1 or Bogus = 2";
+            Assert.Equal(new[] { 20.0, 30.0 }, rows.Select(r => r.Height));
+        }
     }
 }

@@ -178,7 +178,6 @@ namespace SyleRa.Grid_Stuff
 				// reuse colType.
 				if(colName != curCol)
 				{
-					curCol = colName;
 					// Determine the "type" of the member
 					if((null == items) || (0 == items.Count()) || (null == items[0]))
 					{
@@ -189,6 +188,7 @@ namespace SyleRa.Grid_Stuff
 					{
 						continue;
 					}
+					curCol = colName;
 					colType = md.PropertyType;
 				}
 				bool bListContains = (0 == String.Compare(arrayCriteria[1], "contains", true));
@@ -239,6 +239,17 @@ namespace SyleRa.Grid_Stuff
 					}
 					// clear the criteria bean
 					sb.Length = 0;
+				}
+			}
+			// The last chunk is still pending when the clauses at the end were skipped
+			if(0 < sb.Length)
+			{
+				foreach(T item in queryableData.Where(sb.ToString()))
+				{
+					if(!allResults.Contains(item))
+					{
+						allResults.Add(item);
+					}
 				}
 			}
 
