@@ -87,8 +87,8 @@ namespace AMeshModel
             if (double.IsNaN(p.RSSI)) rssi = no_result;
             else rssi = p.RSSI;
             // The worst signal is capped at the meter's own RSSI, so it is never better than the
-            // direct reading.
-            if(worstSignal>rssi)  worstSignal = rssi;            
+            // direct reading; a missing RSSI (the sentinel) caps nothing.
+            if(worstSignal>rssi && rssi > no_result_threshold)  worstSignal = rssi;            
             this.meterIndex = p.getMeterIndex();
             this.latitude = p.latitude;
             this.longitude = p.longitude;

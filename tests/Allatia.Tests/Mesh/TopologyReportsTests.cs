@@ -120,5 +120,16 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>A meter without an RSSI of its own (NaN or the no-result value) keeps its
+        /// worst signal in its report point.</summary>
+        [Fact]
+        public void ReportPointKeepsTheWorstSignalOfAMeterWithoutRSSI()
+        {
+            var p = new PtResult { WorstSignal = -80 };
+            Assert.Equal(-80, new ReportPt(p).worstSignal);
+            typeof(PtResult).GetMethod("SetRSSI", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(p, new object[] { double.NaN });
+            Assert.Equal(-80, new ReportPt(p).worstSignal);
+        }
     }
 }
