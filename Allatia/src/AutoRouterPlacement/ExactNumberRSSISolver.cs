@@ -553,7 +553,8 @@ namespace AutoRouterPlacement
 
         /// <summary>
         /// Each centre snaps to the nearest candidate; a duplicate keeps the old site at that
-        /// position, so the length is unchanged.
+        /// position, or the first old site not yet taken, so the length is unchanged and no site
+        /// repeats.
         /// </summary>
         private List<int> rssiSolutionFromCenters(List<int> solution, List<LatLongPt> newCenters)
         {
@@ -569,9 +570,13 @@ namespace AutoRouterPlacement
                 {
                     nextSolution.Add(closest.Index);
                 }
-                else
+                else if (!nextSolution.Contains(solution[nextSolution.Count]))
                 {
                     nextSolution.Add(solution[nextSolution.Count]);
+                }
+                else
+                {
+                    nextSolution.Add(solution.First(site => !nextSolution.Contains(site)));
                 }
             }
             return nextSolution;

@@ -156,6 +156,25 @@ namespace Allatia.Tests.Mesh
                 Assert.Equal(7, served.Sum(cw => cw.Weight));
         }
 
+        /// <summary>Both centres of the RSSI exact-number solver snap to pole 1, the old site at
+        /// the second position: the next placement still holds two different poles.</summary>
+        [Fact]
+        public void RSSISolverPlacesNoTwoRoutersOnOnePole()
+        {
+            BindingFlags bf = BindingFlags.NonPublic | BindingFlags.Instance;
+            Type solverType = typeof(AutoCollectorPlacement).Assembly.GetType("AutoRouterPlacement.ExactNumberRSSISolver");
+            object solver = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(solverType);
+            FieldInfo treeField = solverType.GetField("candidateQuadTree", bf);
+            object tree = Activator.CreateInstance(treeField.FieldType, true);
+            treeField.FieldType.GetMethod("AddRange", bf).Invoke(tree, new object[] { new List<TowerProxy>
+                { new TowerProxy(32.70, -97.10, 10, "P0") { Index = 0 }, new TowerProxy(32.70, -97.08, 10, "P1") { Index = 1 } } });
+            treeField.FieldType.GetMethod("Form", bf).Invoke(tree, null);
+            treeField.SetValue(solver, tree);
+            var centres = new List<ALLATIA.Geo.LatLng.LatLongPt> { new ALLATIA.Geo.LatLng.LatLongPt(32.70, -97.081), new ALLATIA.Geo.LatLng.LatLongPt(32.70, -97.079) };
+            var next = (List<int>)solverType.GetMethod("rssiSolutionFromCenters", bf).Invoke(solver, new object[] { new List<int> { 0, 1 }, centres });
+            Assert.Equal(new List<int> { 1, 0 }, next);
+        }
+
         /// <summary>A CLUSTER run in a new session of the program; planner, when given, is first
         /// set in the capacity planner window and saved with its OK.</summary>
         static Dictionary<int, List<CpeWeight>> clusterRun(Action<System.Windows.Forms.Form> planner, out string report)
