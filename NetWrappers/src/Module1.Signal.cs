@@ -157,7 +157,7 @@ partial class Module1
         }
     }
 
-	unsafe internal static void ALLATIA_PATHPROFILE_GET_ITEM(int* index, double* dxx, int* ky_trn, int* kel, double* trn_ht, int* kgcvr_p, int kclut_height, int* ky_atn, double* bld_ht, double* margin, int* idflx, int* ktheta, int* ppType, int* nerr, int* exceptionWasThrown)
+	unsafe internal static void ALLATIA_PATHPROFILE_GET_ITEM(int* index, double* dxx, int* ky_trn, int* kel, double* trn_ht, int* kgcvr_p, int* kclut_height, int* ky_atn, double* bld_ht, double* margin, int* idflx, int* ktheta, int* ppType, int* nerr, int* exceptionWasThrown)
     {
         *exceptionWasThrown = 0;
         allatia.pathProfile.ProfilePoint pp;
@@ -173,9 +173,7 @@ partial class Module1
 			*ky_trn = pp.Trn_db_type;
 			*trn_ht = pp.Trn_elev;
 			*kgcvr_p = pp.Clutter_id;
-    		// kclut_height is passed by value, so this assignment changes only the local copy and
-    		// the caller never sees the clutter height.
-    		kclut_height = pp.Kclut_ht;
+    		*kclut_height = pp.Kclut_ht;
 			*ky_atn = pp.Bld_id;
 			*bld_ht = pp.Bld_ht;
 			*margin = pp.Margin;

@@ -55,9 +55,9 @@ namespace FrameHost
       Report("path profile of " + count + " points", nerr, exc);
       for (int index = 1; index <= count; index++)
       {
-        int kyTrn = 0, kel = 0, kgcvr = 0, kyAtn = 0, idflx = 0, ktheta = 0, ppType = 0;
+        int kyTrn = 0, kel = 0, kgcvr = 0, kclut = 0, kyAtn = 0, idflx = 0, ktheta = 0, ppType = 0;
         double dxx = 0, trnHt = 0, bldHt = 0, mgn = 0;
-        Module1.ALLATIA_PATHPROFILE_GET_ITEM(&index, &dxx, &kyTrn, &kel, &trnHt, &kgcvr, 0, &kyAtn, &bldHt, &mgn, &idflx, &ktheta, &ppType, &nerr, &exc);
+        Module1.ALLATIA_PATHPROFILE_GET_ITEM(&index, &dxx, &kyTrn, &kel, &trnHt, &kgcvr, &kclut, &kyAtn, &bldHt, &mgn, &idflx, &ktheta, &ppType, &nerr, &exc);
         Console.WriteLine(string.Format(CultureInfo.InvariantCulture, "{0,3} {1,8:F3} km {2,8:F1} m", index, dxx, trnHt));
       }
     }

@@ -28,22 +28,33 @@ namespace Allatia.Tests.Kernel
                         ref t1, ref t0, ref t0, ref t0, ref t0, ref margin, ref nerr, ref exc);
                 Assert.Equal(0, nerr + exc);
 
+                // ground cover all urban (code 2), whose class height is 20 m
+                data.Grid("gc/clutter.asc", 20, 2, 0.0, 44.9, 0.1, (r, c) => 2);
+                byte[] gc = Ansi(Path.Combine(data.Dir, "gc")), gcAttn = Ansi(data.Write("gcattn.dat", "version 4 ALLATIA land use attribute file\n1 1\n2, 'Urban', 20.0 , 0.0 , 1.0 , 1\n"
+                    + "       100   \n2      10.0   \n2      1.0    \n"));
+                int gcType = (int)allatia.groundCover.GcvrDBType.ALLATIA_ASC_DB;
+                fixed (byte* g = gc, a = gcAttn)
+                    Module1.ITF_NEW_INIT_GROUNDCOVER_DB(ref gcType, (sbyte*)g, gc.Length, (sbyte*)a, gcAttn.Length, ref nerr, ref exc);
+                Assert.Equal(0, nerr + exc);
+
                 double lat = 45.0, lon = 0.005, bear = 90, len = 10.25, dx = 1.0;
-                int frac = 1, tern = 1, gcvr = 0, strt = 0, margins = 1, count = 0;
+                int frac = 1, tern = 1, gcvr = 1, strt = 0, margins = 1, count = 0;
                 Module1.ALLATIA_PATHPROFILE_NEW(&lat, &lon, &bear, &len, &dx, &frac, &tern, &gcvr, &strt, &margins, &count, &nerr, &exc);
                 Assert.Equal(12, count);
                 Assert.Equal(0, nerr + exc);
 
-                int index = 11, kyTrn = 0, kel = 0, kgcvr = 0, kyAtn = 0, idflx = 0, ktheta = 0, ppType = -1;
+                int index = 11, kyTrn = 0, kel = 0, kgcvr = 0, kclut = -1, kyAtn = 0, idflx = 0, ktheta = 0, ppType = -1;
                 double dxx = 0, trnHt = 0, bldHt = 0, mgn = 0;
-                Module1.ALLATIA_PATHPROFILE_GET_ITEM(&index, &dxx, &kyTrn, &kel, &trnHt, &kgcvr, 0, &kyAtn, &bldHt, &mgn, &idflx, &ktheta, &ppType, &nerr, &exc);
+                Module1.ALLATIA_PATHPROFILE_GET_ITEM(&index, &dxx, &kyTrn, &kel, &trnHt, &kgcvr, &kclut, &kyAtn, &bldHt, &mgn, &idflx, &ktheta, &ppType, &nerr, &exc);
                 Assert.Equal(10.0, dxx);
                 Assert.Equal(127.2, trnHt, 0);
                 Assert.Equal(1.5, mgn);
                 Assert.Equal(1, kyTrn);
+                Assert.Equal(2, kgcvr);
+                Assert.Equal(20, kclut);
 
                 index = 13;
-                Module1.ALLATIA_PATHPROFILE_GET_ITEM(&index, &dxx, &kyTrn, &kel, &trnHt, &kgcvr, 0, &kyAtn, &bldHt, &mgn, &idflx, &ktheta, &ppType, &nerr, &exc);
+                Module1.ALLATIA_PATHPROFILE_GET_ITEM(&index, &dxx, &kyTrn, &kel, &trnHt, &kgcvr, &kclut, &kyAtn, &bldHt, &mgn, &idflx, &ktheta, &ppType, &nerr, &exc);
                 Assert.Equal(1, nerr);
                 Assert.Equal(1, exc);
 
