@@ -104,5 +104,21 @@ namespace Allatia.Tests.Util
             Assert.Equal(sample.GetGUID(), read.GetGUID());
             Assert.Equal(-70.5, read.Level);
         }
+        [Fact]
+        public void TxGroupUpdateRewritesItsEntries()
+        {
+            XmlNode node = ALLATIABaseObject.XmlStringToNode(
+                "<TxGroup name=\"North\" number=\"1\"><TX_ID id=\"OLD1\" active=\"True\" /></TxGroup>");
+            ALLATIA.Core.Tx.Group.TxGroup group = new ALLATIA.Core.Tx.Group.TxGroup("North", "");
+            group.AddTxID("TX1", true, true);
+            group.AddTxID("TX2", false, true);
+            Assert.True(group.UpdateXML(node));
+
+            ALLATIA.Core.Tx.Group.TxGroup read = new ALLATIA.Core.Tx.Group.TxGroup();
+            Assert.True(read.ReadXML(node));
+            Assert.Equal("North", read.Name);
+            Assert.Equal(new[] { "TX1", "TX2" }, read.IDs());
+            Assert.False(read.IsTxIDActive("TX2"));
+        }
     }
 }

@@ -441,9 +441,20 @@ namespace ALLATIA.Core.Tx.Group
       public override bool UpdateXML(XmlNode node)
       {
          bool rval = base.UpdateXML(node);
-         // Children are dropped after the base update, so the entries are rebuilt from scratch.
-         node.RemoveAll();
-         rval = (rval ? this.AddTxGroupInfos(node) : rval);
+         // The group node's children are removed after the base update, so the TX_ID children
+         // are rebuilt from m_Inner each time.
+         while (node.HasChildNodes)
+            node.RemoveChild(node.FirstChild);
+         if (rval)
+         {
+            foreach (TxGroupInfo txGroupInfo in this.m_Inner)
+            {
+               XmlNode newNode = node.OwnerDocument.CreateNode(XmlNodeType.Element, "TX_ID", null);
+               AddXMLAttribute(newNode, "id", txGroupInfo.TxID);
+               AddXMLAttribute(newNode, "active", txGroupInfo.Active.ToString());
+               node.AppendChild(newNode);
+            }
+         }
          return rval;
       }                            // end XML - UpdateXML
 
