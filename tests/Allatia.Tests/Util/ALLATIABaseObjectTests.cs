@@ -1,5 +1,6 @@
 using System.Xml;
 using ALLATIA.Core;
+using ALLATIA.Core.Layers;
 using ALLATIA.Core.PropModel;
 using Xunit;
 
@@ -119,6 +120,19 @@ namespace Allatia.Tests.Util
             Assert.Equal("North", read.Name);
             Assert.Equal(new[] { "TX1", "TX2" }, read.IDs());
             Assert.False(read.IsTxIDActive("TX2"));
+        }
+
+        [Fact]
+        public void MapLayersUpdateWritesTheStudyGrid()
+        {
+            XmlNode view = ALLATIABaseObject.XmlStringToNode("<View><MapLayers nooflayers=\"0\">"
+                + "<StudyGrid latitude=\"10\" longitude=\"20\"><w><PenDesc width=\"1\"><Color r=\"0\" g=\"0\" b=\"0\" /></PenDesc></w></StudyGrid>"
+                + "</MapLayers></View>");
+            MapLayers layers = new MapLayers();
+            layers.StudyGridInfo.Latitude = 44.5;
+            Assert.True(layers.UpdateXML(view));
+            Assert.Equal(44.5, layers.StudyGridInfo.Latitude);
+            Assert.Equal("44.5", view.FirstChild.FirstChild.Attributes["latitude"].Value);
         }
     }
 }

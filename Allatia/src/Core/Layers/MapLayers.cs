@@ -66,7 +66,7 @@ namespace ALLATIA.Core.Layers
         public override bool UpdateXML(XmlNode node)
         {
             bool ret = base.UpdateXML(node.FirstChild);
-            ret = ret ? _StudyGridInfo.ReadXML(node.FirstChild.FirstChild) : ret;
+            ret = ret ? _StudyGridInfo.UpdateXML(node.FirstChild) : ret;
             return ret;
         }
 
