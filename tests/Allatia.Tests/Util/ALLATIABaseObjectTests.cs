@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Xml;
 using ALLATIA.Core;
 using ALLATIA.Core.Layers;
+using ALLATIA.Core.MonteCarlo;
 using ALLATIA.Core.PropModel;
 using Xunit;
 
@@ -133,6 +135,17 @@ namespace Allatia.Tests.Util
             Assert.True(layers.UpdateXML(view));
             Assert.Equal(44.5, layers.StudyGridInfo.Latitude);
             Assert.Equal("44.5", view.FirstChild.FirstChild.Attributes["latitude"].Value);
+        }
+
+        [Fact]
+        public void MonteCarloGroupRenameMarksTheSettingsUpdated()
+        {
+            MonteCarloInfo info = new MonteCarloInfo();
+            info.GroupIdentifier = "MC";
+            info.ObjectState = ALLATIABaseObject.ObjectStateType.Unchanged;
+            info.RenameTxGroupName(new Dictionary<string, string> { { "MC", "Sim" } });
+            Assert.Equal("Sim", info.GroupIdentifier);
+            Assert.True(info.IsEdited());
         }
     }
 }

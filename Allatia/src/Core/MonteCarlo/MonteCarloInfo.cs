@@ -125,7 +125,7 @@ namespace ALLATIA.Core.MonteCarlo
             // A null _GroupId makes ContainsKey throw.
             if (renamedGroupsMap.ContainsKey(_GroupId))
             {
-                _GroupId = renamedGroupsMap[_GroupId];
+                GroupIdentifier = renamedGroupsMap[_GroupId];
             }
         }
 
