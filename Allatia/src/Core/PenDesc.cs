@@ -88,7 +88,7 @@ namespace ALLATIA.Core
         public override bool UpdateXML(XmlNode node)
         {
             bool bPass = base.UpdateXML(node.FirstChild);
-            bPass = bPass ? m_Color.ReadXML(node.FirstChild.FirstChild) : bPass;
+            bPass = bPass ? m_Color.UpdateXML(node.FirstChild.FirstChild) : bPass;
             return bPass;
         }
         /// <summary>

@@ -85,7 +85,7 @@ namespace ALLATIA.Core
             // Unlike ReadXML, this takes the wrapper element written by WriteXML, so the grid data
             // sits one level deeper and the pen two levels deeper.
             bool success = base.UpdateXML(node.FirstChild);
-            success = success ? this.m_GridBoundaryPen.ReadXML(node.FirstChild.FirstChild) : success;
+            success = success ? this.m_GridBoundaryPen.UpdateXML(node.FirstChild.FirstChild) : success;
 
             return success;
         }

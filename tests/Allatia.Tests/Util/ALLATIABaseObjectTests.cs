@@ -132,9 +132,15 @@ namespace Allatia.Tests.Util
                 + "</MapLayers></View>");
             MapLayers layers = new MapLayers();
             layers.StudyGridInfo.Latitude = 44.5;
+            layers.StudyGridInfo.StudyGridBoundaryPen.Width = 3;
+            layers.StudyGridInfo.StudyGridBoundaryPen.Color.R = 200;
             Assert.True(layers.UpdateXML(view));
             Assert.Equal(44.5, layers.StudyGridInfo.Latitude);
             Assert.Equal("44.5", view.FirstChild.FirstChild.Attributes["latitude"].Value);
+            XmlNode pen = view.SelectSingleNode("MapLayers/StudyGrid/w/PenDesc");
+            Assert.Equal("3", pen.Attributes["width"].Value);
+            Assert.Equal("200", pen.FirstChild.Attributes["r"].Value);
+            Assert.Equal(200, layers.StudyGridInfo.StudyGridBoundaryPen.Color.R);
         }
 
         [Fact]
