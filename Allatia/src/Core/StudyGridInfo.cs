@@ -109,7 +109,7 @@ namespace ALLATIA.Core
             bool success = base.WriteXML(parentNode);
             // The pen is written into the first child of the wrapper, which ReadXML and UpdateXML
             // read back from that same spot.
-            success = success ? this.m_GridBoundaryPen.WriteXML(parentNode.FirstChild, "") : success;
+            success = success ? this.m_GridBoundaryPen.WriteXML(parentNode.FirstChild, "StudyGridBoundaryPen") : success;
 
             return success;
         }

@@ -144,6 +144,22 @@ namespace Allatia.Tests.Util
         }
 
         [Fact]
+        public void StudyGridWriteReadsBackWithItsPen()
+        {
+            XmlNode root = ALLATIABaseObject.XmlStringToNode("<View />");
+            StudyGridInfo grid = new StudyGridInfo();
+            grid.Latitude = 44.5;
+            grid.StudyGridBoundaryPen.Width = 3;
+            grid.StudyGridBoundaryPen.Color.R = 200;
+            Assert.True(grid.WriteXML(root, "study_grid"));
+            StudyGridInfo read = new StudyGridInfo();
+            Assert.True(read.ReadXML(root.SelectSingleNode("study_grid/StudyGrid")));
+            Assert.Equal(44.5, read.Latitude);
+            Assert.Equal(3, read.StudyGridBoundaryPen.Width);
+            Assert.Equal(200, read.StudyGridBoundaryPen.Color.R);
+        }
+
+        [Fact]
         public void MonteCarloGroupRenameMarksTheSettingsUpdated()
         {
             MonteCarloInfo info = new MonteCarloInfo();
