@@ -136,11 +136,15 @@ namespace BraleVio
 			if (updating)
 				return;
 			updating = true;
-			// Recomputes only the edited column; updateAll is what refreshes all five area types.
+			// Recomputes only the edited column; a static value, shared by all five area types,
+			// recomputes them all through updateAll.
 			try
 			{
 				updateStaticVariable();
-				updateDynamicVariable(e.ColumnIndex, e.RowIndex);
+				if (e.RowIndex >= CHIP_RATE)
+					updateAll();
+				else
+					updateDynamicVariable(e.ColumnIndex, e.RowIndex);
 			}
 			finally
 			{

@@ -8,7 +8,8 @@ namespace Allatia.Tests.BraleVio
 {
     /// <summary>
     /// The link budget calculator on a state file of five area types: the results
-    /// computed from the file's inputs, an edit recomputed and written back, a non-number refused.
+    /// computed from the file's inputs, an edit recomputed and written back, a non-number refused,
+    /// a shared static value recomputing every area type.
     /// </summary>
     public class LinkBudgetCalculatorTests
     {
@@ -54,6 +55,28 @@ namespace Allatia.Tests.BraleVio
             Assert.Contains("# MOBILE_ERPI:39.0000,37.0000,37.0000,37.0000,37.0000", lines);
             Assert.Contains("# MAXIMUM_PATH_LOSS:136.2758,140.2758,137.0673,140.5455,143.2858", lines);
             Assert.Contains("# CELL_RANGE:0.9525,1.2371,1.0030,1.2591,1.5061", lines);
+        }
+
+        [Fact]
+        public void AStaticValueEditRecomputesEveryAreaType()
+        {
+            string file = Path.Combine(DialogRunner.TempDir(), "lbc.state");
+            LinkBudgetCalculator dlg = new LinkBudgetCalculator();
+            // No file yet: every input is seeded at 1, and each column's range is 135.8195 km; at a 30 m base it is 1987.6848 km.
+            dlg.load(file);
+
+            DialogRunner.Run(dlg, () =>
+            {
+                DataGridView grid = DialogRunner.Find<DataGridView>(dlg, "dataGridView1");
+                // The base height (row 21), shared by all five area types, raised to 30 m.
+                grid.CurrentCell = grid[1, 21];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "30";
+                grid.EndEdit();
+                dlg.Close();
+            });
+
+            Assert.Contains("# CELL_RANGE:1987.6848,1987.6848,1987.6848,1987.6848,1987.6848", File.ReadAllLines(file));
         }
     }
 }
