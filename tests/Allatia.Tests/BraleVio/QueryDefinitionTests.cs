@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -14,7 +15,8 @@ namespace Allatia.Tests.BraleVio
 
     /// <summary>
     /// The map view's query definition over an area study: the thresholds typed in the
-    /// rows are queried and handed back to the frame.
+    /// rows are queried and handed back to the frame; its clutter results headed
+    /// in each study's area unit.
     /// </summary>
     public class QueryDefinitionTests
     {
@@ -76,6 +78,26 @@ namespace Allatia.Tests.BraleVio
                 Assert.Contains(" >= -100.00 < -90.00  :    20.000%      0.750 km^2", text);
                 Assert.Contains(" <  -100.00           :    13.333%      0.500 km^2", text);
             });
+        }
+
+        [Theory]
+        [InlineData(typeof(ClutterResultsCtl))]
+        public void TheAreaHeaderFollowsEachStudysUnit(Type resultsCtl)
+        {
+            ALLATIA.Core.MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.METRIC;
+            using (var form = new Form())
+            {
+                var ctl = (StudyResultsCtl)Activator.CreateInstance(resultsCtl);
+                form.Controls.Add(ctl);
+                form.Show();
+                DataGridView grid = ctl.Controls.Find("_gridTxResults", true)[0].Controls.OfType<DataGridView>().Single();
+
+                // A study of m^2 areas, then one of km^2 areas.
+                ctl.UpdateResultsData(new ALLATIA.Core.Query.Study.StudyResult { AreaInKM = false }, -1);
+                Assert.Equal("Area (m^2)", grid.Columns[1].HeaderText);
+                ctl.UpdateResultsData(new ALLATIA.Core.Query.Study.StudyResult { AreaInKM = true }, -1);
+                Assert.Equal("Area (km^2)", grid.Columns[1].HeaderText);
+            }
         }
     }
 }

@@ -185,20 +185,16 @@ namespace BraleVio.Query
 
         protected void UpdateGridResultsData(List<ResultData> resultsData, bool bAreaIsKM)
         {
-            // The second column header is swapped for a square meter or square foot label only
-            // when the areas are not in km. The header added at load time already covers the km
-            // case.
-            if (bAreaIsKM == false)
-            {
-                bool bMeterFlag = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
-                string szTxNumberHeader = bMeterFlag ? "Area (m^2)" : "Area (ft^2)";
+            // The second column header is set for each study: a square km or mile label when the
+            // areas are in km, a square meter or square foot label otherwise.
+            bool bMeterFlag = MapPrefInfo.MeasurementSystem == MeasurementSystem.METRIC;
+            string szTxNumberHeader = bAreaIsKM ? (bMeterFlag ? "Area (km^2)" : "Area (mi^2)") : (bMeterFlag ? "Area (m^2)" : "Area (ft^2)");
 
-                GridInfoData tempColTextProperties = new GridInfoData();
+            GridInfoData tempColTextProperties = new GridInfoData();
 
-                tempColTextProperties.AddTextColumn(szTxNumberHeader, 10, true, -1, true); 
-                // Update display header, mainly the TX Number Header based on measurement system
-                _gridTxResults.UpdateColumnInfo(1, tempColTextProperties.ColumnDefs[0].GridViewColumn);
-            }
+            tempColTextProperties.AddTextColumn(szTxNumberHeader, 10, true, -1, true); 
+            // Update display header, mainly the TX Number Header based on measurement system
+            _gridTxResults.UpdateColumnInfo(1, tempColTextProperties.ColumnDefs[0].GridViewColumn);
             if (dataSourceResults != null)
             {
                 dataSourceResults.Clear();
