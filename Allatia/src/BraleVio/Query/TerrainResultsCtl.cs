@@ -167,17 +167,14 @@ namespace BraleVio.Query
 		protected void UpdateGridResultsData(List<ResultData> resultsData, bool bAreaIsKM)
 		{
 			// Create list (grid source) of named objects, one for each threshold results result.
-			if (!bAreaIsKM)
-			{
-				bool bMetric = (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
-				string areaHeaderText = (bMetric) ? "Area (m^2)" : "Area (ft^2)";
+			bool bMetric = (ALLATIA.Core.MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
+			string areaHeaderText = bAreaIsKM ? ((bMetric) ? "Area (km^2)" : "Area (mi^2)") : ((bMetric) ? "Area (m^2)" : "Area (ft^2)");
 
-                GridInfoData areaM2 = new GridInfoData();
-                areaM2.AddTextColumn(areaHeaderText, 10);
-				// Swaps only the header of column 1 to the m^2/ft^2 label when areas are not in
-				// km; the headers set up at grid load stay on km^2/mi^2.
-				_gridTxResults.UpdateColumnInfo(1, areaM2.ColumnDefs[0].GridViewColumn);
-			}
+            GridInfoData areaM2 = new GridInfoData();
+            areaM2.AddTextColumn(areaHeaderText, 10);
+			// Sets only the header of column 1, for each study: km^2/mi^2 when areas are in km,
+			// m^2/ft^2 otherwise.
+			_gridTxResults.UpdateColumnInfo(1, areaM2.ColumnDefs[0].GridViewColumn);
 			// The old list is emptied before a new one replaces it, so the grid shows no stale
 			// rows.
 			if (dataSourceResults != null) dataSourceResults.Clear();
