@@ -2,13 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms.DataVisualization.Charting;
 using ALLATIA.Core.ALLATIAColor;
+using ALLATIA.Core.Query;
 using Xunit;
 
 namespace Allatia.Tests.BraleVio
 {
     /// <summary>
-    /// The study histogram of the query definition dialog over a study's values.
+    /// The study histogram of the query definition dialog over a study's values, and its pie of
+    /// the servers' shares.
     /// </summary>
     public class StudyHistogramTests
     {
@@ -34,6 +38,21 @@ namespace Allatia.Tests.BraleVio
                 Assert.True(two > 0 && one > two, "the bar of two values stands above the bar of one");
                 Assert.Equal(one, top(Color.FromArgb(0, 0, 255)));
             }
+        }
+
+        [Fact]
+        public void EachServersPieSliceIsItsShareOfThePoints()
+        {
+            var histogram = new global::BraleVio.Query.StudyHistogram();
+            var result = new ALLATIA.Core.Query.Study.StudyResult();
+            // Three of the four route points are served by North Hill.
+            foreach (string server in new[] { "North Hill", "River", "North Hill", "North Hill" })
+                result.ResultData.Add(new ResultDataPoint { Server = server, Latitude = 45 + result.ResultData.Count / 10.0 });
+
+            histogram.UpdateHistrogramChart(null, result, null, 5, -1);
+
+            var chart = (Chart)typeof(global::BraleVio.Query.StudyHistogram).GetField("_ChartHistogram", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(histogram);
+            Assert.Equal(new[] { "North Hill 75", "River 25" }, chart.Series["Pie"].Points.Select(p => p.Label + " " + p.YValues[0]));
         }
     }
 }

@@ -466,7 +466,16 @@ namespace BraleVio.Query
                     else if( resultData is ResultDataPoint )
                     { 
                         ResultDataPoint resultDataPoint = resultData as ResultDataPoint;
-                        DataPoint pieDataPoint = new DataPoint( 0, resultDataPoint.Latitude );
+                        // Each point adds its percent of all points to its server's slice, so a
+                        // slice is the share of the points that server serves.
+                        double pointPercent = 100.0 / studyResults.ResultData.Count;
+                        DataPoint pieDataPoint = pieSeries.Points.FirstOrDefault( p => p.Label == resultDataPoint.Server );
+                        if( pieDataPoint != null )
+                        {
+                            pieDataPoint.YValues[0] += pointPercent;
+                            continue;
+                        }
+                        pieDataPoint = new DataPoint( 0, pointPercent );
                         pieDataPoint.Label = resultDataPoint.Server;
                         pieSeries.LegendText = resultDataPoint.Server;
                         pieSeries.Points.Add( pieDataPoint );
