@@ -15,7 +15,7 @@ namespace Allatia.Tests.BraleVio
 
     /// <summary>
     /// The map view's query definition over an area study: the thresholds typed in the
-    /// rows are queried and handed back to the frame; its clutter and terrain results headed
+    /// rows are queried and handed back to the frame; its area, clutter and terrain results headed
     /// in each study's area unit.
     /// </summary>
     public class QueryDefinitionTests
@@ -83,6 +83,7 @@ namespace Allatia.Tests.BraleVio
         [Theory]
         [InlineData(typeof(ClutterResultsCtl))]
         [InlineData(typeof(TerrainResultsCtl))]
+        [InlineData(typeof(AreaStudyResultsCtl))]
         public void TheAreaHeaderFollowsEachStudysUnit(Type resultsCtl)
         {
             ALLATIA.Core.MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.METRIC;

@@ -174,17 +174,14 @@ namespace BraleVio.Query
         /// </summary>
         protected void UpdateGridResultsData(List<ResultData> resultsData, bool bAreaIsKM)
         {
-            // Area column 1 is retitled to m^2 or ft^2 when the study area is not in km^2. This
-            // relies on the column order set in _gridTxResults_Load.
-            if (!bAreaIsKM)
-            {
-                bool bUseMKS = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
-                string headerColName = bUseMKS ? "Area (m^2)" : "Area (ft^2)";
+            // Area column 1 is titled for each study: km^2 or mi^2 when the study area is in km^2,
+            // m^2 or ft^2 otherwise. This relies on the column order set in _gridTxResults_Load.
+            bool bUseMKS = (MapPrefInfo.MeasurementSystem == ALLATIA.Geo.MeasurementSystem.METRIC);
+            string headerColName = bAreaIsKM ? (bUseMKS ? "Area (km^2)" : "Area (mi^2)") : (bUseMKS ? "Area (m^2)" : "Area (ft^2)");
 
-                GridInfoData fakedetails = new GridInfoData();
-                fakedetails.AddTextColumn(headerColName, 10, true, -1, true);
-                _gridTxResults.UpdateColumnInfo(1, fakedetails.ColumnDefs[0].GridViewColumn);
-            }
+            GridInfoData fakedetails = new GridInfoData();
+            fakedetails.AddTextColumn(headerColName, 10, true, -1, true);
+            _gridTxResults.UpdateColumnInfo(1, fakedetails.ColumnDefs[0].GridViewColumn);
 
             if (dataSourceResults != null)
             {
