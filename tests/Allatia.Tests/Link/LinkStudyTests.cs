@@ -343,6 +343,52 @@ namespace Allatia.Tests.Link
             Assert.Equal(lng + 0.08, link.Second.Longitude, 5);
         }
 
+        /// <summary>
+        /// Opens the style dialog from the study window's Style button, does edit in it once it shows
+        /// and closes it with OK; returns what the button threw, if anything.
+        /// </summary>
+        static Exception InStyleDialog(LinkStudyDialog dlg, Action<Form> edit, List<string> messages)
+        {
+            Timer ok = new Timer { Interval = 200 };
+            ok.Tick += (s, e) =>
+            {
+                Form style = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::BraleVio.LinkStudyPrefs);
+                if (style == null)
+                {
+                    return;
+                }
+                ok.Stop();
+                edit(style);
+                DialogRunner.Find<Button>(style, "m_btnOK").PerformClick();
+            };
+            Exception error = null;
+            DialogRunner.Run(dlg, () =>
+            {
+                ok.Start();
+                try
+                {
+                    DialogRunner.Find<ToolStrip>(dlg, "toolStrip1").Items["toolStripButtonStyleDialog"].PerformClick();
+                }
+                catch (Exception x)
+                {
+                    error = x;
+                }
+                ok.Stop();
+                dlg.Close();
+            }, messages);
+            return error;
+        }
+
+        [Fact]
+        public void StyleDialogClosedWithOkOnAProjectWithoutGroundCoverColours()
+        {
+            LinkStudyDialog dlg = SetUpDialog(TwoSiteLink());
+            List<string> messages = new List<string>();
+
+            Assert.Null(InStyleDialog(dlg, style => { }, messages));
+            Assert.Empty(messages);
+        }
+
         [Fact]
         public void StudyRunThroughTheDialogPutsTheProfileChartIntoThePdfReport()
         {

@@ -282,10 +282,14 @@ namespace BraleVio.Studies.Link
 
             ALLATIA.Core.ALLATIAColor.ALLATIAColorMap colorMap;
             List<bool> showList;
-            // The return value is ignored; when parsing fails the error is shown and an empty
-            // colour map replaces the current one.
-            GetGroundCoverColorResult(_StyleDialog.GroundCoverXML, out colorMap, out showList);
-            _GroundCoverColorMap = colorMap;
+            // As in DialogSetupData, the map is built only when colour XML is given. The return
+            // value is ignored; when parsing fails the error is shown and an empty colour map
+            // replaces the current one.
+            if (_StyleDialog.GroundCoverXML.Length > 0)
+            {
+                GetGroundCoverColorResult(_StyleDialog.GroundCoverXML, out colorMap, out showList);
+                _GroundCoverColorMap = colorMap;
+            }
 
             linkChart1.GroundCoverBrush = _StyleDialog.GetFillStyleBrush(LinkStudyPrefs.FillStyleType.LAND_USE);
             linkChart1.NoLandUseColor = _StyleDialog.NoLandUseColor;
