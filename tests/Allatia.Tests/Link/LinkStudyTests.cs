@@ -390,6 +390,19 @@ namespace Allatia.Tests.Link
         }
 
         [Fact]
+        public void SolidBuildingFillColourChosenInTheStyleDialogIsKept()
+        {
+            LinkStudyDialog dlg = SetUpDialog(TwoSiteLink());
+
+            Assert.Null(InStyleDialog(dlg, style => DialogRunner.Find<global::BraleVio.FillStyle>(style, "m_fsBuildingProfiles").theBrush =
+                new System.Drawing.SolidBrush(System.Drawing.Color.Green), null));
+
+            // The style dialog is built again from the preferences saved on OK.
+            System.Drawing.SolidBrush fill = (System.Drawing.SolidBrush)dlg._StyleDialog.GetFillStyleBrush(global::BraleVio.LinkStudyPrefs.FillStyleType.BUILDING_PROFILE);
+            Assert.Equal(System.Drawing.Color.Green.ToArgb(), fill.Color.ToArgb());
+        }
+
+        [Fact]
         public void StudyRunThroughTheDialogPutsTheProfileChartIntoThePdfReport()
         {
             LinkStudyDialog dlg = SetUpDialog(TwoSiteLink());

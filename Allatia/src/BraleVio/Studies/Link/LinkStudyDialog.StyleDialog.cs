@@ -408,6 +408,7 @@ namespace BraleVio.Studies.Link
                     else
                     {
                         _LinkStudyPrefs.BuildingFill.Style = FillDesc.StyleType.SOLID;
+                        _LinkStudyPrefs.BuildingFill.Color = new ALLATIA.Core.Color(solidBrushColor);
                     }
                 }
                 else
