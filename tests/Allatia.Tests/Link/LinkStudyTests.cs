@@ -270,6 +270,26 @@ namespace Allatia.Tests.Link
             Assert.Equal(LinkStudyUtils.PathLengthInKM(link), rxDist, 6);
         }
 
+        [Fact]
+        public void ChartTotalHeightsAreTheTxAndRxEnds()
+        {
+            LinkInfo link = TwoSiteLink();
+            link.Second.RXLinkAntennaInfo.AntennaHeight = 50;
+            LinkStudyDialog dlg = SetUpDialog(link);
+            double tx = 0, rx = 0;
+            DialogRunner.Run(dlg, () =>
+            {
+                LinkChart chart = DialogRunner.Find<LinkChart>(dlg, "linkChart1");
+                tx = chart.TxTotalHeight;
+                rx = chart.RxTotalHeight;
+                dlg.Close();
+            });
+
+            // The sites stand at sea level on no terrain.
+            Assert.Equal(30, tx, 6);
+            Assert.Equal(50, rx, 6);
+        }
+
         /// <summary>
         /// Opens the link details from the study window, does edit in them once they show and
         /// closes them with OK; returns what the study window's button threw, if anything.

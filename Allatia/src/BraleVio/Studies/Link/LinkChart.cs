@@ -182,7 +182,7 @@ namespace BraleVio.Studies.Link
         }
         public double TxTotalHeight
         {
-            get { return pathYTrueValues[1]; }
+            get { return pathYTrueValues[0]; }
         }
         public double RxDist
         {
@@ -199,7 +199,7 @@ namespace BraleVio.Studies.Link
         }
         public double RxTotalHeight
         {
-            get { return pathYTrueValues[0]; }
+            get { return pathYTrueValues[1]; }
         }
         public double TxAntHeight
         {
