@@ -507,7 +507,7 @@ namespace BraleVio
 					break;
 
 				case LineStyleType.EARTH_PROFILE:
-					result = m_KFactorPenNo2;
+					result = KFactorPenNo2;
 					break;
 
 				case LineStyleType.OBSTACLES:
@@ -517,7 +517,7 @@ namespace BraleVio
 
 				case LineStyleType.FRESNEL:
 
-					result = m_FresnelZoneRadiusPenNo1;
+					result = FresnelZoneRadiusPenNo1;
 					break;
 
 				case LineStyleType.GRID:

@@ -409,6 +409,19 @@ namespace Allatia.Tests.Link
             Assert.Empty(messages);
         }
 
+        [Theory]
+        [InlineData(global::BraleVio.LinkStudyPrefs.LineStyleType.EARTH_PROFILE, "m_nudWidthEarthProfileDisplay")]
+        [InlineData(global::BraleVio.LinkStudyPrefs.LineStyleType.FRESNEL, "m_nudWidthFresnelZone")]
+        public void StyleDialogLinePenHasTheWidthGivenAndEdited(global::BraleVio.LinkStudyPrefs.LineStyleType line, string width)
+        {
+            global::BraleVio.LinkStudyPrefs style = new global::BraleVio.LinkStudyPrefs();
+            style.AddLineStyleInfo(line, true, new System.Drawing.Pen(System.Drawing.Color.Black, 3));
+            Assert.Equal(3, style.GetLineStylePen(line).Width);
+
+            DialogRunner.Find<NumericUpDown>(style, width).Value = 2;
+            Assert.Equal(2, style.GetLineStylePen(line).Width);
+        }
+
         [Fact]
         public void SolidBuildingFillColourChosenInTheStyleDialogIsKept()
         {
