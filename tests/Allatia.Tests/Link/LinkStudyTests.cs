@@ -291,22 +291,23 @@ namespace Allatia.Tests.Link
         }
 
         /// <summary>
-        /// Opens the link details from the study window, does edit in them once they show and
-        /// closes them with OK; returns what the study window's button threw, if anything.
+        /// Presses the study window's button that opens a T (the link details, the style dialog), does
+        /// edit in it once it shows and closes it with its OK button; returns what the study window's
+        /// button threw, if anything.
         /// </summary>
-        static Exception InLinkDetails(LinkStudyDialog dlg, Action<Form> edit)
+        static Exception InDialog<T>(LinkStudyDialog dlg, Action open, string okButton, Action<Form> edit, List<string> messages = null) where T : Form
         {
             Timer ok = new Timer { Interval = 200 };
             ok.Tick += (s, e) =>
             {
-                Form details = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::BraleVio.RF_Systems.Links.LinkDetailsDlg);
-                if (details == null)
+                Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is T);
+                if (shown == null)
                 {
                     return;
                 }
                 ok.Stop();
-                edit(details);
-                DialogRunner.Find<Button>(details, "_btnOK").PerformClick();
+                edit(shown);
+                DialogRunner.Find<Button>(shown, okButton).PerformClick();
             };
             Exception error = null;
             DialogRunner.Run(dlg, () =>
@@ -314,7 +315,7 @@ namespace Allatia.Tests.Link
                 ok.Start();
                 try
                 {
-                    DialogRunner.Find<Button>(dlg, "_btnLinkDetails").PerformClick();
+                    open();
                 }
                 catch (Exception x)
                 {
@@ -322,8 +323,13 @@ namespace Allatia.Tests.Link
                 }
                 ok.Stop();
                 dlg.Close();
-            });
+            }, messages);
             return error;
+        }
+
+        static Exception InLinkDetails(LinkStudyDialog dlg, Action<Form> edit)
+        {
+            return InDialog<global::BraleVio.RF_Systems.Links.LinkDetailsDlg>(dlg, () => DialogRunner.Find<Button>(dlg, "_btnLinkDetails").PerformClick(), "_btnOK", edit);
         }
 
         [Fact]
@@ -363,40 +369,9 @@ namespace Allatia.Tests.Link
             Assert.Equal(lng + 0.08, link.Second.Longitude, 5);
         }
 
-        /// <summary>
-        /// Opens the style dialog from the study window's Style button, does edit in it once it shows
-        /// and closes it with OK; returns what the button threw, if anything.
-        /// </summary>
         static Exception InStyleDialog(LinkStudyDialog dlg, Action<Form> edit, List<string> messages)
         {
-            Timer ok = new Timer { Interval = 200 };
-            ok.Tick += (s, e) =>
-            {
-                Form style = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f is global::BraleVio.LinkStudyPrefs);
-                if (style == null)
-                {
-                    return;
-                }
-                ok.Stop();
-                edit(style);
-                DialogRunner.Find<Button>(style, "m_btnOK").PerformClick();
-            };
-            Exception error = null;
-            DialogRunner.Run(dlg, () =>
-            {
-                ok.Start();
-                try
-                {
-                    DialogRunner.Find<ToolStrip>(dlg, "toolStrip1").Items["toolStripButtonStyleDialog"].PerformClick();
-                }
-                catch (Exception x)
-                {
-                    error = x;
-                }
-                ok.Stop();
-                dlg.Close();
-            }, messages);
-            return error;
+            return InDialog<global::BraleVio.LinkStudyPrefs>(dlg, () => DialogRunner.Find<ToolStrip>(dlg, "toolStrip1").Items["toolStripButtonStyleDialog"].PerformClick(), "m_btnOK", edit, messages);
         }
 
         [Fact]
