@@ -58,5 +58,14 @@ namespace Allatia.Tests.Grids
             rows.Filter = "Height > 15 or Bogus = 1 or Bogus = 2";
             Assert.Equal(new[] { 20.0, 30.0 }, rows.Select(r => r.Height));
         }
+
+        [Fact]
+        public void ANewFilterReplacesTheOneAppliedBefore()
+        {
+            SortableBindList<Row> rows = Rows();
+            rows.Filter = "Height > 15";
+            rows.Filter = "Height < 25";
+            Assert.Equal(new[] { 10.0, 20.0 }, rows.Select(r => r.Height));
+        }
     }
 }

@@ -117,10 +117,10 @@ namespace SyleRa.Grid_Stuff
 		private void DoFilter()
 		{
 			m_bIsFiltered = true;
-			List<T> items = Items as List<T>;
+			List<T> items = m_OrigList;
 
-			// This query runs against Items, the rows shown now, not the original list. A second
-			// filter therefore narrows the previous result.
+			// This query runs against the original list, not the rows shown now, so a new filter
+			// replaces the previous one rather than narrowing its result.
 			if((null == items) || (0 == items.Count()))
 			{
 				RemoveFilter();
