@@ -60,12 +60,16 @@ namespace Allatia.Tests.Grids
         }
 
         [Fact]
-        public void ANewFilterReplacesTheOneAppliedBefore()
+        public void ANewFilterReplacesTheOneBeforeAndARemovedRowStaysGone()
         {
             SortableBindList<Row> rows = Rows();
             rows.Filter = "Height > 15";
             rows.Filter = "Height < 25";
             Assert.Equal(new[] { 10.0, 20.0 }, rows.Select(r => r.Height));
+
+            rows.RemoveAt(0);
+            rows.RemoveFilter();
+            Assert.Equal(new[] { 20.0, 30.0 }, rows.Select(r => r.Height));
         }
     }
 }

@@ -438,8 +438,8 @@ namespace SyleRa.Grid_Stuff
 					m_DeletedList.Add(this[index]);
 				}
 				pObj.ObjectState = ALLATIA.Core.ALLATIABaseObject.ObjectStateType.Deleted;
-				this.m_OrigList.Remove(this[index]);
 			}
+			this.m_OrigList.Remove(this[index]);
 			base.RemoveItem(index);
 		}
 		/// <summary>
