@@ -449,12 +449,12 @@ namespace ALLATIA.WinUtil
             if (condition == EQUAL_SYMBOL)
             {
                 // Only * and ? are turned into regex text; every other character is matched
-                // literally. The pattern is not anchored, so "A*" also matches "BA".
+                // literally. The pattern is anchored, so "A*" does not match "BA".
                 if (bVal.Contains(QUESTION_CONSTANT) || bVal.Contains(STAR_COSTANT))
                 {
                     bVal = Regex.Escape(bVal).Replace("\\" + ESCAPESTAR, ESCAPESTAR_CONVERT);
                     bVal = bVal.Replace("\\" + ESCAPE_QUESTION, ESCAPE_QUESTION_CONVERT);
-                    Regex r1 = new Regex(bVal);
+                    Regex r1 = new Regex("^" + bVal + "$");
                     bRtnVal = r1.IsMatch(aVal);
                 }
                 else
@@ -591,7 +591,7 @@ namespace ALLATIA.WinUtil
                 {
                     bVal = Regex.Escape(bVal).Replace("\\" + ESCAPESTAR, ESCAPESTAR_CONVERT);
                     bVal = bVal.Replace("\\" + ESCAPE_QUESTION, ESCAPE_QUESTION_CONVERT);
-                    Regex r1 = new Regex(bVal);
+                    Regex r1 = new Regex("^" + bVal + "$");
                     bool bMatch = r1.IsMatch(aVal);
                     if (!bMatch)
                     {
