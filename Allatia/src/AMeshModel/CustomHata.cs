@@ -41,7 +41,7 @@ namespace AMeshModel {
             environmnent = ch.environmnent;
             crossover_distance_km = ch.crossover_distance_km;
             use_crossover = ch.use_crossover;
-            this.coeff = ch.coeff;
+            this.coeff = (double[])ch.coeff.Clone();
 
         }
         internal void setFrequency(double f) {
