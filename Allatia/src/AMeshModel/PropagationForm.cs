@@ -24,8 +24,8 @@ namespace AMeshModel {
 			this.propagate = propagate.ClonePropagation();
 			InitializeComponent();
 			// Raises the default NumericUpDown maximum of 100 before Load assigns values, so
-			// spacings up to 1000 m are accepted.
-			num_spacing.Maximum = 1000;
+			// spacings up to 10000 m, as numSpacingKM stores them, are accepted.
+			num_spacing.Maximum = 10000;
 			num_spacing.Increment = 5;
             numConstPassThru.DecimalPlaces = 2;
 		}
