@@ -230,9 +230,11 @@ namespace AMeshModel
                     m_ToolStripStatusText.Text = model.InitRun(theResults, theReport, txAllowed);
                     tb_report.AppendText("Connected: " + model.getConnectedTotal().ToString());
                     tb_report.AppendText("\nIsolated: " + model.getNumInsolated());
+                    // Kept even with the box off, since the second press adds them if it is
+                    // checked by then.
+                    zeroHopLinks = GetZeroHopLinks(model.getConnectedPts());
                     if (useZeroHops)
                     {
-                        zeroHopLinks = GetZeroHopLinks(model.getConnectedPts());
                         theLinks = zeroHopLinks;
                     }
                     

@@ -20,10 +20,10 @@ namespace Allatia.Tests.Mesh
 
         /// <summary>
         /// The study window on the dozen meters and the routers of group, its propagation matrix
-        /// prepared and a Start/Run made; the status after the matrix, the diagnostics report and
-        /// the meter loading of "Create Reports".
+        /// prepared and a Start/Run made (or run); the status after the matrix, the diagnostics report
+        /// and the meter loading of "Create Reports".
         /// </summary>
-        static void study(string group, bool groupSetUp, out string status, out string report, out string loads)
+        static void study(string group, bool groupSetUp, out string status, out string report, out string loads, Action<MeshStudyForm> run = null)
         {
             string dir = MeshProject.WriteMeters("meshStudy");
             try
@@ -61,7 +61,7 @@ namespace Allatia.Tests.Mesh
                     answer.Start();
                     typeof(MeshStudyForm).GetMethod("butPrecompute_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
                     st = ((ToolStripStatusLabel)typeof(MeshStudyForm).GetField("m_ToolStripStatusText", bf).GetValue(msf)).Text;
-                    typeof(MeshStudyForm).GetMethod("run_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
+                    (run ?? (f => typeof(MeshStudyForm).GetMethod("run_Click", bf).Invoke(f, new object[] { null, EventArgs.Empty })))(msf);
                     rep = DialogRunner.Find<RichTextBox>(msf, "tb_report").Text;
                     typeof(MeshStudyForm).GetMethod("butCreateRep_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
                     answer.Stop();
@@ -98,6 +98,32 @@ namespace Allatia.Tests.Mesh
             study("StudyLoads", true, out status, out report, out loads);
             Assert.StartsWith("Router R1 serves 6\nRouter R2 serves 6\n", loads);
             Assert.Contains("Total meters: 12", loads);
+        }
+
+        /// <summary>
+        /// "Mxx Sample", then Step with "show zero hops" off and Step again with it on: the second
+        /// Step (generation 1) adds the zero-hop links of generation 0 to its links.
+        /// </summary>
+        [Fact]
+        public void StepAddsZeroHopLinksCheckedAfterTheFirstStep()
+        {
+            string status, report, loads;
+            Exception error = null;
+            int links = -1;
+            study("StudyZeroHops", true, out status, out report, out loads, msf =>
+            {
+                typeof(MeshStudyForm).GetMethod("mxx_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
+                MethodInfo step = typeof(MeshStudyForm).GetMethod("step_click", bf);
+                step.Invoke(msf, new object[] { null, EventArgs.Empty });
+                DialogRunner.Find<CheckBox>(msf, "cb_showZero").Checked = true;
+                try { step.Invoke(msf, new object[] { null, EventArgs.Empty }); }
+                catch (TargetInvocationException e) { error = e.InnerException; }
+                links = msf.theLinks.FindAll(l => l.pt1.meterTypeID == -1).Count;
+            });
+            Assert.Null(error);
+            Assert.Contains("Generation: 1", report);
+            // the 9 meters a router serves directly at generation 0
+            Assert.Equal(9, links);
         }
 
         /// <summary>
