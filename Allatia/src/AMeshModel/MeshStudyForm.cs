@@ -389,11 +389,11 @@ namespace AMeshModel
                             checks++;
                         }
                     }
-                    // Cleared only once a saved filter was applied. Until then the study-file
-                    // combo does not reload the router list.
-                    m_bInitProcess = false;
                     m_ToolStripStatusText.Text = "Mxx file has " + N.ToString() + " transmitters: " + checks.ToString() + " are on";
                 }
+                // Cleared once the list is first set up, saved filter or not. From then on the
+                // study-file combo reloads the router list.
+                m_bInitProcess = false;
             }
 
             return true;

@@ -213,5 +213,57 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// With no saved router filter, "Area Lookup" and then another study picked in the
+        /// study-file box lists that study's routers.
+        /// </summary>
+        [Fact]
+        public void PickingAnotherStudyListsItsRouters()
+        {
+            string dir = MeshProject.WriteMeters("meshStudyPick");
+            try
+            {
+                MeshProject.WriteStudy(dir);
+                var cells = new allatia.mxxData.MxxValueDecodedOut[13 * 5];
+                for (int c = 0; c < cells.Length; c++)
+                    cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = 1, v1 = -60 };
+                new allatia.mxxHeader.MxxHeader(1, "east", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R2" }).write(dir + "mxx/east.mxx", cells);
+                AdvancedMesh am = MeshProject.Open(dir);
+                ModelParameters m = am.Model_params;
+                MeshProject.Routers("MeshStudyPick", -97.101, -97.075);
+                typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "MeshStudyPick" });
+                m.propagate.selected_tx_group = "MeshStudyPick";
+                MeshProject.PrepareRun(am);
+                m.GetType().GetMethod("setMxxPath", bf).Invoke(m, new object[] { dir + "mxx/study.mxx" });
+                Timer ok = new Timer { Interval = 100 };
+                ok.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
+                };
+                ok.Start();
+                MeshStudyForm msf = new MeshStudyForm(m);
+                ok.Stop();
+                var routers = new List<string>();
+                DialogRunner.Run(msf, () =>
+                {
+                    typeof(MeshStudyForm).GetMethod("mxx_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
+                    ComboBox studies = ((ToolStripComboBox)typeof(MeshStudyForm).GetField("m_TSCmb_MxxFile", bf).GetValue(msf)).ComboBox;
+                    for (int i = 0; i < studies.Items.Count; i++)
+                        if (((allatia.mxxHeader.MxxHeader)studies.Items[i]).StudyName == "east")
+                            studies.SelectedIndex = i;
+                    foreach (object item in DialogRunner.Find<CheckedListBox>(msf, "cx_lb_tx").Items)
+                        routers.Add((string)item);
+                    msf.Close();
+                });
+                Assert.Equal(new List<string> { "Use all transmitters", "R2        [  1 ]" }, routers);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
