@@ -354,7 +354,7 @@ namespace AMeshModel
                     TransmitterData datum = transmitters[i];
                     // The label shows the transmitter index right-aligned in 3 characters after
                     // the name padded to 8. CreateSelectedTxList and butSaveActive_Click read the
-                    // name back from the first eight characters.
+                    // name back from what stands before the "  [".
                     string I = "  [" + (i.ToString()).PadLeft(3) + " ]";
                     cx_lb_tx.Items.Add(datum.sectorName.PadRight(8) + I);
                 }
@@ -925,10 +925,10 @@ namespace AMeshModel
                 for (int j = 0; j < cx_lb_tx.CheckedItems.Count; j++)
                 {
                     string name = (string)cx_lb_tx.CheckedItems[j];
-                    // The first eight characters hold the sector name as padded by PadRight(8) in
-                    // InitTxListFromMxxFile. Changing one layout without the other breaks this
+                    // The sector name, padded by PadRight(8) in InitTxListFromMxxFile, stands before
+                    // the "  [" of the index. Changing one layout without the other breaks this
                     // match.
-                    name = name.Substring(0, 8).Trim();
+                    name = name.Substring(0, name.LastIndexOf("  [")).Trim();
                     IReadOnlyList<TransmitterData> transmitters = model.GetTransmitters();
                     for (int j1 = 1; j1 < transmitters.Count; j1++)
                     {
@@ -1166,10 +1166,9 @@ namespace AMeshModel
             for (int j = 0; j < cx_lb_tx.CheckedItems.Count; j++)
             {
                 string name = (string)cx_lb_tx.CheckedItems[j];
-                name = name.Substring(0, 8).Trim();
                 if (name != USE_ALL_TXS)
                 {
-                    routers.Add(name);
+                    routers.Add(name.Substring(0, name.LastIndexOf("  [")).Trim());
                 }
             }
             TransmitterLookup.CreateRoutersMeshStudy(routers, currSet);

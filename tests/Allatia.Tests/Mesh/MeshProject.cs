@@ -39,14 +39,14 @@ namespace Allatia.Tests.Mesh
             return am;
         }
 
-        /// <summary>The area study mxx/study.mxx: R1 best server in the west, R2 in the east.</summary>
-        internal static void WriteStudy(string dir)
+        /// <summary>The area study mxx/study.mxx: R1 (or r1) best server in the west, R2 in the east.</summary>
+        internal static void WriteStudy(string dir, string r1 = "R1", string r2 = "R2")
         {
             allatia.areaStudy.AreaStudyDefs.initialize(null);
             var cells = new allatia.mxxData.MxxValueDecodedOut[13 * 5];
             for (int c = 0; c < cells.Length; c++)
                 cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = (short)(c % 13 < 6 ? 1 : 2), v1 = -60 };
-            new allatia.mxxHeader.MxxHeader(1, "level", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R1", "R2" }).write(dir + "mxx/study.mxx", cells);
+            new allatia.mxxHeader.MxxHeader(1, "level", 32.7, -97.087, 0.2f, 6, 2, new List<string> { r1, r2 }).write(dir + "mxx/study.mxx", cells);
         }
 
         /// <summary>What the planner's study buttons do before they open their window.</summary>
@@ -58,11 +58,11 @@ namespace Allatia.Tests.Mesh
             typeof(AdvancedMesh).GetMethod("InitRun", bf).Invoke(am, null);
         }
 
-        /// <summary>The routers R1 and R2 at these longitudes as sites of the frame, in the group.</summary>
-        internal static void Routers(string group, double r1, double r2)
+        /// <summary>The routers R1 and R2 (or n1 and n2) at these longitudes as sites of the frame, in the group.</summary>
+        internal static void Routers(string group, double r1, double r2, string n1 = "R1", string n2 = "R2")
         {
             Type lookup = typeof(AdvancedMesh).Assembly.GetType("AMeshModel.TransmitterLookup");
-            object[] create = { new List<TowerProxy> { new TowerProxy(32.7, r1, 15, "R1"), new TowerProxy(32.7, r2, 15, "R2") }, 0, null };
+            object[] create = { new List<TowerProxy> { new TowerProxy(32.7, r1, 15, n1), new TowerProxy(32.7, r2, 15, n2) }, 0, null };
             lookup.GetMethod("CreateSitesForPoles").Invoke(null, create);
             lookup.GetMethod("SetGroupMembership").Invoke(null, new object[] { group, create[2], false, true, true });
         }

@@ -265,5 +265,51 @@ namespace Allatia.Tests.Mesh
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// With the router filter on, only the checked router is allowed, also when its name is
+        /// longer than the eight characters its list label pads to.
+        /// </summary>
+        [Fact]
+        public void FilterAllowsTheCheckedRouterOfALongName()
+        {
+            string dir = MeshProject.WriteMeters("meshStudyNames");
+            try
+            {
+                MeshProject.WriteStudy(dir, "RouterWest1", "RouterEast2");
+                AdvancedMesh am = MeshProject.Open(dir);
+                ModelParameters m = am.Model_params;
+                MeshProject.Routers("MeshStudyNames", -97.101, -97.075, "RouterWest1", "RouterEast2");
+                typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
+                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "MeshStudyNames" });
+                m.propagate.selected_tx_group = "MeshStudyNames";
+                MeshProject.PrepareRun(am);
+                Timer ok = new Timer { Interval = 100 };
+                ok.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms)
+                        if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
+                };
+                ok.Start();
+                MeshStudyForm msf = new MeshStudyForm(m);
+                ok.Stop();
+                bool[] allowed = null;
+                DialogRunner.Run(msf, () =>
+                {
+                    typeof(MeshStudyForm).GetMethod("mxx_Click", bf).Invoke(msf, new object[] { null, EventArgs.Empty });
+                    DialogRunner.Find<CheckBox>(msf, "cb_use_filter").Checked = true;
+                    CheckedListBox routers = DialogRunner.Find<CheckedListBox>(msf, "cx_lb_tx");
+                    routers.SetItemChecked(1, false);
+                    routers.SetItemChecked(2, true);
+                    allowed = (bool[])typeof(MeshStudyForm).GetMethod("GetTxAllowed", bf).Invoke(msf, new object[] { false });
+                    msf.Close();
+                });
+                Assert.Equal(new[] { true, false, true }, allowed);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
