@@ -125,6 +125,18 @@ namespace Allatia.Tests.Util
         }
 
         [Fact]
+        public void TxGroupCopyKeepsItsOwnEntries()
+        {
+            ALLATIA.Core.Tx.Group.TxGroup group = new ALLATIA.Core.Tx.Group.TxGroup("North", "");
+            group.AddTxID("TX1", true, true);
+            ALLATIA.Core.Tx.Group.TxGroup copy = new ALLATIA.Core.Tx.Group.TxGroup(group);
+            copy.AddTxID("TX2", true, true);
+            copy.SetTxActivity("TX1", false);
+            Assert.Equal(new[] { "TX1" }, group.IDs());
+            Assert.True(group.IsTxIDActive("TX1"));
+        }
+
+        [Fact]
         public void MapLayersUpdateWritesTheStudyGrid()
         {
             XmlNode view = ALLATIABaseObject.XmlStringToNode("<View><MapLayers nooflayers=\"0\">"

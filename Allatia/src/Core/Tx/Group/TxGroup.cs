@@ -68,12 +68,12 @@ namespace ALLATIA.Core.Tx.Group
       }
 
       /// <summary>
-      /// Shares the source's entry list rather than copying it, so adding to or removing from
-      /// either group changes both.
+      /// Copies the source's entries, so adding to, removing from or changing either group leaves
+      /// the other as it was.
       /// </summary>
       public TxGroup(TxGroup rhs)
       {
-         m_Inner = rhs.m_Inner;
+         m_Inner = rhs.m_Inner.Select(info => new TxGroupInfo(info.TxID, info.Active)).ToList();
          m_Name = rhs.m_Name;
          m_Description = rhs.m_Description;
          m_RXLocked = rhs.m_RXLocked;

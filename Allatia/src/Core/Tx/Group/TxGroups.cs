@@ -307,8 +307,8 @@ namespace ALLATIA.Core.Tx.Group
          {
             if (destGroup == null)
             {
-               // The copy shares its entry list with the source, so later edits to either group
-               // also show in the other.
+               // The copy has its own entries, so later edits to either group leave the other
+               // as it was.
                var newGroup = new TxGroup(srcGroup);
                // A fresh GUID keeps the copy distinct from its source.
                newGroup.MakeUnique();
