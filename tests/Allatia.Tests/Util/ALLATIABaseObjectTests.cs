@@ -137,6 +137,23 @@ namespace Allatia.Tests.Util
         }
 
         [Fact]
+        public void TxGroupMergesIntoTheMaster()
+        {
+            ALLATIA.Core.Tx.Group.TxGroup master = new ALLATIA.Core.Tx.Group.TxGroup("All", "All sites");
+            master.AddTxID("TX1", true, true);
+            master.AddTxID("TX2", true, true);
+            ALLATIA.Core.Tx.Group.TxGroup group = new ALLATIA.Core.Tx.Group.TxGroup("North", "");
+            group.AddTxID("TX1", false, true);
+            group.AddTxID("TX3", false, true);
+            group.MergeIntoMaster(master);
+            Assert.Equal("All", group.Name);
+            Assert.Equal(new[] { "TX1", "TX2", "TX3" }, group.IDs());
+            Assert.True(group.IsTxIDActive("TX1"));
+            Assert.False(group.IsTxIDActive("TX3"));
+            Assert.Equal(new[] { "TX1", "TX2" }, master.IDs());
+        }
+
+        [Fact]
         public void MapLayersUpdateWritesTheStudyGrid()
         {
             XmlNode view = ALLATIABaseObject.XmlStringToNode("<View><MapLayers nooflayers=\"0\">"

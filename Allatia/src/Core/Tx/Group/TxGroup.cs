@@ -122,16 +122,16 @@ namespace ALLATIA.Core.Tx.Group
       }
 
       /// <summary>
-      /// Replaces this group's contents with an empty, unnamed group: an entry is kept only if this
-      /// group does not contain it, and every entry is in its own group, so nothing survives.
+      /// Replaces this group with a copy of the master (name, description, lock and entries) to
+      /// which this group's entries the master lacks are added with their activity.
       /// </summary>
       public void MergeIntoMaster(TxGroup master)
       {
-         TxGroup temp = new TxGroup();
+         TxGroup temp = new TxGroup(master);
          foreach (TxGroupInfo info in this.m_Inner)
          {
             string txID = info.TxID;
-            if (!ContainsTxID(txID) && master.ContainsTxID(txID))
+            if (!temp.ContainsTxID(txID))
             {
                temp.m_Inner.Add(new TxGroupInfo(txID, info.Active));
             }
