@@ -154,6 +154,16 @@ namespace Allatia.Tests.Util
         }
 
         [Fact]
+        public void TxGroupAddOfAnIdInOtherCaseUpdatesItsActivity()
+        {
+            ALLATIA.Core.Tx.Group.TxGroup group = new ALLATIA.Core.Tx.Group.TxGroup("North", "");
+            group.AddTxID("TX1", true, true);
+            group.AddTxID("tx1", false, true);
+            Assert.Equal(new[] { "TX1" }, group.IDs());
+            Assert.False(group.IsTxIDActive("TX1"));
+        }
+
+        [Fact]
         public void MapLayersUpdateWritesTheStudyGrid()
         {
             XmlNode view = ALLATIABaseObject.XmlStringToNode("<View><MapLayers nooflayers=\"0\">"

@@ -242,8 +242,8 @@ namespace ALLATIA.Core.Tx.Group
       }
 
       /// <summary>
-      /// The existence test ignores case, but the update uses an exact match, so an ID differing
-      /// only in case is neither updated nor added.
+      /// IDs match ignoring case, so an ID already present (in any case) has its activity updated
+      /// rather than being added again.
       /// </summary>
       public void AddTxID(string txID, bool bActive, bool bSort)
       {
@@ -251,7 +251,7 @@ namespace ALLATIA.Core.Tx.Group
          {
             var e =
                from txGroupInfo in this.m_Inner
-               where (txGroupInfo.TxID == txID)
+               where (string.Compare(txGroupInfo.TxID, txID, true) == 0)
                select txGroupInfo;
             foreach (var f in e)
             {
