@@ -4,6 +4,7 @@ using ALLATIA.Core;
 using ALLATIA.Core.FileIO.XML;
 using ALLATIA.Core.Tx;
 using ALLATIA.Util;
+using Tx = ALLATIA.Core.Tx;
 using Xunit;
 
 namespace Allatia.Tests.Core
@@ -68,6 +69,22 @@ namespace Allatia.Tests.Core
             Assert.True(Project.Load());
             Assert.Equal(3, Project.Instance.version.Minor);
         }
+        [Fact]
+        public void NextSectorIdsInABatchSkipPrefixesOtherSitesUse()
+        {
+            SiteInfoList sites = new SiteInfoList();
+            sites.Add(new Tx.TxStudyInfo(new Tx.BaseStationInfo(), new Tx.TxInfo { TxId = "ABAB0001" }));
+            sites.Add(new Tx.TxStudyInfo(new Tx.BaseStationInfo(), new Tx.TxInfo { TxId = "ZZZZ0001" }));
+            string lastPrefix = "";
+            foreach (string expected in new[] { "ABAA0001", "ABAC0001" })
+            {
+                Tx.TxStudyInfo site = new Tx.TxStudyInfo(new Tx.BaseStationInfo(), new Tx.TxInfo());
+                sites.Add(site);
+                site.TxInfoList[0].TxId = sites.GetNextSectorID(site, ref lastPrefix);
+                Assert.Equal(expected, site.TxInfoList[0].TxId);
+            }
+        }
+
         [Fact]
         public void ProjectWithoutFilesReadsNothingAndKeepsDefaults()
         {

@@ -330,9 +330,9 @@ namespace ALLATIA.Core.Tx
             else
             {
                 // Not the first time through, We will use the last number associated with this site that was requested
-                List<string> lastPrefixCollection = new List<string>();
-                // On later calls, lastPrefix is the only used prefix passed in, so the search
-                // moves on from it instead of scanning all the sites again.
+                List<string> lastPrefixCollection = GetUsedPrefixes();
+                // On later calls, lastPrefix is passed in with the prefixes the sites use, so the
+                // search skips it even when no site holds it yet, and skips every other site's.
                 lastPrefixCollection.Add(lastPrefix); // we will use the old prefix
                 prefix = FindNextPrefix(lastPrefixCollection);
             }
