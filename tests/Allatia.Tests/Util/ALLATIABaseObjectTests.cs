@@ -207,6 +207,10 @@ namespace Allatia.Tests.Util
             info.RenameTxGroupName(new Dictionary<string, string> { { "MC", "Sim" } });
             Assert.Equal("Sim", info.GroupIdentifier);
             Assert.True(info.IsEdited());
+
+            MonteCarloInfo unset = new MonteCarloInfo();
+            unset.RenameTxGroupName(new Dictionary<string, string> { { "MC", "Sim" } });
+            Assert.Null(unset.GroupIdentifier);
         }
     }
 }

@@ -122,8 +122,8 @@ namespace ALLATIA.Core.MonteCarlo
         /// </summary>
         public void RenameTxGroupName(Dictionary<string, string> renamedGroupsMap)
         {
-            // A null _GroupId makes ContainsKey throw.
-            if (renamedGroupsMap.ContainsKey(_GroupId))
+            // A never-set (null) _GroupId has nothing to rename.
+            if (_GroupId != null && renamedGroupsMap.ContainsKey(_GroupId))
             {
                 GroupIdentifier = renamedGroupsMap[_GroupId];
             }
