@@ -35,6 +35,27 @@ namespace Allatia.Tests.Util
         }
 
         [Fact]
+        public void PropModelCoefficientsReadBackUnderAnotherLocale()
+        {
+            PropModel model = new PropModel();
+            XmlDocument doc = new XmlDocument();
+            XmlNode models = doc.AppendChild(doc.CreateElement("PropModels"));
+            System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                Assert.True(model.WriteXML(models));
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+            PropModel read = new PropModel();
+            read.ReadXML(models.LastChild);
+            Assert.Equal(model.Coeffs, read.Coeffs);
+        }
+
+        [Fact]
         public void NewAndDeletedStatesOutliveLaterEdits()
         {
             SlopeInterceptInfo info = new SlopeInterceptInfo();

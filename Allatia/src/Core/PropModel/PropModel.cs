@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Xml;
@@ -907,7 +908,7 @@ namespace ALLATIA.Core.PropModel
             foreach (XmlNode childNode in coeffsNode.ChildNodes)
             {
                 double val = 0.0;
-                double.TryParse(childNode.InnerText, out val);
+                double.TryParse(childNode.InnerText, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out val);
                 newCoeffs.Add(val);
             }
             // Replaces the array outright, so its length follows the file and may differ from the
@@ -1003,9 +1004,9 @@ namespace ALLATIA.Core.PropModel
             {
                 double weight = (double)brknptht;
                 XmlNode weightNode = doc.CreateNode(XmlNodeType.Element, "double", null);
-                // Written with the current culture, as ReadXML's double.TryParse also uses it. A
-                // file saved under a locale with comma decimals may parse differently elsewhere.
-                weightNode.InnerText = weight.ToString();
+                // Written with the invariant culture, as ReadXML's double.TryParse also uses it, so
+                // a file reads back the same under any locale.
+                weightNode.InnerText = weight.ToString(CultureInfo.InvariantCulture);
                 coeffsNode.AppendChild(weightNode);
             }
             propModelNode.AppendChild(coeffsNode);
