@@ -410,7 +410,7 @@ namespace DravoRo
 
             // Link IDs are taken from the key column of the selected rows, and each one is removed
             // from the named group.
-            List<string> links = DetailsGrid.GetSelectedColValues("NameofParentSite");
+            List<string> links = DetailsGrid.GetSelectedColValues(DetailsGrid.ConvertedKey);
 
             foreach (string pString in links)
             {

@@ -99,6 +99,33 @@ namespace Allatia.Tests.Wrappers
         }
 
         [Fact]
+        public void LinkDetailsGridRemovesTheSelectedRowsFromTheChosenGroup()
+        {
+            string dir = LinkProject();
+            ALLATIA.Core.Link.Group.LinkGroups groups = new ALLATIA.Core.Link.Group.LinkGroups();
+            ALLATIA.Core.Link.Group.LinkGroup north = new ALLATIA.Core.Link.Group.LinkGroup("North", "");
+            north.AddLinkID("TXA-RXB");
+            groups.Add(north);
+            System.Xml.XmlElement std = new System.Xml.XmlDocument().CreateElement("StandardData");
+            groups.WriteXML(std);
+            File.WriteAllText(Path.Combine(dir, "project.std.xml"), File.ReadAllText(Path.Combine(dir, "project.std.xml")).Replace("</StandardData>", std.InnerXml + "</StandardData>"));
+
+            // The group's view shows its link's two rows; removing the selected one's link empties it.
+            List<int> shown = new List<int>();
+            FrameHost<DravoRo.LinkDetailsGridDlg>(dlg =>
+            {
+                Grids.DialogRunner.Find<ListBox>(dlg, "m_LBGroups").SelectedIndex = 1;
+                SyleRa.Grid_Stuff.ALLATIA_Grid grid = Grids.DialogRunner.Find<SyleRa.Grid_Stuff.ALLATIA_Grid>(dlg, "m_DetailsGrid");
+                shown.Add(grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                grid.Rows[0].Cells[0].Selected = true;
+                Grids.DialogRunner.Find<Button>(dlg, "m_BtnRemoveFromGroup").PerformClick();
+                shown.Add(grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                dlg.DialogResult = DialogResult.Cancel;
+            }, "details-grid", "link", dir);
+            Assert.Equal(new[] { 2, 0 }, shown);
+        }
+
+        [Fact]
         public void AdaptiveModulationTablesOpenOnAFreshCommonFolder()
         {
             List<string> tables = null;
