@@ -493,12 +493,12 @@ namespace ALLATIA.Core.Query
             int width = _GridSpacingOrig >= 0.001 ? 9 : 10;
 
             // The thresholds are in km and are taken in descending order. The first gives a "≥"
-            // band, the last a "<" band, and each middle one spans [t[i], t[i-1]). With one
-            // threshold only the "≥" band is produced. Comparisons with NaN are false, so NaN
-            // points fall into no band.
-            for (int i = 0; i < _Thresholds.Count; i++)
+            // band, each next one spans [t[i], t[i-1]), and one more band after them holds "<" the
+            // last. With one threshold only the "≥" band is produced. Comparisons with NaN are
+            // false, so NaN points fall into no band.
+            for (int i = 0; i < _Thresholds.Count || (i == _Thresholds.Count && i > 1); i++)
             {
-                double thresholdInM = _Thresholds[i] * 1000;
+                double thresholdInM = _Thresholds[Math.Min(i, _Thresholds.Count - 1)] * 1000;
 
                 // Total data inside contour
                 double numValidPointsInRange = 0;
@@ -526,7 +526,7 @@ namespace ALLATIA.Core.Query
                     double GThanThreshSqArea = ConvertSquareArea(areaInRange);
                     _ResultText.Add("\r\n >= " + fromThreshInMStr.PadRight(17) + " : " + areaPercentInRange.ToString("F3", CultureInfo.InvariantCulture).PadLeft(9) + "%  " + GThanThreshSqArea.ToString(areaFormat, CultureInfo.InvariantCulture).PadLeft(width) + SquareName);
                 }
-                else if (i == _Thresholds.Count - 1)
+                else if (i == _Thresholds.Count)
                 {
                     var lThanPrevThresh = _DataPoints.Where(p => p < thresholdInM && !double.IsNaN(p));
 
