@@ -98,6 +98,36 @@ namespace Allatia.Tests.Kernel
         }
 
         [Fact]
+        public void CachePropagation_WithBuildingHeights_RaisesTheReceiverOntoItsRoof()
+        {
+            using (var data = new KernelData())
+            {
+                // The ridge of the test above, and a 150 m building under the receiver 10 km east.
+                string grid = data.Grid("ridge.asc", 200, 10, 0.0, 44.995, 0.001, (r, c) => c >= 62 && c <= 64 ? 200.0 : 0.0);
+                allatia.terrain.Singleton.InitSingleton(grid, 1, "", 0, "", 0, "", 0, "", 0, 0);
+                data.Write("buildings/tower.mcs", "MCS 1\nORIGIN 45.0 0.1275\nELEVATION agl\nSTRUCTURE 7 0 0 150 0 0 4\n-20 -20\n20 -20\n20 20\n-20 20\n");
+                allatia.features.Singleton.InitSingleton_WithoutList(System.IO.Path.Combine(data.Dir, "buildings"), true, 0, "", 0, false);
+                try
+                {
+                    Singleton_PropGroup.Clear();
+                    Singleton_PropGroup.Add(new PropGroup(1, PropModelType.PMT_FREE_SPACE_RMD));
+                    var tx = new ALLATIA.Core.Cache.PropagationTX(new ALLATIA.Geo.LatLng.LatLongPt(45.0, 0.0005), 30, 900, 1, 0.05, 20);
+                    var rx = new ALLATIA.Core.Cache.RxLocate(0.1275, 45.0, 10, 0, 1);
+
+                    float onGround = ALLATIA.Core.Cache.CacheHolder.getPropagationFromCalc(tx, rx, false).pathlossDB;
+                    float onRoof = ALLATIA.Core.Cache.CacheHolder.getPropagationFromCalc(tx, rx, true).pathlossDB;
+                    Assert.Equal(tx.GetPathLoss(rx, 10), onGround, 3);
+                    Assert.Equal(tx.GetPathLoss(rx, 160), onRoof, 3);
+                    Assert.True(onRoof < onGround);
+                }
+                finally
+                {
+                    typeof(allatia.features.Singleton).GetField("features", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, null);
+                }
+            }
+        }
+
+        [Fact]
         public void FresnelZone_FlatEarth_SignFollowsTheSideOfTheRay()
         {
             double below = allatia.propBasics.Utils.FresnelZone_FlatEarth(100, 5, 50, 10, 100, 1000);

@@ -409,9 +409,8 @@ namespace ALLATIA.Core.Cache
             if (useBuildings)
                 h2 += (float)GetBuildingHeight(rx);
             double fzc;
-            // The receiver height passed on is rx.height. The h2 value, including any building
-            // height, is not used.
-            double pl = pt.GetPathLoss(rx, rx.height, out fzc);
+            // The receiver height passed on is h2, rx.height plus any building height.
+            double pl = pt.GetPathLoss(rx, h2, out fzc);
             return new RFAnswer((float)pl, (float)fzc);
         }
         private RFAnswer getPropagationFromCalc(PropagationTX pt, RxLocate rx)
@@ -422,7 +421,7 @@ namespace ALLATIA.Core.Cache
             if (useBuildings)
                 h2 += (float)GetBuildingHeight(rx);
             double fzc;
-            double pl = pt.GetPathLoss(rx, rx.height, out fzc);
+            double pl = pt.GetPathLoss(rx, h2, out fzc);
             return new RFAnswer((float)pl, (float)fzc);
         }
         static public RFAnswer getPropagationFromCalc(PropagationTX pt, RxLocate rx, bool addBuildHeightToRx)
@@ -433,7 +432,7 @@ namespace ALLATIA.Core.Cache
             if (addBuildHeightToRx)
                 h2 += (float)GetBuildingHeight(rx);
             double fzc;
-            double pl = pt.GetPathLoss(rx, rx.height, out fzc);
+            double pl = pt.GetPathLoss(rx, h2, out fzc);
             return new RFAnswer((float)pl, (float)fzc);
         }
         /// <summary>
