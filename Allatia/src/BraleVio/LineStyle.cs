@@ -184,9 +184,9 @@ namespace BraleVio
 
             set
             {
-                // The combo draws with this same Pen object, so later colour and width edits
-                // change it.
-                m_cbPenStyle.ComboPen = value;
+                // The combo draws with its own copy of the pen, so its later colour and width edits
+                // leave the caller's pen as it was.
+                m_cbPenStyle.ComboPen = (Pen)value.Clone();
                 m_btnColor.BackColor = value.Color;
                 // The width must lie within 0 to 5 or NumericUpDown throws. Setting it raises
                 // ValueChanged.

@@ -398,6 +398,18 @@ namespace Allatia.Tests.Link
         }
 
         [Fact]
+        public void StyleDialogWidthEditLeavesTheGivenPenAlone()
+        {
+            global::BraleVio.LinkStudyPrefs style = new global::BraleVio.LinkStudyPrefs();
+            System.Drawing.Pen pen = new System.Drawing.Pen(System.Drawing.Color.Red, 3);
+            style.AddLineStyleInfo(global::BraleVio.LinkStudyPrefs.LineStyleType.SIGNAL_PATH, true, pen);
+
+            DialogRunner.Find<NumericUpDown>(DialogRunner.Find<global::BraleVio.LineStyle>(style, "m_lsSignalPath"), "m_nudWidth").Value = 1;
+            Assert.Equal(3, pen.Width);
+            Assert.Equal(1, style.GetLineStylePen(global::BraleVio.LinkStudyPrefs.LineStyleType.SIGNAL_PATH).Width);
+        }
+
+        [Fact]
         public void SolidBuildingFillColourChosenInTheStyleDialogIsKept()
         {
             LinkStudyDialog dlg = SetUpDialog(TwoSiteLink());
