@@ -222,7 +222,7 @@ namespace Allatia.Tests.Link
         }
 
         /// <summary>The link study dialog set up on the link as the frame sets it up.</summary>
-        LinkStudyDialog SetUpDialog(LinkInfo link, ProjectedCoordinateSystem.DataEntryDisplayTypes display = ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC)
+        LinkStudyDialog SetUpDialog(LinkInfo link, ProjectedCoordinateSystem.DataEntryDisplayTypes display = ProjectedCoordinateSystem.DataEntryDisplayTypes.LAT_LONG_DEG_MIN_SEC, bool showTerrain = true)
         {
             LinkInfoList links = new LinkInfoList { link };
             LinkGroups linkGroups = new LinkGroups();
@@ -237,7 +237,8 @@ namespace Allatia.Tests.Link
             pcs.Datum = "WGS84";
             pcs.DataEntryDisplayType = display;
             LinkStudyPrefs prefs = new LinkStudyPrefs();
-            prefs.ShowSignalPath = prefs.ShowTerrainProfile = true;
+            prefs.ShowSignalPath = true;
+            prefs.ShowTerrainProfile = showTerrain;
             prefs.SignalPathPen = new PenDesc(PenDesc.DashStyleType.SOLID, 2, new Color(System.Drawing.Color.Red));
             Dictionary<string, object> objects = new Dictionary<string, object> { { "viewName", "Map" }, { "trnFileName", _Dir + "trn/TXA-RXB.trn" } };
 
@@ -288,6 +289,30 @@ namespace Allatia.Tests.Link
             // The sites stand at sea level on no terrain.
             Assert.Equal(30, tx, 6);
             Assert.Equal(50, rx, 6);
+        }
+
+        [Theory]
+        [InlineData("Min Tx AGL")]
+        [InlineData("Min Rx AGL")]
+        [InlineData("Auto Antenna AGL")]
+        public void AntennaHeightSearchWithTheTerrainHiddenKeepsTheHeights(string move)
+        {
+            LinkInfo link = TwoSiteLink();
+            LinkStudyDialog dlg = SetUpDialog(link, showTerrain: false);
+            double tx = 0, rx = 0;
+            DialogRunner.Run(dlg, () =>
+            {
+                LinkChart chart = DialogRunner.Find<LinkChart>(dlg, "linkChart1");
+                chart.TxRxMoveEndPoints(move);
+                tx = chart.TxTotalHeight;
+                rx = chart.RxTotalHeight;
+                dlg.Close();
+            });
+
+            Assert.Equal(30, tx, 6);
+            Assert.Equal(30, rx, 6);
+            Assert.Equal(30, link.First.TXLinkAntennaInfo.AntennaHeight, 6);
+            Assert.Equal(30, link.Second.RXLinkAntennaInfo.AntennaHeight, 6);
         }
 
         /// <summary>

@@ -2989,9 +2989,12 @@ namespace BraleVio.Studies.Link
         {
             try
             {
-                // Replaces only the Tx total height; the Rx end keeps its value.
-                BestSignalMovingTxRx(true, out double outX, out double outY);
-                pathYTrueValues[0] = outY;
+                // Replaces only the Tx total height; the Rx end keeps its value. With no terrain
+                // to search, the Tx end keeps its value too.
+                if (BestSignalMovingTxRx(true, out double outX, out double outY))
+                {
+                    pathYTrueValues[0] = outY;
+                }
                 UpdatePathSeries();
             }
             catch (Exception ex)
@@ -3004,8 +3007,10 @@ namespace BraleVio.Studies.Link
         {
             try
             {
-                BestSignalMovingTxRx(false, out double outX, out double outY);
-                pathYTrueValues[1] = outY;
+                if (BestSignalMovingTxRx(false, out double outX, out double outY))
+                {
+                    pathYTrueValues[1] = outY;
+                }
                 UpdatePathSeries();
             }
             catch (Exception ex)
@@ -3029,7 +3034,11 @@ namespace BraleVio.Studies.Link
             {
                 foreach (char movChar in possMove.ToCharArray())
                 {
-                    BestSignalMovingTxRx(movChar == 'T', out double _, out double outY);
+                    // With no terrain to search, no end is moved at all.
+                    if (!BestSignalMovingTxRx(movChar == 'T', out double _, out double outY))
+                    {
+                        return;
+                    }
                     if (movChar == 'T')
                     {
                         pathYTrueValues[0] = outY;
