@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Globalization;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
@@ -116,10 +117,11 @@ namespace BraleVio
 				if (row >= CHIP_RATE && col > 1)
 					return;
 				// Column 0 holds labels. Any other cell must parse as a double, or the edit is
-				// cancelled and the editor keeps focus.
+				// cancelled and the editor keeps focus. Cells hold dot-decimal text in every culture,
+				// as the state file does, whose columns are comma-separated.
 				if (e.ColumnIndex != 0)
 				{
-					Double.Parse(e.FormattedValue.ToString());
+					Double.Parse(e.FormattedValue.ToString(), NumberStyles.Float, CultureInfo.InvariantCulture);
 				}
 			}
 			catch
@@ -164,13 +166,13 @@ namespace BraleVio
 		private void updateStaticVariable()
 		{
 			frequency = 
-				Double.Parse(dataGridView1.Rows[FREQUENCY].Cells[1].FormattedValue.ToString());
+				Double.Parse(dataGridView1.Rows[FREQUENCY].Cells[1].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 			mobile_height = 
-				Double.Parse(dataGridView1.Rows[MOBILE_HEIGHT].Cells[1].FormattedValue.ToString());
+				Double.Parse(dataGridView1.Rows[MOBILE_HEIGHT].Cells[1].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 			chip_rate= 
-				Double.Parse(dataGridView1.Rows[CHIP_RATE].Cells[1].FormattedValue.ToString());
+				Double.Parse(dataGridView1.Rows[CHIP_RATE].Cells[1].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 			base_height = 
-				Double.Parse(dataGridView1.Rows[BASE_HEIGHT].Cells[1].FormattedValue.ToString());
+				Double.Parse(dataGridView1.Rows[BASE_HEIGHT].Cells[1].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 
 			// Mobile antenna height correction, with frequency in MHz and height in m. For 2000
 			// MHz and 1.5 m: (3.631 - 0.7)·1.5 - (5.150 - 0.8) = 0.047. For 1 MHz and 1 m both
@@ -197,14 +199,14 @@ namespace BraleVio
 			// Only frequency and mobile height are reread here. chip_rate and base_height keep
 			// whatever updateStaticVariable last read, so that call must come first.
 			frequency = 
-				Double.Parse(dataGridView1.Rows[FREQUENCY].Cells[1].FormattedValue.ToString());
+				Double.Parse(dataGridView1.Rows[FREQUENCY].Cells[1].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 			mobile_height = 
-				Double.Parse(dataGridView1.Rows[MOBILE_HEIGHT].Cells[1].FormattedValue.ToString());
+				Double.Parse(dataGridView1.Rows[MOBILE_HEIGHT].Cells[1].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 
             a = (1.1 * log10(frequency) - 0.7) * mobile_height - (1.56 * log10(frequency) - 0.8);
-			dataGridView1.Rows[A].Cells[1].Value = a.ToString(doubleFormat);
+			dataGridView1.Rows[A].Cells[1].Value = a.ToString(doubleFormat, CultureInfo.InvariantCulture);
 
-			double iService_data_rate = Double.Parse(dataGridView1.Rows[SERVICE_DATA_RATE].Cells[columnIndex].FormattedValue.ToString());
+			double iService_data_rate = Double.Parse(dataGridView1.Rows[SERVICE_DATA_RATE].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 			double ss_processing_gain = 0;
 			if (iService_data_rate > 0)
 			{
@@ -213,31 +215,31 @@ namespace BraleVio
                 // below, the gain stays 0, the cell keeps its old text, and 1 / 0 in
                 // required_signal yields infinity instead of an exception.
                 ss_processing_gain = chip_rate * 1000 / iService_data_rate;
-                dataGridView1.Rows[SS_PROCESSING_GAIN].Cells[columnIndex].Value = ss_processing_gain.ToString(doubleFormat);
+                dataGridView1.Rows[SS_PROCESSING_GAIN].Cells[columnIndex].Value = ss_processing_gain.ToString(doubleFormat, CultureInfo.InvariantCulture);
 			}
 	
-			double mobile_tx_power = Double.Parse(dataGridView1.Rows[MOBILE_TX_POWER].Cells[columnIndex].FormattedValue.ToString());
-			double mobile_antenna_gain = Double.Parse(dataGridView1.Rows[MOBILE_ANTENNA_GAIN].Cells[columnIndex].FormattedValue.ToString());
-			double base_rx_antenna_gain = Double.Parse(dataGridView1.Rows[BASE_RX_ANTENNA_GAIN].Cells[columnIndex].FormattedValue.ToString());
-			double base_rx_line_loss= Double.Parse(dataGridView1.Rows[BASE_RX_LINE_LOSS].Cells[columnIndex].FormattedValue.ToString());
+			double mobile_tx_power = Double.Parse(dataGridView1.Rows[MOBILE_TX_POWER].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double mobile_antenna_gain = Double.Parse(dataGridView1.Rows[MOBILE_ANTENNA_GAIN].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double base_rx_antenna_gain = Double.Parse(dataGridView1.Rows[BASE_RX_ANTENNA_GAIN].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double base_rx_line_loss= Double.Parse(dataGridView1.Rows[BASE_RX_LINE_LOSS].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
             // Base receive antenna gain and line loss are folded in here, so they do not appear
             // again in the path loss. All-1 inputs give 1 + 1 + 1 - 1 = 2.
             double mobile_erpi = mobile_tx_power + mobile_antenna_gain + base_rx_antenna_gain - base_rx_line_loss;
-            dataGridView1.Rows[MOBILE_ERPI].Cells[columnIndex].Value = mobile_erpi.ToString(doubleFormat);
+            dataGridView1.Rows[MOBILE_ERPI].Cells[columnIndex].Value = mobile_erpi.ToString(doubleFormat, CultureInfo.InvariantCulture);
 	
-			double noise_figure = Double.Parse(dataGridView1.Rows[NOISE_FIGURE].Cells[columnIndex].FormattedValue.ToString());
+			double noise_figure = Double.Parse(dataGridView1.Rows[NOISE_FIGURE].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
             // -174 dBm per Hz plus the noise figure plus the bandwidth in dB, with the chip rate
             // converted to Hz. 3.84 Mchips and a 5 dB noise figure give -174 + 5 + 65.84 = -103.16
             // dBm.
             double thermal_noise = -174 + noise_figure + 10 * log10(chip_rate * 1000000);	
-            dataGridView1.Rows[THERMAL_NOISE].Cells[columnIndex].Value = thermal_noise.ToString(doubleFormat);	
+            dataGridView1.Rows[THERMAL_NOISE].Cells[columnIndex].Value = thermal_noise.ToString(doubleFormat, CultureInfo.InvariantCulture);	
 
-			double r_eb = Double.Parse(dataGridView1.Rows[REQUIRED_EB].Cells[columnIndex].FormattedValue.ToString());
-			double activity_factor = Double.Parse(dataGridView1.Rows[ACTIVITY_FACTOR].Cells[columnIndex].FormattedValue.ToString());
-			double imperfect_apc_factor = Double.Parse(dataGridView1.Rows[IMPERFECT_APC_FACTOR].Cells[columnIndex].FormattedValue.ToString());
-			double freqReUseFactor = Double.Parse(dataGridView1.Rows[FREQ_RE_USE_FACTOR].Cells[columnIndex].FormattedValue.ToString());
-			double noiseRise = Double.Parse(dataGridView1.Rows[NOISE_RISE].Cells[columnIndex].FormattedValue.ToString());
-			double diversityGain = Double.Parse(dataGridView1.Rows[DIVERSITY_GAIN].Cells[columnIndex].FormattedValue.ToString());
+			double r_eb = Double.Parse(dataGridView1.Rows[REQUIRED_EB].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double activity_factor = Double.Parse(dataGridView1.Rows[ACTIVITY_FACTOR].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double imperfect_apc_factor = Double.Parse(dataGridView1.Rows[IMPERFECT_APC_FACTOR].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double freqReUseFactor = Double.Parse(dataGridView1.Rows[FREQ_RE_USE_FACTOR].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double noiseRise = Double.Parse(dataGridView1.Rows[NOISE_RISE].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double diversityGain = Double.Parse(dataGridView1.Rows[DIVERSITY_GAIN].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 
             // Eb/No is turned from dB to linear and divided by the linear processing gain. It is
             // scaled by activity / (APC factor × re-use factor), turned back to dB, then noise
@@ -246,14 +248,14 @@ namespace BraleVio
             double required_signal = 10 * log10(pow10(r_eb * 0.1) * (1 / ss_processing_gain) * (activity_factor / (imperfect_apc_factor * freqReUseFactor))) +thermal_noise + noiseRise - diversityGain;
             // Plain ToString, so this row keeps full precision while the other results are cut to
             // four decimals.
-            dataGridView1.Rows[REQUIRED_SIGNAL].Cells[columnIndex].Value = required_signal.ToString();
+            dataGridView1.Rows[REQUIRED_SIGNAL].Cells[columnIndex].Value = required_signal.ToString(CultureInfo.InvariantCulture);
 
-			double fadeMargin = Double.Parse(dataGridView1.Rows[FADE_MARGIN].Cells[columnIndex].FormattedValue.ToString());
-			double building_penetration_loss = Double.Parse(dataGridView1.Rows[BUILDING_PENETRATION_LOSS].Cells[columnIndex].FormattedValue.ToString());
+			double fadeMargin = Double.Parse(dataGridView1.Rows[FADE_MARGIN].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
+			double building_penetration_loss = Double.Parse(dataGridView1.Rows[BUILDING_PENETRATION_LOSS].Cells[columnIndex].FormattedValue.ToString(), CultureInfo.InvariantCulture);
 
             // With all inputs 1: 2 - (-142) - 1 - 1 = 142 dB.
             double maximum_path_loss = mobile_erpi - required_signal - fadeMargin - building_penetration_loss;
-            dataGridView1.Rows[MAXIMUM_PATH_LOSS].Cells[columnIndex].Value = maximum_path_loss.ToString(doubleFormat);
+            dataGridView1.Rows[MAXIMUM_PATH_LOSS].Cells[columnIndex].Value = maximum_path_loss.ToString(doubleFormat, CultureInfo.InvariantCulture);
 
 			// COST231
             double cell_range = maximum_path_loss - (46.33 + 33.9 * log10(frequency) - 13.82 * log10(base_height) - a);
@@ -264,7 +266,7 @@ namespace BraleVio
             // With frequency, heights and all inputs at 1: (142 - (46.33 - 0.1)) / 44.9 = 2.133,
             // so the range is 10^2.133 = 135.82 km.
             cell_range = pow10(cell_range / cell_range_divisor);
-            dataGridView1.Rows[CELL_RANGE].Cells[columnIndex].Value = cell_range.ToString(doubleFormat);
+            dataGridView1.Rows[CELL_RANGE].Cells[columnIndex].Value = cell_range.ToString(doubleFormat, CultureInfo.InvariantCulture);
 
             // The whole state file is rewritten after each recomputation.
             saveState(fileName);

@@ -78,5 +78,40 @@ namespace Allatia.Tests.BraleVio
 
             Assert.Contains("# CELL_RANGE:1987.6848,1987.6848,1987.6848,1987.6848,1987.6848", File.ReadAllLines(file));
         }
+
+        [Fact]
+        public void StateSavedInACommaCultureReadsBackTheSame()
+        {
+            string file = Path.Combine(DialogRunner.TempDir(), "lbc.state");
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                LinkBudgetCalculator dlg = new LinkBudgetCalculator();
+                dlg.load(file);
+                DialogRunner.Run(dlg, () =>
+                {
+                    DataGridView grid = DialogRunner.Find<DataGridView>(dlg, "dataGridView1");
+                    // The fade margin (row 16) of the first area type.
+                    grid.CurrentCell = grid[1, 16];
+                    grid.BeginEdit(true);
+                    grid.EditingControl.Text = "1.5";
+                    grid.EndEdit();
+                    dlg.Close();
+                });
+                // Opened again, it reads the state as saved and saves it once more.
+                dlg = new LinkBudgetCalculator();
+                dlg.load(file);
+                DialogRunner.Run(dlg, () => dlg.Close());
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+
+            string[] lines = File.ReadAllLines(file);
+            Assert.Contains("FADE_MARGIN:1.5, 1.0000, 1.0000, 1.0000, 1.0000", lines);
+            Assert.Contains("# MAXIMUM_PATH_LOSS:141.5000,142.0000,142.0000,142.0000,142.0000", lines);
+        }
     }
 }
