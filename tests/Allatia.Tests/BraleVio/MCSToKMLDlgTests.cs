@@ -47,5 +47,28 @@ namespace Allatia.Tests.BraleVio
             Assert.Equal("FFFF0000", blue.Element(ns + "PolyStyle").Element(ns + "color").Value);
             Directory.Delete(dir, true);
         }
+
+        [Fact]
+        public void FloorFolderWallsOfABuildingAboveTheTopLevelReachItsTop()
+        {
+            string dir = DialogRunner.TempDir();
+            // Base 25 m, above the top level of 20 m; top 40 m.
+            File.WriteAllText(Path.Combine(dir, "city.mcs"), "MCS 1\nORIGIN 45.5 -122.68\nELEVATION agl\n"
+                + "STRUCTURE 1 0 25 40 0 0 4\n0 0\n40 0\n40 25\n0 25\n");
+            string kml = Path.Combine(dir, "city.kml");
+            DialogRunner.RunCommand<MCSToKMLDlg>(new[] { "mcs-kml", dir, kml, "255,0,0,20", "0,0,255,0" }, null, dlg =>
+            {
+                DialogRunner.Find<CheckBox>(dlg, "checkBoxFloorHtAsSeparateFolder").Checked = true;
+                DialogRunner.Find<Button>(dlg, "buttonOK").PerformClick();
+            });
+
+            XNamespace ns = "http://www.opengis.net/kml/2.2";
+            List<XElement> walls = XDocument.Load(kml).Descendants(ns + "Placemark").ToList();
+            Assert.Equal(3, walls.Count);
+            // Each wall runs from the level's 20 m up to the building's 40 m.
+            string[] corners = walls[0].Descendants(ns + "coordinates").Single().Value.Split(new[] { ' ', '\n' }, StringSplitOptions.RemoveEmptyEntries);
+            Assert.Equal(new[] { "40.00", "20.00", "20.00", "40.00", "40.00" }, corners.Select(c => c.Split(',')[2]));
+            Directory.Delete(dir, true);
+        }
     }
 }

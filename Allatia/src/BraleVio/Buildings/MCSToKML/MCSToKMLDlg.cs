@@ -426,8 +426,8 @@ namespace BraleVio.Buildings.MCSToKML
                 double floorHt = 200.0;
                 if (i == 0)
                 {
-                    // The first band has no entry above it, so its top is set to 100000.
-                    floorHt = 100000;
+                    // The first band has no entry above it, so its top is the building's top.
+                    floorHt = buildingData.topHt;
                 }
                 else
                 {
