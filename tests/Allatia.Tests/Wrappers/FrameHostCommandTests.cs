@@ -120,9 +120,12 @@ namespace Allatia.Tests.Wrappers
                 grid.Rows[0].Cells[0].Selected = true;
                 Grids.DialogRunner.Find<Button>(dlg, "m_BtnRemoveFromGroup").PerformClick();
                 shown.Add(grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
+                // back to the master group, which still shows the link
+                Grids.DialogRunner.Find<ListBox>(dlg, "m_LBGroups").SelectedIndex = 0;
+                shown.Add(grid.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow));
                 dlg.DialogResult = DialogResult.Cancel;
             }, "details-grid", "link", dir);
-            Assert.Equal(new[] { 2, 0 }, shown);
+            Assert.Equal(new[] { 2, 0, 2 }, shown);
         }
 
         [Fact]

@@ -394,7 +394,12 @@ namespace SyleRa.Grid_Stuff
                 return;
             }
             EndEdit();
+            // As in DataSource: Mono's view would add a row to an empty filtered list reset under
+            // its new-row line.
+            bool allowAdd = m_DataGridView.AllowUserToAddRows;
+            m_DataGridView.AllowUserToAddRows = false;
             list.RemoveFilter();
+            m_DataGridView.AllowUserToAddRows = allowAdd;
             if (!bRemoveAll)
             {
                 SetFilter(m_DefaultFilter);
