@@ -168,6 +168,34 @@ namespace Allatia.Tests.Mesh
         /// With an area study in the project the window offers it for RSSI, and "Area Lookup"
         /// lists its routers and serves each meter from its best server.
         /// </summary>
+        /// <summary>
+        /// The study window on the folder's meters (and study) with the routers n1 and n2 of group,
+        /// as RunMesh opens it, on the study file mxx if given. The other tests' routers of the same
+        /// names may leave the group's check in doubt: its message box is answered.
+        /// </summary>
+        static MeshStudyForm StudyForm(string dir, string group, string mxx = null, string n1 = "R1", string n2 = "R2")
+        {
+            AdvancedMesh am = MeshProject.Open(dir);
+            ModelParameters m = am.Model_params;
+            MeshProject.Routers(group, -97.101, -97.075, n1, n2);
+            typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
+            m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { group });
+            m.propagate.selected_tx_group = group;
+            MeshProject.PrepareRun(am);
+            if (mxx != null)
+                m.GetType().GetMethod("setMxxPath", bf).Invoke(m, new object[] { mxx });
+            Timer ok = new Timer { Interval = 100 };
+            ok.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
+            };
+            ok.Start();
+            MeshStudyForm msf = new MeshStudyForm(m);
+            ok.Stop();
+            return msf;
+        }
+
         [Fact]
         public void AreaLookupServesMetersFromTheStudyFile()
         {
@@ -175,24 +203,7 @@ namespace Allatia.Tests.Mesh
             try
             {
                 MeshProject.WriteStudy(dir);
-                AdvancedMesh am = MeshProject.Open(dir);
-                ModelParameters m = am.Model_params;
-                MeshProject.Routers("MeshStudy", -97.101, -97.075);
-                typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "MeshStudy" });
-                m.propagate.selected_tx_group = "MeshStudy";
-                MeshProject.PrepareRun(am);
-                // the other tests' routers of the same names may leave the group's check in doubt:
-                // its message box is answered
-                Timer ok = new Timer { Interval = 100 };
-                ok.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
-                };
-                ok.Start();
-                MeshStudyForm msf = new MeshStudyForm(m);
-                ok.Stop();
+                MeshStudyForm msf = StudyForm(dir, "MeshStudy");
                 string study = null, status = null;
                 var routers = new List<string>();
                 DialogRunner.Run(msf, () =>
@@ -229,23 +240,7 @@ namespace Allatia.Tests.Mesh
                 for (int c = 0; c < cells.Length; c++)
                     cells[c] = new allatia.mxxData.MxxValueDecodedOut { t1 = 1, v1 = -60 };
                 new allatia.mxxHeader.MxxHeader(1, "east", 32.7, -97.087, 0.2f, 6, 2, new List<string> { "R2" }).write(dir + "mxx/east.mxx", cells);
-                AdvancedMesh am = MeshProject.Open(dir);
-                ModelParameters m = am.Model_params;
-                MeshProject.Routers("MeshStudyPick", -97.101, -97.075);
-                typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "MeshStudyPick" });
-                m.propagate.selected_tx_group = "MeshStudyPick";
-                MeshProject.PrepareRun(am);
-                m.GetType().GetMethod("setMxxPath", bf).Invoke(m, new object[] { dir + "mxx/study.mxx" });
-                Timer ok = new Timer { Interval = 100 };
-                ok.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
-                };
-                ok.Start();
-                MeshStudyForm msf = new MeshStudyForm(m);
-                ok.Stop();
+                MeshStudyForm msf = StudyForm(dir, "MeshStudyPick", dir + "mxx/study.mxx");
                 var routers = new List<string>();
                 DialogRunner.Run(msf, () =>
                 {
@@ -277,22 +272,7 @@ namespace Allatia.Tests.Mesh
             try
             {
                 MeshProject.WriteStudy(dir, "RouterWest1", "RouterEast2");
-                AdvancedMesh am = MeshProject.Open(dir);
-                ModelParameters m = am.Model_params;
-                MeshProject.Routers("MeshStudyNames", -97.101, -97.075, "RouterWest1", "RouterEast2");
-                typeof(AdvancedMesh).GetMethod("AdvancedMesh_Load", bf).Invoke(am, new object[] { null, EventArgs.Empty });
-                m.GetType().GetMethod("SetupTxGroupToUse", bf).Invoke(m, new object[] { "MeshStudyNames" });
-                m.propagate.selected_tx_group = "MeshStudyNames";
-                MeshProject.PrepareRun(am);
-                Timer ok = new Timer { Interval = 100 };
-                ok.Tick += (s, e) =>
-                {
-                    foreach (Form f in Application.OpenForms)
-                        if (f.GetType().Name == "MessageBoxForm") { f.Close(); break; }
-                };
-                ok.Start();
-                MeshStudyForm msf = new MeshStudyForm(m);
-                ok.Stop();
+                MeshStudyForm msf = StudyForm(dir, "MeshStudyNames", null, "RouterWest1", "RouterEast2");
                 bool[] allowed = null;
                 DialogRunner.Run(msf, () =>
                 {
