@@ -13,6 +13,22 @@ namespace Allatia.Tests.BraleVio
     /// </summary>
     public class LinkBudgetCalculatorTests
     {
+        /// <summary>The calculator opened on the state file, the row's cell of the first area type edited, then closed (which saves it).</summary>
+        static void EditFirstAreaType(string file, int row, string text)
+        {
+            LinkBudgetCalculator dlg = new LinkBudgetCalculator();
+            dlg.load(file);
+            DialogRunner.Run(dlg, () =>
+            {
+                DataGridView grid = DialogRunner.Find<DataGridView>(dlg, "dataGridView1");
+                grid.CurrentCell = grid[1, row];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = text;
+                grid.EndEdit();
+                dlg.Close();
+            });
+        }
+
         [Fact]
         public void ResultsAreComputedFromTheFileAndAnEditRewritesIt()
         {
@@ -61,20 +77,9 @@ namespace Allatia.Tests.BraleVio
         public void AStaticValueEditRecomputesEveryAreaType()
         {
             string file = Path.Combine(DialogRunner.TempDir(), "lbc.state");
-            LinkBudgetCalculator dlg = new LinkBudgetCalculator();
             // No file yet: every input is seeded at 1, and each column's range is 135.8195 km; at a 30 m base it is 1987.6848 km.
-            dlg.load(file);
-
-            DialogRunner.Run(dlg, () =>
-            {
-                DataGridView grid = DialogRunner.Find<DataGridView>(dlg, "dataGridView1");
-                // The base height (row 21), shared by all five area types, raised to 30 m.
-                grid.CurrentCell = grid[1, 21];
-                grid.BeginEdit(true);
-                grid.EditingControl.Text = "30";
-                grid.EndEdit();
-                dlg.Close();
-            });
+            // The base height (row 21), shared by all five area types, raised to 30 m.
+            EditFirstAreaType(file, 21, "30");
 
             Assert.Contains("# CELL_RANGE:1987.6848,1987.6848,1987.6848,1987.6848,1987.6848", File.ReadAllLines(file));
         }
@@ -87,20 +92,10 @@ namespace Allatia.Tests.BraleVio
             System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
             try
             {
-                LinkBudgetCalculator dlg = new LinkBudgetCalculator();
-                dlg.load(file);
-                DialogRunner.Run(dlg, () =>
-                {
-                    DataGridView grid = DialogRunner.Find<DataGridView>(dlg, "dataGridView1");
-                    // The fade margin (row 16) of the first area type.
-                    grid.CurrentCell = grid[1, 16];
-                    grid.BeginEdit(true);
-                    grid.EditingControl.Text = "1.5";
-                    grid.EndEdit();
-                    dlg.Close();
-                });
+                // The fade margin (row 16) of the first area type.
+                EditFirstAreaType(file, 16, "1.5");
                 // Opened again, it reads the state as saved and saves it once more.
-                dlg = new LinkBudgetCalculator();
+                LinkBudgetCalculator dlg = new LinkBudgetCalculator();
                 dlg.load(file);
                 DialogRunner.Run(dlg, () => dlg.Close());
             }
