@@ -384,19 +384,17 @@ namespace BraleVio
             bool bDoTxt = false;
             Color colorFore = Color.FromArgb(0,0,0);
             System.Drawing.Font fontVal = null;
-            // Handle, font height and style are parsed only to check them, and their results are
-            // discarded. The first failure skips every later step, so width and height keep 1
-            // (100%), the colour stays black, and both check boxes stay unchecked.
+            // The handle is parsed only to check it, and its result is discarded. The first failure
+            // skips every later step, so width and height keep 1 (100%), the colour stays black,
+            // and both check boxes stay unchecked.
             try
             {
                 int.Parse(sHandle);
                 dWidth = Double.Parse(sWidth);
                 dHeight = Double.Parse(sHeight);
-                int.Parse(sFontSize);
-                int.Parse(sStyle);
-                // Only the name is taken here; the size of 1 is a placeholder point size. If the
-                // name throws, fontVal stays null.
-                fontVal = new Font(sFontName, 1);
+                // The font takes the name, the point size and the style flags, as OK writes them
+                // back. If any of them throws, fontVal stays null.
+                fontVal = new Font(sFontName, float.Parse(sFontSize), (FontStyle)int.Parse(sStyle));
                 red = float.Parse(sR);
                 green = float.Parse(sG);
                 blue = float.Parse(sB);
@@ -437,7 +435,7 @@ namespace BraleVio
 
 
 
-                    font_elm.Attributes["fontHeight"].Value = editBMPdlg.M_font.Height.ToString();
+                    font_elm.Attributes["fontHeight"].Value = editBMPdlg.M_font.Size.ToString();
                     font_elm.Attributes["fontName"].Value = editBMPdlg.M_font.FontFamily.Name;
                     font_elm.Attributes["style"].Value = ((int)editBMPdlg.M_font.Style).ToString();
                     font_elm.Attributes["r"].Value = editBMPdlg.ColorFore.R.ToString();
@@ -479,8 +477,7 @@ namespace BraleVio
 
 
         /// <summary>
-        /// This works like Run(string), except that the preview font gets the size and style read
-        /// from FontData.
+        /// This works like Run(string). The font passed in is not used.
         /// </summary>
         public static string Run(System.Drawing.Font fontVal, string xmlArgs)
         {
@@ -522,7 +519,7 @@ namespace BraleVio
                 dHeight = Double.Parse(sHeight);
                 fontHeight = float.Parse(sFontSize);
                 style = int.Parse(sStyle);
-                // Unlike the other Run, this builds the font from the parsed height and style. If
+                // As in the other Run, this builds the font from the parsed height and style. If
                 // the name, size or style is invalid, it throws, and the remaining colour and
                 // check-box fields keep their defaults.
                 fontDraw = new Font(sFontName, fontHeight, (FontStyle)style);
