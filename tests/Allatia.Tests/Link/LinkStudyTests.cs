@@ -315,6 +315,27 @@ namespace Allatia.Tests.Link
             Assert.Equal(30, link.Second.RXLinkAntennaInfo.AntennaHeight, 6);
         }
 
+        [Fact]
+        public void MovedAntennaLocationSiteInEnglishUnitsTakesTheElevationInMetresAsItsAntennaHeight()
+        {
+            LinkInfo link = TwoSiteLink();
+            link.Second.ElevationType = ALLATIA.Core.Tx.BaseStationInfo.ElevType.MANUAL_AMSL;
+            MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.ENGLISH;
+            LinkStudyDialog dlg = SetUpDialog(link);
+            double rx = 0;
+            DialogRunner.Run(dlg, () =>
+            {
+                // The frame's scatter tool moves the Rx site to 40 m above sea level.
+                dlg.MoveLinkSite("RXB", 40.06, -104.91, 40.0);
+                rx = DialogRunner.Find<LinkChart>(dlg, "linkChart1").RxAntHeight;
+                dlg.Close();
+            });
+
+            Assert.Equal(40.06, link.Second.Latitude, 6);
+            Assert.Equal(40.0, link.Second.RXLinkAntennaInfo.AntennaHeight, 6);
+            Assert.Equal(40.0 / 0.3048, rx, 6);
+        }
+
         /// <summary>
         /// Presses the study window's button that opens a T (the link details, the style dialog), does
         /// edit in it once it shows and closes it with its OK button; returns what the study window's

@@ -426,12 +426,10 @@ namespace BraleVio.Studies.Link
                         rxAntHeight = rxAntHeight * 0.3048;
                     if (siteInfo.ElevationType == BaseStationInfo.ElevType.MANUAL_AMSL)//Antenna height
                     {
-                        // For an antenna-location site, the elevation value passed in becomes the
-                        // Rx antenna height, converted when not metric.
+                        // For an antenna-location site, the elevation value passed in (metres)
+                        // becomes the Rx antenna height; the chart takes it in display units.
                         rxAntHeight = elevation;
-                        if (!isMetric)
-                            rxAntHeight = rxAntHeight * 0.3048;
-                        linkChart1.RxAntHeight = rxAntHeight;
+                        linkChart1.RxAntHeight = elev;
                     }
                     rxInfo.AntennaHeight = rxAntHeight;
 
