@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Allatia.Tests.Grids;
+using Allatia.Tests.Kernel;
 using Xunit;
 using static ALLATIA.Core.Studies.Fortran.Global;
 
@@ -289,6 +290,47 @@ namespace Allatia.Tests.Link
             // The sites stand at sea level on no terrain.
             Assert.Equal(30, tx, 6);
             Assert.Equal(50, rx, 6);
+        }
+
+        [Fact]
+        public void MouseOverTheChartInMilesReportsTheTerrainAtThePointerDistance()
+        {
+            MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.ENGLISH;
+            using (KernelData data = new KernelData())
+            {
+                // Ground at 0 m west of 104.96W and at 300 m east of it: the link climbs it 2.73 mi from Tx.
+                allatia.terrain.Singleton.InitSingleton(data.Grid("step.asc", 100, 70, -105.01, 39.99, 0.001, (r, c) => c < 50 ? 0.0 : 300.0), 1, "", 0, "", 0, "", 0, "", 0, 0);
+                try
+                {
+                    LinkStudyDialog dlg = SetUpDialog(TwoSiteLink());
+                    List<object> reported = null;
+                    DialogRunner.Run(dlg, () =>
+                    {
+                        LinkChart chart = DialogRunner.Find<LinkChart>(dlg, "linkChart1");
+                        System.Windows.Forms.DataVisualization.Charting.Chart plot = DialogRunner.Find<System.Windows.Forms.DataVisualization.Charting.Chart>(chart, "_Chart");
+                        System.Windows.Forms.DataVisualization.Charting.ChartArea area = plot.ChartAreas["_ChartAreaLink"];
+                        plot.Refresh();
+                        chart.SetupLinkDelegate((description, list) => { if (description == "MouseMoveXY") reported = list; });
+                        // The pointer 4 mi from Tx, halfway up the height axis (the axes are linear in pixels).
+                        Func<System.Windows.Forms.DataVisualization.Charting.Axis, double, int> pixel = (axis, value) =>
+                            (int)Math.Round((value - axis.PixelPositionToValue(0)) / (axis.PixelPositionToValue(1) - axis.PixelPositionToValue(0)));
+                        int px = pixel(area.AxisX, 4.0);
+                        int py = pixel(area.AxisY, (area.AxisY.Minimum + area.AxisY.Maximum) / 2);
+                        typeof(Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                            .Invoke(plot, new object[] { new MouseEventArgs(MouseButtons.None, 0, px, py, 0) });
+                        dlg.Close();
+                    });
+
+                    Assert.NotNull(reported);
+                    Assert.Equal(4.0, (double)reported[0], 1);
+                    // Terrain plus building height in feet: the 300 m east of the step.
+                    Assert.Equal(300 / 0.3048, (double)reported[6], 1);
+                }
+                finally
+                {
+                    allatia.terrain.Singleton.Clear(0);
+                }
+            }
         }
 
         [Theory]

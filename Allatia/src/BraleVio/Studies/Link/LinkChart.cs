@@ -1941,8 +1941,8 @@ namespace BraleVio.Studies.Link
                             columnList.Add(outLng);
                             columnList.Add(this.rxDist);
                             columnList.Add(txFreq);
-                            double terrainElev = terrainPathFile.GetTerrainElevation(XToUnits(x), false);
-                            double buildingHt = GetBuildingHt(XToUnits(x));
+                            double terrainElev = terrainPathFile.GetTerrainElevation(x, false);
+                            double buildingHt = GetBuildingHt(x);
                             columnList.Add(terrainElev + buildingHt);
                             theLinkDelegate("MouseMoveXY", columnList);
                         }
