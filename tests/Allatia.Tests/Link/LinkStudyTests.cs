@@ -293,24 +293,26 @@ namespace Allatia.Tests.Link
         }
 
         [Fact]
-        public void MouseOverTheChartInMilesReportsTheTerrainAtThePointerDistance()
+        public void MouseOverTheChartInMilesReportsTheTerrainAndFresnelClearanceAtThePointerDistance()
         {
             MapPrefInfo.MeasurementSystem = ALLATIA.Geo.MeasurementSystem.ENGLISH;
             using (KernelData data = new KernelData())
             {
-                // Ground at 0 m west of 104.96W and at 300 m east of it: the link climbs it 2.73 mi from Tx.
-                allatia.terrain.Singleton.InitSingleton(data.Grid("step.asc", 100, 70, -105.01, 39.99, 0.001, (r, c) => c < 50 ? 0.0 : 300.0), 1, "", 0, "", 0, "", 0, "", 0, 0);
+                // Ground at 0 m west of 104.96W and at 20 m east of it: the link climbs it 2.73 mi from Tx.
+                allatia.terrain.Singleton.InitSingleton(data.Grid("step.asc", 100, 70, -105.01, 39.99, 0.001, (r, c) => c < 50 ? 0.0 : 20.0), 1, "", 0, "", 0, "", 0, "", 0, 0);
                 try
                 {
                     LinkStudyDialog dlg = SetUpDialog(TwoSiteLink());
                     List<object> reported = null;
+                    string fresnel = null;
+                    double rxKm = 0;
                     DialogRunner.Run(dlg, () =>
                     {
                         LinkChart chart = DialogRunner.Find<LinkChart>(dlg, "linkChart1");
                         System.Windows.Forms.DataVisualization.Charting.Chart plot = DialogRunner.Find<System.Windows.Forms.DataVisualization.Charting.Chart>(chart, "_Chart");
                         System.Windows.Forms.DataVisualization.Charting.ChartArea area = plot.ChartAreas["_ChartAreaLink"];
                         plot.Refresh();
-                        chart.SetupLinkDelegate((description, list) => { if (description == "MouseMoveXY") reported = list; });
+                        chart.SetupLinkDelegate((description, list) => { if (description == "MouseMoveXY") reported = list; dlg.ProcessLinkDelegateInformation(description, list); });
                         // The pointer 4 mi from Tx, halfway up the height axis (the axes are linear in pixels).
                         Func<System.Windows.Forms.DataVisualization.Charting.Axis, double, int> pixel = (axis, value) =>
                             (int)Math.Round((value - axis.PixelPositionToValue(0)) / (axis.PixelPositionToValue(1) - axis.PixelPositionToValue(0)));
@@ -318,13 +320,17 @@ namespace Allatia.Tests.Link
                         int py = pixel(area.AxisY, (area.AxisY.Minimum + area.AxisY.Maximum) / 2);
                         typeof(Control).GetMethod("OnMouseMove", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
                             .Invoke(plot, new object[] { new MouseEventArgs(MouseButtons.None, 0, px, py, 0) });
+                        fresnel = DialogRunner.Find<Label>(dlg, "labelFresnelClearance").Text;
+                        rxKm = chart.RxDist;
                         dlg.Close();
                     });
 
                     Assert.NotNull(reported);
                     Assert.Equal(4.0, (double)reported[0], 1);
-                    // Terrain plus building height in feet: the 300 m east of the step.
-                    Assert.Equal(300 / 0.3048, (double)reported[6], 1);
+                    // Terrain plus building height in feet: the 20 m east of the step.
+                    Assert.Equal(20 / 0.3048, (double)reported[6], 1);
+                    // The clearance of that point under the 30 m antennas at both ends (the ends' ground is the sites' 0 m), in metres and km.
+                    Assert.Equal(allatia.propBasics.Utils.FresnelZone_FlatEarth(30, (double)reported[0] * 1.609344, 20, rxKm, 30, 5800).ToString("F2"), fresnel);
                 }
                 finally
                 {

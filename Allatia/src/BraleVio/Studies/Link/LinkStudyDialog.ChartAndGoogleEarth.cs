@@ -583,12 +583,12 @@ namespace BraleVio.Studies.Link
             List<string> displayList = LinkStudyUtils.GetProjectedCoordStrings(distance, height, startLatWGS84, startLngWGS84, _ProjectedCoordSystem, _Datum, isMetric);
 
             //Calc Fresnel clearance
-            double txTotalHeight = linkChart1.TxAntHeight + linkChart1.TxTerrainHt;
-            double rxTotalHeight = linkChart1.RxAntHeight + linkChart1.RxTerrainHt;
+            double txTotalHeight = linkChart1.YUnitsToMeters(linkChart1.TxAntHeight + linkChart1.TxTerrainHt);
+            double rxTotalHeight = linkChart1.YUnitsToMeters(linkChart1.RxAntHeight + linkChart1.RxTerrainHt);
             // Total heights are antenna height plus terrain height at each end. The chart's units
-            // are passed as they are.
+            // are turned into the metres and km that the function takes (txToRxDist is in km).
             double clearance = allatia.propBasics.Utils.FresnelZone_FlatEarth(txTotalHeight, 
-                                                                       distance, terrBldHt, txToRxDist, rxTotalHeight,
+                                                                       linkChart1.XUnitsToKm(distance), linkChart1.YUnitsToMeters(terrBldHt), txToRxDist, rxTotalHeight,
                                                                        freqInMhz);
             labelHeight.Text = displayList[0];
             labelDistanceFromTx.Text = displayList[1];
